@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Ash : ObjectReal
+{
+	protected override void Awake()
+	{
+		base.Awake();
+		interactable = false;
+		mouseable = false;
+		bulletsCanPass = true;
+		meleeCanPass = true;
+		noLight = true;
+		damageAccumulates = false;
+		fireProof = true;
+		noShadow = true;
+	}
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class OozeEdge
+{
+    public int oozeEdgeTime;
+    public int oozeEdgeTimeLimit;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PrisonBroken
+{
+    public int chunkID;
+    public int prisonID;
+}

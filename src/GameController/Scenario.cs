@@ -1,0 +1,13 @@
+using UnityEngine;
+
+
+public class Scenario : MonoBehaviour
+{
+
+    public string scenarioChunk;
+
+    void Start()
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+internal class PlayerSaveData
+{
+	public int health;
+}

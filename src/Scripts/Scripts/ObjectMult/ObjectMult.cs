@@ -1,0 +1,836 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public partial class ObjectMult : ObjectMultPlayfield
+{
+	public void UpdateObjectMult()
+	{
+		if (!gc.multiplayerMode)
+		{
+			return;
+		}
+		if (isAgent)
+		{
+			if (agent.isDummy)
+			{
+				return;
+			}
+			if ((gc.serverPlayer && (agent.isPlayer == 0 || agent.localPlayer)) || (!gc.serverPlayer && agent.localPlayer))
+			{
+				if (chargingSpecialLunge != previousChargingSpecialLunge)
+				{
+					previousChargingSpecialLunge = chargingSpecialLunge;
+					if (gc.serverPlayer)
+					{
+						CallRpcSetBool(0, chargingSpecialLunge);
+					}
+					else
+					{
+						CallCmdSetBool(0, chargingSpecialLunge);
+					}
+				}
+				if (chargingSpecialCharge != previousChargingSpecialCharge)
+				{
+					previousChargingSpecialCharge = chargingSpecialCharge;
+					if (gc.serverPlayer)
+					{
+						CallRpcSetBool(1, chargingSpecialCharge);
+					}
+					else
+					{
+						CallCmdSetBool(1, chargingSpecialCharge);
+					}
+				}
+				if (agent.Tripped() != previousTripped)
+				{
+					previousTripped = agent.tripped;
+					if (gc.serverPlayer)
+					{
+						CallRpcSetBool(2, agent.tripped);
+					}
+					else
+					{
+						CallCmdSetBool(2, agent.tripped);
+					}
+				}
+				if (agent.FellInHole() != previousFellInHole)
+				{
+					previousFellInHole = agent.FellInHole();
+					if (gc.serverPlayer)
+					{
+						CallRpcSetBool(3, agent.FellInHole());
+					}
+					else
+					{
+						CallCmdSetBool(3, agent.FellInHole());
+					}
+				}
+				if (agent.KnockedOut() != previousKnockedOut)
+				{
+					previousKnockedOut = agent.knockedOut;
+					if (gc.serverPlayer)
+					{
+						CallRpcSetBool(4, agent.knockedOut);
+					}
+					else
+					{
+						CallCmdSetBool(4, agent.knockedOut);
+					}
+					agent.agentHitboxScript.wholeBodyMode = 0;
+					agent.agentHitboxScript.SetWBSprites();
+				}
+				if (agent.agentHitboxScript.skinColorName != oma.convertIntToColor(oma.skinColor))
+				{
+					oma.skinColor = oma.convertColorToInt(agent.agentHitboxScript.skinColorName);
+					if (!gc.serverPlayer)
+					{
+						CallCmdSetString(0, oma.convertIntToColor(oma.skinColor));
+					}
+				}
+				if (agent.agentHitboxScript.hairColorName != agent.oma.convertIntToColor(oma.hairColor))
+				{
+					oma.hairColor = agent.oma.convertColorToInt(agent.agentHitboxScript.hairColorName);
+					if (!gc.serverPlayer)
+					{
+						CallCmdSetString(1, agent.oma.convertIntToColor(oma.hairColor));
+					}
+				}
+				if (agent.agentHitboxScript.hairType != oma.convertIntToHairType(oma.hairType))
+				{
+					oma.hairType = oma.convertHairTypeToInt(agent.agentHitboxScript.hairType);
+					if (!gc.serverPlayer)
+					{
+						CallCmdSetString(2, oma.convertIntToHairType(oma.hairType));
+					}
+				}
+				if (agent.agentHitboxScript.facialHairType != oma.convertIntToFacialHairType(oma.facialHairType))
+				{
+					oma.facialHairType = oma.convertFacialHairTypeToInt(agent.agentHitboxScript.facialHairType);
+					if (!gc.serverPlayer)
+					{
+						CallCmdSetString(3, oma.convertIntToFacialHairType(oma.facialHairType));
+					}
+				}
+				if (agent.agentName == "Custom")
+				{
+					if (agent.customCharacterData.bodyColorName != oma.convertIntToColor(oma.bodyColor))
+					{
+						oma.bodyColor = oma.convertColorToInt(agent.customCharacterData.bodyColorName);
+						if (!gc.serverPlayer)
+						{
+							CallCmdSetString(4, oma.convertIntToColor(oma.bodyColor));
+						}
+					}
+					if (agent.customCharacterData.bodyType != oma.bodyType)
+					{
+						oma.bodyType = agent.customCharacterData.bodyType;
+						if (!gc.serverPlayer)
+						{
+							CallCmdSetString(5, oma.bodyType);
+						}
+					}
+					if (agent.customCharacterData.legsColorName != oma.convertIntToColor(oma.legsColor))
+					{
+						oma.legsColor = oma.convertColorToInt(agent.customCharacterData.legsColorName);
+						if (!gc.serverPlayer)
+						{
+							CallCmdSetString(6, oma.convertIntToColor(oma.legsColor));
+						}
+					}
+					if (agent.customCharacterData.eyesType != oma.convertIntToEyesType(oma.eyesType))
+					{
+						oma.eyesType = oma.convertEyesTypeToInt(agent.customCharacterData.eyesType);
+						if (!gc.serverPlayer)
+						{
+							CallCmdSetString(7, oma.convertIntToEyesType(oma.eyesType));
+						}
+					}
+					if (agent.customCharacterData.eyesColorName != oma.convertIntToColor(oma.eyesColor))
+					{
+						oma.eyesColor = oma.convertColorToInt(agent.customCharacterData.eyesColorName);
+						if (!gc.serverPlayer)
+						{
+							CallCmdSetString(8, oma.convertIntToColor(oma.eyesColor));
+						}
+					}
+					if (agent.customCharacterData.startingHeadPiece != oma.convertIntToArmorHead(agent.oma.startingHeadPiece))
+					{
+						agent.oma.startingHeadPiece = oma.convertArmorHeadToInt(agent.customCharacterData.startingHeadPiece);
+						if (!gc.serverPlayer)
+						{
+							CallCmdSetString(9, oma.convertIntToArmorHead(agent.oma.startingHeadPiece));
+						}
+					}
+					if (agent.customCharacterData.characterName != oma.realName)
+					{
+						oma.realName = agent.customCharacterData.characterName;
+						if (!gc.serverPlayer)
+						{
+							CallCmdSetString(10, oma.realName);
+						}
+					}
+				}
+				else if (agent.shapeShifter && agent.agentHitboxScript.headPieceType != oma.convertIntToArmorHead(agent.oma.startingHeadPiece))
+				{
+					oma.startingHeadPiece = oma.convertArmorHeadToInt(agent.agentHitboxScript.headPieceType);
+					if (!gc.serverPlayer)
+					{
+						CallCmdSetString(9, oma.convertIntToArmorHead(agent.oma.startingHeadPiece));
+					}
+				}
+			}
+			if (gc.serverPlayer)
+			{
+				if (oma.ownerID != agent.ownerID)
+				{
+					oma.ownerID = agent.ownerID;
+				}
+				if (oma.frozen != agent.frozen)
+				{
+					oma.frozen = agent.frozen;
+				}
+				if (oma.ghost != agent.ghost)
+				{
+					oma.ghost = agent.ghost;
+				}
+				if (oma.job != (int)agent.jobCode)
+				{
+					oma.job = (int)agent.jobCode;
+				}
+				if (oma.burnt != agent.objectSprite.burnt)
+				{
+					oma.burnt = agent.objectSprite.burnt;
+				}
+				if (oma.shrunk != agent.shrunk)
+				{
+					oma.shrunk = agent.shrunk;
+				}
+				float clientControlDeadTime = 1.5f;
+				if (agent.isPlayer == 0)
+				{
+					if (agent.opponent != null)
+					{
+						if (!agent.opponent.localPlayer && agent.opponent.isPlayer != 0 && agent.inventory.equippedWeapon.itemType == "WeaponMelee" && !agent.combat.onSearch && !agent.opponent.invisible)
+						{
+							agent.oma.combatMeleeOpponentNum = agent.opponent.playerColor;
+							if (!clientHasControl && !givingClientControl && (agent.mostRecentGoalCode == goalType.Battle || (agent.dead && agent.deadTime < clientControlDeadTime)))
+							{
+								giveClientControlCoroutine = StartCoroutine(GiveClientControl(agent.opponent));
+							}
+							else if (clientHasControl && agent.mostRecentGoalCode != goalType.Battle && (!agent.dead || !(agent.deadTime < clientControlDeadTime)))
+							{
+								StopGiveClientControl(false);
+							}
+							else if (agent.dead && agent.deadTime >= clientControlDeadTime && clientHasControl)
+							{
+								StopGiveClientControl(false);
+							}
+						}
+						else if (agent.oma.combatMeleeOpponentNum != 0 && (!agent.dead || !(agent.deadTime < clientControlDeadTime)))
+						{
+							agent.oma.combatMeleeOpponentNum = 0;
+							if (clientHasControl)
+							{
+								StopGiveClientControl(false);
+							}
+						}
+					}
+					else if (agent.oma.combatMeleeOpponentNum != 0 && (!agent.dead || !(agent.deadTime < clientControlDeadTime)))
+					{
+						agent.oma.combatMeleeOpponentNum = 0;
+						if (clientHasControl)
+						{
+							StopGiveClientControl(false);
+						}
+					}
+					if (agent.dead && agent.deadTime >= clientControlDeadTime && clientHasControl)
+					{
+						StopGiveClientControl(false);
+					}
+				}
+				else if (destroyingWallsEndOfFrame)
+				{
+					timeDestroyingWallsEndOfFrame++;
+				}
+			}
+			else
+			{
+				if (gc.playerAgent != null && gc.loadComplete)
+				{
+					if (agent.oma.combatMeleeOpponentNum == gc.playerAgent.playerColor)
+					{
+						agent.SetOpponent(gc.playerAgent);
+						agent.combat.ClientMelee();
+						if (agent.combat.clientBattle)
+						{
+							agent.agentCollider.enabled = true;
+						}
+					}
+					else if (agent.opponent == gc.playerAgent)
+					{
+						agent.SetOpponent(null);
+						agent.agentCollider.enabled = false;
+					}
+				}
+				if (oma.networkTransformOff != oma.previousNetworkTransformOff && gc.loadComplete && agent.isPlayer == 0)
+				{
+					TileData tileData = gc.tileInfo.GetTileData(agent.tr.position);
+					if (tileData.wallMaterial == 0 || tileData.destroyedWall || !oma.networkTransformOff)
+					{
+						oma.previousNetworkTransformOff = oma.networkTransformOff;
+						agent.networkTransform.enabled = !oma.networkTransformOff;
+					}
+				}
+			}
+			if (gc.serverPlayer || !agent.localPlayer)
+			{
+				if (oma.ghost != oma.previousGhost)
+				{
+					oma.previousGhost = oma.ghost;
+					agent.ghost = oma.ghost;
+					if (oma.ghost)
+					{
+						agent.go.layer = 17;
+					}
+					else
+					{
+						agent.go.layer = 20;
+					}
+				}
+				if (oma.ghost && agent.go.layer != 17)
+				{
+					agent.go.layer = 17;
+				}
+				if (oma.healthMax != oma.previousHealthMax && !gc.loadComplete && !gc.serverPlayer && !agent.killerRobot && !agent.statusEffects.hasTrait("ActualGiant"))
+				{
+					oma.previousHealthMax = oma.healthMax;
+					agent.healthMax = oma.healthMax;
+					if (agent.agentHealthBar != null)
+					{
+						agent.agentHealthBar.ChangeHealth();
+					}
+				}
+				if (currentHealth != previousHealth && (!gc.loadComplete || agent.isPlayer != 0) && !gc.serverPlayer)
+				{
+					previousHealth = currentHealth;
+					agent.health = currentHealth;
+					if (agent.agentHealthBar != null)
+					{
+						agent.agentHealthBar.ChangeHealth();
+					}
+				}
+				if (agent.health != previousHealth)
+				{
+					if (gc.serverPlayer)
+					{
+						agent.currentHealth = (int)agent.health;
+					}
+					previousHealth = agent.health;
+					if (agent.agentHealthBar != null)
+					{
+						agent.agentHealthBar.ChangeHealth();
+					}
+					if (agent.localPlayer || (gc.serverPlayer && agent.isPlayer == 0))
+					{
+						ChangePlayerHealthBar();
+					}
+				}
+				if (!gc.loadComplete && oma.secretShapeShifter && !agent.secretShapeShifter)
+				{
+					agent.secretShapeShifter = true;
+					agent.agentHitboxScript.GetColorFromString("Red", "Eyes");
+				}
+				if (agent.onCamera || gc.serverPlayer)
+				{
+					if (!gc.serverPlayer && oma.hidden != previousHidden)
+					{
+						previousHidden = oma.hidden;
+						if (oma.hidden)
+						{
+							agent.SetInvisible(true);
+							if (agent.lightReal != null && agent.isPlayer == 0)
+							{
+								agent.lightReal.gameObject.SetActive(false);
+							}
+						}
+						else
+						{
+							agent.statusEffects.BecomeNotHidden();
+						}
+					}
+					if (oma.frozen != oma.previousFrozen)
+					{
+						oma.previousFrozen = oma.frozen;
+						agent.frozen = oma.frozen;
+						if (oma.frozen)
+						{
+							agent.objectSprite.frozen = true;
+						}
+						else
+						{
+							agent.objectSprite.frozen = false;
+							agent.objectSprite.SetRenderer("Off");
+						}
+						agent.objectSprite.agentColorDirty = true;
+					}
+					if (oma.burnt != oma.previousBurnt)
+					{
+						oma.previousBurnt = oma.burnt;
+						agent.objectSprite.burnt = oma.burnt;
+						agent.objectSprite.agentColorDirty = true;
+					}
+					if (oma.shrunk != oma.previousShrunk)
+					{
+						oma.previousShrunk = oma.shrunk;
+						agent.shrunk = oma.shrunk;
+					}
+					if (oma.diminutive != oma.previousDiminutive)
+					{
+						oma.previousDiminutive = oma.diminutive;
+						agent.diminutive = oma.diminutive;
+						if (agent.diminutive)
+						{
+							agent.agentSpriteTransform.localScale = new Vector3(0.666666f, 0.666666f, agent.agentSpriteTransform.localScale.z);
+						}
+						else
+						{
+							agent.agentSpriteTransform.localScale = Vector3.one;
+						}
+					}
+					if (oma.shirtless != oma.previousShirtless)
+					{
+						oma.previousShirtless = oma.shirtless;
+						agent.shirtless = oma.shirtless;
+					}
+					if (oma.pantsless != oma.previousPantsless)
+					{
+						oma.previousPantsless = oma.pantsless;
+						agent.pantsless = oma.pantsless;
+					}
+				}
+				if (gc.serverPlayer)
+				{
+					if (oma.prisoner != agent.prisoner)
+					{
+						oma.prisoner = agent.prisoner;
+					}
+				}
+				else
+				{
+					if (oma.job != (int)oma.previousJob)
+					{
+						oma.previousJob = (jobType)oma.job;
+						agent.job = agent.GetCodeFromJob(oma.job);
+						agent.jobCode = agent.GetJobCode(agent.job);
+					}
+					if (oma.prisoner != oma.previousPrisoner)
+					{
+						oma.previousPrisoner = oma.prisoner;
+						agent.prisoner = oma.prisoner;
+					}
+					if (agent.mostRecentGoalByte != agent.previousMostRecentGoalByte)
+					{
+						if (agent.previousMostRecentGoalByte == 4 || agent.previousMostRecentGoalByte == 8)
+						{
+							agent.brainUpdate.CancelSearchStaticStateIndicator();
+						}
+						agent.previousMostRecentGoalByte = agent.mostRecentGoalByte;
+						agent.brainUpdate.RetrieveMostRecentGoalByte();
+					}
+				}
+			}
+		}
+		if (!gc.serverPlayer && isAgent && gc.loadCompleteEarly)
+		{
+			if (!agent.localPlayer && (!gc.clientControlling || agent.playerColor != 0))
+			{
+				if (agent.inventory.equippedWeapon.invItemName != oma.equippedWeapon && oma.equippedWeapon != string.Empty && oma.equippedWeapon != null)
+				{
+					EquipItem2(oma.equippedWeapon, null, string.Empty, NetworkInstanceId.Invalid, false);
+				}
+				string specialAbilityName = oma.convertIntToSpecialAbility(oma.equippedSpecialAbility);
+				if (specialAbilityName != string.Empty && specialAbilityName != null)
+				{
+					if (agent.inventory.equippedSpecialAbility == null)
+					{
+						agent.statusEffects.GiveSpecialAbility(specialAbilityName);
+					}
+					else if (agent.inventory.equippedSpecialAbility.invItemName != specialAbilityName)
+					{
+						agent.statusEffects.GiveSpecialAbility(specialAbilityName);
+					}
+				}
+				if (agent.inventory.equippedArmor == null)
+				{
+					string armorName = oma.convertIntToArmor(oma.equippedArmor);
+					if (armorName != string.Empty && armorName != null)
+					{
+						EquipItem2(armorName, null, string.Empty, NetworkInstanceId.Invalid, false);
+					}
+				}
+				else
+				{
+					string armorName = oma.convertIntToArmor(oma.equippedArmor);
+					if (armorName == string.Empty || armorName == null)
+					{
+						agent.inventory.UnequipArmor();
+					}
+					else if (agent.inventory.equippedArmor.invItemName != armorName && armorName != string.Empty && armorName != null)
+					{
+						EquipItem2(armorName, null, string.Empty, NetworkInstanceId.Invalid, false);
+					}
+				}
+				if (agent.inventory.equippedArmorHead == null)
+				{
+					string armorHeadName = oma.convertIntToArmorHead(oma.equippedArmorHead);
+					if (armorHeadName != string.Empty && armorHeadName != null)
+					{
+						EquipItem2(armorHeadName, null, string.Empty, NetworkInstanceId.Invalid, false);
+					}
+				}
+				else
+				{
+					string armorHeadName = oma.convertIntToArmorHead(oma.equippedArmorHead);
+					if (armorHeadName == string.Empty || armorHeadName == null)
+					{
+						if (!agent.inventory.justEquippedSlaveHelmet)
+						{
+							agent.inventory.UnequipArmorHead();
+						}
+					}
+					else if (agent.inventory.equippedArmorHead.invItemName != armorHeadName && armorHeadName != string.Empty && armorHeadName != null)
+					{
+						EquipItem2(armorHeadName, null, string.Empty, NetworkInstanceId.Invalid, false);
+					}
+				}
+				if (oma.opponentID != oma.previousOpponentID)
+				{
+					oma.previousOpponentID = oma.opponentID;
+					if (oma.opponentID == NetworkInstanceId.Invalid)
+					{
+						agent.SetOpponent(null);
+					}
+					else
+					{
+						GameObject opponentObject = ClientScene.FindLocalObject(oma.opponentID);
+						if (opponentObject != null)
+						{
+							agent.SetOpponent(opponentObject.GetComponent<Agent>());
+						}
+						else
+						{
+							agent.SetOpponent(null);
+						}
+					}
+				}
+				if (oma.employerID != oma.previousEmployerID)
+				{
+					oma.previousEmployerID = oma.employerID;
+					if (oma.employerID == NetworkInstanceId.Invalid)
+					{
+						agent.SetEmployer(null);
+					}
+					else
+					{
+						GameObject employerObject = ClientScene.FindLocalObject(oma.employerID);
+						if (employerObject != null)
+						{
+							agent.SetEmployer(employerObject.GetComponent<Agent>());
+						}
+						else
+						{
+							agent.SetEmployer(null);
+						}
+					}
+				}
+				if (oma.followingID != oma.previousFollowingID)
+				{
+					oma.previousFollowingID = oma.followingID;
+					if (oma.followingID == NetworkInstanceId.Invalid)
+					{
+						agent.SetFollowing(null);
+					}
+					else
+					{
+						GameObject followingObject = ClientScene.FindLocalObject(oma.followingID);
+						if (followingObject != null)
+						{
+							agent.SetFollowing(followingObject.GetComponent<Agent>());
+						}
+						else
+						{
+							agent.SetFollowing(null);
+						}
+					}
+				}
+				if (oma.ownerID != oma.previousOwnerID)
+				{
+					oma.previousOwnerID = oma.ownerID;
+					agent.ownerID = oma.ownerID;
+				}
+				if (agent.onCamera)
+				{
+					if (previousKnockedOut != agent.KnockedOut())
+					{
+						previousKnockedOut = agent.knockedOut;
+						agent.agentHitboxScript.wholeBodyMode = 0;
+						agent.agentHitboxScript.SetWBSprites();
+					}
+					if (previousArrested != agent.arrested)
+					{
+						previousArrested = agent.arrested;
+						agent.agentHitboxScript.wholeBodyMode = 0;
+						agent.agentHitboxScript.SetWBSprites();
+					}
+				}
+				if (!agent.isBackup && !agent.isDummy && agent.onCamera)
+				{
+					if (agent.agentHitboxScript.skinColorName != oma.convertIntToColor(oma.skinColor))
+					{
+						agent.agentHitboxScript.skinColorName = oma.convertIntToColor(oma.skinColor);
+						if (agent.agentName == "Custom")
+						{
+							agent.customCharacterData.skinColorName = oma.convertIntToColor(oma.skinColor);
+						}
+						agent.agentHitboxScript.GetColorFromString(oma.convertIntToColor(oma.skinColor), "Skin");
+						agent.objectSprite.agentColorDirty = true;
+						agent.agentHitboxScript.MustRefresh();
+						agent.agentHitboxScript.UpdateAnim();
+					}
+					if (agent.agentHitboxScript.hairColorName != agent.oma.convertIntToColor(oma.hairColor))
+					{
+						agent.agentHitboxScript.hairColorName = agent.oma.convertIntToColor(oma.hairColor);
+						agent.agentHitboxScript.facialHairColorName = agent.oma.convertIntToColor(oma.hairColor);
+						if (agent.agentName == "Custom")
+						{
+							agent.customCharacterData.hairColorName = agent.oma.convertIntToColor(oma.hairColor);
+						}
+						agent.agentHitboxScript.GetColorFromString(agent.oma.convertIntToColor(oma.hairColor), "Hair");
+						agent.agentHitboxScript.facialHairColor = agent.agentHitboxScript.hairColor;
+						agent.objectSprite.agentColorDirty = true;
+						agent.agentHitboxScript.MustRefresh();
+						agent.agentHitboxScript.UpdateAnim();
+					}
+					if (agent.agentHitboxScript.hairType != oma.convertIntToHairType(oma.hairType))
+					{
+						agent.agentHitboxScript.hairType = oma.convertIntToHairType(oma.hairType);
+						if (agent.agentName == "Custom")
+						{
+							agent.customCharacterData.hairType = oma.convertIntToHairType(oma.hairType);
+						}
+						agent.objectSprite.spriteRendererDirty = true;
+						agent.agentHitboxScript.SetUsesNewHead();
+						agent.agentHitboxScript.MustRefresh();
+						agent.agentHitboxScript.UpdateAnim();
+						agent.objectSprite.SetRenderer("Off");
+						agent.objectSprite.RefreshRenderer();
+					}
+					if (agent.agentHitboxScript.facialHairType != oma.convertIntToFacialHairType(oma.facialHairType))
+					{
+						agent.agentHitboxScript.facialHairType = oma.convertIntToFacialHairType(oma.facialHairType);
+						if (agent.agentName == "Custom")
+						{
+							agent.customCharacterData.facialHair = oma.convertIntToFacialHairType(oma.facialHairType);
+						}
+						agent.objectSprite.spriteRendererDirty = true;
+						agent.agentHitboxScript.MustRefresh();
+						agent.agentHitboxScript.UpdateAnim();
+						if (oma.facialHairType == oma.convertFacialHairTypeToInt("None"))
+						{
+							agent.agentHitboxScript.facialHair.gameObject.SetActive(false);
+						}
+						else
+						{
+							agent.agentHitboxScript.facialHair.gameObject.SetActive(true);
+						}
+					}
+					string startingHeadPiece = oma.convertIntToArmorHead(oma.startingHeadPiece);
+					if (agent.inventory.startingHeadPiece != startingHeadPiece)
+					{
+						agent.inventory.startingHeadPiece = startingHeadPiece;
+						if (agent.agentName == "Custom")
+						{
+							agent.customCharacterData.startingHeadPiece = startingHeadPiece;
+						}
+						agent.inventory.AddStartingHeadPiece(agent.inventory.startingHeadPiece);
+					}
+					if (agent.agentName == "Custom")
+					{
+						if (agent.customCharacterData.bodyColorName != oma.convertIntToColor(oma.bodyColor))
+						{
+							agent.customCharacterData.bodyColorName = oma.convertIntToColor(oma.bodyColor);
+							agent.agentHitboxScript.GetColorFromString(oma.convertIntToColor(oma.bodyColor), "Body");
+							agent.objectSprite.agentColorDirty = true;
+							agent.agentHitboxScript.MustRefresh();
+							agent.agentHitboxScript.UpdateAnim();
+						}
+						if (agent.customCharacterData.bodyType != oma.bodyType)
+						{
+							agent.customCharacterData.bodyType = oma.bodyType;
+							agent.agentHitboxScript.SetupBodyStrings();
+							agent.objectSprite.spriteRendererDirty = true;
+							agent.agentHitboxScript.MustRefresh();
+							agent.agentHitboxScript.UpdateAnim();
+							agent.objectSprite.SetRenderer("Off");
+							agent.objectSprite.RefreshRenderer();
+						}
+						if (agent.customCharacterData.legsColorName != oma.convertIntToColor(oma.legsColor))
+						{
+							agent.customCharacterData.legsColorName = oma.convertIntToColor(oma.legsColor);
+							agent.agentHitboxScript.GetColorFromString(oma.convertIntToColor(oma.legsColor), "Legs");
+							agent.objectSprite.agentColorDirty = true;
+							agent.agentHitboxScript.MustRefresh();
+							agent.agentHitboxScript.UpdateAnim();
+						}
+						if (agent.customCharacterData.eyesType != oma.convertIntToEyesType(oma.eyesType))
+						{
+							agent.customCharacterData.eyesType = oma.convertIntToEyesType(oma.eyesType);
+							agent.agentHitboxScript.SetupBodyStrings();
+							agent.objectSprite.spriteRendererDirty = true;
+							agent.agentHitboxScript.MustRefresh();
+							agent.agentHitboxScript.UpdateAnim();
+						}
+						if (agent.customCharacterData.eyesColorName != oma.convertIntToColor(oma.eyesColor))
+						{
+							agent.customCharacterData.eyesColorName = oma.convertIntToColor(oma.eyesColor);
+							agent.agentHitboxScript.GetColorFromString(oma.convertIntToColor(oma.eyesColor), "Eyes");
+							agent.objectSprite.agentColorDirty = true;
+							agent.agentHitboxScript.MustRefresh();
+							agent.agentHitboxScript.UpdateAnim();
+						}
+						string customHeadPiece = oma.convertIntToArmorHead(agent.oma.startingHeadPiece);
+						if (agent.customCharacterData.startingHeadPiece != customHeadPiece)
+						{
+							agent.customCharacterData.startingHeadPiece = customHeadPiece;
+							agent.inventory.AddStartingHeadPiece(customHeadPiece);
+							agent.objectSprite.spriteRendererDirty = true;
+							agent.agentHitboxScript.MustRefresh();
+							agent.agentHitboxScript.UpdateAnim();
+						}
+					}
+					if (agent.customCharacterData.characterName != oma.realName)
+					{
+						agent.customCharacterData.characterName = oma.realName;
+						agent.agentRealName = oma.realName;
+						if (agent.isPlayer == 0 && !agent.isDummy)
+						{
+							for (int i = 0; i < gc.playerAgentList.Count; i++)
+							{
+								if (gc.playerAgentList[i].customCharacterData.characterName == agent.customCharacterData.characterName)
+								{
+									SetCustomAgentData(gc.playerAgentList[i]);
+									break;
+								}
+							}
+						}
+						else if (agent.isPlayer != 0 && !agent.isDummy)
+						{
+							if (agent.inventory.equippedSpecialAbility != null)
+							{
+								agent.customCharacterData.specialAbility = agent.inventory.equippedSpecialAbility.invItemName;
+							}
+							agent.customCharacterData.strength = agent.strengthStatMod;
+							agent.customCharacterData.endurance = agent.enduranceStatMod;
+							agent.customCharacterData.accuracy = agent.accuracyStatMod;
+							agent.customCharacterData.speed = agent.speedStatMod;
+							foreach (Trait trait in agent.statusEffects.TraitList)
+							{
+								if (!agent.customCharacterData.traits.Contains(trait.traitName))
+								{
+									agent.customCharacterData.traits.Add(trait.traitName);
+								}
+							}
+						}
+					}
+				}
+				return;
+			}
+			if (agent.localPlayer)
+			{
+				try
+				{
+					if (gc.hostPlayer == null)
+					{
+						for (int j = 0; j < gc.playerAgentList.Count; j++)
+						{
+							if (gc.playerAgentList[j].oma.hostPlayer)
+							{
+								gc.hostPlayer = gc.playerAgentList[j];
+								break;
+							}
+						}
+					}
+				}
+				catch
+				{
+				}
+				if (gc.hostPlayer != null)
+				{
+					string questStatus1 = oma.convertIntToQuestStatus(gc.hostPlayer.oma.questStatus1);
+					string questStatus2 = oma.convertIntToQuestStatus(gc.hostPlayer.oma.questStatus2);
+					string questStatus3 = oma.convertIntToQuestStatus(gc.hostPlayer.oma.questStatus3);
+					string questStatus4 = oma.convertIntToQuestStatus(gc.hostPlayer.oma.questStatus4);
+					try
+					{
+						if (questStatus1 != oma.previousQuestStatus1 && questStatus1 != string.Empty && questStatus1 != null)
+						{
+							oma.previousQuestStatus1 = questStatus1;
+							gc.quests.unchangingQuestList[0].questStatus = questStatus1;
+							gc.quests.unchangingQuestList[0].questStatusCode = gc.quests.GetQuestStatusCode(questStatus1);
+						}
+					}
+					catch
+					{
+					}
+					try
+					{
+						if (questStatus2 != oma.previousQuestStatus2 && questStatus2 != string.Empty && questStatus2 != null)
+						{
+							oma.previousQuestStatus2 = questStatus2;
+							gc.quests.unchangingQuestList[1].questStatus = questStatus2;
+							gc.quests.unchangingQuestList[1].questStatusCode = gc.quests.GetQuestStatusCode(questStatus2);
+						}
+					}
+					catch
+					{
+					}
+					try
+					{
+						if (questStatus3 != oma.previousQuestStatus3 && questStatus3 != string.Empty && questStatus3 != null)
+						{
+							oma.previousQuestStatus3 = questStatus3;
+							gc.quests.unchangingQuestList[2].questStatus = questStatus3;
+							gc.quests.unchangingQuestList[2].questStatusCode = gc.quests.GetQuestStatusCode(questStatus3);
+						}
+					}
+					catch
+					{
+					}
+					try
+					{
+						if (questStatus4 != oma.previousQuestStatus4 && questStatus4 != string.Empty && questStatus4 != null)
+						{
+							oma.previousQuestStatus4 = questStatus4;
+							gc.quests.unchangingQuestList[3].questStatus = questStatus4;
+							gc.quests.unchangingQuestList[3].questStatusCode = gc.quests.GetQuestStatusCode(questStatus4);
+						}
+					}
+					catch
+					{
+					}
+				}
+			}
+		}
+	}
+
+	public override bool OnRebuildObservers(HashSet<NetworkConnection> observers, bool initial)
+	{
+		return DoRebuildObservers(observers, initial);
+	}
+
+	public override bool OnCheckObserver(NetworkConnection newObserver)
+	{
+		return DoCheckObserver(newObserver);
+	}
+}

@@ -1,0 +1,37 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.Rendering;
+
+public partial class SpawnerMain : MonoBehaviour
+{
+	private IEnumerator SpawnLater(PlayfieldObject playfieldObject, bool spawnDanger, bool networkHole)
+	{
+		while (!this.gc.loadLevel.startedSetupMore)
+		{
+			yield return null;
+		}
+		this.SpawnHole(playfieldObject, this.holePos, this.holeScale, this.holeRot, spawnDanger, networkHole);
+		yield break;
+	}
+
+	private IEnumerator SetupLight(ObjectReal objectReal)
+	{
+		yield return null;
+		if (objectReal != null)
+		{
+			if (this.gc.tileInfo.IsIndoors(objectReal.tr.position))
+			{
+				LightReal lightReal = this.SpawnLightReal(objectReal.transform.position, objectReal, 1);
+				lightReal.tr.localScale = new Vector3(3f, 3f, 1f);
+				objectReal.lightReal = lightReal;
+			}
+			else
+			{
+				this.SpawnLightReal(objectReal.transform.position, objectReal, 1);
+			}
+		}
+		yield break;
+	}
+}
