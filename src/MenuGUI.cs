@@ -9,74 +9,29 @@ public partial class MenuGUI : MonoBehaviour
 {
 
 	// Get Components
-	GameController gc;
 
-	public bool titleScreen;
 
 	// GameObjects
-	public GameObject multiplayerMenuContent;
 
-	public GameObject multiplayerJoin;
-	public GameObject multiplayerJoinContent;
 
-	public GameObject multiplayerLAN;
-	public GameObject multiplayerLANContent;
 
-	public GameObject multiplayerSettings;
-	public GameObject multiplayerSettingsContent;
 
-	public GameObject settings;
-	public GameObject settingsContent;
 
-	public GameObject settingsGraphics;
-	public GameObject settingsGraphicsContent;
 
-	public GameObject settingsAudio;
-	public GameObject settingsAudioContent;
 
-	public GameObject settingsGameplay;
-	public GameObject settingsGameplayContent;
 
-	public Text instructionText;
-	public Scrollbar curScrollBar;
-	public float curNumChoices;
 
-	public GameObject gameBrowser;
-	public GameObject gameBrowserContent;
-	public Text gameBrowserMessage;
-	public GameObject gameListingPrefab;
 
-	public string yesNoType;
-	public bool canResumeSavedMultGame;
 
-	public bool closingAllMenus;
-	public bool justFilteredReverse;
 
-	Resolution[] resolutions;
-	int resNum;
-	public bool fullScreen;
-	public int startingSaveSlotSetting;
-	public int saveSlotSetting;
-	public string startingLightingType;
 
-	public Selectable curSelected;
-	public string player1Controller;
-	string player2Controller;
 
-	string lightingType;
 
-	public List<GameObject> matchesGo;
 
-	public List<MenuButtonHelper> matchHelpers;
 
-	int matchListingYOffset;
 
-	public string prevMultFilter;
 
-	public string levelSettingLAN;
 
-	public int musicVol;
-	public int SFXVol;
 
 	public void ListMatchesSteam(List<CSteamID> matchesSteam)
 	{

@@ -472,12 +472,8 @@ public partial class Agent : PlayfieldObject
 		}
 	}
 
-	IEnumerator Start ()
+	IEnumerator SpawnSyncvarsFailSafe (bool myHostPlayer, bool myNotReadyToEnterLevel, bool myHidden, bool myEffectsOnSpawn)
 	{
-		bool myHostPlayer = false;
-		bool myNotReadyToEnterLevel = false;
-		bool myHidden = false;
-		bool myEffectsOnSpawn = false;
 		if (!gc.loadCompleteEarly)
 		yield return null;
 		if (!gc.loadCompleteEarly)

@@ -40,37 +40,28 @@ public partial class Agent : PlayfieldObject
     public Animator agentSpriteAnimator;
     public AgentSecurityBeams agentSecurityBeams;
     public Pathfinding.SimpleSmoothModifier simpleSmoothModifier;
-    public goalType mostRecentGoalCode;
-    public string playerUniqueIDLocal;
     public float rotationThreshold;
-    public bool previousWalking;
     public float lerpRateRot;
     public int previousInfluenceAngle;
     public ulong steamID;
     public float health = 100f;
     public bool walking;
-    public string agentOriginalName;
     public bool jumped;
     public bool ghost;
     public bool frozen;
     public bool zombified;
-    public string mostRecentGoal;
     public int previousMostRecentGoalByte; // For MP Client when recyclingAgents are on
-    public string job;
-    public jobType jobCode;
     public int prisoner;
     public bool dismissed;
     public bool preventsMindControl;
     public bool preventStatusEffects;
     public bool multExitedLevel;
-    public string multNextCharacter;
     public int clientPing;
     public NetworkVisibilityPlayer networkVisibilityPlayer;
     public NetworkVisibility2 networkVisibility2;
     public SaveCharacterData customCharacterData;
     public bool recyclingAgent; // When it's ready to be recycled in the future.
     public int agentID; // The main ID for agents.
-    public string agentRealName; // The original string name for the agent at the beginning.
     public bool agentActive; // In case agent not yet active using new spawning system
     public int isPlayer; // 0 == no, 1 == basic, 2 == backup. Generally regards agent in control
     public bool localPlayer; // We're the local player - added for 4-player
@@ -79,12 +70,6 @@ public partial class Agent : PlayfieldObject
     public string controllerTypeSpecific;
     public CameraScript agentCamera;
     public SpecialAbilityIndicator specialAbilityIndicator;
-    public string playerDir;
-    public string previousPlayerDir;
-    public string startingDir;
-    public string firstName;
-    public string lastName;
-    public string gender;
     public float healthMax;
     public int enduranceStatMod;
     public int speedMax;
@@ -95,7 +80,6 @@ public partial class Agent : PlayfieldObject
     public int strengthStatMod;
     public int accuracyStatMod;
     public int critChance = 2;
-    public string specialAbility;
     public float LOSRange;
     public float LOSCone;
     public float hearingRange;
@@ -106,9 +90,6 @@ public partial class Agent : PlayfieldObject
     public int modToughness;
     public int tiredness;
     public int moneyTier = 1;
-    public string weapon;
-    public string weaponType;
-    public string armor;
     public int finalDestX;
     public int finalDestY;
     public PlayfieldObject finalDestObject;
@@ -118,7 +99,6 @@ public partial class Agent : PlayfieldObject
     public ObjectReal blockedByDoor;
     public bool isBlockedByDoor;
     public float blockedByDoorTime; // Time agent has been blocked by door.
-    public Agent assignedAgent;
     public ObjectReal assignedObject;
     public Interest interest;
     public PatrolPointInterest patrolPointInterest;
@@ -137,7 +117,6 @@ public partial class Agent : PlayfieldObject
     public bool suicided;
     public bool justDied;
     public bool justDied2;
-    public bool diedOnClient;
     public bool sleepKnockedOut;
     public bool knockedOutLocal;
     public bool resurrect;
@@ -280,7 +259,6 @@ public partial class Agent : PlayfieldObject
     public bool losCheckAtIntervals;
     public bool fleeDontMakeNoise;
     public bool specialAbilityAttack;
-    public bool availableBackupAgent;
     public bool feelingLucky;
     public bool feelingUnlucky;
     public bool removedBigQuestMarkerSpecial;
@@ -338,17 +316,12 @@ public partial class Agent : PlayfieldObject
     public bool hasLosMayor;
     public float fireChunkTime;
     public bool setInitialCategories;
-    public string category1;
-    public string category2;
-    public string category3;
     public int gaveBlood;
-    public string bigQuest;
     public int bigQuestObjectCountTemp;
     public int bigQuestObjectCountTotalTemp;
     public bool completedBigQuestLevel;
     public bool completingBigQuestLevel;
     public bool failingBigQuestLevel;
-    public string previousStatusEffectChange;
     public float timeSinceCleaned;
     public float timeSinceWerewolfAlert;
     public int quitOnLevel;
@@ -356,7 +329,6 @@ public partial class Agent : PlayfieldObject
     public bool hasProtector;
     public int spawnedSupercops;
     public Agent protectingAgent;
-    public string zombieReaction;
     public float timeSinceSpawn;
     public int bloodTaken;
     public int cannibalizedAmount;
@@ -381,7 +353,6 @@ public partial class Agent : PlayfieldObject
     public Item goGettingTarget;
     public ObjectReal hoistingObject;
     public Quest lastTeleportedQuest;
-    public string curTraversable;
     public float deadTime;
     public float knockedOutTime;
     public float healthBeforeKnockout;
@@ -404,16 +375,10 @@ public partial class Agent : PlayfieldObject
     public int initialStartingChunk;
     public int patrolNum;
     public Agent following;
-    public Agent previousFollowing;
     public Agent employer;
-    public Agent previousEmployer;
-    public Agent formerEmployer;
     public float attackCooldown;
     public float weaponCooldown;
-    public string jobBig;
-    public jobType jobBigCode;
     public bool jobTransitioning;
-    public Agent canWarn;
     public int justWarnedID;
     public float canWarnBestDist;
     public float curNoiseVol;
@@ -440,13 +405,11 @@ public partial class Agent : PlayfieldObject
     public bool inCombat;
     public bool inCombatRecently;
     public float inCombatRecentlyTime;
-    public bool isBattling;
     public bool inFleeCombat;
     public bool wontFlee;
     public bool mustFlee;
     public bool dontLeavePost;
     public Agent opponent;
-    public int opponentID;
     public Agent previousOpponent;
     public bool bloodyMessed;
     public bool critted;
@@ -491,10 +454,6 @@ public partial class Agent : PlayfieldObject
     public float curAngle;
     public float previousAngle;
     public float previousPreviousAngle;
-    public string deathMethod;
-    public string deathMethodItem;
-    public string deathMethodObject;
-    public string deathKiller;
     public EventTriggerFloor assignedEventTrigger;
     public EventTriggerFloor assignedEventTrigger2;
     public ObjectReal assignedObjectReal;
@@ -502,7 +461,6 @@ public partial class Agent : PlayfieldObject
     public List<Agent> tattledOnAgents = new List<Agent>();
     public List<Agent> sawBiteList = new List<Agent>();
     public int lastDamageVal;
-    public float cantShowHealthBar;
     public Water swimWater;
     public int swimWaterID;
     public float oozeTime;
@@ -512,7 +470,6 @@ public partial class Agent : PlayfieldObject
     public List<ObjectReal> arsonTargets = new List<ObjectReal>();
     public int pathing;
     public bool turning;
-    public string agentFamily;
     public List<Desire> Desires = new List<Desire>();
     public List<Job> Jobs = new List<Job>();
     public List<Interest> interests = new List<Interest>();
@@ -524,8 +481,6 @@ public partial class Agent : PlayfieldObject
     public List<int> nearbyChunks = new List<int>();
     public List<string> agentCategories = new List<string>();
     public int startingAngle;
-    public string defaultGoal;
-    public goalType defaultGoalCode;
     public string previousDefaultGoal;
     public goalType previousDefaultGoalCode;
     public Noise mostRecentNoise;
@@ -542,13 +497,6 @@ public partial class Agent : PlayfieldObject
     public Quest questEnderQuest;
     public Quest killForQuest;
     public Quest rescueForQuest;
-    List<string> myDialogueList = new List<string>();
-    List<string> myDialogueType = new List<string>();
-    public string annoyedGetOut;
-    public string strike1;
-    public string strike2;
-    public string strike2Owner;
-    public string mugMayor;
 
     // -----------------------------------------------------
     // MULTIPLAYER VARIABLES

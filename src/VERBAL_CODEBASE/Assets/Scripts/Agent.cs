@@ -911,16 +911,11 @@ public partial class Agent : PlayfieldObject
 		yield break;
 	}
 
-	[HideInInspector]
-	public string playerUniqueID;
 
 	[HideInInspector]
 	public string playerUniqueIDLocal;
 
-	[HideInInspector]
-	public int playerUniqueNum;
 
-	public int syncAngle;
 
 	public Quaternion syncRotation = Quaternion.EulerRotation(Vector3.zero);
 
@@ -929,97 +924,60 @@ public partial class Agent : PlayfieldObject
 	[HideInInspector]
 	public bool previousWalking;
 
-	public int influenceAngle;
 
-	public int previousInfluenceAngle;
 
 	private bool hasSpecialInvDatabase;
 
-	public float health = 100f;
 
-	public bool walking;
 
-	public bool multWalking;
 
-	public string agentName = string.Empty;
 
 	public string agentOriginalName = string.Empty;
 
 	[HideInInspector]
 	public bool diedOnClient;
 
-	[HideInInspector]
-	public bool dead;
 
-	public bool knockedOut;
 
-	public bool knockedOutLocal;
 
-	public bool sleeping;
 
-	public bool tripped;
 
-	public bool trippedLocal;
 
-	public bool jumped;
 
-	public bool slippedOnBananaPeel;
 
-	public bool dancing;
 
-	public bool arrested;
 
-	public bool fellInHole;
 
-	public bool fellInHoleLocal;
 
-	public bool ghost;
 
-	public bool frozen;
 
-	public bool zombified;
 
-	public bool disappeared;
 
 	public string mostRecentGoal = string.Empty;
 
 	public goalType mostRecentGoalCode = goalType.None;
 
-	public byte mostRecentGoalByte;
 
-	public byte previousMostRecentGoalByte;
 
 	public string job = string.Empty;
 
 	public jobType jobCode = jobType.None;
 
-	public int prisoner;
 
-	public bool dismissed;
 
-	public int playerColor;
 
-	public NetworkInstanceId assignedObjectRealID;
 
-	public bool preventsMindControl;
 
-	public bool preventStatusEffects;
 
-	public bool isOperating;
 
-	public int currentHealth;
 
-	public bool multExitedLevel;
 
 	public string multNextCharacter = string.Empty;
 
-	public int clientPing;
 
 	public string agentRealName = string.Empty;
 
-	public bool agentActive;
 
-	public int npcFromPreviousLevel;
 
 	public string playerDir = string.Empty;
 
@@ -1035,47 +993,27 @@ public partial class Agent : PlayfieldObject
 
 	public string gender = string.Empty;
 
-	public float healthMax;
 
-	public int enduranceStatMod;
 
-	public int speedMax;
 
-	public int speedStatMod;
 
-	public int specialWalkSpeed;
 
-	public int strength = 20;
 
-	public int strengthMax = 20;
 
-	public int strengthStatMod;
 
-	public int accuracyStatMod;
 
-	public int critChance = 2;
 
 	public string specialAbility = string.Empty;
 
-	public float LOSRange;
 
-	public float LOSCone;
 
-	public float hearingRange;
 
-	public int modMeleeSkill;
 
-	public int modGunSkill;
 
-	public int modLeashes;
 
-	public int modVigilant;
 
-	public int modToughness;
 
-	public int tiredness;
 
-	public int moneyTier = 1;
 
 	public string weapon = string.Empty;
 
@@ -1083,419 +1021,217 @@ public partial class Agent : PlayfieldObject
 
 	public string armor = string.Empty;
 
-	public int finalDestX;
 
-	public int finalDestY;
 
 	public Vector3 finalDestPosition = Vector3.zero;
 
 	public Vector3 previousFinalDestPosition = Vector3.zero;
 
-	[HideInInspector]
-	public GameObject finalDestObject;
 
-	public bool hasFinalDestPosition;
 
-	public bool hasFinalDestObject;
 
-	public bool newTargetPosition;
 
-	[HideInInspector]
-	public BlockedByDoor blockedByDoor;
 
-	public bool isBlockedByDoor;
 
-	public float blockedByDoorTime;
 
 	public Vector3 assignedPos = Vector3.zero;
 
 	[HideInInspector]
 	public Agent assignedAgent;
 
-	[HideInInspector]
-	public GameObject assignedObject;
 
-	public int[] interest;
 
-	public int[] patrolPointInterest;
 
-	public PlayfieldObject chosenBed;
 
-	public PlayfieldObject chosenChair;
 
-	public PlayfieldObject chosenBarStool;
 
-	public int curPatrolPoint = -1;
 
-	public int totalPatrolPoints;
 
-	public int weaponUID;
 
-	public int armorUID;
 
-	public int weaponInvSlot;
 
-	public bool invisible;
 
-	public bool enraged;
 
-	public bool outOfControl;
 
-	public bool clientOutOfControl;
 
-	public bool suicided;
 
-	public bool justDied;
 
-	public bool justDied2;
 
-	public bool sleepKnockedOut;
 
-	public bool resurrect;
 
-	public bool dontHate;
 
-	public bool haterated;
 
-	public bool fakeDead;
 
-	public bool bodyVanished;
 
-	public bool finishedLevel;
 
-	public bool finishedLevelImmediate;
 
-	public bool finishedLevelRealMult;
 
-	public bool stopTime;
 
-	public bool overHole;
 
-	public bool overWall;
 
-	public bool overDanger;
 
-	public bool shrunk;
 
-	public bool underBox;
 
-	public bool wantsToExit;
 
-	public bool reachedExit;
 
-	public bool slaveWantsToExit;
 
-	public bool wasInteractingFar;
 
-	public bool wasInteractingCounter;
 
-	public bool doorFollow;
 
-	public bool answeringDoor;
 
-	public bool canGoBetweenLevels;
 
-	public bool cinematic;
 
-	public bool alwaysRun;
 
-	public bool lowerItemChance;
 
-	public bool addedEndLevelTrait;
 
-	public bool teleporting;
 
-	public bool aboveTheLaw;
 
-	public bool upperCrusty;
 
-	public bool tempDontMove;
 
-	public bool tempDontMoveIncludingPlayer;
 
 	public bool tempRun;
 
-	public bool reversePatrol;
 
-	public bool confused;
 
-	public bool dizzy;
 
-	public bool electrocuted;
 
-	public bool shapeShifter;
 
-	public bool possessing;
 
-	public bool wasTransforming;
 
-	public bool transforming;
 
-	public bool wasPossessing;
 
-	public bool wasPossessed;
 
-	public bool wasPossessed2;
 
-	public bool possessingAndDestroying;
 
-	public bool inhuman;
 
-	public bool enforcer;
 
-	public bool shirtless;
 
-	public bool pantsless;
 
-	public bool settingNewHealth;
 
-	public bool scary;
 
-	public bool scary2;
 
-	public bool usesNewHead;
 
-	public bool retrievedAllData;
 
-	public bool finalCheckBeforSceneChangeMult;
 
-	public bool inactivePlayer;
 
-	public bool disappearedArcade;
 
-	public bool aboutToCombust;
 
-	public bool glowDirty;
 
-	public bool currentlySettingUpStats;
 
-	public bool readyForObjects;
 
-	public bool isHoisting;
 
-	public bool clientQuitting;
 
-	public bool clientBeingKicked;
 
-	public bool clientBeingBanned;
 
-	public bool enslavedByPlayer;
 
-	public bool mutinous;
 
-	public bool hasSecretHate;
 
-	public bool choseSecretHate;
 
-	public bool choseRandomAligned;
 
-	public bool cannotSecretHate;
 
-	public bool onIce;
 
-	public bool hasLight;
 
-	public bool checkedRogueVision;
 
-	public bool hasRogueVision;
 
-	public bool lightingTypeMedNon;
 
-	public bool killerRobot;
 
-	public bool copBot;
 
-	public bool butlerBot;
 
-	public bool hasDangerMajorMinor;
 
-	public bool justStartedGameClient;
 
-	public bool gotAdministerTreatment;
 
-	public bool startedLocalPlayer;
 
-	public bool firefighter;
 
-	public bool fightsFires;
 
-	public bool onFireServer;
 
-	public bool initializingForPool;
 
-	public bool retreatedIndoors;
 
-	public bool retreatedDesperate;
 
-	public bool retreatIndoorsCheck;
 
-	public bool warZoneAgent;
 
-	public bool warZoneHero;
 
-	public bool warZoneOpponent;
 
-	public bool dontChangeRelationships;
 
-	public bool bountyHunter;
 
-	public bool bountyHunterProjectileWeapon;
 
-	public bool showingCursorText;
 
-	public bool hasSecretKiller;
 
-	public bool destroySlaveHelmetNoCauser;
 
-	public bool spawnedAnotherButlerBot;
 
-	public bool setUpBigQuestDetails;
 
-	public bool justEndedTeleport;
 
-	public bool alwaysActiveWanderFar;
 
-	public bool noEnforcerAlert;
 
-	public bool canChallengeToFight;
 
-	public bool cantChallengeToFight;
 
-	public bool originalWerewolf;
 
-	public bool cantCannibalize;
 
-	public bool AICanGo;
 
-	public bool NPCChestIsSpecial;
 
-	public bool readyToEnterLevel;
 
-	public bool recentlyAddedStatusEffect;
 
-	public bool onCameraOnce;
 
-	public bool guardingMayor;
 
-	public bool angryAtMayor;
 
-	public bool isMayor;
 
-	public bool dontWalkGang;
 
-	public bool canHaveSuperSpecialAbility;
 
-	public bool losCheckAtIntervals;
 
-	public bool fleeDontMakeNoise;
 
-	public bool specialAbilityAttack;
 
-	public bool feelingLucky;
 
-	public bool feelingUnlucky;
 
-	public bool removedBigQuestMarkerSpecial;
 
-	public bool settingRelsLate;
 
-	public bool cantBump;
 
-	public bool currentlyCannibalizing;
 
-	public bool justHypnotized;
 
-	public bool toiletTeleporting;
 
-	public bool stoleStuff;
 
-	public bool verifiedAgent;
 
-	public bool dontRetrieveSessionData;
 
-	public bool arsonist;
 
-	public bool activeArsonist;
 
-	public bool didArson;
 
-	public bool hasSpecialAbilityArm2;
 
-	public bool mustSpillMoney;
 
-	public bool dontPickUpWeapons;
 
-	public bool diminutive;
 
-	private bool updateNetworkVisibilityPlayer = true;
 
-	public bool noRandomPeopleAligned;
 
-	public bool usedAlarmButton;
 
-	public bool didShopDrops;
 
-	public bool useQuickEscapeTeleporter;
 
-	public bool usingAugmentationBooth;
 
-	public bool secretShapeShifter;
 
-	public bool blockWalking;
 
-	public bool canStealProperty;
 
-	public bool gibbed;
 
-	public bool clientSpawnedAssassins;
 
-	public bool clientRecentlyLandedOnLand;
 
-	public bool clientRecentlyLandedOnWater;
 
-	public bool turnOnCollisionMult2Running;
 
-	public bool turnOnCollisionMult2RunAgain;
 
-	public bool clonedAgent;
 
-	public int pickpocketedTimes;
 
-	public int justPlayedJumpIntoWater;
 
-	public int stunLocked;
 
-	public int lightBrightnessTiming;
 
-	public int losCheckAtIntervalsTime;
 
-	public int researchedAmount;
 
-	public bool researchedFully;
 
-	public bool researchedStatusEffect;
 
-	public int needArsonist;
 
-	public float needArsonistTime;
 
-	public float arsonistAppearance;
 
 	public bool availableBackupAgent = true;
 
-	public float distanceFromMayor = 99f;
 
-	public int clientTeamSize;
 
-	public int clientOtherTeamSize;
 
-	public float fillWaterPistolClientTime;
 
-	public bool hasLosMayor;
 
-	public float fireChunkTime;
 
-	public bool setInitialCategories;
 
 	public string category1 = string.Empty;
 
@@ -1503,318 +1239,180 @@ public partial class Agent : PlayfieldObject
 
 	public string category3 = string.Empty;
 
-	public int gaveBlood;
 
 	public string bigQuest = string.Empty;
 
-	public int bigQuestObjectCountTemp;
 
-	public int bigQuestObjectCountTotalTemp;
 
-	public bool completingBigQuestLevel;
 
-	public bool failingBigQuestLevel;
 
-	public bool completedBigQuestLevel;
 
 	public string previousStatusEffectChange = string.Empty;
 
-	public float timeSinceCleaned;
 
-	public float timeSinceWerewolfAlert;
 
-	public int quitOnLevel;
 
-	public Agent zombieSpiritAgent;
 
-	public bool hasProtector;
 
-	public int spawnedSupercops;
 
-	public Agent protectingAgent;
 
 	public string zombieReaction = string.Empty;
 
-	public float timeSinceSpawn;
 
-	public int bloodTaken;
 
-	public int cannibalizedAmount;
 
-	public int countdownToInvisible;
 
-	public float timeSinceLastTookDrugs;
 
-	public int challengedToFight;
 
-	public int challengedToFightAgentID;
 
-	public Agent challengedToFightAgent;
 
-	public GameObject hiddenInObject;
 
-	public GameObject hiddenInBush;
 
-	public GameObject interactingUsingItem;
 
-	public Location wantsToExitLocation;
 
-	public bool hasBitingAgent;
 
-	public bool hasBitingTarget;
 
-	public bool hasCannibalizingTarget;
 
-	public bool hasArrestingAgent;
 
-	public bool hasGettingArrestedByAgent;
 
-	public bool hasStealingFromAgent;
 
-	public Agent listeningToAgentsJoke;
 
-	public AgentNPC listeningToAgentsJokeNPC;
 
-	public bool hasGoGettingTarget;
 
-	public GameObject hoistingObject;
 
-	public bool rogueVisionSeenDead;
 
-	public bool dontStopForDanger;
 
-	public bool spawnedInChunk;
 
-	public bool underWater;
 
 	public Vector2 lastTeleportedLocation = Vector2.zero;
 
-	[HideInInspector]
-	public Interactable lastTeleportedQuest;
 
 	public string curTraversable = string.Empty;
 
-	public float deadTime;
 
-	public float knockedOutTime;
 
-	public float healthBeforeKnockout;
 
-	public int tranqTime;
 
-	public Agent tranqer;
 
-	public float hologramTime;
 
-	public bool hologram;
 
-	public bool usingVoucher;
 
-	public float pause;
 
-	public int timeInWall;
 
-	public int stealAttempts;
 
-	public int investigation;
 
-	public GameObject investigationTarget;
 
-	public int investigateX;
 
-	public int investigateY;
 
 	public Vector3 investigatePosition = Vector3.zero;
 
-	public bool investigatingCrime;
 
-	public float crimeInvestigationTime;
 
-	public int ownerID;
 
-	public int initialOwnerID;
 
-	public int initialStartingChunk;
 
-	public int patrolNum;
 
-	public Agent following;
 
-	public bool hasFollowing;
 
 	[HideInInspector]
 	public Agent previousFollowing;
 
-	public Agent employer;
 
-	public bool hasEmployer;
 
 	[HideInInspector]
 	public Agent previousEmployer;
 
-	public bool hasPreviousEmployer;
 
 	[HideInInspector]
 	public Agent formerEmployer;
 
-	public bool hasFormerEmployer;
 
-	public float attackCooldown;
 
-	public float weaponCooldown;
 
 	public string jobBig = string.Empty;
 
 	public jobType jobBigCode = jobType.None;
 
-	public bool jobTransitioning;
 
 	[HideInInspector]
 	public Agent canWarn;
 
-	public int justWarnedID;
 
-	public float canWarnBestDist;
 
-	public float curNoiseVol;
 
-	public int windowClaim;
 
-	public int prisonEscape;
 
-	public int changeElectionPoints;
 
-	public int changeElectionPoints2;
 
-	public int changeElectionPoints3;
 
-	public int changeElectionPoints4;
 
-	public bool missionElectionBonus;
 
-	public List<int> losCheckAtIntervalsList = new List<int>();
 
-	public List<Agent> slaveOwners = new List<Agent>();
 
-	public List<Agent> formerSlaveOwners = new List<Agent>();
 
-	public List<Agent> gangMembers = new List<Agent>();
 
-	public Agent formerSlaveOwner;
 
 	public Vector3 podiumPos = Vector3.zero;
 
-	public bool gaveFreeSlave;
 
-	public bool gotSlaveLegit;
 
-	public int gang;
 
-	public int gangStalking;
 
-	public int gangMugging;
 
-	public int formerGang;
 
-	public int doingMugging = -1;
 
-	public int copBotAccosting = -1;
 
-	public bool inCombat;
 
-	public bool inCombatRecently;
 
-	public float inCombatRecentlyTime;
 
 	public bool isBattling = true;
 
-	public bool inFleeCombat;
 
-	public bool wontFlee;
 
-	public bool mustFlee;
 
-	public bool dontLeavePost;
 
-	public Agent opponent;
 
 	public int opponentID = -1;
 
-	public bool hasOpponent;
 
-	public Agent previousOpponent;
 
-	public bool hasPreviousOpponent;
 
-	public bool bloodyMessed;
 
 	public Vector3 wanderFarDest = Vector3.zero;
 
-	public bool critted;
 
 	public Vector3 hitByRocket = Vector3.zero;
 
-	public bool setInitialJustHitByAgent;
 
-	public Agent justHitByAgent;
 
-	public Agent justHitByAgent2;
 
-	public bool justHitByAgent3;
 
-	public bool hasJustHitByAgent;
 
-	public Agent lastHitByAgent;
 
-	public Agent killedByAgent;
 
-	public Agent killedByAgentIndirect;
 
-	public Agent zombifiedByAgent;
 
-	public Agent myBackupAgent;
 
-	public bool killedOnClient;
 
-	public int killsForEmployer;
 
-	public bool cantSleep;
 
-	public bool battlingBeforeTrip;
 
-	public bool justGotUp;
 
-	public bool hasWindow;
 
-	public bool runBackToPosition;
 
-	public bool goBackToPosition;
 
-	public bool hasFled;
 
-	public bool normalEndurance;
 
-	public bool halfEndurance;
 
-	public bool halfEndurancePlus;
 
-	public bool halfEndurancePlus2;
 
-	public bool chargingForward;
 
-	public bool bouncy;
 
-	public bool setupStats;
 
-	public bool justSpawned;
 
-	public bool justSpawnedFourPlayer;
 
-	public bool justSpawnedMult;
 
-	public int myAIOffsetGroup;
 
-	public float justKnocked;
 
 	public Vector3 mostRecentLandPos = Vector3.zero;
 
@@ -1828,51 +1426,31 @@ public partial class Agent : PlayfieldObject
 
 	public Vector2 curWallDestroyVelocity = Vector2.zero;
 
-	public bool isDummy;
 
-	public bool previousActiveState;
 
 	public Vector2 curRightAngle = Vector2.zero;
 
 	public Vector2 curPosLateUpdate = Vector2.zero;
 
-	public bool zombieWhenDead;
 
-	public bool nearWater;
 
-	public bool agentHealthBarIsActive;
 
-	public bool notMovedSinceLastAIUpdate;
 
-	public bool deadFiveSeconds;
 
-	public bool loud;
 
-	public bool needsCurAngle;
 
-	public bool gangLeader;
 
-	public bool hasMugged;
 
-	public bool arenaBattler;
 
-	public bool arenaBattleStarted;
 
-	public bool arenaFighting;
 
-	public bool sitAndListenToJoke;
 
-	public bool guardingSomething;
 
-	public bool didStartReal;
 
-	public bool wanderRepath;
 
 	public Vector2 curPosition = Vector2.zero;
 
-	public float curPosX;
 
-	public float curPosY;
 
 	public Vector2 previousPosition = Vector2.zero;
 
@@ -1884,17 +1462,11 @@ public partial class Agent : PlayfieldObject
 
 	public Vector3 jumpEuler = Vector3.zero;
 
-	public float jumpSpeed;
 
-	public bool justLanded;
 
-	public bool justLandedFrame;
 
-	public float curAngle;
 
-	public float previousAngle;
 
-	public float previousPreviousAngle;
 
 	public string deathMethod = string.Empty;
 
@@ -1904,95 +1476,53 @@ public partial class Agent : PlayfieldObject
 
 	public string deathKiller = string.Empty;
 
-	[HideInInspector]
-	public Agent assignedEventTrigger;
 
-	[HideInInspector]
-	public Agent assignedEventTrigger2;
 
-	[HideInInspector]
-	public GameObject assignedObjectReal;
 
 	public Vector3 knockBackFrom = Vector3.zero;
 
-	private List<string> freedAgents = new List<string>();
 
-	public List<string> tattledOnAgents = new List<string>();
 
-	public List<Agent> sawBiteList = new List<Agent>();
 
-	public int lastDamageVal;
 
 	public float cantShowHealthBar = 1f;
 
-	[HideInInspector]
-	public CapsuleCollider swimWater;
 
-	public int swimWaterID;
 
-	public float oozeTime;
 
-	public float timeInWater;
 
-	public Pack curArsonTarget;
 
-	public List<Pack> arsonTargets = new List<Pack>();
 
-	public int pathing;
 
-	public bool turning;
 
-	public Interactable curQuest;
 
-	public Interactable questGiverQuest;
 
-	public Interactable questEnderQuest;
 
-	public Interactable killForQuest;
 
-	public Interactable rescueForQuest;
 
 	public string agentFamily = string.Empty;
 
-	public List<string> Desires = new List<string>();
 
-	public List<string> Jobs = new List<string>();
 
-	public List<string> interests = new List<string>();
 
-	public List<string> patrolPointInterests = new List<string>();
 
-	public List<int> dangerRels = new List<int>();
 
-	public List<string> dangers = new List<string>();
 
-	public List<string> dangersAvoid = new List<string>();
 
-	public List<string> categories = new List<string>();
 
-	public List<int> nearbyChunks = new List<int>();
 
-	public int startingAngle;
 
 	public string defaultGoal = string.Empty;
 
 	public goalType defaultGoalCode = goalType.None;
 
-	public Noise mostRecentNoise;
 
-	public CleaningFocus mostRecentCleaningFocus;
 
-	public int AISpeedOffset;
 
-	public int hue;
 
-	public int enduranceStatDefault;
 
-	public int strengthStatDefault;
 
-	public int speedStatDefault;
 
-	public int accuracyStatDefault;
 
 	public List<string> myDialogueList = new List<string>();
 
