@@ -8,6 +8,226 @@ using UnityEngine.UI;
 
 public partial class MainGUI : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
+	public GameController gc;
+
+	public Agent agent;
+
+	public MenuGUI menuGUI;
+
+	public InvInterface invInterface;
+
+	public QuestNotification questNotification;
+
+	public ProTip proTip;
+
+	public GameObject inventory;
+
+	public GameObject invContent;
+
+	public GameObject toolbar;
+
+	public Transform panelEdgesK;
+
+	public GameObject characterSheet;
+
+	public CharacterSheet characterSheetScript;
+
+	public GameObject questSheet;
+
+	public QuestSheet questSheetScript;
+
+	public GameObject statsScreen;
+
+	public StatsScreen statsScreenScript;
+
+	public GameObject bigImage;
+
+	public BigImage bigImageScript;
+
+	public GameObject setSeed;
+
+	public SetSeed setSeedScript;
+
+	public GameObject bigMessage;
+
+	public BigMessage bigMessageScript;
+
+	public GameObject creditsList;
+
+	public GameObject arcadeGUI;
+
+	public ArcadeGUI arcadeGUIScript;
+
+	public GameObject characterSelect;
+
+	public CharacterSelect characterSelectScript;
+
+	public GameObject scrollingMenu;
+
+	public ScrollingMenu scrollingMenuScript;
+
+	public GameObject scrollingMenuPersonal;
+
+	public ScrollingMenu scrollingMenuPersonalScript;
+
+	public GameObject characterCreation;
+
+	public CharacterCreation characterCreationScript;
+
+	public GameObject dialogueBox;
+
+	public DialogueBox dialogueBoxScript;
+
+	public GameObject fader;
+
+	public GameObject fader2;
+
+	public GameObject curtains;
+
+	public GameObject skipCutscene;
+
+	public GameObject controlMapper;
+
+	public Transform controlMapperCanvas;
+
+	public GameObject controlMapper2;
+
+	public Transform controlMapper2Canvas;
+
+	public Selectable curSelected;
+
+	public Selectable previousCurSelectedCharSelect;
+
+	public Selectable lastSelectedSlot;
+
+	public Selectable lastSelectedPlayerSlot;
+
+	public Selectable lastSelectedPlayerSlotChest;
+
+	public Selectable lastSelectedChestSlot;
+
+	public int curSelectedChild;
+
+	public GameObject lastUseObject;
+
+	public InvItem targetItem;
+
+	public PlayfieldObject targetObject;
+
+	public List<InvSlot> AllSlots = new List<InvSlot>();
+
+	public PointerEventData PED;
+
+	public List<RaycastResult> HITS = new List<RaycastResult>();
+
+	public bool uiAnims;
+
+	public float interfaceFadeSpeed = 10f;
+
+	public bool interfaceAnimPlaying;
+
+	public int interfaceAnimsPlaying;
+
+	public bool fourPlayerNoToolbar;
+
+	public bool startedMainGUICoroutines;
+
+	public bool showingInterface;
+
+	public bool showingTarget;
+
+	public bool dontHideTarget;
+
+	public bool overInterface;
+
+	public bool overNonClickableGUI;
+
+	public bool preventClicks;
+
+	public bool noInterfaceControl;
+
+	public bool noInterfaceControlExternal;
+
+	public bool noGameplayControl;
+
+	public bool alreadyPressing;
+
+	public bool alreadyPressing2;
+
+	public bool closingMenu;
+
+	public bool doingInitialCharacterSelect;
+
+	public bool justOpenedUseOn;
+
+	public bool justOpenedClosedMenuMult;
+
+	public bool openedInventory;
+
+	public bool openedCharacterSheet;
+
+	public bool openedQuestSheet;
+
+	public bool openedStatsScreen;
+
+	public bool openedItemButtons;
+
+	public bool openedBigImage;
+
+	public bool openedSetSeed;
+
+	public bool openedBigMessage;
+
+	public bool openedCreditsList;
+
+	public bool openedArcadeGUI;
+
+	public bool openedCharacterSelect;
+
+	public bool openedScrollingMenu;
+
+	public bool openedScrollingMenuPersonal;
+
+	public bool openedScrollingMenuPersonalSlow;
+
+	public bool openedCharacterCreation;
+
+	public bool openedDialogueBox;
+
+	public bool openedMinimap;
+
+	public bool openedOperatingBar;
+
+	public bool openedExtraInfo;
+
+	public bool justClosedInventory;
+
+	public bool justClosedCharacterSheet;
+
+	public bool justClosedQuestSheet;
+
+	public bool justClosedItemButtons;
+
+	public bool justClosedBigImage;
+
+	public bool justClosedSetSeed;
+
+	public bool justClosedBigMessage;
+
+	public bool justClosedArcadeGUI;
+
+	public bool justClosedCharacterSelect;
+
+	public bool justClosedScrollingMenu;
+
+	public bool justClosedScrollingMenuPersonal;
+
+	public bool justClosedCharacterCreation;
+
+	public bool justClosedDialogueBox;
+
+	public bool justClosedMinimap;
+
 	public void RealStart()
 	{
 		if (this.agent == null)
@@ -771,5 +991,356 @@ public partial class MainGUI : MonoBehaviour, IPointerEnterHandler, IPointerExit
 			this.HideToolbarAndOtherInfo();
 		}
 		base.StartCoroutine(this.ShowInterfaceAnim("CharacterSheet"));
+	}
+
+	private void Awake()
+	{
+		this.gc = GameController.gameController;
+		this.PED = new PointerEventData(EventSystem.current);
+	}
+
+	public void HideCharacterSheet()
+	{
+		if (this.openedCharacterSheet && !this.gc.audioHandler.soundsPlayingRecently.Contains("ShowInterface"))
+		{
+			this.gc.audioHandler.Play(this.agent, "HideInterface");
+		}
+		this.openedCharacterSheet = false;
+		if (!this.justClosedCharacterSheet)
+		{
+			this.justClosedCharacterSheet = true;
+			base.StartCoroutine(this.HideInterfaceAnim("CharacterSheet"));
+		}
+		if (this.gc.fourPlayerMode && !this.questNotification.gameIsOver)
+		{
+			this.ShowToolbarAndOtherInfo();
+		}
+	}
+
+	public void ShowQuestSheet(Agent otherAgent)
+	{
+		this.gc.audioHandler.Play(this.agent, "ShowInterface");
+		this.HideEverything();
+		this.agent.worldSpaceGUI.HideEverything();
+		this.questSheetScript.otherAgent = otherAgent;
+		this.questSheetScript.openedByPlayer = this.agent;
+		this.questSheetScript.lastOpenedByPlayer = this.agent;
+		for (int i = 0; i < this.questSheetScript.questSlot.Length; i++)
+		{
+			this.questSheetScript.questSlot[i].UpdateQuest();
+		}
+		this.openedQuestSheet = true;
+		base.StartCoroutine(this.ShowInterfaceAnim("QuestSheet"));
+		this.HideExtraInfoAndMinimap();
+	}
+
+	public void HideQuestSheet()
+	{
+		if (this.openedQuestSheet && !this.gc.audioHandler.soundsPlayingRecently.Contains("ShowInterface"))
+		{
+			this.gc.audioHandler.Play(this.agent, "HideInterface");
+		}
+		this.openedQuestSheet = false;
+		this.questSheetScript.otherAgent = null;
+		this.questSheetScript.openedByPlayer = null;
+		if (!this.justClosedQuestSheet)
+		{
+			this.justClosedQuestSheet = true;
+			base.StartCoroutine(this.HideInterfaceAnim("QuestSheet"));
+		}
+	}
+
+	public void ShowStatsScreen()
+	{
+		this.HideEverything();
+		this.agent.worldSpaceGUI.HideEverything();
+		this.HideExtraInfoAndMinimap();
+		this.statsScreenScript.agent = this.agent;
+		this.statsScreenScript.ShowStatsScreen();
+		this.openedStatsScreen = true;
+		base.StartCoroutine(this.ShowInterfaceAnim("StatsScreen"));
+	}
+
+	public IEnumerator ShowStatsScreenDelayed()
+	{
+		yield return new WaitForSeconds(1f);
+		this.ShowStatsScreen();
+		yield break;
+	}
+
+	public void HideStatsScreen()
+	{
+		this.openedStatsScreen = false;
+		this.statsScreenScript.statsOpen = false;
+		base.StartCoroutine(this.HideInterfaceAnim("StatsScreen"));
+	}
+
+	public void ShowBigImage(string myText, string imageName, string special, PlayfieldObject otherObject)
+	{
+		this.gc.audioHandler.Play(this.agent, "ShowInterface");
+		this.HideEverything();
+		this.bigImageScript.otherObject = otherObject;
+		this.bigImageScript.myText.text = myText;
+		if (imageName != null && imageName != string.Empty)
+		{
+			this.bigImageScript.myImage.sprite = this.gc.gameResources.itemDic[imageName];
+			this.bigImageScript.myImage.enabled = true;
+		}
+		else
+		{
+			this.bigImageScript.myImage.enabled = false;
+		}
+		this.openedBigImage = true;
+		base.StartCoroutine(this.ShowInterfaceAnim("BigImage"));
+	}
+
+	public void HideBigImage()
+	{
+		if (this.openedBigImage && !this.gc.audioHandler.soundsPlayingRecently.Contains("ShowInterface"))
+		{
+			this.gc.audioHandler.Play(this.agent, "HideInterface");
+		}
+		this.openedBigImage = false;
+		if (!this.justClosedBigImage)
+		{
+			this.justClosedBigImage = true;
+			base.StartCoroutine(this.HideInterfaceAnim("BigImage"));
+		}
+		if (this.bigImageScript.otherObject != null)
+		{
+			try
+			{
+				this.bigImageScript.otherObject.StopInteraction();
+				this.bigImageScript.otherObject = null;
+			}
+			catch
+			{
+			}
+		}
+	}
+
+	public void ShowBigMessage(string myText, string imageName, string special, PlayfieldObject otherObject)
+	{
+		this.gc.audioHandler.Play(this.agent, "ShowInterface");
+		this.HideEverything();
+		this.bigMessageScript.otherObject = otherObject;
+		this.bigMessageScript.myText.text = myText;
+		if (imageName != null && imageName != string.Empty)
+		{
+			this.bigMessageScript.myImage.sprite = this.gc.gameResources.itemDic[imageName];
+			this.bigMessageScript.myImage.enabled = true;
+		}
+		else
+		{
+			this.bigMessageScript.myImage.enabled = false;
+		}
+		this.openedBigMessage = true;
+		base.StartCoroutine(this.ShowInterfaceAnim("BigMessage"));
+	}
+
+	public void HideBigMessage()
+	{
+		if (this.openedBigMessage && !this.gc.audioHandler.soundsPlayingRecently.Contains("ShowInterface"))
+		{
+			this.gc.audioHandler.Play(this.agent, "HideInterface");
+		}
+		this.openedBigMessage = false;
+		if (!this.justClosedBigMessage)
+		{
+			this.justClosedBigMessage = true;
+			base.StartCoroutine(this.HideInterfaceAnim("BigMessage"));
+		}
+		if (this.bigMessageScript.otherObject != null)
+		{
+			try
+			{
+				this.bigMessageScript.otherObject.StopInteraction();
+				this.bigMessageScript.otherObject = null;
+			}
+			catch
+			{
+			}
+		}
+	}
+
+	public void HideSetSeed()
+	{
+		this.openedSetSeed = false;
+		if (!this.justClosedSetSeed)
+		{
+			this.justClosedSetSeed = true;
+			base.StartCoroutine(this.HideInterfaceAnim("SetSeed"));
+		}
+	}
+
+	public void ShowCreditsList()
+	{
+		this.HideEverything();
+		this.openedCreditsList = true;
+		base.StartCoroutine(this.ShowInterfaceAnim("CreditsList"));
+	}
+
+	public void HideCreditsList()
+	{
+		this.openedCreditsList = false;
+		base.StartCoroutine(this.HideInterfaceAnim("CreditsList"));
+	}
+
+	public void HideArcadeGUI()
+	{
+		this.openedArcadeGUI = false;
+		if (!this.justClosedArcadeGUI)
+		{
+			this.justClosedArcadeGUI = true;
+			base.StartCoroutine(this.HideInterfaceAnim("ArcadeGUI"));
+		}
+	}
+
+	public void ShowCharacterSelect()
+	{
+		this.gc.audioHandler.Play(this.agent, "ShowInterface");
+		this.HideEverything();
+		this.HideLocalCoopStuff();
+		if (this.gc.levelType != "HomeBase")
+		{
+			this.gc.nonClickableGUI.gameObject.SetActive(false);
+			if (this.gc.coopMode || this.gc.fourPlayerMode)
+			{
+				this.gc.nonClickableGUI2.gameObject.SetActive(false);
+				if (this.gc.fourPlayerMode)
+				{
+					this.gc.nonClickableGUI3.gameObject.SetActive(false);
+					if (!this.gc.sessionDataBig.threePlayer)
+					{
+						this.gc.nonClickableGUI4.gameObject.SetActive(false);
+					}
+				}
+			}
+		}
+		else
+		{
+			this.gc.nuggetDisplay.gameObject.SetActive(false);
+		}
+		this.openedCharacterSelect = true;
+		this.gc.mainGUI.openedCharacterSelect = true;
+		if (this.gc.coopMode || this.gc.fourPlayerMode)
+		{
+			this.gc.mainGUI2.openedCharacterSelect = true;
+			if (this.gc.fourPlayerMode)
+			{
+				this.gc.mainGUI3.openedCharacterSelect = true;
+				this.gc.mainGUI4.openedCharacterSelect = true;
+			}
+		}
+		this.curSelectedChild = 0;
+		base.StartCoroutine(this.ShowInterfaceAnim("CharacterSelect"));
+		this.characterSelectScript.SelectInitialAgent();
+		this.HideExtraInfoAndMinimap();
+	}
+
+	public void HeldExtraInfo()
+	{
+		if (!this.openedExtraInfo && !this.showingInterface && this.gc.loadComplete)
+		{
+			this.openedExtraInfo = true;
+			if (!this.openedMinimap)
+			{
+				this.openedMinimap = true;
+				base.StartCoroutine(this.ShowInterfaceAnim("Minimap"));
+			}
+		}
+	}
+
+	public void ReleasedExtraInfo()
+	{
+		this.openedExtraInfo = false;
+		this.HideMinimap(true);
+	}
+
+	public void HideExtraInfoAndMinimap()
+	{
+		this.openedExtraInfo = false;
+		this.HideMinimap(true);
+	}
+
+	public void HideMinimap(bool keepIfAlwaysOn)
+	{
+		if (keepIfAlwaysOn && this.gc.sessionDataBig.minimapSetting == "AlwaysOn")
+		{
+			return;
+		}
+		if (this.openedMinimap)
+		{
+			this.openedMinimap = false;
+			if (!this.justClosedMinimap)
+			{
+				this.justClosedMinimap = true;
+				base.StartCoroutine(this.HideInterfaceAnim("Minimap"));
+			}
+		}
+	}
+
+	public IEnumerator ReturnFromTimescaleZero()
+	{
+		yield return null;
+		if (this.CanSpeedUpAfterScrollingMenu())
+		{
+			this.gc.mainTimeScale = this.gc.selectedTimeScale;
+			this.gc.SetTimeScale();
+		}
+		yield break;
+	}
+
+	public void RemoveQuestNotificationEndGame()
+	{
+		if (this.questNotification.gameIsOver)
+		{
+			this.questNotification.gameObject.SetActive(false);
+		}
+	}
+
+	public void ReturnQuestNotificationEndGame()
+	{
+		if (this.questNotification.gameIsOver)
+		{
+			this.questNotification.gameObject.SetActive(true);
+		}
+	}
+
+	public void DisableAllInput()
+	{
+		this.noInterfaceControl = true;
+		this.noGameplayControl = true;
+	}
+
+	public bool dPadDir(string myDir)
+	{
+		return this.gc.playerControl.analogNEWSDir[this.agent.isPlayer - 1] == myDir;
+	}
+
+	public Selectable findSelectable(string myDir)
+	{
+		Selectable selectable = null;
+		if (myDir == "N")
+		{
+			selectable = this.curSelected.FindSelectableOnUp();
+		}
+		else if (myDir == "S")
+		{
+			selectable = this.curSelected.FindSelectableOnDown();
+		}
+		else if (myDir == "E")
+		{
+			selectable = this.curSelected.FindSelectableOnRight();
+		}
+		else if (myDir == "W")
+		{
+			selectable = this.curSelected.FindSelectableOnLeft();
+		}
+		if (selectable == null)
+		{
+			selectable = this.curSelected;
+		}
+		return selectable;
 	}
 }

@@ -479,7 +479,7 @@ public partial class MainGUI : MonoBehaviour, IPointerEnterHandler, IPointerExit
 		this.justOpenedUseOn = false;
 	}
 
-	private IEnumerator CloseMenu()
+	public IEnumerator ClosingMenu()
 	{
 		this.closingMenu = true;
 		yield return new WaitForSeconds(0.1f);
