@@ -1,0 +1,6 @@
+[System.Serializable]
+public class SyringeReference
+{
+	public string myColor;
+	public string myEffect;
+}
