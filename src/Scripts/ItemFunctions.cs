@@ -1013,7 +1013,7 @@ public class ItemFunctions {
                 Vector3 position = agent.agentHelperTr.transform.position;
                 TileData targetTile = gc.tileInfo.GetTileData(agent.agentHelperTr.transform.position);
                 if (!gc.tileInfo.IsOverlapping(position, "Anything") && 
-                    (TileMaterial)targetTile.wallMaterial == TileMaterial.None)
+                    targetTile.wallMaterial == wallMaterialType.None)
                 {
                     agent.SpawnParticleEffect("Spawn", agent.tr.position);
                     agent.Teleport(new Vector3(position.x, position.y, agent.tr.position.z), false, true);

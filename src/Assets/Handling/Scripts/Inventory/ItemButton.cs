@@ -1,0 +1,6 @@
+public class ItemButton
+{
+	public string buttonName;
+
+	public int slotNum;
+}
