@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using UnityEngine.Networking;
 
 public class QuestMarker : MonoBehaviour
 {
@@ -10,7 +11,7 @@ public class QuestMarker : MonoBehaviour
 
 	public PlayfieldObject myObject;
 
-	public int myObjectIDSaved;
+	public NetworkInstanceId myObjectIDSaved;
 
 	public string markerType;
 
