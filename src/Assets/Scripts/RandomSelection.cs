@@ -157,7 +157,7 @@ public class RandomSelection : MonoBehaviour {
 		return rOutput;
 	}
 
-	public RandomList CreateRandomList (string rName, string rCategory, string rObjectType)
+	public RandomList CreateRandomList (string rName, string rCategory, string rObjectType = "")
 	{
 		RandomList myRandomList = new RandomList();
 		RandomList myRandomListStatic = new RandomList();
