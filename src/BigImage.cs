@@ -12,6 +12,13 @@ public partial class BigImage : MonoBehaviour
 	public Agent agent;
 	private Image backgroundImage;
 	private Image panelEdges;
+	private Vector2 backgroundImageSize;
+	private Vector2 panelEdgesSize;
+	private Vector3 backgroundImagePos;
+	private Vector3 textPos;
+	private Vector2 textPivot;
+	private Vector3 panelEdgesPos;
+	private Vector3 originalPos;
 
 
 

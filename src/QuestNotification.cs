@@ -85,6 +85,30 @@ public partial class QuestNotification : MonoBehaviour
 
 	public int addTimeForNotifications;
 
+	private Vector3 myTextPosition;
+
+	private Vector3 myText2Position;
+
+	private Vector3 itemImagePosition;
+
+	private Vector3 itemCountTextPosition;
+
+	private Vector3 rewardTextPosition;
+
+	private Vector3 rewardItemTextPosition;
+
+	private Vector3 rewardPlayerIdentifierPosition;
+
+	private Vector3 extraTextPosition;
+
+	private Vector3 extraTextGamepad1Position;
+
+	private Vector3 extraTextGamepad2Position;
+
+	private Vector3 extraTextGamepadImage1Position;
+
+	private Vector3 extraTextGamepadImage2Position;
+
 	private bool fadingOut;
 
 	private void Awake()

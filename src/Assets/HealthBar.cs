@@ -70,6 +70,12 @@ public partial class HealthBar : MonoBehaviour
 
 	private string healthName;
 
+	private Vector3 myLocalScale;
+
+	private Color healthBarStaticColor;
+
+	private Color healthBarDynamic2Color;
+
 	private void Awake()
 	{
 		gc = GameController.gameController;

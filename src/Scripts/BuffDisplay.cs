@@ -28,6 +28,8 @@ public partial class BuffDisplay : MonoBehaviour
 
     bool realStarted = false;
 
+    Vector3 originalPos;
+
     void Awake(){
         gc = GameController.gameController;
 

@@ -40,6 +40,17 @@ public partial class CharacterSheet : MonoBehaviour, IScrollHandler
 
 	GameObject myStatsScreen;
 
+	Vector2 backgroundImageSize;
+	Vector2 panelEdgesSize;
+	Vector2 rectTransformSize;
+	Vector3 rectTransformPosition;
+	Vector3 textPosition;
+	Vector3 transRefPosition;
+	Vector2 transRefSize;
+	Vector3 backgroundImagePosition;
+	Vector3 panelEdgesPosition;
+	Vector3 instructionTextPosition;
+
 	void Awake()
 	{
 		canvas = GetComponent<Canvas>();

@@ -20,6 +20,8 @@ public partial class SkillBar : MonoBehaviour
     public Image skillBarStaticImage;
     public GameObject skillBarDynamic;
     public Image skillBarDynamicImage;
+    private Color skillBarStaticColor;
+    private Color skillBarDynamicColor;
     public GameObject skillBarDynamic2;
     public Image skillBarDynamic2Image;
 

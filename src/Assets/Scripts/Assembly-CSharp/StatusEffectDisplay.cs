@@ -22,6 +22,9 @@ public partial class StatusEffectDisplay : MonoBehaviour
     public float pieceYPosition;
     public float pieceYSeparation;
     private bool realStarted;
+    private Vector3 realOriginalPosition;
+    private Vector3 originalPosition;
+    private Vector3 modPosition;
 
     public List<StatusEffectDisplayPiece> textPieces = new List<StatusEffectDisplayPiece>();
 

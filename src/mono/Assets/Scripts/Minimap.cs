@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 
@@ -33,6 +34,23 @@ public partial class Minimap : MonoBehaviour
 
     public Canvas canvas;
     public CanvasGroup canvasGroup;
+
+    private Color waterColor;
+    private Color windowColor;
+    private Color blackColor;
+    private Color grayColor;
+    private Vector3 originalPosition;
+
+    public Camera myCamera;
+    public AlertToggle alertToggle;
+    public Color beigeColor;
+    public List<QuestLocation> questLocationScripts = new List<QuestLocation>();
+    public bool onCenter;
+    public bool hovering;
+    public float moveSpeed;
+    public float manualZoom;
+    public float initialManualZoom = 10f;
+    public Vector3 posTarget;
 
     void Awake()
     {
