@@ -13,6 +13,7 @@ public partial class Tutorial : MonoBehaviour
     public Agent shopkeeperAgent;
     public Agent tutorialAgent2;
     public float timeCheck;
+    public Vector3 agentInitialPosition;
     public int tutorialPeopleKilled;
     public bool noTeleport;
     private bool firstDoorDestroyed;
