@@ -1,3 +1,5 @@
+global using static TileData;
+global using static TileInfo;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
@@ -234,4 +236,155 @@ public class PatrolPointInterest {
     public PatrolPoint patrolPoint;
     public float interestValue;
     public float interestValueMax;
+}
+
+public enum relStatus {
+    Neutral,
+    Aligned,
+    Loyal,
+    Friendly,
+    Annoyed,
+    Hostile,
+    Submissive,
+    Null
+}
+
+public enum goalType {
+    None,
+    Battle,
+    Bite,
+    Cannibalize,
+    Cinematic,
+    CommitArson,
+    CuriousObject,
+    Dance,
+    DoJob,
+    DoNothing,
+    FindFire,
+    Flee,
+    FleeDanger,
+    Follow,
+    GetElectionResults,
+    GoGet,
+    Guard,
+    Hide,
+    IceSkate,
+    Idle,
+    InitialGoal,
+    Interact,
+    Investigate,
+    Joke,
+    ListenToJokeNPC,
+    NoiseReact,
+    Patrol,
+    RobotClean,
+    RobotFollow,
+    Sit,
+    Sleep,
+    Steal,
+    Swim,
+    Tattle,
+    WaitForDangerEnd,
+    WalkToExit,
+    Wander,
+    WanderFar,
+    WanderInOwnedProperty
+}
+
+public enum goalStatus {
+    Inactive,
+    Active,
+    Completed,
+    Failed
+}
+
+public enum bulletStatus {
+    None,
+    Normal,
+    Dart,
+    Fire,
+    FireExtinguisher,
+    Fireball,
+    FreezeRay,
+    GhostBlaster,
+    LeafBlower,
+    ResearchGun,
+    Rocket,
+    Shotgun,
+    Shrink,
+    Taser,
+    Tranquilizer,
+    Water,
+    Water2,
+    WaterPistol,
+    ZombieSpit
+}
+
+public enum weaponType {
+    WeaponMelee,
+    WeaponProjectile,
+    WeaponThrown
+}
+
+public enum buttonType {
+    Attack,
+    Cancel,
+    Interact,
+    Inventory,
+    Quests,
+    SpecialAbility,
+    Stats,
+    UseHealth
+}
+
+public enum dangerStatus {
+    None,
+    Minor,
+    ReallyMinor,
+    MajorMinor,
+    Major,
+    BadMusic1,
+    BadMusic2,
+    ConveyorBelt,
+    Fire,
+    FireSpewer,
+    Gas,
+    Hole,
+    Prison,
+    SawBlade,
+    Stop,
+    Targeted,
+    Tracks,
+    Water
+}
+
+public enum dangerSizeType {
+    None,
+    Normal,
+    Medium,
+    Large,
+    Huge,
+    Varied,
+    ChunkSize,
+    ChunkSizePlus,
+    ConveyorBeltSize,
+    HoleSize,
+    AnnoyedAgent,
+    Spooked
+}
+
+public enum wallSideType {
+    None,
+    Front,
+    Top,
+    Bars,
+    Window
+}
+
+public enum questStatusType {
+    NotAccepted,
+    Accepted,
+    Done,
+    Completed,
+    Failed
 }

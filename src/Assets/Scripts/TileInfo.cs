@@ -656,4 +656,10 @@ public partial class TileInfo : MonoBehaviour
     }
 
 
+    public enum tileExistType {
+        None,
+        SameType,
+        Shadow,
+        ShadowOtherWall
+    }
 }
