@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InputHandler : MonoBehaviour
+{
+	public void ResetInputsAll()
+	{
+		Input.ResetInputAxes();
+	}
+}

@@ -1,0 +1,37 @@
+// Stand-in for the game's bridge to Twitch chat voting: not available here, so no votes come in.
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TwitchFunctions : MonoBehaviour
+{
+	public GameObject twitchVote;
+	public Text twitchVoteText;
+	public int[] voteCount = new int[20];
+	public bool justStartedNewVote;
+
+	public void SignIn(string userName, string channelName, string oAuth)
+	{
+	}
+
+	public void NewVote(int numButtons)
+	{
+		voteCount = new int[20];
+	}
+
+	public void CreateVoteText(string voteString)
+	{
+	}
+
+	public int TallyVote(int playerNum)
+	{
+		return -1;
+	}
+
+	public void ShowWinner(string winnerName, string winnerType, int playerNum)
+	{
+	}
+
+	public void PostMessage(string message)
+	{
+	}
+}
