@@ -373,18 +373,18 @@ public class GameController : MonoBehaviour
 		audioHandler = GameObject.Find("AudioHandler").GetComponent<AudioHandler>();
 		musicPlayer = audioHandler.GetComponent<AudioSource>();
 		sessionDataBig = GameObject.Find("SessionDataBig").GetComponent<SessionDataBig>();
-		sessionData = sessionDataBig.GetComponent<SessionData>();
+		sessionData = FindObjectOfType<SessionData>();
 		networkManagerExtra = GameObject.Find("NetworkManager").GetComponent<NetworkManagerExtra>();
 		chunkLoadBasic = GameObject.Find("ChunkLoadBasic").GetComponent<ChunkLoadBasic>();
-		nameDB = GetComponent<NameDB>();
-		AgentNames = GetComponent<Google2u.AgentNameDB>();
-		ItemNames = GetComponent<Google2u.ItemNameDB>();
-		ObjectNames = GetComponent<Google2u.ObjectNameDB>();
-		StatusEffectNames = GetComponent<Google2u.StatusEffectNameDB>();
-		InterfaceNames = GetComponent<Google2u.InterfaceNameDB>();
-		DialogueNames = GetComponent<Google2u.DialogueNameDB>();
-		DescriptionNames = GetComponent<Google2u.DescriptionNameDB>();
-		UnlockNames = GetComponent<Google2u.UnlockNameDB>();
+		nameDB = FindObjectOfType<NameDB>();
+		AgentNames = FindObjectOfType<Google2u.AgentNameDB>();
+		ItemNames = FindObjectOfType<Google2u.ItemNameDB>();
+		ObjectNames = FindObjectOfType<Google2u.ObjectNameDB>();
+		StatusEffectNames = FindObjectOfType<Google2u.StatusEffectNameDB>();
+		InterfaceNames = FindObjectOfType<Google2u.InterfaceNameDB>();
+		DialogueNames = FindObjectOfType<Google2u.DialogueNameDB>();
+		DescriptionNames = FindObjectOfType<Google2u.DescriptionNameDB>();
+		UnlockNames = FindObjectOfType<Google2u.UnlockNameDB>();
 		spawnerMain = FindObjectOfType<SpawnerMain>();
 		poolsScene = FindObjectOfType<PoolsScene>();
 		levelTransition = FindObjectOfType<LevelTransition>();
@@ -481,7 +481,8 @@ public class GameController : MonoBehaviour
 		minimapImage = minimap.GetComponent<Image>();
 		sessionDataBig.RealAwake();
 		sessionData.RealAwake();
-		dataFolder = Application.persistentDataPath;
+		sessionDataBig = SessionDataBig.sessionDataBig;
+		sessionData = SessionData.sessionData;
 	}
 
 	private void Start()
@@ -525,16 +526,28 @@ public class GameController : MonoBehaviour
 				cameraScriptS4.RealAwake();
 			}
 		}
-		foreach (Agent agent in playerAgentList)
+		MainGUI[] mainGUIs = { mainGUI, mainGUI2, mainGUI3, mainGUI4 };
+		NonClickableGUI[] nonClickableGUIs = { nonClickableGUI, nonClickableGUI2, nonClickableGUI3, nonClickableGUI4 };
+		for (int i = 0; i < NumLocalPlayers(); i++)
 		{
-			if (agent.localPlayer)
-			{
-				agent.mainGUI.invInterface.RealAwake();
-				agent.mainGUI.GetComponentInChildren<HealthBar>(true).RealAwake();
-				agent.mainGUI.GetComponentInChildren<SkillBar>(true).RealAwake();
-			}
+			mainGUIs[i].GetComponentInChildren<InvInterface>(true).RealAwake();
+			nonClickableGUIs[i].GetComponentInChildren<HealthBar>(true).RealAwake();
+			nonClickableGUIs[i].GetComponentInChildren<SkillBar>(true).RealAwake();
 		}
 		awakenedObjects = true;
+	}
+
+	private int NumLocalPlayers()
+	{
+		if (fourPlayerMode)
+		{
+			return 4;
+		}
+		if (coopMode)
+		{
+			return 2;
+		}
+		return 1;
 	}
 
 	public void CreateMainPlayerAgent()
@@ -544,15 +557,7 @@ public class GameController : MonoBehaviour
 		{
 			spawnPosition = new Vector3(startingPoint.tr.position.x, startingPoint.tr.position.y + 1.28f, 0f);
 		}
-		int numPlayers = 1;
-		if (coopMode)
-		{
-			numPlayers = 2;
-		}
-		if (fourPlayerMode)
-		{
-			numPlayers = 4;
-		}
+		int numPlayers = NumLocalPlayers();
 		string[] newCharacters = { sessionDataBig.newCharacter, sessionDataBig.newCharacter2, sessionDataBig.newCharacter3, sessionDataBig.newCharacter4 };
 		for (int i = 1; i <= numPlayers; i++)
 		{
@@ -637,25 +642,23 @@ public class GameController : MonoBehaviour
 			}
 		}
 		playerControl.RealStart();
-		foreach (Agent agent in playerAgentList)
+		MainGUI[] mainGUIs = { mainGUI, mainGUI2, mainGUI3, mainGUI4 };
+		NonClickableGUI[] nonClickableGUIs = { nonClickableGUI, nonClickableGUI2, nonClickableGUI3, nonClickableGUI4 };
+		for (int i = 0; i < NumLocalPlayers(); i++)
 		{
-			if (agent.localPlayer)
+			mainGUIs[i].RealStart();
+			mainGUIs[i].GetComponentInChildren<CharacterSheet>(true).RealStart();
+			mainGUIs[i].GetComponentInChildren<BigImage>(true).RealStart();
+			mainGUIs[i].GetComponentInChildren<BigMessage>(true).RealStart();
+			mainGUIs[i].GetComponentInChildren<SetSeed>(true).RealStart();
+			if (fourPlayerMode)
 			{
-				MainGUI myMainGUI = agent.mainGUI;
-				myMainGUI.RealStart();
-				myMainGUI.GetComponentInChildren<HealthBar>(true).RealStart();
-				myMainGUI.GetComponentInChildren<SkillBar>(true).RealStart();
-				myMainGUI.GetComponentInChildren<CharacterSheet>(true).RealStart();
-				myMainGUI.GetComponentInChildren<StatusEffectDisplay>(true).RealStart();
-				myMainGUI.GetComponentInChildren<BuffDisplay>(true).RealStart();
-				myMainGUI.GetComponentInChildren<BigImage>(true).RealStart();
-				myMainGUI.GetComponentInChildren<BigMessage>(true).RealStart();
-				myMainGUI.GetComponentInChildren<SetSeed>(true).RealStart();
-				if (fourPlayerMode)
-				{
-					myMainGUI.GetComponentInChildren<ArcadeGUI>(true).RealStart();
-				}
+				mainGUIs[i].GetComponentInChildren<ArcadeGUI>(true).RealStart();
 			}
+			nonClickableGUIs[i].GetComponentInChildren<HealthBar>(true).RealStart();
+			nonClickableGUIs[i].GetComponentInChildren<SkillBar>(true).RealStart();
+			nonClickableGUIs[i].GetComponentInChildren<StatusEffectDisplay>(true).RealStart();
+			nonClickableGUIs[i].GetComponentInChildren<BuffDisplay>(true).RealStart();
 		}
 		foreach (NuggetSlot nuggetSlot in FindObjectsOfType<NuggetSlot>())
 		{
