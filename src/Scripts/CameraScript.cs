@@ -77,6 +77,8 @@ public partial class CameraScript : MonoBehaviour
 	public Vector3 originalBuffDisplayPos2 = Vector3.zero;
 	public Vector3 originalBuffDisplayPos3 = Vector3.zero;
 	public Vector3 originalBuffDisplayPos4 = Vector3.zero;
+	public Vector3 targetHelperItemPos;
+	public Vector3 curPosition;
 
 	// Token: 0x06000162 RID: 354 RVA: 0x0000CD61 File Offset: 0x0000B161
 	private void Awake()

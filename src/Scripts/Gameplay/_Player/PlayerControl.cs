@@ -1645,6 +1645,11 @@ public class PlayerControl : MonoBehaviour
         }
     }
 
+    public void SetCantPressGameplayButtons(string myType, bool cantPress)
+    {
+        SetCantPressGameplayButtons(myType, cantPress ? 1 : 0, 0);
+    }
+
     public void SetCantPressGameplayButtons(string myType, int myStatus, int playerNum)
     {
         bool yesSet;
