@@ -33,6 +33,7 @@ public class AudioHandler : MonoBehaviour
 	public float fadeInMusic;
 	public bool readInFiles;
 	public bool newTelvetro;
+	public bool newCraig;
 	public Coroutine musicFadeCoroutine;
 	public Coroutine musicFadeInCoroutine;
 

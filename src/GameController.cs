@@ -59,7 +59,7 @@ public class GameController : MonoBehaviour
 	public ProTip proTip;
 	public Chatlog chatLog;
 	public Minimap minimap;
-	public MinimapBig minimapBig;
+	public Minimap minimapBig;
 	public QuestNotification questNotification;
 	public Cinematics cinematics;
 	public Ending ending;
@@ -412,8 +412,8 @@ public class GameController : MonoBehaviour
 		dialogueBox = FindObjectOfType<DialogueBox>();
 		proTip = FindObjectOfType<ProTip>();
 		chatLog = FindObjectOfType<Chatlog>();
-		minimap = FindObjectOfType<Minimap>();
-		minimapBig = FindObjectOfType<MinimapBig>();
+		minimap = GameObject.Find("Minimap").GetComponent<Minimap>();
+		minimapBig = GameObject.Find("MinimapBig").GetComponent<Minimap>();
 		questNotification = FindObjectOfType<QuestNotification>();
 		controlMapper = GameObject.Find("ControlMapper").GetComponent<Rewired.UI.ControlMapper.ControlMapper>();
 		mainGUI = GameObject.Find("MainGUI").GetComponent<MainGUI>();

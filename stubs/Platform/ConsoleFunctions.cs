@@ -28,7 +28,7 @@ public class ConsoleFunctions : MonoBehaviour
 		return false;
 	}
 
-	public bool AccessVirtualKeyboard(string title, int maxChars, string existingText)
+	public bool AccessVirtualKeyboard(string title, uint maxChars, string existingText)
 	{
 		return false;
 	}

@@ -13,7 +13,7 @@ public class TwitchFunctions : MonoBehaviour
 	{
 	}
 
-	public void NewVote(int numButtons)
+	public void NewVote(float numButtons)
 	{
 		voteCount = new int[20];
 	}

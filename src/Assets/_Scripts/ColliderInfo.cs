@@ -18,4 +18,5 @@ public class ColliderInfo
 {
 	public GameObject go;
 	public BoxCollider2D collider;
+	public Vector2 pos;
 }

@@ -1650,7 +1650,7 @@ public class PlayerControl : MonoBehaviour
         SetCantPressGameplayButtons(myType, cantPress ? 1 : 0, 0);
     }
 
-    public void SetCantPressGameplayButtons(string myType, int myStatus, int playerNum)
+    public void SetCantPressGameplayButtons(string myType, int myStatus, int playerNum = 0)
     {
         bool yesSet;
         yesSet = false;
@@ -4738,7 +4738,7 @@ public class PlayerControl : MonoBehaviour
         return true;
     }
 
-    public void Vibrate(int playerNum, float intensity, float seconds)
+    public void Vibrate(int playerNum, float intensity, float seconds = 0.1f)
     {
         if (playerNum == 1 && gc.playerAgent.controllerType != "Keyboard")
         {
