@@ -1645,7 +1645,12 @@ public class PlayerControl : MonoBehaviour
         }
     }
 
-    public void SetCantPressGameplayButtons(string myType, int myStatus, int playerNum)
+    public void SetCantPressGameplayButtons(string myType, bool cantPress)
+    {
+        SetCantPressGameplayButtons(myType, cantPress ? 1 : 0, 0);
+    }
+
+    public void SetCantPressGameplayButtons(string myType, int myStatus, int playerNum = 0)
     {
         bool yesSet;
         yesSet = false;
@@ -4733,7 +4738,7 @@ public class PlayerControl : MonoBehaviour
         return true;
     }
 
-    public void Vibrate(int playerNum, float intensity, float seconds)
+    public void Vibrate(int playerNum, float intensity, float seconds = 0.1f)
     {
         if (playerNum == 1 && gc.playerAgent.controllerType != "Keyboard")
         {
