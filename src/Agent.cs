@@ -1,3 +1,4 @@
+global using jobType = Agent.jobType;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1024,5 +1025,16 @@ public partial class Agent : PlayfieldObject
 			this.Suicide();
 		}
 		yield break;
+	}
+
+	public enum jobType
+	{
+		None,
+		Follow,
+		GoHere,
+		Ruckus,
+		Attack,
+		LockpickDoor,
+		HackSomething
 	}
 }

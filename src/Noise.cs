@@ -387,14 +387,14 @@ public class Noise : PlayfieldObject
 					if (nc.hasCriminal2)
 					{
 						bool foundCriminal = false;
-						AgentRel criminalRel1 = nc.victim.relationships.GetRelationship(nc.criminal);
+						Relationship criminalRel1 = nc.victim.relationships.GetRelationship(nc.criminal);
 						if (criminalRel1.HasLOS(string.Empty) && nc.victim.movement.InVisionBoundsAgent(nc.criminal) && !nc.criminal.invisible)
 						{
 							foundCriminal = true;
 						}
 						if (!foundCriminal)
 						{
-							AgentRel criminalRel2 = nc.victim.relationships.GetRelationship(nc.criminal2);
+							Relationship criminalRel2 = nc.victim.relationships.GetRelationship(nc.criminal2);
 							if (criminalRel2.HasLOS(string.Empty) && nc.victim.movement.InVisionBoundsAgent(nc.criminal2) && !nc.criminal2.invisible)
 							{
 								foundCriminal = true;
@@ -423,7 +423,7 @@ public class Noise : PlayfieldObject
 					else
 					{
 						bool flag = false;
-						AgentRel relationship = nc.victim.relationships.GetRelationship(nc.criminal);
+						Relationship relationship = nc.victim.relationships.GetRelationship(nc.criminal);
 						if (relationship.HasLOS(string.Empty) && nc.victim.movement.InVisionBoundsAgent(nc.criminal) && !nc.criminal.invisible)
 						{
 							flag = true;

@@ -2444,7 +2444,7 @@ public class BrainUpdate : MonoBehaviour
                     }
                 }
             }
-            List<Danger> combinedDangers = dangerCombinedList;
+            List<Danger> combinedDangers = agent.dangers;
             for (int k = 0; k < combinedDangers.Count; k++)
             {
                 Danger combinedDanger = combinedDangers[k];

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DangerRel
+{
+	public Danger myDanger;
+	public bool seen;
+}

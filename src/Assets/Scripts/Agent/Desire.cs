@@ -1,0 +1,5 @@
+[System.Serializable]
+public class Desire
+{
+	public string desireName;
+}

@@ -1,0 +1,4 @@
+public static class HitBoxMode
+{
+	public const int Tr = 1;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class Job
+{
+	public string jobName;
+	public int jobValue;
+}
