@@ -3,6 +3,8 @@ using UnityEngine;
 [System.Serializable]
 public class GoalCurious : Goal
 {
+	public Vector3 curiousPosition;
+
 	public GoalCurious()
 	{
 		goalName = "Curious";

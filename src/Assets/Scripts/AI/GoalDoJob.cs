@@ -14,6 +14,8 @@ public class GoalDoJob : Goal
 
     public ObjectReal assignedObject;
 
+    public Vector3 assignedPos;
+
     public GoalDoJob()
     {
         goalName = "DoJob";
