@@ -18,6 +18,8 @@ public partial class Movement : MonoBehaviour
   private Rigidbody2D rb;
   private Transform tr;
   private CircleCollider2D myCircleCollider;
+  public Vector3 prevPosition;
+  private Vector3 prevChargePos;
 
   public LayerMask myLayerMask;
   public LayerMask myLayerMaskItemsCanPass;

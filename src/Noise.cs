@@ -45,6 +45,8 @@ public class Noise : PlayfieldObject
 	public ObjectReal objectReal;
 	public Item item;
 	public Noise outsideWindowNoise;
+	public Vector3 outsideWindowNoisePos;
+	public Vector3 playfieldObjectPos;
 	public bool stopInvoke;
 	public TileData curTileData;
 

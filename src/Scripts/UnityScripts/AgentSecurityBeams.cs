@@ -653,6 +653,8 @@ public partial class AgentSecurityBeams : MonoBehaviour
 
 	private int particleShapeTimer;
 
+	private Vector3 curAgentPos;
+
 	public float countdownToNoise;
 
 	public bool spottedSomeone;

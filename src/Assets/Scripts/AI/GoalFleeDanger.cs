@@ -10,6 +10,8 @@ public class GoalFleeDanger : Goal
 
     public dangerStatus dangerTypeCode;
 
+    public Vector3 dangerPos;
+
     public GoalFleeDanger()
     {
         goalName = "FleeDanger";

@@ -6,6 +6,8 @@ public class GoalGetElectionResults : Goal
 {
     private float announcingWinnerTime;
 
+    private Vector2 myPos;
+
     public GoalGetElectionResults()
     {
         goalName = "GetElectionResults";

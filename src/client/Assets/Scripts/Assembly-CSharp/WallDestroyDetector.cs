@@ -23,6 +23,9 @@ public partial class WallDestroyDetector : MonoBehaviour
 	public bool tilesDestroyed;
 	public Collider2D wallCollider;
 	public LayerMask myLayerMask;
+	public Vector3 previousPosition;
+	public Vector3 previousPreviousPosition;
+	public Vector2 agentPosColliding;
 
 	public void RevertAllVars()
 	{
