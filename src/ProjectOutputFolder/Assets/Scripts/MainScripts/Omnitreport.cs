@@ -1,0 +1,9 @@
+public class Omnitreport
+{
+	public static Omnitreport controlInstance = new Omnitreport();
+
+	public bool isUsingTestEnvironment()
+	{
+		return false;
+	}
+}

@@ -1,0 +1,4 @@
+public static class EndingState
+{
+	public const int NotEnding = 0;
+}

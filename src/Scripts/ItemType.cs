@@ -1,0 +1,4 @@
+public static class ItemType
+{
+	public const int Other = 0;
+}
