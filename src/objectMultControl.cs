@@ -17,6 +17,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcStartEndingCinematic()
+	{
+		RpcStartEndingCinematic();
+	}
+
 	[ClientRpc]
 	public void RpcStartEndingCinematic2(){
 		if (!gc.serverPlayer) {
@@ -25,9 +30,19 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcStartEndingCinematic2()
+	{
+		RpcStartEndingCinematic2();
+	}
+
 	[Command]
 	public void CmdSetMayorTurnover(string myTurnover){
 		gc.ending.SetMayorTurnover (myTurnover);
+	}
+
+	public void CallCmdSetMayorTurnover(string myTurnover)
+	{
+		CmdSetMayorTurnover(myTurnover);
 	}
 
 	//So we are going to alternate how we handle these manager function objects
@@ -42,6 +57,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		if (!gc.serverPlayer) {
 			StartCoroutine (DoOnStartHost2 ());
 		}
+	}
+
+	public void CallRpcDoOnStartHost()
+	{
+		RpcDoOnStartHost();
 	}
 
 	IEnumerator DoOnStartHost2(){
@@ -67,6 +87,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		if (!gc.serverPlayer) {
 			StartCoroutine (DoOnStartClient2 (spawnPosition));
 		}
+	}
+
+	public void CallRpcDoOnStartClient(Vector3 spawnPosition)
+	{
+		RpcDoOnStartClient(spawnPosition);
 	}
 
 	IEnumerator DoOnStartClient2(Vector3 spawnPosition){

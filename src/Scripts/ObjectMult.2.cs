@@ -12,6 +12,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         gc.tileInfo.tileArray[posX, posY - 1].destroyedWindow = true;
     }
 
+    public void CallRpcDestroyWindow(int posX, int posY)
+    {
+        RpcDestroyWindow(posX, posY);
+    }
+
     public string GetChatPlayerColor(int myPlayerColor)
     {
         string myReturn = string.Empty;
@@ -46,6 +51,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.Say(myDialogue, importantText);
     }
 
+    public void CallRpcSay(string myDialogue, bool importantText)
+    {
+        RpcSay(myDialogue, importantText);
+    }
+
     [ClientRpc]
     public void RpcSayDialogue(string type, bool importantText, NetworkInstanceId myNetID)
     {
@@ -60,6 +70,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
 
         agent.SayDialogue(type, importantText, myNetID);
+    }
+
+    public void CallRpcSayDialogue(string type, bool importantText, NetworkInstanceId myNetID)
+    {
+        RpcSayDialogue(type, importantText, myNetID);
     }
 
     [Command]
@@ -80,6 +95,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
 
         script.SayDialogue(type, importantText, agent.objectNetID);
+    }
+
+    public void CallCmdSayDialogue(string type, bool importantText, NetworkInstanceId agentNetID)
+    {
+        CmdSayDialogue(type, importantText, agentNetID);
     }
 
     public void SendChatAnnouncement(string myMessage, string myMessage2, string myMessage3)

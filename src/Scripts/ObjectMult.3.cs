@@ -290,6 +290,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		this.CallRpcSendChatMessage(myMessage);
 	}
 
+	public void CallCmdSendChatMessage(string myMessage)
+	{
+		CmdSendChatMessage(myMessage);
+	}
+
 	[ClientRpc]
 	public void RpcSendChatMessage(string myMessage)
 	{
@@ -297,6 +302,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			this.ShowChatMessage(myMessage);
 		}
+	}
+
+	public void CallRpcSendChatMessage(string myMessage)
+	{
+		RpcSendChatMessage(myMessage);
 	}
 
 	public void SendChatMessageEmote(string myMessage)
@@ -322,6 +332,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		this.CallRpcSendChatMessageEmote(myMessage);
 	}
 
+	public void CallCmdSendChatMessageEmote(string myMessage)
+	{
+		CmdSendChatMessageEmote(myMessage);
+	}
+
 	[ClientRpc]
 	public void RpcSendChatMessageEmote(string myMessage)
 	{
@@ -329,6 +344,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			this.ShowChatMessage(this.gc.nameDB.GetName(myMessage, "Interface"));
 		}
+	}
+
+	public void CallRpcSendChatMessageEmote(string myMessage)
+	{
+		RpcSendChatMessageEmote(myMessage);
 	}
 
 	public void KickPlayer(string myMessage, bool isBanned)
@@ -516,6 +536,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcSetRel(NetworkInstanceId otherAgentID, int relType, bool justHitByAgent3)
+	{
+		RpcSetRel(otherAgentID, relType, justHitByAgent3);
+	}
+
 	private IEnumerator SetRelWhenAgentSpawned(NetworkInstanceId otherAgentID, string newRel, bool justHitByAgent3)
 	{
 		float timeWaited = 0f;
@@ -550,6 +575,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 	public void CmdOwnCheckPosition(Vector2 myPosition, int strikes)
 	{
 		this.gc.OwnCheckPosition(this.agent, myPosition, strikes);
+	}
+
+	public void CallCmdOwnCheckPosition(Vector2 myPosition, int strikes)
+	{
+		CmdOwnCheckPosition(myPosition, strikes);
 	}
 
 	public void OwnCheck(GameObject affectedGameObject, string ownCheckType, int strikes, Fire fire)
@@ -650,11 +680,21 @@ public partial class ObjectMult : ObjectMultPlayfield
 		this.CmdOwnCheck2(affectedGameObject, ownCheckNum, strikes, fireID);
 	}
 
+	public void CallCmdOwnCheck(NetworkInstanceId affectedGameObjectID, int ownCheckNum, int strikes, int fireID)
+	{
+		CmdOwnCheck(affectedGameObjectID, ownCheckNum, strikes, fireID);
+	}
+
 	[Command]
 	public void CmdOwnCheckWall(Vector2 wallPos, int ownCheckNum, int strikes, int fireID)
 	{
 		GameObject affectedGameObject = this.gc.tileInfo.IsOverlapping(wallPos, "Wall");
 		this.CmdOwnCheck2(affectedGameObject, ownCheckNum, strikes, fireID);
+	}
+
+	public void CallCmdOwnCheckWall(Vector2 wallPos, int ownCheckNum, int strikes, int fireID)
+	{
+		CmdOwnCheckWall(wallPos, ownCheckNum, strikes, fireID);
 	}
 
 	public void CmdOwnCheck2(GameObject affectedGameObject, int ownCheckNum, int strikes, int fireID)
@@ -716,6 +756,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdOwnCheckSlaveOwners(NetworkInstanceId slaveID)
+	{
+		CmdOwnCheckSlaveOwners(slaveID);
+	}
+
 	[Command]
 	public void CmdFollowerAlert(NetworkInstanceId otherAgentID)
 	{
@@ -725,6 +770,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 			Agent component = gameObject.GetComponent<Agent>();
 			this.agent.relationships.FollowerAlert(component);
 		}
+	}
+
+	public void CallCmdFollowerAlert(NetworkInstanceId otherAgentID)
+	{
+		CmdFollowerAlert(otherAgentID);
 	}
 
 	public void SetGangMugging()
@@ -748,6 +798,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcSetGangMugging(int myGang)
+	{
+		RpcSetGangMugging(myGang);
+	}
+
 	public void SetGangMuggingOff()
 	{
 		if (this.gc.multiplayerMode)
@@ -766,6 +821,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				this.gc.playerAgentList[i].gangMugging = 0;
 			}
 		}
+	}
+
+	public void CallRpcSetGangMuggingOff()
+	{
+		RpcSetGangMuggingOff();
 	}
 
 	public void SetCopBotAccosting()
@@ -788,6 +848,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcSetCopBotAccosting()
+	{
+		RpcSetCopBotAccosting();
+	}
+
 	public void SetCopBotAccostingOff()
 	{
 		if (this.gc.multiplayerMode)
@@ -806,6 +871,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				this.gc.playerAgentList[i].copBotAccosting = -1;
 			}
 		}
+	}
+
+	public void CallRpcSetCopBotAccostingOff()
+	{
+		RpcSetCopBotAccostingOff();
 	}
 
 	public void SpawnNoise(Vector3 noisePos, float noiseVolume, NetworkInstanceId sourceObjectID, string noiseType, NetworkInstanceId searchAgentSourceID, bool dontAttract, NetworkInstanceId targetAgentID)
@@ -847,6 +917,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		this.gc.spawnerMain.SpawnNoise(noisePos, noiseVolume, sourceObject, noiseType, searchAgentSource, dontAttract, targetAgent);
 	}
 
+	public void CallCmdSpawnNoise(Vector2 noisePos, float noiseVolume, NetworkInstanceId sourceObjectID, string noiseType, NetworkInstanceId searchAgentSourceID, bool dontAttract, NetworkInstanceId targetAgentID)
+	{
+		CmdSpawnNoise(noisePos, noiseVolume, sourceObjectID, noiseType, searchAgentSourceID, dontAttract, targetAgentID);
+	}
+
 	[Command]
 	public void CmdSpawnAgent(Vector2 spawnLocation, NetworkInstanceId cameFromAgentID, string agentType, string spawnType)
 	{
@@ -857,6 +932,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 			cameFromAgent = gameObject.GetComponent<Agent>();
 		}
 		this.gc.spawnerMain.SpawnAgent(spawnLocation, null, agentType, spawnType, cameFromAgent);
+	}
+
+	public void CallCmdSpawnAgent(Vector2 spawnLocation, NetworkInstanceId cameFromAgentID, string agentType, string spawnType)
+	{
+		CmdSpawnAgent(spawnLocation, cameFromAgentID, agentType, spawnType);
 	}
 
 	[Command]
@@ -924,6 +1004,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdPlayObjectAnim(NetworkInstanceId objectID, int animNum)
+	{
+		CmdPlayObjectAnim(objectID, animNum);
+	}
+
 	[ClientRpc]
 	public void RpcPlayObjectAnim(NetworkInstanceId objectID, int animNum)
 	{
@@ -937,6 +1022,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				component.PlayAnim(animType, this.agent);
 			}
 		}
+	}
+
+	public void CallRpcPlayObjectAnim(NetworkInstanceId objectID, int animNum)
+	{
+		RpcPlayObjectAnim(objectID, animNum);
 	}
 
 	public void AgentFlash()
@@ -961,6 +1051,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		this.CallRpcAgentFlash();
 	}
 
+	public void CallCmdAgentFlash()
+	{
+		CmdAgentFlash();
+	}
+
 	[ClientRpc]
 	public void RpcAgentFlash()
 	{
@@ -968,6 +1063,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			this.agent.objectSprite.Flash();
 		}
+	}
+
+	public void CallRpcAgentFlash()
+	{
+		RpcAgentFlash();
 	}
 
 	public void SpawnScreenEffect(string effectName)
@@ -1013,6 +1113,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		this.CallRpcScreenEffect(effectNameByte);
 	}
 
+	public void CallCmdScreenEffect(byte effectNameByte)
+	{
+		CmdScreenEffect(effectNameByte);
+	}
+
 	[ClientRpc]
 	public void RpcScreenEffect(byte effectNameByte)
 	{
@@ -1031,6 +1136,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				this.gc.levelFeelingsScript.PlayGiantBombAnimation();
 			}
 		}
+	}
+
+	public void CallRpcScreenEffect(byte effectNameByte)
+	{
+		RpcScreenEffect(effectNameByte);
 	}
 
 	public void ChangeLakeColor(Water myLake, string lakeColor)
@@ -1064,6 +1174,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				this.ChangeLakeColorClient(lakeArray, lakeColor);
 			}
 		}
+	}
+
+	public void CallRpcChangeLakeColor(Vector2[] lakeArray, string lakeColor)
+	{
+		RpcChangeLakeColor(lakeArray, lakeColor);
 	}
 
 	private IEnumerator ChangeLakeColorClientWait(Vector2[] changedLakeColorArray, string lakeColor, bool setAtStart)

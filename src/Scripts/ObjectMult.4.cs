@@ -473,6 +473,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         TargetRetrieveLoadLevelStuff3(base.connectionToClient, gameState, destroyedWallArray, lakeArray, lakeLightArray, changedLakeColorArray, changedLakeColorByteArray);
     }
 
+    public void CallCmdRetrieveLoadLevelStuff3()
+    {
+        CmdRetrieveLoadLevelStuff3();
+    }
+
     [TargetRpc]
     public void TargetRetrieveLoadLevelStuff3(NetworkConnection targetConnection, int gameState, Vector2[] destroyedWallArray, Vector2[] lakeArray, Vector2[] lakeLightArray, Vector2[] changedLakeColorArray, byte[] changedLakeColorByteArray)
     {
@@ -529,6 +534,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         TargetRetrieveLoadLevelStuff4(base.connectionToClient, waterArray, oilArray, oozeArray, doorPositionsArray, windowPositionsNSArray, windowPositionsEWArray);
     }
 
+    public void CallCmdRetrieveLoadLevelStuff4()
+    {
+        CmdRetrieveLoadLevelStuff4();
+    }
+
     [TargetRpc]
     public void TargetRetrieveLoadLevelStuff4(NetworkConnection targetConnection, Vector2[] waterArray, Vector2[] oilArray, Vector2[] oozeArray, Vector2[] doorPositionsArray, Vector2[] windowPositionsNSArray, Vector2[] windowPositionsEWArray)
     {
@@ -580,6 +590,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
 
         TargetRetrieveLoadLevelStuff5(base.connectionToClient, simpleObjectArray, simpleObjectPositionArray, bushShakingArray, lightsOffArray, challengesArray, userSetSeed, charactersExceed, gc.sessionData.stockPrice);
+    }
+
+    public void CallCmdRetrieveLoadLevelStuff5()
+    {
+        CmdRetrieveLoadLevelStuff5();
     }
 
     [TargetRpc]

@@ -77,6 +77,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcChangePlayerHealthBar(agent.health);
 	}
 
+	public void CallCmdChangePlayerHealthBar(float myHealth)
+	{
+		CmdChangePlayerHealthBar(myHealth);
+	}
+
 	[ClientRpc]
 	public void RpcChangePlayerHealthBar(float myHealth)
 	{
@@ -88,6 +93,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				agent.agentHealthBar.ChangeHealth(true);
 			}
 		}
+	}
+
+	public void CallRpcChangePlayerHealthBar(float myHealth)
+	{
+		RpcChangePlayerHealthBar(myHealth);
 	}
 
 	[ClientRpc]
@@ -111,6 +121,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.statusEffects.ChangeHealth(healthNum);
 		}
+	}
+
+	public void CallRpcChangeHealthFromServer(int healthNum)
+	{
+		RpcChangeHealthFromServer(healthNum);
 	}
 
 	public void ChangeHealthMax()
@@ -140,6 +155,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcChangeHealthMax(healthMax);
 	}
 
+	public void CallCmdChangeHealthMax(int healthMax)
+	{
+		CmdChangeHealthMax(healthMax);
+	}
+
 	[ClientRpc]
 	public void RpcChangeHealthMax(int healthMax)
 	{
@@ -148,6 +168,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 			agent.healthMax = healthMax;
 			agent.oma.healthMax = healthMax;
 		}
+	}
+
+	public void CallRpcChangeHealthMax(int healthMax)
+	{
+		RpcChangeHealthMax(healthMax);
 	}
 
 	[Command]
@@ -169,6 +194,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				component.DamagedObject(agent, component.damageTotal);
 			}
 		}
+	}
+
+	public void CallCmdDamageObject(NetworkInstanceId objectID, int damageVal)
+	{
+		CmdDamageObject(objectID, damageVal);
 	}
 
 	[Command]
@@ -203,6 +233,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				gc.OwnCheck(agent, gameObject, "Normal", 1);
 			}
 		}
+	}
+
+	public void CallCmdDamageSimpleObject(Vector2 objectPos, int damageVal)
+	{
+		CmdDamageSimpleObject(objectPos, damageVal);
 	}
 
 	[ClientRpc]
@@ -240,6 +275,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcDamageSimpleObject(Vector2 objectPos, int damageVal)
+	{
+		RpcDamageSimpleObject(objectPos, damageVal);
+	}
+
 	[Command]
 	public void CmdAddSpecialAbility(string abilityName)
 	{
@@ -275,6 +315,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcAddTrait(traitName);
 	}
 
+	public void CallCmdAddTrait(string traitName)
+	{
+		CmdAddTrait(traitName);
+	}
+
 	[ClientRpc]
 	public void RpcAddTrait(string traitName)
 	{
@@ -282,6 +327,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.statusEffects.AddTrait(traitName);
 		}
+	}
+
+	public void CallRpcAddTrait(string traitName)
+	{
+		RpcAddTrait(traitName);
 	}
 
 	public void RemoveTrait(string traitName)
@@ -312,6 +362,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcRemoveTrait(traitName);
 	}
 
+	public void CallCmdRemoveTrait(string traitName)
+	{
+		CmdRemoveTrait(traitName);
+	}
+
 	[ClientRpc]
 	public void RpcRemoveTrait(string traitName)
 	{
@@ -319,6 +374,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.statusEffects.RemoveTrait(traitName);
 		}
+	}
+
+	public void CallRpcRemoveTrait(string traitName)
+	{
+		RpcRemoveTrait(traitName);
 	}
 
 	[Command]
@@ -347,6 +407,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdRetrieveTraits(NetworkInstanceId myAgentID)
+	{
+		CmdRetrieveTraits(myAgentID);
+	}
+
 	[TargetRpc]
 	public void TargetRetrieveTraits(NetworkConnection targetConnection, NetworkInstanceId myAgentID, string[] traitArray)
 	{
@@ -366,6 +431,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				}
 			}
 		}
+	}
+
+	public void CallTargetRetrieveTraits(NetworkConnection targetConnection, NetworkInstanceId myAgentID, string[] traitArray)
+	{
+		TargetRetrieveTraits(targetConnection, myAgentID, traitArray);
 	}
 
 	public void AddStatusEffect(string statusEffectName, bool showText, Agent causingAgent, NetworkInstanceId cameFromClient, bool dontPrevent, int specificTime)
@@ -408,6 +478,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		agent.statusEffects.AddStatusEffect(statusEffectName, showText, causingAgent, agent.objectNetID, dontPrevent, specificTime);
 	}
 
+	public void CallCmdAddStatusEffect(string statusEffectName, NetworkInstanceId causingAgentID, bool showText, bool dontPrevent, int specificTime)
+	{
+		CmdAddStatusEffect(statusEffectName, causingAgentID, showText, dontPrevent, specificTime);
+	}
+
 	[Command]
 	public void CmdAddStatusEffectNPC(NetworkInstanceId agentID, string statusEffectName, NetworkInstanceId causingAgentID, bool showText, bool dontPrevent, int specificTime)
 	{
@@ -432,6 +507,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				}
 			}
 		}
+	}
+
+	public void CallCmdAddStatusEffectNPC(NetworkInstanceId agentID, string statusEffectName, NetworkInstanceId causingAgentID, bool showText, bool dontPrevent, int specificTime)
+	{
+		CmdAddStatusEffectNPC(agentID, statusEffectName, causingAgentID, showText, dontPrevent, specificTime);
 	}
 
 	[ClientRpc]
@@ -469,6 +549,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcAddStatusEffect(string statusEffectName, NetworkInstanceId causingAgentID, bool showText, NetworkInstanceId cameFromClient, bool dontPrevent, int specificTime)
+	{
+		RpcAddStatusEffect(statusEffectName, causingAgentID, showText, cameFromClient, dontPrevent, specificTime);
+	}
+
 	[ClientRpc]
 	public void RpcAddStatusEffectSpecial(string statusEffectName, NetworkInstanceId causingAgentID, bool showText, NetworkInstanceId cameFromClient, bool dontPrevent)
 	{
@@ -504,6 +589,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcAddStatusEffectSpecial(string statusEffectName, NetworkInstanceId causingAgentID, bool showText, NetworkInstanceId cameFromClient, bool dontPrevent)
+	{
+		RpcAddStatusEffectSpecial(statusEffectName, causingAgentID, showText, cameFromClient, dontPrevent);
+	}
+
 	public void RemoveStatusEffect(string statusEffectName, bool showText, NetworkInstanceId cameFromClient)
 	{
 		if (gc.multiplayerMode && !agent.isDummy)
@@ -523,6 +613,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 	public void CmdRemoveStatusEffect(string statusEffectName, bool showText)
 	{
 		agent.statusEffects.RemoveStatusEffect(statusEffectName, showText, agent.objectNetID);
+	}
+
+	public void CallCmdRemoveStatusEffect(string statusEffectName, bool showText)
+	{
+		CmdRemoveStatusEffect(statusEffectName, showText);
 	}
 
 	[ClientRpc]
@@ -551,6 +646,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcRemoveStatusEffect(string statusEffectName, bool showText, NetworkInstanceId cameFromClient)
+	{
+		RpcRemoveStatusEffect(statusEffectName, showText, cameFromClient);
+	}
+
 	[Command]
 	public void CmdBecomeSuperSpecial()
 	{
@@ -574,6 +674,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		agent.oma.superSpecialAbility = isSuperSpecial;
 	}
 
+	public void CallCmdSetSuperSpecial(bool isSuperSpecial)
+	{
+		CmdSetSuperSpecial(isSuperSpecial);
+	}
+
 	public void EnterBox()
 	{
 		if (gc.multiplayerMode)
@@ -595,6 +700,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcEnterBox();
 	}
 
+	public void CallCmdEnterBox()
+	{
+		CmdEnterBox();
+	}
+
 	[ClientRpc]
 	public void RpcEnterBox()
 	{
@@ -602,6 +712,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.statusEffects.EnterBox();
 		}
+	}
+
+	public void CallRpcEnterBox()
+	{
+		RpcEnterBox();
 	}
 
 	public void ExitBox()
@@ -625,6 +740,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcExitBox();
 	}
 
+	public void CallCmdExitBox()
+	{
+		CmdExitBox();
+	}
+
 	[ClientRpc]
 	public void RpcExitBox()
 	{
@@ -632,6 +752,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.statusEffects.ExitBox(false);
 		}
+	}
+
+	public void CallRpcExitBox()
+	{
+		RpcExitBox();
 	}
 
 	public void Teleport(Vector3 pos, bool bringOthers)
@@ -648,6 +773,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 	{
 		UnityEngine.Debug.Log("CmdTeleport");
 		agent.Teleport(pos, bringOthers, false);
+	}
+
+	public void CallCmdTeleport(Vector3 pos, bool bringOthers)
+	{
+		CmdTeleport(pos, bringOthers);
 	}
 
 	public void TeleportEffects(Vector3 pos)
@@ -674,6 +804,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		agent.TeleportEffects(pos);
 	}
 
+	public void CallCmdTeleportEffects(Vector3 pos)
+	{
+		CmdTeleportEffects(pos);
+	}
+
 	[ClientRpc]
 	public void RpcTeleportEffects(Vector3 pos)
 	{
@@ -682,6 +817,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 			UnityEngine.Debug.Log("RpcTeleportEffects " + pos);
 			agent.TeleportEffects(pos);
 		}
+	}
+
+	public void CallRpcTeleportEffects(Vector3 pos)
+	{
+		RpcTeleportEffects(pos);
 	}
 
 	public void TeleportReturnEffects(Vector3 pos)
@@ -708,6 +848,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		agent.TeleportReturnEffects(pos);
 	}
 
+	public void CallCmdTeleportReturnEffects(Vector3 pos)
+	{
+		CmdTeleportReturnEffects(pos);
+	}
+
 	[ClientRpc]
 	public void RpcTeleportReturnEffects(Vector3 pos)
 	{
@@ -716,6 +861,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 			UnityEngine.Debug.Log("RpcTeleportReturnEffects " + pos);
 			agent.TeleportReturnEffects(pos);
 		}
+	}
+
+	public void CallRpcTeleportReturnEffects(Vector3 pos)
+	{
+		RpcTeleportReturnEffects(pos);
 	}
 
 	public void Gib(int gibType)
@@ -751,6 +901,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcGib(gibType);
 	}
 
+	public void CallCmdGib(int gibType)
+	{
+		CmdGib(gibType);
+	}
+
 	[ClientRpc]
 	public void RpcGib(int gibType)
 	{
@@ -769,6 +924,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				agent.statusEffects.GhostGib();
 			}
 		}
+	}
+
+	public void CallRpcGib(int gibType)
+	{
+		RpcGib(gibType);
 	}
 
 	public void Disappear()
@@ -811,6 +971,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcDisappear();
 	}
 
+	public void CallCmdDisappearEndOfLevel()
+	{
+		CmdDisappearEndOfLevel();
+	}
+
 	[Command]
 	public void CmdDisappear()
 	{
@@ -818,11 +983,21 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcDisappear();
 	}
 
+	public void CallCmdDisappear()
+	{
+		CmdDisappear();
+	}
+
 	[Command]
 	public void CmdDisappearNoDead()
 	{
 		agent.statusEffects.Disappear(true);
 		CallRpcDisappearNoDead();
+	}
+
+	public void CallCmdDisappearNoDead()
+	{
+		CmdDisappearNoDead();
 	}
 
 	[ClientRpc]
@@ -834,6 +1009,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcDisappear()
+	{
+		RpcDisappear();
+	}
+
 	[ClientRpc]
 	public void RpcDisappearNoDead()
 	{
@@ -843,6 +1023,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcDisappearNoDead()
+	{
+		RpcDisappearNoDead();
+	}
+
 	[ClientRpc]
 	public void RpcDisappearWarZoneSpecial()
 	{
@@ -850,6 +1035,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.statusEffects.Disappear(false, true);
 		}
+	}
+
+	public void CallRpcDisappearWarZoneSpecial()
+	{
+		RpcDisappearWarZoneSpecial();
 	}
 
 	public void SetupDeath(bool knockedOut, bool arrested, bool resurrect)
@@ -884,5 +1074,10 @@ public partial class ObjectMult : ObjectMultPlayfield
 	{
 		UnityEngine.Debug.Log("CmdSetupDeath: " + agent + " - " + agent.localPlayer + " - " + gc.serverPlayer + " - " + agent.isPlayer + " - " + knockedOut + " - " + arrested + " - " + resurrect);
 		CallRpcSetupDeath(knockedOut, arrested, resurrect, false);
+	}
+
+	public void CallCmdSetupDeath(bool knockedOut, bool arrested, bool resurrect)
+	{
+		CmdSetupDeath(knockedOut, arrested, resurrect);
 	}
 }

@@ -78,6 +78,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcSetupDeath(bool knockedOut, bool arrested, bool resurrect, bool noSFX)
+    {
+        RpcSetupDeath(knockedOut, arrested, resurrect, noSFX);
+    }
+
     public void RespawnAsGhost()
     {
         Debug.Log("RespawnAsGhost: " + agent + " - " + agent.localPlayer + " - " + gc.serverPlayer + " - " + agent.isPlayer);
@@ -107,11 +112,21 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.agentHitboxScript.SetWBSprites();
     }
 
+    public void CallCmdDieAfterKnockout()
+    {
+        CmdDieAfterKnockout();
+    }
+
     [Command]
     public void CmdRespawnAsGhost()
     {
         Debug.Log("CmdRespawnAsGhost: " + agent + " - " + agent.localPlayer + " - " + gc.serverPlayer + " - " + agent.isPlayer);
         CallRpcRespawnAsGhost();
+    }
+
+    public void CallCmdRespawnAsGhost()
+    {
+        CmdRespawnAsGhost();
     }
 
     [ClientRpc]
@@ -175,6 +190,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.inventory.equippedWeapon = agent.inventory.fist;
     }
 
+    public void CallRpcRespawnAsGhost()
+    {
+        RpcRespawnAsGhost();
+    }
+
     public void ReturnFromGhost(int myHealth)
     {
         Debug.Log("ReturnFromGhost: " + agent + " - " + agent.localPlayer + " - " + gc.serverPlayer + " - " + agent.isPlayer);
@@ -202,6 +222,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcReturnFromGhost(myHealth);
     }
 
+    public void CallCmdReturnFromGhost(int myHealth)
+    {
+        CmdReturnFromGhost(myHealth);
+    }
+
     [Command]
     public void CmdReturnFromGhost2(NetworkInstanceId myAgentID, int myHealth)
     {
@@ -213,6 +238,11 @@ public partial class ObjectMult : ObjectMultPlayfield
             targetAgent = gameObject.GetComponent<Agent>();
             targetAgent.objectMult.CallRpcReturnFromGhost(myHealth);
         }
+    }
+
+    public void CallCmdReturnFromGhost2(NetworkInstanceId myAgentID, int myHealth)
+    {
+        CmdReturnFromGhost2(myAgentID, myHealth);
     }
 
     [ClientRpc]
@@ -239,6 +269,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.statusEffects.ReturnFromGhost(myHealth);
         }
+    }
+
+    public void CallRpcReturnFromGhost(int myHealth)
+    {
+        RpcReturnFromGhost(myHealth);
     }
 
     public void Resurrect()
@@ -288,6 +323,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdResurrectFromKnockout(NetworkInstanceId myAgentID)
+    {
+        CmdResurrectFromKnockout(myAgentID);
+    }
+
     [ClientRpc]
     public void RpcResurrectFromKnockout(NetworkInstanceId myAgentID)
     {
@@ -304,11 +344,21 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcResurrectFromKnockout(NetworkInstanceId myAgentID)
+    {
+        RpcResurrectFromKnockout(myAgentID);
+    }
+
     [Command]
     public void CmdResurrect(bool wasKnockedOut, int agentHealth, bool isZombie)
     {
         Debug.Log("CmdResurrect: " + agent + " - " + agent.localPlayer + " - " + gc.serverPlayer + " - " + agent.isPlayer + " - " + wasKnockedOut + " - " + agentHealth + " - " + isZombie);
         CallRpcResurrect(wasKnockedOut, agentHealth, isZombie);
+    }
+
+    public void CallCmdResurrect(bool wasKnockedOut, int agentHealth, bool isZombie)
+    {
+        CmdResurrect(wasKnockedOut, agentHealth, isZombie);
     }
 
     [ClientRpc]
@@ -445,6 +495,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcResurrect(bool wasKnockedOut, int agentHealth, bool isZombie)
+    {
+        RpcResurrect(wasKnockedOut, agentHealth, isZombie);
+    }
+
     public void FellInHole()
     {
         Debug.Log("FellInHole: " + agent + " - " + agent.localPlayer + " - " + gc.serverPlayer + " - " + agent.isPlayer);
@@ -482,6 +537,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.lightReal.gameObject.SetActive(false);
         }
+    }
+
+    public void CallCmdFellInHole()
+    {
+        CmdFellInHole();
     }
 
     [ClientRpc]
@@ -527,6 +587,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcFellInHole()
+    {
+        RpcFellInHole();
+    }
+
     [Command]
     public void CmdRetrieveUsedChunks()
     {
@@ -537,6 +602,11 @@ public partial class ObjectMult : ObjectMultPlayfield
             usedChunksArray[i] = (short)gc.loadLevel.usedChunksBeforeLevelLoad[i];
         }
         CallTargetRetrieveUsedChunks(base.connectionToClient, usedChunksArray);
+    }
+
+    public void CallCmdRetrieveUsedChunks()
+    {
+        CmdRetrieveUsedChunks();
     }
 
     [TargetRpc]
@@ -557,6 +627,11 @@ public partial class ObjectMult : ObjectMultPlayfield
             gc.sessionData.usedChunks.Add(usedChunksArray[i]);
         }
         gc.loadLevel.StartCoroutine(gc.loadLevel.loadStuff2());
+    }
+
+    public void CallTargetRetrieveUsedChunks(NetworkConnection targetConnection, short[] usedChunksArray)
+    {
+        TargetRetrieveUsedChunks(targetConnection, usedChunksArray);
     }
 
     private System.Collections.IEnumerator WaitToSetupMore2()
@@ -690,5 +765,10 @@ public partial class ObjectMult : ObjectMultPlayfield
                 }
             }
         }
+    }
+
+    public void CallRpcAgentSpillOil(Vector2 pos)
+    {
+        RpcAgentSpillOil(pos);
     }
 }

@@ -258,6 +258,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdProvideWalkingToServer(bool isWalking)
+    {
+        CmdProvideWalkingToServer(isWalking);
+    }
+
     private void ProvideRotationToServer()
     {
         if (!gc.loadComplete && !gc.serverPlayer && agent.localPlayer)
@@ -302,10 +307,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.syncAngle = myRotation;
     }
 
+    public void CallCmdProvideRotationToServer(int myRotation)
+    {
+        CmdProvideRotationToServer(myRotation);
+    }
+
     [Command]
     private void CmdProvideInfluenceAngleToServer(int myInfluence)
     {
         agent.influenceAngle = myInfluence;
+    }
+
+    public void CallCmdProvideInfluenceAngleToServer(int myInfluence)
+    {
+        CmdProvideInfluenceAngleToServer(myInfluence);
     }
 
     public void MultAttackMelee(PlayfieldObject aimObject, bool specialAbility)
@@ -386,6 +401,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackMeleeObject(attackObjectID, specialAbility, specialLunge);
     }
 
+    public void CallCmdAttackMeleeObject(NetworkInstanceId attackObjectID, bool specialAbility, bool specialLunge)
+    {
+        CmdAttackMeleeObject(attackObjectID, specialAbility, specialLunge);
+    }
+
     [Command]
     public void CmdNPCAttackMeleeObject(NetworkInstanceId myAgentID, NetworkInstanceId attackObjectID, bool specialLunge)
     {
@@ -401,6 +421,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdNPCAttackMeleeObject(NetworkInstanceId myAgentID, NetworkInstanceId attackObjectID, bool specialLunge)
+    {
+        CmdNPCAttackMeleeObject(myAgentID, attackObjectID, specialLunge);
+    }
+
     [ClientRpc]
     public void RpcAttackMeleeObject(NetworkInstanceId attackObjectID, bool specialAbility, bool specialLunge)
     {
@@ -411,6 +436,11 @@ public partial class ObjectMult : ObjectMultPlayfield
                 AttackMeleeObject(attackObjectID, specialAbility, specialLunge);
             }
         }
+    }
+
+    public void CallRpcAttackMeleeObject(NetworkInstanceId attackObjectID, bool specialAbility, bool specialLunge)
+    {
+        RpcAttackMeleeObject(attackObjectID, specialAbility, specialLunge);
     }
 
     public void AttackMeleePos(Vector2 aimPosition, bool specialAbility, bool specialLunge)
@@ -434,6 +464,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackMeleePos(aimPosition, specialAbility, specialLunge);
     }
 
+    public void CallCmdAttackMeleePos(Vector2 aimPosition, bool specialAbility, bool specialLunge)
+    {
+        CmdAttackMeleePos(aimPosition, specialAbility, specialLunge);
+    }
+
     [Command]
     public void CmdNPCAttackMeleePos(NetworkInstanceId myAgentID, Vector2 aimPosition, bool specialLunge)
     {
@@ -449,6 +484,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdNPCAttackMeleePos(NetworkInstanceId myAgentID, Vector2 aimPosition, bool specialLunge)
+    {
+        CmdNPCAttackMeleePos(myAgentID, aimPosition, specialLunge);
+    }
+
     [ClientRpc]
     public void RpcAttackMeleePos(Vector2 aimPosition, bool specialAbility, bool specialLunge)
     {
@@ -459,6 +499,11 @@ public partial class ObjectMult : ObjectMultPlayfield
                 AttackMeleePos(aimPosition, specialAbility, specialLunge);
             }
         }
+    }
+
+    public void CallRpcAttackMeleePos(Vector2 aimPosition, bool specialAbility, bool specialLunge)
+    {
+        RpcAttackMeleePos(aimPosition, specialAbility, specialLunge);
     }
 
     public void MultAttackProjectile(PlayfieldObject aimObject, Bullet bullet, bool specialAbility, bool silenced, int NPCAngle)
@@ -554,6 +599,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackProjectileObject(attackObjectID, specialAbility, silenced, bulletNetID, bulletStatusEffect, 0);
     }
 
+    public void CallCmdAttackProjectileObject(NetworkInstanceId attackObjectID, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
+    {
+        CmdAttackProjectileObject(attackObjectID, specialAbility, silenced, bulletNetID, bulletStatusEffect);
+    }
+
     [ClientRpc]
     public void RpcAttackProjectileObject(NetworkInstanceId attackObjectID, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect, int NPCAngle)
     {
@@ -561,6 +611,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             AttackProjectileObject(attackObjectID, specialAbility, silenced, bulletNetID, bulletStatusEffect, NPCAngle);
         }
+    }
+
+    public void CallRpcAttackProjectileObject(NetworkInstanceId attackObjectID, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect, int NPCAngle)
+    {
+        RpcAttackProjectileObject(attackObjectID, specialAbility, silenced, bulletNetID, bulletStatusEffect, NPCAngle);
     }
 
     public void AttackProjectilePos(Vector2 aimPosition, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
@@ -599,6 +654,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackProjectilePos(aimPosition, specialAbility, silenced, bulletNetID, bulletStatusEffect);
     }
 
+    public void CallCmdAttackProjectilePos(Vector2 aimPosition, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
+    {
+        CmdAttackProjectilePos(aimPosition, specialAbility, silenced, bulletNetID, bulletStatusEffect);
+    }
+
     [ClientRpc]
     public void RpcAttackProjectilePos(Vector2 aimPosition, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
     {
@@ -608,6 +668,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcAttackProjectilePos(Vector2 aimPosition, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
+    {
+        RpcAttackProjectilePos(aimPosition, specialAbility, silenced, bulletNetID, bulletStatusEffect);
+    }
+
     [ClientRpc]
     public void RpcStartedFireGhostBlaster()
     {
@@ -615,6 +680,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.StartCoroutine(agent.StartedFire(bulletStatus.GhostBlaster));
         }        
+    }
+
+    public void CallRpcStartedFireGhostBlaster()
+    {
+        RpcStartedFireGhostBlaster();
     }
 
     public void AttackProjectilePosMore(Vector2[] aimPosition, bool specialAbility, bool silenced, int[] bulletNetID)
@@ -645,6 +715,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackProjectilePosMore(aimPosition, specialAbility, silenced, bulletNetID);
     }
 
+    public void CallCmdAttackProjectilePosMore(Vector2[] aimPosition, bool specialAbility, bool silenced, int[] bulletNetID)
+    {
+        CmdAttackProjectilePosMore(aimPosition, specialAbility, silenced, bulletNetID);
+    }
+
     [ClientRpc]
     public void RpcAttackProjectilePosMore(Vector2[] aimPosition, bool specialAbility, bool silenced, int[] bulletNetID)
     {
@@ -652,6 +727,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             AttackProjectilePosMore(aimPosition, specialAbility, silenced, bulletNetID);
         }
+    }
+
+    public void CallRpcAttackProjectilePosMore(Vector2[] aimPosition, bool specialAbility, bool silenced, int[] bulletNetID)
+    {
+        RpcAttackProjectilePosMore(aimPosition, specialAbility, silenced, bulletNetID);
     }
 
     public void StopHoldAttack()
@@ -674,6 +754,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.gun.stopHoldAttack = true;
     }
 
+    public void CallCmdStopHoldAttack()
+    {
+        CmdStopHoldAttack();
+    }
+
     [ClientRpc]
     public void RpcStopHoldAttack()
     {
@@ -681,6 +766,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.gun.stopHoldAttack = true;
         }
+    }
+
+    public void CallRpcStopHoldAttack()
+    {
+        RpcStopHoldAttack();
     }
 
     public void SendHoldAttackAimPoint(Vector2 myAimPoint)
@@ -703,6 +793,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.gun.holdAttackAimPoint = myAimPoint;
     }
 
+    public void CallCmdSendHoldAttackAimPoint(Vector2 myAimPoint)
+    {
+        CmdSendHoldAttackAimPoint(myAimPoint);
+    }
+
     [ClientRpc]
     public void RpcSendHoldAttackAimPoint(Vector2 myAimPoint)
     {
@@ -710,6 +805,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.gun.holdAttackAimPoint = myAimPoint;
         }
+    }
+
+    public void CallRpcSendHoldAttackAimPoint(Vector2 myAimPoint)
+    {
+        RpcSendHoldAttackAimPoint(myAimPoint);
     }
 
     public void ThrowItem(PlayfieldObject aimObject, bool noMoreLeft, InvItem myItem)
@@ -779,6 +879,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcThrowItemAtObject(NetworkInstanceId attackObjectID)
+    {
+        RpcThrowItemAtObject(attackObjectID);
+    }
+
     [ClientRpc]
     public void RpcThrowItemAtPos(Vector2 aimPosition)
     {
@@ -790,6 +895,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcThrowItemAtPos(Vector2 aimPosition)
+    {
+        RpcThrowItemAtPos(aimPosition);
+    }
+
     [Command]
     public void CmdThrowItem(string itemName, Vector2 aimPosition, int itemNetID, bool noMoreLeft, float throwDist)
     {
@@ -799,5 +909,10 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             DestroyItem(itemNetID);
         }
+    }
+
+    public void CallCmdThrowItem(string itemName, Vector2 aimPosition, int itemNetID, bool noMoreLeft, float throwDist)
+    {
+        CmdThrowItem(itemName, aimPosition, itemNetID, noMoreLeft, throwDist);
     }
 }

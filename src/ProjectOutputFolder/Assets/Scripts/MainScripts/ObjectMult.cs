@@ -46,6 +46,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         TargetPlayerReady(connectionToClient);
     }
 
+    public void CallCmdPlayerReady(float myHealth, bool myGhost)
+    {
+        CmdPlayerReady(myHealth, myGhost);
+    }
+
     [TargetRpc]
     public void TargetPlayerReady(NetworkConnection targetConnection)
     {
@@ -67,6 +72,11 @@ public partial class ObjectMult : ObjectMultPlayfield
     {
         agent.readyForObjects = true;
         TargetReadyForObjects(connectionToClient);
+    }
+
+    public void CallCmdReadyForObjects()
+    {
+        CmdReadyForObjects();
     }
 
     [TargetRpc]
@@ -333,6 +343,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcSuicide(bool demoOver)
+    {
+        RpcSuicide(demoOver);
+    }
+
     IEnumerator ClientSuicide2()
     {
         while (agent.teleporting)
@@ -353,6 +368,11 @@ public partial class ObjectMult : ObjectMultPlayfield
     {
         StartCoroutine(GetContinuesCoroutine());
         
+    }
+
+    public void CallCmdGetContinues()
+    {
+        CmdGetContinues();
     }
 
     IEnumerator GetContinuesCoroutine()
@@ -493,6 +513,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.multExitedLevel = true;
     }
 
+    public void CallCmdExitLevel()
+    {
+        CmdExitLevel();
+    }
+
     public void SetNewCharacterEveryLevel()
     {
         if (gc.multiplayerMode && gc.serverPlayer)
@@ -616,10 +641,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         StartWithFollowers();
     }
 
+    public void CallCmdStartWithFollowers()
+    {
+        CmdStartWithFollowers();
+    }
+
     [Command]
     public void CmdStartWithFollowers2()
     {
         StartWithFollowers2();
+    }
+
+    public void CallCmdStartWithFollowers2()
+    {
+        CmdStartWithFollowers2();
     }
 
     [Command]
@@ -675,6 +710,11 @@ public partial class ObjectMult : ObjectMultPlayfield
     public void RpcClearPlayerData(int playerColor)
     {
         gc.sessionData.ClearNormalData(playerColor);
+    }
+
+    public void CallRpcClearPlayerData(int playerColor)
+    {
+        RpcClearPlayerData(playerColor);
     }
 
     public void SetBool(byte boolType, bool setting)
@@ -744,6 +784,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         SetBool(boolType, setting);
     }
 
+    public void CallCmdSetBool(byte boolType, bool setting)
+    {
+        CmdSetBool(boolType, setting);
+    }
+
     [ClientRpc]
     public void RpcSetBool(byte boolType, bool setting)
     {
@@ -751,6 +796,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             SetBool(boolType, setting);
         }
+    }
+
+    public void CallRpcSetBool(byte boolType, bool setting)
+    {
+        RpcSetBool(boolType, setting);
     }
 
     public void SetString(byte stringType, string setting)
@@ -951,6 +1001,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         RpcSetString(stringType, setting);
     }
 
+    public void CallCmdSetString(byte stringType, string setting)
+    {
+        CmdSetString(stringType, setting);
+    }
+
     [ClientRpc]
     public void RpcSetString(byte stringType, string setting)
     {
@@ -978,6 +1033,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcDisconnectNotify(string playerUniqueID)
+    {
+        RpcDisconnectNotify(playerUniqueID);
+    }
+
     [ClientRpc]
     public void RpcDisconnectNotify2(string playerUniqueID)
     {
@@ -994,6 +1054,11 @@ public partial class ObjectMult : ObjectMultPlayfield
                 CmdDontDisconnectMe(playerUniqueID);
             }
         }
+    }
+
+    public void CallRpcDisconnectNotify2(string playerUniqueID)
+    {
+        RpcDisconnectNotify2(playerUniqueID);
     }
 
     [Command]
@@ -1026,6 +1091,11 @@ public partial class ObjectMult : ObjectMultPlayfield
             gc.audioHandler.PlayMust(gc.playerAgent, "ChatMessage");
             gc.chatLog.AddChatlogText(newChatText, shouldScroll);
         }
+    }
+
+    public void CallRpcSuccessfulReconnect(string playerUniqueID, int methodUsed)
+    {
+        RpcSuccessfulReconnect(playerUniqueID, methodUsed);
     }
 
     [ClientRpc]
