@@ -376,24 +376,4 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
-
-	private IEnumerator DoOnStartClient2()
-	{
-		while (string.IsNullOrEmpty (agent.agentName)) {
-			yield return null;
-		}
-
-		Debug.Log ("DoOnStartClient2 " + agent + " - " + agent.agentName + " - " + gc.serverPlayer + " - " + agent.localPlayer);
-
-		yield return null;
-
-		if (!agent.didStartReal) {
-			agent.transform.position = spawnPosition;
-			agent.RecycleAwake ();
-			if (agent.localPlayer) {
-				agent.objectMultAgent.OnStartLocalPlayer ();
-			}
-			agent.RecycleStart ();
-		}
-	}
 }
