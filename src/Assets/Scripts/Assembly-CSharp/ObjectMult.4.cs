@@ -10,7 +10,7 @@ using UnityEngine.Profiling;
 
 public partial class ObjectMult : ObjectMultPlayfield
 {
-	private IEnumerator RetrieveLoadLevelStuff4()
+	private IEnumerator RetrieveLoadLevelStuff4(Vector2[] waterArray, Vector2[] oilArray, Vector2[] oozeArray, Vector2[] doorPositionsArray, Vector2[] windowPositionsNSArray, Vector2[] windowPositionsEWArray)
 	{
 		if (gotLoadLevelStuff4)
 		{
@@ -54,7 +54,7 @@ public partial class ObjectMult : ObjectMultPlayfield
 	}
 
 
-	private IEnumerator RetrieveLoadLevelStuff5(string[] simpleObjectArray, int[] lightsOffArray, string[] challengesArray, string userSetSeed, bool charactersExceed, float stockPrice)
+	private IEnumerator RetrieveLoadLevelStuff5(string[] simpleObjectArray, Vector2[] simpleObjectPositionArray, Vector2[] bushShakingArray, int[] lightsOffArray, string[] challengesArray, string userSetSeed, bool charactersExceed, float stockPrice)
 	{
 		if (gotLoadLevelStuff5)
 		{

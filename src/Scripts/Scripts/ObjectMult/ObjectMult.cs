@@ -833,4 +833,817 @@ public partial class ObjectMult : ObjectMultPlayfield
 	{
 		return DoCheckObserver(newObserver);
 	}
+
+	public void AddItem(InvItem item, int fromClientOrServer)
+	{
+		if (gc.serverPlayer)
+		{
+			CallRpcAddItem(item.invItemName, item.invItemCount, item.itemNetID, fromClientOrServer);
+		}
+		else
+		{
+			CallCmdAddItem(item.invItemName, item.invItemCount, item.itemNetID);
+		}
+	}
+
+	[Command]
+	public void CmdAddItem(string itemName, int itemCount, int itemNetID)
+	{
+		InvItem invItem = agent.inventory.AddItem(itemName, itemCount);
+		if (invItem != null)
+		{
+			invItem.itemNetID = itemNetID;
+		}
+	}
+
+	[ClientRpc]
+	public void RpcAddItem(string itemName, int itemCount, int itemNetID, int fromClientOrServer)
+	{
+		if (!gc.serverPlayer && !(agent.localPlayer && fromClientOrServer == 0 && agent.inventory.FindItem(itemName) != null))
+		{
+			InvItem invItem = agent.inventory.AddItem(itemName, itemCount);
+			if (invItem != null)
+			{
+				invItem.itemNetID = itemNetID;
+			}
+		}
+	}
+
+	public void AddItemsPlayerStart()
+	{
+		if (!gc.serverPlayer && agent.localPlayer)
+		{
+			List<string> list = new List<string>();
+			List<int> list2 = new List<int>();
+			for (int i = 0; i < agent.inventory.InvItemList.Count; i++)
+			{
+				if (agent.inventory.InvItemList[i].invItemName != null)
+				{
+					list.Add(agent.inventory.InvItemList[i].invItemName);
+					list2.Add(agent.inventory.InvItemList[i].invItemCount);
+				}
+			}
+			CallCmdAddItemsPlayerStart(list.ToArray(), list2.ToArray());
+		}
+	}
+
+	[Command]
+	public void CmdAddItemsPlayerStart(string[] itemNames, int[] itemCounts)
+	{
+		for (int i = 0; i < itemNames.Length; i++)
+		{
+			if (agent.inventory.FindItem(itemNames[i]) == null)
+			{
+				agent.inventory.AddItemPlayerStart(itemNames[i], itemCounts[i]);
+			}
+		}
+	}
+
+	public void AddTraitsPlayerStart()
+	{
+		if (!gc.serverPlayer && agent.localPlayer)
+		{
+			List<string> list = new List<string>();
+			for (int i = 0; i < agent.statusEffects.TraitList.Count; i++)
+			{
+				list.Add(agent.statusEffects.TraitList[i].traitName);
+			}
+			CallCmdAddTraitsPlayerStart(list.ToArray());
+		}
+	}
+
+	[Command]
+	public void CmdAddTraitsPlayerStart(string[] traitNames)
+	{
+		for (int i = 0; i < traitNames.Length; i++)
+		{
+			if (!agent.statusEffects.hasTrait(traitNames[i]))
+			{
+				agent.statusEffects.AddTrait(traitNames[i]);
+			}
+		}
+	}
+
+	public void GiveItem(InvItem myItem, Agent otherAgent)
+	{
+		CallCmdGiveItem(myItem.invItemName, otherAgent.objectNetID);
+	}
+
+	[Command]
+	public void CmdGiveItem(string itemName, NetworkInstanceId otherAgentID)
+	{
+		GameObject gameObject = NetworkServer.FindLocalObject(otherAgentID);
+		InvItem invItem = agent.inventory.FindItem(itemName);
+		if (gameObject != null && invItem != null)
+		{
+			agent.inventory.GiveItem(invItem, gameObject.GetComponent<Agent>());
+		}
+	}
+
+	public void DropItem(InvItem item, int fromClientOrServer, bool actionsAfterDrop, Vector2 teleportingItemLocation)
+	{
+		CallCmdDropItem(item.invItemName, actionsAfterDrop, teleportingItemLocation);
+	}
+
+	[Command]
+	public void CmdDropItem(string itemName, bool actionsAfterDrop, Vector2 teleportingItemLocation)
+	{
+		InvItem invItem = agent.inventory.FindItem(itemName);
+		if (invItem != null)
+		{
+			agent.inventory.DropItem(invItem, actionsAfterDrop, teleportingItemLocation);
+		}
+	}
+
+	[Command]
+	public void CmdSpillItem(string itemName)
+	{
+		InvItem invItem = agent.inventory.FindItem(itemName);
+		if (invItem != null)
+		{
+			agent.inventory.DropItem(invItem);
+		}
+	}
+
+	[Command]
+	public void CmdSpillMultipleItems(string[] itemNames)
+	{
+		for (int i = 0; i < itemNames.Length; i++)
+		{
+			CmdSpillItem(itemNames[i]);
+		}
+	}
+
+	public void DestroyInvItem(InvItem item)
+	{
+		if (gc.serverPlayer)
+		{
+			CallRpcDestroyInvItem(item.itemNetID);
+		}
+		else
+		{
+			CallCmdDestroyInvItem(item.itemNetID);
+		}
+	}
+
+	private InvItem FindInvItemByNetID(int itemNetID)
+	{
+		for (int i = 0; i < agent.inventory.InvItemList.Count; i++)
+		{
+			if (agent.inventory.InvItemList[i].itemNetID == itemNetID && agent.inventory.InvItemList[i].invItemName != null)
+			{
+				return agent.inventory.InvItemList[i];
+			}
+		}
+		return null;
+	}
+
+	[Command]
+	public void CmdDestroyInvItem(int itemNetID)
+	{
+		InvItem invItem = FindInvItemByNetID(itemNetID);
+		if (invItem != null)
+		{
+			agent.inventory.DestroyItem(invItem);
+		}
+	}
+
+	[ClientRpc]
+	public void RpcDestroyInvItem(int itemNetID)
+	{
+		if (!gc.serverPlayer)
+		{
+			CmdDestroyInvItem(itemNetID);
+		}
+	}
+
+	[Command]
+	public void CmdDestroyInvItemByName(string itemName)
+	{
+		InvItem invItem = agent.inventory.FindItem(itemName);
+		if (invItem != null)
+		{
+			agent.inventory.DestroyItem(invItem);
+		}
+	}
+
+	[ClientRpc]
+	public void RpcDestroyInvItemByName(string itemName)
+	{
+		if (!gc.serverPlayer)
+		{
+			CmdDestroyInvItemByName(itemName);
+		}
+	}
+
+	public void EquipItem(InvItem item, bool sfx)
+	{
+		if (gc.serverPlayer)
+		{
+			CallRpcEquipItem(item.invItemName, sfx);
+		}
+		else if (agent.localPlayer)
+		{
+			CallCmdEquipItem(item.invItemName, sfx);
+		}
+	}
+
+	public void EquipItem2(string itemName, InvItem item, string contents, NetworkInstanceId itemOwnerID, bool sfx)
+	{
+		if (item == null)
+		{
+			item = agent.inventory.FindItem(itemName);
+		}
+		if (item == null)
+		{
+			item = agent.inventory.AddItem(itemName, 1);
+		}
+		if (item == null)
+		{
+			return;
+		}
+		if (contents != string.Empty && contents != null && !item.contents.Contains(contents))
+		{
+			item.contents.Add(contents);
+		}
+		if (item.itemType == "Wearable" && item.isArmorHead)
+		{
+			agent.inventory.EquipArmorHead(item, sfx);
+		}
+		else if (item.itemType == "Wearable")
+		{
+			agent.inventory.EquipArmor(item, sfx);
+		}
+		else
+		{
+			agent.inventory.EquipWeapon(item, sfx);
+		}
+	}
+
+	[Command]
+	public void CmdEquipItem(string itemName, bool sfx)
+	{
+		EquipItem2(itemName, null, string.Empty, NetworkInstanceId.Invalid, sfx);
+	}
+
+	[ClientRpc]
+	public void RpcEquipItem(string itemName, bool sfx)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			EquipItem2(itemName, null, string.Empty, NetworkInstanceId.Invalid, sfx);
+		}
+	}
+
+	[Command]
+	public void CmdEquipItemWithContent(string itemName, string contents, bool sfx)
+	{
+		EquipItem2(itemName, null, contents, NetworkInstanceId.Invalid, sfx);
+	}
+
+	[ClientRpc]
+	public void RpcEquipItemWithContent(string itemName, string contents, bool sfx)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			EquipItem2(itemName, null, contents, NetworkInstanceId.Invalid, sfx);
+		}
+	}
+
+	[Command]
+	public void CmdEquipTossItem(string itemName)
+	{
+		EquipItem2(itemName, null, string.Empty, NetworkInstanceId.Invalid, false);
+	}
+
+	[ClientRpc]
+	public void RpcEquipTossItem(string itemName)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			EquipItem2(itemName, null, string.Empty, NetworkInstanceId.Invalid, false);
+		}
+	}
+
+	public void UnequipItem(InvItem item)
+	{
+		if (item.itemType == "Wearable" && item.isArmorHead)
+		{
+			if (gc.serverPlayer)
+			{
+				CallRpcUnequipArmorHead();
+			}
+			else
+			{
+				CallCmdUnequipArmorHead();
+			}
+		}
+		else if (item.itemType == "Wearable")
+		{
+			if (gc.serverPlayer)
+			{
+				CallRpcUnequipArmor();
+			}
+			else
+			{
+				CallCmdUnequipArmor();
+			}
+		}
+	}
+
+	[Command]
+	public void CmdUnequipArmor()
+	{
+		agent.inventory.UnequipArmor(false, true);
+		CallRpcUnequipArmor();
+	}
+
+	[ClientRpc]
+	public void RpcUnequipArmor()
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.inventory.UnequipArmor(false, true);
+		}
+	}
+
+	[Command]
+	public void CmdUnequipArmorHead()
+	{
+		agent.inventory.UnequipArmorHead(false, true);
+		CallRpcUnequipArmorHead();
+	}
+
+	[ClientRpc]
+	public void RpcUnequipArmorHead()
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.inventory.UnequipArmorHead(false, true);
+		}
+	}
+
+	private void LoadEquippedWeaponContent()
+	{
+		if (!gc.serverPlayer && oma.equippedWeapon != string.Empty && oma.equippedWeapon != null)
+		{
+			EquipItem2(oma.equippedWeapon, null, string.Empty, NetworkInstanceId.Invalid, false);
+		}
+	}
+
+	[Command]
+	public void CmdHideGun()
+	{
+		agent.gun.HideGun();
+		CallRpcHideGun();
+	}
+
+	[ClientRpc]
+	public void RpcHideGun()
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.gun.HideGun();
+		}
+	}
+
+	[ClientRpc]
+	public void RpcSubtractFromItemCount(string itemName, int amount)
+	{
+		if (!gc.serverPlayer)
+		{
+			InvItem invItem = agent.inventory.FindItem(itemName);
+			if (invItem != null)
+			{
+				agent.inventory.SubtractFromItemCount(invItem, amount);
+			}
+		}
+	}
+
+	[ClientRpc]
+	public void RpcFillWaterPistol(string contents)
+	{
+		if (!gc.serverPlayer && agent.inventory.equippedWeapon != null)
+		{
+			agent.inventory.equippedWeapon.contents.Clear();
+			agent.inventory.equippedWeapon.contents.Add(contents);
+		}
+	}
+
+	[ClientRpc]
+	public void RpcIdentifySyringe(string syringeName)
+	{
+		if (!gc.serverPlayer)
+		{
+			agent.statusEffects.IdentifySyringe(syringeName);
+		}
+	}
+
+	[ClientRpc]
+	public void RpcItemFunction(string itemName, string functionType)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			InvItem invItem = agent.inventory.FindItem(itemName);
+			if (invItem != null)
+			{
+				invItem.itemFunctions.UseItem(invItem, agent);
+			}
+		}
+	}
+
+	[Command]
+	public void CmdClientUseItem(int itemNetID, string itemName)
+	{
+		InvItem invItem = agent.inventory.FindItem(itemName);
+		if (invItem != null)
+		{
+			invItem.itemNetID = itemNetID;
+			invItem.itemFunctions.UseItem(invItem, agent);
+		}
+	}
+
+	[Command]
+	public void CmdDestroyItemFromClient(NetworkInstanceId itemID)
+	{
+		GameObject gameObject = NetworkServer.FindLocalObject(itemID);
+		if (gameObject != null)
+		{
+			gameObject.GetComponent<Item>().DestroyMe();
+		}
+	}
+
+	[Command]
+	public void CmdDepleteMelee(NetworkInstanceId agentID, int amount)
+	{
+		GameObject gameObject = NetworkServer.FindLocalObject(agentID);
+		if (gameObject != null)
+		{
+			Agent component = gameObject.GetComponent<Agent>();
+			component.inventory.DepleteMelee(amount);
+		}
+	}
+
+	public void SetStrength(int strengthNum)
+	{
+		if (gc.serverPlayer)
+		{
+			CallRpcSetStrength(strengthNum);
+		}
+		else
+		{
+			CallCmdSetStrength(strengthNum);
+		}
+	}
+
+	[Command]
+	public void CmdSetStrength(int strengthNum)
+	{
+		agent.SetStrength(strengthNum, false);
+	}
+
+	[ClientRpc]
+	public void RpcSetStrength(int strengthNum)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.SetStrength(strengthNum, false);
+		}
+	}
+
+	[Command]
+	public void CmdSetStrengthBackup(int strengthNum)
+	{
+		agent.strengthStatMod = strengthNum;
+	}
+
+	[ClientRpc]
+	public void RpcSetStrengthBackup(int strengthNum)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.strengthStatMod = strengthNum;
+		}
+	}
+
+	public void SetEndurance(int enduranceNum)
+	{
+		if (gc.serverPlayer)
+		{
+			CallRpcSetEndurance(enduranceNum);
+		}
+		else
+		{
+			CallCmdSetEndurance(enduranceNum);
+		}
+	}
+
+	[Command]
+	public void CmdSetEndurance(int enduranceNum)
+	{
+		agent.SetEndurance(enduranceNum, false);
+	}
+
+	[ClientRpc]
+	public void RpcSetEndurance(int enduranceNum)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.SetEndurance(enduranceNum, false);
+		}
+	}
+
+	[Command]
+	public void CmdSetEnduranceBackup(int enduranceNum)
+	{
+		agent.enduranceStatMod = enduranceNum;
+	}
+
+	[ClientRpc]
+	public void RpcSetEnduranceBackup(int enduranceNum)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.enduranceStatMod = enduranceNum;
+		}
+	}
+
+	public void SetAccuracy(int accuracyNum)
+	{
+		if (gc.serverPlayer)
+		{
+			CallRpcSetAccuracy(accuracyNum);
+		}
+		else
+		{
+			CallCmdSetAccuracy(accuracyNum);
+		}
+	}
+
+	[Command]
+	public void CmdSetAccuracy(int accuracyNum)
+	{
+		agent.SetAccuracy(accuracyNum, false);
+	}
+
+	[ClientRpc]
+	public void RpcSetAccuracy(int accuracyNum)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.SetAccuracy(accuracyNum, false);
+		}
+	}
+
+	[Command]
+	public void CmdSetAccuracyBackup(int accuracyNum)
+	{
+		agent.accuracyStatMod = accuracyNum;
+	}
+
+	[ClientRpc]
+	public void RpcSetAccuracyBackup(int accuracyNum)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.accuracyStatMod = accuracyNum;
+		}
+	}
+
+	public void SetSpeed(int speedNum)
+	{
+		if (gc.serverPlayer)
+		{
+			CallRpcSetSpeed(speedNum);
+		}
+		else
+		{
+			CallCmdSetSpeed(speedNum);
+		}
+	}
+
+	[Command]
+	public void CmdSetSpeed(int speedNum)
+	{
+		agent.SetSpeed(speedNum, false);
+	}
+
+	[ClientRpc]
+	public void RpcSetSpeed(int speedNum)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.SetSpeed(speedNum, false);
+		}
+	}
+
+	[Command]
+	public void CmdSetSpeedBackup(int speedNum)
+	{
+		agent.speedStatMod = speedNum;
+	}
+
+	[ClientRpc]
+	public void RpcSetSpeedBackup(int speedNum)
+	{
+		if (!gc.serverPlayer && !agent.localPlayer)
+		{
+			agent.speedStatMod = speedNum;
+		}
+	}
+
+	public void TakeItemFromChest(ObjectReal myChest, string itemName)
+	{
+		CallCmdTakeItemFromChest(myChest.objectNetID, itemName);
+	}
+
+	[Command]
+	public void CmdTakeItemFromChest(NetworkInstanceId chestID, string itemName)
+	{
+		GameObject gameObject = NetworkServer.FindLocalObject(chestID);
+		if (gameObject != null)
+		{
+			ObjectReal component = gameObject.GetComponent<ObjectReal>();
+			InvItem invItem = component.objectInvDatabase.FindItem(itemName);
+			if (invItem != null)
+			{
+				component.objectInvDatabase.DestroyItem(invItem);
+				CallRpcTakeItemFromChest(chestID, itemName);
+			}
+		}
+	}
+
+	[ClientRpc]
+	public void RpcTakeItemFromChest(NetworkInstanceId chestID, string itemName)
+	{
+		if (!gc.serverPlayer)
+		{
+			GameObject gameObject = ClientScene.FindLocalObject(chestID);
+			if (gameObject != null)
+			{
+				ObjectReal component = gameObject.GetComponent<ObjectReal>();
+				InvItem invItem = component.objectInvDatabase.FindItem(itemName);
+				if (invItem != null)
+				{
+					component.objectInvDatabase.DestroyItem(invItem);
+				}
+			}
+		}
+	}
+
+	[ClientRpc]
+	public void RpcMakeChestNonInteractable(NetworkInstanceId chestID)
+	{
+		if (!gc.serverPlayer)
+		{
+			GameObject gameObject = ClientScene.FindLocalObject(chestID);
+			if (gameObject != null)
+			{
+				gameObject.GetComponent<PlayfieldObject>().interactable = false;
+			}
+		}
+	}
+
+	public void TakeItemFromShop(Agent shopAgent, string itemName, bool specialNPC)
+	{
+		CallCmdTakeItemFromShop(shopAgent.objectNetID, itemName, specialNPC);
+	}
+
+	[Command]
+	public void CmdTakeItemFromShop(NetworkInstanceId shopAgentID, string itemName, bool specialNPC)
+	{
+		GameObject gameObject = NetworkServer.FindLocalObject(shopAgentID);
+		if (gameObject != null)
+		{
+			Agent component = gameObject.GetComponent<Agent>();
+			InvDatabase invDatabase = specialNPC ? component.specialInvDatabase : component.inventory;
+			InvItem invItem = invDatabase.FindItem(itemName);
+			if (invItem != null)
+			{
+				invDatabase.SubtractFromItemCount(invItem, 1);
+				CallRpcTakeItemFromShop(shopAgentID, itemName, specialNPC);
+			}
+		}
+	}
+
+	[ClientRpc]
+	public void RpcTakeItemFromShop(NetworkInstanceId shopAgentID, string itemName, bool specialNPC)
+	{
+		if (!gc.serverPlayer)
+		{
+			GameObject gameObject = ClientScene.FindLocalObject(shopAgentID);
+			if (gameObject != null)
+			{
+				Agent component = gameObject.GetComponent<Agent>();
+				InvDatabase invDatabase = specialNPC ? component.specialInvDatabase : component.inventory;
+				InvItem invItem = invDatabase.FindItem(itemName);
+				if (invItem != null)
+				{
+					invDatabase.SubtractFromItemCount(invItem, 1);
+				}
+			}
+		}
+	}
+
+	public void TakeItemFromAgent(Agent otherAgent, string itemName)
+	{
+		CallCmdTakeItemFromAgent(otherAgent.objectNetID, itemName);
+	}
+
+	[Command]
+	public void CmdTakeItemFromAgent(NetworkInstanceId otherAgentID, string itemName)
+	{
+		GameObject gameObject = NetworkServer.FindLocalObject(otherAgentID);
+		if (gameObject != null)
+		{
+			Agent component = gameObject.GetComponent<Agent>();
+			InvItem invItem = component.inventory.FindItem(itemName);
+			if (invItem != null)
+			{
+				component.inventory.DestroyItem(invItem);
+				CallRpcTakeItemFromAgent(otherAgentID, itemName);
+			}
+		}
+	}
+
+	[ClientRpc]
+	public void RpcTakeItemFromAgent(NetworkInstanceId otherAgentID, string itemName)
+	{
+		if (!gc.serverPlayer)
+		{
+			GameObject gameObject = ClientScene.FindLocalObject(otherAgentID);
+			if (gameObject != null)
+			{
+				Agent component = gameObject.GetComponent<Agent>();
+				InvItem invItem = component.inventory.FindItem(itemName);
+				if (invItem != null)
+				{
+					component.inventory.DestroyItem(invItem);
+				}
+			}
+		}
+	}
+
+	public void TakeItemFromPlayer(InvItem invItem, int stealCount, Agent stealingAgent)
+	{
+		if (gc.serverPlayer)
+		{
+			CallRpcTakeItemFromPlayer(invItem.invItemName, stealCount, stealingAgent.objectNetID);
+		}
+		else
+		{
+			CallCmdTakeItemFromPlayer(invItem.invItemName, stealCount, stealingAgent.objectNetID);
+		}
+	}
+
+	[Command]
+	public void CmdTakeItemFromPlayer(string itemName, int stealCount, NetworkInstanceId stealingAgentID)
+	{
+		InvItem invItem = agent.inventory.FindItem(itemName);
+		GameObject gameObject = NetworkServer.FindLocalObject(stealingAgentID);
+		if (invItem == null || gameObject == null)
+		{
+			CallCmdTakeItemFromPlayerFail(stealingAgentID);
+			return;
+		}
+		agent.inventory.SubtractFromItemCount(invItem, stealCount);
+		gameObject.GetComponent<Agent>().inventory.AddItem(itemName, stealCount);
+	}
+
+	[ClientRpc]
+	public void RpcTakeItemFromPlayer(string itemName, int stealCount, NetworkInstanceId stealingAgentID)
+	{
+		if (!gc.serverPlayer && agent.localPlayer)
+		{
+			InvItem invItem = agent.inventory.FindItem(itemName);
+			if (invItem != null)
+			{
+				agent.inventory.SubtractFromItemCount(invItem, stealCount);
+			}
+		}
+	}
+
+	[Command]
+	public void CmdTakeItemFromPlayerFail(NetworkInstanceId stealingAgentID)
+	{
+		GameObject gameObject = NetworkServer.FindLocalObject(stealingAgentID);
+		if (gameObject != null)
+		{
+			Agent component = gameObject.GetComponent<Agent>();
+			gc.spawnerMain.SpawnStatusText(component, "CantDo", string.Empty);
+		}
+	}
+
+	[Command]
+	public void CmdGiveFollowersHealth(int healthNum)
+	{
+		for (int i = 0; i < gc.agentList.Count; i++)
+		{
+			Agent agent2 = gc.agentList[i];
+			if (agent2.employer == agent && !agent2.dead)
+			{
+				agent2.statusEffects.ChangeHealth(healthNum);
+			}
+		}
+	}
 }
