@@ -915,4 +915,913 @@ public partial class ObjectMult : ObjectMultPlayfield
     {
         CmdThrowItem(itemName, aimPosition, itemNetID, noMoreLeft, throwDist);
     }
+
+    private PlayfieldObject FindServerObject(NetworkInstanceId objectID)
+    {
+        GameObject gameObject = NetworkServer.FindLocalObject(objectID);
+        if (gameObject == null)
+        {
+            return null;
+        }
+        return gameObject.GetComponent<PlayfieldObject>();
+    }
+
+    private PlayfieldObject FindClientObject(NetworkInstanceId objectID)
+    {
+        GameObject gameObject = ClientScene.FindLocalObject(objectID);
+        if (gameObject == null)
+        {
+            return null;
+        }
+        return gameObject.GetComponent<PlayfieldObject>();
+    }
+
+    private ObjectReal FindSimpleObject(Vector2 objectPos)
+    {
+        for (int i = 0; i < gc.objectRealList.Count; i++)
+        {
+            if (gc.objectRealList[i].simpleObject && (Vector2)gc.objectRealList[i].tr.position == objectPos)
+            {
+                return gc.objectRealList[i];
+            }
+        }
+        return null;
+    }
+
+    private Bullet FindBullet(int bulletNetID)
+    {
+        for (int i = 0; i < gc.bulletList.Count; i++)
+        {
+            if (gc.bulletList[i].bulletNetID == bulletNetID)
+            {
+                return gc.bulletList[i];
+            }
+        }
+        return null;
+    }
+
+    private void BulletHit(NetworkInstanceId objectID, int bulletNetID)
+    {
+        Bullet bullet = FindBullet(bulletNetID);
+        GameObject gameObject = NetworkServer.FindLocalObject(objectID);
+        if (bullet != null && gameObject != null)
+        {
+            bullet.bulletHitboxScript.HitObject(gameObject, true);
+        }
+    }
+
+    private void MeleeHit(NetworkInstanceId objectID)
+    {
+        GameObject gameObject = NetworkServer.FindLocalObject(objectID);
+        if (gameObject != null)
+        {
+            agent.melee.meleeHitbox.HitObject(gameObject, true);
+        }
+    }
+
+    [Command]
+    public void CmdMeleeHitAgent(NetworkInstanceId hitAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        MeleeHit(hitAgentID);
+    }
+
+    [Command]
+    public void CmdMeleeHitMelee(NetworkInstanceId hitAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        GameObject gameObject = NetworkServer.FindLocalObject(hitAgentID);
+        if (gameObject != null)
+        {
+            agent.melee.meleeHitbox.HitObject(gameObject.GetComponent<Agent>().melee.meleeHitbox.gameObject, true);
+        }
+    }
+
+    [Command]
+    public void CmdMeleeHitObjectReal(NetworkInstanceId objectID)
+    {
+        MeleeHit(objectID);
+    }
+
+    [Command]
+    public void CmdMeleeHitItem(NetworkInstanceId itemID, Vector2 knockToPosition, int knockbackForce, Vector2 itemPosition)
+    {
+        MeleeHit(itemID);
+    }
+
+    [Command]
+    public void CmdMeleeHitWall(Vector2 wallPos)
+    {
+        gc.tileInfo.DestroyWallTileAtPosition(wallPos.x, wallPos.y, Vector3.zero, false, agent, false, false, true, agent);
+    }
+
+    [Command]
+    public void CmdMeleeHitAftermath(NetworkInstanceId otherAgentID, string meleeType)
+    {
+        GameObject gameObject = NetworkServer.FindLocalObject(otherAgentID);
+        if (gameObject != null)
+        {
+            agent.melee.meleeHitbox.HitAftermath(gameObject, true, gameObject.GetComponent<Agent>(), meleeType);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcMeleeHitAftermath(NetworkInstanceId otherAgentID, string meleeType)
+    {
+        if (!gc.serverPlayer)
+        {
+            GameObject gameObject = ClientScene.FindLocalObject(otherAgentID);
+            if (gameObject != null)
+            {
+                agent.melee.meleeHitbox.HitAftermath(gameObject, true, gameObject.GetComponent<Agent>(), meleeType);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcMeleeHitObjectFake(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            GameObject gameObject = ClientScene.FindLocalObject(objectID);
+            if (gameObject != null)
+            {
+                agent.melee.meleeHitbox.FakeHit(gameObject);
+            }
+        }
+    }
+
+    [Command]
+    public void CmdBulletHitAgent(NetworkInstanceId hitAgentID, int bulletNetID, Vector2 knockbackFromPosition, int knockback, Vector2 hitAgentPosition)
+    {
+        BulletHit(hitAgentID, bulletNetID);
+    }
+
+    [Command]
+    public void CmdBulletHitAgentTickEnd(NetworkInstanceId hitAgentID, int bulletNetID, int tickEndDamage, Vector2 hitPos, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        BulletHit(hitAgentID, bulletNetID);
+    }
+
+    [Command]
+    public void CmdBulletHitObjectReal(NetworkInstanceId objectID, int bulletNetID)
+    {
+        BulletHit(objectID, bulletNetID);
+    }
+
+    [Command]
+    public void CmdBulletHitItem(NetworkInstanceId itemID, int bulletNetID)
+    {
+        BulletHit(itemID, bulletNetID);
+    }
+
+    [Command]
+    public void CmdBulletHitFire(NetworkInstanceId fireID, int bulletNetID)
+    {
+        BulletHit(fireID, bulletNetID);
+    }
+
+    [Command]
+    public void CmdBulletHitWall(NetworkInstanceId wallID, int bulletNetID)
+    {
+        Bullet bullet = FindBullet(bulletNetID);
+        if (bullet != null)
+        {
+            bullet.DestroyMe();
+        }
+    }
+
+    [Command]
+    public void CmdExplosionHitObject(NetworkInstanceId objectID, int explosionNetID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.Damage(agent);
+        }
+    }
+
+    [Command]
+    public void CmdExplosionHitObject2(NetworkInstanceId objectID, int explosionNetID, Vector3 knockToPosition, int knockbackForce, Vector3 objectPosition)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.tr.position = objectPosition;
+            Movement component = playfieldObject.GetComponent<Movement>();
+            if (component != null)
+            {
+                component.KnockBack(agent.gameObject, knockbackForce, agent);
+            }
+        }
+    }
+
+    [Command]
+    public void CmdAgentTouchAgent(NetworkInstanceId otherAgentID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(otherAgentID);
+        if (playfieldObject != null)
+        {
+            agent.movement.KnockBack(playfieldObject.gameObject, 0f, agent);
+        }
+    }
+
+    [Command]
+    public void CmdAgentTouchAgent2(NetworkInstanceId otherAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 otherAgentPosition)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(otherAgentID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.tr.position = otherAgentPosition;
+            ((Agent)playfieldObject).movement.KnockBack(agent.gameObject, knockbackForce, agent);
+        }
+    }
+
+    [Command]
+    public void CmdAgentTouchAgent3(NetworkInstanceId otherAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 otherAgentPosition, float damage)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(otherAgentID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.tr.position = otherAgentPosition;
+            ((Agent)playfieldObject).movement.KnockBack(agent.gameObject, knockbackForce, agent);
+            ((Agent)playfieldObject).statusEffects.ChangeHealth(0f - damage, agent, NetworkInstanceId.Invalid);
+        }
+    }
+
+    [Command]
+    public void CmdKnockBack(NetworkInstanceId knockerID, Quaternion knockRotation, int strength)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(knockerID);
+        agent.movement.KnockBack((playfieldObject != null) ? playfieldObject.gameObject : null, strength, playfieldObject);
+    }
+
+    [Command]
+    public void CmdDestroyObjectSimple(Vector2 objectPos)
+    {
+        ObjectReal objectReal = FindSimpleObject(objectPos);
+        if (objectReal != null)
+        {
+            objectReal.DestroyMe();
+            CallRpcDestroyObjectSimple(objectPos);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcDestroyObjectSimple(Vector2 objectPos)
+    {
+        if (!gc.serverPlayer)
+        {
+            ObjectReal objectReal = FindSimpleObject(objectPos);
+            if (objectReal != null)
+            {
+                objectReal.DestroyMe();
+            }
+        }
+    }
+
+    [Command]
+    public void CmdDestroyHoistingObject(NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.DestroyMe(null);
+        }
+    }
+
+    public void Jump()
+    {
+        if (!gc.multiplayerMode)
+        {
+            return;
+        }
+        if (gc.serverPlayer)
+        {
+            CallRpcAgentJump();
+        }
+        else if (agent.localPlayer)
+        {
+            CallCmdAgentJump();
+        }
+    }
+
+    [Command]
+    public void CmdAgentJump()
+    {
+        agent.Jump();
+    }
+
+    [ClientRpc]
+    public void RpcAgentJump()
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            agent.Jump();
+        }
+    }
+
+    [Command]
+    public void CmdAgentJumpBattle(NetworkInstanceId jumpingAgentID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(jumpingAgentID);
+        if (playfieldObject != null)
+        {
+            ((Agent)playfieldObject).Jump();
+        }
+    }
+
+    [Command]
+    public void CmdGoUnderwater()
+    {
+        agent.underWater = true;
+    }
+
+    [Command]
+    public void CmdLandOnLand()
+    {
+        agent.underWater = false;
+    }
+
+    [Command]
+    public void CmdBecomeHidden()
+    {
+        agent.oma.hidden = true;
+        CallRpcBecomeHidden();
+    }
+
+    [ClientRpc]
+    public void RpcBecomeHidden()
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            agent.oma.hidden = true;
+        }
+    }
+
+    [Command]
+    public void CmdBecomeNotHidden()
+    {
+        agent.oma.hidden = false;
+    }
+
+    [Command]
+    public void CmdStartOperating()
+    {
+        agent.isOperating = true;
+    }
+
+    [Command]
+    public void CmdStopOperating()
+    {
+        agent.isOperating = false;
+    }
+
+    [Command]
+    public void CmdNPCPickUp(NetworkInstanceId npcID, NetworkInstanceId itemID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(npcID);
+        PlayfieldObject playfieldObject2 = FindServerObject(itemID);
+        if (playfieldObject != null && playfieldObject2 != null)
+        {
+            playfieldObject2.Interact((Agent)playfieldObject);
+        }
+    }
+
+    [Command]
+    public void CmdInteract(NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.Interact(agent);
+        }
+    }
+
+    [Command]
+    public void CmdInteractSimpleObject(Vector2 objectPos)
+    {
+        ObjectReal objectReal = FindSimpleObject(objectPos);
+        if (objectReal != null)
+        {
+            objectReal.Interact(agent);
+        }
+    }
+
+    [Command]
+    public void CmdInteractFar(NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.InteractFar(agent);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcInteractFar(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.InteractFar(agent);
+            }
+        }
+    }
+
+    [Command]
+    public void CmdStopInteract(NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.StopInteraction(true);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcStopInteract(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.StopInteraction(true);
+            }
+        }
+    }
+
+    [Command]
+    public void CmdStopInteractSimpleObject(Vector2 objectPos)
+    {
+        ObjectReal objectReal = FindSimpleObject(objectPos);
+        if (objectReal != null)
+        {
+            objectReal.StopInteraction(true);
+        }
+    }
+
+    public void InteractSuccess(PlayfieldObject myObject)
+    {
+        if (myObject.simpleObject)
+        {
+            CallRpcInteractSuccessSimpleObject(myObject.tr.position);
+        }
+        else
+        {
+            CallRpcInteractSuccess(myObject.objectNetID);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccess(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.Interact(agent);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccessSimpleObject(Vector2 objectPos)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            ObjectReal objectReal = FindSimpleObject(objectPos);
+            if (objectReal != null)
+            {
+                objectReal.Interact(agent);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccessLoadItemsFromChest(NetworkInstanceId objectID, string[] itemNames, int[] itemCounts)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.objectInvDatabase.DestroyAllItems();
+                for (int i = 0; i < itemNames.Length; i++)
+                {
+                    playfieldObject.objectInvDatabase.AddItem(itemNames[i], itemCounts[i]);
+                }
+                playfieldObject.Interact(agent);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccessLoadItemsFromInventory(NetworkInstanceId objectID, string[] itemNames, int[] itemCounts)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.agentInvDatabase.DestroyAllItems();
+                for (int i = 0; i < itemNames.Length; i++)
+                {
+                    playfieldObject.agentInvDatabase.AddItem(itemNames[i], itemCounts[i]);
+                }
+                playfieldObject.Interact(agent);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccessLoadItemsFromChestAndInventory(NetworkInstanceId objectID, string[] itemNames, int[] itemCounts, string[] itemNames2, int[] itemCounts2)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.objectInvDatabase.DestroyAllItems();
+                for (int i = 0; i < itemNames.Length; i++)
+                {
+                    playfieldObject.objectInvDatabase.AddItem(itemNames[i], itemCounts[i]);
+                }
+                playfieldObject.agentInvDatabase.DestroyAllItems();
+                for (int j = 0; j < itemNames2.Length; j++)
+                {
+                    playfieldObject.agentInvDatabase.AddItem(itemNames2[j], itemCounts2[j]);
+                }
+                playfieldObject.Interact(agent);
+            }
+        }
+    }
+
+    public void InteractFail(PlayfieldObject myObject)
+    {
+        CallRpcInteractFail(myObject.objectNetID);
+    }
+
+    [ClientRpc]
+    public void RpcInteractFail(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            agent.interactionHelper.clientInteracting = false;
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.StopInteraction(true);
+            }
+        }
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcObjectAction(objectID, myAction);
+        }
+        else
+        {
+            CallCmdObjectAction(objectID, myAction);
+        }
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcObjectActionExtraString(objectID, myAction, extraString);
+        }
+        else
+        {
+            CallCmdObjectActionExtraString(objectID, myAction, extraString);
+        }
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcObjectActionExtraFloat(objectID, myAction, extraFloat);
+        }
+        else
+        {
+            CallCmdObjectActionExtraFloat(objectID, myAction, extraFloat);
+        }
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcObjectActionExtraObjectID(objectID, myAction, extraObjectID);
+        }
+        else
+        {
+            CallCmdObjectActionExtraObjectID(objectID, myAction, extraObjectID);
+        }
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, float extraFloat, NetworkInstanceId extraObjectID)
+    {
+        CallRpcObjectActionExtraObjectIDAndFloat(objectID, myAction, extraObjectID, extraFloat);
+    }
+
+    private void DoObjectAction(PlayfieldObject myObject, string myAction, string extraString, float extraFloat, PlayfieldObject extraObject)
+    {
+        if (myObject != null)
+        {
+            myObject.ObjectAction(myAction, extraString, extraFloat, agent, extraObject);
+        }
+    }
+
+    [Command]
+    public void CmdObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        DoObjectAction(FindServerObject(objectID), myAction, string.Empty, 0f, null);
+    }
+
+    [ClientRpc]
+    public void RpcObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, string.Empty, 0f, null);
+        }
+    }
+
+    [Command]
+    public void CmdObjectActionExtraString(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        DoObjectAction(FindServerObject(objectID), myAction, extraString, 0f, null);
+    }
+
+    [ClientRpc]
+    public void RpcObjectActionExtraString(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, extraString, 0f, null);
+        }
+    }
+
+    [Command]
+    public void CmdObjectActionExtraFloat(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        DoObjectAction(FindServerObject(objectID), myAction, string.Empty, extraFloat, null);
+    }
+
+    [ClientRpc]
+    public void RpcObjectActionExtraFloat(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, string.Empty, extraFloat, null);
+        }
+    }
+
+    [Command]
+    public void CmdObjectActionExtraObjectID(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        DoObjectAction(FindServerObject(objectID), myAction, string.Empty, 0f, FindServerObject(extraObjectID));
+    }
+
+    [ClientRpc]
+    public void RpcObjectActionExtraObjectID(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, string.Empty, 0f, FindClientObject(extraObjectID));
+        }
+    }
+
+    [ClientRpc]
+    public void RpcObjectActionExtraObjectIDAndFloat(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID, float extraFloat)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, string.Empty, extraFloat, FindClientObject(extraObjectID));
+        }
+    }
+
+    public void SpecialAbility(string specialAbilityType)
+    {
+        SpecialAbility(specialAbilityType, null);
+    }
+
+    public void SpecialAbility(string specialAbilityType, PlayfieldObject otherObject)
+    {
+        NetworkInstanceId otherObjectID = (otherObject != null) ? otherObject.objectNetID : NetworkInstanceId.Invalid;
+        if (gc.serverPlayer)
+        {
+            CallRpcSpecialAbility(specialAbilityType, otherObjectID);
+        }
+        else
+        {
+            CallCmdSpecialAbility(specialAbilityType, otherObjectID);
+        }
+    }
+
+    [Command]
+    public void CmdSpecialAbility(string specialAbilityType, NetworkInstanceId otherObjectID)
+    {
+        agent.statusEffects.PressedSpecialAbility();
+        CallRpcSpecialAbility(specialAbilityType, otherObjectID);
+    }
+
+    public void CallCmdSpecialAbility(string specialAbilityType, NetworkInstanceId otherObjectID)
+    {
+        CmdSpecialAbility(specialAbilityType, otherObjectID);
+    }
+
+    [ClientRpc]
+    public void RpcSpecialAbility(string specialAbilityType, NetworkInstanceId otherObjectID)
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            agent.statusEffects.PressedSpecialAbility();
+        }
+    }
+
+    [ClientRpc]
+    public void RpcStopSpecialAbility(string specialAbilityType)
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            agent.statusEffects.ReleasedSpecialAbility();
+        }
+    }
+
+    [ClientRpc]
+    public void RpcChangeSlaveOwners(NetworkInstanceId slaveID, NetworkInstanceId ownerID)
+    {
+        if (!gc.serverPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(slaveID);
+            PlayfieldObject playfieldObject2 = FindClientObject(ownerID);
+            if (playfieldObject != null)
+            {
+                ((Agent)playfieldObject).slaveOwners.Add((Agent)playfieldObject2);
+            }
+        }
+    }
+
+    [Command]
+    public void CmdAgentGoHere(NetworkInstanceId followerID, Vector2 goHerePos)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(followerID);
+        if (playfieldObject != null)
+        {
+            ((Agent)playfieldObject).agentInteractions.GoHere((Agent)playfieldObject, agent, goHerePos);
+        }
+    }
+
+    [Command]
+    public void CmdAgentAttack(NetworkInstanceId followerID, NetworkInstanceId targetID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(followerID);
+        PlayfieldObject playfieldObject2 = FindServerObject(targetID);
+        if (playfieldObject != null && playfieldObject2 != null)
+        {
+            ((Agent)playfieldObject).agentInteractions.Attack((Agent)playfieldObject, agent, playfieldObject2);
+        }
+    }
+
+    [Command]
+    public void CmdSpawnExplosion(Vector3 explosionPos, string explosionType)
+    {
+        gc.spawnerMain.SpawnExplosion(agent, explosionPos, explosionType);
+    }
+
+    [ClientRpc]
+    public void RpcSpawnExplosion(Vector3 explosionPos, string explosionType)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.spawnerMain.SpawnExplosion(agent, explosionPos, explosionType);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcSpawnParticleEffect(string effectType, Vector3 particlePosition, float myAngle, bool doParent, NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            GameObject gameObject = gc.spawnerMain.SpawnParticleEffect(effectType, particlePosition, myAngle);
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (doParent && gameObject != null && playfieldObject != null)
+            {
+                gameObject.transform.SetParent(playfieldObject.tr);
+            }
+        }
+    }
+
+    [Command]
+    public void CmdSpawnFire(Vector3 firePos, NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            gc.spawnerMain.SpawnFire(agent, playfieldObject.gameObject);
+        }
+        else
+        {
+            gc.spawnerMain.SpawnFire(agent, firePos);
+        }
+    }
+
+    [Command]
+    public void CmdSpawnFireSimple(Vector3 firePos)
+    {
+        gc.spawnerMain.SpawnFire(agent, firePos);
+    }
+
+    [Command]
+    public void CmdDestroyFire(NetworkInstanceId fireID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(fireID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.DestroyMe();
+        }
+    }
+
+    [Command]
+    public void CmdFireAddTimesDamaged(NetworkInstanceId fireID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(fireID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.Damage(agent);
+        }
+    }
+
+    [Command]
+    public void CmdSpawnGas(Vector3 gasPos, string[] contents)
+    {
+        gc.spawnerMain.SpawnGas(agent, gasPos, new List<string>(contents), agent);
+    }
+
+    [ClientRpc]
+    public void RpcDestroyExtraLight(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null && playfieldObject.lightReal != null)
+            {
+                Object.Destroy(playfieldObject.lightReal.gameObject);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcStopBushShaking(Vector3 bushPos)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.tileInfo.bushShakingPositions.Remove(bushPos);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcTurnOffLights(int chunkID, bool onlyIndoors)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.tileInfo.TurnOffLights(chunkID, onlyIndoors);
+        }
+    }
+
+    [Command]
+    public void CmdEnslaveAnnoy(NetworkInstanceId enslavingAgentID, bool legallyEnslaving)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(enslavingAgentID);
+        if (playfieldObject != null)
+        {
+            agent.EnslaveAnnoy(agent, (Agent)playfieldObject, legallyEnslaving);
+        }
+    }
+
+    public void ChangeHealth(float healthNum, PlayfieldObject damagerObject, NetworkInstanceId cameFromClient, float finalHealthNum)
+    {
+        if (gc.serverPlayer)
+        {
+            return;
+        }
+        string damagerObjectName = (damagerObject != null) ? damagerObject.objectName : string.Empty;
+        if (agent.localPlayer)
+        {
+            CallCmdChangeHealth((int)healthNum, damagerObjectName, (int)finalHealthNum, 0);
+        }
+        else if (gc.playerAgent != null)
+        {
+            NetworkInstanceId justHitByID = (agent.justHitByAgent2 != null) ? agent.justHitByAgent2.objectNetID : NetworkInstanceId.Invalid;
+            gc.playerAgent.objectMult.CallCmdChangeHealthNPC(agent.objectNetID, (int)healthNum, damagerObjectName, (int)finalHealthNum, 0, justHitByID, string.Empty);
+        }
+    }
 }
