@@ -733,4 +733,576 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    [Command]
+    public void CmdAddBigQuestPoints(string pointsType)
+    {
+        gc.quests.AddBigQuestPoints(agent, pointsType);
+    }
+
+    [Command]
+    public void CmdAcceptQuest(int questNum)
+    {
+        CallRpcAcceptQuest(questNum);
+    }
+
+    [ClientRpc]
+    public void RpcAcceptQuest(int questNum)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.quests.questList[questNum].questStatus = "NotDone";
+        }
+    }
+
+    [Command]
+    public void CmdCompleteQuest(int questNum)
+    {
+        CallRpcUpdateQuest(questNum, "Done");
+    }
+
+    [ClientRpc]
+    public void RpcUpdateQuest(int questNum, string questStatus)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.quests.questList[questNum].questStatus = questStatus;
+            gc.quests.questList[questNum].questStatusCode = gc.quests.GetQuestStatusCode(questStatus);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcPlayQuestNotification(string notificationType)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.questNotification.StartCoroutine(gc.questNotification.FloorComplete());
+        }
+    }
+
+    [ClientRpc]
+    public void RpcCreateBigQuestMarker(NetworkInstanceId agentID, string bigQuestType)
+    {
+        if (!gc.serverPlayer)
+        {
+            GameObject gameObject = ClientScene.FindLocalObject(agentID);
+            if (gameObject != null)
+            {
+                Agent component = gameObject.GetComponent<Agent>();
+                component.showBigQuestMarker = true;
+                component.bigQuestMarkerAlwaysSeen = true;
+                component.SpawnNewMapMarker();
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcDestroyQuestMarker(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            GameObject gameObject = ClientScene.FindLocalObject(objectID);
+            if (gameObject != null)
+            {
+                PlayfieldObject component = gameObject.GetComponent<PlayfieldObject>();
+                if (component.nonQuestObjectMarker != null)
+                {
+                    Destroy(component.nonQuestObjectMarker.gameObject);
+                    component.nonQuestObjectMarker = null;
+                }
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcUnlock(string unlockName, string unlockType)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            gc.unlocks.DoUnlock(unlockName, unlockType);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcUnlockEarly(string unlockName, string unlockType)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            gc.unlocks.DoUnlockEarly(unlockName, unlockType);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcUnlockAll(string unlockName, string unlockType)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.unlocks.DoUnlock(unlockName, unlockType);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcUnlockAllEarly(string unlockName, string unlockType)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.unlocks.DoUnlockEarly(unlockName, unlockType);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcUnlockProgressAll(string unlockName, string unlockType)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.unlocks.DoUnlockProgress(unlockName, unlockType, 1);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcAddNuggets(int numNuggets)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.unlocks.AddNuggets(numNuggets);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcAddSkillPoints(string pointsType, int extraNum)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            agent.skillPoints.AddPoints(pointsType, extraNum);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcAddToStatInt(string statName, int numPoints)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            gc.stats.AddToStat(agent, statName, numPoints);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcAddToStatBool(string statName, bool trueFalse)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            gc.stats.AddToStat(agent, statName, trueFalse);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcChangeElectionPoints(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            GameObject gameObject = ClientScene.FindLocalObject(objectID);
+            if (gameObject != null)
+            {
+                gameObject.GetComponent<Agent>().SetChangeElectionPoints(agent);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcChangeMainElectionScore(int numPoints)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            agent.ChangeMainElectionScore(numPoints);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcGiveMissionElectionBonus(int numPoints)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            agent.ChangeMainElectionScore(numPoints);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcLevelFeelingEvent(string feelingEvent)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.levelFeeling = feelingEvent;
+            gc.levelFeelingsScript.StartLevelFeelings();
+        }
+    }
+
+    [ClientRpc]
+    public void RpcEndLevelFeeling()
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.levelFeelingsScript.EndLevelFeeling();
+        }
+    }
+
+    [ClientRpc]
+    public void RpcSpawnBombFalling(Vector3 bombPos)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.spawnerMain.SpawnBombFalling(bombPos, "Normal");
+        }
+    }
+
+    [ClientRpc]
+    public void RpcStopClock()
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.clock.StopClock();
+        }
+    }
+
+    [ClientRpc]
+    public void RpcCharactersExceed(bool charactersExceed)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.sessionData.charactersExceed = charactersExceed;
+        }
+    }
+
+    private IEnumerator ExceedCheckLate()
+    {
+        yield return null;
+        bool flag = gc.unlocks.CharactersExceed();
+        if (flag != gc.sessionData.charactersExceed)
+        {
+            gc.sessionData.charactersExceed = flag;
+            if (gc.serverPlayer)
+            {
+                CallRpcCharactersExceed(flag);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcLevelTransition()
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.levelTransition.ChangeLevel();
+        }
+    }
+
+    public IEnumerator WaitForEveryoneToFinishLevel()
+    {
+        return gc.loadLevel.WaitForEveryoneToFinishLevel();
+    }
+
+    [Command]
+    public void CmdFinishLevel()
+    {
+        agent.finishedLevel = true;
+        CallRpcFinishLevel();
+    }
+
+    [ClientRpc]
+    public void RpcFinishLevel()
+    {
+        if (!gc.serverPlayer)
+        {
+            agent.finishedLevel = true;
+        }
+    }
+
+    [Command]
+    public void CmdFinishLevelRealMult()
+    {
+        gc.loadLevel.StartCoroutine(gc.loadLevel.WaitForEveryoneToFinishLevel());
+    }
+
+    [ClientRpc]
+    public void RpcFinishLevelAll()
+    {
+        if (!gc.serverPlayer)
+        {
+            finishedLevelAll = true;
+            for (int i = 0; i < gc.playerAgentList.Count; i++)
+            {
+                gc.playerAgentList[i].finishedLevel = true;
+            }
+        }
+    }
+
+    private void LevelEndTimeout(bool finishedAll)
+    {
+        if (gc.serverPlayer && finishedAll && !startedWaitForEveryoneToFinishLevelTimeout)
+        {
+            startedWaitForEveryoneToFinishLevelTimeout = true;
+            CallRpcWaitForEveryoneToFinishLevelTimeout();
+        }
+    }
+
+    [ClientRpc]
+    public void RpcWaitForEveryoneToFinishLevelTimeout()
+    {
+        if (!gc.serverPlayer)
+        {
+            startedWaitForEveryoneToFinishLevelTimeout = true;
+        }
+    }
+
+    [Command]
+    public void CmdFinalCheckBeforSceneChange()
+    {
+        doingFinalCheckBeforeSceneChange = true;
+        CallRpcFinalCheckBeforSceneChange();
+    }
+
+    [ClientRpc]
+    public void RpcFinalCheckBeforSceneChange()
+    {
+        if (!gc.serverPlayer)
+        {
+            doingFinalCheckBeforeSceneChange = true;
+            CallCmdFinalCheckBeforSceneChange();
+        }
+    }
+
+    [ClientRpc]
+    public void RpcCancelFinalCheckBeforeSceneChange()
+    {
+        if (!gc.serverPlayer)
+        {
+            doingFinalCheckBeforeSceneChange = false;
+        }
+    }
+
+    public void LoadSavedClient()
+    {
+        CallCmdLoadSavedClient();
+    }
+
+    [Command]
+    public void CmdLoadSavedClient()
+    {
+        gc.sessionData.RetrieveAllData(agent);
+        CallRpcLoadSavedClient();
+    }
+
+    [ClientRpc]
+    public void RpcLoadSavedClient()
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            gc.clientRestoringCharacter = false;
+        }
+    }
+
+    public void CharacterSelected(string agentType)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcCharacterSelected(agentType);
+        }
+        else
+        {
+            CallCmdCharacterSelected(agentType);
+        }
+    }
+
+    [Command]
+    public void CmdCharacterSelected(string agentType)
+    {
+        gc.spawnerMain.TransformAgent(agent, agentType);
+        CallRpcCharacterSelected(agentType);
+    }
+
+    [ClientRpc]
+    public void RpcCharacterSelected(string agentType)
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            gc.spawnerMain.TransformAgent(agent, agentType);
+        }
+    }
+
+    [Command]
+    public void CmdCharacterSelectedCustom(string agentType)
+    {
+        gc.spawnerMain.TransformAgent(agent, agentType);
+        CallRpcCharacterSelectedCustom(agentType);
+    }
+
+    [ClientRpc]
+    public void RpcCharacterSelectedCustom(string agentType)
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            gc.spawnerMain.TransformAgent(agent, agentType);
+        }
+    }
+
+    [Command]
+    public void CmdCharacterSelectedInitial(string agentType)
+    {
+        waitingForClientCharacterSelection = false;
+        CmdCharacterSelected(agentType);
+    }
+
+    [Command]
+    public void CmdCharacterSelectedInitialCustom(string agentType)
+    {
+        waitingForClientCharacterSelection = false;
+        CmdCharacterSelectedCustom(agentType);
+    }
+
+    [Command]
+    public void CmdForceShowCharacterSelect(string buttonType)
+    {
+        SendChatAnnouncement("WantsToGo", buttonType, string.Empty);
+        gc.playerAgent.objectMult.CallRpcForceShowCharacterSelect();
+    }
+
+    [ClientRpc]
+    public void RpcForceShowCharacterSelect()
+    {
+        gc.mainGUI.ShowCharacterSelect();
+    }
+
+    [Command]
+    public void CmdForceHideCharacterSelect()
+    {
+        gc.playerAgent.objectMult.CallRpcForceHideCharacterSelect();
+    }
+
+    [ClientRpc]
+    public void RpcForceHideCharacterSelect()
+    {
+        gc.mainGUI.HideCharacterSelect();
+    }
+
+    [Command]
+    public void CmdCheckIfOnHomeBaseCharacterSelect()
+    {
+        CallTargetCheckIfOnHomeBaseCharacterSelect(base.connectionToClient, gc.levelType == "HomeBase" && waitingForClientCharacterSelection);
+    }
+
+    [TargetRpc]
+    public void TargetCheckIfOnHomeBaseCharacterSelect(NetworkConnection targetConnection, bool onCharacterSelect)
+    {
+        if (!gc.serverPlayer && onCharacterSelect)
+        {
+            gc.mainGUI.ShowCharacterSelect();
+        }
+    }
+
+    [TargetRpc]
+    public void TargetRetrieveAllSlaveOwners(NetworkConnection targetConnection, NetworkInstanceId slaveID, NetworkInstanceId ownerID)
+    {
+        RpcChangeSlaveOwners(slaveID, ownerID);
+    }
+
+    [TargetRpc]
+    public void TargetRetrieveQuests(NetworkConnection targetConnection, int questNum, string questStatus)
+    {
+        if (!gc.serverPlayer)
+        {
+            questsRetrieved++;
+            RpcUpdateQuest(questNum, questStatus);
+        }
+    }
+
+    [TargetRpc]
+    public void TargetGotAllQuests(NetworkConnection targetConnection)
+    {
+        if (!gc.serverPlayer)
+        {
+            gotAllQuests = true;
+        }
+    }
+
+    private IEnumerator RetrieveGameState2(int gameState)
+    {
+        while (!gc.loadComplete)
+        {
+            yield return null;
+        }
+        if (gameState == 1)
+        {
+            allDead = true;
+        }
+        else if (gameState == 2)
+        {
+            finishedLevelAll = true;
+        }
+        else if (gameState == 3)
+        {
+            gc.quests.floorComplete = true;
+        }
+        else if (gameState == 4)
+        {
+            gc.ending.enabled = true;
+        }
+    }
+
+    private IEnumerator RetrieveLoadLevelStuff3(NetworkConnection targetConnection, int gameState, Vector2[] destroyedWallArray, Vector2[] lakeArray, Vector2[] lakeLightArray, Vector2[] changedLakeColorArray, byte[] changedLakeColorByteArray)
+    {
+        if (gotLoadLevelStuff3)
+        {
+            yield break;
+        }
+        gotLoadLevelStuff3 = true;
+        while (!gc.loadLevel.readyForSetupMore2)
+        {
+            yield return null;
+        }
+        gotGameState = true;
+        StartCoroutine(RetrieveGameState2(gameState));
+        for (int q = 0; q < destroyedWallArray.Length; q++)
+        {
+            gc.tileInfo.DestroyWallTileAtPosition(destroyedWallArray[q].x, destroyedWallArray[q].y, Vector3.zero, false, null, false, false, true, null);
+        }
+        for (int q = 0; q < lakeArray.Length; q++)
+        {
+            string lakeColor = "Water";
+            if (gc.loadLevel.WaterToIce())
+            {
+                lakeColor = "Ice";
+            }
+            gc.tileInfo.CreateLakeTile(new Vector2(lakeArray[q].x * 0.64f, lakeArray[q].y * 0.64f), lakeColor);
+        }
+        for (int q = 0; q < lakeLightArray.Length; q++)
+        {
+            LightReal tempLight = gc.spawnerMain.SpawnLightReal(new Vector3(lakeLightArray[q].x, lakeLightArray[q].y, 0), null, ItemType.Other);
+            tempLight.name = "LakeLight";
+            tempLight.tr.localScale = new Vector3(8f, 8f, 1f);
+            gc.tileInfo.lakeLightLocations.Add(lakeLightArray[q]);
+        }
+        StartCoroutine(ChangeLakeColorClientWait2(changedLakeColorArray, changedLakeColorByteArray, true));
+        setupRetrieveLoadLevelStuff3 = true;
+        CallCmdRetrieveLoadLevelStuff4();
+        gc.multFailSafes.StartCoroutine(gc.multFailSafes.RetryLoadLevelStuff4(agent));
+    }
+
+    private IEnumerator DestroyWallsEndOfFrame()
+    {
+        destroyingWallsEndOfFrame = true;
+        timeDestroyingWallsEndOfFrame = 0f;
+        yield return new WaitForEndOfFrame();
+        Vector2[] wallPos = destroyingWallsPos.ToArray();
+        Vector2[] objectPos = destroyingWallsObjectPos.ToArray();
+        NetworkInstanceId myAgentID = (destroyingWallsAgentBody != null) ? destroyingWallsAgentBody.objectNetID : NetworkInstanceId.Invalid;
+        destroyingWallsPos.Clear();
+        destroyingWallsObjectPos.Clear();
+        destroyingWallsEndOfFrame = false;
+        if (gc.serverPlayer)
+        {
+            CallRpcDestroyWall(wallPos, objectPos, destroyingWallsBurntDown, destroyingWallsMakeNoise, myAgentID);
+        }
+        else
+        {
+            CallCmdDestroyWall(wallPos, objectPos, destroyingWallsBurntDown, destroyingWallsMakeNoise, myAgentID);
+        }
+    }
 }

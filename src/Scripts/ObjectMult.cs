@@ -96,4 +96,7 @@ public partial class ObjectMult : ObjectMultPlayfield {
 	public string setNewChar1, setNewChar2, setNewChar3, setNewChar4;
 	int timeLimitForPing = 30;
 	public bool didSetRelPlayer2, didSetRelPlayer3, didSetRelPlayer4;
+	[SyncVar] public Vector2 multPos;
+	List<Vector2> destroyingWallsPos = new List<Vector2>(), destroyingWallsObjectPos = new List<Vector2>();
+	static Dictionary<string, int> ede;
 }

@@ -1774,7 +1774,7 @@ public partial class ObjectMult : ObjectMultPlayfield
             PlayfieldObject playfieldObject = FindClientObject(objectID);
             if (playfieldObject != null && playfieldObject.lightReal != null)
             {
-                Object.Destroy(playfieldObject.lightReal.gameObject);
+                Destroy(playfieldObject.lightReal.gameObject);
             }
         }
     }

@@ -1646,4 +1646,13 @@ public partial class ObjectMult : ObjectMultPlayfield
 			}
 		}
 	}
+
+	public void DestroyItem(int itemNetID)
+	{
+		InvItem invItem = FindInvItemByNetID(itemNetID);
+		if (invItem != null)
+		{
+			agent.inventory.DestroyItem(invItem);
+		}
+	}
 }
