@@ -739,6 +739,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         gc.quests.AddBigQuestPoints(agent, pointsType);
     }
 
+    public void CallCmdAddBigQuestPoints(string pointsType)
+    {
+        CmdAddBigQuestPoints(pointsType);
+    }
+
     [Command]
     public void CmdAcceptQuest(int questNum)
     {
@@ -752,6 +757,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.quests.questList[questNum].questStatus = "NotDone";
         }
+    }
+
+    public void CallRpcAcceptQuest(int questNum)
+    {
+        RpcAcceptQuest(questNum);
     }
 
     [Command]
@@ -768,6 +778,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
             gc.quests.questList[questNum].questStatus = questStatus;
             gc.quests.questList[questNum].questStatusCode = gc.quests.GetQuestStatusCode(questStatus);
         }
+    }
+
+    public void CallRpcUpdateQuest(int questNum, string questStatus)
+    {
+        RpcUpdateQuest(questNum, questStatus);
     }
 
     [ClientRpc]
@@ -795,6 +810,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcCreateBigQuestMarker(NetworkInstanceId agentID, string bigQuestType)
+    {
+        RpcCreateBigQuestMarker(agentID, bigQuestType);
+    }
+
     [ClientRpc]
     public void RpcDestroyQuestMarker(NetworkInstanceId objectID)
     {
@@ -813,6 +833,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcDestroyQuestMarker(NetworkInstanceId objectID)
+    {
+        RpcDestroyQuestMarker(objectID);
+    }
+
     [ClientRpc]
     public void RpcUnlock(string unlockName, string unlockType)
     {
@@ -820,6 +845,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.unlocks.DoUnlock(unlockName, unlockType);
         }
+    }
+
+    public void CallRpcUnlock(string unlockName, string unlockType)
+    {
+        RpcUnlock(unlockName, unlockType);
     }
 
     [ClientRpc]
@@ -831,6 +861,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcUnlockEarly(string unlockName, string unlockType)
+    {
+        RpcUnlockEarly(unlockName, unlockType);
+    }
+
     [ClientRpc]
     public void RpcUnlockAll(string unlockName, string unlockType)
     {
@@ -838,6 +873,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.unlocks.DoUnlock(unlockName, unlockType);
         }
+    }
+
+    public void CallRpcUnlockAll(string unlockName, string unlockType)
+    {
+        RpcUnlockAll(unlockName, unlockType);
     }
 
     [ClientRpc]
@@ -849,6 +889,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcUnlockAllEarly(string unlockName, string unlockType)
+    {
+        RpcUnlockAllEarly(unlockName, unlockType);
+    }
+
     [ClientRpc]
     public void RpcUnlockProgressAll(string unlockName, string unlockType)
     {
@@ -856,6 +901,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.unlocks.DoUnlockProgress(unlockName, unlockType, 1);
         }
+    }
+
+    public void CallRpcUnlockProgressAll(string unlockName, string unlockType)
+    {
+        RpcUnlockProgressAll(unlockName, unlockType);
     }
 
     [ClientRpc]
@@ -867,6 +917,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcAddNuggets(int numNuggets)
+    {
+        RpcAddNuggets(numNuggets);
+    }
+
     [ClientRpc]
     public void RpcAddSkillPoints(string pointsType, int extraNum)
     {
@@ -874,6 +929,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             agent.skillPoints.AddPoints(pointsType, extraNum);
         }
+    }
+
+    public void CallRpcAddSkillPoints(string pointsType, int extraNum)
+    {
+        RpcAddSkillPoints(pointsType, extraNum);
     }
 
     [ClientRpc]
@@ -885,6 +945,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcAddToStatInt(string statName, int numPoints)
+    {
+        RpcAddToStatInt(statName, numPoints);
+    }
+
     [ClientRpc]
     public void RpcAddToStatBool(string statName, bool trueFalse)
     {
@@ -892,6 +957,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.stats.AddToStat(agent, statName, trueFalse);
         }
+    }
+
+    public void CallRpcAddToStatBool(string statName, bool trueFalse)
+    {
+        RpcAddToStatBool(statName, trueFalse);
     }
 
     [ClientRpc]
@@ -907,6 +977,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcChangeElectionPoints(NetworkInstanceId objectID)
+    {
+        RpcChangeElectionPoints(objectID);
+    }
+
     [ClientRpc]
     public void RpcChangeMainElectionScore(int numPoints)
     {
@@ -914,6 +989,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             agent.ChangeMainElectionScore(numPoints);
         }
+    }
+
+    public void CallRpcChangeMainElectionScore(int numPoints)
+    {
+        RpcChangeMainElectionScore(numPoints);
     }
 
     [ClientRpc]
@@ -944,6 +1024,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcEndLevelFeeling()
+    {
+        RpcEndLevelFeeling();
+    }
+
     [ClientRpc]
     public void RpcSpawnBombFalling(Vector3 bombPos)
     {
@@ -951,6 +1036,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.spawnerMain.SpawnBombFalling(bombPos, "Normal");
         }
+    }
+
+    public void CallRpcSpawnBombFalling(Vector3 bombPos)
+    {
+        RpcSpawnBombFalling(bombPos);
     }
 
     [ClientRpc]
@@ -969,6 +1059,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.sessionData.charactersExceed = charactersExceed;
         }
+    }
+
+    public void CallRpcCharactersExceed(bool charactersExceed)
+    {
+        RpcCharactersExceed(charactersExceed);
     }
 
     private IEnumerator ExceedCheckLate()
@@ -994,6 +1089,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcLevelTransition()
+    {
+        RpcLevelTransition();
+    }
+
     public IEnumerator WaitForEveryoneToFinishLevel()
     {
         return gc.loadLevel.WaitForEveryoneToFinishLevel();
@@ -1015,10 +1115,20 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcFinishLevel()
+    {
+        RpcFinishLevel();
+    }
+
     [Command]
     public void CmdFinishLevelRealMult()
     {
         gc.loadLevel.StartCoroutine(gc.loadLevel.WaitForEveryoneToFinishLevel());
+    }
+
+    public void CallCmdFinishLevelRealMult()
+    {
+        CmdFinishLevelRealMult();
     }
 
     [ClientRpc]
@@ -1032,6 +1142,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
                 gc.playerAgentList[i].finishedLevel = true;
             }
         }
+    }
+
+    public void CallRpcFinishLevelAll()
+    {
+        RpcFinishLevelAll();
     }
 
     private void LevelEndTimeout(bool finishedAll)
@@ -1052,11 +1167,21 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallRpcWaitForEveryoneToFinishLevelTimeout()
+    {
+        RpcWaitForEveryoneToFinishLevelTimeout();
+    }
+
     [Command]
     public void CmdFinalCheckBeforSceneChange()
     {
         doingFinalCheckBeforeSceneChange = true;
         CallRpcFinalCheckBeforSceneChange();
+    }
+
+    public void CallCmdFinalCheckBeforSceneChange()
+    {
+        CmdFinalCheckBeforSceneChange();
     }
 
     [ClientRpc]
@@ -1067,6 +1192,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
             doingFinalCheckBeforeSceneChange = true;
             CallCmdFinalCheckBeforSceneChange();
         }
+    }
+
+    public void CallRpcFinalCheckBeforSceneChange()
+    {
+        RpcFinalCheckBeforSceneChange();
     }
 
     [ClientRpc]
@@ -1090,6 +1220,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         CallRpcLoadSavedClient();
     }
 
+    public void CallCmdLoadSavedClient()
+    {
+        CmdLoadSavedClient();
+    }
+
     [ClientRpc]
     public void RpcLoadSavedClient()
     {
@@ -1097,6 +1232,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.clientRestoringCharacter = false;
         }
+    }
+
+    public void CallRpcLoadSavedClient()
+    {
+        RpcLoadSavedClient();
     }
 
     public void CharacterSelected(string agentType)
@@ -1118,6 +1258,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         CallRpcCharacterSelected(agentType);
     }
 
+    public void CallCmdCharacterSelected(string agentType)
+    {
+        CmdCharacterSelected(agentType);
+    }
+
     [ClientRpc]
     public void RpcCharacterSelected(string agentType)
     {
@@ -1125,6 +1270,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.spawnerMain.TransformAgent(agent, agentType);
         }
+    }
+
+    public void CallRpcCharacterSelected(string agentType)
+    {
+        RpcCharacterSelected(agentType);
     }
 
     [Command]
@@ -1141,6 +1291,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.spawnerMain.TransformAgent(agent, agentType);
         }
+    }
+
+    public void CallRpcCharacterSelectedCustom(string agentType)
+    {
+        RpcCharacterSelectedCustom(agentType);
     }
 
     [Command]
@@ -1164,10 +1319,20 @@ public partial class ObjectMult : ObjectMultPlayfield {
         gc.playerAgent.objectMult.CallRpcForceShowCharacterSelect();
     }
 
+    public void CallCmdForceShowCharacterSelect(string buttonType)
+    {
+        CmdForceShowCharacterSelect(buttonType);
+    }
+
     [ClientRpc]
     public void RpcForceShowCharacterSelect()
     {
         gc.mainGUI.ShowCharacterSelect();
+    }
+
+    public void CallRpcForceShowCharacterSelect()
+    {
+        RpcForceShowCharacterSelect();
     }
 
     [Command]
@@ -1182,10 +1347,20 @@ public partial class ObjectMult : ObjectMultPlayfield {
         gc.mainGUI.HideCharacterSelect();
     }
 
+    public void CallRpcForceHideCharacterSelect()
+    {
+        RpcForceHideCharacterSelect();
+    }
+
     [Command]
     public void CmdCheckIfOnHomeBaseCharacterSelect()
     {
         CallTargetCheckIfOnHomeBaseCharacterSelect(base.connectionToClient, gc.levelType == "HomeBase" && waitingForClientCharacterSelection);
+    }
+
+    public void CallCmdCheckIfOnHomeBaseCharacterSelect()
+    {
+        CmdCheckIfOnHomeBaseCharacterSelect();
     }
 
     [TargetRpc]
@@ -1195,6 +1370,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.mainGUI.ShowCharacterSelect();
         }
+    }
+
+    public void CallTargetCheckIfOnHomeBaseCharacterSelect(NetworkConnection targetConnection, bool onCharacterSelect)
+    {
+        TargetCheckIfOnHomeBaseCharacterSelect(targetConnection, onCharacterSelect);
     }
 
     [TargetRpc]

@@ -15,6 +15,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		agent.statusEffects.ChangeHealth((float)healthNum, (PlayfieldObject)null, agent.objectNetID, (float)finalHealthNum, damagerObjectName, extraVar);
 	}
 
+	public void CallCmdChangeHealth(int healthNum, string damagerObjectName, int finalHealthNum, byte extraVar)
+	{
+		CmdChangeHealth(healthNum, damagerObjectName, finalHealthNum, extraVar);
+	}
+
 	[Command]
 	public void CmdChangeHealthNPC(NetworkInstanceId agentID, int healthNum, string damagerObjectName, int finalHealthNum, byte extraVar, NetworkInstanceId justHitByID, string deathMethod)
 	{
@@ -43,6 +48,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 			}
 			component.statusEffects.ChangeHealth((float)healthNum, (PlayfieldObject)null, agent.objectNetID, (float)finalHealthNum, damagerObjectName, extraVar);
 		}
+	}
+
+	public void CallCmdChangeHealthNPC(NetworkInstanceId agentID, int healthNum, string damagerObjectName, int finalHealthNum, byte extraVar, NetworkInstanceId justHitByID, string deathMethod)
+	{
+		CmdChangeHealthNPC(agentID, healthNum, damagerObjectName, finalHealthNum, extraVar, justHitByID, deathMethod);
 	}
 
 	public void ChangePlayerHealthBar()

@@ -690,6 +690,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdDestroyWall(Vector2[] wallPos, Vector2[] objectPos, bool burntDown, bool makeNoise, NetworkInstanceId myAgentID)
+    {
+        CmdDestroyWall(wallPos, objectPos, burntDown, makeNoise, myAgentID);
+    }
+
     [ClientRpc]
     public void RpcDestroyWall(Vector2[] wallPos, Vector2[] objectPos, bool burntDown, bool makeNoise, NetworkInstanceId myAgentID)
     {
@@ -724,6 +729,11 @@ public partial class ObjectMult : ObjectMultPlayfield
             }
         }
         gc.tileInfo.destroyingWallRpc = false;
+    }
+
+    public void CallRpcDestroyWall(Vector2[] wallPos, Vector2[] objectPos, bool burntDown, bool makeNoise, NetworkInstanceId myAgentID)
+    {
+        RpcDestroyWall(wallPos, objectPos, burntDown, makeNoise, myAgentID);
     }
 
     [ClientRpc]

@@ -985,6 +985,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         MeleeHit(hitAgentID);
     }
 
+    public void CallCmdMeleeHitAgent(NetworkInstanceId hitAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        CmdMeleeHitAgent(hitAgentID, knockToPosition, knockbackForce, hitAgentPosition);
+    }
+
     [Command]
     public void CmdMeleeHitMelee(NetworkInstanceId hitAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 hitAgentPosition)
     {
@@ -995,10 +1000,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdMeleeHitMelee(NetworkInstanceId hitAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        CmdMeleeHitMelee(hitAgentID, knockToPosition, knockbackForce, hitAgentPosition);
+    }
+
     [Command]
     public void CmdMeleeHitObjectReal(NetworkInstanceId objectID)
     {
         MeleeHit(objectID);
+    }
+
+    public void CallCmdMeleeHitObjectReal(NetworkInstanceId objectID)
+    {
+        CmdMeleeHitObjectReal(objectID);
     }
 
     [Command]
@@ -1007,10 +1022,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         MeleeHit(itemID);
     }
 
+    public void CallCmdMeleeHitItem(NetworkInstanceId itemID, Vector2 knockToPosition, int knockbackForce, Vector2 itemPosition)
+    {
+        CmdMeleeHitItem(itemID, knockToPosition, knockbackForce, itemPosition);
+    }
+
     [Command]
     public void CmdMeleeHitWall(Vector2 wallPos)
     {
         gc.tileInfo.DestroyWallTileAtPosition(wallPos.x, wallPos.y, Vector3.zero, false, agent, false, false, true, agent);
+    }
+
+    public void CallCmdMeleeHitWall(Vector2 wallPos)
+    {
+        CmdMeleeHitWall(wallPos);
     }
 
     [Command]
@@ -1021,6 +1046,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.melee.meleeHitbox.HitAftermath(gameObject, true, gameObject.GetComponent<Agent>(), meleeType);
         }
+    }
+
+    public void CallCmdMeleeHitAftermath(NetworkInstanceId otherAgentID, string meleeType)
+    {
+        CmdMeleeHitAftermath(otherAgentID, meleeType);
     }
 
     [ClientRpc]
@@ -1036,6 +1066,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcMeleeHitAftermath(NetworkInstanceId otherAgentID, string meleeType)
+    {
+        RpcMeleeHitAftermath(otherAgentID, meleeType);
+    }
+
     [ClientRpc]
     public void RpcMeleeHitObjectFake(NetworkInstanceId objectID)
     {
@@ -1049,10 +1084,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcMeleeHitObjectFake(NetworkInstanceId objectID)
+    {
+        RpcMeleeHitObjectFake(objectID);
+    }
+
     [Command]
     public void CmdBulletHitAgent(NetworkInstanceId hitAgentID, int bulletNetID, Vector2 knockbackFromPosition, int knockback, Vector2 hitAgentPosition)
     {
         BulletHit(hitAgentID, bulletNetID);
+    }
+
+    public void CallCmdBulletHitAgent(NetworkInstanceId hitAgentID, int bulletNetID, Vector2 knockbackFromPosition, int knockback, Vector2 hitAgentPosition)
+    {
+        CmdBulletHitAgent(hitAgentID, bulletNetID, knockbackFromPosition, knockback, hitAgentPosition);
     }
 
     [Command]
@@ -1061,10 +1106,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         BulletHit(hitAgentID, bulletNetID);
     }
 
+    public void CallCmdBulletHitAgentTickEnd(NetworkInstanceId hitAgentID, int bulletNetID, int tickEndDamage, Vector2 hitPos, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        CmdBulletHitAgentTickEnd(hitAgentID, bulletNetID, tickEndDamage, hitPos, knockbackForce, hitAgentPosition);
+    }
+
     [Command]
     public void CmdBulletHitObjectReal(NetworkInstanceId objectID, int bulletNetID)
     {
         BulletHit(objectID, bulletNetID);
+    }
+
+    public void CallCmdBulletHitObjectReal(NetworkInstanceId objectID, int bulletNetID)
+    {
+        CmdBulletHitObjectReal(objectID, bulletNetID);
     }
 
     [Command]
@@ -1073,10 +1128,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         BulletHit(itemID, bulletNetID);
     }
 
+    public void CallCmdBulletHitItem(NetworkInstanceId itemID, int bulletNetID)
+    {
+        CmdBulletHitItem(itemID, bulletNetID);
+    }
+
     [Command]
     public void CmdBulletHitFire(NetworkInstanceId fireID, int bulletNetID)
     {
         BulletHit(fireID, bulletNetID);
+    }
+
+    public void CallCmdBulletHitFire(NetworkInstanceId fireID, int bulletNetID)
+    {
+        CmdBulletHitFire(fireID, bulletNetID);
     }
 
     [Command]
@@ -1099,6 +1164,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdExplosionHitObject(NetworkInstanceId objectID, int explosionNetID)
+    {
+        CmdExplosionHitObject(objectID, explosionNetID);
+    }
+
     [Command]
     public void CmdExplosionHitObject2(NetworkInstanceId objectID, int explosionNetID, Vector3 knockToPosition, int knockbackForce, Vector3 objectPosition)
     {
@@ -1112,6 +1182,11 @@ public partial class ObjectMult : ObjectMultPlayfield
                 component.KnockBack(agent.gameObject, knockbackForce, agent);
             }
         }
+    }
+
+    public void CallCmdExplosionHitObject2(NetworkInstanceId objectID, int explosionNetID, Vector3 knockToPosition, int knockbackForce, Vector3 objectPosition)
+    {
+        CmdExplosionHitObject2(objectID, explosionNetID, knockToPosition, knockbackForce, objectPosition);
     }
 
     [Command]
@@ -1178,6 +1253,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcDestroyObjectSimple(Vector2 objectPos)
+    {
+        RpcDestroyObjectSimple(objectPos);
+    }
+
     [Command]
     public void CmdDestroyHoistingObject(NetworkInstanceId objectID)
     {
@@ -1210,6 +1290,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.Jump();
     }
 
+    public void CallCmdAgentJump()
+    {
+        CmdAgentJump();
+    }
+
     [ClientRpc]
     public void RpcAgentJump()
     {
@@ -1217,6 +1302,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.Jump();
         }
+    }
+
+    public void CallRpcAgentJump()
+    {
+        RpcAgentJump();
     }
 
     [Command]
@@ -1257,6 +1347,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcBecomeHidden()
+    {
+        RpcBecomeHidden();
+    }
+
     [Command]
     public void CmdBecomeNotHidden()
     {
@@ -1269,10 +1364,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.isOperating = true;
     }
 
+    public void CallCmdStartOperating()
+    {
+        CmdStartOperating();
+    }
+
     [Command]
     public void CmdStopOperating()
     {
         agent.isOperating = false;
+    }
+
+    public void CallCmdStopOperating()
+    {
+        CmdStopOperating();
     }
 
     [Command]
@@ -1286,6 +1391,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdNPCPickUp(NetworkInstanceId npcID, NetworkInstanceId itemID)
+    {
+        CmdNPCPickUp(npcID, itemID);
+    }
+
     [Command]
     public void CmdInteract(NetworkInstanceId objectID)
     {
@@ -1294,6 +1404,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             playfieldObject.Interact(agent);
         }
+    }
+
+    public void CallCmdInteract(NetworkInstanceId objectID)
+    {
+        CmdInteract(objectID);
     }
 
     [Command]
@@ -1306,6 +1421,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdInteractSimpleObject(Vector2 objectPos)
+    {
+        CmdInteractSimpleObject(objectPos);
+    }
+
     [Command]
     public void CmdInteractFar(NetworkInstanceId objectID)
     {
@@ -1314,6 +1434,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             playfieldObject.InteractFar(agent);
         }
+    }
+
+    public void CallCmdInteractFar(NetworkInstanceId objectID)
+    {
+        CmdInteractFar(objectID);
     }
 
     [ClientRpc]
@@ -1329,6 +1454,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcInteractFar(NetworkInstanceId objectID)
+    {
+        RpcInteractFar(objectID);
+    }
+
     [Command]
     public void CmdStopInteract(NetworkInstanceId objectID)
     {
@@ -1337,6 +1467,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             playfieldObject.StopInteraction(true);
         }
+    }
+
+    public void CallCmdStopInteract(NetworkInstanceId objectID)
+    {
+        CmdStopInteract(objectID);
     }
 
     [ClientRpc]
@@ -1360,6 +1495,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             objectReal.StopInteraction(true);
         }
+    }
+
+    public void CallCmdStopInteractSimpleObject(Vector2 objectPos)
+    {
+        CmdStopInteractSimpleObject(objectPos);
     }
 
     public void InteractSuccess(PlayfieldObject myObject)
@@ -1387,6 +1527,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcInteractSuccess(NetworkInstanceId objectID)
+    {
+        RpcInteractSuccess(objectID);
+    }
+
     [ClientRpc]
     public void RpcInteractSuccessSimpleObject(Vector2 objectPos)
     {
@@ -1398,6 +1543,11 @@ public partial class ObjectMult : ObjectMultPlayfield
                 objectReal.Interact(agent);
             }
         }
+    }
+
+    public void CallRpcInteractSuccessSimpleObject(Vector2 objectPos)
+    {
+        RpcInteractSuccessSimpleObject(objectPos);
     }
 
     [ClientRpc]
@@ -1478,6 +1628,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcInteractFail(NetworkInstanceId objectID)
+    {
+        RpcInteractFail(objectID);
+    }
+
     public void ObjectAction(NetworkInstanceId objectID, string myAction)
     {
         if (gc.serverPlayer)
@@ -1545,6 +1700,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         DoObjectAction(FindServerObject(objectID), myAction, string.Empty, 0f, null);
     }
 
+    public void CallCmdObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        CmdObjectAction(objectID, myAction);
+    }
+
     [ClientRpc]
     public void RpcObjectAction(NetworkInstanceId objectID, string myAction)
     {
@@ -1554,10 +1714,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        RpcObjectAction(objectID, myAction);
+    }
+
     [Command]
     public void CmdObjectActionExtraString(NetworkInstanceId objectID, string myAction, string extraString)
     {
         DoObjectAction(FindServerObject(objectID), myAction, extraString, 0f, null);
+    }
+
+    public void CallCmdObjectActionExtraString(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        CmdObjectActionExtraString(objectID, myAction, extraString);
     }
 
     [ClientRpc]
@@ -1569,10 +1739,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcObjectActionExtraString(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        RpcObjectActionExtraString(objectID, myAction, extraString);
+    }
+
     [Command]
     public void CmdObjectActionExtraFloat(NetworkInstanceId objectID, string myAction, float extraFloat)
     {
         DoObjectAction(FindServerObject(objectID), myAction, string.Empty, extraFloat, null);
+    }
+
+    public void CallCmdObjectActionExtraFloat(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        CmdObjectActionExtraFloat(objectID, myAction, extraFloat);
     }
 
     [ClientRpc]
@@ -1584,10 +1764,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcObjectActionExtraFloat(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        RpcObjectActionExtraFloat(objectID, myAction, extraFloat);
+    }
+
     [Command]
     public void CmdObjectActionExtraObjectID(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
     {
         DoObjectAction(FindServerObject(objectID), myAction, string.Empty, 0f, FindServerObject(extraObjectID));
+    }
+
+    public void CallCmdObjectActionExtraObjectID(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        CmdObjectActionExtraObjectID(objectID, myAction, extraObjectID);
     }
 
     [ClientRpc]
@@ -1599,6 +1789,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcObjectActionExtraObjectID(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        RpcObjectActionExtraObjectID(objectID, myAction, extraObjectID);
+    }
+
     [ClientRpc]
     public void RpcObjectActionExtraObjectIDAndFloat(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID, float extraFloat)
     {
@@ -1606,6 +1801,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             DoObjectAction(FindClientObject(objectID), myAction, string.Empty, extraFloat, FindClientObject(extraObjectID));
         }
+    }
+
+    public void CallRpcObjectActionExtraObjectIDAndFloat(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID, float extraFloat)
+    {
+        RpcObjectActionExtraObjectIDAndFloat(objectID, myAction, extraObjectID, extraFloat);
     }
 
     public void SpecialAbility(string specialAbilityType)
@@ -1645,6 +1845,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.statusEffects.PressedSpecialAbility();
         }
+    }
+
+    public void CallRpcSpecialAbility(string specialAbilityType, NetworkInstanceId otherObjectID)
+    {
+        RpcSpecialAbility(specialAbilityType, otherObjectID);
     }
 
     [ClientRpc]
@@ -1720,6 +1925,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcSpawnParticleEffect(string effectType, Vector3 particlePosition, float myAngle, bool doParent, NetworkInstanceId objectID)
+    {
+        RpcSpawnParticleEffect(effectType, particlePosition, myAngle, doParent, objectID);
+    }
+
     [Command]
     public void CmdSpawnFire(Vector3 firePos, NetworkInstanceId objectID)
     {
@@ -1788,6 +1998,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcStopBushShaking(Vector3 bushPos)
+    {
+        RpcStopBushShaking(bushPos);
+    }
+
     [ClientRpc]
     public void RpcTurnOffLights(int chunkID, bool onlyIndoors)
     {
@@ -1795,6 +2010,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             gc.tileInfo.TurnOffLights(chunkID, onlyIndoors);
         }
+    }
+
+    public void CallRpcTurnOffLights(int chunkID, bool onlyIndoors)
+    {
+        RpcTurnOffLights(chunkID, onlyIndoors);
     }
 
     [Command]
@@ -1805,6 +2025,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.EnslaveAnnoy(agent, (Agent)playfieldObject, legallyEnslaving);
         }
+    }
+
+    public void CallCmdEnslaveAnnoy(NetworkInstanceId enslavingAgentID, bool legallyEnslaving)
+    {
+        CmdEnslaveAnnoy(enslavingAgentID, legallyEnslaving);
     }
 
     public void ChangeHealth(float healthNum, PlayfieldObject damagerObject, NetworkInstanceId cameFromClient, float finalHealthNum)

@@ -3580,4 +3580,1756 @@ public partial class ObjectMult : ObjectMultPlayfield
 			((ObjectMult)obj).TargetRetrieveSyringes(ClientScene.readyConnection, Unity.GeneratedNetworkCode._ReadArrayString_None(reader), Unity.GeneratedNetworkCode._ReadArrayString_None(reader));
 		}
 	}
+
+	protected static void InvokeCmdCmdClientUseItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdClientUseItem called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdClientUseItem((int)reader.ReadPackedUInt32(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdGiveFollowersHealth(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdGiveFollowersHealth called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdGiveFollowersHealth((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdAgentGoHere(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdAgentGoHere called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdAgentGoHere(reader.ReadNetworkId(), reader.ReadVector2());
+		}
+	}
+
+	protected static void InvokeCmdCmdAgentAttack(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdAgentAttack called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdAgentAttack(reader.ReadNetworkId(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeCmdCmdTakeItemFromChest(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdTakeItemFromChest called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdTakeItemFromChest(reader.ReadNetworkId(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdTakeItemFromShop(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdTakeItemFromShop called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdTakeItemFromShop(reader.ReadNetworkId(), reader.ReadString(), reader.ReadBoolean());
+		}
+	}
+
+	protected static void InvokeCmdCmdTakeItemFromAgent(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdTakeItemFromAgent called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdTakeItemFromAgent(reader.ReadNetworkId(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdSpawnExplosion(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSpawnExplosion called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSpawnExplosion(reader.ReadVector3(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdExplosionHitObject(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdExplosionHitObject called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdExplosionHitObject(reader.ReadNetworkId(), (int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdExplosionHitObject2(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdExplosionHitObject2 called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdExplosionHitObject2(reader.ReadNetworkId(), (int)reader.ReadPackedUInt32(), reader.ReadVector3(), (int)reader.ReadPackedUInt32(), reader.ReadVector3());
+		}
+	}
+
+	protected static void InvokeCmdCmdFireAddTimesDamaged(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdFireAddTimesDamaged called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdFireAddTimesDamaged(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeCmdCmdDestroyFire(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdDestroyFire called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdDestroyFire(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeCmdCmdSpawnFire(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSpawnFire called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSpawnFire(reader.ReadVector3(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeCmdCmdSpawnFireSimple(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSpawnFireSimple called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSpawnFireSimple(reader.ReadVector3());
+		}
+	}
+
+	protected static void InvokeCmdCmdSpawnGas(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSpawnGas called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSpawnGas(reader.ReadVector3(), Unity.GeneratedNetworkCode._ReadArrayString_None(reader));
+		}
+	}
+
+	protected static void InvokeCmdCmdDestroyItemFromClient(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdDestroyItemFromClient called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdDestroyItemFromClient(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeCmdCmdAddItemsPlayerStart(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdAddItemsPlayerStart called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdAddItemsPlayerStart(Unity.GeneratedNetworkCode._ReadArrayString_None(reader), Unity.GeneratedNetworkCode._ReadArrayInt32_None(reader));
+		}
+	}
+
+	protected static void InvokeCmdCmdAddTraitsPlayerStart(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdAddTraitsPlayerStart called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdAddTraitsPlayerStart(Unity.GeneratedNetworkCode._ReadArrayString_None(reader));
+		}
+	}
+
+	protected static void InvokeCmdCmdAddItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdAddItem called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdAddItem(reader.ReadString(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdGiveItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdGiveItem called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdGiveItem(reader.ReadString(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeCmdCmdTakeItemFromPlayer(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdTakeItemFromPlayer called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdTakeItemFromPlayer(reader.ReadString(), (int)reader.ReadPackedUInt32(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeCmdCmdTakeItemFromPlayerFail(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdTakeItemFromPlayerFail called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdTakeItemFromPlayerFail(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeCmdCmdDropItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdDropItem called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdDropItem(reader.ReadString(), reader.ReadBoolean(), reader.ReadVector2());
+		}
+	}
+
+	protected static void InvokeCmdCmdSpillItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSpillItem called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSpillItem(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdSpillMultipleItems(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSpillMultipleItems called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSpillMultipleItems(Unity.GeneratedNetworkCode._ReadArrayString_None(reader));
+		}
+	}
+
+	protected static void InvokeCmdCmdDestroyInvItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdDestroyInvItem called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdDestroyInvItem((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdDestroyInvItemByName(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdDestroyInvItemByName called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdDestroyInvItemByName(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdDepleteMelee(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdDepleteMelee called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdDepleteMelee(reader.ReadNetworkId(), (int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdEquipItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdEquipItem called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdEquipItem(reader.ReadString(), reader.ReadBoolean());
+		}
+	}
+
+	protected static void InvokeCmdCmdEquipItemWithContent(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdEquipItemWithContent called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdEquipItemWithContent(reader.ReadString(), reader.ReadString(), reader.ReadBoolean());
+		}
+	}
+
+	protected static void InvokeCmdCmdEquipTossItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdEquipTossItem called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdEquipTossItem(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdUnequipArmor(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdUnequipArmor called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdUnequipArmor();
+		}
+	}
+
+	protected static void InvokeCmdCmdUnequipArmorHead(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdUnequipArmorHead called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdUnequipArmorHead();
+		}
+	}
+
+	protected static void InvokeCmdCmdHideGun(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdHideGun called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdHideGun();
+		}
+	}
+
+	protected static void InvokeCmdCmdSetStrength(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSetStrength called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSetStrength((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdSetStrengthBackup(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSetStrengthBackup called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSetStrengthBackup((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdSetAccuracy(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSetAccuracy called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSetAccuracy((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdSetAccuracyBackup(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSetAccuracyBackup called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSetAccuracyBackup((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdSetEndurance(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSetEndurance called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSetEndurance((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdSetEnduranceBackup(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSetEnduranceBackup called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSetEnduranceBackup((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdSetSpeed(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSetSpeed called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSetSpeed((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdSetSpeedBackup(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdSetSpeedBackup called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdSetSpeedBackup((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdAcceptQuest(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdAcceptQuest called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdAcceptQuest((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdCompleteQuest(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdCompleteQuest called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdCompleteQuest((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeCmdCmdAddBigQuestPoints(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdAddBigQuestPoints called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdAddBigQuestPoints(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdFinishLevel(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdFinishLevel called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdFinishLevel();
+		}
+	}
+
+	protected static void InvokeCmdCmdFinishLevelRealMult(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdFinishLevelRealMult called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdFinishLevelRealMult();
+		}
+	}
+
+	protected static void InvokeCmdCmdLoadSavedClient(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdLoadSavedClient called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdLoadSavedClient();
+		}
+	}
+
+	protected static void InvokeCmdCmdCharacterSelected(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdCharacterSelected called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdCharacterSelected(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdCharacterSelectedCustom(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdCharacterSelectedCustom called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdCharacterSelectedCustom(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdCharacterSelectedInitial(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdCharacterSelectedInitial called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdCharacterSelectedInitial(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdCharacterSelectedInitialCustom(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdCharacterSelectedInitialCustom called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdCharacterSelectedInitialCustom(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdForceShowCharacterSelect(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdForceShowCharacterSelect called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdForceShowCharacterSelect(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeCmdCmdForceHideCharacterSelect(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdForceHideCharacterSelect called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdForceHideCharacterSelect();
+		}
+	}
+
+	protected static void InvokeCmdCmdCheckIfOnHomeBaseCharacterSelect(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdCheckIfOnHomeBaseCharacterSelect called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdCheckIfOnHomeBaseCharacterSelect();
+		}
+	}
+
+	protected static void InvokeCmdCmdFinalCheckBeforSceneChange(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdFinalCheckBeforSceneChange called on client.");
+		}
+		else
+		{
+			((ObjectMult)obj).CmdFinalCheckBeforSceneChange();
+		}
+	}
+
+	protected static void InvokeRpcRpcMeleeHitObjectFake(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcMeleeHitObjectFake called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcMeleeHitObjectFake(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcMeleeHitAftermath(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcMeleeHitAftermath called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcMeleeHitAftermath(reader.ReadNetworkId(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcDestroyObjectSimple(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcDestroyObjectSimple called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcDestroyObjectSimple(reader.ReadVector2());
+		}
+	}
+
+	protected static void InvokeRpcRpcStopBushShaking(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcStopBushShaking called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcStopBushShaking(reader.ReadVector3());
+		}
+	}
+
+	protected static void InvokeRpcRpcAgentJump(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcAgentJump called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcAgentJump();
+		}
+	}
+
+	protected static void InvokeRpcRpcTurnOffLights(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcTurnOffLights called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcTurnOffLights((int)reader.ReadPackedUInt32(), reader.ReadBoolean());
+		}
+	}
+
+	protected static void InvokeRpcRpcInteractSuccess(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcInteractSuccess called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcInteractSuccess(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcStopInteract(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcStopInteract called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcStopInteract(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcInteractSuccessSimpleObject(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcInteractSuccessSimpleObject called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcInteractSuccessSimpleObject(reader.ReadVector2());
+		}
+	}
+
+	protected static void InvokeRpcRpcBecomeHidden(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcBecomeHidden called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcBecomeHidden();
+		}
+	}
+
+	protected static void InvokeRpcRpcInteractSuccessLoadItemsFromChest(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcInteractSuccessLoadItemsFromChest called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcInteractSuccessLoadItemsFromChest(reader.ReadNetworkId(), Unity.GeneratedNetworkCode._ReadArrayString_None(reader), Unity.GeneratedNetworkCode._ReadArrayInt32_None(reader));
+		}
+	}
+
+	protected static void InvokeRpcRpcInteractSuccessLoadItemsFromInventory(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcInteractSuccessLoadItemsFromInventory called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcInteractSuccessLoadItemsFromInventory(reader.ReadNetworkId(), Unity.GeneratedNetworkCode._ReadArrayString_None(reader), Unity.GeneratedNetworkCode._ReadArrayInt32_None(reader));
+		}
+	}
+
+	protected static void InvokeRpcRpcInteractSuccessLoadItemsFromChestAndInventory(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcInteractSuccessLoadItemsFromChestAndInventory called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcInteractSuccessLoadItemsFromChestAndInventory(reader.ReadNetworkId(), Unity.GeneratedNetworkCode._ReadArrayString_None(reader), Unity.GeneratedNetworkCode._ReadArrayInt32_None(reader), Unity.GeneratedNetworkCode._ReadArrayString_None(reader), Unity.GeneratedNetworkCode._ReadArrayInt32_None(reader));
+		}
+	}
+
+	protected static void InvokeRpcRpcInteractFail(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcInteractFail called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcInteractFail(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcInteractFar(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcInteractFar called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcInteractFar(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcObjectAction(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcObjectAction called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcObjectAction(reader.ReadNetworkId(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcObjectActionExtraString(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcObjectActionExtraString called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcObjectActionExtraString(reader.ReadNetworkId(), reader.ReadString(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcObjectActionExtraFloat(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcObjectActionExtraFloat called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcObjectActionExtraFloat(reader.ReadNetworkId(), reader.ReadString(), reader.ReadSingle());
+		}
+	}
+
+	protected static void InvokeRpcRpcObjectActionExtraObjectID(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcObjectActionExtraObjectID called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcObjectActionExtraObjectID(reader.ReadNetworkId(), reader.ReadString(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcObjectActionExtraObjectIDAndFloat(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcObjectActionExtraObjectIDAndFloat called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcObjectActionExtraObjectIDAndFloat(reader.ReadNetworkId(), reader.ReadString(), reader.ReadNetworkId(), reader.ReadSingle());
+		}
+	}
+
+	protected static void InvokeRpcRpcStopSpecialAbility(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcStopSpecialAbility called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcStopSpecialAbility(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcSpecialAbility(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSpecialAbility called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSpecialAbility(reader.ReadString(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcItemFunction(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcItemFunction called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcItemFunction(reader.ReadString(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcChangeSlaveOwners(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcChangeSlaveOwners called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcChangeSlaveOwners(reader.ReadNetworkId(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcTakeItemFromChest(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcTakeItemFromChest called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcTakeItemFromChest(reader.ReadNetworkId(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcMakeChestNonInteractable(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcMakeChestNonInteractable called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcMakeChestNonInteractable(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcTakeItemFromShop(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcTakeItemFromShop called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcTakeItemFromShop(reader.ReadNetworkId(), reader.ReadString(), reader.ReadBoolean());
+		}
+	}
+
+	protected static void InvokeRpcRpcTakeItemFromAgent(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcTakeItemFromAgent called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcTakeItemFromAgent(reader.ReadNetworkId(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcSpawnExplosion(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSpawnExplosion called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSpawnExplosion(reader.ReadVector3(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcSpawnParticleEffect(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSpawnParticleEffect called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSpawnParticleEffect(reader.ReadString(), reader.ReadVector3(), reader.ReadSingle(), reader.ReadBoolean(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcDestroyQuestMarker(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcDestroyQuestMarker called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcDestroyQuestMarker(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcSubtractFromItemCount(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSubtractFromItemCount called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSubtractFromItemCount(reader.ReadString(), (int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcAddItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcAddItem called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcAddItem(reader.ReadString(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32(), (int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcTakeItemFromPlayer(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcTakeItemFromPlayer called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcTakeItemFromPlayer(reader.ReadString(), (int)reader.ReadPackedUInt32(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcDestroyInvItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcDestroyInvItem called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcDestroyInvItem((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcDestroyInvItemByName(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcDestroyInvItemByName called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcDestroyInvItemByName(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcEquipItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcEquipItem called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcEquipItem(reader.ReadString(), reader.ReadBoolean());
+		}
+	}
+
+	protected static void InvokeRpcRpcEquipItemWithContent(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcEquipItemWithContent called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcEquipItemWithContent(reader.ReadString(), reader.ReadString(), reader.ReadBoolean());
+		}
+	}
+
+	protected static void InvokeRpcRpcEquipTossItem(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcEquipTossItem called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcEquipTossItem(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcUnequipArmor(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcUnequipArmor called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcUnequipArmor();
+		}
+	}
+
+	protected static void InvokeRpcRpcUnequipArmorHead(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcUnequipArmorHead called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcUnequipArmorHead();
+		}
+	}
+
+	protected static void InvokeRpcRpcIdentifySyringe(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcIdentifySyringe called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcIdentifySyringe(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcHideGun(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcHideGun called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcHideGun();
+		}
+	}
+
+	protected static void InvokeRpcRpcFillWaterPistol(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcFillWaterPistol called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcFillWaterPistol(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcDestroyExtraLight(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcDestroyExtraLight called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcDestroyExtraLight(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcSetStrength(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSetStrength called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSetStrength((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcSetStrengthBackup(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSetStrengthBackup called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSetStrengthBackup((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcSetAccuracy(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSetAccuracy called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSetAccuracy((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcSetAccuracyBackup(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSetAccuracyBackup called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSetAccuracyBackup((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcSetEndurance(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSetEndurance called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSetEndurance((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcSetEnduranceBackup(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSetEnduranceBackup called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSetEnduranceBackup((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcSetSpeed(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSetSpeed called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSetSpeed((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcSetSpeedBackup(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSetSpeedBackup called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSetSpeedBackup((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcAcceptQuest(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcAcceptQuest called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcAcceptQuest((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcPlayQuestNotification(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcPlayQuestNotification called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcPlayQuestNotification(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcUpdateQuest(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcUpdateQuest called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcUpdateQuest((int)reader.ReadPackedUInt32(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcCreateBigQuestMarker(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcCreateBigQuestMarker called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcCreateBigQuestMarker(reader.ReadNetworkId(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcUnlock(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcUnlock called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcUnlock(reader.ReadString(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcUnlockEarly(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcUnlockEarly called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcUnlockEarly(reader.ReadString(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcUnlockAll(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcUnlockAll called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcUnlockAll(reader.ReadString(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcUnlockAllEarly(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcUnlockAllEarly called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcUnlockAllEarly(reader.ReadString(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcUnlockProgressAll(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcUnlockProgressAll called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcUnlockProgressAll(reader.ReadString(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcAddNuggets(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcAddNuggets called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcAddNuggets((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcAddSkillPoints(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcAddSkillPoints called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcAddSkillPoints(reader.ReadString(), (int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcAddToStatInt(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcAddToStatInt called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcAddToStatInt(reader.ReadString(), (int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcAddToStatBool(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcAddToStatBool called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcAddToStatBool(reader.ReadString(), reader.ReadBoolean());
+		}
+	}
+
+	protected static void InvokeRpcRpcChangeElectionPoints(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcChangeElectionPoints called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcChangeElectionPoints(reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcRpcChangeMainElectionScore(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcChangeMainElectionScore called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcChangeMainElectionScore((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcGiveMissionElectionBonus(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcGiveMissionElectionBonus called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcGiveMissionElectionBonus((int)reader.ReadPackedUInt32());
+		}
+	}
+
+	protected static void InvokeRpcRpcLevelFeelingEvent(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcLevelFeelingEvent called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcLevelFeelingEvent(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcSpawnBombFalling(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcSpawnBombFalling called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcSpawnBombFalling(reader.ReadVector3());
+		}
+	}
+
+	protected static void InvokeRpcRpcEndLevelFeeling(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcEndLevelFeeling called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcEndLevelFeeling();
+		}
+	}
+
+	protected static void InvokeRpcRpcStopClock(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcStopClock called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcStopClock();
+		}
+	}
+
+	protected static void InvokeRpcRpcWaitForEveryoneToFinishLevelTimeout(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcWaitForEveryoneToFinishLevelTimeout called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcWaitForEveryoneToFinishLevelTimeout();
+		}
+	}
+
+	protected static void InvokeRpcRpcFinishLevel(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcFinishLevel called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcFinishLevel();
+		}
+	}
+
+	protected static void InvokeRpcRpcFinishLevelAll(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcFinishLevelAll called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcFinishLevelAll();
+		}
+	}
+
+	protected static void InvokeRpcRpcLoadSavedClient(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcLoadSavedClient called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcLoadSavedClient();
+		}
+	}
+
+	protected static void InvokeRpcRpcCharacterSelected(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcCharacterSelected called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcCharacterSelected(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcCharacterSelectedCustom(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcCharacterSelectedCustom called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcCharacterSelectedCustom(reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcRpcCharactersExceed(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcCharactersExceed called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcCharactersExceed(reader.ReadBoolean());
+		}
+	}
+
+	protected static void InvokeRpcRpcForceShowCharacterSelect(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcForceShowCharacterSelect called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcForceShowCharacterSelect();
+		}
+	}
+
+	protected static void InvokeRpcRpcForceHideCharacterSelect(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcForceHideCharacterSelect called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcForceHideCharacterSelect();
+		}
+	}
+
+	protected static void InvokeRpcRpcFinalCheckBeforSceneChange(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcFinalCheckBeforSceneChange called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcFinalCheckBeforSceneChange();
+		}
+	}
+
+	protected static void InvokeRpcRpcCancelFinalCheckBeforeSceneChange(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcCancelFinalCheckBeforeSceneChange called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcCancelFinalCheckBeforeSceneChange();
+		}
+	}
+
+	protected static void InvokeRpcRpcLevelTransition(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcLevelTransition called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).RpcLevelTransition();
+		}
+	}
+
+	protected static void InvokeRpcTargetRetrieveAllSlaveOwners(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("TargetRPC TargetRetrieveAllSlaveOwners called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).TargetRetrieveAllSlaveOwners(ClientScene.readyConnection, reader.ReadNetworkId(), reader.ReadNetworkId());
+		}
+	}
+
+	protected static void InvokeRpcTargetRetrieveLoadLevelStuff(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("TargetRPC TargetRetrieveLoadLevelStuff called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).TargetRetrieveLoadLevelStuff(ClientScene.readyConnection, (int)reader.ReadPackedUInt32(), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), reader.ReadBytesAndSize(), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayString_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayVector2_None(reader), Unity.GeneratedNetworkCode._ReadArrayInt32_None(reader), Unity.GeneratedNetworkCode._ReadArrayString_None(reader), reader.ReadString(), reader.ReadBoolean(), reader.ReadSingle());
+		}
+	}
+
+	protected static void InvokeRpcTargetGotAllQuests(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("TargetRPC TargetGotAllQuests called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).TargetGotAllQuests(ClientScene.readyConnection);
+		}
+	}
+
+	protected static void InvokeRpcTargetRetrieveQuests(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("TargetRPC TargetRetrieveQuests called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).TargetRetrieveQuests(ClientScene.readyConnection, (int)reader.ReadPackedUInt32(), reader.ReadString());
+		}
+	}
+
+	protected static void InvokeRpcTargetCheckIfOnHomeBaseCharacterSelect(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("TargetRPC TargetCheckIfOnHomeBaseCharacterSelect called on server.");
+		}
+		else
+		{
+			((ObjectMult)obj).TargetCheckIfOnHomeBaseCharacterSelect(ClientScene.readyConnection, reader.ReadBoolean());
+		}
+	}
 }

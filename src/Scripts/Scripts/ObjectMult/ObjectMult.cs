@@ -856,6 +856,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdAddItem(string itemName, int itemCount, int itemNetID)
+	{
+		CmdAddItem(itemName, itemCount, itemNetID);
+	}
+
 	[ClientRpc]
 	public void RpcAddItem(string itemName, int itemCount, int itemNetID, int fromClientOrServer)
 	{
@@ -867,6 +872,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				invItem.itemNetID = itemNetID;
 			}
 		}
+	}
+
+	public void CallRpcAddItem(string itemName, int itemCount, int itemNetID, int fromClientOrServer)
+	{
+		RpcAddItem(itemName, itemCount, itemNetID, fromClientOrServer);
 	}
 
 	public void AddItemsPlayerStart()
@@ -899,6 +909,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdAddItemsPlayerStart(string[] itemNames, int[] itemCounts)
+	{
+		CmdAddItemsPlayerStart(itemNames, itemCounts);
+	}
+
 	public void AddTraitsPlayerStart()
 	{
 		if (!gc.serverPlayer && agent.localPlayer)
@@ -924,6 +939,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdAddTraitsPlayerStart(string[] traitNames)
+	{
+		CmdAddTraitsPlayerStart(traitNames);
+	}
+
 	public void GiveItem(InvItem myItem, Agent otherAgent)
 	{
 		CallCmdGiveItem(myItem.invItemName, otherAgent.objectNetID);
@@ -940,6 +960,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdGiveItem(string itemName, NetworkInstanceId otherAgentID)
+	{
+		CmdGiveItem(itemName, otherAgentID);
+	}
+
 	public void DropItem(InvItem item, int fromClientOrServer, bool actionsAfterDrop, Vector2 teleportingItemLocation)
 	{
 		CallCmdDropItem(item.invItemName, actionsAfterDrop, teleportingItemLocation);
@@ -953,6 +978,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.inventory.DropItem(invItem, actionsAfterDrop, teleportingItemLocation);
 		}
+	}
+
+	public void CallCmdDropItem(string itemName, bool actionsAfterDrop, Vector2 teleportingItemLocation)
+	{
+		CmdDropItem(itemName, actionsAfterDrop, teleportingItemLocation);
 	}
 
 	[Command]
@@ -1008,6 +1038,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdDestroyInvItem(int itemNetID)
+	{
+		CmdDestroyInvItem(itemNetID);
+	}
+
 	[ClientRpc]
 	public void RpcDestroyInvItem(int itemNetID)
 	{
@@ -1015,6 +1050,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			CmdDestroyInvItem(itemNetID);
 		}
+	}
+
+	public void CallRpcDestroyInvItem(int itemNetID)
+	{
+		RpcDestroyInvItem(itemNetID);
 	}
 
 	[Command]
@@ -1086,6 +1126,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		EquipItem2(itemName, null, string.Empty, NetworkInstanceId.Invalid, sfx);
 	}
 
+	public void CallCmdEquipItem(string itemName, bool sfx)
+	{
+		CmdEquipItem(itemName, sfx);
+	}
+
 	[ClientRpc]
 	public void RpcEquipItem(string itemName, bool sfx)
 	{
@@ -1093,6 +1138,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			EquipItem2(itemName, null, string.Empty, NetworkInstanceId.Invalid, sfx);
 		}
+	}
+
+	public void CallRpcEquipItem(string itemName, bool sfx)
+	{
+		RpcEquipItem(itemName, sfx);
 	}
 
 	[Command]
@@ -1158,6 +1208,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		CallRpcUnequipArmor();
 	}
 
+	public void CallCmdUnequipArmor()
+	{
+		CmdUnequipArmor();
+	}
+
 	[ClientRpc]
 	public void RpcUnequipArmor()
 	{
@@ -1167,11 +1222,21 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcUnequipArmor()
+	{
+		RpcUnequipArmor();
+	}
+
 	[Command]
 	public void CmdUnequipArmorHead()
 	{
 		agent.inventory.UnequipArmorHead(false, true);
 		CallRpcUnequipArmorHead();
+	}
+
+	public void CallCmdUnequipArmorHead()
+	{
+		CmdUnequipArmorHead();
 	}
 
 	[ClientRpc]
@@ -1181,6 +1246,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.inventory.UnequipArmorHead(false, true);
 		}
+	}
+
+	public void CallRpcUnequipArmorHead()
+	{
+		RpcUnequipArmorHead();
 	}
 
 	private void LoadEquippedWeaponContent()
@@ -1207,6 +1277,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcHideGun()
+	{
+		RpcHideGun();
+	}
+
 	[ClientRpc]
 	public void RpcSubtractFromItemCount(string itemName, int amount)
 	{
@@ -1220,6 +1295,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcSubtractFromItemCount(string itemName, int amount)
+	{
+		RpcSubtractFromItemCount(itemName, amount);
+	}
+
 	[ClientRpc]
 	public void RpcFillWaterPistol(string contents)
 	{
@@ -1228,6 +1308,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 			agent.inventory.equippedWeapon.contents.Clear();
 			agent.inventory.equippedWeapon.contents.Add(contents);
 		}
+	}
+
+	public void CallRpcFillWaterPistol(string contents)
+	{
+		RpcFillWaterPistol(contents);
 	}
 
 	[ClientRpc]
@@ -1263,6 +1348,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdClientUseItem(int itemNetID, string itemName)
+	{
+		CmdClientUseItem(itemNetID, itemName);
+	}
+
 	[Command]
 	public void CmdDestroyItemFromClient(NetworkInstanceId itemID)
 	{
@@ -1271,6 +1361,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			gameObject.GetComponent<Item>().DestroyMe();
 		}
+	}
+
+	public void CallCmdDestroyItemFromClient(NetworkInstanceId itemID)
+	{
+		CmdDestroyItemFromClient(itemID);
 	}
 
 	[Command]
@@ -1282,6 +1377,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 			Agent component = gameObject.GetComponent<Agent>();
 			component.inventory.DepleteMelee(amount);
 		}
+	}
+
+	public void CallCmdDepleteMelee(NetworkInstanceId agentID, int amount)
+	{
+		CmdDepleteMelee(agentID, amount);
 	}
 
 	public void SetStrength(int strengthNum)
@@ -1302,6 +1402,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		agent.SetStrength(strengthNum, false);
 	}
 
+	public void CallCmdSetStrength(int strengthNum)
+	{
+		CmdSetStrength(strengthNum);
+	}
+
 	[ClientRpc]
 	public void RpcSetStrength(int strengthNum)
 	{
@@ -1309,6 +1414,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.SetStrength(strengthNum, false);
 		}
+	}
+
+	public void CallRpcSetStrength(int strengthNum)
+	{
+		RpcSetStrength(strengthNum);
 	}
 
 	[Command]
@@ -1344,6 +1454,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		agent.SetEndurance(enduranceNum, false);
 	}
 
+	public void CallCmdSetEndurance(int enduranceNum)
+	{
+		CmdSetEndurance(enduranceNum);
+	}
+
 	[ClientRpc]
 	public void RpcSetEndurance(int enduranceNum)
 	{
@@ -1351,6 +1466,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.SetEndurance(enduranceNum, false);
 		}
+	}
+
+	public void CallRpcSetEndurance(int enduranceNum)
+	{
+		RpcSetEndurance(enduranceNum);
 	}
 
 	[Command]
@@ -1386,6 +1506,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		agent.SetAccuracy(accuracyNum, false);
 	}
 
+	public void CallCmdSetAccuracy(int accuracyNum)
+	{
+		CmdSetAccuracy(accuracyNum);
+	}
+
 	[ClientRpc]
 	public void RpcSetAccuracy(int accuracyNum)
 	{
@@ -1393,6 +1518,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.SetAccuracy(accuracyNum, false);
 		}
+	}
+
+	public void CallRpcSetAccuracy(int accuracyNum)
+	{
+		RpcSetAccuracy(accuracyNum);
 	}
 
 	[Command]
@@ -1428,6 +1558,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		agent.SetSpeed(speedNum, false);
 	}
 
+	public void CallCmdSetSpeed(int speedNum)
+	{
+		CmdSetSpeed(speedNum);
+	}
+
 	[ClientRpc]
 	public void RpcSetSpeed(int speedNum)
 	{
@@ -1435,6 +1570,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		{
 			agent.SetSpeed(speedNum, false);
 		}
+	}
+
+	public void CallRpcSetSpeed(int speedNum)
+	{
+		RpcSetSpeed(speedNum);
 	}
 
 	[Command]
@@ -1473,6 +1613,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdTakeItemFromChest(NetworkInstanceId chestID, string itemName)
+	{
+		CmdTakeItemFromChest(chestID, itemName);
+	}
+
 	[ClientRpc]
 	public void RpcTakeItemFromChest(NetworkInstanceId chestID, string itemName)
 	{
@@ -1491,6 +1636,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcTakeItemFromChest(NetworkInstanceId chestID, string itemName)
+	{
+		RpcTakeItemFromChest(chestID, itemName);
+	}
+
 	[ClientRpc]
 	public void RpcMakeChestNonInteractable(NetworkInstanceId chestID)
 	{
@@ -1502,6 +1652,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				gameObject.GetComponent<PlayfieldObject>().interactable = false;
 			}
 		}
+	}
+
+	public void CallRpcMakeChestNonInteractable(NetworkInstanceId chestID)
+	{
+		RpcMakeChestNonInteractable(chestID);
 	}
 
 	public void TakeItemFromShop(Agent shopAgent, string itemName, bool specialNPC)
@@ -1526,6 +1681,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdTakeItemFromShop(NetworkInstanceId shopAgentID, string itemName, bool specialNPC)
+	{
+		CmdTakeItemFromShop(shopAgentID, itemName, specialNPC);
+	}
+
 	[ClientRpc]
 	public void RpcTakeItemFromShop(NetworkInstanceId shopAgentID, string itemName, bool specialNPC)
 	{
@@ -1543,6 +1703,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				}
 			}
 		}
+	}
+
+	public void CallRpcTakeItemFromShop(NetworkInstanceId shopAgentID, string itemName, bool specialNPC)
+	{
+		RpcTakeItemFromShop(shopAgentID, itemName, specialNPC);
 	}
 
 	public void TakeItemFromAgent(Agent otherAgent, string itemName)
@@ -1566,6 +1731,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallCmdTakeItemFromAgent(NetworkInstanceId otherAgentID, string itemName)
+	{
+		CmdTakeItemFromAgent(otherAgentID, itemName);
+	}
+
 	[ClientRpc]
 	public void RpcTakeItemFromAgent(NetworkInstanceId otherAgentID, string itemName)
 	{
@@ -1582,6 +1752,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				}
 			}
 		}
+	}
+
+	public void CallRpcTakeItemFromAgent(NetworkInstanceId otherAgentID, string itemName)
+	{
+		RpcTakeItemFromAgent(otherAgentID, itemName);
 	}
 
 	public void TakeItemFromPlayer(InvItem invItem, int stealCount, Agent stealingAgent)
@@ -1610,6 +1785,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		gameObject.GetComponent<Agent>().inventory.AddItem(itemName, stealCount);
 	}
 
+	public void CallCmdTakeItemFromPlayer(string itemName, int stealCount, NetworkInstanceId stealingAgentID)
+	{
+		CmdTakeItemFromPlayer(itemName, stealCount, stealingAgentID);
+	}
+
 	[ClientRpc]
 	public void RpcTakeItemFromPlayer(string itemName, int stealCount, NetworkInstanceId stealingAgentID)
 	{
@@ -1623,6 +1803,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
+	public void CallRpcTakeItemFromPlayer(string itemName, int stealCount, NetworkInstanceId stealingAgentID)
+	{
+		RpcTakeItemFromPlayer(itemName, stealCount, stealingAgentID);
+	}
+
 	[Command]
 	public void CmdTakeItemFromPlayerFail(NetworkInstanceId stealingAgentID)
 	{
@@ -1632,6 +1817,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 			Agent component = gameObject.GetComponent<Agent>();
 			gc.spawnerMain.SpawnStatusText(component, "CantDo", string.Empty);
 		}
+	}
+
+	public void CallCmdTakeItemFromPlayerFail(NetworkInstanceId stealingAgentID)
+	{
+		CmdTakeItemFromPlayerFail(stealingAgentID);
 	}
 
 	[Command]
@@ -1645,6 +1835,11 @@ public partial class ObjectMult : ObjectMultPlayfield
 				agent2.statusEffects.ChangeHealth(healthNum);
 			}
 		}
+	}
+
+	public void CallCmdGiveFollowersHealth(int healthNum)
+	{
+		CmdGiveFollowersHealth(healthNum);
 	}
 
 	public void DestroyItem(int itemNetID)
