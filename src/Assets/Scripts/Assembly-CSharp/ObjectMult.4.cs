@@ -10,7 +10,7 @@ using UnityEngine.Profiling;
 
 public partial class ObjectMult : ObjectMultPlayfield
 {
-	private IEnumerator RetrieveLoadLevelStuff4()
+	private IEnumerator RetrieveLoadLevelStuff4(Vector2[] waterArray, Vector2[] oilArray, Vector2[] oozeArray, Vector2[] doorPositionsArray, Vector2[] windowPositionsNSArray, Vector2[] windowPositionsEWArray)
 	{
 		if (gotLoadLevelStuff4)
 		{
@@ -54,7 +54,7 @@ public partial class ObjectMult : ObjectMultPlayfield
 	}
 
 
-	private IEnumerator RetrieveLoadLevelStuff5(string[] simpleObjectArray, int[] lightsOffArray, string[] challengesArray, string userSetSeed, bool charactersExceed, float stockPrice)
+	private IEnumerator RetrieveLoadLevelStuff5(string[] simpleObjectArray, Vector2[] simpleObjectPositionArray, Vector2[] bushShakingArray, int[] lightsOffArray, string[] challengesArray, string userSetSeed, bool charactersExceed, float stockPrice)
 	{
 		if (gotLoadLevelStuff5)
 		{
@@ -376,24 +376,4 @@ public partial class ObjectMult : ObjectMultPlayfield
 		}
 	}
 
-
-	private IEnumerator DoOnStartClient2()
-	{
-		while (string.IsNullOrEmpty (agent.agentName)) {
-			yield return null;
-		}
-
-		Debug.Log ("DoOnStartClient2 " + agent + " - " + agent.agentName + " - " + gc.serverPlayer + " - " + agent.localPlayer);
-
-		yield return null;
-
-		if (!agent.didStartReal) {
-			agent.transform.position = spawnPosition;
-			agent.RecycleAwake ();
-			if (agent.localPlayer) {
-				agent.objectMultAgent.OnStartLocalPlayer ();
-			}
-			agent.RecycleStart ();
-		}
-	}
 }

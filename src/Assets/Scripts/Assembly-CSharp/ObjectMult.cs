@@ -258,6 +258,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdProvideWalkingToServer(bool isWalking)
+    {
+        CmdProvideWalkingToServer(isWalking);
+    }
+
     private void ProvideRotationToServer()
     {
         if (!gc.loadComplete && !gc.serverPlayer && agent.localPlayer)
@@ -302,10 +307,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.syncAngle = myRotation;
     }
 
+    public void CallCmdProvideRotationToServer(int myRotation)
+    {
+        CmdProvideRotationToServer(myRotation);
+    }
+
     [Command]
     private void CmdProvideInfluenceAngleToServer(int myInfluence)
     {
         agent.influenceAngle = myInfluence;
+    }
+
+    public void CallCmdProvideInfluenceAngleToServer(int myInfluence)
+    {
+        CmdProvideInfluenceAngleToServer(myInfluence);
     }
 
     public void MultAttackMelee(PlayfieldObject aimObject, bool specialAbility)
@@ -386,6 +401,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackMeleeObject(attackObjectID, specialAbility, specialLunge);
     }
 
+    public void CallCmdAttackMeleeObject(NetworkInstanceId attackObjectID, bool specialAbility, bool specialLunge)
+    {
+        CmdAttackMeleeObject(attackObjectID, specialAbility, specialLunge);
+    }
+
     [Command]
     public void CmdNPCAttackMeleeObject(NetworkInstanceId myAgentID, NetworkInstanceId attackObjectID, bool specialLunge)
     {
@@ -401,6 +421,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdNPCAttackMeleeObject(NetworkInstanceId myAgentID, NetworkInstanceId attackObjectID, bool specialLunge)
+    {
+        CmdNPCAttackMeleeObject(myAgentID, attackObjectID, specialLunge);
+    }
+
     [ClientRpc]
     public void RpcAttackMeleeObject(NetworkInstanceId attackObjectID, bool specialAbility, bool specialLunge)
     {
@@ -411,6 +436,11 @@ public partial class ObjectMult : ObjectMultPlayfield
                 AttackMeleeObject(attackObjectID, specialAbility, specialLunge);
             }
         }
+    }
+
+    public void CallRpcAttackMeleeObject(NetworkInstanceId attackObjectID, bool specialAbility, bool specialLunge)
+    {
+        RpcAttackMeleeObject(attackObjectID, specialAbility, specialLunge);
     }
 
     public void AttackMeleePos(Vector2 aimPosition, bool specialAbility, bool specialLunge)
@@ -434,6 +464,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackMeleePos(aimPosition, specialAbility, specialLunge);
     }
 
+    public void CallCmdAttackMeleePos(Vector2 aimPosition, bool specialAbility, bool specialLunge)
+    {
+        CmdAttackMeleePos(aimPosition, specialAbility, specialLunge);
+    }
+
     [Command]
     public void CmdNPCAttackMeleePos(NetworkInstanceId myAgentID, Vector2 aimPosition, bool specialLunge)
     {
@@ -449,6 +484,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdNPCAttackMeleePos(NetworkInstanceId myAgentID, Vector2 aimPosition, bool specialLunge)
+    {
+        CmdNPCAttackMeleePos(myAgentID, aimPosition, specialLunge);
+    }
+
     [ClientRpc]
     public void RpcAttackMeleePos(Vector2 aimPosition, bool specialAbility, bool specialLunge)
     {
@@ -459,6 +499,11 @@ public partial class ObjectMult : ObjectMultPlayfield
                 AttackMeleePos(aimPosition, specialAbility, specialLunge);
             }
         }
+    }
+
+    public void CallRpcAttackMeleePos(Vector2 aimPosition, bool specialAbility, bool specialLunge)
+    {
+        RpcAttackMeleePos(aimPosition, specialAbility, specialLunge);
     }
 
     public void MultAttackProjectile(PlayfieldObject aimObject, Bullet bullet, bool specialAbility, bool silenced, int NPCAngle)
@@ -554,6 +599,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackProjectileObject(attackObjectID, specialAbility, silenced, bulletNetID, bulletStatusEffect, 0);
     }
 
+    public void CallCmdAttackProjectileObject(NetworkInstanceId attackObjectID, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
+    {
+        CmdAttackProjectileObject(attackObjectID, specialAbility, silenced, bulletNetID, bulletStatusEffect);
+    }
+
     [ClientRpc]
     public void RpcAttackProjectileObject(NetworkInstanceId attackObjectID, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect, int NPCAngle)
     {
@@ -561,6 +611,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             AttackProjectileObject(attackObjectID, specialAbility, silenced, bulletNetID, bulletStatusEffect, NPCAngle);
         }
+    }
+
+    public void CallRpcAttackProjectileObject(NetworkInstanceId attackObjectID, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect, int NPCAngle)
+    {
+        RpcAttackProjectileObject(attackObjectID, specialAbility, silenced, bulletNetID, bulletStatusEffect, NPCAngle);
     }
 
     public void AttackProjectilePos(Vector2 aimPosition, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
@@ -599,6 +654,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackProjectilePos(aimPosition, specialAbility, silenced, bulletNetID, bulletStatusEffect);
     }
 
+    public void CallCmdAttackProjectilePos(Vector2 aimPosition, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
+    {
+        CmdAttackProjectilePos(aimPosition, specialAbility, silenced, bulletNetID, bulletStatusEffect);
+    }
+
     [ClientRpc]
     public void RpcAttackProjectilePos(Vector2 aimPosition, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
     {
@@ -608,6 +668,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcAttackProjectilePos(Vector2 aimPosition, bool specialAbility, bool silenced, int bulletNetID, string bulletStatusEffect)
+    {
+        RpcAttackProjectilePos(aimPosition, specialAbility, silenced, bulletNetID, bulletStatusEffect);
+    }
+
     [ClientRpc]
     public void RpcStartedFireGhostBlaster()
     {
@@ -615,6 +680,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.StartCoroutine(agent.StartedFire(bulletStatus.GhostBlaster));
         }        
+    }
+
+    public void CallRpcStartedFireGhostBlaster()
+    {
+        RpcStartedFireGhostBlaster();
     }
 
     public void AttackProjectilePosMore(Vector2[] aimPosition, bool specialAbility, bool silenced, int[] bulletNetID)
@@ -645,6 +715,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcAttackProjectilePosMore(aimPosition, specialAbility, silenced, bulletNetID);
     }
 
+    public void CallCmdAttackProjectilePosMore(Vector2[] aimPosition, bool specialAbility, bool silenced, int[] bulletNetID)
+    {
+        CmdAttackProjectilePosMore(aimPosition, specialAbility, silenced, bulletNetID);
+    }
+
     [ClientRpc]
     public void RpcAttackProjectilePosMore(Vector2[] aimPosition, bool specialAbility, bool silenced, int[] bulletNetID)
     {
@@ -652,6 +727,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             AttackProjectilePosMore(aimPosition, specialAbility, silenced, bulletNetID);
         }
+    }
+
+    public void CallRpcAttackProjectilePosMore(Vector2[] aimPosition, bool specialAbility, bool silenced, int[] bulletNetID)
+    {
+        RpcAttackProjectilePosMore(aimPosition, specialAbility, silenced, bulletNetID);
     }
 
     public void StopHoldAttack()
@@ -674,6 +754,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.gun.stopHoldAttack = true;
     }
 
+    public void CallCmdStopHoldAttack()
+    {
+        CmdStopHoldAttack();
+    }
+
     [ClientRpc]
     public void RpcStopHoldAttack()
     {
@@ -681,6 +766,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.gun.stopHoldAttack = true;
         }
+    }
+
+    public void CallRpcStopHoldAttack()
+    {
+        RpcStopHoldAttack();
     }
 
     public void SendHoldAttackAimPoint(Vector2 myAimPoint)
@@ -703,6 +793,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         agent.gun.holdAttackAimPoint = myAimPoint;
     }
 
+    public void CallCmdSendHoldAttackAimPoint(Vector2 myAimPoint)
+    {
+        CmdSendHoldAttackAimPoint(myAimPoint);
+    }
+
     [ClientRpc]
     public void RpcSendHoldAttackAimPoint(Vector2 myAimPoint)
     {
@@ -710,6 +805,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             agent.gun.holdAttackAimPoint = myAimPoint;
         }
+    }
+
+    public void CallRpcSendHoldAttackAimPoint(Vector2 myAimPoint)
+    {
+        RpcSendHoldAttackAimPoint(myAimPoint);
     }
 
     public void ThrowItem(PlayfieldObject aimObject, bool noMoreLeft, InvItem myItem)
@@ -779,6 +879,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcThrowItemAtObject(NetworkInstanceId attackObjectID)
+    {
+        RpcThrowItemAtObject(attackObjectID);
+    }
+
     [ClientRpc]
     public void RpcThrowItemAtPos(Vector2 aimPosition)
     {
@@ -790,6 +895,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcThrowItemAtPos(Vector2 aimPosition)
+    {
+        RpcThrowItemAtPos(aimPosition);
+    }
+
     [Command]
     public void CmdThrowItem(string itemName, Vector2 aimPosition, int itemNetID, bool noMoreLeft, float throwDist)
     {
@@ -798,6 +908,1145 @@ public partial class ObjectMult : ObjectMultPlayfield
         if (noMoreLeft)
         {
             DestroyItem(itemNetID);
+        }
+    }
+
+    public void CallCmdThrowItem(string itemName, Vector2 aimPosition, int itemNetID, bool noMoreLeft, float throwDist)
+    {
+        CmdThrowItem(itemName, aimPosition, itemNetID, noMoreLeft, throwDist);
+    }
+
+    private PlayfieldObject FindServerObject(NetworkInstanceId objectID)
+    {
+        GameObject gameObject = NetworkServer.FindLocalObject(objectID);
+        if (gameObject == null)
+        {
+            return null;
+        }
+        return gameObject.GetComponent<PlayfieldObject>();
+    }
+
+    private PlayfieldObject FindClientObject(NetworkInstanceId objectID)
+    {
+        GameObject gameObject = ClientScene.FindLocalObject(objectID);
+        if (gameObject == null)
+        {
+            return null;
+        }
+        return gameObject.GetComponent<PlayfieldObject>();
+    }
+
+    private ObjectReal FindSimpleObject(Vector2 objectPos)
+    {
+        for (int i = 0; i < gc.objectRealList.Count; i++)
+        {
+            if (gc.objectRealList[i].simpleObject && (Vector2)gc.objectRealList[i].tr.position == objectPos)
+            {
+                return gc.objectRealList[i];
+            }
+        }
+        return null;
+    }
+
+    private Bullet FindBullet(int bulletNetID)
+    {
+        for (int i = 0; i < gc.bulletList.Count; i++)
+        {
+            if (gc.bulletList[i].bulletNetID == bulletNetID)
+            {
+                return gc.bulletList[i];
+            }
+        }
+        return null;
+    }
+
+    private void BulletHit(NetworkInstanceId objectID, int bulletNetID)
+    {
+        Bullet bullet = FindBullet(bulletNetID);
+        GameObject gameObject = NetworkServer.FindLocalObject(objectID);
+        if (bullet != null && gameObject != null)
+        {
+            bullet.bulletHitboxScript.HitObject(gameObject, true);
+        }
+    }
+
+    private void MeleeHit(NetworkInstanceId objectID)
+    {
+        GameObject gameObject = NetworkServer.FindLocalObject(objectID);
+        if (gameObject != null)
+        {
+            agent.melee.meleeHitbox.HitObject(gameObject, true);
+        }
+    }
+
+    [Command]
+    public void CmdMeleeHitAgent(NetworkInstanceId hitAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        MeleeHit(hitAgentID);
+    }
+
+    public void CallCmdMeleeHitAgent(NetworkInstanceId hitAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        CmdMeleeHitAgent(hitAgentID, knockToPosition, knockbackForce, hitAgentPosition);
+    }
+
+    [Command]
+    public void CmdMeleeHitMelee(NetworkInstanceId hitAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        GameObject gameObject = NetworkServer.FindLocalObject(hitAgentID);
+        if (gameObject != null)
+        {
+            agent.melee.meleeHitbox.HitObject(gameObject.GetComponent<Agent>().melee.meleeHitbox.gameObject, true);
+        }
+    }
+
+    public void CallCmdMeleeHitMelee(NetworkInstanceId hitAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        CmdMeleeHitMelee(hitAgentID, knockToPosition, knockbackForce, hitAgentPosition);
+    }
+
+    [Command]
+    public void CmdMeleeHitObjectReal(NetworkInstanceId objectID)
+    {
+        MeleeHit(objectID);
+    }
+
+    public void CallCmdMeleeHitObjectReal(NetworkInstanceId objectID)
+    {
+        CmdMeleeHitObjectReal(objectID);
+    }
+
+    [Command]
+    public void CmdMeleeHitItem(NetworkInstanceId itemID, Vector2 knockToPosition, int knockbackForce, Vector2 itemPosition)
+    {
+        MeleeHit(itemID);
+    }
+
+    public void CallCmdMeleeHitItem(NetworkInstanceId itemID, Vector2 knockToPosition, int knockbackForce, Vector2 itemPosition)
+    {
+        CmdMeleeHitItem(itemID, knockToPosition, knockbackForce, itemPosition);
+    }
+
+    [Command]
+    public void CmdMeleeHitWall(Vector2 wallPos)
+    {
+        gc.tileInfo.DestroyWallTileAtPosition(wallPos.x, wallPos.y, Vector3.zero, false, agent, false, false, true, agent);
+    }
+
+    public void CallCmdMeleeHitWall(Vector2 wallPos)
+    {
+        CmdMeleeHitWall(wallPos);
+    }
+
+    [Command]
+    public void CmdMeleeHitAftermath(NetworkInstanceId otherAgentID, string meleeType)
+    {
+        GameObject gameObject = NetworkServer.FindLocalObject(otherAgentID);
+        if (gameObject != null)
+        {
+            agent.melee.meleeHitbox.HitAftermath(gameObject, true, gameObject.GetComponent<Agent>(), meleeType);
+        }
+    }
+
+    public void CallCmdMeleeHitAftermath(NetworkInstanceId otherAgentID, string meleeType)
+    {
+        CmdMeleeHitAftermath(otherAgentID, meleeType);
+    }
+
+    [ClientRpc]
+    public void RpcMeleeHitAftermath(NetworkInstanceId otherAgentID, string meleeType)
+    {
+        if (!gc.serverPlayer)
+        {
+            GameObject gameObject = ClientScene.FindLocalObject(otherAgentID);
+            if (gameObject != null)
+            {
+                agent.melee.meleeHitbox.HitAftermath(gameObject, true, gameObject.GetComponent<Agent>(), meleeType);
+            }
+        }
+    }
+
+    public void CallRpcMeleeHitAftermath(NetworkInstanceId otherAgentID, string meleeType)
+    {
+        RpcMeleeHitAftermath(otherAgentID, meleeType);
+    }
+
+    [ClientRpc]
+    public void RpcMeleeHitObjectFake(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            GameObject gameObject = ClientScene.FindLocalObject(objectID);
+            if (gameObject != null)
+            {
+                agent.melee.meleeHitbox.FakeHit(gameObject);
+            }
+        }
+    }
+
+    public void CallRpcMeleeHitObjectFake(NetworkInstanceId objectID)
+    {
+        RpcMeleeHitObjectFake(objectID);
+    }
+
+    [Command]
+    public void CmdBulletHitAgent(NetworkInstanceId hitAgentID, int bulletNetID, Vector2 knockbackFromPosition, int knockback, Vector2 hitAgentPosition)
+    {
+        BulletHit(hitAgentID, bulletNetID);
+    }
+
+    public void CallCmdBulletHitAgent(NetworkInstanceId hitAgentID, int bulletNetID, Vector2 knockbackFromPosition, int knockback, Vector2 hitAgentPosition)
+    {
+        CmdBulletHitAgent(hitAgentID, bulletNetID, knockbackFromPosition, knockback, hitAgentPosition);
+    }
+
+    [Command]
+    public void CmdBulletHitAgentTickEnd(NetworkInstanceId hitAgentID, int bulletNetID, int tickEndDamage, Vector2 hitPos, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        BulletHit(hitAgentID, bulletNetID);
+    }
+
+    public void CallCmdBulletHitAgentTickEnd(NetworkInstanceId hitAgentID, int bulletNetID, int tickEndDamage, Vector2 hitPos, int knockbackForce, Vector2 hitAgentPosition)
+    {
+        CmdBulletHitAgentTickEnd(hitAgentID, bulletNetID, tickEndDamage, hitPos, knockbackForce, hitAgentPosition);
+    }
+
+    [Command]
+    public void CmdBulletHitObjectReal(NetworkInstanceId objectID, int bulletNetID)
+    {
+        BulletHit(objectID, bulletNetID);
+    }
+
+    public void CallCmdBulletHitObjectReal(NetworkInstanceId objectID, int bulletNetID)
+    {
+        CmdBulletHitObjectReal(objectID, bulletNetID);
+    }
+
+    [Command]
+    public void CmdBulletHitItem(NetworkInstanceId itemID, int bulletNetID)
+    {
+        BulletHit(itemID, bulletNetID);
+    }
+
+    public void CallCmdBulletHitItem(NetworkInstanceId itemID, int bulletNetID)
+    {
+        CmdBulletHitItem(itemID, bulletNetID);
+    }
+
+    [Command]
+    public void CmdBulletHitFire(NetworkInstanceId fireID, int bulletNetID)
+    {
+        BulletHit(fireID, bulletNetID);
+    }
+
+    public void CallCmdBulletHitFire(NetworkInstanceId fireID, int bulletNetID)
+    {
+        CmdBulletHitFire(fireID, bulletNetID);
+    }
+
+    [Command]
+    public void CmdBulletHitWall(NetworkInstanceId wallID, int bulletNetID)
+    {
+        Bullet bullet = FindBullet(bulletNetID);
+        if (bullet != null)
+        {
+            bullet.DestroyMe();
+        }
+    }
+
+    [Command]
+    public void CmdExplosionHitObject(NetworkInstanceId objectID, int explosionNetID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.Damage(agent);
+        }
+    }
+
+    public void CallCmdExplosionHitObject(NetworkInstanceId objectID, int explosionNetID)
+    {
+        CmdExplosionHitObject(objectID, explosionNetID);
+    }
+
+    [Command]
+    public void CmdExplosionHitObject2(NetworkInstanceId objectID, int explosionNetID, Vector3 knockToPosition, int knockbackForce, Vector3 objectPosition)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.tr.position = objectPosition;
+            Movement component = playfieldObject.GetComponent<Movement>();
+            if (component != null)
+            {
+                component.KnockBack(agent.gameObject, knockbackForce, agent);
+            }
+        }
+    }
+
+    public void CallCmdExplosionHitObject2(NetworkInstanceId objectID, int explosionNetID, Vector3 knockToPosition, int knockbackForce, Vector3 objectPosition)
+    {
+        CmdExplosionHitObject2(objectID, explosionNetID, knockToPosition, knockbackForce, objectPosition);
+    }
+
+    [Command]
+    public void CmdAgentTouchAgent(NetworkInstanceId otherAgentID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(otherAgentID);
+        if (playfieldObject != null)
+        {
+            agent.movement.KnockBack(playfieldObject.gameObject, 0f, agent);
+        }
+    }
+
+    [Command]
+    public void CmdAgentTouchAgent2(NetworkInstanceId otherAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 otherAgentPosition)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(otherAgentID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.tr.position = otherAgentPosition;
+            ((Agent)playfieldObject).movement.KnockBack(agent.gameObject, knockbackForce, agent);
+        }
+    }
+
+    [Command]
+    public void CmdAgentTouchAgent3(NetworkInstanceId otherAgentID, Vector2 knockToPosition, int knockbackForce, Vector2 otherAgentPosition, float damage)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(otherAgentID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.tr.position = otherAgentPosition;
+            ((Agent)playfieldObject).movement.KnockBack(agent.gameObject, knockbackForce, agent);
+            ((Agent)playfieldObject).statusEffects.ChangeHealth(0f - damage, agent, NetworkInstanceId.Invalid);
+        }
+    }
+
+    [Command]
+    public void CmdKnockBack(NetworkInstanceId knockerID, Quaternion knockRotation, int strength)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(knockerID);
+        agent.movement.KnockBack((playfieldObject != null) ? playfieldObject.gameObject : null, strength, playfieldObject);
+    }
+
+    [Command]
+    public void CmdDestroyObjectSimple(Vector2 objectPos)
+    {
+        ObjectReal objectReal = FindSimpleObject(objectPos);
+        if (objectReal != null)
+        {
+            objectReal.DestroyMe();
+            CallRpcDestroyObjectSimple(objectPos);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcDestroyObjectSimple(Vector2 objectPos)
+    {
+        if (!gc.serverPlayer)
+        {
+            ObjectReal objectReal = FindSimpleObject(objectPos);
+            if (objectReal != null)
+            {
+                objectReal.DestroyMe();
+            }
+        }
+    }
+
+    public void CallRpcDestroyObjectSimple(Vector2 objectPos)
+    {
+        RpcDestroyObjectSimple(objectPos);
+    }
+
+    [Command]
+    public void CmdDestroyHoistingObject(NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.DestroyMe(null);
+        }
+    }
+
+    public void Jump()
+    {
+        if (!gc.multiplayerMode)
+        {
+            return;
+        }
+        if (gc.serverPlayer)
+        {
+            CallRpcAgentJump();
+        }
+        else if (agent.localPlayer)
+        {
+            CallCmdAgentJump();
+        }
+    }
+
+    [Command]
+    public void CmdAgentJump()
+    {
+        agent.Jump();
+    }
+
+    public void CallCmdAgentJump()
+    {
+        CmdAgentJump();
+    }
+
+    [ClientRpc]
+    public void RpcAgentJump()
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            agent.Jump();
+        }
+    }
+
+    public void CallRpcAgentJump()
+    {
+        RpcAgentJump();
+    }
+
+    [Command]
+    public void CmdAgentJumpBattle(NetworkInstanceId jumpingAgentID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(jumpingAgentID);
+        if (playfieldObject != null)
+        {
+            ((Agent)playfieldObject).Jump();
+        }
+    }
+
+    [Command]
+    public void CmdGoUnderwater()
+    {
+        agent.underWater = true;
+    }
+
+    [Command]
+    public void CmdLandOnLand()
+    {
+        agent.underWater = false;
+    }
+
+    [Command]
+    public void CmdBecomeHidden()
+    {
+        agent.oma.hidden = true;
+        CallRpcBecomeHidden();
+    }
+
+    [ClientRpc]
+    public void RpcBecomeHidden()
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            agent.oma.hidden = true;
+        }
+    }
+
+    public void CallRpcBecomeHidden()
+    {
+        RpcBecomeHidden();
+    }
+
+    [Command]
+    public void CmdBecomeNotHidden()
+    {
+        agent.oma.hidden = false;
+    }
+
+    [Command]
+    public void CmdStartOperating()
+    {
+        agent.isOperating = true;
+    }
+
+    public void CallCmdStartOperating()
+    {
+        CmdStartOperating();
+    }
+
+    [Command]
+    public void CmdStopOperating()
+    {
+        agent.isOperating = false;
+    }
+
+    public void CallCmdStopOperating()
+    {
+        CmdStopOperating();
+    }
+
+    [Command]
+    public void CmdNPCPickUp(NetworkInstanceId npcID, NetworkInstanceId itemID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(npcID);
+        PlayfieldObject playfieldObject2 = FindServerObject(itemID);
+        if (playfieldObject != null && playfieldObject2 != null)
+        {
+            playfieldObject2.Interact((Agent)playfieldObject);
+        }
+    }
+
+    public void CallCmdNPCPickUp(NetworkInstanceId npcID, NetworkInstanceId itemID)
+    {
+        CmdNPCPickUp(npcID, itemID);
+    }
+
+    [Command]
+    public void CmdInteract(NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.Interact(agent);
+        }
+    }
+
+    public void CallCmdInteract(NetworkInstanceId objectID)
+    {
+        CmdInteract(objectID);
+    }
+
+    [Command]
+    public void CmdInteractSimpleObject(Vector2 objectPos)
+    {
+        ObjectReal objectReal = FindSimpleObject(objectPos);
+        if (objectReal != null)
+        {
+            objectReal.Interact(agent);
+        }
+    }
+
+    public void CallCmdInteractSimpleObject(Vector2 objectPos)
+    {
+        CmdInteractSimpleObject(objectPos);
+    }
+
+    [Command]
+    public void CmdInteractFar(NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.InteractFar(agent);
+        }
+    }
+
+    public void CallCmdInteractFar(NetworkInstanceId objectID)
+    {
+        CmdInteractFar(objectID);
+    }
+
+    [ClientRpc]
+    public void RpcInteractFar(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.InteractFar(agent);
+            }
+        }
+    }
+
+    public void CallRpcInteractFar(NetworkInstanceId objectID)
+    {
+        RpcInteractFar(objectID);
+    }
+
+    [Command]
+    public void CmdStopInteract(NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.StopInteraction(true);
+        }
+    }
+
+    public void CallCmdStopInteract(NetworkInstanceId objectID)
+    {
+        CmdStopInteract(objectID);
+    }
+
+    [ClientRpc]
+    public void RpcStopInteract(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.StopInteraction(true);
+            }
+        }
+    }
+
+    [Command]
+    public void CmdStopInteractSimpleObject(Vector2 objectPos)
+    {
+        ObjectReal objectReal = FindSimpleObject(objectPos);
+        if (objectReal != null)
+        {
+            objectReal.StopInteraction(true);
+        }
+    }
+
+    public void CallCmdStopInteractSimpleObject(Vector2 objectPos)
+    {
+        CmdStopInteractSimpleObject(objectPos);
+    }
+
+    public void InteractSuccess(PlayfieldObject myObject)
+    {
+        if (myObject.simpleObject)
+        {
+            CallRpcInteractSuccessSimpleObject(myObject.tr.position);
+        }
+        else
+        {
+            CallRpcInteractSuccess(myObject.objectNetID);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccess(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.Interact(agent);
+            }
+        }
+    }
+
+    public void CallRpcInteractSuccess(NetworkInstanceId objectID)
+    {
+        RpcInteractSuccess(objectID);
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccessSimpleObject(Vector2 objectPos)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            ObjectReal objectReal = FindSimpleObject(objectPos);
+            if (objectReal != null)
+            {
+                objectReal.Interact(agent);
+            }
+        }
+    }
+
+    public void CallRpcInteractSuccessSimpleObject(Vector2 objectPos)
+    {
+        RpcInteractSuccessSimpleObject(objectPos);
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccessLoadItemsFromChest(NetworkInstanceId objectID, string[] itemNames, int[] itemCounts)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.objectInvDatabase.DestroyAllItems();
+                for (int i = 0; i < itemNames.Length; i++)
+                {
+                    playfieldObject.objectInvDatabase.AddItem(itemNames[i], itemCounts[i]);
+                }
+                playfieldObject.Interact(agent);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccessLoadItemsFromInventory(NetworkInstanceId objectID, string[] itemNames, int[] itemCounts)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.agentInvDatabase.DestroyAllItems();
+                for (int i = 0; i < itemNames.Length; i++)
+                {
+                    playfieldObject.agentInvDatabase.AddItem(itemNames[i], itemCounts[i]);
+                }
+                playfieldObject.Interact(agent);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcInteractSuccessLoadItemsFromChestAndInventory(NetworkInstanceId objectID, string[] itemNames, int[] itemCounts, string[] itemNames2, int[] itemCounts2)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.objectInvDatabase.DestroyAllItems();
+                for (int i = 0; i < itemNames.Length; i++)
+                {
+                    playfieldObject.objectInvDatabase.AddItem(itemNames[i], itemCounts[i]);
+                }
+                playfieldObject.agentInvDatabase.DestroyAllItems();
+                for (int j = 0; j < itemNames2.Length; j++)
+                {
+                    playfieldObject.agentInvDatabase.AddItem(itemNames2[j], itemCounts2[j]);
+                }
+                playfieldObject.Interact(agent);
+            }
+        }
+    }
+
+    public void InteractFail(PlayfieldObject myObject)
+    {
+        CallRpcInteractFail(myObject.objectNetID);
+    }
+
+    [ClientRpc]
+    public void RpcInteractFail(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer && agent.localPlayer)
+        {
+            agent.interactionHelper.clientInteracting = false;
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null)
+            {
+                playfieldObject.StopInteraction(true);
+            }
+        }
+    }
+
+    public void CallRpcInteractFail(NetworkInstanceId objectID)
+    {
+        RpcInteractFail(objectID);
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcObjectAction(objectID, myAction);
+        }
+        else
+        {
+            CallCmdObjectAction(objectID, myAction);
+        }
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcObjectActionExtraString(objectID, myAction, extraString);
+        }
+        else
+        {
+            CallCmdObjectActionExtraString(objectID, myAction, extraString);
+        }
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcObjectActionExtraFloat(objectID, myAction, extraFloat);
+        }
+        else
+        {
+            CallCmdObjectActionExtraFloat(objectID, myAction, extraFloat);
+        }
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcObjectActionExtraObjectID(objectID, myAction, extraObjectID);
+        }
+        else
+        {
+            CallCmdObjectActionExtraObjectID(objectID, myAction, extraObjectID);
+        }
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, float extraFloat, NetworkInstanceId extraObjectID)
+    {
+        CallRpcObjectActionExtraObjectIDAndFloat(objectID, myAction, extraObjectID, extraFloat);
+    }
+
+    private void DoObjectAction(PlayfieldObject myObject, string myAction, string extraString, float extraFloat, PlayfieldObject extraObject)
+    {
+        if (myObject != null)
+        {
+            myObject.ObjectAction(myAction, extraString, extraFloat, agent, extraObject);
+        }
+    }
+
+    [Command]
+    public void CmdObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        DoObjectAction(FindServerObject(objectID), myAction, string.Empty, 0f, null);
+    }
+
+    public void CallCmdObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        CmdObjectAction(objectID, myAction);
+    }
+
+    [ClientRpc]
+    public void RpcObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, string.Empty, 0f, null);
+        }
+    }
+
+    public void CallRpcObjectAction(NetworkInstanceId objectID, string myAction)
+    {
+        RpcObjectAction(objectID, myAction);
+    }
+
+    [Command]
+    public void CmdObjectActionExtraString(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        DoObjectAction(FindServerObject(objectID), myAction, extraString, 0f, null);
+    }
+
+    public void CallCmdObjectActionExtraString(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        CmdObjectActionExtraString(objectID, myAction, extraString);
+    }
+
+    [ClientRpc]
+    public void RpcObjectActionExtraString(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, extraString, 0f, null);
+        }
+    }
+
+    public void CallRpcObjectActionExtraString(NetworkInstanceId objectID, string myAction, string extraString)
+    {
+        RpcObjectActionExtraString(objectID, myAction, extraString);
+    }
+
+    [Command]
+    public void CmdObjectActionExtraFloat(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        DoObjectAction(FindServerObject(objectID), myAction, string.Empty, extraFloat, null);
+    }
+
+    public void CallCmdObjectActionExtraFloat(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        CmdObjectActionExtraFloat(objectID, myAction, extraFloat);
+    }
+
+    [ClientRpc]
+    public void RpcObjectActionExtraFloat(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, string.Empty, extraFloat, null);
+        }
+    }
+
+    public void CallRpcObjectActionExtraFloat(NetworkInstanceId objectID, string myAction, float extraFloat)
+    {
+        RpcObjectActionExtraFloat(objectID, myAction, extraFloat);
+    }
+
+    [Command]
+    public void CmdObjectActionExtraObjectID(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        DoObjectAction(FindServerObject(objectID), myAction, string.Empty, 0f, FindServerObject(extraObjectID));
+    }
+
+    public void CallCmdObjectActionExtraObjectID(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        CmdObjectActionExtraObjectID(objectID, myAction, extraObjectID);
+    }
+
+    [ClientRpc]
+    public void RpcObjectActionExtraObjectID(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, string.Empty, 0f, FindClientObject(extraObjectID));
+        }
+    }
+
+    public void CallRpcObjectActionExtraObjectID(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID)
+    {
+        RpcObjectActionExtraObjectID(objectID, myAction, extraObjectID);
+    }
+
+    [ClientRpc]
+    public void RpcObjectActionExtraObjectIDAndFloat(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID, float extraFloat)
+    {
+        if (!gc.serverPlayer)
+        {
+            DoObjectAction(FindClientObject(objectID), myAction, string.Empty, extraFloat, FindClientObject(extraObjectID));
+        }
+    }
+
+    public void CallRpcObjectActionExtraObjectIDAndFloat(NetworkInstanceId objectID, string myAction, NetworkInstanceId extraObjectID, float extraFloat)
+    {
+        RpcObjectActionExtraObjectIDAndFloat(objectID, myAction, extraObjectID, extraFloat);
+    }
+
+    public void SpecialAbility(string specialAbilityType)
+    {
+        SpecialAbility(specialAbilityType, null);
+    }
+
+    public void SpecialAbility(string specialAbilityType, PlayfieldObject otherObject)
+    {
+        NetworkInstanceId otherObjectID = (otherObject != null) ? otherObject.objectNetID : NetworkInstanceId.Invalid;
+        if (gc.serverPlayer)
+        {
+            CallRpcSpecialAbility(specialAbilityType, otherObjectID);
+        }
+        else
+        {
+            CallCmdSpecialAbility(specialAbilityType, otherObjectID);
+        }
+    }
+
+    [Command]
+    public void CmdSpecialAbility(string specialAbilityType, NetworkInstanceId otherObjectID)
+    {
+        agent.statusEffects.PressedSpecialAbility();
+        CallRpcSpecialAbility(specialAbilityType, otherObjectID);
+    }
+
+    public void CallCmdSpecialAbility(string specialAbilityType, NetworkInstanceId otherObjectID)
+    {
+        CmdSpecialAbility(specialAbilityType, otherObjectID);
+    }
+
+    [ClientRpc]
+    public void RpcSpecialAbility(string specialAbilityType, NetworkInstanceId otherObjectID)
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            agent.statusEffects.PressedSpecialAbility();
+        }
+    }
+
+    public void CallRpcSpecialAbility(string specialAbilityType, NetworkInstanceId otherObjectID)
+    {
+        RpcSpecialAbility(specialAbilityType, otherObjectID);
+    }
+
+    [ClientRpc]
+    public void RpcStopSpecialAbility(string specialAbilityType)
+    {
+        if (!gc.serverPlayer && !agent.localPlayer)
+        {
+            agent.statusEffects.ReleasedSpecialAbility();
+        }
+    }
+
+    [ClientRpc]
+    public void RpcChangeSlaveOwners(NetworkInstanceId slaveID, NetworkInstanceId ownerID)
+    {
+        if (!gc.serverPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(slaveID);
+            PlayfieldObject playfieldObject2 = FindClientObject(ownerID);
+            if (playfieldObject != null)
+            {
+                ((Agent)playfieldObject).slaveOwners.Add((Agent)playfieldObject2);
+            }
+        }
+    }
+
+    [Command]
+    public void CmdAgentGoHere(NetworkInstanceId followerID, Vector2 goHerePos)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(followerID);
+        if (playfieldObject != null)
+        {
+            ((Agent)playfieldObject).agentInteractions.GoHere((Agent)playfieldObject, agent, goHerePos);
+        }
+    }
+
+    [Command]
+    public void CmdAgentAttack(NetworkInstanceId followerID, NetworkInstanceId targetID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(followerID);
+        PlayfieldObject playfieldObject2 = FindServerObject(targetID);
+        if (playfieldObject != null && playfieldObject2 != null)
+        {
+            ((Agent)playfieldObject).agentInteractions.Attack((Agent)playfieldObject, agent, playfieldObject2);
+        }
+    }
+
+    [Command]
+    public void CmdSpawnExplosion(Vector3 explosionPos, string explosionType)
+    {
+        gc.spawnerMain.SpawnExplosion(agent, explosionPos, explosionType);
+    }
+
+    [ClientRpc]
+    public void RpcSpawnExplosion(Vector3 explosionPos, string explosionType)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.spawnerMain.SpawnExplosion(agent, explosionPos, explosionType);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcSpawnParticleEffect(string effectType, Vector3 particlePosition, float myAngle, bool doParent, NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            GameObject gameObject = gc.spawnerMain.SpawnParticleEffect(effectType, particlePosition, myAngle);
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (doParent && gameObject != null && playfieldObject != null)
+            {
+                gameObject.transform.SetParent(playfieldObject.tr);
+            }
+        }
+    }
+
+    public void CallRpcSpawnParticleEffect(string effectType, Vector3 particlePosition, float myAngle, bool doParent, NetworkInstanceId objectID)
+    {
+        RpcSpawnParticleEffect(effectType, particlePosition, myAngle, doParent, objectID);
+    }
+
+    [Command]
+    public void CmdSpawnFire(Vector3 firePos, NetworkInstanceId objectID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(objectID);
+        if (playfieldObject != null)
+        {
+            gc.spawnerMain.SpawnFire(agent, playfieldObject.gameObject);
+        }
+        else
+        {
+            gc.spawnerMain.SpawnFire(agent, firePos);
+        }
+    }
+
+    [Command]
+    public void CmdSpawnFireSimple(Vector3 firePos)
+    {
+        gc.spawnerMain.SpawnFire(agent, firePos);
+    }
+
+    [Command]
+    public void CmdDestroyFire(NetworkInstanceId fireID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(fireID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.DestroyMe();
+        }
+    }
+
+    [Command]
+    public void CmdFireAddTimesDamaged(NetworkInstanceId fireID)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(fireID);
+        if (playfieldObject != null)
+        {
+            playfieldObject.Damage(agent);
+        }
+    }
+
+    [Command]
+    public void CmdSpawnGas(Vector3 gasPos, string[] contents)
+    {
+        gc.spawnerMain.SpawnGas(agent, gasPos, new List<string>(contents), agent);
+    }
+
+    [ClientRpc]
+    public void RpcDestroyExtraLight(NetworkInstanceId objectID)
+    {
+        if (!gc.serverPlayer)
+        {
+            PlayfieldObject playfieldObject = FindClientObject(objectID);
+            if (playfieldObject != null && playfieldObject.lightReal != null)
+            {
+                Destroy(playfieldObject.lightReal.gameObject);
+            }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcStopBushShaking(Vector3 bushPos)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.tileInfo.bushShakingPositions.Remove(bushPos);
+        }
+    }
+
+    public void CallRpcStopBushShaking(Vector3 bushPos)
+    {
+        RpcStopBushShaking(bushPos);
+    }
+
+    [ClientRpc]
+    public void RpcTurnOffLights(int chunkID, bool onlyIndoors)
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.tileInfo.TurnOffLights(chunkID, onlyIndoors);
+        }
+    }
+
+    public void CallRpcTurnOffLights(int chunkID, bool onlyIndoors)
+    {
+        RpcTurnOffLights(chunkID, onlyIndoors);
+    }
+
+    [Command]
+    public void CmdEnslaveAnnoy(NetworkInstanceId enslavingAgentID, bool legallyEnslaving)
+    {
+        PlayfieldObject playfieldObject = FindServerObject(enslavingAgentID);
+        if (playfieldObject != null)
+        {
+            agent.EnslaveAnnoy(agent, (Agent)playfieldObject, legallyEnslaving);
+        }
+    }
+
+    public void CallCmdEnslaveAnnoy(NetworkInstanceId enslavingAgentID, bool legallyEnslaving)
+    {
+        CmdEnslaveAnnoy(enslavingAgentID, legallyEnslaving);
+    }
+
+    public void ChangeHealth(float healthNum, PlayfieldObject damagerObject, NetworkInstanceId cameFromClient, float finalHealthNum)
+    {
+        if (gc.serverPlayer)
+        {
+            return;
+        }
+        string damagerObjectName = (damagerObject != null) ? damagerObject.objectName : string.Empty;
+        if (agent.localPlayer)
+        {
+            CallCmdChangeHealth((int)healthNum, damagerObjectName, (int)finalHealthNum, 0);
+        }
+        else if (gc.playerAgent != null)
+        {
+            NetworkInstanceId justHitByID = (agent.justHitByAgent2 != null) ? agent.justHitByAgent2.objectNetID : NetworkInstanceId.Invalid;
+            gc.playerAgent.objectMult.CallCmdChangeHealthNPC(agent.objectNetID, (int)healthNum, damagerObjectName, (int)finalHealthNum, 0, justHitByID, string.Empty);
         }
     }
 }
