@@ -1514,6 +1514,16 @@ public class AudioHandler : MonoBehaviour
 		}
 	}
 	
+	public void PlayMust(PlayfieldObject playfieldObject, string clipName, bool flag, float amount)
+	{
+		PlayMust(playfieldObject, clipName);
+	}
+	
+	public void PlayMust(PlayfieldObject playfieldObject, string clipName, bool flag, bool flag2)
+	{
+		PlayMust(playfieldObject, clipName);
+	}
+	
 	public void Play(PlayfieldObject playfieldObject, string clipName, UnityEngine.Networking.NetworkInstanceId cameFromClient, bool dontPlayOnClients)
 	{
 		bool preventPlay = false;
