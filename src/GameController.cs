@@ -491,7 +491,6 @@ public class GameController : MonoBehaviour
 		saveLoad.LoadSettings(false);
 		nameDB.RealAwake();
 		audioHandler.SetupDics();
-		unlocks.LoadInitialUnlocks();
 		unlocks.LoadUnlockData(false);
 		rnd.LoadRandomnessEarly();
 		rnd.LoadRandomness();
