@@ -490,6 +490,7 @@ public class GameController : MonoBehaviour
 		saveLoad.LoadTechSettings(false);
 		saveLoad.LoadSettings(false);
 		nameDB.RealAwake();
+		audioHandler.RealAwake();
 		audioHandler.SetupDics();
 		unlocks.LoadUnlockData(false);
 		rnd.LoadRandomnessEarly();
