@@ -483,6 +483,8 @@ public class GameController : MonoBehaviour
 		sessionData.RealAwake();
 		sessionDataBig = SessionDataBig.sessionDataBig;
 		sessionData = SessionData.sessionData;
+		chunkLoadBasic.RealAwake();
+		chunkLoadBasic = ChunkLoadBasic.chunkLoadBasic;
 	}
 
 	private void Start()
