@@ -13,6 +13,7 @@ namespace UnityEngine
 		private static List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
 		private static int s_Suspend;
 		private static List<GameObject> s_PendingActivate = new List<GameObject>();
+		private static List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
 		private static bool s_Dirty;
 
 		// Runs one frame of 1/60 s: scene loads asked for, Start of new scripts, FixedUpdate and physics, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines and destroys.
@@ -86,6 +87,7 @@ namespace UnityEngine
 			if (!mb.m_Awoken)
 			{
 				mb.m_Awoken = true;
+				s_PendingStart.Add(mb);
 				Messages.Lifecycle(mb, ScriptMethods.Awake);
 			}
 			if (mb.m_Enabled && !mb.m_OnEnableCalled && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy)
@@ -182,20 +184,24 @@ namespace UnityEngine
 
 		private static void RunStarts()
 		{
-			bool again = true;
-			while (again)
+			if (s_PendingStart.Count == 0)
+				return;
+			MonoBehaviour[] pending = s_PendingStart.ToArray();
+			s_PendingStart.Clear();
+			foreach (MonoBehaviour mb in pending)
 			{
-				again = false;
-				foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+				if (mb.m_Started || mb.m_Destroyed)
+					continue;
+				if (!mb.m_Enabled || !mb.m_GameObject.activeInHierarchy)
 				{
-					if (mb.m_Started || !mb.m_Awoken || !mb.m_Enabled || mb.m_Destroyed || !mb.m_GameObject.activeInHierarchy)
-						continue;
-					mb.m_Started = true;
-					object r = Messages.Lifecycle(mb, ScriptMethods.Start);
-					IEnumerator routine = r as IEnumerator;
-					if (routine != null)
-						mb.StartCoroutine(routine);
+					s_PendingStart.Add(mb);
+					continue;
 				}
+				mb.m_Started = true;
+				object r = Messages.Lifecycle(mb, ScriptMethods.Start);
+				IEnumerator routine = r as IEnumerator;
+				if (routine != null)
+					mb.StartCoroutine(routine);
 			}
 		}
 

@@ -110,6 +110,14 @@ namespace UnityEngine
 			s_PressedOnce.Clear();
 		}
 
+		public static void ResetInputAxes()
+		{
+			s_Held.Clear();
+			s_Down.Clear();
+			s_Up.Clear();
+			s_PressedOnce.Clear();
+		}
+
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key.ToString()); }
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key.ToString()); }
 		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key.ToString()); }

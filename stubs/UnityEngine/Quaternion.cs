@@ -82,6 +82,12 @@ namespace UnityEngine
 			return Euler(euler.x, euler.y, euler.z);
 		}
 
+		[Obsolete("Use Quaternion.Euler instead. This function was deprecated because it uses radians instead of degrees.")]
+		public static Quaternion EulerRotation(Vector3 euler)
+		{
+			return Euler(euler * Mathf.Rad2Deg);
+		}
+
 		private static float Wrap(float a)
 		{
 			a %= 360f;
