@@ -130,7 +130,7 @@ namespace UnityEngine
 				{
 					if (f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType) && t.Assembly != s_Engine)
 						continue;
-					if (t.Assembly == s_Engine || IsSerialized(f))
+					if (t.Assembly == s_Engine && !f.IsNotSerialized || IsSerialized(f))
 						list.Add(f);
 				}
 			}
@@ -231,12 +231,18 @@ namespace UnityEngine
 					f.SetValue(c, Serialization.DefaultFor(f.FieldType, 0));
 		}
 
+		private static Dictionary<Type, bool> s_HasReferences = new Dictionary<Type, bool>();
+
 		private static bool HasReferences(Type t)
 		{
+			bool result;
+			if (s_HasReferences.TryGetValue(t, out result))
+				return result;
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.FieldType.IsPrimitive && !f.FieldType.IsEnum && (!f.FieldType.IsValueType || HasReferences(f.FieldType)))
-					return true;
-			return false;
+				if (!f.FieldType.IsPrimitive && !f.FieldType.IsEnum && (!f.FieldType.IsValueType || f.FieldType != t && HasReferences(f.FieldType)))
+					result = true;
+			s_HasReferences[t] = result;
+			return result;
 		}
 
 		private static List<FieldInfo> InstanceFields(Type type, bool engine)
@@ -244,7 +250,7 @@ namespace UnityEngine
 			List<FieldInfo> list = new List<FieldInfo>();
 			for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Flags))
-					if (!f.IsLiteral && (engine || t.Assembly == s_Engine || IsSerialized(f)))
+					if (!f.IsLiteral && ((engine || t.Assembly == s_Engine) && !f.IsNotSerialized || IsSerialized(f)))
 						list.Add(f);
 			return list;
 		}

@@ -91,7 +91,7 @@ namespace UnityEngine.SceneManagement
 			AsyncOperation op = s_PendingOperation;
 			s_Pending = null;
 			s_PendingOperation = null;
-			EngineLoop.ProcessDestroys(true);
+			EngineLoop.ProcessDestroys(false);
 			EngineLoop.UnloadScene();
 			int handle = ++s_NextHandle;
 			s_HandleNames[handle] = name;
