@@ -36,7 +36,7 @@ namespace UnityEngine
 			Invokes.Run();
 			CallAll(ScriptMethods.LateUpdate);
 			Coroutines.Resume(Coroutines.Phase.EndOfFrame);
-			ProcessDestroys(false);
+			ProcessDestroys();
 			Input.EndFrame();
 			Compact();
 		}
@@ -220,7 +220,7 @@ namespace UnityEngine
 			s_DestroyQueue.Add(new KeyValuePair<Object, float>(obj, t <= 0f ? float.NegativeInfinity : Time.time + t));
 		}
 
-		internal static void ProcessDestroys(bool all)
+		internal static void ProcessDestroys()
 		{
 			if (s_DestroyQueue.Count == 0)
 				return;
@@ -228,7 +228,7 @@ namespace UnityEngine
 			List<KeyValuePair<Object, float>> keep = new List<KeyValuePair<Object, float>>();
 			foreach (KeyValuePair<Object, float> e in s_DestroyQueue)
 			{
-				if (all || e.Value <= Time.time)
+				if (e.Value <= Time.time)
 					due.Add(e);
 				else
 					keep.Add(e);

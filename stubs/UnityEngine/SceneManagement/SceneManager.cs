@@ -91,7 +91,7 @@ namespace UnityEngine.SceneManagement
 			AsyncOperation op = s_PendingOperation;
 			s_Pending = null;
 			s_PendingOperation = null;
-			EngineLoop.ProcessDestroys(false);
+			EngineLoop.ProcessDestroys();
 			EngineLoop.UnloadScene();
 			int handle = ++s_NextHandle;
 			s_HandleNames[handle] = name;
