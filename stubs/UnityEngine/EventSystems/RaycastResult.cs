@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.EventSystems.RaycastResult: a UI object found under the pointer.
+namespace UnityEngine.EventSystems
+{
+	public struct RaycastResult
+	{
+		public GameObject gameObject;
+
+		public BaseRaycaster module;
+	}
+}
