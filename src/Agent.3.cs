@@ -7,7 +7,6 @@ using System.Linq;
 using Pathfinding;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using UnityEngine.Video;
 using XInputDotNetPure;
 using Object = System.Object;
 

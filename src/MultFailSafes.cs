@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.Networking;
 using Steamworks;
 using EZCameraShake;
-using UnityEngine.AI;
 using NodeCanvas.DialogueTrees;
 using Rewired;
 using DG.Tweening;

@@ -5,7 +5,6 @@ using Pathfinding;
 using I2.Loc;
 using FullSerializer;
 using UnityEngine.Networking;
-using UnityEngine.AI;
 
 public partial class ObjectMult : ObjectMultPlayfield
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using System;
 using System.Linq;
 using UnityEngine.SceneManagement;
-using UnityEngine.Video;
 using System.Security.Cryptography;
 using UnityEngine.Networking.Match;
 using UnityEngine.UI;

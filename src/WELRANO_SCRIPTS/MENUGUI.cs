@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Rewired;
 using System.Runtime;
-using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using System.Linq;
 using UnityEngine.Networking.Match;

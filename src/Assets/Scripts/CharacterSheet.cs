@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Rewired;
 using Pathfinding;
-using UnityEngine.Video;
 
 public partial class CharacterSheet : MonoBehaviour, IScrollHandler
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Rewired;
 using Pathfinding;
 using UnityEngine.UI;
-using UnityStandardAssets.Effects;
 #if !UNITY_WEBGL
 using UnityEngine.Networking;
 #endif

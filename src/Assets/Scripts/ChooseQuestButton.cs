@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandardAssets.ImageEffects;
 using UnityEngine.Networking;
 using UnityEngine.EventSystems;
 

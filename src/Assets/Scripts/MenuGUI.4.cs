@@ -3,9 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Rewired;
 using UnityEngine.Networking;
-using UnityEngine.Rendering;
 using System.Linq;
-using UnityEngine.Video;
 
 public partial class MenuGUI : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Rendering.PostProcessing;
 using DarkTonic.MasterAudio;
 using UnityEngine.UI;
 using UnityEngine.Networking;

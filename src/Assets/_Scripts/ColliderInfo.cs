@@ -8,10 +8,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using UnityEngine.Networking.Match;
 using UnityEngine.Networking.NetworkSystem;
-using UnityEngine.Video;
 using Pathfinding;
 using Light2D;
-using UnityEngine.Rendering;
 
 [System.Serializable]
 public class ColliderInfo

@@ -9,7 +9,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using UnityEngine.Networking.Match;
 using UnityEngine.Networking.NetworkSystem;
-using UnityEngine.Video;
 using Pathfinding;
 using Light2D;
 public partial class LightReal : MonoBehaviour

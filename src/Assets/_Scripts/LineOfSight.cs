@@ -10,7 +10,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using UnityEngine.Networking.Match;
 using UnityEngine.Networking.NetworkSystem;
-using UnityEngine.Video;
 using Pathfinding;
 using Light2D;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using tk2dRuntime;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 

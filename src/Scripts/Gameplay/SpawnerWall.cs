@@ -1,6 +1,5 @@
 using common;
 using UnityEngine;
-using UnityEngine.Tilemaps;
 using System.Collections;
 
 public class SpawnerWall : Spawner

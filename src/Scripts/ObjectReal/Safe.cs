@@ -2,11 +2,9 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using UnityEngine.Rendering;
 using UnityEngine.EventSystems;
 using System.Linq;
 using UnityEngine.SceneManagement;
-using UnityEngine.Playables;
 
 public class Safe : ObjectReal
 {

@@ -6,7 +6,6 @@ using Pathfinding;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using UnityEngine.Video;
 
 public partial class Agent : PlayfieldObject
 {

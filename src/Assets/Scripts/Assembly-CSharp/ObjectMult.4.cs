@@ -6,7 +6,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using UnityEngine.Networking.NetworkSystem;
 using UnityEngine.Networking.Types;
-using UnityEngine.Profiling;
 
 public partial class ObjectMult : ObjectMultPlayfield
 {

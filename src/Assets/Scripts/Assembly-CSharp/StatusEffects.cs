@@ -7,7 +7,6 @@ using Rewired;
 using TwitchChatter;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.PostProcessing;
 
 public partial class StatusEffects : MonoBehaviour {
 	public void ChangeHealth(float healthNum, PlayfieldObject damagerObject, NetworkInstanceId cameFromClient, float clientFinalHealthNum, string damagerObjectName, byte extraVar) {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using UnityEngine.Rendering;
 using UnityEngine.Networking;
 using Rewired;
 using TwitchChatter;

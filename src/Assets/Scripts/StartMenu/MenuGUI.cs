@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Rendering;
 using Rewired;
 using UnityEngine.Networking;
 using UnityEngine.Networking.Match;

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Video;
 using Debug = UnityEngine.Debug;
 
 public partial class MenuGUI : MonoBehaviour

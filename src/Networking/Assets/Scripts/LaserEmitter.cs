@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine.Networking;
-using UnityEngine.Audio;
 using Pathfinding;
 using UnityEngine.UI.Extensions;
 using Random = UnityEngine.Random;

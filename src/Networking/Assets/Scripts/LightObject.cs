@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System;
 using UnityEngine.Networking;
-using UnityEngine.Audio;
 using Pathfinding;
 using UnityEngine.UI.Extensions;
 using Random = UnityEngine.Random;
