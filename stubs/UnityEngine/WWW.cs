@@ -1,11 +1,10 @@
 // Stand-in for Unity's UnityEngine.WWW: reads file:// addresses from disk; other addresses fail as with no network.
 using System;
-using System.Collections;
 using System.IO;
 
 namespace UnityEngine
 {
-	public class WWW : IEnumerator
+	public class WWW : CustomYieldInstruction
 	{
 		public string url;
 
@@ -57,18 +56,9 @@ namespace UnityEngine
 			return clip;
 		}
 
-		public object Current
+		public override bool keepWaiting
 		{
-			get { return null; }
-		}
-
-		public bool MoveNext()
-		{
-			return false;
-		}
-
-		public void Reset()
-		{
+			get { return false; }
 		}
 	}
 }
