@@ -5,11 +5,11 @@ namespace UnityEngine.UI
 	{
 		public enum Mode
 		{
-			None,
-			Horizontal,
-			Vertical,
-			Automatic,
-			Explicit
+			None = 0,
+			Horizontal = 1,
+			Vertical = 2,
+			Automatic = 3,
+			Explicit = 4
 		}
 
 		public Mode mode;

@@ -1,9 +1,10 @@
-// Stand-in for Unity's UnityEngine.UI.ScrollRect: a scrolling view that scrolls nothing by itself.
+// Stand-in for Unity's UnityEngine.UI.ScrollRect: keeps the scroll position that the game sets; scrolls nothing by itself.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
 	public class ScrollRect : UIBehaviour
 	{
+		public float verticalNormalizedPosition;
 	}
 }
