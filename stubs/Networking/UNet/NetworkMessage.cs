@@ -1,0 +1,12 @@
+// Stand-in for UNet's UnityEngine.Networking.NetworkMessage and NetworkMessageDelegate: a received message given to its handler.
+namespace UnityEngine.Networking
+{
+	public delegate void NetworkMessageDelegate(NetworkMessage netMsg);
+
+	public class NetworkMessage
+	{
+		public short msgType;
+		public NetworkConnection conn;
+		public NetworkReader reader;
+	}
+}
