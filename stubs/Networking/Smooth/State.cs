@@ -27,8 +27,12 @@ namespace Smooth
 			position = smoothSyncScript.getPosition();
 			rotation = smoothSyncScript.getRotation();
 			scale = smoothSyncScript.getScale();
-			velocity = smoothSyncScript.latestReceivedVelocity;
-			angularVelocity = smoothSyncScript.latestReceivedAngularVelocity;
+			Rigidbody2D rb = smoothSyncScript.GetComponent<Rigidbody2D>();
+			if (rb != null)
+			{
+				velocity = rb.velocity;
+				angularVelocity = new Vector3(0f, 0f, rb.angularVelocity);
+			}
 		}
 	}
 }

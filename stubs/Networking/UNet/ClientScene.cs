@@ -22,6 +22,14 @@ namespace UnityEngine.Networking
 			}
 		}
 
+		public static NetworkConnection readyConnection
+		{
+			get
+			{
+				return s_ReadyConnection;
+			}
+		}
+
 		public static GameObject FindLocalObject(NetworkInstanceId netId)
 		{
 			return NetworkServer.FindLocalObject(netId);

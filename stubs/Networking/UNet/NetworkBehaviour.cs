@@ -88,18 +88,6 @@ namespace UnityEngine.Networking
 			}
 		}
 
-		public short playerControllerId
-		{
-			get
-			{
-				if (myView == null)
-				{
-					return -1;
-				}
-				return myView.playerControllerId;
-			}
-		}
-
 		public bool localPlayerAuthority
 		{
 			get
@@ -160,18 +148,8 @@ namespace UnityEngine.Networking
 			if (!EqualityComparer<T>.Default.Equals(value, fieldValue))
 			{
 				fieldValue = value;
-				SetDirtyBit(dirtyBit);
+				m_SyncVarDirtyBits |= dirtyBit;
 			}
-		}
-
-		public void SetDirtyBit(uint dirtyBit)
-		{
-			m_SyncVarDirtyBits |= dirtyBit;
-		}
-
-		public void ClearAllDirtyBits()
-		{
-			m_SyncVarDirtyBits = 0;
 		}
 
 		public virtual bool OnSerialize(NetworkWriter writer, bool initialState)
@@ -196,14 +174,6 @@ namespace UnityEngine.Networking
 		public virtual bool OnCheckObserver(NetworkConnection conn)
 		{
 			return true;
-		}
-
-		public virtual void OnStartServer()
-		{
-		}
-
-		public virtual void OnStartClient()
-		{
 		}
 
 		public virtual void OnStartLocalPlayer()

@@ -14,8 +14,8 @@ namespace UnityEngine.Networking
 		private NetworkInstanceId m_NetId;
 		private bool m_IsLocalPlayer;
 		private NetworkConnection m_ConnectionToClient;
-		private short m_PlayerControllerId = -1;
 		private HashSet<NetworkConnection> m_Observers = new HashSet<NetworkConnection>();
+		private NetworkConnection m_ClientAuthorityOwner;
 
 		public NetworkInstanceId netId
 		{
@@ -45,35 +45,11 @@ namespace UnityEngine.Networking
 			}
 		}
 
-		public bool isServer
-		{
-			get
-			{
-				return NetworkServer.active;
-			}
-		}
-
-		public bool isClient
-		{
-			get
-			{
-				return NetworkClient.active;
-			}
-		}
-
 		public bool isLocalPlayer
 		{
 			get
 			{
 				return m_IsLocalPlayer;
-			}
-		}
-
-		public bool hasAuthority
-		{
-			get
-			{
-				return NetworkServer.active;
 			}
 		}
 
@@ -85,36 +61,48 @@ namespace UnityEngine.Networking
 			}
 		}
 
-		public short playerControllerId
-		{
-			get
-			{
-				return m_PlayerControllerId;
-			}
-		}
-
 		internal void SetNetworkInstanceId(NetworkInstanceId newNetId)
 		{
 			m_NetId = newNetId;
 		}
 
-		internal void SetLocalPlayer(NetworkConnection conn, short playerControllerId)
+		internal void SetLocalPlayer(NetworkConnection conn)
 		{
 			m_ConnectionToClient = conn;
-			m_PlayerControllerId = playerControllerId;
 			m_IsLocalPlayer = true;
 		}
 
 		internal void ClearPlayer()
 		{
 			m_ConnectionToClient = null;
-			m_PlayerControllerId = -1;
 			m_IsLocalPlayer = false;
 		}
 
 		internal NetworkBehaviour[] GetNetworkBehaviours()
 		{
 			return GetComponents<NetworkBehaviour>();
+		}
+
+		public bool AssignClientAuthority(NetworkConnection conn)
+		{
+			if (m_ClientAuthorityOwner != null && m_ClientAuthorityOwner != conn)
+			{
+				Debug.LogError("AssignClientAuthority for " + gameObject + " already has an owner. Use RemoveClientAuthority() first.");
+				return false;
+			}
+			m_ClientAuthorityOwner = conn;
+			return true;
+		}
+
+		public bool RemoveClientAuthority(NetworkConnection conn)
+		{
+			if (m_ClientAuthorityOwner != conn)
+			{
+				Debug.LogError("RemoveClientAuthority for " + gameObject + " has different owner.");
+				return false;
+			}
+			m_ClientAuthorityOwner = null;
+			return true;
 		}
 
 		public void RebuildObservers(bool initialize)

@@ -133,13 +133,19 @@ namespace UnityEngine.Networking
 		{
 			networkSceneName = newSceneName;
 			NetworkServer.SetAllClientsNotReady();
-			SceneManager.LoadScene(newSceneName);
-			StartCoroutine(FinishLoadScene(newSceneName));
+			AsyncOperation loadingSceneAsync = SceneManager.LoadSceneAsync(newSceneName);
+			if (loadingSceneAsync != null)
+			{
+				StartCoroutine(FinishLoadScene(loadingSceneAsync, newSceneName));
+			}
 		}
 
-		private IEnumerator FinishLoadScene(string sceneName)
+		private IEnumerator FinishLoadScene(AsyncOperation loadingSceneAsync, string sceneName)
 		{
-			yield return null;
+			while (!loadingSceneAsync.isDone)
+			{
+				yield return null;
+			}
 			OnServerSceneChanged(sceneName);
 			if (client != null && client.isConnected)
 			{

@@ -5,8 +5,5 @@ namespace UnityEngine.Networking
 
 	public class NetworkMessage
 	{
-		public short msgType;
-		public NetworkConnection conn;
-		public NetworkReader reader;
 	}
 }

@@ -9,30 +9,9 @@ namespace UnityEngine.Networking
 		private byte[] m_Buffer;
 		private int m_Pos;
 
-		public NetworkReader(byte[] buffer)
-		{
-			m_Buffer = buffer;
-		}
-
 		public NetworkReader(NetworkWriter writer)
 		{
 			m_Buffer = writer.ToArray();
-		}
-
-		public uint Position
-		{
-			get
-			{
-				return (uint)m_Pos;
-			}
-		}
-
-		public int Length
-		{
-			get
-			{
-				return m_Buffer.Length;
-			}
 		}
 
 		private int Take(int count)
@@ -72,11 +51,6 @@ namespace UnityEngine.Networking
 			return m_Buffer[Take(1)];
 		}
 
-		public sbyte ReadSByte()
-		{
-			return (sbyte)m_Buffer[Take(1)];
-		}
-
 		public short ReadInt16()
 		{
 			return BitConverter.ToInt16(m_Buffer, Take(2));
@@ -87,34 +61,9 @@ namespace UnityEngine.Networking
 			return BitConverter.ToUInt16(m_Buffer, Take(2));
 		}
 
-		public int ReadInt32()
-		{
-			return BitConverter.ToInt32(m_Buffer, Take(4));
-		}
-
-		public uint ReadUInt32()
-		{
-			return BitConverter.ToUInt32(m_Buffer, Take(4));
-		}
-
-		public long ReadInt64()
-		{
-			return BitConverter.ToInt64(m_Buffer, Take(8));
-		}
-
-		public ulong ReadUInt64()
-		{
-			return BitConverter.ToUInt64(m_Buffer, Take(8));
-		}
-
 		public float ReadSingle()
 		{
 			return BitConverter.ToSingle(m_Buffer, Take(4));
-		}
-
-		public double ReadDouble()
-		{
-			return BitConverter.ToDouble(m_Buffer, Take(8));
 		}
 
 		public bool ReadBoolean()
@@ -178,29 +127,5 @@ namespace UnityEngine.Networking
 			return new NetworkInstanceId(ReadPackedUInt32());
 		}
 
-		public NetworkHash128 ReadNetworkHash128()
-		{
-			NetworkHash128 result = new NetworkHash128();
-			result.high = ReadUInt64();
-			result.low = ReadUInt64();
-			return result;
-		}
-
-		public GameObject ReadGameObject()
-		{
-			NetworkInstanceId netId = ReadNetworkId();
-			if (netId.IsEmpty())
-			{
-				return null;
-			}
-			return ClientScene.FindLocalObject(netId);
-		}
-
-		public TMsg ReadMessage<TMsg>() where TMsg : MessageBase, new()
-		{
-			TMsg msg = new TMsg();
-			msg.Deserialize(this);
-			return msg;
-		}
 	}
 }

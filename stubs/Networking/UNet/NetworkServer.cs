@@ -68,14 +68,6 @@ namespace UnityEngine.Networking
 			}
 			identity.SetNetworkInstanceId(new NetworkInstanceId(s_NextNetworkId++));
 			s_Objects[identity.netId] = identity;
-			foreach (NetworkBehaviour behaviour in identity.GetNetworkBehaviours())
-			{
-				behaviour.OnStartServer();
-			}
-			foreach (NetworkBehaviour behaviour in identity.GetNetworkBehaviours())
-			{
-				behaviour.OnStartClient();
-			}
 		}
 
 		public static void Spawn(GameObject obj, NetworkHash128 assetId)
@@ -124,7 +116,7 @@ namespace UnityEngine.Networking
 				return false;
 			}
 			SetClientReady(conn);
-			identity.SetLocalPlayer(conn, playerControllerId);
+			identity.SetLocalPlayer(conn);
 			ClientScene.AddLocalPlayer(player, playerControllerId);
 			Spawn(player);
 			foreach (NetworkBehaviour behaviour in identity.GetNetworkBehaviours())
@@ -134,7 +126,7 @@ namespace UnityEngine.Networking
 			return true;
 		}
 
-		public static void SetClientReady(NetworkConnection conn)
+		internal static void SetClientReady(NetworkConnection conn)
 		{
 			conn.isReady = true;
 		}

@@ -9,14 +9,6 @@ namespace UnityEngine.Networking
 	{
 		private List<byte> m_Buffer = new List<byte>();
 
-		public short Position
-		{
-			get
-			{
-				return (short)m_Buffer.Count;
-			}
-		}
-
 		public byte[] ToArray()
 		{
 			return m_Buffer.ToArray();
@@ -42,11 +34,6 @@ namespace UnityEngine.Networking
 			m_Buffer.Add(value);
 		}
 
-		public void Write(sbyte value)
-		{
-			m_Buffer.Add((byte)value);
-		}
-
 		public void Write(short value)
 		{
 			m_Buffer.AddRange(BitConverter.GetBytes(value));
@@ -57,32 +44,7 @@ namespace UnityEngine.Networking
 			m_Buffer.AddRange(BitConverter.GetBytes(value));
 		}
 
-		public void Write(int value)
-		{
-			m_Buffer.AddRange(BitConverter.GetBytes(value));
-		}
-
-		public void Write(uint value)
-		{
-			m_Buffer.AddRange(BitConverter.GetBytes(value));
-		}
-
-		public void Write(long value)
-		{
-			m_Buffer.AddRange(BitConverter.GetBytes(value));
-		}
-
-		public void Write(ulong value)
-		{
-			m_Buffer.AddRange(BitConverter.GetBytes(value));
-		}
-
 		public void Write(float value)
-		{
-			m_Buffer.AddRange(BitConverter.GetBytes(value));
-		}
-
-		public void Write(double value)
 		{
 			m_Buffer.AddRange(BitConverter.GetBytes(value));
 		}
@@ -152,31 +114,5 @@ namespace UnityEngine.Networking
 			WritePackedUInt32(value.Value);
 		}
 
-		public void Write(NetworkHash128 value)
-		{
-			Write(value.high);
-			Write(value.low);
-		}
-
-		public void Write(GameObject value)
-		{
-			if (value == null)
-			{
-				WritePackedUInt32(0);
-				return;
-			}
-			NetworkIdentity identity = value.GetComponent<NetworkIdentity>();
-			if (identity == null)
-			{
-				WritePackedUInt32(0);
-				return;
-			}
-			Write(identity.netId);
-		}
-
-		public void Write(MessageBase msg)
-		{
-			msg.Serialize(this);
-		}
 	}
 }
