@@ -8,7 +8,6 @@ using Pathfinding;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using XInputDotNetPure;
 using Object = System.Object;
 
 public partial class Agent : PlayfieldObject {

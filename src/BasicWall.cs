@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Rewired;
 using UnityEngine.SceneManagement;
-using DarkTonic.MasterAudio;
 
 public class BasicWall : MonoBehaviour
 {

@@ -4,11 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 using Steamworks;
-using EZCameraShake;
 using UnityEngine.AI;
-using NodeCanvas.DialogueTrees;
 using Rewired;
-using DG.Tweening;
 
 public class MultFailSafes : MonoBehaviour
 { 

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Rewired;
 using Pathfinding;
-using I2.Loc;
-using FullSerializer;
 using UnityEngine.Networking;
 using UnityEngine.AI;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using Rewired;
-using Rewired.Integration.UnityUI;
 using AlienFXManagedWrapper;
 
 public class AlienFX : MonoBehaviour

@@ -1,4 +1,3 @@
-using HutongGames.PlayMaker.Actions;
 using Light2D;
 using Rewired;
 using System;

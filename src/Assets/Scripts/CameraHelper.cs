@@ -1,5 +1,4 @@
 using UnityEngine;
-using tk2dRuntime.TileMap;
 
 public class CameraHelper : MonoBehaviour
 {

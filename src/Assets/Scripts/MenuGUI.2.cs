@@ -1,5 +1,3 @@
-using AlienFX_Lite;
-using Rewired.Data.Mapping;
 using Steamworks;
 using System;
 using System.Collections;

@@ -2,13 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
-using DarkTonic.MasterAudio;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using rnd = UnityEngine.Random;
 using sysRnd = System.Random;
-using EZCameraShake;
 using Pathfinding;
 
 public partial class SpawnerMain : MonoBehaviour {

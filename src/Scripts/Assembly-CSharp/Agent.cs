@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using tk2dRuntime;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.Rendering;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using Rewired;
 using Steamworks;
-using TwitchChatter;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;

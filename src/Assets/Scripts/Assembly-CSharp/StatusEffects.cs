@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AmplifyOcclusion;
 using Pathfinding;
 using Rewired;
-using TwitchChatter;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.PostProcessing;

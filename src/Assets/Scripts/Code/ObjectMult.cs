@@ -5,9 +5,7 @@ using Rewired;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
-using Pathfinding.RVO;
 using UnityEngine.UI;
-using AlienFX;
 
 public partial class ObjectMult : ObjectMultPlayfield
 {

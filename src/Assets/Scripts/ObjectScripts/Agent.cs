@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.Rendering;
 using UnityEngine.Networking;
 using Rewired;
-using TwitchChatter;
 using Pathfinding;
 
 public partial class Agent : PlayfieldObject

@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Rewired;
 using Pathfinding;
-using Pathfinding.RVO;
-using AlienFXManaged;
 
 public partial class SpawnerMain : MonoBehaviour {
 	//BULLET STUFF

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine.Networking;
 using UnityEngine.Audio;
 using Pathfinding;
-using UnityEngine.UI.Extensions;
 using Random = UnityEngine.Random;
 
 public class LaserEmitter : ObjectReal

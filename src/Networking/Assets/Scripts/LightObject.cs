@@ -5,7 +5,6 @@ using System;
 using UnityEngine.Networking;
 using UnityEngine.Audio;
 using Pathfinding;
-using UnityEngine.UI.Extensions;
 using Random = UnityEngine.Random;
 
 public class LightObject : ObjectReal
