@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 using Steamworks;
-using UnityEngine.AI;
 using Rewired;
 
 public class MultFailSafes : MonoBehaviour

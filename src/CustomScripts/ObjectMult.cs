@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using Rewired;
 using Pathfinding;
 using UnityEngine.Networking;
-using UnityEngine.AI;
 
 public partial class ObjectMult : ObjectMultPlayfield
 {

@@ -5,7 +5,6 @@ using Pathfinding;
 using Rewired;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.PostProcessing;
 
 public partial class StatusEffects : MonoBehaviour {
 	public void ChangeHealth(float healthNum, PlayfieldObject damagerObject, NetworkInstanceId cameFromClient, float clientFinalHealthNum, string damagerObjectName, byte extraVar) {

@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System;
 using UnityEngine.Networking;
-using UnityEngine.Audio;
 using Pathfinding;
 using Random = UnityEngine.Random;
 
