@@ -1,12 +1,12 @@
-// Stand-in for 2D Toolkit's tk2dSpriteCollectionData and tk2dSpriteDefinition: with blank placeholder art every sprite name exists, so all collections share one table of names and ids.
+// Stand-in for 2D Toolkit's tk2dSpriteCollectionData and tk2dSpriteDefinition: with blank placeholder art every sprite name exists, so all collections share one table of names and ids (id 0: the unnamed blank sprite).
 using System.Collections.Generic;
 using UnityEngine;
 
 public class tk2dSpriteCollectionData : MonoBehaviour
 {
-	private static List<tk2dSpriteDefinition> spriteDefinitions = new List<tk2dSpriteDefinition>();
+	private static List<tk2dSpriteDefinition> spriteDefinitions = new List<tk2dSpriteDefinition> { new tk2dSpriteDefinition { name = string.Empty } };
 
-	private static Dictionary<string, int> spriteIds = new Dictionary<string, int>();
+	private static Dictionary<string, int> spriteIds = new Dictionary<string, int> { { string.Empty, 0 } };
 
 	public static int GetSpriteIdByName(string name)
 	{
