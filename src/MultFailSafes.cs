@@ -4,10 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 using Steamworks;
-using EZCameraShake;
-using NodeCanvas.DialogueTrees;
 using Rewired;
-using DG.Tweening;
 
 public class MultFailSafes : MonoBehaviour
 { 

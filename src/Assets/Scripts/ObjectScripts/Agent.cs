@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.Networking;
 using Rewired;
-using TwitchChatter;
 using Pathfinding;
 
 public partial class Agent : PlayfieldObject

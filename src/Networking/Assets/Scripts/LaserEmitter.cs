@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.Networking;
 using Pathfinding;
-using UnityEngine.UI.Extensions;
 using Random = UnityEngine.Random;
 
 public class LaserEmitter : ObjectReal

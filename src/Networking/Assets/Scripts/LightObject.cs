@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using UnityEngine.Networking;
 using Pathfinding;
-using UnityEngine.UI.Extensions;
 using Random = UnityEngine.Random;
 
 public class LightObject : ObjectReal
