@@ -1,4 +1,3 @@
-using MapMaker;
 using UnityEngine;
 
 public class MeleeColliderBox : MonoBehaviour

@@ -1,4 +1,3 @@
-using common;
 using UnityEngine;
 using System.Collections;
 

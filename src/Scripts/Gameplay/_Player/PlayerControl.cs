@@ -6,7 +6,6 @@ using Path = Pathfinding.Path;
 using System.Linq;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using PLAYERSETTINGS;
 
 
 public class PlayerControl : MonoBehaviour
