@@ -149,6 +149,8 @@ public class ObjectMultGas : ObjectMultPlayfield
     [SyncVar]
     public bool destroying;
     [SyncVar]
+    public Vector3 gasParticlesPosition;
+    [SyncVar]
     public string gasEffect;
     [SyncVar]
     public bool particlesFading;

@@ -9,7 +9,7 @@ public partial class ObjectMult : ObjectMultPlayfield
 {
 	public void ShowChatCommand(string myMessage)
 	{
-		string chatColor = base.GetChatPlayerColor(this.agent.playerColor);
+		string chatColor = GetChatPlayerColor(this.agent.playerColor);
 		string chatText = string.Empty;
 		if (myMessage != null)
 		{
@@ -73,7 +73,7 @@ public partial class ObjectMult : ObjectMultPlayfield
 																if (agent != this.agent.gc.playerAgent)
 																{
 																	foundPlayerToBan = true;
-																	string chatPlayerColor = base.GetChatPlayerColor(this.gc.playerAgentList[i].playerColor);
+																	string chatPlayerColor = GetChatPlayerColor(this.gc.playerAgentList[i].playerColor);
 																	if (i > 0)
 																	{
 																		chatText += "\n";
@@ -131,7 +131,7 @@ public partial class ObjectMult : ObjectMultPlayfield
 											if (agent2 != this.agent.gc.playerAgent)
 											{
 												foundPlayerToKick = true;
-												string chatPlayerColor2 = base.GetChatPlayerColor(this.gc.playerAgentList[j].playerColor);
+												string chatPlayerColor2 = GetChatPlayerColor(this.gc.playerAgentList[j].playerColor);
 												if (j > 0)
 												{
 													chatText += "\n";
@@ -169,7 +169,7 @@ public partial class ObjectMult : ObjectMultPlayfield
 						{
 							for (int k = 0; k < this.gc.playerAgentList.Count; k++)
 							{
-								string chatPlayerColor3 = base.GetChatPlayerColor(this.gc.playerAgentList[k].playerColor);
+								string chatPlayerColor3 = GetChatPlayerColor(this.gc.playerAgentList[k].playerColor);
 								if (k > 0)
 								{
 									chatText += "\n";

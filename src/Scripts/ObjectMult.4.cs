@@ -755,7 +755,7 @@ public partial class ObjectMult : ObjectMultPlayfield {
     {
         if (!gc.serverPlayer)
         {
-            gc.quests.questList[questNum].questStatus = "NotDone";
+            gc.quests.unchangingQuestList[questNum].questStatus = "NotDone";
         }
     }
 
@@ -775,8 +775,8 @@ public partial class ObjectMult : ObjectMultPlayfield {
     {
         if (!gc.serverPlayer)
         {
-            gc.quests.questList[questNum].questStatus = questStatus;
-            gc.quests.questList[questNum].questStatusCode = gc.quests.GetQuestStatusCode(questStatus);
+            gc.quests.unchangingQuestList[questNum].questStatus = questStatus;
+            gc.quests.unchangingQuestList[questNum].questStatusCode = gc.quests.GetQuestStatusCode(questStatus);
         }
     }
 
@@ -1378,19 +1378,74 @@ public partial class ObjectMult : ObjectMultPlayfield {
     }
 
     [TargetRpc]
-    public void TargetRetrieveAllSlaveOwners(NetworkConnection targetConnection, NetworkInstanceId slaveID, NetworkInstanceId ownerID)
+    public void TargetRetrieveAllSlaveOwners(NetworkConnection targetConnection, NetworkInstanceId slaveID, NetworkInstanceId[] slaveOwnerArray)
     {
-        RpcChangeSlaveOwners(slaveID, ownerID);
+        for (int i = 0; i < slaveOwnerArray.Length; i++)
+        {
+            RpcChangeSlaveOwners(slaveID, slaveOwnerArray[i]);
+        }
     }
 
     [TargetRpc]
-    public void TargetRetrieveQuests(NetworkConnection targetConnection, int questNum, string questStatus)
+    public void TargetRetrieveQuests(NetworkConnection targetConnection, int questCount, string questType, NetworkInstanceId questGiverID, NetworkInstanceId questEnderID, NetworkInstanceId questTarget1ID, NetworkInstanceId questTarget2ID, NetworkInstanceId questTarget3ID, string questTargetName1, string questTargetName2, string questTargetName3, string startingItemName, string rewardName, string targetItemName, int questSlotNum, int startingItemCount, int rewardCount, int chunkTarget, int chosenChunkID, int triggerPoint, int extraVar)
     {
         if (!gc.serverPlayer)
         {
+            totalQuests = questCount;
+            Quest quest = new Quest();
+            quest.questType = questType;
+            quest.questGiver = FindClientAgent(questGiverID);
+            quest.hasQuestGiver = quest.questGiver != null;
+            quest.questEnder = FindClientAgent(questEnderID);
+            quest.hasQuestEnder = quest.questEnder != null;
+            quest.questTarget1 = FindClientObject(questTarget1ID);
+            quest.questTarget2 = FindClientObject(questTarget2ID);
+            quest.questTarget3 = FindClientObject(questTarget3ID);
+            quest.questTargetName1 = questTargetName1;
+            quest.questTargetName2 = questTargetName2;
+            quest.questTargetName3 = questTargetName3;
+            if (startingItemName != string.Empty)
+            {
+                quest.startingItem1 = new InvItem();
+                quest.startingItem1.invItemName = startingItemName;
+                quest.startingItem1.SetupDetails(false);
+                quest.startingItem1.invItemCount = startingItemCount;
+            }
+            if (rewardName != string.Empty)
+            {
+                quest.reward1 = new InvItem();
+                quest.reward1.invItemName = rewardName;
+                quest.reward1.SetupDetails(false);
+                quest.reward1.invItemCount = rewardCount;
+            }
+            if (targetItemName != string.Empty)
+            {
+                quest.targetItem = new InvItem();
+                quest.targetItem.invItemName = targetItemName;
+                quest.targetItem.SetupDetails(false);
+            }
+            quest.questSlotNum = questSlotNum;
+            quest.chunkTarget = chunkTarget;
+            quest.chosenChunkID = chosenChunkID;
+            quest.triggerPoint = triggerPoint;
+            quest.extraVar = extraVar;
+            gc.quests.unchangingQuestList.Add(quest);
             questsRetrieved++;
-            RpcUpdateQuest(questNum, questStatus);
+            if (questsRetrieved >= totalQuests)
+            {
+                gotAllQuests = true;
+            }
         }
+    }
+
+    private Agent FindClientAgent(NetworkInstanceId agentID)
+    {
+        PlayfieldObject playfieldObject = FindClientObject(agentID);
+        if (playfieldObject == null)
+        {
+            return null;
+        }
+        return playfieldObject.GetComponent<Agent>();
     }
 
     [TargetRpc]

@@ -8,6 +8,7 @@ using UnityEngine.Networking;
 public class ObjectMultItem : ObjectMultPlayfield {
 
 	// synced variables
+	[SyncVar]	public Vector3		multPos;
 	[SyncVar]	public string		itemName;
 	[SyncVar]	public bool			cantPickUp;
 	[SyncVar]	public int			itemCount;

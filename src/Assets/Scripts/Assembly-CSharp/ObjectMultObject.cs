@@ -66,6 +66,36 @@ public class ObjectMultObject : ObjectMultPlayfield
 	[SyncVar]
 	public NetworkInstanceId networkInstanceId1;
 
+	[SyncVar]
+	public Vector2 startingBoxColliderSize;
+
+	[SyncVar]
+	public Vector2 startingBoxColliderOffset;
+
+	[SyncVar]
+	public Vector2 startingSpriteBoxColliderSize;
+
+	[SyncVar]
+	public Vector2 startingSpriteBoxColliderOffset;
+
+	[SyncVar]
+	public Vector2 startingObjectSpritePosition;
+
+	[SyncVar]
+	public Color color1;
+
+	[SyncVar]
+	public Vector2 vector2_1;
+
+	[SyncVar]
+	public Vector2 vector2_2;
+
+	[SyncVar]
+	public Vector2 vector2_3;
+
+	[SyncVar]
+	public Vector2 vector2_4;
+
 	public bool _functional;
 
 	public bool _hackable;

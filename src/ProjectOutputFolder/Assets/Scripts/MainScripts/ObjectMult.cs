@@ -104,6 +104,16 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void RealAwake(GameObject myGameObject, bool myIsServer, bool myIsClient)
+    {
+        if (!myIsServer && myIsClient && !gc.playerAgent.setupStats)
+        {
+            gc.playerAgent.StartReal();
+            gc.RealAwake();
+            gc.AwakenObjects();
+        }
+    }
+
     IEnumerator PlayerReadyWait()
     {
         while (!agent.readyForObjects)
@@ -607,6 +617,15 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    [ClientRpc]
+    public void RpcStartWithFollowers()
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.playerAgent.CheckFollowers(30);
+        }
+    }
+
     public void StartWithFollowers2()
     {
         StartCoroutine(StartWithFollowers2A());
@@ -632,6 +651,15 @@ public partial class ObjectMult : ObjectMultPlayfield
                 CmdStartWithFollowers2();
                 gc.playerAgent.CheckFollowers(1);
             }
+        }
+    }
+
+    [ClientRpc]
+    public void RpcStartWithFollowers2()
+    {
+        if (!gc.serverPlayer)
+        {
+            gc.playerAgent.CheckFollowers(1);
         }
     }
 
