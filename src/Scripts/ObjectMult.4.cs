@@ -1216,7 +1216,7 @@ public partial class ObjectMult : ObjectMultPlayfield {
     [Command]
     public void CmdLoadSavedClient()
     {
-        gc.sessionData.RetrieveAllData(agent);
+        gc.sessionData.Store(agent.isPlayer, null, false);
         CallRpcLoadSavedClient();
     }
 
@@ -1230,7 +1230,7 @@ public partial class ObjectMult : ObjectMultPlayfield {
     {
         if (!gc.serverPlayer && agent.localPlayer)
         {
-            gc.clientRestoringCharacter = false;
+            gc.loadedClientData = true;
         }
     }
 
