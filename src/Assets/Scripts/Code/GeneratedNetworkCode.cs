@@ -64,5 +64,20 @@ namespace Unity
 			}
 			return array;
 		}
+
+		public static NetworkInstanceId[] _ReadArrayNetworkInstanceId_None(NetworkReader reader)
+		{
+			int num = reader.ReadUInt16();
+			if (num == 0)
+			{
+				return new NetworkInstanceId[0];
+			}
+			NetworkInstanceId[] array = new NetworkInstanceId[num];
+			for (int i = 0; i < num; i++)
+			{
+				array[i] = reader.ReadNetworkId();
+			}
+			return array;
+		}
 	}
 }
