@@ -483,6 +483,8 @@ public class GameController : MonoBehaviour
 		sessionData.RealAwake();
 		sessionDataBig = SessionDataBig.sessionDataBig;
 		sessionData = SessionData.sessionData;
+		chunkLoadBasic.RealAwake();
+		chunkLoadBasic = ChunkLoadBasic.chunkLoadBasic;
 	}
 
 	private void Start()
@@ -490,8 +492,8 @@ public class GameController : MonoBehaviour
 		saveLoad.LoadTechSettings(false);
 		saveLoad.LoadSettings(false);
 		nameDB.RealAwake();
+		audioHandler.RealAwake();
 		audioHandler.SetupDics();
-		unlocks.LoadInitialUnlocks();
 		unlocks.LoadUnlockData(false);
 		rnd.LoadRandomnessEarly();
 		rnd.LoadRandomness();
