@@ -1,0 +1,36 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Fader : MonoBehaviour
+{
+	private Image image;
+
+	private void Awake()
+	{
+		image = GetComponent<Image>();
+	}
+
+	public void FadeSplit()
+	{
+		StopAllCoroutines();
+		StartCoroutine(Fade(Color.black, 0.5f));
+	}
+
+	public void GiantExplosionFade()
+	{
+		StopAllCoroutines();
+		StartCoroutine(Fade(Color.white, 2f));
+	}
+
+	private IEnumerator Fade(Color fadeColor, float seconds)
+	{
+		gameObject.SetActive(true);
+		for (float t = 0f; t < seconds; t += Time.unscaledDeltaTime)
+		{
+			image.color = new Color(fadeColor.r, fadeColor.g, fadeColor.b, 1f - t / seconds);
+			yield return null;
+		}
+		image.color = new Color(fadeColor.r, fadeColor.g, fadeColor.b, 0f);
+	}
+}
