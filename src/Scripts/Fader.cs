@@ -25,7 +25,6 @@ public class Fader : MonoBehaviour
 
 	private IEnumerator Fade(Color fadeColor, float seconds)
 	{
-		gameObject.SetActive(true);
 		for (float t = 0f; t < seconds; t += Time.unscaledDeltaTime)
 		{
 			image.color = new Color(fadeColor.r, fadeColor.g, fadeColor.b, 1f - t / seconds);
