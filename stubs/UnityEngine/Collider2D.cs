@@ -6,6 +6,9 @@ namespace UnityEngine
 		private bool m_IsTrigger;
 		private Vector2 m_Offset;
 		private PhysicsMaterial2D m_SharedMaterial;
+		internal int m_Stamp;
+		internal Vector2 m_CellMin;
+		internal Vector2 m_CellMax;
 
 		public Collider2D()
 		{
@@ -83,8 +86,17 @@ namespace UnityEngine
 			Vector3 s = t.lossyScale;
 			Vector2 size = LocalSize();
 			half = new Vector2(Mathf.Abs(size.x * s.x) * 0.5f, Mathf.Abs(size.y * s.y) * 0.5f);
-			angle = t.rotation.eulerAngles.z;
+			angle = Angle(t);
 			radius = 0f;
+		}
+
+		internal static float Angle(Transform t)
+		{
+			Quaternion q = t.rotation;
+			if (q.x == 0f && q.y == 0f && q.z == 0f)
+				return 0f;
+			Vector3 r = q * Vector3.right;
+			return Mathf.Atan2(r.y, r.x) * Mathf.Rad2Deg;
 		}
 
 		internal void WorldBounds(out Vector2 min, out Vector2 max)

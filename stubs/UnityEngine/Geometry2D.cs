@@ -22,7 +22,7 @@ namespace UnityEngine
 			col.WorldShape(out c, out r, out h, out a);
 			if (r > 0f)
 				return (point - c).sqrMagnitude <= (r + radius) * (r + radius);
-			Vector2 local = Rotate(point - c, -a);
+			Vector2 local = a == 0f ? point - c : Rotate(point - c, -a);
 			if (radius <= 0f)
 				return Math.Abs(local.x) <= h.x && Math.Abs(local.y) <= h.y;
 			Vector2 nearest = new Vector2(Mathf.Clamp(local.x, -h.x, h.x), Mathf.Clamp(local.y, -h.y, h.y));
@@ -45,12 +45,18 @@ namespace UnityEngine
 				return Overlaps(second, c1, r1);
 			if (r2 > 0f)
 				return Overlaps(first, c2, r2);
-			Vector2[] axes = { Rotate(Vector2.right, a1), Rotate(Vector2.up, a1), Rotate(Vector2.right, a2), Rotate(Vector2.up, a2) };
 			Vector2 d = c2 - c1;
+			if (a1 == 0f && a2 == 0f)
+				return Math.Abs(d.x) <= h1.x + h2.x && Math.Abs(d.y) <= h1.y + h2.y;
+			Vector2 x1 = Rotate(Vector2.right, a1);
+			Vector2 y1 = Rotate(Vector2.up, a1);
+			Vector2 x2 = Rotate(Vector2.right, a2);
+			Vector2 y2 = Rotate(Vector2.up, a2);
+			Vector2[] axes = { x1, y1, x2, y2 };
 			foreach (Vector2 axis in axes)
 			{
-				float p1 = h1.x * Math.Abs(Vector2.Dot(Rotate(Vector2.right, a1), axis)) + h1.y * Math.Abs(Vector2.Dot(Rotate(Vector2.up, a1), axis));
-				float p2 = h2.x * Math.Abs(Vector2.Dot(Rotate(Vector2.right, a2), axis)) + h2.y * Math.Abs(Vector2.Dot(Rotate(Vector2.up, a2), axis));
+				float p1 = h1.x * Math.Abs(Vector2.Dot(x1, axis)) + h1.y * Math.Abs(Vector2.Dot(y1, axis));
+				float p2 = h2.x * Math.Abs(Vector2.Dot(x2, axis)) + h2.y * Math.Abs(Vector2.Dot(y2, axis));
 				if (Math.Abs(Vector2.Dot(d, axis)) > p1 + p2)
 					return false;
 			}

@@ -22,6 +22,7 @@ namespace UnityEngine
 		private static List<Collider2D> s_Unbucketed = new List<Collider2D>();
 		private static int s_Version;
 		private static int s_GridVersion = -1;
+		private static int s_Stamp;
 		private static int s_GridFrame = -1;
 		private static long s_GridStep = -1;
 
@@ -71,6 +72,8 @@ namespace UnityEngine
 				Vector2 min;
 				Vector2 max;
 				c.WorldBounds(out min, out max);
+				c.m_CellMin = min;
+				c.m_CellMax = max;
 				int x0 = Mathf.FloorToInt(min.x / Cell);
 				int y0 = Mathf.FloorToInt(min.y / Cell);
 				int x1 = Mathf.FloorToInt(max.x / Cell);
@@ -109,7 +112,7 @@ namespace UnityEngine
 			int y1 = Mathf.FloorToInt(max.y / Cell);
 			if ((long)(x1 - x0 + 1) * (y1 - y0 + 1) > 4096)
 				return new List<Collider2D>(s_Colliders);
-			HashSet<Collider2D> seen = new HashSet<Collider2D>();
+			int stamp = ++s_Stamp;
 			for (int x = x0; x <= x1; x++)
 			{
 				for (int y = y0; y <= y1; y++)
@@ -118,8 +121,12 @@ namespace UnityEngine
 					if (!s_Grid.TryGetValue(CellKey(x, y), out l))
 						continue;
 					foreach (Collider2D c in l)
-						if (seen.Add(c))
-							list.Add(c);
+					{
+						if (c.m_Stamp == stamp || c.m_CellMin.x > max.x || c.m_CellMax.x < min.x || c.m_CellMin.y > max.y || c.m_CellMax.y < min.y)
+							continue;
+						c.m_Stamp = stamp;
+						list.Add(c);
+					}
 				}
 			}
 			return list;
@@ -356,59 +363,69 @@ namespace UnityEngine
 			UpdateContacts();
 		}
 
+		private class Mover
+		{
+			public Collider2D collider;
+			public Rigidbody2D body;
+			public Vector2 min;
+			public Vector2 max;
+		}
+
 		private static void UpdateContacts()
 		{
 			EnsureGrid();
-			foreach (Collider2D a in s_Unbucketed.ToArray())
+			List<Mover> movers = new List<Mover>();
+			List<Mover> others = new List<Mover>();
+			foreach (Collider2D c in s_Unbucketed)
 			{
-				if (!Live(a))
+				if (c.m_Destroyed || !Live(c))
 					continue;
-				Rigidbody2D ra = a.attachedRigidbody;
-				if ((object)ra == null || !ra.simulated || !ra.m_GameObject.activeInHierarchy)
+				Mover m = new Mover();
+				m.collider = c;
+				m.body = c.attachedRigidbody;
+				if ((object)m.body != null && !m.body.simulated)
 					continue;
-				Vector2 min;
-				Vector2 max;
-				a.WorldBounds(out min, out max);
-				foreach (Collider2D b in Near(min, max))
+				c.WorldBounds(out m.min, out m.max);
+				if ((object)m.body != null)
+					movers.Add(m);
+				else
+					others.Add(m);
+			}
+			for (int i = 0; i < movers.Count; i++)
+			{
+				Mover a = movers[i];
+				for (int k = i + 1; k < movers.Count; k++)
 				{
-					if ((object)a == (object)b || !Live(b))
-						continue;
-					Rigidbody2D rb = b.attachedRigidbody;
-					if ((object)rb == (object)ra)
-						continue;
-					if ((object)rb != null)
+					Mover b = movers[k];
+					if ((object)a.body != (object)b.body && Touch(a.min, a.max, b.min, b.max))
+						Pair(a.collider, a.body, b.collider, b.body);
+				}
+				foreach (Mover b in others)
+					if (Touch(a.min, a.max, b.min, b.max))
+						Pair(a.collider, a.body, b.collider, null);
+				int stamp = ++s_Stamp;
+				int x0 = Mathf.FloorToInt(a.min.x / Cell);
+				int y0 = Mathf.FloorToInt(a.min.y / Cell);
+				int x1 = Mathf.FloorToInt(a.max.x / Cell);
+				int y1 = Mathf.FloorToInt(a.max.y / Cell);
+				if ((long)(x1 - x0 + 1) * (y1 - y0 + 1) > 4096)
+					continue;
+				for (int x = x0; x <= x1; x++)
+				{
+					for (int y = y0; y <= y1; y++)
 					{
-						if (!rb.simulated)
+						List<Collider2D> l;
+						if (!s_Grid.TryGetValue(CellKey(x, y), out l))
 							continue;
-						if (a.GetInstanceID() > b.GetInstanceID())
-							continue;
+						foreach (Collider2D b in l)
+						{
+							if (b.m_Stamp == stamp || !Touch(a.min, a.max, b.m_CellMin, b.m_CellMax))
+								continue;
+							b.m_Stamp = stamp;
+							if (!b.m_Destroyed && Live(b))
+								Pair(a.collider, a.body, b, null);
+						}
 					}
-					Vector2 bmin;
-					Vector2 bmax;
-					b.WorldBounds(out bmin, out bmax);
-					if (min.x > bmax.x || bmin.x > max.x || min.y > bmax.y || bmin.y > max.y)
-						continue;
-					long key = PairKey(a, b);
-					if (s_Ignored.Contains(key))
-						continue;
-					bool trigger = a.isTrigger || b.isTrigger;
-					if (!trigger && !Collides(ra, rb))
-						continue;
-					if (!Geometry.Overlaps(a, b))
-						continue;
-					Contact c;
-					if (s_Contacts.TryGetValue(key, out c))
-					{
-						c.seen = true;
-						continue;
-					}
-					c = new Contact();
-					c.a = a;
-					c.b = b;
-					c.trigger = trigger;
-					c.seen = true;
-					s_Contacts[key] = c;
-					Send(c, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D");
 				}
 			}
 			foreach (KeyValuePair<long, Contact> e in new List<KeyValuePair<long, Contact>>(s_Contacts))
@@ -423,6 +440,36 @@ namespace UnityEngine
 				s_Contacts.Remove(e.Key);
 				Send(c, c.trigger ? "OnTriggerExit2D" : "OnCollisionExit2D");
 			}
+		}
+
+		private static bool Touch(Vector2 amin, Vector2 amax, Vector2 bmin, Vector2 bmax)
+		{
+			return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y;
+		}
+
+		private static void Pair(Collider2D a, Rigidbody2D ra, Collider2D b, Rigidbody2D rb)
+		{
+			long key = PairKey(a, b);
+			if (s_Ignored.Count > 0 && s_Ignored.Contains(key))
+				return;
+			bool trigger = a.isTrigger || b.isTrigger;
+			if (!trigger && !Collides(ra, rb))
+				return;
+			if (!Geometry.Overlaps(a, b))
+				return;
+			Contact c;
+			if (s_Contacts.TryGetValue(key, out c))
+			{
+				c.seen = true;
+				return;
+			}
+			c = new Contact();
+			c.a = a;
+			c.b = b;
+			c.trigger = trigger;
+			c.seen = true;
+			s_Contacts[key] = c;
+			Send(c, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D");
 		}
 
 		private static bool Collides(Rigidbody2D a, Rigidbody2D b)

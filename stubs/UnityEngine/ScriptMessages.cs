@@ -41,15 +41,20 @@ namespace UnityEngine
 
 	internal static class Messages
 	{
-		private static Dictionary<KeyValuePair<Type, string>, MethodInfo[]> s_Cache = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
+		private static Dictionary<Type, Dictionary<string, MethodInfo[]>> s_Cache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
 
 		private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		private static MethodInfo[] FindAll(Type type, string name)
 		{
-			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+			Dictionary<string, MethodInfo[]> byName;
+			if (!s_Cache.TryGetValue(type, out byName))
+			{
+				byName = new Dictionary<string, MethodInfo[]>();
+				s_Cache[type] = byName;
+			}
 			MethodInfo[] found;
-			if (s_Cache.TryGetValue(key, out found))
+			if (byName.TryGetValue(name, out found))
 				return found;
 			List<MethodInfo> list = new List<MethodInfo>();
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
@@ -67,7 +72,7 @@ namespace UnityEngine
 				}
 			}
 			found = list.ToArray();
-			s_Cache[key] = found;
+			byName[name] = found;
 			return found;
 		}
 
@@ -130,14 +135,18 @@ namespace UnityEngine
 		internal static bool Send(GameObject go, string name, object value)
 		{
 			bool received = false;
-			foreach (Component c in go.m_Components.ToArray())
+			List<Component> components = go.m_Components;
+			Component[] copy = null;
+			for (int i = 0; i < (copy == null ? components.Count : copy.Length); i++)
 			{
-				MonoBehaviour mb = c as MonoBehaviour;
+				MonoBehaviour mb = (copy == null ? components[i] : copy[i]) as MonoBehaviour;
 				if ((object)mb == null || mb.m_Destroyed)
 					continue;
 				MethodInfo m = FindFor(mb.GetType(), name, value);
 				if (m == null)
 					continue;
+				if (copy == null)
+					copy = components.ToArray();
 				received = true;
 				Invoke(mb, m, value);
 			}
