@@ -46,8 +46,6 @@ namespace Steamworks
 	public struct SteamAPICall_t
 	{
 		public static readonly SteamAPICall_t Invalid = new SteamAPICall_t();
-
-		public ulong m_SteamAPICall;
 	}
 
 	public enum EResult
