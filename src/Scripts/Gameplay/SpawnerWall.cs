@@ -1,6 +1,4 @@
-using common;
 using UnityEngine;
-using UnityEngine.Tilemaps;
 using System.Collections;
 
 public class SpawnerWall : Spawner
