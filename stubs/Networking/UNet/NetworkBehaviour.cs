@@ -17,7 +17,9 @@ namespace UnityEngine.Networking
 		private static Dictionary<int, Invoker> s_CmdHandlerDelegates = new Dictionary<int, Invoker>();
 		private static Dictionary<int, Invoker> s_RpcHandlerDelegates = new Dictionary<int, Invoker>();
 
+		[System.NonSerialized]
 		private uint m_SyncVarDirtyBits;
+		[System.NonSerialized]
 		private NetworkIdentity m_MyView;
 
 		private NetworkIdentity myView

@@ -11,10 +11,15 @@ namespace UnityEngine.Networking
 
 		public NetworkHash128 m_AssetId;
 
+		[System.NonSerialized]
 		private NetworkInstanceId m_NetId;
+		[System.NonSerialized]
 		private bool m_IsLocalPlayer;
+		[System.NonSerialized]
 		private NetworkConnection m_ConnectionToClient;
+		[System.NonSerialized]
 		private HashSet<NetworkConnection> m_Observers = new HashSet<NetworkConnection>();
+		[System.NonSerialized]
 		private NetworkConnection m_ClientAuthorityOwner;
 
 		public NetworkInstanceId netId

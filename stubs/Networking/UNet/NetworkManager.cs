@@ -19,7 +19,9 @@ namespace UnityEngine.Networking
 		public bool autoCreatePlayer = true;
 		public string matchHost = "mm.unet.unity3d.com";
 		public int matchPort = 443;
+		[System.NonSerialized]
 		public bool isNetworkActive;
+		[System.NonSerialized]
 		public NetworkClient client;
 		public NetworkMatch matchMaker;
 
