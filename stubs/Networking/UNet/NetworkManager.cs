@@ -17,7 +17,7 @@ namespace UnityEngine.Networking
 		public int networkPort = 7777;
 		public GameObject playerPrefab;
 		public bool autoCreatePlayer = true;
-		public string matchHost = "mm.unet.unity3d.com";
+		public string matchHost;
 		public int matchPort = 443;
 		[System.NonSerialized]
 		public bool isNetworkActive;
