@@ -17,9 +17,11 @@ namespace UnityEngine.Networking
 		public int networkPort = 7777;
 		public GameObject playerPrefab;
 		public bool autoCreatePlayer = true;
-		public string matchHost = "mm.unet.unity3d.com";
+		public string matchHost;
 		public int matchPort = 443;
+		[System.NonSerialized]
 		public bool isNetworkActive;
+		[System.NonSerialized]
 		public NetworkClient client;
 		public NetworkMatch matchMaker;
 
