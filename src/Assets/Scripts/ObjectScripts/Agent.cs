@@ -2,10 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using UnityEngine.Rendering;
 using UnityEngine.Networking;
 using Rewired;
-using TwitchChatter;
 using Pathfinding;
 
 public partial class Agent : PlayfieldObject
