@@ -9,9 +9,9 @@ using Pathfinding;
 
 public partial class Agent : PlayfieldObject
 {
-	public void SetBrainActive(bool isActive)
+	public void SetBrainActive(bool active)
 	{
-		if (isActive)
+		if (active)
 		{
 			if (!brain.active && go != null)
 			{
@@ -670,10 +670,10 @@ public partial class Agent : PlayfieldObject
 		}
 	}
 
-	public void SetRunBackToPosition(bool runBack)
+	public void SetRunBackToPosition(bool run)
 	{
 		//Agents do NOT run back to position indoors.
-		if (runBack)
+		if (run)
 		{
 			runBackToPosition = true;
 		}
@@ -891,9 +891,9 @@ public partial class Agent : PlayfieldObject
 		}
 	}
 
-	public void SetRogueVisionInvisible(bool isInvisible)
+	public void SetRogueVisionInvisible(bool active)
 	{
-		if (isInvisible)
+		if (active)
 		{
 			rogueVisionInvisible = true;
 		}
@@ -1117,10 +1117,10 @@ public partial class Agent : PlayfieldObject
 		recentlyAddedStatusEffect = false;
 	}
 
-	public void EnableHitboxes(bool isEnabled)
+	public void EnableHitboxes(bool enable)
 	{
-		agentColliderNormal.enabled = isEnabled;
-		agentColliderDead.enabled = isEnabled;
+		agentColliderNormal.enabled = enable;
+		agentColliderDead.enabled = enable;
 	}
 
 	public void EnableMouseboxes(bool isEnabled)
@@ -1129,9 +1129,9 @@ public partial class Agent : PlayfieldObject
 		agentMouseBoxDead.mouseBoxCollider.enabled = isEnabled;
 	}
 
-	public void SimulateMouseboxesRb(bool isSimulated)
+	public void SimulateMouseboxesRb(bool sim)
 	{
-		agentMouseBoxNormalRb.simulated = isSimulated;
-		agentMouseBoxDeadRb.simulated = isSimulated;
+		agentMouseBoxNormalRb.simulated = sim;
+		agentMouseBoxDeadRb.simulated = sim;
 	}
 }

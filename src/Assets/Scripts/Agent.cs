@@ -501,7 +501,7 @@ public partial class Agent : PlayfieldObject
 		}
 	}
 
-	IEnumerator TeleportEffectsStart ()
+	IEnumerator TeleportEffectsStart (Vector3 pos)
 	{
 		Debug.Log ("Teleport");
 		TeleportEffects (tr.position);
@@ -577,7 +577,7 @@ public partial class Agent : PlayfieldObject
 		}
 	}
 
-	IEnumerator RunStartingMethodsInitial ()
+	IEnumerator SetBedAndChair ()
 	{
 		bool myLoadCompleteReally = gc.loadCompleteReally;
 		if (!myLoadCompleteReally)

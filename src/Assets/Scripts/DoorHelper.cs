@@ -4,6 +4,8 @@ public class DoorHelper : ObjectReal
 {
     public Door door;
 
+    public Agent penetratedAgent;
+
     public void SetVars()
     {
         notRealObject = true;

@@ -2776,6 +2776,11 @@ public class ObjectReal : PlayfieldObject
 	{
 	}
 
+	public void SimulateRb(bool sim)
+	{
+		SimulateRb(sim, false);
+	}
+
 	public void HackExplode(Agent causerAgent)
 	{
 		if(gc.serverPlayer)

@@ -268,6 +268,10 @@ public partial class Agent : PlayfieldObject {
         return SayDialogue (playerSayToAll, type, false, NetworkInstanceId.Invalid);
     }
 
+    public string SayDialogue (string type, string extraString) {
+        return SayDialogue (false, type, false, NetworkInstanceId.Invalid);
+    }
+
     public string SayDialogue (string type, bool importantText) {
         return SayDialogue (false, type, importantText, NetworkInstanceId.Invalid);
     }

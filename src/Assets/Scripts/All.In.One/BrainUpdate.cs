@@ -3203,7 +3203,7 @@ public class BrainUpdate : MonoBehaviour
                         bestNoiseScore = 9.999999E+06f;
                         bestNoiseVol = candidate.volume;
                     }
-                    if (candidate.type == "WindowHelper" && candidate.windowHelperAgent == this.agent && candidate.closestWindow != null && !windowChosen && brain.Goals[0].goalCode != goalType.NoiseReact && (bestNoise != null || candidate.closestWindow.Count > 1 || candidate.closestWindow[0] != candidate.windowHelperAgent.frontDoorHelper))
+                    if (candidate.type == "WindowHelper" && candidate.windowHelperAgent == this.agent && candidate.closestWindow != null && !windowChosen && brain.Goals[0].goalCode != goalType.NoiseReact && (bestNoise != null || (ObjectReal)candidate.closestWindow.windowHelper != candidate.windowHelperAgent.frontDoorHelper))
                     {
                         curDesirability = 9f;
                         bestNoise = candidate;

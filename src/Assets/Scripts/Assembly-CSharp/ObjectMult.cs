@@ -1875,6 +1875,14 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void ChangeSlaveOwners(Agent slaveAgent)
+    {
+        for (int i = 0; i < slaveAgent.slaveOwners.Count; i++)
+        {
+            RpcChangeSlaveOwners(slaveAgent.objectNetID, slaveAgent.slaveOwners[i].objectNetID);
+        }
+    }
+
     [Command]
     public void CmdAgentGoHere(NetworkInstanceId followerID, Vector2 goHerePos)
     {

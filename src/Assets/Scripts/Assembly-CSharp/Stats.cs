@@ -107,6 +107,11 @@ public class Stats : MonoBehaviour
 		AddToStat(myAgent, statName, numPoints, false, 0);
 	}
 
+	public void AddToStat(Agent myAgent, string statName)
+	{
+		AddToStat(myAgent, statName, 1);
+	}
+
 	public void AddToStat(Agent myAgent, string statName, bool trueFalse)
 	{
 		AddToStat(myAgent, statName, 0, trueFalse, 1);

@@ -262,6 +262,11 @@ public partial class TileInfo : MonoBehaviour
         return searcher.tr.position;
     }
 
+    public Vector2 FindWanderLocation(Agent searcher)
+    {
+        return this.FindWanderLocation(searcher, false);
+    }
+
     public Vector2 FindWanderLocation(Agent searcher, bool wanderInOwnedProperty)
     {
         return this.FindWanderLocation(searcher, false, false, wanderInOwnedProperty, Vector2.zero);

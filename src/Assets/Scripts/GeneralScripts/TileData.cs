@@ -6,6 +6,7 @@ public class TileData
 {
     public string direction = string.Empty;
     public int chunkID;
+    public int height;
     public int privateProperty;
     public int privateProperty2;
     public List<string> poisonWaterType = new List<string>();

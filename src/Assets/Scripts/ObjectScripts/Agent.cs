@@ -132,6 +132,8 @@ public partial class Agent : PlayfieldObject
     public bool shrunk;
     public bool underBox;
     public bool wantsToExit;
+    public bool angryEnough;
+    public DoorHelper frontDoorHelper;
     public bool reachedExit;
     public bool slaveWantsToExit;
     public bool wasInteractingFar;

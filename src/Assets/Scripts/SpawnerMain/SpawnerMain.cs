@@ -657,8 +657,8 @@ public partial class SpawnerMain : MonoBehaviour {
 		return SpawnExplosion (sourceObject, explosionPos, explosionType, false, -1, false);
 	}
 
-	public Explosion SpawnExplosion(PlayfieldObject sourceObject, Vector3 explosionPos, string explosionType, bool immediateHit) {
-		return SpawnExplosion (sourceObject, explosionPos, explosionType, immediateHit, -1, false);
+	public Explosion SpawnExplosion(PlayfieldObject sourceObject, Vector3 explosionPos, string explosionType, bool chainReaction) {
+		return SpawnExplosion (sourceObject, explosionPos, explosionType, chainReaction, -1, false);
 	}
 	public Explosion SpawnExplosion(PlayfieldObject sourceObject, Vector3 explosionPos, string explosionType, bool immediateHit, bool hitMultPlayer) {
 		return SpawnExplosion (sourceObject, explosionPos, explosionType, immediateHit, -1, hitMultPlayer);

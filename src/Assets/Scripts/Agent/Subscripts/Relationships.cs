@@ -3389,9 +3389,9 @@ public class Relationships : MonoBehaviour
 		return num3 * (float)otherTeamSize * (relHate * num) * (float)(1 - this.agent.modToughness / 4) / (dist * 100f / 40f * (float)teamSize * num2);
 	}
 
-	public int GetTeamSize(bool inBattle)
+	public int GetTeamSize(bool onlyInactive)
 	{
-		if (this.timeSinceLastTeamSizeCheck <= 0f || !inBattle)
+		if (this.timeSinceLastTeamSizeCheck <= 0f || !onlyInactive)
 		{
 			this.timeSinceLastTeamSizeCheck = 0.4f;
 			int num = 1;
@@ -3406,7 +3406,7 @@ public class Relationships : MonoBehaviour
 					{
 						flag = agent.dead;
 					}
-					if ((agent.brain.active || agent.isPlayer > 0) && this.agent.agentID != agent.agentID && !flag && !agent.ghost && !agent.objectAgent && (!inBattle || agent.mostRecentGoalCode == goalType.Battle || agent.isPlayer > 0) && this.agent.prisoner == agent.prisoner && this.agent.curPosX > agent.curPosX - 10f && this.agent.curPosX < agent.curPosX + 10f && this.agent.curPosY > agent.curPosY - 10f && this.agent.curPosY < agent.curPosY + 10f)
+					if ((agent.brain.active || agent.isPlayer > 0) && this.agent.agentID != agent.agentID && !flag && !agent.ghost && !agent.objectAgent && (!onlyInactive || agent.mostRecentGoalCode == goalType.Battle || agent.isPlayer > 0) && this.agent.prisoner == agent.prisoner && this.agent.curPosX > agent.curPosX - 10f && this.agent.curPosX < agent.curPosX + 10f && this.agent.curPosY > agent.curPosY - 10f && this.agent.curPosY < agent.curPosY + 10f)
 					{
 						if (agent.isPlayer != 0)
 						{

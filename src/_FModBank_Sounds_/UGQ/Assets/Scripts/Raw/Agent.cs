@@ -34,7 +34,7 @@ public partial class Agent :PlayfieldObject
 			}
 		}
 		else if (this.gc.serverPlayer) {
-			base.SetBrainActive(false);
+			this.SetBrainActive(false);
 			if (this.brain.Goals.Count > 0) {
 				this.brain.RemoveAllSubgoals(this.brain.Goals[0]);
 			}
