@@ -4,7 +4,5 @@ namespace UnityEngine.EventSystems
 	public struct RaycastResult
 	{
 		public GameObject gameObject;
-
-		public BaseRaycaster module;
 	}
 }

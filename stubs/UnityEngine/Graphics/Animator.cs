@@ -47,13 +47,6 @@ namespace UnityEngine
 			integers[name] = value;
 		}
 
-		public int GetInteger(string name)
-		{
-			int value;
-			integers.TryGetValue(name, out value);
-			return value;
-		}
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			AnimatorStateInfo info = default(AnimatorStateInfo);

@@ -7,7 +7,7 @@ namespace UnityEngine
 
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
-		public Rect pixelRect
+		private Rect pixelRect
 		{
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
 		}
@@ -29,7 +29,7 @@ namespace UnityEngine
 			return new Vector3(offset.x / viewWidth + 0.5f, offset.y / viewHeight + 0.5f, offset.z);
 		}
 
-		public Vector3 ViewportToWorldPoint(Vector3 position)
+		private Vector3 ViewportToWorldPoint(Vector3 position)
 		{
 			float viewHeight = orthographicSize * 2f;
 			float viewWidth = viewHeight * aspect;

@@ -1,12 +1,8 @@
-// Stand-in for Unity's UnityEngine.Light: keeps its range, intensity and colour; lights nothing.
+// Stand-in for Unity's UnityEngine.Light: keeps its range; lights nothing.
 namespace UnityEngine
 {
 	public class Light : Behaviour
 	{
 		public float range = 10f;
-
-		public float intensity = 1f;
-
-		public Color color = Color.white;
 	}
 }

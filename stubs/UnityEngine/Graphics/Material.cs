@@ -25,12 +25,5 @@ namespace UnityEngine
 		{
 			floats[name] = value;
 		}
-
-		public float GetFloat(string name)
-		{
-			float value;
-			floats.TryGetValue(name, out value);
-			return value;
-		}
 	}
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 
 		public string sortingLayerName = "Default";
 
-		public int sortingOrder;
-
 		private Material instanceMaterial;
 
 		public Material material

@@ -25,7 +25,6 @@ namespace UnityEngine.UI
 				{
 					RaycastResult result = default(RaycastResult);
 					result.gameObject = graphic.gameObject;
-					result.module = this;
 					resultAppendList.Add(result);
 				}
 			}
