@@ -6,6 +6,12 @@ using UnityEngine.Rendering;
 
 public partial class SpawnerMain : MonoBehaviour
 {
+	public Vector3 holePos;
+
+	public Vector3 holeScale;
+
+	public Quaternion holeRot;
+
 	private IEnumerator SpawnLater(PlayfieldObject playfieldObject, bool spawnDanger, bool networkHole)
 	{
 		while (!this.gc.loadLevel.startedSetupMore)

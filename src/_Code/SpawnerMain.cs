@@ -789,7 +789,7 @@ public partial class SpawnerMain : MonoBehaviour
         }
     }
 
-    public GameObject SpawnParticleEffect(string effectType, Vector3 particleEffectPos, float angle)
+    public GameObject SpawnParticleEffect(string effectType, Vector3 particleEffectPos, float angle = 0f)
     {
         return SpawnParticleEffect(effectType, particleEffectPos, angle, null);
     }
