@@ -2,10 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Rewired;
 using Pathfinding;
-using I2.Loc;
-using FullSerializer;
 using UnityEngine.Networking;
-using UnityEngine.AI;
 
 public partial class ObjectMult : ObjectMultPlayfield
 {

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AmplifyOcclusion;
 using Pathfinding;
 using Rewired;
-using TwitchChatter;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.PostProcessing;
 
 public partial class StatusEffects : MonoBehaviour {
 	public void ChangeHealth(float healthNum, PlayfieldObject damagerObject, NetworkInstanceId cameFromClient, float clientFinalHealthNum, string damagerObjectName, byte extraVar) {
