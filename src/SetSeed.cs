@@ -18,6 +18,13 @@ public partial class SetSeed : MonoBehaviour {
 	private Text				instructionText2;
 	private Image				instructionTextImage1;
 	private Image				instructionTextImage2;
+	private Vector2				backgroundImageSize;
+	private Vector2				panelEdgesSize;
+	private Vector3				backgroundImagePos;
+	private Vector3				panelEdgesPos;
+	private Vector3				textPos;
+	private Vector2				textPivot;
+	private Vector3				originalPos;
 
 	void Awake () {
 		gc = GameController.gameController;

@@ -32,6 +32,10 @@ public partial class PoolsScene : MonoBehaviour
     [HideInInspector]
     public GameObject[] wallPrefabs;
     [HideInInspector]
+    public Vector2[] wallSize;
+    [HideInInspector]
+    public Vector2[] wallOffset;
+    [HideInInspector]
     public List<GameObject>[] wallList;
     [HideInInspector]
     public List<SpriteRenderer>[] wallLightObstacleList;

@@ -65,6 +65,8 @@ public class TileData
     public bool groundFire;
     public int lockdownZone;
     public BoxCollider2D wallCollider;
+    public Vector2 wallSize;
+    public Vector2 wallOffset;
 
     public enum borderType {
         None,
