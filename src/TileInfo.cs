@@ -1089,4 +1089,149 @@ using UnityEngine;
             SetupWindow(getX, getY, destroyed);
             this.SetupWallTile(getX, getY - 1, true);
         }
+            //liquids
+        public bool SpillLiquid(Vector3 pos, string liquidType, bool largeSpill)
+        {
+            TileData tileData = this.GetTileData(pos);
+            if (this.WallExist(tileData) || tileData.hole || tileData.water || tileData.lake)
+            {
+                return false;
+            }
+            Vector2 tilePos = new Vector2(tileData.posX, tileData.posY);
+            if (liquidType == "Oil")
+            {
+                if (tileData.spillOil)
+                {
+                    return false;
+                }
+                if (tileData.spillWater)
+                {
+                    tileData.spillWater = false;
+                    this.waterTiles.Remove(tilePos);
+                }
+                tileData.spillOil = true;
+                this.oilTiles.Add(tilePos);
+                this.tilemapLiquid.SetTile(tileData.posX, tileData.posY, 0, 1);
+            }
+            else
+            {
+                if (tileData.spillWater)
+                {
+                    return false;
+                }
+                if (tileData.spillOil)
+                {
+                    tileData.spillOil = false;
+                    this.oilTiles.Remove(tilePos);
+                }
+                tileData.spillWater = true;
+                this.waterTiles.Add(tilePos);
+                this.tilemapLiquid.SetTile(tileData.posX, tileData.posY, 0, 0);
+            }
+            if (!largeSpill)
+            {
+                this.tilemapLiquid.Build();
+            }
+            return true;
+        }
+
+        public void SpillLiquidLarge(Vector3 pos, string liquidType, bool fromExplosion, int extraRadius, bool buildNow)
+        {
+            int radius = 1 + extraRadius;
+            for (int i = -radius; i <= radius; i++)
+            {
+                for (int j = -radius; j <= radius; j++)
+                {
+                    this.SpillLiquid(new Vector3(pos.x + i * 0.64f, pos.y + j * 0.64f, 0f), liquidType, true);
+                }
+            }
+            if (buildNow)
+            {
+                this.tilemapLiquid.Build();
+            }
+        }
+
+        public void ExpandLiquid(Vector3 pos, string liquidType, int expandAmount)
+        {
+            this.SpillLiquid(pos, liquidType, false);
+            if (expandAmount > 0)
+            {
+                this.SpillLiquidLarge(pos, liquidType, false, expandAmount - 1, true);
+            }
+        }
+
+        public void SpillOoze(Vector2 pos)
+        {
+            TileData tileData = this.GetTileData(pos);
+            if (this.WallExist(tileData) || tileData.hole || tileData.spillOoze)
+            {
+                return;
+            }
+            tileData.spillOoze = true;
+            this.oozeTiles.Add(new Vector2(tileData.posX, tileData.posY));
+            this.tilemapLiquid.SetTile(tileData.posX, tileData.posY, 0, 2);
+        }
+
+        public void ExpandOoze()
+        {
+            List<OozeEdge> newEdges = new List<OozeEdge>();
+            for (int i = this.oozeEdges.Count - 1; i >= 0; i--)
+            {
+                OozeEdge oozeEdge = this.oozeEdges[i];
+                oozeEdge.oozeEdgeTime++;
+                Vector2 edgePos = oozeEdge.oozeEdgePosition;
+                Vector2[] nextPositions = new Vector2[]
+                {
+                    new Vector2(edgePos.x + 0.64f, edgePos.y),
+                    new Vector2(edgePos.x - 0.64f, edgePos.y),
+                    new Vector2(edgePos.x, edgePos.y + 0.64f),
+                    new Vector2(edgePos.x, edgePos.y - 0.64f)
+                };
+                Vector2 nextPos = nextPositions[UnityEngine.Random.Range(0, 4)];
+                TileData nextTile = this.GetTileData(nextPos);
+                if (!nextTile.spillOoze && !this.WallExist(nextTile) && !nextTile.hole)
+                {
+                    this.SpillOoze(nextPos);
+                    OozeEdge newEdge = new OozeEdge();
+                    newEdge.oozeEdgePosition = nextPos;
+                    newEdge.oozeEdgeTime = 0;
+                    newEdge.oozeEdgeTimeLimit = UnityEngine.Random.Range(8, 15);
+                    newEdges.Add(newEdge);
+                }
+                if (oozeEdge.oozeEdgeTime >= oozeEdge.oozeEdgeTimeLimit)
+                {
+                    this.oozeEdges.RemoveAt(i);
+                }
+            }
+            this.oozeEdges.AddRange(newEdges);
+            this.tilemapLiquid.Build();
+        }
+
+        public bool FireSpreadOil(TileData tileData, PlayfieldObject sourceObject)
+        {
+            if (tileData.spillOil && !tileData.groundFire)
+            {
+                tileData.groundFire = true;
+                this.gc.spawnerMain.SpawnFire(sourceObject, new Vector3((float)tileData.posX * 0.64f, (float)tileData.posY * 0.64f, 0f), true);
+                return true;
+            }
+            return false;
+        }
+
+        public void CreateLakeTile(Vector2 pos, string lakeColor)
+        {
+            TileData tileData = this.GetTileData(pos);
+            tileData.lake = true;
+            tileData.organic = true;
+            if (lakeColor == "Ice")
+            {
+                tileData.ice = true;
+            }
+            else
+            {
+                tileData.water = true;
+            }
+            this.lakeTiles.Add(new Vector2(tileData.posX, tileData.posY));
+            this.tilemapLiquid.SetTile(tileData.posX, tileData.posY, 0, 0);
+        }
     }

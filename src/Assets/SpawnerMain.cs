@@ -215,7 +215,7 @@ public partial class SpawnerMain : MonoBehaviour
         return SpawnAgent(agentPos, agentSource, agentType, 0, null, false, string.Empty, null, 0, null, false);
     }
 
-    public Agent SpawnAgent(Vector3 agentPos, PlayfieldObject agentSource, string agentType, string spawnType, Agent cameFromAgent)
+    public Agent SpawnAgent(Vector3 agentPos, PlayfieldObject agentSource, string agentType, string spawnType, Agent cameFromAgent = null)
     {
         return SpawnAgent(agentPos, agentSource, agentType, 0, null, false, spawnType, cameFromAgent, 0, null, false);
     }

@@ -47,6 +47,12 @@ public class Chunk : MonoBehaviour
     public float chunkEdgeN;
     public float chunkEdgeS;
 
+    public Vector3 chunkPos;
+    public Vector3 chunkLeash1Tr;
+    public Vector3 chunkLeash2Tr;
+    public Vector3 chunkLeash3Tr;
+    public Vector3 chunkLeash4Tr;
+
     void Start()
     {
 

@@ -426,11 +426,13 @@ public class LoadLevel : MonoBehaviour
 			chunk.shape = chunkData.shape;
 			chunk.description = chunkData.description;
 			chunk.functionType = chunkData.functionType;
-			chunkObject.transform.position = new Vector3(((float)chunkX + 0.5f) * 10.24f, ((float)chunkY + 0.5f) * 10.24f, 0f);
-			chunk.chunkEdgeW = (float)chunkX * 10.24f;
-			chunk.chunkEdgeE = (float)(chunkX + 1) * 10.24f;
-			chunk.chunkEdgeS = (float)chunkY * 10.24f;
-			chunk.chunkEdgeN = (float)(chunkY + 1) * 10.24f;
+			chunkObject.transform.position = new Vector3(((float)(chunkX * 16) + 7.5f) * 0.64f, ((float)(chunkY * 16) + 7.5f) * 0.64f, 0f);
+			chunk.chunkPos = chunkObject.transform.position;
+			chunk.chunkLeash1Tr = chunk.chunkPos;
+			chunk.chunkEdgeW = (float)chunkX * 10.24f - 0.32f;
+			chunk.chunkEdgeE = (float)(chunkX + 1) * 10.24f - 0.32f;
+			chunk.chunkEdgeS = (float)chunkY * 10.24f - 0.32f;
+			chunk.chunkEdgeN = (float)(chunkY + 1) * 10.24f - 0.32f;
 			MapChunk mapChunk = this.mapChunkArray[chunkX, chunkY];
 			mapChunk.posX = chunkX;
 			mapChunk.posY = chunkY;
@@ -477,10 +479,10 @@ public class LoadLevel : MonoBehaviour
 	public void CreateLevelBorder()
 	{
 		Chunk borderChunk = this.levelChunks[0];
-		float west = (float)this.levelWest * 1024f - 32f;
-		float east = (float)(this.levelWest + this.levelSize) * 1024f + 32f;
-		float south = (float)this.levelSouth * 1024f - 32f;
-		float north = (float)(this.levelSouth + this.levelSize) * 1024f + 32f;
+		float west = (float)(this.levelWest * 16 - 1) * 64f;
+		float east = (float)((this.levelWest + this.levelSize) * 16) * 64f;
+		float south = (float)(this.levelSouth * 16 - 1) * 64f;
+		float north = (float)((this.levelSouth + this.levelSize) * 16) * 64f;
 		int lengthTiles = this.levelSize * 16 + 2;
 		this.AddBorderWall(borderChunk, west, (south + north) / 2f, 1, lengthTiles);
 		this.AddBorderWall(borderChunk, east, (south + north) / 2f, 1, lengthTiles);

@@ -53,10 +53,10 @@ public class SpawnerAgent : Spawner {
         {
             for (int i = 0; i < this.gc.agentList.Count; i++)
             {
-                Agent agt = this.gc.agentList[i];
-                if (agentName == "Gangbanger" && agt.agentName == "GangbangerB" || agentName == "GangbangerB" && agt.agentName == "Gangbanger")
+                Agent agt2 = this.gc.agentList[i];
+                if (agentName == "Gangbanger" && agt2.agentName == "GangbangerB" || agentName == "GangbangerB" && agt2.agentName == "Gangbanger")
                 {
-                    if (agt.startingChunk == this.startingChunk)
+                    if (agt2.startingChunk == this.startingChunk)
                     {
                         if (this.gc.percentChance(66))
                         {

@@ -44,9 +44,40 @@ public partial class TileInfo : MonoBehaviour
     [HideInInspector]
     public List<TileData> conveyorBeltList = new List<TileData>();
     [HideInInspector]
-    public List<string> doorLightObstacles;
+    public List<string> doorLightObstacles = new List<string>();
     [HideInInspector]
     public List<OozeEdge> oozeEdges = new List<OozeEdge>();
+    [HideInInspector]
+    public List<Vector2> changedLakeColorTiles = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> simpleObjectPositions = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> bushShakingPositions = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> lakeLightLocations = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> destroyedWalls = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> lakeTiles = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> waterTiles = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> oilTiles = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> oozeTiles = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> doorPositions = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> windowPositionsNS = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> windowPositionsEW = new List<Vector2>();
+    [HideInInspector]
+    public List<Vector2> minimapUpdates = new List<Vector2>();
+
+    public static class wallMaterials
+    {
+        public const wallMaterialType None = wallMaterialType.None;
+    }
     [HideInInspector]
     public int conveyorBeltPosition;
     [HideInInspector]
@@ -74,7 +105,7 @@ public partial class TileInfo : MonoBehaviour
     [HideInInspector]
     public bool cantRegen;
 	[HideInInspector]
-    public List<int> lightsOffList;
+    public List<int> lightsOffList = new List<int>();
     [HideInInspector]
     public float lakeN;
     [HideInInspector]

@@ -89,7 +89,7 @@ public partial class SpawnerMain : MonoBehaviour
 		}
 	}
 
-	public Item SpawnWreckage(Vector3 itemPos, InvItem item, PlayfieldObject sourceObject, PlayfieldObject spillAwayObject, bool burntWall)
+	public Item SpawnWreckage(Vector3 itemPos, InvItem item, PlayfieldObject sourceObject, PlayfieldObject spillAwayObject, bool burntWall = false)
 	{
 		Vector3 position = new Vector3(itemPos.x, itemPos.y, UnityEngine.Random.Range(-0.78f, -1.82f));
 		Item item2 = this.wreckagePrefab.Spawn(position);

@@ -67,6 +67,15 @@ public class TileData
     public BoxCollider2D wallCollider;
     public Vector2 wallSize;
     public Vector2 wallOffset;
+    public int height;
+
+    public static class WallMaterial {
+        public const wallMaterialType None = wallMaterialType.None;
+    }
+
+    public static class FloorMaterial {
+        public const floorMaterialType None = floorMaterialType.None;
+    }
 
     public enum borderType {
         None,

@@ -344,7 +344,7 @@ public partial class TileInfo : MonoBehaviour {
         }
         return null;
     }
-    public GameObject IsOverlappingObject(Vector2 pos, string myTag, string objectName) {
+    public GameObject IsOverlappingObject(Vector2 pos, string myTag, string objectName = "Any") {
         int count = Physics2D.OverlapPointNonAlloc(pos, hitsAlloc);
 
         for (int i = 0; i < count; i++) {
