@@ -593,7 +593,7 @@ public class LoadLevel : MonoBehaviour
 
 	public void SetupMore5()
 	{
-		this.gc.mainGUI.proTip.ClearProTip();
+		this.gc.proTip.ClearProTip();
 		this.gc.mainGUI.fader.GetComponent<Fader>().FadeIn();
 		this.switchingLevel = false;
 		this.restartingGame = false;
@@ -664,7 +664,7 @@ public class LoadLevel : MonoBehaviour
 		this.gc.sessionDataBig.curLevel++;
 		this.gc.sessionDataBig.curLevelEndless++;
 		this.gc.sessionDataBig.curLevelActual++;
-		this.gc.StartCoroutine(this.gc.mainGUI.proTip.SetProTipLevelEnd());
+		this.gc.StartCoroutine(this.gc.proTip.SetProTipLevelEnd());
 	}
 
 	public void NextLevel()
@@ -688,7 +688,7 @@ public class LoadLevel : MonoBehaviour
 			this.gc.sessionDataBig.nextLevelType = "HomeBase";
 			this.gc.sessionData.ClearData();
 			this.gc.sessionData.gotData = false;
-			this.gc.StartCoroutine(this.gc.mainGUI.proTip.SetProTipLevelEnd());
+			this.gc.StartCoroutine(this.gc.proTip.SetProTipLevelEnd());
 			return;
 		}
 		this.gc.sessionDataBig.nextLevelType = "Normal";
@@ -737,7 +737,7 @@ public class LoadLevel : MonoBehaviour
 		this.continueGame = true;
 		this.mustDepleteContinue = true;
 		this.gc.sessionDataBig.nextLevelType = this.gc.levelType;
-		this.gc.StartCoroutine(this.gc.mainGUI.proTip.SetProTipLevelEnd());
+		this.gc.StartCoroutine(this.gc.proTip.SetProTipLevelEnd());
 	}
 
 	public void RestartGame(int restartLevel)
@@ -775,7 +775,7 @@ public class LoadLevel : MonoBehaviour
 		{
 			this.gc.sessionDataBig.startedGame = false;
 		}
-		this.gc.StartCoroutine(this.gc.mainGUI.proTip.SetProTipLevelEnd());
+		this.gc.StartCoroutine(this.gc.proTip.SetProTipLevelEnd());
 	}
 
 	public void QuitToMainMenu(string quitReason = "")
@@ -791,7 +791,7 @@ public class LoadLevel : MonoBehaviour
 		{
 			this.gc.networkManagerExtra.StopHost();
 		}
-		this.gc.StartCoroutine(this.gc.mainGUI.proTip.SetProTipLevelEnd());
+		this.gc.StartCoroutine(this.gc.proTip.SetProTipLevelEnd());
 	}
 
 	public void QuitToMainMenuClearStuff()

@@ -309,7 +309,7 @@ public class ReadChunks : MonoBehaviour
         FileInfo[] info = dir.GetFiles();
         foreach (FileInfo f in info) {
             Debug.Log(f.Name);
-            LoadChunk(false, f.Name);
+            LoadChunk(false, Path.GetFileNameWithoutExtension(f.Name));
         }
     }
 

@@ -68,7 +68,6 @@ public class TileData
     public BoxCollider2D wallCollider;
     public Vector2 wallSize;
     public Vector2 wallOffset;
-    public int height;
 
     public static class WallMaterial {
         public const wallMaterialType None = wallMaterialType.None;

@@ -1,0 +1,133 @@
+// Chunk layouts that the Player puts in ChunkLoadBasic.chunkListBasic, the list of ChunkData that the editor kept in the scene: home base, tutorial, level start and end, ordinary chunks.
+using System.Collections.Generic;
+
+public static class ChunkLayouts
+{
+	public static void Fill(ChunkLoadBasic chunkLoadBasic)
+	{
+		chunkLoadBasic.chunkListBasic.Add(HomeBase());
+		chunkLoadBasic.chunkListBasic.Add(Tutorial());
+		chunkLoadBasic.chunkListBasic.Add(LevelStart());
+		chunkLoadBasic.chunkListBasic.Add(LevelEnd());
+		chunkLoadBasic.chunkListBasic.Add(House());
+		chunkLoadBasic.chunkListBasic.Add(Street());
+	}
+
+	private static ChunkData HomeBase()
+	{
+		ChunkData chunkData = NewChunk("HomeBase", 0, "HomeBase", "HomeBase");
+		Room(chunkData, "Wood", 0, 0, 15, 15);
+		Add(chunkData, Spawner("Object", "StartingPoint", 7, 3));
+		Add(chunkData, Spawner("Object", "Elevator", 7, 13), 0, "S");
+		Add(chunkData, Spawner("Object", "Elevator", 11, 13), 1, "S");
+		Add(chunkData, Spawner("Object", "ChestBasic", 3, 11), 0, "S");
+		return chunkData;
+	}
+
+	private static ChunkData Tutorial()
+	{
+		ChunkData chunkData = NewChunk("Tutorial", 0, "Tutorial", "Tutorial");
+		Room(chunkData, "Normal", 0, 0, 15, 15);
+		Add(chunkData, Spawner("Object", "StartingPoint", 7, 3));
+		Add(chunkData, Spawner("Object", "Elevator", 7, 13), 1, "S");
+		Add(chunkData, Spawner("Object", "ExitPoint", 9, 12));
+		Add(chunkData, Spawner("Item", "Banana", 4, 8));
+		return chunkData;
+	}
+
+	private static ChunkData LevelStart()
+	{
+		ChunkData chunkData = NewChunk("LevelStart", 10, "Normal", "Street");
+		Add(chunkData, Spawner("Object", "Elevator", 7, 2), 0, "N");
+		Add(chunkData, Spawner("Object", "StartingPoint", 7, 4));
+		return chunkData;
+	}
+
+	private static ChunkData LevelEnd()
+	{
+		ChunkData chunkData = NewChunk("LevelEnd", 11, "Normal", "Street");
+		Add(chunkData, Spawner("Object", "Elevator", 7, 13), 0, "S");
+		Add(chunkData, Spawner("Object", "ExitPoint", 7, 12));
+		return chunkData;
+	}
+
+	private static ChunkData House()
+	{
+		ChunkData chunkData = NewChunk("House", 0, "Normal", "House");
+		chunkData.spawnerList.Add(Block("Floor", "Normal", 5, 5, 10, 10));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 11, 11, 11));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 5, 4, 10));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 11, 5, 11, 10));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 4, 6, 4));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 9, 4, 11, 4));
+		Add(chunkData, Spawner("Object", "ChestBasic", 6, 9), 0, "S");
+		Add(chunkData, Spawner("Item", "ItemTier1", 9, 9));
+		SpawnerBasic owner = Spawner("Agent", "SlumsAgent", 8, 7);
+		owner.ownerID = 1;
+		owner.defaultGoal = "Wander";
+		Add(chunkData, owner);
+		SpawnerBasic passerby = Spawner("Agent", "SlumsAgent", 2, 2);
+		passerby.defaultGoal = "WanderFar";
+		Add(chunkData, passerby);
+		return chunkData;
+	}
+
+	private static ChunkData Street()
+	{
+		ChunkData chunkData = NewChunk("Street", 0, "Normal", "Street");
+		SpawnerBasic agent1 = Spawner("Agent", "SlumsAgent", 4, 10);
+		agent1.defaultGoal = "WanderFar";
+		Add(chunkData, agent1);
+		SpawnerBasic agent2 = Spawner("Agent", "Hobo", 11, 5);
+		agent2.defaultGoal = "WanderFar";
+		Add(chunkData, agent2);
+		Add(chunkData, Spawner("Item", "Food", 8, 8));
+		return chunkData;
+	}
+
+	private static ChunkData NewChunk(string chunkName, int shape, string functionType, string description)
+	{
+		ChunkData chunkData = new ChunkData();
+		chunkData.chunkName = chunkName;
+		chunkData.shape = shape;
+		chunkData.functionType = functionType;
+		chunkData.description = description;
+		return chunkData;
+	}
+
+	private static void Room(ChunkData chunkData, string wallName, int x0, int y0, int x1, int y1)
+	{
+		chunkData.spawnerList.Add(Block("Floor", "Normal", x0 + 1, y0 + 1, x1 - 1, y1 - 1));
+		chunkData.spawnerList.Add(Block("Wall", wallName, x0, y1, x1, y1));
+		chunkData.spawnerList.Add(Block("Wall", wallName, x0, y0, x1, y0));
+		chunkData.spawnerList.Add(Block("Wall", wallName, x0, y0 + 1, x0, y1 - 1));
+		chunkData.spawnerList.Add(Block("Wall", wallName, x1, y0 + 1, x1, y1 - 1));
+	}
+
+	private static void Add(ChunkData chunkData, SpawnerBasic spawnerBasic, int extraVar = 0, string direction = "")
+	{
+		spawnerBasic.extraVar = extraVar;
+		spawnerBasic.direction = direction;
+		chunkData.spawnerList.Add(spawnerBasic);
+	}
+
+	// A spawner on one tile; tiles are numbered 0-15 from the chunk's south-west corner, 64 units a tile from its centre.
+	private static SpawnerBasic Spawner(string spawnerType, string spawnerName, int tileX, int tileY)
+	{
+		return Block(spawnerType, spawnerName, tileX, tileY, tileX, tileY);
+	}
+
+	private static SpawnerBasic Block(string spawnerType, string spawnerName, int x0, int y0, int x1, int y1)
+	{
+		SpawnerBasic spawnerBasic = new SpawnerBasic();
+		spawnerBasic.spawnerType = spawnerType;
+		spawnerBasic.spawnerName = spawnerName;
+		spawnerBasic.myPosX = ((x0 + x1) / 2f - 7.5f) * 64f;
+		spawnerBasic.myPosY = ((y0 + y1) / 2f - 7.5f) * 64f;
+		spawnerBasic.myScaleX = x1 - x0 + 1;
+		spawnerBasic.myScaleY = y1 - y0 + 1;
+		spawnerBasic.direction = string.Empty;
+		spawnerBasic.defaultGoal = string.Empty;
+		return spawnerBasic;
+	}
+}
