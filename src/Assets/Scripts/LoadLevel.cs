@@ -582,6 +582,7 @@ public class LoadLevel : MonoBehaviour
 		{
 			yield return null;
 		}
+		this.AIOffsetGroupsCoroutine = base.StartCoroutine(this.AIOffsetGroupsUpdate());
 		if (!this.gc.mainGUI.doingInitialCharacterSelect)
 		{
 			this.SetupMore5();
@@ -589,6 +590,24 @@ public class LoadLevel : MonoBehaviour
 		yield return new WaitForSeconds(2f);
 		this.recentlyStartedLevel = false;
 		yield break;
+	}
+
+	private IEnumerator AIOffsetGroupsUpdate()
+	{
+		int group = 0;
+		while (true)
+		{
+			List<Agent> groupAgents = new List<Agent>(this.AIOffsetGroups[group]);
+			for (int i = 0; i < groupAgents.Count; i++)
+			{
+				if (groupAgents[i] != null)
+				{
+					groupAgents[i].brainUpdate.MyUpdate();
+				}
+			}
+			group = (group + 1) % this.AIOffsetGroups.Length;
+			yield return null;
+		}
 	}
 
 	public void SetupMore5()
