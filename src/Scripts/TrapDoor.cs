@@ -63,10 +63,6 @@ public class TrapDoor : ObjectReal
 	public override void Trap(Agent myAgent)
 	{
 		base.Trap(myAgent);
-		if (myAgent != null && myAgent.objectMult != null)
-		{
-			myAgent.objectMult.ObjectAction(objectNetID, "OpenTrapDoor");
-		}
 		OpenTrapDoor(false, true, false);
 	}
 
