@@ -255,13 +255,13 @@ public class CloneMachine : ObjectReal
 		TileData curTileDataR = gc.tileInfo.GetTileData (rightPos);
 		TileData curTileDataL = gc.tileInfo.GetTileData (leftPos);
 		
-		if (curTileDataD.wallMaterial == WallMaterial.NoWall) {
+		if (curTileDataD.wallMaterial == wallMaterialType.None) {
 			spawnPos = downPos;
-		} else if (curTileDataU.wallMaterial == WallMaterial.NoWall) {
+		} else if (curTileDataU.wallMaterial == wallMaterialType.None) {
 			spawnPos = upPos;
-		} else if (curTileDataR.wallMaterial == WallMaterial.NoWall) {
+		} else if (curTileDataR.wallMaterial == wallMaterialType.None) {
 			spawnPos = rightPos;
-		} else if (curTileDataL.wallMaterial == WallMaterial.NoWall) {
+		} else if (curTileDataL.wallMaterial == wallMaterialType.None) {
 			spawnPos = leftPos;
 		}
 		

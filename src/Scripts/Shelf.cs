@@ -169,7 +169,7 @@ public class Shelf : ObjectReal
         int curY;
         gc.tileInfo.tilemapWalls.GetTileAtPosition(new Vector2(transform.position.x, transform.position.y), out curX, out curY);
 
-        if (gc.tileInfo.tileArray[curX, curY].wallMaterial != TileInfo.wallMaterialType.blank)
+        if (gc.tileInfo.tileArray[curX, curY].wallMaterial != TileData.wallMaterialType.blank)
         {
             //Wall at this tile, turn the shelf to the other side
             objectSprite.tr.localScale = new Vector3(-1, 1, 1);

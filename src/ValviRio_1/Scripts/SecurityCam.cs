@@ -206,12 +206,12 @@ public class SecurityCam : ObjectReal {
             {
                 case "N":
                     tr.rotation = Quaternion.Euler(0, 0, 90);
-                    if (gc.tileInfo.tileArray[curX - 1, curY].wallMaterial != TileData.WallMaterial.None)
+                    if (gc.tileInfo.tileArray[curX - 1, curY].wallMaterial != TileData.wallMaterialType.None)
                     {
                         tr.rotation = Quaternion.Euler(0, 0, 45);
                         tr.position = new Vector3(tr.position.x - 0.16f, tr.position.y - 0.16f, tr.position.z);
                     }
-                    else if (gc.tileInfo.tileArray[curX + 1, curY].wallMaterial != TileData.WallMaterial.None)
+                    else if (gc.tileInfo.tileArray[curX + 1, curY].wallMaterial != TileData.wallMaterialType.None)
                     {
                         tr.rotation = Quaternion.Euler(0, 0, 135);
                         tr.position = new Vector3(tr.position.x + 0.16f, tr.position.y - 0.16f, tr.position.z);
@@ -223,12 +223,12 @@ public class SecurityCam : ObjectReal {
                     break;
                 case "S":
                     tr.rotation = Quaternion.Euler(0, 0, 270);
-                    if (gc.tileInfo.tileArray[curX - 1, curY].wallMaterial != TileData.WallMaterial.None)
+                    if (gc.tileInfo.tileArray[curX - 1, curY].wallMaterial != TileData.wallMaterialType.None)
                     {
                         tr.rotation = Quaternion.Euler(0, 0, 315);
                         tr.position = new Vector3(tr.position.x - 0.16f, tr.position.y + 0.14f, tr.position.z);
                     }
-                    else if (gc.tileInfo.tileArray[curX + 1, curY].wallMaterial != TileData.WallMaterial.None)
+                    else if (gc.tileInfo.tileArray[curX + 1, curY].wallMaterial != TileData.wallMaterialType.None)
                     {
                         tr.rotation = Quaternion.Euler(0, 0, 225);
                         tr.position = new Vector3(tr.position.x + 0.16f, tr.position.y + 0.14f, tr.position.z);

@@ -152,12 +152,12 @@ public class Turret : ObjectReal
 					else
 					{
 						this.tr.rotation = Quaternion.Euler(0f, 0f, 270f);
-						if (this.gc.tileInfo.tileArray[num - 1, num2].wallMaterial != Tile.wallMaterialType.None)
+						if (this.gc.tileInfo.tileArray[num - 1, num2].wallMaterial != TileData.wallMaterialType.None)
 						{
 							this.tr.rotation = Quaternion.Euler(0f, 0f, 315f);
 							this.tr.position = new Vector3(this.tr.position.x - 0.16f, this.tr.position.y + 0.14f, this.tr.position.z);
 						}
-						else if (this.gc.tileInfo.tileArray[num + 1, num2].wallMaterial != Tile.wallMaterialType.None)
+						else if (this.gc.tileInfo.tileArray[num + 1, num2].wallMaterial != TileData.wallMaterialType.None)
 						{
 							this.tr.rotation = Quaternion.Euler(0f, 0f, 225f);
 							this.tr.position = new Vector3(this.tr.position.x + 0.16f, this.tr.position.y + 0.14f, this.tr.position.z);
@@ -171,12 +171,12 @@ public class Turret : ObjectReal
 				else
 				{
 					this.tr.rotation = Quaternion.Euler(0f, 0f, 90f);
-					if (this.gc.tileInfo.tileArray[num - 1, num2].wallMaterial != Tile.wallMaterialType.None)
+					if (this.gc.tileInfo.tileArray[num - 1, num2].wallMaterial != TileData.wallMaterialType.None)
 					{
 						this.tr.rotation = Quaternion.Euler(0f, 0f, 45f);
 						this.tr.position = new Vector3(this.tr.position.x - 0.16f, this.tr.position.y - 0.16f, this.tr.position.z);
 					}
-					else if (this.gc.tileInfo.tileArray[num + 1, num2].wallMaterial != Tile.wallMaterialType.None)
+					else if (this.gc.tileInfo.tileArray[num + 1, num2].wallMaterial != TileData.wallMaterialType.None)
 					{
 						this.tr.rotation = Quaternion.Euler(0f, 0f, 135f);
 						this.tr.position = new Vector3(this.tr.position.x + 0.16f, this.tr.position.y - 0.16f, this.tr.position.z);
@@ -512,7 +512,7 @@ public class Turret : ObjectReal
 			{
 				Agent agent = this.gc.activeBrainAgentList[i];
 				bool flag = this.isOpponent(agent, true);
-				if (flag && agent.curTileData.floorMaterial != Tile.floorMaterialType.None)
+				if (flag && agent.curTileData.floorMaterial != TileData.floorMaterialType.None)
 				{
 					float num = Vector2.Distance(agent.curPosition, this.curPosition);
 					if (num < 9f && this.HasLOSObject360(agent, num))
