@@ -6,6 +6,9 @@ public class FireSpewer : ObjectReal
 {
     //Variables you can set
     public float timeToNextstate;
+    public Vector3 originalPosition;
+    public Vector3 movingDangerPos;
+    public Vector2 myBlockerPos;
     public float timeSinceLastBullet;
     public float timeSinceLastFlamethrowerFire;
     public float timeSinceLastPathChange;

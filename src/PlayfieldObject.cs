@@ -89,6 +89,11 @@ public partial class PlayfieldObject : MonoBehaviour
     public PlayfieldObject knockedByObject;
     public Agent commander;
     public string description;
+    public Vector2 curPosition;
+    public Vector3 originalLocation;
+    public Vector3 observeLocation;
+    public Quaternion tickEndRotation;
+    public Color defaultColor;
     public string playfieldObjectType;
     public Agent interactingAgent;
     public TalkText talkText;

@@ -17,6 +17,7 @@ public class Water : PlayfieldObject
 
     public List<string> effectContents;
     public List<string> syringeContents;
+    public List<Vector2> waterTiles;
 
     public Agent causerAgent;
     public WaterPump waterPump;

@@ -10,6 +10,7 @@ public partial class InteractionHelper : MonoBehaviour
 
     public Transform tr;
     public GameObject go;
+    public Vector2 previousAgentPos;
 
     public List<GameObject> TriggerList = new List<GameObject>();
     public List<GameObject> UpdatedTriggerList = new List<GameObject>();

@@ -11,6 +11,10 @@ public class ObjectReal : PlayfieldObject
 	public	int chestID;
 	public bool originalBoxColliderActive;
 	public bool originalSpriteBoxColliderActive;
+	public Vector2 originalBoxColliderSize;
+	public Vector2 originalBoxColliderOffset;
+	public Vector2 originalSpriteBoxColliderSize;
+	public Vector2 originalSpriteBoxColliderOffset;
 	public int originalLayer;
 	public string originalTag;
 	public int originalSpriteLayer;
@@ -28,6 +32,7 @@ public class ObjectReal : PlayfieldObject
 	public bool hasLateUpdate;
 	public bool beingAttacked;
 	public bool needsParticleStoppingPoint;
+	public Vector3 particleStoppingPoint;
 	public bool destroyedSimpleObject;
 	public bool objectWall;
 	public bool noDestroyEffects;
@@ -1223,7 +1228,7 @@ public class ObjectReal : PlayfieldObject
 		}
 	}
 
-	public void DestroyMeGeneric(PlayfieldObject damagerObject, Agent causerAgent)
+	public void DestroyMeGeneric(PlayfieldObject damagerObject, Agent causerAgent = null)
 	{
 		Damage(damagerObject);
 		if(gc.serverPlayer)
@@ -1979,28 +1984,28 @@ public class ObjectReal : PlayfieldObject
 		int outY;
 		gc.tileInfo.tilemapWalls.GetTileAtPosition(new Vector2(transform.position.x, transform.position.y), out outX, out outY);
 
-		if(gc.tileInfo.tileArray[outX, outY + 1].wallMaterial != TileInfo.wallMaterials.None)
+		if(gc.tileInfo.tileArray[outX, outY + 1].wallMaterial != TileData.wallMaterialType.None)
 		{
 			if(myDir == string.Empty || myDir == "S")
 			{
 				transform.position = new Vector3(transform.position.x, transform.position.y + shiftAmountN, transform.position.z);
 			}
 		}
-		if(gc.tileInfo.tileArray[outX, outY - 1].wallMaterial != TileInfo.wallMaterials.None)
+		if(gc.tileInfo.tileArray[outX, outY - 1].wallMaterial != TileData.wallMaterialType.None)
 		{
 			if(myDir == string.Empty || myDir == "N")
 			{
 				transform.position = new Vector3(transform.position.x, transform.position.y - shiftAmountS, transform.position.z);
 			}
 		}
-		if(gc.tileInfo.tileArray[outX - 1, outY].wallMaterial != TileInfo.wallMaterials.None)
+		if(gc.tileInfo.tileArray[outX - 1, outY].wallMaterial != TileData.wallMaterialType.None)
 		{
 			if(myDir == string.Empty || myDir == "E")
 			{
 				transform.position = new Vector3(transform.position.x - shiftAmountEW, transform.position.y, transform.position.z);
 			}
 		}
-		if(gc.tileInfo.tileArray[outX + 1, outY].wallMaterial != TileInfo.wallMaterials.None)
+		if(gc.tileInfo.tileArray[outX + 1, outY].wallMaterial != TileData.wallMaterialType.None)
 		{
 			if(myDir == string.Empty || myDir == "W")
 			{
@@ -2027,19 +2032,19 @@ public class ObjectReal : PlayfieldObject
 		int outX;
 		int outY;
 		gc.tileInfo.tilemapWalls.GetTileAtPosition(new Vector2(transform.position.x, transform.position.y), out outX, out outY);
-		if(gc.tileInfo.tileArray[outX, outY + 1].wallMaterial != TileInfo.wallMaterials.None && (tempDir == "N" || tempDir == "S"))
+		if(gc.tileInfo.tileArray[outX, outY + 1].wallMaterial != TileData.wallMaterialType.None && (tempDir == "N" || tempDir == "S"))
 		{
 			transform.position = new Vector3(transform.position.x, transform.position.y + shiftAmountN, transform.position.z);
 		}
-		else if(gc.tileInfo.tileArray[outX, outY - 1].wallMaterial != TileInfo.wallMaterials.None && (tempDir == "N" || tempDir == "S"))
+		else if(gc.tileInfo.tileArray[outX, outY - 1].wallMaterial != TileData.wallMaterialType.None && (tempDir == "N" || tempDir == "S"))
 		{
 			transform.position = new Vector3(transform.position.x, transform.position.y - shiftAmountS, transform.position.z);
 		}
-		else if(gc.tileInfo.tileArray[outX - 1, outY].wallMaterial != TileInfo.wallMaterials.None && (tempDir == "E" || tempDir == "W"))
+		else if(gc.tileInfo.tileArray[outX - 1, outY].wallMaterial != TileData.wallMaterialType.None && (tempDir == "E" || tempDir == "W"))
 		{
 			transform.position = new Vector3(transform.position.x - shiftAmountEW, transform.position.y, transform.position.z);
 		}
-		else if(gc.tileInfo.tileArray[outX + 1, outY].wallMaterial != TileInfo.wallMaterials.None && (tempDir == "E" || tempDir == "W"))
+		else if(gc.tileInfo.tileArray[outX + 1, outY].wallMaterial != TileData.wallMaterialType.None && (tempDir == "E" || tempDir == "W"))
 		{
 			transform.position = new Vector3(transform.position.x + shiftAmountEW, transform.position.y, transform.position.z);
 		}

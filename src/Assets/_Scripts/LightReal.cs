@@ -15,6 +15,7 @@ public partial class LightReal : MonoBehaviour
 {
 	public GameController gc;
 	public Transform tr;
+	public Color lightReal2Color;
 	public GameObject go;
 	public Agent playerAgent;
 	public Agent playerAgent2;

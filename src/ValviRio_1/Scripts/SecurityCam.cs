@@ -1083,7 +1083,7 @@ public class SecurityCam : ObjectReal {
                             }
                         }
                     }
-                    if (viewingMe && curAgent.curTileData.chunkID == startingChunk && curAgent.curTileData.floorMaterial != TileData.FloorMaterial.None)
+                    if (viewingMe && curAgent.curTileData.chunkID == startingChunk && curAgent.curTileData.floorMaterial != TileData.floorMaterialType.None)
                     {
                         float curDist = Vector2.Distance(curAgent.tr.position, tr.position);
                         if (curDist > blindSpotDistance && curDist < 9f)

@@ -1686,6 +1686,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcObjectActionExtraObjectIDAndFloat(objectID, myAction, extraObjectID, extraFloat);
     }
 
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, string extraString, float extraFloat, NetworkInstanceId extraObjectID = default(NetworkInstanceId))
+    {
+        ObjectAction(objectID, myAction, extraFloat);
+    }
+
     private void DoObjectAction(PlayfieldObject myObject, string myAction, string extraString, float extraFloat, PlayfieldObject extraObject)
     {
         if (myObject != null)

@@ -35,7 +35,7 @@ public class Turntables : ObjectReal
 		interactable = true;
 		hackable = true;
 		pickUppable = true;
-		damageThreshold = 15f;
+		damageThreshold = 15;
 		customShadow = true;
 		fourDirection = true;
 		electronic = true;

@@ -245,7 +245,7 @@ public partial class SpawnerMain : MonoBehaviour
 		}
 	}
 
-	public Noise SpawnNoise(Vector3 noisePos, float noiseVolume, PlayfieldObject sourceObject, string noiseType)
+	public Noise SpawnNoise(Vector3 noisePos, float noiseVolume, PlayfieldObject sourceObject, string noiseType = null)
 	{
 		return this.SpawnNoise(noisePos, noiseVolume, sourceObject, noiseType, null, false, null);
 	}

@@ -10,6 +10,8 @@ using Random = UnityEngine.Random;
 public class LaserEmitter : ObjectReal
 {
     public Laser laser;
+    public Vector3 laserPosition;
+    public Vector3 laserScale;
     public LaserEmitter otherLaserEmitter;
     public LaserEmitter originalLaserEmitter;
 
