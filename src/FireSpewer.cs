@@ -6,7 +6,6 @@ public class FireSpewer : ObjectReal
 {
     //Variables you can set
     public float timeToNextstate;
-    public Vector3 originalPosition;
     public Vector3 movingDangerPos;
     public Vector2 myBlockerPos;
     public float timeSinceLastBullet;

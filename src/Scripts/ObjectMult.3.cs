@@ -1143,7 +1143,7 @@ public partial class ObjectMult : ObjectMultPlayfield
 		RpcScreenEffect(effectNameByte);
 	}
 
-	public void ChangeLakeColor(Water myLake, string lakeColor)
+	public void ChangeLakeColor(Water myLake, string lakeColor, int lakeNum = 0)
 	{
 		if (this.gc.multiplayerMode)
 		{

@@ -5,7 +5,6 @@ using UnityEngine;
 public class Tube : ObjectReal
 {
     public int state { get { return ora.objectInt1; } set { ora.objectInt1 = value; } }
-    public Vector3 originalPosition;
     public Vector3 movingDangerPos;
 
     public float timeToNextstate;

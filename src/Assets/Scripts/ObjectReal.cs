@@ -33,6 +33,7 @@ public class ObjectReal : PlayfieldObject
 	public bool beingAttacked;
 	public bool needsParticleStoppingPoint;
 	public Vector3 particleStoppingPoint;
+	public Vector3 originalPosition;
 	public bool destroyedSimpleObject;
 	public bool objectWall;
 	public bool noDestroyEffects;

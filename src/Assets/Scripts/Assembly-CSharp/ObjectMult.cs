@@ -1258,6 +1258,18 @@ public partial class ObjectMult : ObjectMultPlayfield
         RpcDestroyObjectSimple(objectPos);
     }
 
+    public void DestroyObjectSimple(ObjectReal myObjectReal)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcDestroyObjectSimple(myObjectReal.tr.position);
+        }
+        else
+        {
+            CmdDestroyObjectSimple(myObjectReal.tr.position);
+        }
+    }
+
     [Command]
     public void CmdDestroyHoistingObject(NetworkInstanceId objectID)
     {

@@ -273,6 +273,44 @@ public class ObjectMultPlayfield : NetworkBehaviour
 		RpcStateIndicatorOff();
 	}
 
+	public void DestroyKeyItem(PlayfieldObject myPlayfieldObject, string myItemType)
+	{
+		CallRpcDestroyKeyItem(myPlayfieldObject.objectNetID, myItemType);
+	}
+
+	[ClientRpc]
+	public void RpcDestroyKeyItem(NetworkInstanceId objectID, string myItemType)
+	{
+		if (!gc.serverPlayer)
+		{
+			ClientScene.FindLocalObject(objectID).GetComponent<PlayfieldObject>().DestroyKeyItem(myItemType, false);
+		}
+	}
+
+	public void CallRpcDestroyKeyItem(NetworkInstanceId objectID, string myItemType)
+	{
+		RpcDestroyKeyItem(objectID, myItemType);
+	}
+
+	public void DestroySlaveHelmetRemote(PlayfieldObject myPlayfieldObject, int helmetItemCode)
+	{
+		CallRpcDestroySlaveHelmetRemote(myPlayfieldObject.objectNetID, helmetItemCode);
+	}
+
+	[ClientRpc]
+	public void RpcDestroySlaveHelmetRemote(NetworkInstanceId objectID, int helmetItemCode)
+	{
+		if (!gc.serverPlayer)
+		{
+			ClientScene.FindLocalObject(objectID).GetComponent<PlayfieldObject>().DestroySlaveHelmetRemote(helmetItemCode, false);
+		}
+	}
+
+	public void CallRpcDestroySlaveHelmetRemote(NetworkInstanceId objectID, int helmetItemCode)
+	{
+		RpcDestroySlaveHelmetRemote(objectID, helmetItemCode);
+	}
+
 	[ClientRpc]
 	public void RpcDestroy()
 	{
