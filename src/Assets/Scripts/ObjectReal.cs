@@ -25,6 +25,8 @@ public class ObjectReal : PlayfieldObject
 	public bool dontDestroyImmediateOnClient;
 	public bool damageImmediateOnClient;
 	public bool canStartFireInObject;
+
+	public Vector3 particleStoppingPoint;
 	public bool hasHitbox;
 	public bool setInitialActiveness;
 	public bool needsObjectCollideStay;
@@ -32,7 +34,6 @@ public class ObjectReal : PlayfieldObject
 	public bool hasLateUpdate;
 	public bool beingAttacked;
 	public bool needsParticleStoppingPoint;
-	public Vector3 particleStoppingPoint;
 	public Vector3 originalPosition;
 	public bool destroyedSimpleObject;
 	public bool objectWall;
