@@ -1258,6 +1258,18 @@ public partial class ObjectMult : ObjectMultPlayfield
         RpcDestroyObjectSimple(objectPos);
     }
 
+    public void DestroyObjectSimple(ObjectReal myObjectReal)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcDestroyObjectSimple(myObjectReal.tr.position);
+        }
+        else
+        {
+            CmdDestroyObjectSimple(myObjectReal.tr.position);
+        }
+    }
+
     [Command]
     public void CmdDestroyHoistingObject(NetworkInstanceId objectID)
     {
@@ -1684,6 +1696,11 @@ public partial class ObjectMult : ObjectMultPlayfield
     public void ObjectAction(NetworkInstanceId objectID, string myAction, float extraFloat, NetworkInstanceId extraObjectID)
     {
         CallRpcObjectActionExtraObjectIDAndFloat(objectID, myAction, extraObjectID, extraFloat);
+    }
+
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, string extraString, float extraFloat, NetworkInstanceId extraObjectID = default(NetworkInstanceId))
+    {
+        ObjectAction(objectID, myAction, extraFloat);
     }
 
     private void DoObjectAction(PlayfieldObject myObject, string myAction, string extraString, float extraFloat, PlayfieldObject extraObject)
