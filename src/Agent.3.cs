@@ -7,8 +7,6 @@ using System.Linq;
 using Pathfinding;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using UnityEngine.Video;
-using XInputDotNetPure;
 using Object = System.Object;
 
 public partial class Agent : PlayfieldObject {

@@ -2,13 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using AmplifyOcclusion;
 using Pathfinding;
 using Rewired;
-using TwitchChatter;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.PostProcessing;
 
 public partial class StatusEffects : MonoBehaviour {
 	public GameController gc;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 
 public partial class TileInfo : MonoBehaviour
@@ -261,6 +260,11 @@ public partial class TileInfo : MonoBehaviour
             }
         }
         return searcher.tr.position;
+    }
+
+    public Vector2 FindWanderLocation(Agent searcher)
+    {
+        return this.FindWanderLocation(searcher, false);
     }
 
     public Vector2 FindWanderLocation(Agent searcher, bool wanderInOwnedProperty)

@@ -2,10 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using UnityEngine.Rendering;
 using UnityEngine.Networking;
 using Rewired;
-using TwitchChatter;
 using Pathfinding;
 
 public partial class Agent : PlayfieldObject
@@ -134,6 +132,8 @@ public partial class Agent : PlayfieldObject
     public bool shrunk;
     public bool underBox;
     public bool wantsToExit;
+    public bool angryEnough;
+    public DoorHelper frontDoorHelper;
     public bool reachedExit;
     public bool slaveWantsToExit;
     public bool wasInteractingFar;
