@@ -80,7 +80,7 @@ public partial class Agent : PlayfieldObject
 
 	}
 
-	public void SetOpponent(Agent myOpponent)
+	public void SetOpponent(Agent myOpponent = null)
 	{
 		if (myOpponent == null)
 		{
@@ -318,14 +318,14 @@ public partial class Agent : PlayfieldObject
 		following = myFollowing;
 	}
 
-	public void SetTempRun(bool isOn, float runTime)
+	public void SetTempRun(bool tempRun, float runTime)
 	{
-		if (runTime != 0 && tempRun == false && isOn == true)
+		if (runTime != 0 && this.tempRun == false && tempRun == true)
 		{
 			StartCoroutine(SetTempRun2(runTime));
 		}
 
-		tempRun = isOn;
+		this.tempRun = tempRun;
 	}
 
 	IEnumerator SetTempRun2(float runTime)

@@ -473,7 +473,7 @@ public partial class Agent : PlayfieldObject
 		}
 	}
 
-	public void SetFinalDestObject(PlayfieldObject myObject)
+	public void SetFinalDestObject(PlayfieldObject myObject = null)
 	{
 		this.finalDestObject = myObject;
 		if (myObject == null)

@@ -1250,7 +1250,7 @@ public partial class Gun : MonoBehaviour
 		yield break;
 	}
 
-	public void CheckAttack(bool specialAbility)
+	public void CheckAttack(bool specialAbility = false)
 	{
 		bool canAttack = true;
 		InvItem invItem = null;
@@ -1670,4 +1670,6 @@ public partial class Gun : MonoBehaviour
 	public bool shootAnimPlaying;
 
 	public List<int> bulletNetIDList = new List<int>();
+
+	public Vector3 holdAttackAimPoint;
 }

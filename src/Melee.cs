@@ -139,6 +139,16 @@ public class Melee : PlayfieldObject
 
 	public bool refreshWeapon;
 
+	public Vector3 attackPosition;
+
+	public List<Vector2> attackPositionList = new List<Vector2>();
+
+	public Vector3 heldItemScale;
+
+	public Vector3 diminutiveScale;
+
+	public Vector3 meleeScale;
+
 	public Melee()
 	{
 		this.defaultDamage = 10;

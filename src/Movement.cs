@@ -1124,10 +1124,10 @@ public partial class Movement : MonoBehaviour
     }
   }
 
-  public void KnockBackBullet(GameObject otherObject, float strength, bool offset, PlayfieldObject knockerObject)
+  public void KnockBackBullet(GameObject otherObject, float strength, bool impactPush, PlayfieldObject knockerObject)
   {
     Quaternion curEnemyRot = otherObject.transform.rotation;
-    KnockBackBullet(curEnemyRot, strength, offset, knockerObject);
+    KnockBackBullet(curEnemyRot, strength, impactPush, knockerObject);
   }
 
   public void KnockBackBullet(Quaternion rot, float strength, bool offset, PlayfieldObject knockerObject)

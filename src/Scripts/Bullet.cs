@@ -115,6 +115,8 @@ public class Bullet : PlayfieldObject
 
 	public bool bulletFireStopped;
 
+	public Vector3 particleStoppingPoint;
+
 	protected override void Awake()
 	{
 		if (!awoken)

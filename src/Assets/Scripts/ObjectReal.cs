@@ -21,6 +21,8 @@ public class ObjectReal : PlayfieldObject
 	public bool dontDestroyImmediateOnClient;
 	public bool damageImmediateOnClient;
 	public bool canStartFireInObject;
+
+	public Vector3 particleStoppingPoint;
 	public bool hasHitbox;
 	public bool setInitialActiveness;
 	public bool needsObjectCollideStay;
@@ -1203,7 +1205,7 @@ public class ObjectReal : PlayfieldObject
 		justDamaged = false;
 	}
 
-	public virtual void DamagedObject(PlayfieldObject damagerObject, float damageAmount)
+	public virtual void DamagedObject(PlayfieldObject damagerObject, float damageAmount = 0f)
 	{
 	}
 

@@ -61,8 +61,8 @@ public partial class SpawnerMain : MonoBehaviour {
         return SpawnFire(sourceObject, null, firePos, true, false, -1, oilFire, neverGoOut);
     }
     
-    public Fire SpawnFire(PlayfieldObject sourceObject, GameObject burningObject, Vector3 firePos, bool noObject) {
-        return SpawnFire(sourceObject, burningObject, firePos, noObject, false, -1, false, false);
+    public Fire SpawnFire(PlayfieldObject sourceObject, GameObject burningObject, Vector3 firePos, bool firstCollideNoPos) {
+        return SpawnFire(sourceObject, burningObject, firePos, firstCollideNoPos, false, -1, false, false);
     }
 
     public Fire SpawnFire(PlayfieldObject sourceObject, GameObject burningObject, Vector3 firePos, bool noObject, bool spawnOnClients) {

@@ -50,7 +50,7 @@ public class Relationship { //When Used, also need to update Relationships.cs an
     public float lastHomeCheckDistance;
     public Vector3 lastSawPosition;
 
-    public bool HasLOS(string LOStype) { //Call when Checking LOS - Outdated LOS is Not Used If Already Cached
+    public bool HasLOS(string LOStype = "") { //Call when Checking LOS - Outdated LOS is Not Used If Already Cached
         if (LOStype == "360") {
             if (checkedLOS360)
                 return hasLOS360;

@@ -482,7 +482,7 @@ public partial class Agent : PlayfieldObject {
         return false;
     }
 
-    public void Say (string myMessage) {
+    public void Say (string myMessage = "") {
         Say (myMessage, false);
     }
 

@@ -1904,10 +1904,30 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void SpawnExplosion(Explosion explosion)
+    {
+        if (gc.multiplayerMode)
+        {
+            if (gc.serverPlayer)
+            {
+                CallRpcSpawnExplosion(explosion.tr.position, explosion.explosionType);
+            }
+            else
+            {
+                CallCmdSpawnExplosion(explosion.tr.position, explosion.explosionType);
+            }
+        }
+    }
+
     [Command]
     public void CmdSpawnExplosion(Vector3 explosionPos, string explosionType)
     {
         gc.spawnerMain.SpawnExplosion(agent, explosionPos, explosionType);
+    }
+
+    public void CallCmdSpawnExplosion(Vector3 explosionPos, string explosionType)
+    {
+        CmdSpawnExplosion(explosionPos, explosionType);
     }
 
     [ClientRpc]
@@ -1917,6 +1937,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             gc.spawnerMain.SpawnExplosion(agent, explosionPos, explosionType);
         }
+    }
+
+    public void CallRpcSpawnExplosion(Vector3 explosionPos, string explosionType)
+    {
+        RpcSpawnExplosion(explosionPos, explosionType);
     }
 
     [ClientRpc]

@@ -69,6 +69,7 @@ public partial class Combat : MonoBehaviour
     public bool canTakeDrugs;
     public bool usingSpecialAbilityWeapon;
     public bool wasUsingSpecialAbilityWeapon;
+    public Vector3 clientLastSawPosition;
     /*! \endcond */
 
     public void RevertAllVars()
@@ -349,7 +350,7 @@ public partial class Combat : MonoBehaviour
                 bool doTransformSync = true;
                 if (!agent.dead && !agent.localPlayer)
                 {
-                    if (data.wallMaterial == tileMaterialType.None || data.destroyedWall)
+                    if (data.wallMaterial == wallMaterialType.None || data.destroyedWall)
                     {
                         agent.networkTransform.enabled = false;
                     }

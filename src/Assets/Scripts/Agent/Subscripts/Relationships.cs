@@ -3291,7 +3291,7 @@ public class Relationships : MonoBehaviour
 		}
 	}
 
-	public bool HurtFriendCheck(Agent hurtAgent, bool moreSpecific)
+	public bool HurtFriendCheck(Agent hurtAgent, bool aggregate = false)
 	{
 		bool flag = false;
 		if (!this.agent.ghost && !this.agent.invisible && (this.agent.challengedToFightAgentID != hurtAgent.UID || this.agent.challengedToFight != 2) && (hurtAgent.challengedToFightAgentID != this.agent.UID || hurtAgent.challengedToFight != 2))
@@ -3303,7 +3303,7 @@ public class Relationships : MonoBehaviour
 				if (agent != this.agent && agent != hurtAgent && agent.relationships.GetRelCode(hurtAgent) == relStatus.Aligned)
 				{
 					Relationship relationship = agent.relationships.GetRelationship(this.agent);
-					if (moreSpecific)
+					if (aggregate)
 					{
 						if (relationship.relTypeCode != relStatus.Aligned && ((agent.movement.HasLOSAgent360(hurtAgent) && Vector2.Distance(agent.curPosition, hurtAgent.curPosition) <= agent.LOSRange / hurtAgent.hardToSeeFromDistance) || (agent.movement.HasLOSAgent360(this.agent) && Vector2.Distance(agent.curPosition, this.agent.curPosition) <= agent.LOSRange / this.agent.hardToSeeFromDistance)))
 						{
