@@ -659,7 +659,10 @@ public class GameController : MonoBehaviour
 			}
 			nonClickableGUIs[i].GetComponentInChildren<HealthBar>(true).RealStart();
 			nonClickableGUIs[i].GetComponentInChildren<SkillBar>(true).RealStart();
-			nonClickableGUIs[i].GetComponentInChildren<StatusEffectDisplay>(true).RealStart();
+			foreach (StatusEffectDisplay statusEffectDisplay in nonClickableGUIs[i].GetComponentsInChildren<StatusEffectDisplay>(true))
+			{
+				statusEffectDisplay.RealStart();
+			}
 			nonClickableGUIs[i].GetComponentInChildren<BuffDisplay>(true).RealStart();
 		}
 		foreach (NuggetSlot nuggetSlot in FindObjectsOfType<NuggetSlot>())

@@ -1060,7 +1060,7 @@ public partial class StatusEffects : MonoBehaviour {
 		{
 			agent.FindSpeed();
 		}
-		if (agent.isPlayer > 0 && agent.localPlayer && myTraitDisplay != null)
+		if (agent.isPlayer > 0 && agent.localPlayer && gc.loadComplete && myTraitDisplay != null)
 		{
 			myTraitDisplay.RemoveDisplayPiece(null, trait);
 			myTraitDisplay.RefreshStatusEffectText();
@@ -1357,7 +1357,7 @@ public partial class StatusEffects : MonoBehaviour {
 			}
 			SetStatusEffectOn(statusEffectName, causingAgent, true);
 			StartCoroutine(UpdateStatusEffect(statusEffect, false));
-			if (agent.isPlayer > 0 && agent.localPlayer && myStatusEffectDisplay != null && statusEffectName != "Ghost")
+			if (agent.isPlayer > 0 && agent.localPlayer && gc.loadComplete && myStatusEffectDisplay != null && statusEffectName != "Ghost")
 			{
 				myStatusEffectDisplay.AddDisplayPiece(statusEffect, null);
 			}
@@ -1382,7 +1382,7 @@ public partial class StatusEffects : MonoBehaviour {
 			agent.SetJustHitByAgent(causingAgent);
 			agent.lastHitByAgent = causingAgent;
 		}
-		if (agent.isPlayer > 0 && agent.localPlayer && myStatusEffectDisplay != null)
+		if (agent.isPlayer > 0 && agent.localPlayer && gc.loadComplete && myStatusEffectDisplay != null)
 		{
 			myStatusEffectDisplay.RefreshStatusEffectText();
 		}
@@ -1468,7 +1468,7 @@ public partial class StatusEffects : MonoBehaviour {
 			}
 		}
 		SetStatusEffectOn(statusEffectName, statusEffect.causingAgent, false);
-		if (agent.isPlayer > 0 && agent.localPlayer && myStatusEffectDisplay != null)
+		if (agent.isPlayer > 0 && agent.localPlayer && gc.loadComplete && myStatusEffectDisplay != null)
 		{
 			myStatusEffectDisplay.RemoveDisplayPiece(statusEffect, null);
 			myStatusEffectDisplay.RefreshStatusEffectText();
