@@ -2173,6 +2173,8 @@ public partial class Combat : MonoBehaviour
                 specialAttackTime = 0;
             }
         }
+
+        CombatCheck();
     }
     /*! \endcond */
 
