@@ -1210,7 +1210,7 @@ public class ObjectReal : PlayfieldObject
 		justDamaged = false;
 	}
 
-	public virtual void DamagedObject(PlayfieldObject damagerObject, float damageAmount)
+	public virtual void DamagedObject(PlayfieldObject damagerObject, float damageAmount = 0f)
 	{
 	}
 
