@@ -13,6 +13,7 @@ public class GameResources : MonoBehaviour
 	public Dictionary<string, Sprite> headDic = new Dictionary<string, Sprite>();
 	public Dictionary<string, Sprite> eyesDic = new Dictionary<string, Sprite>();
 	public Dictionary<string, Sprite> bodyDic = new Dictionary<string, Sprite>();
+	public Dictionary<string, Sprite> bodyGDic = new Dictionary<string, Sprite>();
 	public Dictionary<string, Sprite> facialHairDic = new Dictionary<string, Sprite>();
 	public Dictionary<string, Sprite> headPiecesDic = new Dictionary<string, Sprite>();
 	public Dictionary<string, Sprite> itemDic = new Dictionary<string, Sprite>();

@@ -1309,6 +1309,13 @@ public class NetworkManagerExtra : NATTraversal.NetworkManager
 	public void SetupNewNatHelper() {
 	}
 
+	public void CreateMatch(string matchName, int matchSize, string matchPassword) {
+		savedMatchName = matchName;
+		savedMatchPassword = matchPassword;
+		savedMatchSize = matchSize;
+		StartHostAll(matchName, (uint) matchSize, true, matchPassword, 0, 0, 0);
+	}
+
     public void CreateMatchSteam(string matchName, string hostPlayerName, int matchSize, string matchPassword) {
 		savedMatchName = matchName;
 		savedHostPlayerName = hostPlayerName;

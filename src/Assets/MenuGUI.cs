@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public partial class MenuGUI : MonoBehaviour
 {
-    private IEnumerator StartOfflineGame( int numPlayers )
+    private IEnumerator PressedStartOfflineButton( int numPlayers )
     {
         if ( !firstStartup && gc.sessionDataBig.finishedTutorial )
         {

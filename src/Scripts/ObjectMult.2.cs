@@ -102,7 +102,7 @@ public partial class ObjectMult : ObjectMultPlayfield
         CmdSayDialogue(type, importantText, agentNetID);
     }
 
-    public void SendChatAnnouncement(string myMessage, string myMessage2, string myMessage3)
+    public void SendChatAnnouncement(string myMessage, string myMessage2 = "", string myMessage3 = "")
     {
         SendChatAnnouncement(myMessage, myMessage2, myMessage3, 0);
     }

@@ -44,6 +44,8 @@ public partial class ScrollingMenu : MonoBehaviour
 	public Text instructionText4;
 	public Image instructionTextImage1;
 	public Image instructionTextImage2;
+	public Vector3 instructionText2OriginalPosition;
+	public Vector3 instructionTextImage2OriginalPosition;
 	public Image instructionTextImage3;
 	public Image instructionTextImage4;
 	public Image instructionTextImage5;

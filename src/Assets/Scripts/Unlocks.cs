@@ -368,6 +368,11 @@ public class Unlocks : MonoBehaviour
 		SaveUnlockData(false);
 	}
 
+	public void SaveUnlockData(bool consoleCheck, bool saveNow)
+	{
+		SaveUnlockData(consoleCheck);
+	}
+
 	public void SaveUnlockData(bool consoleCheck)
 	{
 		if (consoleCheck && gc.consoleVersion)

@@ -18,11 +18,22 @@ public class MenuButtonHelper : MonoBehaviour, IComparable<MenuButtonHelper>
 
 	public string myMatchPort;
 
+	public Image image;
+
+	public Text myText;
+
+	public bool isRed;
+
 	private GameController gc;
 
 	private void Awake()
 	{
 		gc = GameController.gameController;
+		image = GetComponent<Image>();
+		if (transform.Find("Text") != null)
+		{
+			myText = transform.Find("Text").GetComponent<Text>();
+		}
 	}
 
 	public void SetupText()

@@ -41,6 +41,7 @@ public partial class MenuGUI : MonoBehaviour {
 
     public GameObject creditsMenu;
     public GameObject creditsMenuContent;
+    public GameObject titleScreenPanel;
 
     public GameObject multiplayerMenu;
     public GameObject multiplayerMenuContent;

@@ -26,7 +26,7 @@ public class ScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
         characterCreation = transform.parent.transform.parent.GetComponent<CharacterCreation>();
     }
 	
-	public void RefreshMenuData(bool justLoadedMenu)
+	public void RefreshMenuData(bool justLoadedMenu = false)
 	{
         myScroller.Delegate = this;
 		if (justLoadedMenu)
