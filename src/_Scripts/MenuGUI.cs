@@ -112,6 +112,11 @@ public partial class MenuGUI : MonoBehaviour
 		SetupMenuText2();
 	}
 
+	private void Awake()
+	{
+		gc = GameController.gameController;
+	}
+
 	private void Start()
 	{
 		if (!gc.demoMode && gc.freeVersion && gc.sessionDataBig.checkedNewBuildBeta == string.Empty && !gc.consoleVersion)

@@ -183,20 +183,24 @@ public class CharacterSelect : MonoBehaviour
 			hitbox.hairType = data.hairType;
 			hitbox.facialHairType = data.facialHair;
 		}
-		if (slotNum < 50)
-		{
-			gc.sessionDataBig.CShairType[playerIndex, slotNum] = hitbox.hairType;
-			gc.sessionDataBig.CShairColor[playerIndex, slotNum] = hitbox.hairColorName;
-			gc.sessionDataBig.CShairColor32[playerIndex, slotNum] = hitbox.hairColor;
-			gc.sessionDataBig.CSfacialHairType[playerIndex, slotNum] = hitbox.facialHairType;
-			gc.sessionDataBig.CSfacialHairColor[playerIndex, slotNum] = hitbox.facialHairColorName;
-			gc.sessionDataBig.CSfacialHairColor32[playerIndex, slotNum] = hitbox.facialHairColor;
-			gc.sessionDataBig.CSskinColor[playerIndex, slotNum] = hitbox.skinColorName;
-			gc.sessionDataBig.CSskinColor32[playerIndex, slotNum] = hitbox.skinColor;
-			gc.sessionDataBig.CScantShowHair[slotNum] = hitbox.cantShowHairUnderHeadPiece;
-		}
+		gc.sessionDataBig.CShairType[playerIndex, slotNum] = hitbox.hairType;
+		gc.sessionDataBig.CShairColor[playerIndex, slotNum] = hitbox.hairColorName;
+		gc.sessionDataBig.CShairColor32[playerIndex, slotNum] = hitbox.hairColor;
+		gc.sessionDataBig.CSfacialHairType[playerIndex, slotNum] = hitbox.facialHairType;
+		gc.sessionDataBig.CSfacialHairColor[playerIndex, slotNum] = hitbox.facialHairColorName;
+		gc.sessionDataBig.CSfacialHairColor32[playerIndex, slotNum] = hitbox.facialHairColor;
+		gc.sessionDataBig.CSskinColor[playerIndex, slotNum] = hitbox.skinColorName;
+		gc.sessionDataBig.CSskinColor32[playerIndex, slotNum] = hitbox.skinColor;
+		gc.sessionDataBig.CScantShowHair[slotNum] = hitbox.cantShowHairUnderHeadPiece;
 		Transform tr = mySlotAgent.transform;
-		tr.Find("Body").GetComponent<Image>().sprite = gr.bodyDic[hitbox.bodyType + "S"];
+		if (hitbox.bodyType.Contains("G_"))
+		{
+			tr.Find("Body").GetComponent<Image>().sprite = gr.bodyGDic[hitbox.bodyType + "S"];
+		}
+		else
+		{
+			tr.Find("Body").GetComponent<Image>().sprite = gr.bodyDic[hitbox.bodyType + "S"];
+		}
 		tr.Find("Body").GetComponent<Image>().color = hitbox.bodyColor;
 		tr.Find("Head").Find("Head").GetComponent<Image>().color = hitbox.skinColor;
 		tr.Find("Head").Find("Eyes").GetComponent<Image>().color = hitbox.eyesColor;
