@@ -1258,6 +1258,18 @@ public partial class ObjectMult : ObjectMultPlayfield
         RpcDestroyObjectSimple(objectPos);
     }
 
+    public void DestroyObjectSimple(ObjectReal myObjectReal)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcDestroyObjectSimple(myObjectReal.tr.position);
+        }
+        else
+        {
+            CmdDestroyObjectSimple(myObjectReal.tr.position);
+        }
+    }
+
     [Command]
     public void CmdDestroyHoistingObject(NetworkInstanceId objectID)
     {
@@ -1686,6 +1698,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcObjectActionExtraObjectIDAndFloat(objectID, myAction, extraObjectID, extraFloat);
     }
 
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, string extraString, float extraFloat, NetworkInstanceId extraObjectID = default(NetworkInstanceId))
+    {
+        ObjectAction(objectID, myAction, extraFloat);
+    }
+
     private void DoObjectAction(PlayfieldObject myObject, string myAction, string extraString, float extraFloat, PlayfieldObject extraObject)
     {
         if (myObject != null)
@@ -1872,6 +1889,14 @@ public partial class ObjectMult : ObjectMultPlayfield
             {
                 ((Agent)playfieldObject).slaveOwners.Add((Agent)playfieldObject2);
             }
+        }
+    }
+
+    public void ChangeSlaveOwners(Agent slaveAgent)
+    {
+        for (int i = 0; i < slaveAgent.slaveOwners.Count; i++)
+        {
+            RpcChangeSlaveOwners(slaveAgent.objectNetID, slaveAgent.slaveOwners[i].objectNetID);
         }
     }
 

@@ -6,6 +6,7 @@ public class TileData
 {
     public string direction = string.Empty;
     public int chunkID;
+    public int height;
     public int privateProperty;
     public int privateProperty2;
     public List<string> poisonWaterType = new List<string>();
@@ -65,6 +66,16 @@ public class TileData
     public bool groundFire;
     public int lockdownZone;
     public BoxCollider2D wallCollider;
+    public Vector2 wallSize;
+    public Vector2 wallOffset;
+
+    public static class WallMaterial {
+        public const wallMaterialType None = wallMaterialType.None;
+    }
+
+    public static class FloorMaterial {
+        public const floorMaterialType None = floorMaterialType.None;
+    }
 
     public enum borderType {
         None,
