@@ -4605,7 +4605,7 @@ public partial class PlayfieldObject : MonoBehaviour
         return moneyAmt;
     }
 
-    public int DetermineLuck(int originalLuck, string luckType, bool cancelStatusEffects)
+    public int DetermineLuck(int originalLuck, string luckType, bool cancelStatusEffects = true)
     {
         float originalLuckMod = originalLuck;
         if (playfieldObjectAgent != null)

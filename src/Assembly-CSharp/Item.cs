@@ -125,6 +125,8 @@ public class Item : PlayfieldObject
 
 	public TileData curTileDataLower;
 
+	public Vector2 previousPosTileDataCheck;
+
 	public bool hasLightTemp;
 
 	public ItemHitboxStay itemHitboxStay;

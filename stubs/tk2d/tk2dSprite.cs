@@ -39,6 +39,12 @@ public class tk2dBaseSprite : MonoBehaviour
 		SetSprite(spriteName);
 	}
 
+	public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)
+	{
+		Collection = newCollection;
+		SetSprite(newSpriteId);
+	}
+
 	public Bounds GetBounds()
 	{
 		Bounds bounds = CurrentSprite != null ? CurrentSprite.bounds : new Bounds(Vector3.zero, Vector3.zero);

@@ -1688,7 +1688,7 @@ public class ObjectReal : PlayfieldObject
 	}
 
 	// virtual override
-	public virtual void MakeNonFunctional(PlayfieldObject damagerObject)
+	public virtual void MakeNonFunctional(PlayfieldObject damagerObject = null)
 	{
 		if(!gc.serverPlayer)
 		{

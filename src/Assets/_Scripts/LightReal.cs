@@ -32,6 +32,7 @@ public partial class LightReal : MonoBehaviour
 	public int lightSize;
 	public int lightSizeMedX;
 	public int lightSizeMedY;
+	public Vector2 curPosition;
 	public float curPosX;
 	public float curPosY;
 	public bool agentLight;

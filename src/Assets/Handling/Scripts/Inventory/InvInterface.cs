@@ -75,6 +75,7 @@ public partial class InvInterface : MonoBehaviour
     public Text cursorTextString4;
     public Text cursorTextString5;
     public bool cursorTextActivatedOnce;
+    public Vector3 mousePosition;
     public Canvas cursorTextCanvas;
     public Canvas cursorTextCanvas2;
     public Canvas cursorTextCanvas3;

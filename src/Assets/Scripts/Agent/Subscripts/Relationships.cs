@@ -3363,6 +3363,30 @@ public class Relationships : MonoBehaviour
 		}
 	}
 
+	public void AggroCheck(bool cameFromServer, string aggroType, string aggroItemName)
+	{
+		if (!this.agent.ghost && !this.agent.invisible)
+		{
+			List<Agent> list = this.gc.activeBrainAgentList;
+			for (int i = 0; i < list.Count; i++)
+			{
+				Agent agent = list[i];
+				if (agent != this.agent)
+				{
+					Relationship relationship = agent.relationships.GetRelationship(this.agent);
+					if (relationship != null && relationship.hasLOS && relationship.relTypeCode == relStatus.Neutral)
+					{
+						if (this.agent.isPlayer != 0)
+						{
+							Debug.Log("AggroCheck: " + agent + " - " + this.agent + " - " + aggroType + " - " + aggroItemName);
+						}
+						agent.relationships.SetRel(this.agent, "Annoyed", cameFromServer);
+					}
+				}
+			}
+		}
+	}
+
 	public float AssessBattle(Agent otherAgent, int teamSize, int otherTeamSize, float dist, float relHate, Relationship rel)
 	{
 		float num = (float)this.agent.health * 2f;
