@@ -24,6 +24,7 @@ public class SaveLoad : MonoBehaviour
 	private void Awake()
 	{
 		this.gc = GameController.gameController;
+		this.SetBuildsToBeCleared();
 	}
 	public void SetBuildsToBeCleared()
 	{
@@ -186,6 +187,7 @@ public class SaveLoad : MonoBehaviour
 			{
 				System.IO.DirectoryInfo directoryInfo = System.IO.Directory.CreateDirectory(myDataPath + "/CloudData/");
 			}
+			System.IO.Directory.CreateDirectory(myDataPath + "/BackupData/");
 			if (!System.IO.Directory.Exists(myDataPath + "/CloudData/"))
 			{
 				Debug.LogError("Could not create directory");
@@ -342,6 +344,7 @@ public class SaveLoad : MonoBehaviour
 				{
 					myDataPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "/" + this.gc.dataFolder;
 				}
+				System.IO.Directory.CreateDirectory(myDataPath + "/BackupData/");
 				BinaryFormatter binaryFormatter = new BinaryFormatter();
 				FileStream fileStream = File.Create(myDataPath + "/Temp.dat");
 				if (!File.Exists(myDataPath + "/TechSettings.dat"))

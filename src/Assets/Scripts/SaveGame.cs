@@ -904,6 +904,7 @@ public class SaveGame : MonoBehaviour
                             {
                                 DirectoryInfo info = Directory.CreateDirectory(appPath + "/CloudData/");
                             }
+                            Directory.CreateDirectory(appPath + "/BackupData/");
 
                             if (!Directory.Exists(appPath + "/CloudData/"))
                             {

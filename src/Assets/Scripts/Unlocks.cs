@@ -27,6 +27,7 @@ public class Unlocks : MonoBehaviour
 		bartenderUnlockAmount = 10;
 		slavemasterUnlockAmount = 4;
 		werewolfUnlockAmount = 10;
+		SetBuildsToBeCleared();
 	}
 
 	public void ResetStaticVars()
@@ -404,6 +405,7 @@ public class Unlocks : MonoBehaviour
                 {
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(myDataPath + "/CloudData/");
                 }
+                System.IO.Directory.CreateDirectory(myDataPath + "/BackupData/");
                 if (!System.IO.Directory.Exists(myDataPath + "/CloudData/"))
                 {
                     Debug.LogError("Could not create directory");
