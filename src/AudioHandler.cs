@@ -31,6 +31,13 @@ public class AudioHandler : MonoBehaviour
 	public AudioMixerGroup explosions;
 	public float fadeOutMusic;
 	public float fadeInMusic;
+	public float musicLevel
+	{
+		get
+		{
+			return gc.musicVolume / 100f;
+		}
+	}
 	public bool readInFiles;
 	public bool newTelvetro;
 	public bool newCraig;
@@ -1498,6 +1505,11 @@ public class AudioHandler : MonoBehaviour
 	public void Play(PlayfieldObject playfieldObject, string clipName, UnityEngine.Networking.NetworkInstanceId cameFromClient)
 	{
 		Play(playfieldObject, clipName, cameFromClient, false);
+	}
+
+	public void Play(PlayfieldObject playfieldObject, string clipName, float vol)
+	{
+		Play(playfieldObject, clipName);
 	}
 	
 	public void PlayMust(PlayfieldObject playfieldObject, string clipName)

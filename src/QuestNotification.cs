@@ -150,6 +150,15 @@ public partial class QuestNotification : MonoBehaviour
 		base.gameObject.SetActive(false);
 	}
 
+	public void AddQuestNotification(string notificationText, int playerNum, int displayTime)
+	{
+		base.gameObject.SetActive(true);
+		this.canvasGroup.alpha = 1f;
+		this.myText.gameObject.SetActive(true);
+		this.myText.text = notificationText;
+		this.textTimer = (float)displayTime;
+	}
+
 	public bool CanDisplayNotification()
 	{
 		if (this.gameIsOver || !this.gc.loadComplete || this.gc.levelTransitioning)

@@ -795,7 +795,7 @@ public partial class SpawnerMain : MonoBehaviour
     IEnumerator SetLightingLater(ObjectReal objectReal)
     {
         yield return null;
-        if (!objectReal.dead)
+        if (!objectReal.destroyed)
         {
             objectReal.defaultShader = gc.litShader;
         }

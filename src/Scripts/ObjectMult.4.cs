@@ -743,6 +743,21 @@ public partial class ObjectMult : ObjectMultPlayfield {
         CmdAddBigQuestPoints(pointsType);
     }
 
+    public void AcceptQuest(int questNum)
+    {
+        if (gc.multiplayerMode)
+        {
+            if (gc.serverPlayer)
+            {
+                CallRpcAcceptQuest(questNum);
+            }
+            else
+            {
+                CallCmdAcceptQuest(questNum);
+            }
+        }
+    }
+
     [Command]
     public void CmdAcceptQuest(int questNum)
     {
@@ -758,15 +773,30 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void CallCmdAcceptQuest(int questNum)
+    {
+        CmdAcceptQuest(questNum);
+    }
+
     public void CallRpcAcceptQuest(int questNum)
     {
         RpcAcceptQuest(questNum);
+    }
+
+    public void CompleteQuest(int questNum)
+    {
+        CallCmdCompleteQuest(questNum);
     }
 
     [Command]
     public void CmdCompleteQuest(int questNum)
     {
         CallRpcUpdateQuest(questNum, "Done");
+    }
+
+    public void CallCmdCompleteQuest(int questNum)
+    {
+        CmdCompleteQuest(questNum);
     }
 
     [ClientRpc]
@@ -784,6 +814,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         RpcUpdateQuest(questNum, questStatus);
     }
 
+    public void PlayQuestNotification(string notificationType, Quest myQuest, Agent completedAgent, string failureReason)
+    {
+        CallRpcPlayQuestNotification(notificationType);
+    }
+
     [ClientRpc]
     public void RpcPlayQuestNotification(string notificationType)
     {
@@ -791,6 +826,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.questNotification.StartCoroutine(gc.questNotification.FloorComplete());
         }
+    }
+
+    public void CallRpcPlayQuestNotification(string notificationType)
+    {
+        RpcPlayQuestNotification(notificationType);
     }
 
     [ClientRpc]
@@ -1004,6 +1044,35 @@ public partial class ObjectMult : ObjectMultPlayfield {
         }
     }
 
+    public void LevelFeelingEvent(int feelingEventNum)
+    {
+        if (gc.multiplayerMode && gc.serverPlayer)
+        {
+            CallRpcLevelFeelingEffect(feelingEventNum);
+        }
+    }
+
+    [ClientRpc]
+    public void RpcLevelFeelingEffect(int feelingEventNum)
+    {
+        if (!gc.serverPlayer)
+        {
+            if (feelingEventNum == 0)
+            {
+                gc.levelFeelingsScript.StartCoroutine(gc.levelFeelingsScript.HarmAtIntervalEffect());
+            }
+            else if (feelingEventNum == 1)
+            {
+                gc.levelFeelingsScript.StartCoroutine(gc.levelFeelingsScript.StatusEffectChangeEffect());
+            }
+        }
+    }
+
+    public void CallRpcLevelFeelingEffect(int feelingEventNum)
+    {
+        RpcLevelFeelingEffect(feelingEventNum);
+    }
+
     [ClientRpc]
     public void RpcLevelFeelingEvent(string feelingEvent)
     {
@@ -1042,6 +1111,14 @@ public partial class ObjectMult : ObjectMultPlayfield {
         RpcSpawnBombFalling(bombPos);
     }
 
+    public void StopClock()
+    {
+        if (gc.multiplayerMode && gc.serverPlayer)
+        {
+            CallRpcStopClock();
+        }
+    }
+
     [ClientRpc]
     public void RpcStopClock()
     {
@@ -1049,6 +1126,11 @@ public partial class ObjectMult : ObjectMultPlayfield {
         {
             gc.clock.StopClock();
         }
+    }
+
+    public void CallRpcStopClock()
+    {
+        RpcStopClock();
     }
 
     [ClientRpc]

@@ -27,6 +27,7 @@ public class ObjectReal : PlayfieldObject
 	public bool canStartFireInObject;
 
 	public Vector3 particleStoppingPoint;
+	public Shader deadShader;
 	public bool hasHitbox;
 	public bool setInitialActiveness;
 	public bool needsObjectCollideStay;

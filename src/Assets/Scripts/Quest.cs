@@ -10,6 +10,7 @@ public class Quest
     public string questStatus = "NotAccepted";
     public string questFlavor;
     public string questText;
+    public string questDescription2 = string.Empty;
     public Agent questGiver;
     public bool hasQuestGiver;
     public Agent questEnder;

@@ -1020,7 +1020,7 @@ public class QuestSlot : MonoBehaviour
     {
       case "NotAccepted":
         this.quests.AddQuest(this.questSheet.lastOpenedByPlayer, this.quest);
-        this.questSheet.lastOpenedByPlayer.objectMult.AcceptQuest();
+        this.questSheet.lastOpenedByPlayer.objectMult.AcceptQuest(this.quests.unchangingQuestList.IndexOf(this.quest));
         if ((Object) this.questSheet.lastOpenedByPlayer != (Object) null)
         {
           this.questSheet.lastOpenedByPlayer.mainGUI.HideQuestSheet();
@@ -1030,7 +1030,7 @@ public class QuestSlot : MonoBehaviour
       case "Completed":
         if (!this.gc.serverPlayer)
         {
-          this.questSheet.lastOpenedByPlayer.objectMult.CompleteQuest();
+          this.questSheet.lastOpenedByPlayer.objectMult.CompleteQuest(this.quests.unchangingQuestList.IndexOf(this.quest));
           this.questSheet.lastOpenedByPlayer.mainGUI.HideQuestSheet();
         }
         else

@@ -1980,6 +1980,18 @@ public partial class ObjectMult : ObjectMultPlayfield
         RpcSpawnParticleEffect(effectType, particlePosition, myAngle, doParent, objectID);
     }
 
+    public void SpawnFire(Fire fire, Agent sourceAgent, Vector3 firePos, GameObject burningObject, bool noObject, bool oilFire, bool neverGoOut)
+    {
+        if (burningObject != null && !noObject)
+        {
+            CallCmdSpawnFire(firePos, burningObject.GetComponent<PlayfieldObject>().objectNetID);
+        }
+        else
+        {
+            CallCmdSpawnFireSimple(firePos);
+        }
+    }
+
     [Command]
     public void CmdSpawnFire(Vector3 firePos, NetworkInstanceId objectID)
     {
@@ -1994,10 +2006,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallCmdSpawnFire(Vector3 firePos, NetworkInstanceId objectID)
+    {
+        CmdSpawnFire(firePos, objectID);
+    }
+
     [Command]
     public void CmdSpawnFireSimple(Vector3 firePos)
     {
         gc.spawnerMain.SpawnFire(agent, firePos);
+    }
+
+    public void CallCmdSpawnFireSimple(Vector3 firePos)
+    {
+        CmdSpawnFireSimple(firePos);
     }
 
     [Command]
@@ -2020,10 +2042,20 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void SpawnGas(Gas gas, PlayfieldObject sourceObject, Vector3 gasPos, List<string> contents, Agent myAgent)
+    {
+        CallCmdSpawnGas(gasPos, contents.ToArray());
+    }
+
     [Command]
     public void CmdSpawnGas(Vector3 gasPos, string[] contents)
     {
         gc.spawnerMain.SpawnGas(agent, gasPos, new List<string>(contents), agent);
+    }
+
+    public void CallCmdSpawnGas(Vector3 gasPos, string[] contents)
+    {
+        CmdSpawnGas(gasPos, contents);
     }
 
     [ClientRpc]

@@ -63,6 +63,7 @@ public partial class Agent : PlayfieldObject
     public bool agentActive; // In case agent not yet active using new spawning system
     public int isPlayer; // 0 == no, 1 == basic, 2 == backup. Generally regards agent in control
     public bool localPlayer; // We're the local player - added for 4-player
+    public bool runningLocal;
     public int npcFromPreviousLevel;
     public string controllerType;
     public string controllerTypeSpecific;

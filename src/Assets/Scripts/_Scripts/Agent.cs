@@ -935,6 +935,15 @@ public partial class Agent : PlayfieldObject
         }
         return num;
     }
+    public void CheckFollowers(int numFollowers)
+    {
+        for (int i = FindNumFollowing(this); i < numFollowers; i++)
+        {
+            Agent follower = gc.spawnerMain.SpawnAgent(gc.tileInfo.FindLocationNearLocation(tr.position, this, 0.32f, 0.96f, true, false), this, agentName, string.Empty, this);
+            follower.agentInteractions.HireUnofficially(follower, this);
+            follower.canGoBetweenLevels = true;
+        }
+    }
     public bool CanCommandAttack(Agent curAgent, Agent otherAgent)
     {
         relStatus relCode = curAgent.relationships.GetRelCode(otherAgent);

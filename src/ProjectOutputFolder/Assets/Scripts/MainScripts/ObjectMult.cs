@@ -471,6 +471,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void CallRpcRestartGame(int myLevel)
+    {
+        RpcRestartGame(myLevel);
+    }
+
     public void QuitToMainMenu()
     {
         if (gc.multiplayerMode)
