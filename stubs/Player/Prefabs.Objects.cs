@@ -1,0 +1,119 @@
+// The prefabs of items, world objects (GameResources' object prefab list), walls of LoadLevel and the plain prefabs of the other *Prefab fields.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public static partial class Scenes
+{
+	private static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+	// A prefab with a game component; a playfield object also gets the sprite child and the colliders its Awake reads.
+	public static GameObject PrefabWith(string name, Type type)
+	{
+		GameObject go;
+		if (prefabs.TryGetValue(name, out go))
+		{
+			return go;
+		}
+		go = Prefab(name);
+		if (typeof(PlayfieldObject).IsAssignableFrom(type))
+		{
+			go.AddComponent<BoxCollider2D>();
+			go.AddComponent<NetworkIdentity>();
+			go.AddComponent<ObjectMult>();
+			go.AddComponent(type);
+			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite));
+		}
+		else
+		{
+			if (type == typeof(ParticleEffect))
+			{
+				go.AddComponent<ParticleSystem>();
+			}
+			go.AddComponent(type);
+		}
+		prefabs[name] = go;
+		return go;
+	}
+
+	public static GameObject ItemPrefab()
+	{
+		GameObject go;
+		if (prefabs.TryGetValue("Item", out go))
+		{
+			return go;
+		}
+		go = Prefab("Item");
+		go.tag = "Item";
+		go.AddComponent<CircleCollider2D>();
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<NetworkIdentity>();
+		go.AddComponent<ObjectMult>();
+		go.AddComponent<ObjectMultItem>();
+		go.AddComponent<Movement>();
+		go.AddComponent<Item>();
+		GameObject image = Part(go, "ItemImage", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(Animator), typeof(ObjectSprite), typeof(ItemHitbox), typeof(ItemHitboxStay));
+		Part(image, "ItemImageReal", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(image, "DepthMask");
+		Part(image, "Shadow", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(go, "ItemHelper");
+		prefabs["Item"] = go;
+		return go;
+	}
+
+	public static SoundHelper SoundHelperPrefab()
+	{
+		GameObject go;
+		if (!prefabs.TryGetValue("SoundHelper", out go))
+		{
+			go = Prefab("SoundHelper");
+			go.AddComponent<AudioSource>();
+			go.AddComponent<SoundHelper>();
+			prefabs["SoundHelper"] = go;
+		}
+		return go.GetComponent<SoundHelper>();
+	}
+
+	// GameResources' object prefabs: one for each world object class, named after it, as SpawnerMain spawns them by name.
+	private static List<GameObject> ObjectPrefabs()
+	{
+		List<GameObject> list = new List<GameObject>();
+		foreach (Type t in typeof(ObjectReal).Assembly.GetTypes())
+		{
+			if (typeof(ObjectReal).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(ObjectReal))
+			{
+				GameObject go = PrefabWith(t.Name, t);
+				go.tag = "ObjectReal";
+				go.transform.GetChild(0).tag = "ObjectRealSprite";
+				list.Add(go);
+			}
+		}
+		return list;
+	}
+
+	// LoadLevel's prefabs: the agent and item of SpawnerMain, and a wall for each material in each variant.
+	private static void LevelPrefabs(LoadLevel loadLevel)
+	{
+		loadLevel.agentPrefab = AgentPrefab();
+		loadLevel.itemPrefab = ItemPrefab();
+		foreach (System.Reflection.FieldInfo f in typeof(LoadLevel).GetFields())
+		{
+			if (f.Name.StartsWith("wall") && f.Name.EndsWith("Prefab") && f.FieldType == typeof(GameObject))
+			{
+				f.SetValue(loadLevel, WallPrefab(char.ToUpper(f.Name[0]) + f.Name.Substring(1, f.Name.Length - 7)));
+			}
+		}
+		FillPrefabs(loadLevel);
+	}
+
+	private static GameObject WallPrefab(string name)
+	{
+		GameObject go = Prefab(name);
+		go.tag = "Wall";
+		go.layer = 8;
+		go.AddComponent<BoxCollider2D>();
+		Part(go, "Sprite", typeof(MeshRenderer), typeof(tk2dSprite));
+		return go;
+	}
+}

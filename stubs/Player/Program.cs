@@ -1,0 +1,246 @@
+// Stand-in for the Unity player: registers the scenes, loads the first one and runs frames, driven by commands from a script or standard input.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+	private static int framesRun;
+	private static int frameLimit = -1;
+
+	public static int Main(string[] args)
+	{
+		string script = null;
+		for (int i = 0; i < args.Length; i++)
+		{
+			if (args[i] == "--script" && i + 1 < args.Length)
+			{
+				script = args[++i];
+			}
+			else if (args[i] == "--frames" && i + 1 < args.Length)
+			{
+				frameLimit = int.Parse(args[++i]);
+			}
+			else
+			{
+				Console.Error.WriteLine("usage: Player [--script FILE] [--frames N]");
+				return 2;
+			}
+		}
+		Scenes.Register();
+		SceneManager.LoadScene(0);
+		TextReader commands = script != null ? File.OpenText(script) : Console.In;
+		int lines = 0;
+		string line;
+		while (!Stopped() && (line = commands.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+			{
+				continue;
+			}
+			lines++;
+			Console.WriteLine("> " + line);
+			if (!Run(line))
+			{
+				return 0;
+			}
+		}
+		if (lines > 0 && frameLimit < 0)
+		{
+			return 0;
+		}
+		while (!Stopped())
+		{
+			Frame();
+		}
+		return 0;
+	}
+
+	private static bool Stopped()
+	{
+		return Application.quitRequested || (frameLimit >= 0 && framesRun >= frameLimit);
+	}
+
+	private static void Frame()
+	{
+		EngineLoop.RunFrame();
+		framesRun++;
+	}
+
+	// Runs one command; false for quit.
+	private static bool Run(string line)
+	{
+		string[] words = line.Split(new char[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		string arg = words.Length > 1 ? words[1] : string.Empty;
+		switch (words[0])
+		{
+		case "frames":
+			int n = int.Parse(arg);
+			for (int i = 0; i < n && !Stopped(); i++)
+			{
+				Frame();
+			}
+			break;
+		case "press":
+			Input.Press(arg);
+			break;
+		case "hold":
+			Input.Hold(arg);
+			break;
+		case "release":
+			Input.Release(arg);
+			break;
+		case "mouse":
+			Input.mousePosition = new Vector3(float.Parse(arg), float.Parse(words[2]), 0f);
+			break;
+		case "click":
+			Click(line.Substring(line.IndexOf(' ') + 1).Trim());
+			break;
+		case "type":
+			TypeText(arg, words.Length > 2 ? words[2] : string.Empty);
+			break;
+		case "screen":
+			Screen();
+			break;
+		case "quit":
+			Application.Quit();
+			return false;
+		default:
+			Console.WriteLine("Player: unknown command " + words[0]);
+			break;
+		}
+		return true;
+	}
+
+	// True when the object is NAME, or its path ends in NAME when NAME holds slashes.
+	private static bool Named(GameObject go, string name)
+	{
+		if (name.IndexOf('/') < 0)
+		{
+			return go.name == name;
+		}
+		string[] parts = name.Split('/');
+		Transform t = go.transform;
+		for (int i = parts.Length - 1; i >= 0; i--)
+		{
+			if (t == null || t.name != parts[i])
+			{
+				return false;
+			}
+			t = t.parent;
+		}
+		return true;
+	}
+
+	private static void Click(string name)
+	{
+		foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
+		{
+			if (button.isActiveAndEnabled && Named(button.gameObject, name))
+			{
+				try
+				{
+					button.onClick.Invoke();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+				return;
+			}
+		}
+		Console.WriteLine("Player: no active Button named " + name);
+	}
+
+	private static void TypeText(string name, string text)
+	{
+		foreach (InputField field in UnityEngine.Object.FindObjectsOfType<InputField>())
+		{
+			if (field.isActiveAndEnabled && Named(field.gameObject, name))
+			{
+				try
+				{
+					field.text = text;
+					field.onEndEdit.Invoke(text);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+				return;
+			}
+		}
+		Console.WriteLine("Player: no active InputField named " + name);
+	}
+
+	// Prints the active objects under each Canvas, with the text of its Texts, then the active Texts outside any Canvas.
+	private static void Screen()
+	{
+		StringBuilder sb = new StringBuilder();
+		HashSet<Text> shown = new HashSet<Text>();
+		foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas>())
+		{
+			Transform p = canvas.transform.parent;
+			if (p != null && p.GetComponentInParent<Canvas>() != null)
+			{
+				continue;
+			}
+			sb.Append("Canvas ").Append(canvas.name).Append('\n');
+			foreach (Transform child in canvas.transform)
+			{
+				Describe(child, 1, sb, shown);
+			}
+		}
+		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+		{
+			if (!shown.Contains(text) && text.isActiveAndEnabled && text.text != string.Empty)
+			{
+				sb.Append("Text ").Append(text.name).Append(": ").Append(Quote(text.text)).Append('\n');
+			}
+		}
+		Console.Write(sb.ToString());
+	}
+
+	private static void Describe(Transform t, int depth, StringBuilder sb, HashSet<Text> shown)
+	{
+		if (!t.gameObject.activeSelf)
+		{
+			return;
+		}
+		sb.Append(' ', depth * 2).Append(t.name);
+		Text text = t.GetComponent<Text>();
+		if (text != null && text.enabled)
+		{
+			shown.Add(text);
+			if (text.text != string.Empty)
+			{
+				sb.Append(": ").Append(Quote(text.text));
+			}
+		}
+		Button button = t.GetComponent<Button>();
+		if (button != null && button.enabled)
+		{
+			sb.Append(" [button]");
+		}
+		InputField field = t.GetComponent<InputField>();
+		if (field != null && field.enabled)
+		{
+			sb.Append(" [field ").Append(Quote(field.text)).Append(']');
+		}
+		sb.Append('\n');
+		foreach (Transform child in t)
+		{
+			Describe(child, depth + 1, sb, shown);
+		}
+	}
+
+	private static string Quote(string s)
+	{
+		return "\"" + s.Replace("\n", "\\n") + "\"";
+	}
+}

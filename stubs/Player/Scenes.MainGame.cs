@@ -1,0 +1,172 @@
+// The MainGame scene (the title menu, the Home Base and every floor): GameController first, the script objects, tile maps, cameras, nests and GUI it finds.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+	private static void BuildMainGame()
+	{
+		GameObject gcObject = Obj("GameController");
+		gcObject.AddComponent<GameController>();
+		gcObject.AddComponent<Updater>();
+		gcObject.AddComponent<PlayerControl>();
+		gcObject.AddComponent<SaveLoad>();
+		gcObject.AddComponent<SaveGame>();
+		gcObject.AddComponent<Unlocks>();
+		gcObject.AddComponent<Stats>();
+		gcObject.AddComponent<PoolsScene>();
+		gcObject.AddComponent<LevelTransition>();
+		gcObject.AddComponent<LevelFeelings>();
+		gcObject.AddComponent<Cinematics>();
+		gcObject.AddComponent<Ending>();
+		gcObject.AddComponent<Tutorial>();
+		gcObject.AddComponent<MultFailSafes>();
+		gcObject.AddComponent<AlienFX>();
+		gcObject.AddComponent<Clock>();
+		gcObject.AddComponent<Timer>();
+		gcObject.AddComponent<MouseCursorSet>();
+		gcObject.AddComponent<LevelEditor>();
+		gcObject.AddComponent<FPSCounter>();
+		gcObject.AddComponent<InputHandler>();
+		SpawnerMainObject();
+
+		GameObject scriptObject = Obj("ScriptObject");
+		scriptObject.AddComponent<TileInfo>();
+		scriptObject.AddComponent<TileLogic>();
+		scriptObject.AddComponent<RandomSelection>();
+		scriptObject.AddComponent<Quests>();
+		LoadLevel loadLevel = scriptObject.AddComponent<LoadLevel>();
+		LevelPrefabs(loadLevel);
+
+		GameObject names = Obj("NameDB");
+		names.AddComponent<NameDB>();
+		names.AddComponent<Google2u.AgentNameDB>();
+		names.AddComponent<Google2u.ItemNameDB>();
+		names.AddComponent<Google2u.ObjectNameDB>();
+		names.AddComponent<Google2u.StatusEffectNameDB>();
+		names.AddComponent<Google2u.InterfaceNameDB>();
+		names.AddComponent<Google2u.DialogueNameDB>();
+		names.AddComponent<Google2u.DescriptionNameDB>();
+		names.AddComponent<Google2u.UnlockNameDB>();
+
+		Obj("SessionDataBig").AddComponent<SessionDataBig>();
+		Obj("SessionData").AddComponent<SessionData>();
+		Obj("NetworkManager").AddComponent<NetworkManagerExtra>();
+		GameObject chunkLoadBasic = Obj("ChunkLoadBasic");
+		chunkLoadBasic.AddComponent<ChunkLoadBasic>();
+		chunkLoadBasic.AddComponent<ReadChunks>().chunkPrefab = Prefab("Chunk");
+		chunkLoadBasic.AddComponent<BasicSpawn>();
+		chunkLoadBasic.AddComponent<BasicWall>();
+		chunkLoadBasic.AddComponent<BasicFloor>();
+		chunkLoadBasic.AddComponent<BasicAgent>();
+		chunkLoadBasic.AddComponent<BasicObject>();
+		chunkLoadBasic.AddComponent<BasicItem>();
+		chunkLoadBasic.AddComponent<BasicLight>();
+		chunkLoadBasic.AddComponent<BasicPatrolPoint>();
+
+		foreach (string map in new string[] { "TileMapWalls", "TileMapWallTops", "TileMapFloors", "TileMapFloors2", "TileMapFloors3", "TileMapFloors4", "TileMapLiquid", "TileMapShadows", "TileMapOutsideW", "TileMapOutsideE", "TileMapOverlays" })
+		{
+			Obj(map).AddComponent<tk2dTileMap>();
+		}
+		Obj("A*").AddComponent<AstarPath>();
+		GameObject floorCover = Obj("FloorCover");
+		floorCover.AddComponent<tk2dSprite>();
+		floorCover.AddComponent<MeshRenderer>();
+
+		foreach (string nest in new string[] { "AgentsNest", "ItemsNest", "BulletsNest", "ExplosionsNest", "FiresNest", "GasesNest", "BombsFallingNest", "NoisesNest", "LightsNest", "ParticleEffectsNest", "Dangers", "SoundHelpersNest", "ObjectRealsNest", "WallsNest", "HolesNest", "PatrolPointsNest", "FloorPenaltiesNest", "WreckageNest", "UIAnimNest" })
+		{
+			Obj(nest);
+		}
+
+		Cameras();
+		Gui();
+	}
+
+	// SpawnerMain with a prefab for each *Prefab field, of the field's type or of the game class its name says.
+	private static void SpawnerMainObject()
+	{
+		SpawnerMain spawnerMain = Obj("SpawnerMain").AddComponent<SpawnerMain>();
+		spawnerMain.agentPrefab = AgentPrefab();
+		spawnerMain.agentPlayerPrefab = spawnerMain.agentPrefab;
+		spawnerMain.objectAgentPrefab = ObjectAgentPrefab();
+		spawnerMain.itemPrefab = ItemPrefab();
+		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
+		FillPrefabs(spawnerMain);
+	}
+
+	// The camera of the full screen and of each split-screen part, under one nest with the helpers and targets it follows.
+	private static void Cameras()
+	{
+		GameObject nest = Obj("CameraNest");
+		CameraContainer("CameraContainer", "Camera", nest);
+		for (int i = 1; i <= 4; i++)
+		{
+			CameraContainer("CameraContainerS" + i, "CameraS" + i, nest).SetActive(false);
+		}
+		foreach (string helper in new string[] { "CameraHelper", "CameraBumpHelper", "CameraHelperS1", "CameraBumpHelperS1", "CameraHelperS2", "CameraBumpHelperS2", "CameraHelperS3", "CameraBumpHelperS3", "CameraHelperS4", "CameraBumpHelperS4", "Target1", "Target2", "Target3", "Target4" })
+		{
+			Obj(helper, nest).AddComponent<Movement>();
+		}
+	}
+
+	private static GameObject CameraContainer(string containerName, string cameraName, GameObject nest)
+	{
+		GameObject container = Obj(containerName, nest);
+		GameObject cam = Obj(cameraName, container);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<tk2dCamera>();
+		cam.AddComponent<AudioListener>();
+		cam.AddComponent<Movement>();
+		cam.AddComponent<Light2D.LightingSystem>();
+		cam.AddComponent<CameraScript>();
+		Obj("LightCamera", cam).AddComponent<Camera>();
+		GameObject worldSpace = Obj("WorldSpaceCamera", cam);
+		worldSpace.AddComponent<Camera>();
+		worldSpace.AddComponent<tk2dCamera>();
+		Obj("ShakeHelper", container);
+		return container;
+	}
+
+	// A prefab for each empty *Prefab field of the script: the field's component, or the game class whose name the field's name starts with.
+	public static void FillPrefabs(Component c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			if (!f.Name.EndsWith("Prefab") || (UnityEngine.Object)f.GetValue(c) != null)
+			{
+				continue;
+			}
+			string name = char.ToUpper(f.Name[0]) + f.Name.Substring(1, f.Name.Length - 7);
+			Type type = typeof(Component).IsAssignableFrom(f.FieldType) ? f.FieldType : GameType(name);
+			GameObject prefab = type == null ? Prefab(name) : PrefabWith(name, type);
+			if (f.FieldType == typeof(GameObject))
+			{
+				f.SetValue(c, prefab);
+			}
+			else if (typeof(Component).IsAssignableFrom(f.FieldType))
+			{
+				f.SetValue(c, prefab.GetComponent(f.FieldType));
+			}
+		}
+	}
+
+	// The game's component class that a name starts with ("ParticleBloodHit" is a ParticleEffect, "LightReal2Med" a LightReal).
+	private static Type GameType(string name)
+	{
+		if (name.StartsWith("Particle"))
+		{
+			return typeof(ParticleEffect);
+		}
+		Type best = null;
+		foreach (Type t in typeof(GameController).Assembly.GetTypes())
+		{
+			if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && name.StartsWith(t.Name) && (best == null || t.Name.Length > best.Name.Length))
+			{
+				best = t;
+			}
+		}
+		return best;
+	}
+}
