@@ -15,10 +15,20 @@ public static partial class Scenes
 		menu.blackScreen = blackScreen;
 		menu.blackScreenCanvasGroup = blackScreen.AddComponent<CanvasGroup>();
 		Label("CreditsTextFake", root);
+		GameObject websiteCTA = Ui("WebsiteCTA", root);
+		Label("CTAtext", websiteCTA);
+		Btn("DownloadButton", websiteCTA, "Download", menu.PressedDownloadButton);
+		GameObject websiteCTABeta = Ui("WebsiteCTABeta", root);
+		Label("CTAtext", websiteCTABeta);
+		Btn("DownloadBetaButton", websiteCTABeta, "Download", menu.PressedGetBetaButton);
+		Btn("LatestDevlogButton", root, "Devlog", menu.PressedDevlogButton).gameObject.SetActive(false);
 		MenuButtons(menu, root, "StartNewGame", "ResumeGame", "SettingsButton", "ReadThisButton", "GiveFeedback", "MusicSetting", "Quit");
 
 		Panel(menu, "gameStartMenu", "QuickStartButton", "HomeBaseButton", "DailyRunButton", "MultiplayerMenuButton", "GoBackButtonGameStartMenu");
-		GameObject charSelect = Panel(menu, "characterSelect", "ControllerSelect1", "ControllerSelect2", "LightingButton", "StartButton", "StartButton2", "StartButton3", "StartButton4", "StartBackButton");
+		GameObject charSelect = Panel(menu, "characterSelect", "StartButton", "StartButton2", "StartButton3", "StartButton4", "StartBackButton");
+		Btn("ControllerSelect1", charSelect, "Keyboard", delegate { menu.PressedControllerSelect(1); });
+		Btn("ControllerSelect2", charSelect, "None", delegate { menu.PressedControllerSelect(2); });
+		Btn("LightingButton", charSelect, "Full", menu.PressedLightingSelect);
 		Label("CharacterSelectText1", charSelect);
 		Label("CharacterSelectText2", charSelect);
 		Label("SteamOnlyText3", charSelect);
@@ -30,13 +40,16 @@ public static partial class Scenes
 		GameObject credits = Panel(menu, "creditsMenu", "DoneButtonCreditsMenu");
 		Label("CreditsText", credits);
 		Panel(menu, "multiplayerMenu", "MultiplayerHostButton", "MultiplayerJoinButton", "MultiplayerLANButton", "MultiplayerSettingsButton", "GoBackButtonMultiplayerMenu");
-		GameObject host = Panel(menu, "multiplayerHost", "StartHostMatchButton", "ResumeHostMatchButton", "HostNameButton", "HostPlayerNameButton", "HostPasswordButton", "LevelHostButton", "PlayerLimitButton", "GoBackButtonMultiplayerHost");
+		GameObject host = Panel(menu, "multiplayerHost", "StartHostMatchButton", "ResumeHostMatchButton", "HostNameButton", "HostPlayerNameButton", "HostPasswordButton", "GoBackButtonMultiplayerHost");
+		Rows(host, menu, "LevelHostButton", "PlayerLimitButton");
 		Field("HostNameField", host, "HostNameButton");
 		Field("HostPlayerNameField", host, "HostPlayerNameButton");
 		Field("HostPasswordField", host, "HostPasswordButton");
-		GameObject join = Panel(menu, "multiplayerJoin", "RefreshGamesButton", "ClientPlayerNameButton", "RegionButton", "FilterButton", "GoBackButtonMultiplayerJoin");
+		GameObject join = Panel(menu, "multiplayerJoin", "RefreshGamesButton", "ClientPlayerNameButton", "GoBackButtonMultiplayerJoin");
+		Rows(join, menu, "RegionButton", "FilterButton");
 		Field("ClientPlayerNameField", join, "ClientPlayerNameButton");
-		GameObject lan = Panel(menu, "multiplayerLAN", "StartLANHostButton", "ResumeLANHostButton", "StartLANClientButton", "LANPlayerNameButton", "LANHostPortButton", "LANClientAddressButton", "LANClientPortButton", "LevelLANButton", "GoBackButtonMultiplayerLAN");
+		GameObject lan = Panel(menu, "multiplayerLAN", "StartLANHostButton", "ResumeLANHostButton", "StartLANClientButton", "LANPlayerNameButton", "LANHostPortButton", "LANClientAddressButton", "LANClientPortButton", "GoBackButtonMultiplayerLAN");
+		Rows(lan, menu, "LevelLANButton");
 		Field("LANPlayerNameField", lan, "LANPlayerNameButton");
 		Field("LANHostPortField", lan, "LANHostPortButton");
 		Field("LANClientAddressField", lan, "LANClientAddressButton");
@@ -45,15 +58,16 @@ public static partial class Scenes
 		Label("LANJoinText", lan);
 		Panel(menu, "multiplayerSettings", "GoBackButtonMultiplayerSettings");
 		Panel(menu, "settings", "GraphicsButton", "AudioButton", "GameplayButton", "LanguagesButton", "TwitchButton", "ControlSetupButton", "ControlSetup2Button", "ControlSetup3Button", "ControlBindingsButton", "DeleteSaveDataButton", "DoneButtonSettings");
-		Panel(menu, "settingsGraphics", "ResolutionButton", "FullScreenButton", "MonitorNumButton", "VSyncButton", "LightingButton", "ResetDefaultsButtonGraphics", "DoneButtonGraphics");
-		Panel(menu, "settingsAudio", "SFXVolumeButton", "MusicVolumeButton", "SoundWhenUnfocusedButton", "ResetDefaultsButtonAudio", "DoneButtonAudio");
-		Panel(menu, "settingsGameplay", "AlienFXButton", "AutoAimButton", "AutoEquipWeaponsButton", "AutoSortInventoryButton", "BloodButton", "ChangeSaveSlotButton", "CoopCameraButton", "DamageNumbersButton", "FourPlayerCameraButton", "FreezeFrameButton", "MinimapButton", "ObjectGlowButton", "PvpButton", "ScreenShakeButton", "ShowPlayerIdentifierButton", "SlowMotionCinematic1PButton", "SlowMotionMenus1PButton", "TimerOnButton", "TrackpadModeButton", "ResetDefaultsButtonGameplay", "DoneButtonGameplay");
-		Panel(menu, "settingsLanguages", "EnglishButton", "TranslationFilesButton", "FanTranslationsOnButton", "DoneButtonLanguages");
-		GameObject twitch = Panel(menu, "settingsTwitch", "TwitchOnButton", "TwitchNameButton", "TwitchChannelButton", "TwitchOAuthButton", "TwitchVoteDurationButton", "TwitchTraitsButton", "TwitchRewardsButton", "TwitchLevelFeelingsButton", "ResetDefaultsButtonTwitch", "DoneButtonTwitch");
+		Rows(Panel(menu, "settingsGraphics", "ResetDefaultsButtonGraphics", "DoneButtonGraphics"), menu, "ResolutionButton", "FullScreenButton", "MonitorNumButton", "VSyncButton", "LightingButton");
+		Rows(Panel(menu, "settingsAudio", "ResetDefaultsButtonAudio", "DoneButtonAudio"), menu, "SFXVolumeButton", "MusicVolumeButton", "SoundWhenUnfocusedButton");
+		Rows(Panel(menu, "settingsGameplay", "ResetDefaultsButtonGameplay", "DoneButtonGameplay"), menu, "AlienFXButton", "AutoAimButton", "AutoEquipWeaponsButton", "AutoSortInventoryButton", "BloodButton", "ChangeSaveSlotButton", "CoopCameraButton", "DamageNumbersButton", "FourPlayerCameraButton", "FreezeFrameButton", "MinimapButton", "ObjectGlowButton", "PvpButton", "ScreenShakeButton", "ShowPlayerIdentifierButton", "SlowMotionCinematic1PButton", "SlowMotionMenus1PButton", "TimerOnButton", "TrackpadModeButton");
+		Rows(Panel(menu, "settingsLanguages", "EnglishButton", "TranslationFilesButton", "DoneButtonLanguages"), menu, "FanTranslationsOnButton");
+		GameObject twitch = Panel(menu, "settingsTwitch", "TwitchNameButton", "TwitchChannelButton", "TwitchOAuthButton", "ResetDefaultsButtonTwitch", "DoneButtonTwitch");
+		Rows(twitch, menu, "TwitchOnButton", "TwitchVoteDurationButton", "TwitchTraitsButton", "TwitchRewardsButton", "TwitchLevelFeelingsButton");
 		Field("TwitchNameField", twitch, "TwitchNameButton");
 		Field("TwitchChannelField", twitch, "TwitchChannelButton");
 		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
-		Panel(menu, "controlSetup", "PlayerNumButton", "ControllerTypeButton", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup");
+		Rows(Panel(menu, "controlSetup", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton");
 		Panel(menu, "yesNoScreen", "YesButton", "NoButton");
 		Panel(menu, "notification", "OKButton", "NoThanksButton");
 		GameObject password = Panel(menu, "passwordEntry", "SubmitPasswordButton");
@@ -62,10 +76,14 @@ public static partial class Scenes
 		Panel(menu, "readThis", "ReadThisCloseButton");
 		Panel(menu, "feedbackInfo");
 		Panel(menu, "firstSaveNotification", "OKButton");
-		Panel(menu, "firstControllerSelect", "KeyboardButton", "GamepadButton");
-		Panel(menu, "firstControllerSelectConsole", "GamepadButton");
-		Panel(menu, "firstGraphicsSelect", "ResolutionButton", "MonitorNumButton", "FullScreenButton", "DoneButtonGraphics");
-		Panel(menu, "firstLanguageSelect", "EnglishButton", "TranslationFilesButton");
+		GameObject firstController = Panel(menu, "firstControllerSelect");
+		Btn("KeyboardButton", firstController, "Keyboard", menu.PressedFirstControllerSelectKeyboard);
+		Btn("GamepadButton", firstController, "Gamepad", menu.PressedFirstControllerSelectGamepad);
+		Btn("GamepadButton", Panel(menu, "firstControllerSelectConsole"), "Gamepad", menu.PressedFirstControllerSelectConsole);
+		Rows(Panel(menu, "firstGraphicsSelect", "DoneButtonGraphics"), menu, "ResolutionButton", "MonitorNumButton", "FullScreenButton");
+		GameObject firstLanguage = Panel(menu, "firstLanguageSelect");
+		Btn("EnglishButton", firstLanguage, "English", menu.PressedFirstLanguageSelectEnglish);
+		Btn("TranslationFilesButton", firstLanguage, "Translation files", menu.PressedFirstLanguageSelectTranslationFiles);
 		Panel(menu, "firstUserSelect");
 		Panel(menu, "multBetaNotification", "OKButton");
 		Panel(menu, "twitchSignIn");
@@ -104,6 +122,24 @@ public static partial class Scenes
 			{
 				menu.curSelected = button;
 				menu.SelectButton();
+			});
+			button.gameObject.AddComponent<MenuButtonHelper>();
+			Label("Text2", button.gameObject);
+			Label("Text3", button.gameObject);
+		}
+	}
+
+	// The rows of a settings panel: a click steps the setting on, as SelectRight does for the row's name.
+	private static void Rows(GameObject panel, MenuGUI menu, params string[] names)
+	{
+		Transform content = panel.transform.Find(panel.name + "Content") ?? panel.transform;
+		foreach (string name in names)
+		{
+			Button button = null;
+			button = Btn(name, content, name, delegate
+			{
+				menu.curSelected = button;
+				menu.SelectRight();
 			});
 			button.gameObject.AddComponent<MenuButtonHelper>();
 			Label("Text2", button.gameObject);
