@@ -1,6 +1,7 @@
 // The agent prefabs of SpawnerMain: the components and the child hierarchy that Agent.Awake and its pieces look up.
 using System;
 using UnityEngine;
+using Pathfinding;
 using UnityEngine.Networking;
 
 public static partial class Scenes

@@ -91,7 +91,7 @@ public static partial class Scenes
 		spawnerMain.agentPrefab = AgentPrefab();
 		spawnerMain.agentPlayerPrefab = spawnerMain.agentPrefab;
 		spawnerMain.objectAgentPrefab = ObjectAgentPrefab();
-		spawnerMain.itemPrefab = ItemPrefab();
+		spawnerMain.itemPrefab = ItemPrefab().GetComponent<Item>();
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
 		FillPrefabs(spawnerMain);
 	}
