@@ -78,7 +78,10 @@ public static partial class Scenes
 			GameObject dialogue = CanvasObj("DialogueBox", canvas.transform);
 			Fill(dialogue.AddComponent<DialogueBox>());
 			Fill(Ui("QuestNotification", canvas).AddComponent<QuestNotification>());
-			Fill(Ui("CharacterSelectMenu", canvas, false).AddComponent<CharacterSelect>());
+			GameObject characterSelect = Ui("CharacterSelectMenu", canvas);
+			characterSelect.AddComponent<CanvasGroup>();
+			mainGUI.characterSelect = characterSelect;
+			Fill(characterSelect.AddComponent<CharacterSelect>());
 		}
 		GameObject inventory = Ui("Inventory", canvas);
 		inventory.tag = "Inventory";

@@ -80,6 +80,9 @@ public static partial class Scenes
 			Obj(nest);
 		}
 
+		GameObject dummyAgent = UnityEngine.Object.Instantiate(AgentPrefab(), new Vector3(-10f, -10f, 0f), Quaternion.identity);
+		dummyAgent.name = "DummyAgent";
+
 		Cameras();
 		Gui();
 	}
