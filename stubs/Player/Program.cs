@@ -1,4 +1,4 @@
-// Stand-in for the Unity player: registers the scenes, loads the first one and runs frames, driven by commands from a script or standard input.
+// Stand-in for the Unity player: loads the first scene and runs frames, driven by commands from --script FILE or standard input, until quit, Application.Quit or --frames N.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +12,8 @@ public static class Program
 	private static int framesRun;
 	private static int frameLimit = -1;
 
+	// Commands come from the script, or from standard input unless it is a terminal and --frames is given. When they end, the Player
+	// stops, unless --frames N is given: then it runs on to N frames in all. Without any command it runs until Application.Quit or N frames.
 	public static int Main(string[] args)
 	{
 		string script = null;
@@ -33,7 +35,7 @@ public static class Program
 		}
 		Scenes.Register();
 		SceneManager.LoadScene(0);
-		TextReader commands = script != null ? File.OpenText(script) : Console.In;
+		TextReader commands = script != null ? File.OpenText(script) : Console.IsInputRedirected || frameLimit < 0 ? Console.In : TextReader.Null;
 		int lines = 0;
 		string line;
 		while (!Stopped() && (line = commands.ReadLine()) != null)
