@@ -36,17 +36,39 @@ public static partial class Scenes
 		Part(hitbox, "RogueLight", typeof(Light2D.LightSprite));
 		Part(hitbox, "WholeBody", typeof(WholeBody));
 		Part(hitbox, "PlayerIdentifier");
+		GameObject meleeContainer = Part(hitbox, "MeleeContainer", typeof(Animator), typeof(Movement), typeof(MeleeContainer));
+		Part(meleeContainer, "MeleeHelper");
+		GameObject meleeContainer2 = Part(meleeContainer, "MeleeContainer2");
+		GameObject melee = Part(meleeContainer2, "Melee");
+		GameObject arm1 = Part(melee, "Arm1", typeof(MeshRenderer), typeof(tk2dSprite));
+		GameObject meleeSprite = Part(arm1, "MeleeSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(meleeSprite, "MeleeSpriteH", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(arm1, "HitParticles");
+		Part(melee, "Arm2", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(melee, "MeleeHitbox", typeof(BoxCollider2D), typeof(MeleeHitbox));
+		melee.AddComponent<Movement>();
+		melee.AddComponent<Melee>();
+		Part(meleeContainer2, "MeleeColliders", typeof(MeleeColliders));
+		GameObject gunContainer = Part(hitbox, "GunContainer", typeof(Animator), typeof(Movement));
+		GameObject gun = Part(Part(gunContainer, "GunContainer2"), "Gun");
+		Part(gun, "GunSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(gun, "Arm1", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(gun, "Arm2", typeof(MeshRenderer), typeof(tk2dSprite));
+		gun.AddComponent<Animator>();
+		gun.AddComponent<Movement>();
+		gun.AddComponent<Gun>();
+		Fill(hitbox.GetComponent<AgentHitbox>());
 		Part(container, "DepthMask");
 		Part(agent, "InteractionHelper", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(InteractionHelper));
 		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D));
 		Part(agent, "DangerDetector", typeof(CircleCollider2D));
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));
+		Part(agent, "WallDestroyDetector2", typeof(CircleCollider2D), typeof(Rigidbody2D));
+		Part(agent, "AgentSecurityBeams");
 		GameObject mouseBox = Part(agent, "MouseBox");
 		Part(mouseBox, "MouseBoxNormal", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentMouseBox));
 		Part(mouseBox, "MouseBoxDead", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentMouseBox)).SetActive(false);
 		Part(agent, "AgentHelper");
-		Part(agent, "Melee", typeof(Melee));
-		Part(agent, "Gun", typeof(Gun));
 		agentPrefab = agent;
 		return agent;
 	}
@@ -59,8 +81,7 @@ public static partial class Scenes
 		if (objectAgentPrefab == null)
 		{
 			objectAgentPrefab = AgentRoot("ObjectAgent");
-			Part(objectAgentPrefab, "Melee", typeof(Melee));
-			Part(objectAgentPrefab, "Gun", typeof(Gun));
+			Part(objectAgentPrefab, "AgentSecurityBeams");
 		}
 		return objectAgentPrefab;
 	}

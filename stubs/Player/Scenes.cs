@@ -167,7 +167,7 @@ public static partial class Scenes
 					continue;
 				}
 				Type ft = f.FieldType;
-				if (!typeof(UnityEngine.Object).IsAssignableFrom(ft) || (UnityEngine.Object)f.GetValue(c) != null)
+				if (!typeof(UnityEngine.Object).IsAssignableFrom(ft) || (UnityEngine.Object)f.GetValue(c) != null || f.Name == "tr" || f.Name == "go")
 				{
 					continue;
 				}
@@ -230,9 +230,32 @@ public static partial class Scenes
 				return comp;
 			}
 			GameObject go = found != null ? found.gameObject : Ui(name, tr);
+			if (typeof(tk2dBaseSprite).IsAssignableFrom(ft))
+			{
+				go.AddComponent<MeshRenderer>();
+			}
 			return go.AddComponent(ft);
 		}
 		return null;
+	}
+
+	// Children of go, each "Name" or "Name:Component": the objects that the scripts on go find by name in their Awake and Start.
+	public static void Kids(GameObject go, string spec)
+	{
+		foreach (string kid in spec.Split(' '))
+		{
+			string[] parts = kid.Split(':');
+			GameObject child = Ui(parts[0], go);
+			for (int i = 1; i < parts.Length; i++)
+			{
+				Type t = Type.GetType("UnityEngine.UI." + parts[i] + ", Stubs") ?? Type.GetType("UnityEngine." + parts[i] + ", Stubs") ?? typeof(GameController).Assembly.GetType(parts[i]) ?? Type.GetType(parts[i] + ", Stubs");
+				if (typeof(tk2dBaseSprite).IsAssignableFrom(t))
+				{
+					child.AddComponent<MeshRenderer>();
+				}
+				child.AddComponent(t);
+			}
+		}
 	}
 
 	// The first object of that name under tr, at any depth.
