@@ -33,6 +33,10 @@ public static partial class Scenes
 			}
 			go.AddComponent(type);
 		}
+		if (type == typeof(Bullet))
+		{
+			Part(go, "DirHelper");
+		}
 		prefabs[name] = go;
 		return go;
 	}

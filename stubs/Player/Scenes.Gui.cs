@@ -125,6 +125,7 @@ public static partial class Scenes
 	private static T Sheet<T>(GameObject canvas, string name, string kids) where T : Component
 	{
 		GameObject go = Ui(name, canvas);
+		go.AddComponent<Canvas>();
 		go.AddComponent<CanvasGroup>();
 		Kids(go, kids);
 		T script = go.AddComponent<T>();
@@ -136,6 +137,10 @@ public static partial class Scenes
 	private static QuestSlot NewQuestSlot(GameObject go)
 	{
 		Kids(go, "Arms Body:Image ButtonImage:Image FakeSlot:InvSlot Head Legs LineObjectNest OptionalText:Text PanelEdges:Image QuestActionButton:Image:Button QuestActionButtonReplacementText:Text QuestBackground:Image QuestColorIndicator:Image QuestDescription:Text QuestImage1:Image QuestImage2:Image QuestImage3:Image QuestInstruction1:Text QuestInstruction2:Text QuestInstruction3:Text QuestInstructionItem1:InvSlot QuestInstructionItem2:InvSlot QuestReward1:InvSlot QuestReward2:InvSlot QuestRewards:Text QuestStartingItem1:InvSlot QuestStartingItem2:InvSlot QuestStartingItems:Text QuestStatus:Text QuestTitle:Text");
+		foreach (InvSlot invSlot in go.GetComponentsInChildren<InvSlot>(true))
+		{
+			Label("ToolbarSlotNum", invSlot.gameObject);
+		}
 		QuestSlot slot = go.AddComponent<QuestSlot>();
 		Fill(slot);
 		return slot;
