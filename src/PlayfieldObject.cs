@@ -89,6 +89,11 @@ public partial class PlayfieldObject : MonoBehaviour
     public PlayfieldObject knockedByObject;
     public Agent commander;
     public string description;
+    public Vector2 curPosition;
+    public Vector3 originalLocation;
+    public Vector3 observeLocation;
+    public Quaternion tickEndRotation;
+    public Color defaultColor;
     public string playfieldObjectType;
     public Agent interactingAgent;
     public TalkText talkText;
@@ -4605,7 +4610,7 @@ public partial class PlayfieldObject : MonoBehaviour
         return moneyAmt;
     }
 
-    public int DetermineLuck(int originalLuck, string luckType, bool cancelStatusEffects)
+    public int DetermineLuck(int originalLuck, string luckType, bool cancelStatusEffects = true)
     {
         float originalLuckMod = originalLuck;
         if (playfieldObjectAgent != null)

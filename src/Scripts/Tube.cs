@@ -5,6 +5,7 @@ using UnityEngine;
 public class Tube : ObjectReal
 {
     public int state { get { return ora.objectInt1; } set { ora.objectInt1 = value; } }
+    public Vector3 movingDangerPos;
 
     public float timeToNextstate;
     public float timeSinceLastBullet;

@@ -27,6 +27,7 @@ public class Unlocks : MonoBehaviour
 		bartenderUnlockAmount = 10;
 		slavemasterUnlockAmount = 4;
 		werewolfUnlockAmount = 10;
+		SetBuildsToBeCleared();
 	}
 
 	public void ResetStaticVars()
@@ -368,6 +369,11 @@ public class Unlocks : MonoBehaviour
 		SaveUnlockData(false);
 	}
 
+	public void SaveUnlockData(bool consoleCheck, bool saveNow)
+	{
+		SaveUnlockData(consoleCheck);
+	}
+
 	public void SaveUnlockData(bool consoleCheck)
 	{
 		if (consoleCheck && gc.consoleVersion)
@@ -404,6 +410,7 @@ public class Unlocks : MonoBehaviour
                 {
                     System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(myDataPath + "/CloudData/");
                 }
+                System.IO.Directory.CreateDirectory(myDataPath + "/BackupData/");
                 if (!System.IO.Directory.Exists(myDataPath + "/CloudData/"))
                 {
                     Debug.LogError("Could not create directory");

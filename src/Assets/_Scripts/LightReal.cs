@@ -15,6 +15,7 @@ public partial class LightReal : MonoBehaviour
 {
 	public GameController gc;
 	public Transform tr;
+	public Color lightReal2Color;
 	public GameObject go;
 	public Agent playerAgent;
 	public Agent playerAgent2;
@@ -32,6 +33,7 @@ public partial class LightReal : MonoBehaviour
 	public int lightSize;
 	public int lightSizeMedX;
 	public int lightSizeMedY;
+	public Vector2 curPosition;
 	public float curPosX;
 	public float curPosY;
 	public bool agentLight;
