@@ -17,7 +17,11 @@ public static partial class Scenes
 			return go;
 		}
 		go = Prefab(name);
-		if (typeof(PlayfieldObject).IsAssignableFrom(type))
+		if (type == typeof(Bullet))
+		{
+			BulletParts(go);
+		}
+		else if (typeof(PlayfieldObject).IsAssignableFrom(type))
 		{
 			go.AddComponent<BoxCollider2D>();
 			go.AddComponent<NetworkIdentity>();
@@ -33,23 +37,39 @@ public static partial class Scenes
 			}
 			go.AddComponent(type);
 		}
-		if (type == typeof(Bullet))
-		{
-			Part(go, "DirHelper");
-		}
 		prefabs[name] = go;
 		return go;
 	}
 
-	public static GameObject ItemPrefab()
+	// A bullet: its hitbox first with the sprite under it, then the direction helper and the collider that Bullet.RealAwake finds; a fire bullet its light.
+	private static void BulletParts(GameObject go)
+	{
+		go.tag = "Bullet";
+		go.AddComponent<NetworkIdentity>();
+		go.AddComponent<ObjectMult>();
+		go.AddComponent<Movement>();
+		go.AddComponent<Bullet>();
+		GameObject hitbox = Part(go, "BulletHitbox", typeof(CircleCollider2D), typeof(BulletHitbox));
+		hitbox.tag = "BulletHitbox";
+		Part(hitbox, "BulletSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(go, "DirHelper");
+		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider));
+		if (go.name.Contains("Fire"))
+		{
+			Part(go, "LightTemp2", typeof(LightTemp));
+		}
+	}
+
+	// An item on the floor; the same shape, tagged "Wreckage", for the wreckage and factory object prefabs.
+	public static GameObject ItemPrefab(string name = "Item", string tag = "Item")
 	{
 		GameObject go;
-		if (prefabs.TryGetValue("Item", out go))
+		if (prefabs.TryGetValue(name, out go))
 		{
 			return go;
 		}
-		go = Prefab("Item");
-		go.tag = "Item";
+		go = Prefab(name);
+		go.tag = tag;
 		go.AddComponent<CircleCollider2D>();
 		go.AddComponent<Rigidbody2D>();
 		go.AddComponent<NetworkIdentity>();
@@ -62,7 +82,16 @@ public static partial class Scenes
 		Part(image, "DepthMask");
 		Part(image, "Shadow", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "ItemHelper");
-		prefabs["Item"] = go;
+		prefabs[name] = go;
+		return go;
+	}
+
+	// A sprite alone: the settled wreckage and the floor decals.
+	public static GameObject SpritePrefab(string name)
+	{
+		GameObject go = Prefab(name);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<tk2dSprite>();
 		return go;
 	}
 

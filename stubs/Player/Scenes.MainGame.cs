@@ -53,9 +53,11 @@ public static partial class Scenes
 
 		Obj("SessionDataBig").AddComponent<SessionDataBig>();
 		Obj("SessionData").AddComponent<SessionData>();
-		Obj("NetworkManager").AddComponent<NetworkManagerExtra>();
+		GameObject networkManager = Obj("NetworkManager");
+		networkManager.AddComponent<NetworkManagerExtra>();
+		networkManager.AddComponent<UnityEngine.Networking.NetworkManagerHUD>();
 		GameObject chunkLoadBasic = Obj("ChunkLoadBasic");
-		chunkLoadBasic.AddComponent<ChunkLoadBasic>();
+		ChunkLayouts.Fill(chunkLoadBasic.AddComponent<ChunkLoadBasic>());
 		chunkLoadBasic.AddComponent<ReadChunks>().chunkPrefab = Prefab("Chunk");
 		chunkLoadBasic.AddComponent<BasicSpawn>();
 		chunkLoadBasic.AddComponent<BasicWall>();
@@ -95,6 +97,10 @@ public static partial class Scenes
 		spawnerMain.agentPlayerPrefab = spawnerMain.agentPrefab;
 		spawnerMain.objectAgentPrefab = ObjectAgentPrefab();
 		spawnerMain.itemPrefab = ItemPrefab().GetComponent<Item>();
+		spawnerMain.wreckagePrefab = ItemPrefab("Wreckage", "Wreckage").GetComponent<Item>();
+		spawnerMain.factoryObjectPrefab = ItemPrefab("FactoryObject", "Wreckage").GetComponent<Item>();
+		spawnerMain.wreckage2Prefab = SpritePrefab("Wreckage2");
+		spawnerMain.floorDecalPrefab = SpritePrefab("FloorDecal");
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
 		FillPrefabs(spawnerMain);
 	}
@@ -132,16 +138,17 @@ public static partial class Scenes
 		return container;
 	}
 
-	// A prefab for each empty *Prefab field of the script: the field's component, or the game class whose name the field's name starts with.
+	// A prefab for each empty *Prefab (or *Prefab_S, _M, _B: the bullet sizes) field of the script: the field's component, or the game class whose name the field's name starts with.
 	public static void FillPrefabs(Component c)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 		{
-			if (!f.Name.EndsWith("Prefab") || (UnityEngine.Object)f.GetValue(c) != null)
+			int at = f.Name.LastIndexOf("Prefab");
+			if (at < 1 || (at + 6 != f.Name.Length && f.Name[at + 6] != '_') || (UnityEngine.Object)f.GetValue(c) != null)
 			{
 				continue;
 			}
-			string name = char.ToUpper(f.Name[0]) + f.Name.Substring(1, f.Name.Length - 7);
+			string name = char.ToUpper(f.Name[0]) + f.Name.Substring(1, at - 1) + f.Name.Substring(at + 6);
 			Type type = typeof(Component).IsAssignableFrom(f.FieldType) ? f.FieldType : GameType(name);
 			GameObject prefab = type == null ? Prefab(name) : PrefabWith(name, type);
 			if (f.FieldType == typeof(GameObject))
