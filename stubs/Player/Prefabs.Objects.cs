@@ -26,6 +26,7 @@ public static partial class Scenes
 			go.AddComponent<BoxCollider2D>();
 			go.AddComponent<NetworkIdentity>();
 			go.AddComponent<ObjectMult>();
+			go.AddComponent(MultPart(type));
 			go.AddComponent(type);
 			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite));
 		}
@@ -34,6 +35,10 @@ public static partial class Scenes
 			if (type == typeof(ParticleEffect))
 			{
 				go.AddComponent<ParticleSystem>();
+			}
+			if (typeof(tk2dBaseSprite).IsAssignableFrom(type))
+			{
+				go.AddComponent<MeshRenderer>();
 			}
 			go.AddComponent(type);
 		}
@@ -58,6 +63,28 @@ public static partial class Scenes
 		{
 			Part(go, "LightTemp2", typeof(LightTemp));
 		}
+	}
+
+	// The ObjectMult piece that holds the synced name of a playfield object of that kind.
+	private static Type MultPart(Type type)
+	{
+		if (typeof(ObjectReal).IsAssignableFrom(type))
+		{
+			return typeof(ObjectMultObject);
+		}
+		if (typeof(Fire).IsAssignableFrom(type))
+		{
+			return typeof(ObjectMultFire);
+		}
+		if (typeof(Gas).IsAssignableFrom(type))
+		{
+			return typeof(ObjectMultGas);
+		}
+		if (typeof(Hole).IsAssignableFrom(type))
+		{
+			return typeof(ObjectMultHole);
+		}
+		return typeof(ObjectMultGeneric);
 	}
 
 	// An item on the floor; the same shape, tagged "Wreckage", for the wreckage and factory object prefabs.

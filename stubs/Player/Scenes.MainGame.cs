@@ -101,6 +101,8 @@ public static partial class Scenes
 		spawnerMain.factoryObjectPrefab = ItemPrefab("FactoryObject", "Wreckage").GetComponent<Item>();
 		spawnerMain.wreckage2Prefab = SpritePrefab("Wreckage2");
 		spawnerMain.floorDecalPrefab = SpritePrefab("FloorDecal");
+		spawnerMain.ownerPropertyColliderPrefab = Prefab("OwnerPropertyCollider");
+		spawnerMain.ownerPropertyColliderPrefab.AddComponent<BoxCollider2D>().isTrigger = true;
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
 		FillPrefabs(spawnerMain);
 	}
