@@ -87,6 +87,7 @@ public static partial class Scenes
 
 		Cameras();
 		Gui();
+		Faders();
 	}
 
 	// SpawnerMain with a prefab for each *Prefab field, of the field's type or of the game class its name says.
@@ -105,6 +106,20 @@ public static partial class Scenes
 		spawnerMain.ownerPropertyColliderPrefab.AddComponent<BoxCollider2D>().isTrigger = true;
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
 		FillPrefabs(spawnerMain);
+	}
+
+	// The black screen of each MainGUI that a floor fades in from and a level change fades out to.
+	private static void Faders()
+	{
+		foreach (MainGUI mainGUI in UnityEngine.Object.FindObjectsOfType<MainGUI>())
+		{
+			if (mainGUI.fader.GetComponent<Fader>() == null)
+			{
+				mainGUI.fader.AddComponent<Image>().color = Color.black;
+				mainGUI.fader.AddComponent<Animator>();
+				mainGUI.fader.AddComponent<Fader>();
+			}
+		}
 	}
 
 	// The camera of the full screen and of each split-screen part, under one nest with the helpers and targets it follows.
