@@ -3,7 +3,14 @@ namespace UnityEngine.UI
 {
 	public class Text : MaskableGraphic
 	{
-		public string text = string.Empty;
+		private string m_Text = string.Empty;
+
+		// As in Unity, setting null keeps an empty string.
+		public string text
+		{
+			get { return m_Text; }
+			set { m_Text = value ?? string.Empty; }
+		}
 
 		public Font font;
 
