@@ -40,6 +40,10 @@ public static partial class Scenes
 			{
 				go.AddComponent<MeshRenderer>();
 			}
+			if (type == typeof(LightTemp) || type == typeof(LightReal))
+			{
+				LightParts(go);
+			}
 			go.AddComponent(type);
 		}
 		prefabs[name] = go;
@@ -61,8 +65,18 @@ public static partial class Scenes
 		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider));
 		if (go.name.Contains("Fire"))
 		{
-			Part(go, "LightTemp2", typeof(LightTemp));
+			GameObject light = Part(go, "LightTemp2");
+			LightParts(light);
+			light.AddComponent<LightTemp>();
 		}
+	}
+
+	// A light: the plain light and its renderer, and the light sprite under it that the fancy lighting draws.
+	private static void LightParts(GameObject go)
+	{
+		go.AddComponent<Light>();
+		go.AddComponent<MeshRenderer>();
+		Part(go, "LightSprite", typeof(MeshRenderer), typeof(Light2D.LightSprite));
 	}
 
 	// The ObjectMult piece that holds the synced name of a playfield object of that kind.
