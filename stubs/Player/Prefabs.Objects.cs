@@ -119,7 +119,8 @@ public static partial class Scenes
 		go.AddComponent<Movement>();
 		go.AddComponent<Item>();
 		GameObject image = Part(go, "ItemImage", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(Animator), typeof(ObjectSprite), typeof(ItemHitbox), typeof(ItemHitboxStay));
-		Part(image, "ItemImageReal", typeof(MeshRenderer), typeof(tk2dSprite));
+		image.tag = "ItemImage";
+		Part(image, "RealImage", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(image, "DepthMask");
 		Part(image, "Shadow", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "ItemHelper");
