@@ -31,8 +31,10 @@ public static partial class Scenes
 		GameObject hitbox = Part(container, "AgentHitbox", typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite), typeof(Animator), typeof(AgentHitbox));
 		hitbox.tag = "AgentSprite";
 		GameObject colliders = Part(hitbox, "AgentHitboxColliders");
-		Part(colliders, "AgentColliderNormal", typeof(BoxCollider2D), typeof(Rigidbody2D));
-		Part(colliders, "AgentColliderDead", typeof(BoxCollider2D), typeof(Rigidbody2D)).SetActive(false);
+		Part(colliders, "AgentColliderNormal", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentColliderBox)).tag = "AgentSprite";
+		GameObject colliderDead = Part(colliders, "AgentColliderDead", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentColliderBox));
+		colliderDead.tag = "AgentSprite";
+		colliderDead.SetActive(false);
 		Part(hitbox, "RogueLight", typeof(Light2D.LightSprite));
 		Part(hitbox, "WholeBody", typeof(WholeBody));
 		Part(hitbox, "PlayerIdentifier");
@@ -40,15 +42,16 @@ public static partial class Scenes
 		Part(meleeContainer, "MeleeHelper");
 		GameObject meleeContainer2 = Part(meleeContainer, "MeleeContainer2");
 		GameObject melee = Part(meleeContainer2, "Melee");
+		melee.tag = "Melee";
 		GameObject arm1 = Part(melee, "Arm1", typeof(MeshRenderer), typeof(tk2dSprite));
-		GameObject meleeSprite = Part(arm1, "MeleeSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+		GameObject meleeSprite = Part(arm1, "MeleeSprite", typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(MeleeHitbox));
+		meleeSprite.tag = "MeleeHitbox";
 		Part(meleeSprite, "MeleeSpriteH", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(arm1, "HitParticles");
 		Part(melee, "Arm2", typeof(MeshRenderer), typeof(tk2dSprite));
-		Part(melee, "MeleeHitbox", typeof(BoxCollider2D), typeof(MeleeHitbox));
 		melee.AddComponent<Movement>();
 		melee.AddComponent<Melee>();
-		Part(meleeContainer2, "MeleeColliders", typeof(MeleeColliders));
+		MeleeCollidersPart(meleeContainer2);
 		GameObject gunContainer = Part(hitbox, "GunContainer", typeof(Animator), typeof(Movement));
 		GameObject gun = Part(Part(gunContainer, "GunContainer2"), "Gun");
 		Part(gun, "GunSprite", typeof(MeshRenderer), typeof(tk2dSprite));
@@ -60,8 +63,8 @@ public static partial class Scenes
 		Fill(hitbox.GetComponent<AgentHitbox>());
 		Part(container, "DepthMask");
 		Part(agent, "InteractionHelper", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(InteractionHelper));
-		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D));
-		Part(agent, "DangerDetector", typeof(CircleCollider2D));
+		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
+		Part(agent, "DangerDetector", typeof(CircleCollider2D)).tag = "DangerDetector";
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));
 		Part(agent, "WallDestroyDetector2", typeof(CircleCollider2D), typeof(Rigidbody2D));
 		Part(agent, "AgentSecurityBeams");
@@ -71,6 +74,48 @@ public static partial class Scenes
 		Part(agent, "AgentHelper");
 		agentPrefab = agent;
 		return agent;
+	}
+
+	// The melee's hit boxes, shown one at a time by size: "Fist" Size1-10, "Stab" and "Swing" Size1-5, off until an attack.
+	private static void MeleeCollidersPart(GameObject meleeContainer2)
+	{
+		GameObject meleeColliders = Part(meleeContainer2, "MeleeColliders", typeof(MeleeColliders));
+		foreach (string kind in new string[] { "Fist", "Stab", "Swing" })
+		{
+			GameObject sizes = Part(meleeColliders, kind);
+			for (int i = 1; i <= (kind == "Fist" ? 10 : 5); i++)
+			{
+				GameObject box = Part(sizes, "Size" + i, typeof(BoxCollider2D), typeof(MeleeColliderBox));
+				box.tag = "MeleeHitbox";
+				box.GetComponent<BoxCollider2D>().isTrigger = true;
+				box.SetActive(false);
+			}
+		}
+		meleeColliders.SetActive(false);
+	}
+
+	// The materials of SpawnerMain's inspector (each "...Material" field) and the shaders of GameController that the agents' sprites switch between.
+	public static void AgentMaterials(SpawnerMain spawnerMain, GameController gc)
+	{
+		foreach (System.Reflection.FieldInfo f in typeof(SpawnerMain).GetFields())
+		{
+			if (f.FieldType == typeof(Material) && f.Name.EndsWith("Material") && f.GetValue(spawnerMain) == null)
+			{
+				Material m = new Material(gc.normalShader);
+				m.name = char.ToUpper(f.Name[0]) + f.Name.Substring(1);
+				f.SetValue(spawnerMain, m);
+			}
+		}
+	}
+
+	public static void Shaders(GameController gc)
+	{
+		gc.litShader = new Shader();
+		gc.litShader.name = "LitShader";
+		gc.normalShader = new Shader();
+		gc.normalShader.name = "NormalShader";
+		gc.lightUpShader = new Shader();
+		gc.lightUpShader.name = "LightUpShader";
 	}
 
 	private static GameObject objectAgentPrefab;

@@ -109,6 +109,9 @@ public static class Program
 		case "screen":
 			Screen();
 			break;
+		case "pos":
+			Position(arg);
+			break;
 		case "quit":
 			Application.Quit();
 			return false;
@@ -157,6 +160,19 @@ public static class Program
 			}
 		}
 		Console.WriteLine("Player: no active Button named " + name);
+	}
+
+	// Prints the position of the active object named NAME.
+	private static void Position(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null)
+		{
+			Console.WriteLine("Player: no active object named " + name);
+			return;
+		}
+		Vector3 p = go.transform.position;
+		Console.WriteLine(name + " at " + p.x.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	private static void TypeText(string name, string text)

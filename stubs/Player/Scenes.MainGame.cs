@@ -9,7 +9,7 @@ public static partial class Scenes
 	private static void BuildMainGame()
 	{
 		GameObject gcObject = Obj("GameController");
-		gcObject.AddComponent<GameController>();
+		Shaders(gcObject.AddComponent<GameController>());
 		gcObject.AddComponent<Updater>();
 		gcObject.AddComponent<PlayerControl>();
 		gcObject.AddComponent<SaveLoad>();
@@ -30,7 +30,7 @@ public static partial class Scenes
 		gcObject.AddComponent<LevelEditor>();
 		gcObject.AddComponent<FPSCounter>();
 		gcObject.AddComponent<InputHandler>();
-		SpawnerMainObject();
+		SpawnerMainObject(gcObject);
 
 		GameObject scriptObject = Obj("ScriptObject");
 		scriptObject.AddComponent<TileInfo>();
@@ -88,7 +88,7 @@ public static partial class Scenes
 	}
 
 	// SpawnerMain with a prefab for each *Prefab field, of the field's type or of the game class its name says.
-	private static void SpawnerMainObject()
+	private static void SpawnerMainObject(GameObject gcObject)
 	{
 		SpawnerMain spawnerMain = Obj("SpawnerMain").AddComponent<SpawnerMain>();
 		spawnerMain.agentPrefab = AgentPrefab();
@@ -96,6 +96,7 @@ public static partial class Scenes
 		spawnerMain.objectAgentPrefab = ObjectAgentPrefab();
 		spawnerMain.itemPrefab = ItemPrefab().GetComponent<Item>();
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
+		AgentMaterials(spawnerMain, gcObject.GetComponent<GameController>());
 		FillPrefabs(spawnerMain);
 	}
 
