@@ -1,4 +1,4 @@
-// The agent prefabs of SpawnerMain: the components and the child hierarchy that Agent.Awake and its pieces look up.
+// The agent prefabs of SpawnerMain, the components and the child hierarchy that Agent.Awake and its pieces look up, and the bullet and effect prefabs they spawn.
 using System;
 using UnityEngine;
 using Pathfinding;
@@ -116,6 +116,58 @@ public static partial class Scenes
 		gc.normalShader.name = "NormalShader";
 		gc.lightUpShader = new Shader();
 		gc.lightUpShader.name = "LightUpShader";
+	}
+
+	// SpawnerMain's bullets (each size, "_S", "_M" and "_B" as well) and effects, before the plain prefabs of the other fields.
+	public static void BulletAndEffectPrefabs(SpawnerMain spawnerMain)
+	{
+		foreach (System.Reflection.FieldInfo f in typeof(SpawnerMain).GetFields())
+		{
+			if (f.FieldType == typeof(Bullet) && f.GetValue(spawnerMain) == null)
+			{
+				f.SetValue(spawnerMain, BulletPrefab(char.ToUpper(f.Name[0]) + f.Name.Substring(1).Replace("Prefab", string.Empty)));
+			}
+		}
+		spawnerMain.explosionPrefab = EffectPrefab("Explosion", typeof(Explosion), "Explosion", typeof(CircleCollider2D)).GetComponent<Explosion>();
+		Part(spawnerMain.explosionPrefab.gameObject, "ExplosionHelper");
+		GameObject fire = EffectPrefab("Fire", typeof(Fire), "Fire", typeof(CircleCollider2D), typeof(ObjectMultFire));
+		Part(fire, "PathingHelper", typeof(BoxCollider2D), typeof(PlayfieldObject));
+		Part(fire, "P_FireHot", typeof(ParticleSystem), typeof(ParticleEffect));
+		Part(fire, "P_FireSmoke", typeof(ParticleSystem), typeof(ParticleEffect));
+		spawnerMain.firePrefab = fire.GetComponent<Fire>();
+		spawnerMain.gasPrefab = EffectPrefab("Gas", typeof(Gas), "Gas", typeof(CircleCollider2D), typeof(ObjectMultGas)).GetComponent<Gas>();
+	}
+
+	// A bullet: "BulletHitbox" (its hit circle, with the sprite under it) first, then its direction helper and its wall collider.
+	private static Bullet BulletPrefab(string name)
+	{
+		GameObject go = Prefab(name);
+		go.tag = "Bullet";
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<Movement>();
+		Bullet bullet = go.AddComponent<Bullet>();
+		GameObject hitbox = Part(go, "BulletHitbox", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(BulletHitbox));
+		hitbox.tag = "BulletHitbox";
+		hitbox.GetComponent<CircleCollider2D>().isTrigger = true;
+		Part(hitbox, "BulletSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(go, "DirHelper");
+		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider)).GetComponent<CircleCollider2D>().isTrigger = true;
+		return bullet;
+	}
+
+	// A networked playfield effect with its tag and components.
+	private static GameObject EffectPrefab(string name, Type type, string tag, params Type[] components)
+	{
+		GameObject go = Prefab(name);
+		go.tag = tag;
+		go.AddComponent<NetworkIdentity>();
+		go.AddComponent<ObjectMult>();
+		foreach (Type t in components)
+		{
+			go.AddComponent(t);
+		}
+		go.AddComponent(type);
+		return go;
 	}
 
 	private static GameObject objectAgentPrefab;

@@ -53,7 +53,9 @@ public static partial class Scenes
 
 		Obj("SessionDataBig").AddComponent<SessionDataBig>();
 		Obj("SessionData").AddComponent<SessionData>();
-		Obj("NetworkManager").AddComponent<NetworkManagerExtra>();
+		GameObject networkManager = Obj("NetworkManager");
+		networkManager.AddComponent<NetworkManagerExtra>();
+		networkManager.AddComponent<UnityEngine.Networking.NetworkManagerHUD>();
 		GameObject chunkLoadBasic = Obj("ChunkLoadBasic");
 		chunkLoadBasic.AddComponent<ChunkLoadBasic>();
 		chunkLoadBasic.AddComponent<ReadChunks>().chunkPrefab = Prefab("Chunk");
@@ -97,6 +99,7 @@ public static partial class Scenes
 		spawnerMain.itemPrefab = ItemPrefab().GetComponent<Item>();
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
 		AgentMaterials(spawnerMain, gcObject.GetComponent<GameController>());
+		BulletAndEffectPrefabs(spawnerMain);
 		FillPrefabs(spawnerMain);
 	}
 
