@@ -1,4 +1,4 @@
-// The agent prefabs of SpawnerMain, the components and the child hierarchy that Agent.Awake and its pieces look up, and the bullet and effect prefabs they spawn.
+// The agent prefabs of SpawnerMain, the components and the child hierarchy that Agent.Awake and its pieces look up, and the shaders, materials and effect prefabs they use.
 using System;
 using UnityEngine;
 using Pathfinding;
@@ -94,9 +94,18 @@ public static partial class Scenes
 		meleeColliders.SetActive(false);
 	}
 
-	// The materials of SpawnerMain's inspector (each "...Material" field) and the shaders of GameController that the agents' sprites switch between.
-	public static void AgentMaterials(SpawnerMain spawnerMain, GameController gc)
+	// What the editor holds for the agents in the scene's inspectors: GameController's shaders, SpawnerMain's materials (each "...Material"
+	// field) that the agents' sprites switch between, and the effect prefabs that the agents' weapons spawn, with their children.
+	public static void AgentSceneParts(GameObject gcObject)
 	{
+		GameController gc = gcObject.GetComponent<GameController>();
+		gc.litShader = new Shader();
+		gc.litShader.name = "LitShader";
+		gc.normalShader = new Shader();
+		gc.normalShader.name = "NormalShader";
+		gc.lightUpShader = new Shader();
+		gc.lightUpShader.name = "LightUpShader";
+		SpawnerMain spawnerMain = GameObject.Find("SpawnerMain").GetComponent<SpawnerMain>();
 		foreach (System.Reflection.FieldInfo f in typeof(SpawnerMain).GetFields())
 		{
 			if (f.FieldType == typeof(Material) && f.Name.EndsWith("Material") && f.GetValue(spawnerMain) == null)
@@ -104,28 +113,6 @@ public static partial class Scenes
 				Material m = new Material(gc.normalShader);
 				m.name = char.ToUpper(f.Name[0]) + f.Name.Substring(1);
 				f.SetValue(spawnerMain, m);
-			}
-		}
-	}
-
-	public static void Shaders(GameController gc)
-	{
-		gc.litShader = new Shader();
-		gc.litShader.name = "LitShader";
-		gc.normalShader = new Shader();
-		gc.normalShader.name = "NormalShader";
-		gc.lightUpShader = new Shader();
-		gc.lightUpShader.name = "LightUpShader";
-	}
-
-	// SpawnerMain's bullets (each size, "_S", "_M" and "_B" as well) and effects, before the plain prefabs of the other fields.
-	public static void BulletAndEffectPrefabs(SpawnerMain spawnerMain)
-	{
-		foreach (System.Reflection.FieldInfo f in typeof(SpawnerMain).GetFields())
-		{
-			if (f.FieldType == typeof(Bullet) && f.GetValue(spawnerMain) == null)
-			{
-				f.SetValue(spawnerMain, BulletPrefab(char.ToUpper(f.Name[0]) + f.Name.Substring(1).Replace("Prefab", string.Empty)));
 			}
 		}
 		spawnerMain.explosionPrefab = EffectPrefab("Explosion", typeof(Explosion), "Explosion", typeof(CircleCollider2D)).GetComponent<Explosion>();
@@ -136,23 +123,6 @@ public static partial class Scenes
 		Part(fire, "P_FireSmoke", typeof(ParticleSystem), typeof(ParticleEffect));
 		spawnerMain.firePrefab = fire.GetComponent<Fire>();
 		spawnerMain.gasPrefab = EffectPrefab("Gas", typeof(Gas), "Gas", typeof(CircleCollider2D), typeof(ObjectMultGas)).GetComponent<Gas>();
-	}
-
-	// A bullet: "BulletHitbox" (its hit circle, with the sprite under it) first, then its direction helper and its wall collider.
-	private static Bullet BulletPrefab(string name)
-	{
-		GameObject go = Prefab(name);
-		go.tag = "Bullet";
-		go.AddComponent<Rigidbody2D>();
-		go.AddComponent<Movement>();
-		Bullet bullet = go.AddComponent<Bullet>();
-		GameObject hitbox = Part(go, "BulletHitbox", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(BulletHitbox));
-		hitbox.tag = "BulletHitbox";
-		hitbox.GetComponent<CircleCollider2D>().isTrigger = true;
-		Part(hitbox, "BulletSprite", typeof(MeshRenderer), typeof(tk2dSprite));
-		Part(go, "DirHelper");
-		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider)).GetComponent<CircleCollider2D>().isTrigger = true;
-		return bullet;
 	}
 
 	// A networked playfield effect with its tag and components.

@@ -9,7 +9,7 @@ public static partial class Scenes
 	private static void BuildMainGame()
 	{
 		GameObject gcObject = Obj("GameController");
-		Shaders(gcObject.AddComponent<GameController>());
+		gcObject.AddComponent<GameController>();
 		gcObject.AddComponent<Updater>();
 		gcObject.AddComponent<PlayerControl>();
 		gcObject.AddComponent<SaveLoad>();
@@ -30,7 +30,7 @@ public static partial class Scenes
 		gcObject.AddComponent<LevelEditor>();
 		gcObject.AddComponent<FPSCounter>();
 		gcObject.AddComponent<InputHandler>();
-		SpawnerMainObject(gcObject);
+		SpawnerMainObject();
 
 		GameObject scriptObject = Obj("ScriptObject");
 		scriptObject.AddComponent<TileInfo>();
@@ -84,13 +84,14 @@ public static partial class Scenes
 
 		GameObject dummyAgent = UnityEngine.Object.Instantiate(AgentPrefab(), new Vector3(-10f, -10f, 0f), Quaternion.identity);
 		dummyAgent.name = "DummyAgent";
+		AgentSceneParts(gcObject);
 
 		Cameras();
 		Gui();
 	}
 
 	// SpawnerMain with a prefab for each *Prefab field, of the field's type or of the game class its name says.
-	private static void SpawnerMainObject(GameObject gcObject)
+	private static void SpawnerMainObject()
 	{
 		SpawnerMain spawnerMain = Obj("SpawnerMain").AddComponent<SpawnerMain>();
 		spawnerMain.agentPrefab = AgentPrefab();
@@ -98,8 +99,6 @@ public static partial class Scenes
 		spawnerMain.objectAgentPrefab = ObjectAgentPrefab();
 		spawnerMain.itemPrefab = ItemPrefab().GetComponent<Item>();
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
-		AgentMaterials(spawnerMain, gcObject.GetComponent<GameController>());
-		BulletAndEffectPrefabs(spawnerMain);
 		FillPrefabs(spawnerMain);
 	}
 
