@@ -116,7 +116,7 @@ public class CharacterSelect : MonoBehaviour
 				agentType = slotAgentTypes[0];
 			}
 			SetupSlotAgent(48, agentType, myAgent);
-			if (myAgent.controllerType != "Keyboard")
+			if (myAgent.controllerType != "Keyboard" && selectedInvSlot[j] != null)
 			{
 				myAgent.mainGUI.curSelected = selectedInvSlot[j].GetComponent<Selectable>();
 			}
