@@ -1,0 +1,164 @@
+// The title and pause menu (MainGUI/MainMenu, a MenuGUI): its buttons and panels by the names the menu code finds, each button doing what the menu's SelectButton does for its name.
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+	private static MenuGUI MainMenu(GameObject mainGUI)
+	{
+		GameObject root = Ui("MainMenu", mainGUI);
+		root.AddComponent<CanvasGroup>();
+		MenuGUI menu = root.AddComponent<MenuGUI>();
+		menu.titleScreen = SessionDataBig.sessionDataBig == null || !SessionDataBig.sessionDataBig.startedGame;
+		GameObject blackScreen = Img("BlackScreen", root).gameObject;
+		menu.blackScreen = blackScreen;
+		menu.blackScreenCanvasGroup = blackScreen.AddComponent<CanvasGroup>();
+		Label("CreditsTextFake", root);
+		GameObject websiteCTA = Ui("WebsiteCTA", root);
+		Label("CTAtext", websiteCTA);
+		Btn("DownloadButton", websiteCTA, "Download", menu.PressedDownloadButton);
+		GameObject websiteCTABeta = Ui("WebsiteCTABeta", root);
+		Label("CTAtext", websiteCTABeta);
+		Btn("DownloadBetaButton", websiteCTABeta, "Download", menu.PressedGetBetaButton);
+		Btn("LatestDevlogButton", root, "Devlog", menu.PressedDevlogButton).gameObject.SetActive(false);
+		MenuButtons(menu, root, "StartNewGame", "ResumeGame", "SettingsButton", "ReadThisButton", "GiveFeedback", "MusicSetting", "Quit");
+
+		Panel(menu, "gameStartMenu", "QuickStartButton", "HomeBaseButton", "DailyRunButton", "MultiplayerMenuButton", "GoBackButtonGameStartMenu");
+		GameObject charSelect = Panel(menu, "characterSelect", "StartButton", "StartButton2", "StartButton3", "StartButton4", "StartBackButton");
+		Btn("ControllerSelect1", charSelect, "Keyboard", delegate { menu.PressedControllerSelect(1); });
+		Btn("ControllerSelect2", charSelect, "None", delegate { menu.PressedControllerSelect(2); });
+		Btn("LightingButton", charSelect, "Full", menu.PressedLightingSelect);
+		Label("CharacterSelectText1", charSelect);
+		Label("CharacterSelectText2", charSelect);
+		Label("SteamOnlyText3", charSelect);
+		Label("SteamOnlyText4", charSelect);
+		GameObject dailyRun = Panel(menu, "dailyRunScreen", "StartDailyRunButton", "DailyRunLeaderboardsButton", "GoBackButtonDailyRun");
+		Label("DailyRunClockText", dailyRun);
+		Label("DailyRunInfoText", dailyRun);
+		Label("DailyRunMutatorDetailsText", dailyRun);
+		GameObject credits = Panel(menu, "creditsMenu", "DoneButtonCreditsMenu");
+		Label("CreditsText", credits);
+		Panel(menu, "multiplayerMenu", "MultiplayerHostButton", "MultiplayerJoinButton", "MultiplayerLANButton", "MultiplayerSettingsButton", "GoBackButtonMultiplayerMenu");
+		GameObject host = Panel(menu, "multiplayerHost", "StartHostMatchButton", "ResumeHostMatchButton", "HostNameButton", "HostPlayerNameButton", "HostPasswordButton", "GoBackButtonMultiplayerHost");
+		Rows(host, menu, "LevelHostButton", "PlayerLimitButton");
+		Field("HostNameField", host, "HostNameButton");
+		Field("HostPlayerNameField", host, "HostPlayerNameButton");
+		Field("HostPasswordField", host, "HostPasswordButton");
+		GameObject join = Panel(menu, "multiplayerJoin", "RefreshGamesButton", "ClientPlayerNameButton", "GoBackButtonMultiplayerJoin");
+		Rows(join, menu, "RegionButton", "FilterButton");
+		Field("ClientPlayerNameField", join, "ClientPlayerNameButton");
+		GameObject lan = Panel(menu, "multiplayerLAN", "StartLANHostButton", "ResumeLANHostButton", "StartLANClientButton", "LANPlayerNameButton", "LANHostPortButton", "LANClientAddressButton", "LANClientPortButton", "GoBackButtonMultiplayerLAN");
+		Rows(lan, menu, "LevelLANButton");
+		Field("LANPlayerNameField", lan, "LANPlayerNameButton");
+		Field("LANHostPortField", lan, "LANHostPortButton");
+		Field("LANClientAddressField", lan, "LANClientAddressButton");
+		Field("LANClientPortField", lan, "LANClientPortButton");
+		Label("LANHostText", lan);
+		Label("LANJoinText", lan);
+		Panel(menu, "multiplayerSettings", "GoBackButtonMultiplayerSettings");
+		Panel(menu, "settings", "GraphicsButton", "AudioButton", "GameplayButton", "LanguagesButton", "TwitchButton", "ControlSetupButton", "ControlSetup2Button", "ControlSetup3Button", "ControlBindingsButton", "DeleteSaveDataButton", "DoneButtonSettings");
+		Rows(Panel(menu, "settingsGraphics", "ResetDefaultsButtonGraphics", "DoneButtonGraphics"), menu, "ResolutionButton", "FullScreenButton", "MonitorNumButton", "VSyncButton", "LightingButton");
+		Rows(Panel(menu, "settingsAudio", "ResetDefaultsButtonAudio", "DoneButtonAudio"), menu, "SFXVolumeButton", "MusicVolumeButton", "SoundWhenUnfocusedButton");
+		Rows(Panel(menu, "settingsGameplay", "ResetDefaultsButtonGameplay", "DoneButtonGameplay"), menu, "AlienFXButton", "AutoAimButton", "AutoEquipWeaponsButton", "AutoSortInventoryButton", "BloodButton", "ChangeSaveSlotButton", "CoopCameraButton", "DamageNumbersButton", "FourPlayerCameraButton", "FreezeFrameButton", "MinimapButton", "ObjectGlowButton", "PvpButton", "ScreenShakeButton", "ShowPlayerIdentifierButton", "SlowMotionCinematic1PButton", "SlowMotionMenus1PButton", "TimerOnButton", "TrackpadModeButton");
+		Rows(Panel(menu, "settingsLanguages", "EnglishButton", "TranslationFilesButton", "DoneButtonLanguages"), menu, "FanTranslationsOnButton");
+		GameObject twitch = Panel(menu, "settingsTwitch", "TwitchNameButton", "TwitchChannelButton", "TwitchOAuthButton", "ResetDefaultsButtonTwitch", "DoneButtonTwitch");
+		Rows(twitch, menu, "TwitchOnButton", "TwitchVoteDurationButton", "TwitchTraitsButton", "TwitchRewardsButton", "TwitchLevelFeelingsButton");
+		Field("TwitchNameField", twitch, "TwitchNameButton");
+		Field("TwitchChannelField", twitch, "TwitchChannelButton");
+		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
+		Rows(Panel(menu, "controlSetup", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton");
+		Panel(menu, "yesNoScreen", "YesButton", "NoButton");
+		Panel(menu, "notification", "OKButton", "NoThanksButton");
+		GameObject password = Panel(menu, "passwordEntry", "SubmitPasswordButton");
+		Field("PasswordEntryField", password, null);
+		Panel(menu, "connecting", "CancelConnectingButton");
+		Panel(menu, "readThis", "ReadThisCloseButton");
+		Panel(menu, "feedbackInfo");
+		Panel(menu, "firstSaveNotification", "OKButton");
+		GameObject firstController = Panel(menu, "firstControllerSelect");
+		Btn("KeyboardButton", firstController, "Keyboard", menu.PressedFirstControllerSelectKeyboard);
+		Btn("GamepadButton", firstController, "Gamepad", menu.PressedFirstControllerSelectGamepad);
+		Btn("GamepadButton", Panel(menu, "firstControllerSelectConsole"), "Gamepad", menu.PressedFirstControllerSelectConsole);
+		Rows(Panel(menu, "firstGraphicsSelect", "DoneButtonGraphics"), menu, "ResolutionButton", "MonitorNumButton", "FullScreenButton");
+		GameObject firstLanguage = Panel(menu, "firstLanguageSelect");
+		Btn("EnglishButton", firstLanguage, "English", menu.PressedFirstLanguageSelectEnglish);
+		Btn("TranslationFilesButton", firstLanguage, "Translation files", menu.PressedFirstLanguageSelectTranslationFiles);
+		Panel(menu, "firstUserSelect");
+		Panel(menu, "multBetaNotification", "OKButton");
+		Panel(menu, "twitchSignIn");
+		Fill(menu);
+		return menu;
+	}
+
+	// A panel of the menu: the object of the MenuGUI field of that name, inactive, with its title, instructions and scroll bar, and its buttons
+	// in the object of the field named with "Content" when the menu has one.
+	private static GameObject Panel(MenuGUI menu, string field, params string[] buttons)
+	{
+		GameObject panel = Ui(char.ToUpper(field[0]) + field.Substring(1), menu.transform, false);
+		panel.AddComponent<CanvasGroup>();
+		typeof(MenuGUI).GetField(field).SetValue(menu, panel);
+		Label("TitleText", panel);
+		Label("InstructionText", panel);
+		Label("Text", panel);
+		Ui("Scrollbar", panel).AddComponent<Scrollbar>();
+		GameObject content = panel;
+		FieldInfo contentField = typeof(MenuGUI).GetField(field + "Content");
+		if (contentField != null)
+		{
+			content = Ui(panel.name + "Content", panel);
+			contentField.SetValue(menu, content);
+		}
+		MenuButtons(menu, content, buttons);
+		return panel;
+	}
+
+	private static void MenuButtons(MenuGUI menu, GameObject parent, params string[] names)
+	{
+		foreach (string name in names)
+		{
+			Button button = null;
+			button = Btn(name, parent, name, delegate
+			{
+				menu.curSelected = button;
+				menu.SelectButton();
+			});
+			button.gameObject.AddComponent<MenuButtonHelper>();
+			Label("Text2", button.gameObject);
+			Label("Text3", button.gameObject);
+		}
+	}
+
+	// The rows of a settings panel: a click steps the setting on, as SelectRight does for the row's name.
+	private static void Rows(GameObject panel, MenuGUI menu, params string[] names)
+	{
+		Transform content = panel.transform.Find(panel.name + "Content") ?? panel.transform;
+		foreach (string name in names)
+		{
+			Button button = null;
+			button = Btn(name, content, name, delegate
+			{
+				menu.curSelected = button;
+				menu.SelectRight();
+			});
+			button.gameObject.AddComponent<MenuButtonHelper>();
+			Label("Text2", button.gameObject);
+			Label("Text3", button.gameObject);
+		}
+	}
+
+	// An input field with its placeholder, under the button of that name when given.
+	private static InputField Field(string name, GameObject panel, string button)
+	{
+		Transform parent = panel.transform;
+		if (button != null)
+		{
+			parent = FindChild(panel.transform, button);
+		}
+		GameObject go = Ui(name, parent);
+		InputField field = go.AddComponent<InputField>();
+		Label("Placeholder", go);
+		Label("Text", go);
+		return field;
+	}
+}
