@@ -625,12 +625,12 @@ public class GameController : MonoBehaviour
 		{
 			yield return null;
 		}
-		yield return null;
-		loadCompleteEarly = true;
 		if (!awakenedObjects)
 		{
 			AwakenObjects();
 		}
+		yield return null;
+		loadCompleteEarly = true;
 		yield return null;
 		cameraScript.RealStart();
 		if (coopMode || fourPlayerMode)

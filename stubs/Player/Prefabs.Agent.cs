@@ -37,7 +37,8 @@ public static partial class Scenes
 		colliderDead.SetActive(false);
 		Part(hitbox, "RogueLight", typeof(Light2D.LightSprite));
 		Part(hitbox, "WholeBody", typeof(WholeBody));
-		Part(hitbox, "PlayerIdentifier");
+		Part(hitbox, "PlayerIdentifier", typeof(MeshRenderer), typeof(tk2dSprite));
+		LightParts(Part(hitbox, "LightRealAgent"), typeof(LightReal));
 		GameObject meleeContainer = Part(hitbox, "MeleeContainer", typeof(Animator), typeof(Movement), typeof(MeleeContainer));
 		Part(meleeContainer, "MeleeHelper");
 		GameObject meleeContainer2 = Part(meleeContainer, "MeleeContainer2");
@@ -123,6 +124,24 @@ public static partial class Scenes
 		Part(fire, "P_FireSmoke", typeof(ParticleSystem), typeof(ParticleEffect));
 		spawnerMain.firePrefab = fire.GetComponent<Fire>();
 		spawnerMain.gasPrefab = EffectPrefab("Gas", typeof(Gas), "Gas", typeof(CircleCollider2D), typeof(ObjectMultGas)).GetComponent<Gas>();
+		spawnerMain.lightTempPrefab = LightParts(Prefab("LightTemp"), typeof(LightTemp)).GetComponent<LightTemp>();
+		spawnerMain.lightTemp2Prefab = LightParts(Prefab("LightTemp2"), typeof(LightTemp)).GetComponent<LightTemp>();
+		spawnerMain.lightRealPrefab = LightParts(Prefab("LightReal"), typeof(LightReal));
+		spawnerMain.lightReal2Prefab = LightParts(Prefab("LightReal2"), typeof(LightReal));
+		spawnerMain.lightReal2MedPrefab = LightParts(Prefab("LightReal2Med"), typeof(LightReal));
+		spawnerMain.lightRealFirePrefab = LightParts(Prefab("LightRealFire"), typeof(LightReal));
+		spawnerMain.lightRobotPrefab = LightParts(Prefab("LightRobot"), typeof(LightReal));
+	}
+
+	// A light: the plain light and the 2D light sprite under it that LightReal and LightTemp switch on and off.
+	public static GameObject LightParts(GameObject go, Type type)
+	{
+		go.AddComponent<Light>();
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<Animator>();
+		go.AddComponent(type);
+		Part(go, "LightSprite", typeof(MeshRenderer), typeof(Light2D.LightSprite));
+		return go;
 	}
 
 	// A networked playfield effect with its tag and components.
