@@ -95,11 +95,14 @@ public static partial class Scenes
 		meleeColliders.SetActive(false);
 	}
 
-	// What the editor holds for the agents in the scene's inspectors: GameController's shaders, SpawnerMain's materials (each "...Material"
-	// field) that the agents' sprites switch between, and the effect prefabs that the agents' weapons spawn, with their children.
+	// What the editor holds for the agents in the scene's inspectors: PlayerControl's player count, GameController's shaders, SpawnerMain's
+	// materials (each "...Material" field) that the agents' sprites switch between, the player indicator and operating bar that each agent
+	// gets, and the effect and light prefabs that the agents' weapons spawn, with their children.
 	public static void AgentSceneParts(GameObject gcObject)
 	{
 		GameController gc = gcObject.GetComponent<GameController>();
+		// No player reads input until PlayerControl.RealAwake makes the four players' arrays.
+		gcObject.GetComponent<PlayerControl>().players = 0;
 		gc.litShader = new Shader();
 		gc.litShader.name = "LitShader";
 		gc.normalShader = new Shader();
@@ -124,6 +127,15 @@ public static partial class Scenes
 		Part(fire, "P_FireSmoke", typeof(ParticleSystem), typeof(ParticleEffect));
 		spawnerMain.firePrefab = fire.GetComponent<Fire>();
 		spawnerMain.gasPrefab = EffectPrefab("Gas", typeof(Gas), "Gas", typeof(CircleCollider2D), typeof(ObjectMultGas)).GetComponent<Gas>();
+		GameObject playerIndicator = Prefab("PlayerIndicator");
+		playerIndicator.AddComponent<Animator>();
+		playerIndicator.AddComponent<PlayerIndicator>();
+		Kids(playerIndicator, "Text:Text Image:Image");
+		spawnerMain.playerIndicatorPrefab = playerIndicator;
+		GameObject operatingBar = Prefab("OperatingBar");
+		operatingBar.AddComponent<OperatingBar>();
+		Kids(operatingBar, "Text:Text OperatingBarDynamic:Image");
+		spawnerMain.operatingBarPrefab = operatingBar;
 		spawnerMain.lightTempPrefab = LightParts(Prefab("LightTemp"), typeof(LightTemp)).GetComponent<LightTemp>();
 		spawnerMain.lightTemp2Prefab = LightParts(Prefab("LightTemp2"), typeof(LightTemp)).GetComponent<LightTemp>();
 		spawnerMain.lightRealPrefab = LightParts(Prefab("LightReal"), typeof(LightReal));
