@@ -578,6 +578,8 @@ public class GameController : MonoBehaviour
 		myAgent.isPlayer = playerNum;
 		myAgent.localPlayer = true;
 		myAgent.playerColor = playerNum;
+		string controller = playerNum == 1 ? sessionDataBig.player1Controller : playerNum == 2 ? sessionDataBig.player2Controller : "Gamepad";
+		myAgent.controllerTypeSpecific = controller ?? (playerNum == 1 && !consoleVersion ? "Keyboard" : "Gamepad");
 		myAgentObject.name = "Player" + playerNum;
 		AddMultPlayerDetails(myAgentObject, playerNum);
 	}
