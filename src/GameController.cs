@@ -582,6 +582,8 @@ public class GameController : MonoBehaviour
 		myAgent.controllerTypeSpecific = controller ?? (playerNum == 1 && !consoleVersion ? "Keyboard" : "Gamepad");
 		myAgentObject.name = "Player" + playerNum;
 		AddMultPlayerDetails(myAgentObject, playerNum);
+		myAgent.SetBrainActive(true);
+		myAgent.StartCoroutine(myAgent.brainUpdate.BeginWhenLoaded());
 	}
 
 	public void AddMultPlayerDetails(GameObject myAgentObject, int playerNum)
