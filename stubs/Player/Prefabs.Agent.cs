@@ -190,7 +190,10 @@ public static partial class Scenes
 		agent.tag = "Agent";
 		agent.AddComponent<Agent>();
 		agent.AddComponent<CircleCollider2D>();
-		agent.AddComponent<Rigidbody2D>();
+		Rigidbody2D rb = agent.AddComponent<Rigidbody2D>();
+		rb.mass = 0.5f;
+		rb.drag = 10f;
+		rb.gravityScale = 0f;
 		agent.AddComponent<NetworkIdentity>();
 		agent.AddComponent<ObjectMult>();
 		agent.AddComponent<ObjectMultAgent>();
