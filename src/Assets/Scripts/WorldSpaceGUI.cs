@@ -224,7 +224,7 @@ public class WorldSpaceGUI : MonoBehaviour
 	{
 		this.intObject = go;
 		this.interactionObject = go;
-		myAgent.mainGUI.invInterface.npcChestDatabase = myDatabase;
+		myAgent.mainGUI.invInterface.chestDatabase = myDatabase;
 		this.openedChest2 = true;
 		if (!myAgent.mainGUI.openedInventory)
 		{

@@ -1594,7 +1594,14 @@ public partial class ObjectMult : ObjectMultPlayfield
 
 	public void TakeItemFromChest(ObjectReal myChest, string itemName)
 	{
-		CallCmdTakeItemFromChest(myChest.objectNetID, itemName);
+		if (gc.serverPlayer)
+		{
+			CallRpcTakeItemFromChest(myChest.objectNetID, itemName);
+		}
+		else
+		{
+			CallCmdTakeItemFromChest(myChest.objectNetID, itemName);
+		}
 	}
 
 	[Command]
@@ -1661,7 +1668,14 @@ public partial class ObjectMult : ObjectMultPlayfield
 
 	public void TakeItemFromShop(Agent shopAgent, string itemName, bool specialNPC)
 	{
-		CallCmdTakeItemFromShop(shopAgent.objectNetID, itemName, specialNPC);
+		if (gc.serverPlayer)
+		{
+			CallRpcTakeItemFromShop(shopAgent.objectNetID, itemName, specialNPC);
+		}
+		else
+		{
+			CallCmdTakeItemFromShop(shopAgent.objectNetID, itemName, specialNPC);
+		}
 	}
 
 	[Command]
