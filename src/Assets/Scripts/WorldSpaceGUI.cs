@@ -225,6 +225,7 @@ public class WorldSpaceGUI : MonoBehaviour
 		this.intObject = go;
 		this.interactionObject = go;
 		myAgent.mainGUI.invInterface.chestDatabase = myDatabase;
+		myAgent.NPCChestIsSpecial = isSpecialDatabase;
 		this.openedChest2 = true;
 		if (!myAgent.mainGUI.openedInventory)
 		{
