@@ -1258,6 +1258,18 @@ public partial class ObjectMult : ObjectMultPlayfield
         RpcDestroyObjectSimple(objectPos);
     }
 
+    public void DestroyObjectSimple(ObjectReal myObjectReal)
+    {
+        if (gc.serverPlayer)
+        {
+            CallRpcDestroyObjectSimple(myObjectReal.tr.position);
+        }
+        else
+        {
+            CmdDestroyObjectSimple(myObjectReal.tr.position);
+        }
+    }
+
     [Command]
     public void CmdDestroyHoistingObject(NetworkInstanceId objectID)
     {
@@ -1686,6 +1698,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         CallRpcObjectActionExtraObjectIDAndFloat(objectID, myAction, extraObjectID, extraFloat);
     }
 
+    public void ObjectAction(NetworkInstanceId objectID, string myAction, string extraString, float extraFloat, NetworkInstanceId extraObjectID = default(NetworkInstanceId))
+    {
+        ObjectAction(objectID, myAction, extraFloat);
+    }
+
     private void DoObjectAction(PlayfieldObject myObject, string myAction, string extraString, float extraFloat, PlayfieldObject extraObject)
     {
         if (myObject != null)
@@ -1904,10 +1921,30 @@ public partial class ObjectMult : ObjectMultPlayfield
         }
     }
 
+    public void SpawnExplosion(Explosion explosion)
+    {
+        if (gc.multiplayerMode)
+        {
+            if (gc.serverPlayer)
+            {
+                CallRpcSpawnExplosion(explosion.tr.position, explosion.explosionType);
+            }
+            else
+            {
+                CallCmdSpawnExplosion(explosion.tr.position, explosion.explosionType);
+            }
+        }
+    }
+
     [Command]
     public void CmdSpawnExplosion(Vector3 explosionPos, string explosionType)
     {
         gc.spawnerMain.SpawnExplosion(agent, explosionPos, explosionType);
+    }
+
+    public void CallCmdSpawnExplosion(Vector3 explosionPos, string explosionType)
+    {
+        CmdSpawnExplosion(explosionPos, explosionType);
     }
 
     [ClientRpc]
@@ -1917,6 +1954,11 @@ public partial class ObjectMult : ObjectMultPlayfield
         {
             gc.spawnerMain.SpawnExplosion(agent, explosionPos, explosionType);
         }
+    }
+
+    public void CallRpcSpawnExplosion(Vector3 explosionPos, string explosionType)
+    {
+        RpcSpawnExplosion(explosionPos, explosionType);
     }
 
     [ClientRpc]
