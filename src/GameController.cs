@@ -495,6 +495,7 @@ public class GameController : MonoBehaviour
 		audioHandler.RealAwake();
 		audioHandler.SetupDics();
 		unlocks.LoadUnlockData(false);
+		saveGame.IsValid(false, false);
 		rnd.LoadRandomnessEarly();
 		rnd.LoadRandomness();
 		networkManagerExtra.RealAwake();

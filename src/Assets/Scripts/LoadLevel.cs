@@ -712,6 +712,7 @@ public class LoadLevel : MonoBehaviour
 		}
 		this.gc.sessionDataBig.nextLevelType = "Normal";
 		this.gc.sessionData.nextLevelFeeling = string.Empty;
+		this.gc.saveGame.Save();
 		this.IncreaseLevel();
 	}
 
