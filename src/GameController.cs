@@ -345,7 +345,6 @@ public class GameController : MonoBehaviour
 
 	public bool serverPlayer = true;
 	public bool multiplayerMode;
-	public bool multiplayer;
 	public bool coopMode;
 	public bool fourPlayerMode;
 	public bool splitScreen;

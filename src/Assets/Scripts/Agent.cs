@@ -226,7 +226,7 @@ public partial class Agent : PlayfieldObject
 					}
 
 					if (!hasThisStatusEffect) {
-						if (gc.multiplayer && gc.serverPlayer && playerColor != 0 && !localPlayer) {
+						if (gc.multiplayerMode && gc.serverPlayer && playerColor != 0 && !localPlayer) {
 							objectMult.CallRpcAddStatusEffectSpecial (curContent, objectNetID, true, NetworkInstanceId.Invalid, false);
 							StartCoroutine (RecentlyAddedStatusEffect());
 						} else {

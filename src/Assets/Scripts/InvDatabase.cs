@@ -4018,7 +4018,7 @@ public class InvDatabase : MonoBehaviour
 
         MoneyCheck();
 
-        if(gc.multiplayer && !droppingItem && CompareTag("Agent"))
+        if(gc.multiplayerMode && !droppingItem && CompareTag("Agent"))
         {
             agent.objectMult.DestroyInvItem(item);
         }
