@@ -1,4 +1,5 @@
 // The MainGame GUI: the four players' MainGUI, NonClickableGUI and WorldSpaceGUI canvases, the maps, texts, holders and slots that the code finds by name.
+using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -15,6 +16,34 @@ public static partial class Scenes
 		return go;
 	}
 
+	// Objects under go, each "A/B" or "A/B:Component:Component": each object on the path is found or made, and the components
+	// it lacks are added to the last.
+	public static void Tree(GameObject go, string spec)
+	{
+		foreach (string entry in spec.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] parts = entry.Split(':');
+			Transform t = go.transform;
+			foreach (string name in parts[0].Split('/'))
+			{
+				Transform child = t.Find(name.Replace('_', ' '));
+				t = child != null ? child : Ui(name.Replace('_', ' '), t).transform;
+			}
+			for (int i = 1; i < parts.Length; i++)
+			{
+				Type type = Type.GetType("UnityEngine.UI." + parts[i] + ", Stubs") ?? Type.GetType("UnityEngine." + parts[i] + ", Stubs") ?? typeof(GameController).Assembly.GetType(parts[i]) ?? Type.GetType(parts[i] + ", Stubs");
+				if (t.GetComponent(type) == null)
+				{
+					if (typeof(tk2dBaseSprite).IsAssignableFrom(type))
+					{
+						t.gameObject.AddComponent<MeshRenderer>();
+					}
+					t.gameObject.AddComponent(type);
+				}
+			}
+		}
+	}
+
 	private static void Gui()
 	{
 		Obj("EventSystem").AddComponent<EventSystem>();
@@ -24,9 +53,10 @@ public static partial class Scenes
 			PlayerGui(n, i == 1);
 			GameObject nonClickable = CanvasObj("NonClickableGUI" + n);
 			GameObject healthBar = Ui("HealthBar", nonClickable);
-			Kids(healthBar, "HealthBarDynamic:Image HealthBarDynamic2:Image HealthBarFlash:CanvasGroup HealthBarStatic:Image HealthBarText:Text HealthBarFace");
-			Kids(healthBar.transform.Find("HealthBarFace").gameObject, "Head:Image Eyes:Image Hair:Image FacialHair:Image");
+			Kids(healthBar, "HealthBarDynamic:Image HealthBarDynamic2:Image HealthBarFlash:CanvasGroup HealthBarStatic:Image HealthBarText:Text");
 			healthBar.AddComponent<HealthBar>();
+			Kids(nonClickable, "HealthBarFace");
+			Kids(nonClickable.transform.Find("HealthBarFace").gameObject, "Head:Image Eyes:Image Hair:Image FacialHair:Image");
 			GameObject skillBar = Ui("SkillBar", nonClickable);
 			Kids(skillBar, "SkillBarDynamic:Image SkillBarDynamicTextHolder SkillBarStatic:Image SkillBarText:Text SkillBarLevelNum:Text Text:Text");
 			Kids(skillBar.transform.Find("SkillBarDynamicTextHolder").gameObject, "SkillBarDynamicText:Animator:Text");
@@ -35,13 +65,13 @@ public static partial class Scenes
 			Kids(statusEffects, "Mask");
 			statusEffects.AddComponent<StatusEffectDisplay>();
 			GameObject buffDisplay = Ui("BuffDisplay", nonClickable);
-			Kids(buffDisplay, "WeaponSlot:EquippedItemSlot MoneySlot:MoneySlot");
+			Kids(buffDisplay, "WeaponSlot MoneySlot");
+			Tree(buffDisplay, "WeaponSlot/ItemImage:Image WeaponSlot/CountText:Text WeaponSlot/ExtraSlotImage:Image WeaponSlot:EquippedItemSlot MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot");
 			buffDisplay.AddComponent<BuffDisplay>();
 			Fill(nonClickable.AddComponent<NonClickableGUI>());
-			CanvasObj("WorldSpaceGUI" + n).AddComponent<WorldSpaceGUI>();
+			WorldSpaceGui("WorldSpaceGUI" + n);
 			Ui("WeaponSelection" + n, nonClickable);
 			Ui("ObjectInfoNestP" + i, (Transform)null);
-			NewQuestSlot(Ui("QuestSlot" + i, nonClickable));
 		}
 
 		GameObject hud = CanvasObj("HUD");
@@ -51,25 +81,114 @@ public static partial class Scenes
 		Label("VersionText", hud);
 		Label("VersionText2", hud);
 		Label("DailyRunText", hud);
+		Label("FPSCounter", hud).gameObject.AddComponent<FPSCounter>();
 		Ui("CoopMinimapSpot", hud).AddComponent<CanvasGroup>();
 		foreach (string holder in new string[] { "QuestMarkerNest", "OperatingBarNest", "PlayerIndicatorNest", "QuestNotificationBehindHolder", "QuestNotificationInFrontHolder" })
 		{
 			Ui(holder, hud);
 		}
 		GameObject nuggets = CanvasObj("NuggetDisplay");
-		Fill(Ui("NuggetSlot", nuggets).AddComponent<NuggetSlot>());
+		GameObject nuggetSlot = Ui("NuggetSlot", nuggets);
+		Tree(nuggetSlot, "ItemImage:Image NuggetText:Text");
+		Fill(nuggetSlot.AddComponent<NuggetSlot>());
 
 		GameObject minimap = CanvasObj("Minimap");
 		minimap.AddComponent<Image>();
+		Tree(minimap, "MinimapImage:Image PlayerMarker:Image PlayerMarker2:Image PlayerMarker3:Image PlayerMarker4:Image PlayerMarker5:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 		Fill(minimap.AddComponent<Minimap>());
-		GameObject minimapBig = CanvasObj("MinimapBig");
-		minimapBig.AddComponent<Image>();
-		Fill(minimapBig.AddComponent<MinimapBig>());
 
 		CanvasObj("ControlMapper").AddComponent<Rewired.UI.ControlMapper.ControlMapper>();
 		CanvasObj("ControlMapper2").AddComponent<Rewired.UI.ControlMapper.ControlMapper>();
 		GameObject chat = CanvasObj("Chatlog");
+		Tree(chat, "ChatlogScrollView/ChatlogContent/ChatlogText:Text ChatlogScrollbar:Scrollbar ChatlogScrollbar/PanelEdges:Image ChatlogScrollbar/Sliding_Area ChatlogInput:InputField");
 		Fill(chat.AddComponent<Chatlog>());
+		AgentHealthBarPrefab();
+	}
+
+	// The health bar over an agent, which SpawnerMain spawns from its pool.
+	private static void AgentHealthBarPrefab()
+	{
+		GameObject go = PrefabWith("AgentHealthBar", typeof(AgentHealthBar));
+		Tree(go, "HealthBarStatic:Image HealthBarDynamic:Image");
+		if (go.GetComponent<Canvas>() == null)
+		{
+			go.AddComponent<Canvas>();
+			go.AddComponent<CanvasGroup>();
+		}
+	}
+
+	// A player's world-space canvas: the selection box and tooltip the inventory moves there, the chest, NPC chest and use-on panels
+	// with their slot holders, and the object buttons.
+	private static void WorldSpaceGui(string name)
+	{
+		GameObject go = CanvasObj(name);
+		Tree(go, "Scaler/SelectionBox:Canvas:Animator");
+		Tooltip(Ui("Tooltip", go.transform.Find("Scaler")));
+		Tree(go, "Chest/ChestSlots:Canvas NPCChest/NPCChestSlots:Canvas UseOn/UseOnSlots:Canvas ObjectNameDisplay/Text:Text StartingInfo/Text:Text StartingInfo2/Text:Text StateIndicatorNest StatusEffectTextNest TalkTextNest");
+		GameObject objectButtons = Ui("ObjectButtons", go);
+		GameObject buttons = Ui("Buttons", objectButtons);
+		for (int b = 1; b <= 8; b++)
+		{
+			Btn("ObjectButton" + b, buttons, string.Empty, null);
+		}
+		Fill(go.AddComponent<WorldSpaceGUI>());
+	}
+
+	// An item tooltip: its background, then the five texts the inventory reads by index, and the item action images.
+	private static void Tooltip(GameObject go)
+	{
+		go.AddComponent<Canvas>();
+		Img("Background", go);
+		for (int t = 0; t < 5; t++)
+		{
+			Label("TooltipText" + t, go);
+		}
+		Tree(go, "ItemActionImage:Image:Canvas ItemActionImage2:Image:Canvas ItemActionImage3:Image:Canvas");
+	}
+
+	// An inventory slot with the image, texts and arrow its Awake finds.
+	private static GameObject Slot(string name, Transform parent)
+	{
+		GameObject go = Ui(name, parent);
+		go.AddComponent<Image>().sprite = BlankSprite(name);
+		go.AddComponent<Button>();
+		go.AddComponent<BoxCollider2D>();
+		Tree(go, "InvItemIcon:Image InvItemCount:Text ItemName:Text ToolbarSlotNum:Text");
+		go.AddComponent<InvSlot>();
+		return go;
+	}
+
+	private static GameObject slotPrefab;
+
+	// The slot the inventory instantiates for each of its places, with the toolbar arrow.
+	private static GameObject SlotPrefab()
+	{
+		if (slotPrefab == null)
+		{
+			slotPrefab = Prefab("InvSlot");
+			slotPrefab.AddComponent<Image>();
+			slotPrefab.AddComponent<Button>();
+			Tree(slotPrefab, "InvItemIcon:Image InvItemCount:Text ItemName:Text ToolbarSlotNum:Text ToolbarArrowImage:Image");
+			slotPrefab.AddComponent<InvSlot>();
+		}
+		return slotPrefab;
+	}
+
+	private static GameObject statsScreenPrefab;
+
+	// The stats page that the character sheet instantiates.
+	private static GameObject StatsScreenPrefab()
+	{
+		if (statsScreenPrefab == null)
+		{
+			statsScreenPrefab = Prefab("StatsScreen");
+			statsScreenPrefab.AddComponent<RectTransform>();
+			statsScreenPrefab.AddComponent<Canvas>();
+			statsScreenPrefab.AddComponent<GraphicRaycaster>();
+			Tree(statsScreenPrefab, "ScrollView:ScrollRect ScrollView/Text:Text");
+			statsScreenPrefab.AddComponent<StatsScreen>();
+		}
+		return statsScreenPrefab;
 	}
 
 	// One player's MainGUI canvas: the menu (player 1's), the inventory and the sheets, each script's references filled.
@@ -81,53 +200,98 @@ public static partial class Scenes
 		{
 			mainGUI.menuGUI = MainMenu(canvas);
 			GameObject proTip = Ui("ProTip", canvas);
+			proTip.AddComponent<Canvas>();
 			proTip.AddComponent<CanvasGroup>();
-			Label("Text", Ui("ProTipBox", proTip));
+			Tree(proTip, "ProTipBox:Animator ProTipBox/Text:Text ProTipBox/ProTipEscText:Text ProTipBox/ProTipEscTextJ:Text ProTipBox/ProTipEscImage:Image");
 			Fill(proTip.AddComponent<ProTip>());
 			Label("IntroText", canvas);
+			Label("PressStart", canvas);
 			Fill(Ui("AnimatedLogo", canvas).AddComponent<AnimatedLogo>());
 			GameObject dialogue = CanvasObj("DialogueBox", canvas.transform);
-			Kids(dialogue, "Text:Text TextFull:Text InstructionText:Text BigSlot SlotAgent");
-			Kids(dialogue.transform.Find("SlotAgent").gameObject, "Head:Image Body:Image Arms Legs Arm2:Image");
+			Tree(dialogue, "Text:Text TextFull:Text BigSlot/Text:Text InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image");
+			Tree(dialogue, "BigSlot/SlotAgent/Body:Image BigSlot/SlotAgent/Head/Head:Image BigSlot/SlotAgent/Head/Eyes:Image BigSlot/SlotAgent/Head/Hair:Image BigSlot/SlotAgent/Head/FacialHair:Image BigSlot/SlotAgent/Head/HeadPiece:Image BigSlot/SlotAgent/Arms/Arm1:Image BigSlot/SlotAgent/Arm2:Image BigSlot/SlotAgent/Legs/Leg1:Image BigSlot/SlotAgent/Legs/Leg2:Image");
 			Fill(dialogue.AddComponent<DialogueBox>());
 			GameObject questNotification = Ui("QuestNotification", canvas);
-			Kids(questNotification, "Blocker QuestNotificationBackground:Image QuestNotificationTextHolder");
+			questNotification.AddComponent<Animator>();
+			questNotification.AddComponent<CanvasGroup>();
+			Tree(questNotification, "Blocker QuestNotificationBackground:Image");
+			Tree(questNotification, "QuestNotificationTextHolder/QuestNotificationText:Text QuestNotificationTextHolder/QuestNotificationText2:Text QuestNotificationTextHolder/QuestNotificationRewardText:Text QuestNotificationTextHolder/QuestNotificationRewardImage:Image QuestNotificationTextHolder/QuestNotificationRewardCount:Text QuestNotificationTextHolder/QuestNotificationRewardItemText:Text QuestNotificationTextHolder/QuestNotificationRewardPlayerIdentifier:Text QuestNotificationTextHolder/QuestNotificationExtraText:Text");
+			Tree(questNotification, "QuestNotificationTextHolder/QuestNotificationExtraTextGamepad/Text1:Text QuestNotificationTextHolder/QuestNotificationExtraTextGamepad/Text2:Text QuestNotificationTextHolder/QuestNotificationExtraTextGamepad/Image1:Image QuestNotificationTextHolder/QuestNotificationExtraTextGamepad/Image2:Image");
 			Fill(questNotification.AddComponent<QuestNotification>());
 			GameObject characterSelect = Ui("CharacterSelectMenu", canvas);
 			characterSelect.AddComponent<CanvasGroup>();
 			mainGUI.characterSelect = characterSelect;
 			Fill(characterSelect.AddComponent<CharacterSelect>());
+			GameObject interfaceTarget = Ui("InterfaceTarget", canvas, false);
+			interfaceTarget.AddComponent<Image>();
+			Tree(interfaceTarget, "InterfaceTargetText:Text InterfaceTargetText2:Text");
+			interfaceTarget.AddComponent<InterfaceTarget>();
 		}
+		Tree(canvas, "SelectionBox:Canvas:Animator SelectionBox2:Canvas:Animator SelectionBox3:Canvas:Animator SelectionBox4:Canvas:Animator SelectionBoxCharSelect:Canvas:Animator");
 		GameObject inventory = Ui("Inventory", canvas);
-		Kids(inventory, "CharacterBoxes InstructionText:Text InterfaceTarget:InterfaceTarget InvItemCount:Text InvItemIcon:Image ItemActionImage:Image ItemActionImage2:Image ItemActionImage3:Image Scaler SelectionBox SelectionBox2 SelectionBox3 SelectionBox4 SelectionBoxCharSelect ToolbarArrowImage:Image ToolbarSlotNum:Text");
 		inventory.tag = "Inventory";
 		inventory.AddComponent<CanvasGroup>();
-		Fill(inventory.AddComponent<InvInterface>());
-		Ui("Toolbar", canvas).AddComponent<CanvasGroup>();
-		Sheet<CharacterSheet>(canvas, "CharacterSheet", "Background:Image Image:Image InstructionText:Text PanelEdges:Image ScrollView:ScrollRect Scrollbar:Scrollbar Text:Text");
+		Tree(inventory, "InvContent/InvSlots:Canvas InvContent/InstructionText/InstructionText1:Text InvContent/InstructionText/InstructionText2:Text InvContent/InstructionText/InstructionText3:Text InvContent/InstructionText/InstructionText4:Text");
+		Tree(inventory, "InvContent/InstructionText/InstructionTextImage1:Image InvContent/InstructionText/InstructionTextImage2:Image InvContent/InstructionText/InstructionTextImage3:Image InvContent/InstructionText/InstructionTextImage4:Image");
+		Tree(inventory, "CursorTextHolder:Canvas CursorTextHolder/CursorText:Text:Canvas CursorTextHolder/CursorText2:Text:Canvas CursorTextHolder/CursorText3:Text:Canvas CursorTextHolder/CursorText4:Text:Canvas CursorTextHolder/CursorText5:Text:Canvas CursorTextHolder/CursorTextBackground:Image:Canvas CursorTextHolder/CursorTextBackground2:Image:Canvas");
+		Tree(inventory, "InvBackground:Image ItemButtons:CanvasGroup DraggedItem:Image:Canvas DraggedItem/Text:Text");
+		GameObject itemButtons = inventory.transform.Find("ItemButtons").gameObject;
+		for (int b = 0; b < 6; b++)
+		{
+			Btn("ItemButton" + b, itemButtons, string.Empty, null);
+		}
+		GameObject tooltip = Ui("Tooltip", inventory);
+		Tooltip(tooltip);
+		mainGUI.invContent = inventory.transform.Find("InvContent").gameObject;
+		InvInterface invInterface = inventory.AddComponent<InvInterface>();
+		invInterface.slots = SlotPrefab();
+		invInterface.tooltip = tooltip;
+		invInterface.tooltipCanvas = tooltip.GetComponent<Canvas>();
+		Fill(invInterface);
+		GameObject toolbar = Ui("Toolbar", canvas);
+		toolbar.AddComponent<CanvasGroup>();
+		toolbar.AddComponent<Canvas>();
+		toolbar.AddComponent<Image>();
+		Img("ToolbarBackground", toolbar);
+		Sheet<CharacterSheet>(canvas, "CharacterSheet", "Background:Image Image:Image InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image PanelEdges:Image ScrollView:ScrollRect ScrollView/Text:Text Scrollbar:Scrollbar Scrollbar/Background:Image Scrollbar/PanelEdges:Image Text:Text").statsScreenGO = StatsScreenPrefab();
 		Sheet<BigImage>(canvas, "BigImage", "Background:Image Image:Image PanelEdges:Image ScrollViewBigImage:ScrollRect ScrollbarBigImage:Scrollbar Text:Text");
-		Sheet<BigMessage>(canvas, "BigMessage", "Background:Image Image:Image InstructionText:Text PanelEdges:Image Text:Text");
-		Sheet<SetSeed>(canvas, "SetSeed", "Background:Image InstructionText:Text PanelEdges:Image SetSeedEntryField:InputField Text:Text");
-		Sheet<ArcadeGUI>(canvas, "ArcadeGUI", "CharacterSelect Continue ContinueCountText:Text ContinueText:Text PressStart:Text PressStartText:Text");
+		Sheet<BigMessage>(canvas, "BigMessage", "Background:Image Image:Image InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image PanelEdges:Image Text:Text");
+		Sheet<SetSeed>(canvas, "SetSeed", "Background:Image InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image PanelEdges:Image SetSeedEntryField:InputField Text:Text");
+		Sheet<ArcadeGUI>(canvas, "ArcadeGUI", "CharacterSelect Continue/ContinueCountText:Text Continue/ContinueText:Text PressStart/PressStartText:Text");
 		GameObject questSheet = Ui("QuestSheet", canvas);
+		questSheet.AddComponent<Canvas>();
+		questSheet.AddComponent<CanvasGroup>();
 		Label("TeleportMessage", questSheet);
-		for (int q = 1; q <= 3; q++)
+		Ui("LineObjectNest", questSheet);
+		for (int q = 1; q <= 4; q++)
 		{
 			NewQuestSlot(Ui("QuestSlot" + q, questSheet));
 		}
+		if (first)
+		{
+			GameObject minimapBig = Ui("MinimapBig", questSheet);
+			minimapBig.AddComponent<Image>();
+			Tree(minimapBig, "PlayerMarker/Image1:Image PlayerMarker2/Image1:Image PlayerMarker3/Image1:Image PlayerMarker4/Image1:Image PlayerMarker5/Image1:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
+			Fill(minimapBig.AddComponent<MinimapBig>());
+		}
 		Fill(questSheet.AddComponent<QuestSheet>());
-		Sheet<StatsScreen>(canvas, "StatsScreen", "ScrollView:ScrollRect");
-		Sheet<ScrollingMenu>(canvas, "ScrollingMenu", "Content ControlInstructions Details DetailsImage:Image DetailsText:Text DetailsTitle:Text InstructionText:Text InstructionTextB:Text InstructionTextMain:Text MoneySlot:MoneySlot NuggetSlot:NuggetSlot ScrollView:ScrollRect ScrollViewDetails:ScrollRect ScrollViewNew:ScrollRect Scrollbar:Scrollbar ScrollbarDetails:Scrollbar ScrollerController:ScrollerController ScrollingMenuTitle:Text");
+		Sheet<StatsScreen>(canvas, "StatsScreen", "ScrollView:ScrollRect ScrollView/Text:Text");
+		string scrollingMenu = "Content ControlInstructions Details/DetailsImage:Image Details/DetailsText:Text Details/DetailsTitle:Text InstructionTextMain:Text InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionText3:Text InstructionText/InstructionText4:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image InstructionText/InstructionTextImage3:Image InstructionText/InstructionTextImage4:Image InstructionText/InstructionTextImage5:Image InstructionTextB/InstructionText1:Text InstructionTextB/InstructionText2:Text InstructionTextB/InstructionText3:Text MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot ScrollView:ScrollRect ScrollView/Content ScrollViewDetails:ScrollRect ScrollViewDetails/DetailsText:Text ScrollViewNew:ScrollRect Scrollbar:Scrollbar ScrollbarDetails:Scrollbar ScrollerController:ScrollerController ScrollingMenuTitle:Text";
+		Sheet<ScrollingMenu>(canvas, "ScrollingMenu", scrollingMenu);
+		Sheet<ScrollingMenu>(canvas, "ScrollingMenuPersonal", scrollingMenu);
 		Sheet<CharacterCreation>(canvas, "CharacterCreation", "CharacterCreationTitle:Text");
 		Fill(mainGUI);
+		mainGUI.scrollingMenuScript = canvas.transform.Find("ScrollingMenu").GetComponent<ScrollingMenu>();
+		mainGUI.scrollingMenuPersonalScript = canvas.transform.Find("ScrollingMenuPersonal").GetComponent<ScrollingMenu>();
 	}
 
 	private static T Sheet<T>(GameObject canvas, string name, string kids) where T : Component
 	{
 		GameObject go = Ui(name, canvas);
 		go.AddComponent<Canvas>();
+		go.AddComponent<GraphicRaycaster>();
 		go.AddComponent<CanvasGroup>();
-		Kids(go, kids);
+		Tree(go, kids);
 		T script = go.AddComponent<T>();
 		Fill(script);
 		return script;
@@ -136,10 +300,12 @@ public static partial class Scenes
 	// A quest slot with the texts, images and item slots its Start finds.
 	private static QuestSlot NewQuestSlot(GameObject go)
 	{
-		Kids(go, "Arms Body:Image ButtonImage:Image FakeSlot:InvSlot Head Legs LineObjectNest OptionalText:Text PanelEdges:Image QuestActionButton:Image:Button QuestActionButtonReplacementText:Text QuestBackground:Image QuestColorIndicator:Image QuestDescription:Text QuestImage1:Image QuestImage2:Image QuestImage3:Image QuestInstruction1:Text QuestInstruction2:Text QuestInstruction3:Text QuestInstructionItem1:InvSlot QuestInstructionItem2:InvSlot QuestReward1:InvSlot QuestReward2:InvSlot QuestRewards:Text QuestStartingItem1:InvSlot QuestStartingItem2:InvSlot QuestStartingItems:Text QuestStatus:Text QuestTitle:Text");
-		foreach (InvSlot invSlot in go.GetComponentsInChildren<InvSlot>(true))
+		go.AddComponent<CanvasGroup>();
+		Kids(go, "Arms Body:Image Head Legs OptionalText:Text PanelEdges:Image QuestActionButtonReplacementText:Text QuestBackground:Image QuestColorIndicator:Image QuestDescription:Text QuestImage1:Image QuestImage2:Image QuestImage3:Image QuestInstruction1:Text QuestInstruction2:Text QuestInstruction3:Text QuestRewards:Text QuestStartingItems:Text QuestStatus:Text QuestTitle:Text");
+		Tree(go, "QuestActionButton/Text:Text QuestActionButton/ButtonImage:Image QuestActionButton:Image:Button");
+		foreach (string slotName in new string[] { "FakeSlot", "QuestInstructionItem1", "QuestInstructionItem2", "QuestReward1", "QuestReward2", "QuestStartingItem1", "QuestStartingItem2" })
 		{
-			Label("ToolbarSlotNum", invSlot.gameObject);
+			Slot(slotName, go.transform).tag = "QuestInvSlot";
 		}
 		QuestSlot slot = go.AddComponent<QuestSlot>();
 		Fill(slot);

@@ -28,7 +28,6 @@ public static partial class Scenes
 		gcObject.AddComponent<Timer>();
 		gcObject.AddComponent<MouseCursorSet>();
 		gcObject.AddComponent<LevelEditor>();
-		gcObject.AddComponent<FPSCounter>();
 		gcObject.AddComponent<InputHandler>();
 		SpawnerMainObject();
 
