@@ -58,8 +58,9 @@ public static partial class Scenes
 			Kids(nonClickable, "HealthBarFace");
 			Kids(nonClickable.transform.Find("HealthBarFace").gameObject, "Head:Image Eyes:Image Hair:Image FacialHair:Image");
 			GameObject skillBar = Ui("SkillBar", nonClickable);
-			Kids(skillBar, "SkillBarDynamic:Image SkillBarDynamicTextHolder SkillBarStatic:Image SkillBarText:Text SkillBarLevelNum:Text Text:Text");
-			Kids(skillBar.transform.Find("SkillBarDynamicTextHolder").gameObject, "SkillBarDynamicText:Animator:Text");
+			skillBar.AddComponent<CanvasGroup>();
+			Tree(skillBar, "SkillBarFace SkillBarDynamic:Image SkillBarStatic:Image SkillBarText:Text:CanvasGroup SkillBarDynamicTextHolder/SkillBarDynamicText/Text:Text SkillBarDynamicTextHolder/SkillBarDynamicText:Animator:SkillBarDynamicText");
+			Tree(nonClickable, "SkillBarLevelNum:Text:CanvasGroup");
 			skillBar.AddComponent<SkillBar>();
 			GameObject statusEffects = Ui("StatusEffectDisplay", nonClickable);
 			Kids(statusEffects, "Mask");
@@ -124,14 +125,16 @@ public static partial class Scenes
 		GameObject go = CanvasObj(name);
 		Tree(go, "Scaler/SelectionBox:Canvas:Animator");
 		Tooltip(Ui("Tooltip", go.transform.Find("Scaler")));
-		Tree(go, "Chest/ChestSlots:Canvas NPCChest/NPCChestSlots:Canvas UseOn/UseOnSlots:Canvas ObjectNameDisplay/Text:Text StartingInfo/Text:Text StartingInfo2/Text:Text StateIndicatorNest StatusEffectTextNest TalkTextNest");
+		Tree(go, "Chest:Canvas Chest/ChestSlots NPCChest:Canvas NPCChest/NPCChestSlots UseOn:Canvas ObjectNameDisplay/Text:Text StartingInfo/Text:Text StartingInfo2/Text:Text StateIndicatorNest StatusEffectTextNest TalkTextNest");
 		GameObject objectButtons = Ui("ObjectButtons", go);
 		GameObject buttons = Ui("Buttons", objectButtons);
 		for (int b = 1; b <= 8; b++)
 		{
 			Btn("ObjectButton" + b, buttons, string.Empty, null);
 		}
-		Fill(go.AddComponent<WorldSpaceGUI>());
+		WorldSpaceGUI worldSpaceGUI = go.AddComponent<WorldSpaceGUI>();
+		worldSpaceGUI.npcChest = go.transform.Find("NPCChest").gameObject;
+		Fill(worldSpaceGUI);
 	}
 
 	// An item tooltip: its background, then the five texts the inventory reads by index, and the item action images.
@@ -158,6 +161,24 @@ public static partial class Scenes
 		return go;
 	}
 
+	// The parts of an agent's portrait in a slot, the dialogue box and the quest sheet.
+	private const string Portrait = "Body:Image Head/Head:Image Head/Eyes:Image Head/Hair:Image Head/FacialHair:Image Head/HeadPiece:Image Arms/Arm1:Image Arm2:Image Legs/Leg1:Image Legs/Leg2:Image";
+
+	private static GameObject slotAgentPrefab;
+
+	// The portrait that the inventory puts in each character select slot.
+	private static GameObject SlotAgentPrefab()
+	{
+		if (slotAgentPrefab == null)
+		{
+			slotAgentPrefab = Prefab("SlotAgent");
+			slotAgentPrefab.AddComponent<RectTransform>();
+			slotAgentPrefab.AddComponent<Animator>();
+			Tree(slotAgentPrefab, Portrait);
+		}
+		return slotAgentPrefab;
+	}
+
 	private static GameObject slotPrefab;
 
 	// The slot the inventory instantiates for each of its places, with the toolbar arrow.
@@ -166,6 +187,7 @@ public static partial class Scenes
 		if (slotPrefab == null)
 		{
 			slotPrefab = Prefab("InvSlot");
+			slotPrefab.AddComponent<RectTransform>();
 			slotPrefab.AddComponent<Image>();
 			slotPrefab.AddComponent<Button>();
 			Tree(slotPrefab, "InvItemIcon:Image InvItemCount:Text ItemName:Text ToolbarSlotNum:Text ToolbarArrowImage:Image");
@@ -209,7 +231,7 @@ public static partial class Scenes
 			Fill(Ui("AnimatedLogo", canvas).AddComponent<AnimatedLogo>());
 			GameObject dialogue = CanvasObj("DialogueBox", canvas.transform);
 			Tree(dialogue, "Text:Text TextFull:Text BigSlot/Text:Text InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image");
-			Tree(dialogue, "BigSlot/SlotAgent/Body:Image BigSlot/SlotAgent/Head/Head:Image BigSlot/SlotAgent/Head/Eyes:Image BigSlot/SlotAgent/Head/Hair:Image BigSlot/SlotAgent/Head/FacialHair:Image BigSlot/SlotAgent/Head/HeadPiece:Image BigSlot/SlotAgent/Arms/Arm1:Image BigSlot/SlotAgent/Arm2:Image BigSlot/SlotAgent/Legs/Leg1:Image BigSlot/SlotAgent/Legs/Leg2:Image");
+			Tree(Ui("SlotAgent", dialogue.transform.Find("BigSlot")), Portrait);
 			Fill(dialogue.AddComponent<DialogueBox>());
 			GameObject questNotification = Ui("QuestNotification", canvas);
 			questNotification.AddComponent<Animator>();
@@ -219,7 +241,9 @@ public static partial class Scenes
 			Tree(questNotification, "QuestNotificationTextHolder/QuestNotificationExtraTextGamepad/Text1:Text QuestNotificationTextHolder/QuestNotificationExtraTextGamepad/Text2:Text QuestNotificationTextHolder/QuestNotificationExtraTextGamepad/Image1:Image QuestNotificationTextHolder/QuestNotificationExtraTextGamepad/Image2:Image");
 			Fill(questNotification.AddComponent<QuestNotification>());
 			GameObject characterSelect = Ui("CharacterSelectMenu", canvas);
+			characterSelect.AddComponent<Canvas>();
 			characterSelect.AddComponent<CanvasGroup>();
+			Tree(characterSelect, "CharacterBoxes");
 			mainGUI.characterSelect = characterSelect;
 			Fill(characterSelect.AddComponent<CharacterSelect>());
 			GameObject interfaceTarget = Ui("InterfaceTarget", canvas, false);
@@ -245,6 +269,7 @@ public static partial class Scenes
 		mainGUI.invContent = inventory.transform.Find("InvContent").gameObject;
 		InvInterface invInterface = inventory.AddComponent<InvInterface>();
 		invInterface.slots = SlotPrefab();
+		invInterface.slotAgent = SlotAgentPrefab();
 		invInterface.tooltip = tooltip;
 		invInterface.tooltipCanvas = tooltip.GetComponent<Canvas>();
 		Fill(invInterface);
@@ -279,10 +304,31 @@ public static partial class Scenes
 		string scrollingMenu = "Content ControlInstructions Details/DetailsImage:Image Details/DetailsText:Text Details/DetailsTitle:Text InstructionTextMain:Text InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionText3:Text InstructionText/InstructionText4:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image InstructionText/InstructionTextImage3:Image InstructionText/InstructionTextImage4:Image InstructionText/InstructionTextImage5:Image InstructionTextB/InstructionText1:Text InstructionTextB/InstructionText2:Text InstructionTextB/InstructionText3:Text MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot ScrollView:ScrollRect ScrollView/Content ScrollViewDetails:ScrollRect ScrollViewDetails/DetailsText:Text ScrollViewNew:ScrollRect Scrollbar:Scrollbar ScrollbarDetails:Scrollbar ScrollerController:ScrollerController ScrollingMenuTitle:Text";
 		Sheet<ScrollingMenu>(canvas, "ScrollingMenu", scrollingMenu);
 		Sheet<ScrollingMenu>(canvas, "ScrollingMenuPersonal", scrollingMenu);
-		Sheet<CharacterCreation>(canvas, "CharacterCreation", "CharacterCreationTitle:Text");
+		CharacterCreationSheet(canvas);
 		Fill(mainGUI);
 		mainGUI.scrollingMenuScript = canvas.transform.Find("ScrollingMenu").GetComponent<ScrollingMenu>();
 		mainGUI.scrollingMenuPersonalScript = canvas.transform.Find("ScrollingMenuPersonal").GetComponent<ScrollingMenu>();
+	}
+
+	// The character creation sheet: its menus and prompts, the buttons of each setting with their value text, the name fields, the lists
+	// and details of each menu, the portrait and the instructions that its Awake finds.
+	private static void CharacterCreationSheet(GameObject canvas)
+	{
+		string details = "/Details/DetailsTitle:Text {0}/Details/DetailsText:Text {0}/Details/DetailsImage:Image ";
+		string list = "{0}/ScrollView:ScrollRect {0}/ScrollView/Content {0}/Scrollbar:Scrollbar ";
+		string kids = "CharacterCreationTitle:Text MenuSelector/Text2:Text SavePrompt ClearCharacterPrompt CancelPrompt Notification LoadSelection/LoadSelectionTitle:Text LoadSelection/DeletePrompt PointTally/DetailsText:Text SortByText:Text NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot ";
+		kids += "BasicDetails/CharacterName/CharacterNameField:InputField BasicDetails/CharacterDescription/CharacterDescriptionField:InputField Appearance/CharacterCreationBigSlot/SlotAgent InstructionTextMain:Text ";
+		kids += "InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionText3:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image InstructionText/InstructionTextImage3:Image InstructionText/InstructionTextImage4:Image InstructionText/InstructionTextImageLB:Image InstructionText/InstructionTextImageRB:Image ";
+		foreach (string menu in new string[] { "LoadSelection", "TraitSelection", "ItemSelection", "AbilitiesSelection" })
+		{
+			kids += string.Format(list, menu) + string.Format("{0}" + details, menu);
+		}
+		kids += string.Format("{0}" + details, "Attributes");
+		foreach (string button in new string[] { "Attributes/Strength", "Attributes/Endurance", "Attributes/Accuracy", "Attributes/Speed", "Appearance/BodyType", "Appearance/BodyColor", "Appearance/HairType", "Appearance/HairColor", "Appearance/FacialHair", "Appearance/SkinColor", "Appearance/LegsColor", "Appearance/EyesType", "Appearance/EyesColor", "Appearance/StartingHeadPiece", "Appearance/Randomize", "PointTally/SaveCharacterButton", "LoadSelection/DeleteCharacterButton", "SortByButton", "ClearCharacterButton", "Cancel", "LoadSelection/Cancel", "LoadCharacterButton" })
+		{
+			kids += button + "/Text:Text " + button + "/Text2:Text " + button + ":Image:Button:MenuButtonHelper ";
+		}
+		Sheet<CharacterCreation>(canvas, "CharacterCreation", kids);
 	}
 
 	private static T Sheet<T>(GameObject canvas, string name, string kids) where T : Component
