@@ -47,6 +47,12 @@ public static partial class Scenes
 	private static void Gui()
 	{
 		Obj("EventSystem").AddComponent<EventSystem>();
+		foreach (string mapper in new string[] { "ControlMapper", "ControlMapper2" })
+		{
+			GameObject controlMapper = CanvasObj(mapper);
+			controlMapper.AddComponent<Rewired.UI.ControlMapper.ControlMapper>();
+			CanvasObj("Canvas", controlMapper.transform);
+		}
 		for (int i = 1; i <= 4; i++)
 		{
 			string n = i == 1 ? string.Empty : i.ToString();
@@ -98,8 +104,6 @@ public static partial class Scenes
 		Tree(minimap, "MinimapImage:Image PlayerMarker:Image PlayerMarker2:Image PlayerMarker3:Image PlayerMarker4:Image PlayerMarker5:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 		Fill(minimap.AddComponent<Minimap>());
 
-		CanvasObj("ControlMapper").AddComponent<Rewired.UI.ControlMapper.ControlMapper>();
-		CanvasObj("ControlMapper2").AddComponent<Rewired.UI.ControlMapper.ControlMapper>();
 		GameObject chat = CanvasObj("Chatlog");
 		Tree(chat, "ChatlogScrollView/ChatlogContent/ChatlogText:Text ChatlogScrollbar:Scrollbar ChatlogScrollbar/PanelEdges:Image ChatlogScrollbar/Sliding_Area ChatlogInput:InputField");
 		Fill(chat.AddComponent<Chatlog>());
@@ -125,8 +129,10 @@ public static partial class Scenes
 		GameObject go = CanvasObj(name);
 		Tree(go, "Scaler/SelectionBox:Canvas:Animator");
 		Tooltip(Ui("Tooltip", go.transform.Find("Scaler")));
-		Tree(go, "Chest:Canvas Chest/ChestSlots NPCChest:Canvas NPCChest/NPCChestSlots UseOn:Canvas ObjectNameDisplay/Text:Text StartingInfo/Text:Text StartingInfo2/Text:Text StateIndicatorNest StatusEffectTextNest TalkTextNest");
+		Tree(go, "Chest:Canvas:GraphicRaycaster Chest/ChestSlots NPCChest:Canvas:GraphicRaycaster NPCChest/NPCChestSlots UseOn:Canvas ObjectNameDisplay:Canvas ObjectNameDisplay/Text:Text StartingInfo/Text:Text StartingInfo2/Text:Text StateIndicatorNest StatusEffectTextNest TalkTextNest");
 		GameObject objectButtons = Ui("ObjectButtons", go);
+		objectButtons.AddComponent<Canvas>();
+		objectButtons.AddComponent<GraphicRaycaster>();
 		GameObject buttons = Ui("Buttons", objectButtons);
 		for (int b = 1; b <= 8; b++)
 		{
@@ -242,6 +248,7 @@ public static partial class Scenes
 			Fill(questNotification.AddComponent<QuestNotification>());
 			GameObject characterSelect = Ui("CharacterSelectMenu", canvas);
 			characterSelect.AddComponent<Canvas>();
+			characterSelect.AddComponent<GraphicRaycaster>();
 			characterSelect.AddComponent<CanvasGroup>();
 			Tree(characterSelect, "CharacterBoxes");
 			mainGUI.characterSelect = characterSelect;
@@ -255,8 +262,8 @@ public static partial class Scenes
 		GameObject inventory = Ui("Inventory", canvas);
 		inventory.tag = "Inventory";
 		inventory.AddComponent<CanvasGroup>();
-		Tree(inventory, "InvContent/InvSlots:Canvas InvContent/InstructionText/InstructionText1:Text InvContent/InstructionText/InstructionText2:Text InvContent/InstructionText/InstructionText3:Text InvContent/InstructionText/InstructionText4:Text");
-		Tree(inventory, "InvContent/InstructionText/InstructionTextImage1:Image InvContent/InstructionText/InstructionTextImage2:Image InvContent/InstructionText/InstructionTextImage3:Image InvContent/InstructionText/InstructionTextImage4:Image");
+		Tree(inventory, "Mask/InvContent:Canvas:GraphicRaycaster Mask/InvContent/InstructionText/InstructionText1:Text Mask/InvContent/InstructionText/InstructionText2:Text Mask/InvContent/InstructionText/InstructionText3:Text Mask/InvContent/InstructionText/InstructionText4:Text");
+		Tree(inventory, "Mask/InvContent/InstructionText/InstructionTextImage1:Image Mask/InvContent/InstructionText/InstructionTextImage2:Image Mask/InvContent/InstructionText/InstructionTextImage3:Image Mask/InvContent/InstructionText/InstructionTextImage4:Image");
 		Tree(inventory, "CursorTextHolder:Canvas CursorTextHolder/CursorText:Text:Canvas CursorTextHolder/CursorText2:Text:Canvas CursorTextHolder/CursorText3:Text:Canvas CursorTextHolder/CursorText4:Text:Canvas CursorTextHolder/CursorText5:Text:Canvas CursorTextHolder/CursorTextBackground:Image:Canvas CursorTextHolder/CursorTextBackground2:Image:Canvas");
 		Tree(inventory, "InvBackground:Image ItemButtons:CanvasGroup DraggedItem:Image:Canvas DraggedItem/Text:Text");
 		GameObject itemButtons = inventory.transform.Find("ItemButtons").gameObject;
@@ -266,7 +273,7 @@ public static partial class Scenes
 		}
 		GameObject tooltip = Ui("Tooltip", inventory);
 		Tooltip(tooltip);
-		mainGUI.invContent = inventory.transform.Find("InvContent").gameObject;
+		mainGUI.invContent = inventory.transform.Find("Mask/InvContent").gameObject;
 		InvInterface invInterface = inventory.AddComponent<InvInterface>();
 		invInterface.slots = SlotPrefab();
 		invInterface.slotAgent = SlotAgentPrefab();
@@ -285,6 +292,7 @@ public static partial class Scenes
 		Sheet<ArcadeGUI>(canvas, "ArcadeGUI", "CharacterSelect Continue/ContinueCountText:Text Continue/ContinueText:Text PressStart/PressStartText:Text");
 		GameObject questSheet = Ui("QuestSheet", canvas);
 		questSheet.AddComponent<Canvas>();
+		questSheet.AddComponent<GraphicRaycaster>();
 		questSheet.AddComponent<CanvasGroup>();
 		Label("TeleportMessage", questSheet);
 		Ui("LineObjectNest", questSheet);
@@ -305,6 +313,7 @@ public static partial class Scenes
 		Sheet<ScrollingMenu>(canvas, "ScrollingMenu", scrollingMenu);
 		Sheet<ScrollingMenu>(canvas, "ScrollingMenuPersonal", scrollingMenu);
 		CharacterCreationSheet(canvas);
+		CanvasObj("CreditsList", canvas.transform);
 		Fill(mainGUI);
 		mainGUI.scrollingMenuScript = canvas.transform.Find("ScrollingMenu").GetComponent<ScrollingMenu>();
 		mainGUI.scrollingMenuPersonalScript = canvas.transform.Find("ScrollingMenuPersonal").GetComponent<ScrollingMenu>();

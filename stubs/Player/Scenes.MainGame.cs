@@ -52,7 +52,9 @@ public static partial class Scenes
 
 		Obj("SessionDataBig").AddComponent<SessionDataBig>();
 		Obj("SessionData").AddComponent<SessionData>();
-		Obj("NetworkManager").AddComponent<NetworkManagerExtra>();
+		GameObject networkManager = Obj("NetworkManager");
+		networkManager.AddComponent<NetworkManagerExtra>();
+		networkManager.AddComponent<UnityEngine.Networking.NetworkManagerHUD>();
 		GameObject chunkLoadBasic = Obj("ChunkLoadBasic");
 		chunkLoadBasic.AddComponent<ChunkLoadBasic>();
 		chunkLoadBasic.AddComponent<ReadChunks>().chunkPrefab = Prefab("Chunk");

@@ -87,6 +87,10 @@ public static partial class Scenes
 		Panel(menu, "firstUserSelect");
 		Panel(menu, "multBetaNotification", "OKButton");
 		Panel(menu, "twitchSignIn");
+		menu.controlMapper = GameObject.Find("ControlMapper").GetComponent<Rewired.UI.ControlMapper.ControlMapper>();
+		menu.controlMapperCanvas = menu.controlMapper.transform.Find("Canvas");
+		menu.controlMapper2 = GameObject.Find("ControlMapper2").GetComponent<Rewired.UI.ControlMapper.ControlMapper>();
+		menu.controlMapper2Canvas = menu.controlMapper2.transform.Find("Canvas");
 		Fill(menu);
 		return menu;
 	}
