@@ -617,6 +617,7 @@ public class GameController : MonoBehaviour
 			break;
 		}
 		myAgent.mainGUI.agent = myAgent;
+		myAgent.worldSpaceGUI.agent = myAgent;
 	}
 
 	public IEnumerator WaitForRealStart()

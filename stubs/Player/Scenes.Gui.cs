@@ -290,24 +290,31 @@ public static partial class Scenes
 		Sheet<BigMessage>(canvas, "BigMessage", "Background:Image Image:Image InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image PanelEdges:Image Text:Text");
 		Sheet<SetSeed>(canvas, "SetSeed", "Background:Image InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image PanelEdges:Image SetSeedEntryField:InputField Text:Text");
 		Sheet<ArcadeGUI>(canvas, "ArcadeGUI", "CharacterSelect Continue/ContinueCountText:Text Continue/ContinueText:Text PressStart/PressStartText:Text");
-		GameObject questSheet = Ui("QuestSheet", canvas);
-		questSheet.AddComponent<Canvas>();
-		questSheet.AddComponent<GraphicRaycaster>();
-		questSheet.AddComponent<CanvasGroup>();
-		Label("TeleportMessage", questSheet);
-		Ui("LineObjectNest", questSheet);
-		for (int q = 1; q <= 4; q++)
-		{
-			NewQuestSlot(Ui("QuestSlot" + q, questSheet));
-		}
 		if (first)
 		{
+			GameObject questSheet = Ui("QuestSheet", canvas);
+			questSheet.AddComponent<Canvas>();
+			questSheet.AddComponent<GraphicRaycaster>();
+			questSheet.AddComponent<CanvasGroup>();
+			Label("TeleportMessage", questSheet);
+			Ui("LineObjectNest", questSheet);
+			for (int q = 1; q <= 4; q++)
+			{
+				NewQuestSlot(Ui("QuestSlot" + q, questSheet));
+			}
 			GameObject minimapBig = Ui("MinimapBig", questSheet);
 			minimapBig.AddComponent<Image>();
 			Tree(minimapBig, "PlayerMarker/Image1:Image PlayerMarker2/Image1:Image PlayerMarker3/Image1:Image PlayerMarker4/Image1:Image PlayerMarker5/Image1:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 			Fill(minimapBig.AddComponent<MinimapBig>());
+			Fill(questSheet.AddComponent<QuestSheet>());
 		}
-		Fill(questSheet.AddComponent<QuestSheet>());
+		else
+		{
+			// The players share the first player's quest sheet (its slots and the big map have names the code finds in the whole scene).
+			MainGUI firstGUI = GameObject.Find("MainGUI").GetComponent<MainGUI>();
+			mainGUI.questSheet = firstGUI.questSheet;
+			mainGUI.questSheetScript = firstGUI.questSheetScript;
+		}
 		Sheet<StatsScreen>(canvas, "StatsScreen", "ScrollView:ScrollRect ScrollView/Text:Text");
 		string scrollingMenu = "Content ControlInstructions Details/DetailsImage:Image Details/DetailsText:Text Details/DetailsTitle:Text InstructionTextMain:Text InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionText3:Text InstructionText/InstructionText4:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image InstructionText/InstructionTextImage3:Image InstructionText/InstructionTextImage4:Image InstructionText/InstructionTextImage5:Image InstructionTextB/InstructionText1:Text InstructionTextB/InstructionText2:Text InstructionTextB/InstructionText3:Text MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot ScrollView:ScrollRect ScrollView/Content ScrollViewDetails:ScrollRect ScrollViewDetails/DetailsText:Text ScrollViewNew:ScrollRect Scrollbar:Scrollbar ScrollbarDetails:Scrollbar ScrollerController:ScrollerController ScrollingMenuTitle:Text";
 		Sheet<ScrollingMenu>(canvas, "ScrollingMenu", scrollingMenu);
