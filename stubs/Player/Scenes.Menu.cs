@@ -80,7 +80,7 @@ public static partial class Scenes
 		Btn("KeyboardButton", firstController, "Keyboard", menu.PressedFirstControllerSelectKeyboard);
 		Btn("GamepadButton", firstController, "Gamepad", menu.PressedFirstControllerSelectGamepad);
 		Btn("GamepadButton", Panel(menu, "firstControllerSelectConsole"), "Gamepad", menu.PressedFirstControllerSelectConsole);
-		Rows(Panel(menu, "firstGraphicsSelect", "DoneButtonGraphics"), menu, "ResolutionButton", "MonitorNumButton", "FullScreenButton");
+		Rows(Panel(menu, "firstGraphicsSelect", "DoneButtonGraphics", "ControlBindingsButton"), menu, "ResolutionButton", "MonitorNumButton", "FullScreenButton");
 		GameObject firstLanguage = Panel(menu, "firstLanguageSelect");
 		Btn("EnglishButton", firstLanguage, "English", menu.PressedFirstLanguageSelectEnglish);
 		Btn("TranslationFilesButton", firstLanguage, "Translation files", menu.PressedFirstLanguageSelectTranslationFiles);
@@ -92,6 +92,9 @@ public static partial class Scenes
 		menu.controlMapper2 = GameObject.Find("ControlMapper2").GetComponent<Rewired.UI.ControlMapper.ControlMapper>();
 		menu.controlMapper2Canvas = menu.controlMapper2.transform.Find("Canvas");
 		Fill(menu);
+		menu.curSelected = null;
+		menu.prevSelected = null;
+		menu.previousCurSelected = null;
 		return menu;
 	}
 
