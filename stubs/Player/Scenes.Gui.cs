@@ -320,7 +320,7 @@ public static partial class Scenes
 		Sheet<ScrollingMenu>(canvas, "ScrollingMenu", scrollingMenu);
 		Sheet<ScrollingMenu>(canvas, "ScrollingMenuPersonal", scrollingMenu);
 		CharacterCreationSheet(canvas);
-		CanvasObj("CreditsList", canvas.transform);
+		CanvasObj("CreditsList", canvas.transform).AddComponent<CreditsList>().credits.Add("Credits");
 		Fill(mainGUI);
 		mainGUI.scrollingMenuScript = canvas.transform.Find("ScrollingMenu").GetComponent<ScrollingMenu>();
 		mainGUI.scrollingMenuPersonalScript = canvas.transform.Find("ScrollingMenuPersonal").GetComponent<ScrollingMenu>();

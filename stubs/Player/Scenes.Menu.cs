@@ -37,8 +37,8 @@ public static partial class Scenes
 		Label("DailyRunClockText", dailyRun);
 		Label("DailyRunInfoText", dailyRun);
 		Label("DailyRunMutatorDetailsText", dailyRun);
-		GameObject credits = Panel(menu, "creditsMenu", "DoneButtonCreditsMenu");
-		Label("CreditsText", credits);
+		Panel(menu, "creditsMenu", "DoneButtonCreditsMenu");
+		Label("CreditsText", menu.creditsMenuContent);
 		Panel(menu, "multiplayerMenu", "MultiplayerHostButton", "MultiplayerJoinButton", "MultiplayerLANButton", "MultiplayerSettingsButton", "GoBackButtonMultiplayerMenu");
 		GameObject host = Panel(menu, "multiplayerHost", "StartHostMatchButton", "ResumeHostMatchButton", "HostNameButton", "HostPlayerNameButton", "HostPasswordButton", "GoBackButtonMultiplayerHost");
 		Rows(host, menu, "LevelHostButton", "PlayerLimitButton");
@@ -68,7 +68,7 @@ public static partial class Scenes
 		Field("TwitchChannelField", twitch, "TwitchChannelButton");
 		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
 		Rows(Panel(menu, "controlSetup", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton");
-		Panel(menu, "yesNoScreen", "YesButton", "NoButton");
+		Label("CountdownText", Panel(menu, "yesNoScreen", "YesButton", "NoButton"));
 		Panel(menu, "notification", "OKButton", "NoThanksButton");
 		GameObject password = Panel(menu, "passwordEntry", "SubmitPasswordButton");
 		Field("PasswordEntryField", password, null);
