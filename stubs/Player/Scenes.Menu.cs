@@ -15,6 +15,8 @@ public static partial class Scenes
 		menu.blackScreen = blackScreen;
 		menu.blackScreenCanvasGroup = blackScreen.AddComponent<CanvasGroup>();
 		Label("CreditsTextFake", root);
+		menu.titleScreenPanel = Ui("TitleScreenPanel", root, false);
+		Tree(menu.titleScreenPanel, "TitleScreenPanelCanvas:CanvasGroup TitleScreenPanelCanvas/GameButtonsGroup:VerticalLayoutGroup TitleScreenPanelCanvas/MutatorsPanel:ContentSizeFitter TitleScreenPanelCanvas/TotemPanel:ContentSizeFitter");
 		GameObject websiteCTA = Ui("WebsiteCTA", root);
 		Label("CTAtext", websiteCTA);
 		Btn("DownloadButton", websiteCTA, "Download", menu.PressedDownloadButton);
