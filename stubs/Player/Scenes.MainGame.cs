@@ -28,7 +28,6 @@ public static partial class Scenes
 		gcObject.AddComponent<Timer>();
 		gcObject.AddComponent<MouseCursorSet>();
 		gcObject.AddComponent<LevelEditor>();
-		gcObject.AddComponent<FPSCounter>();
 		gcObject.AddComponent<InputHandler>();
 		SpawnerMainObject();
 
@@ -53,7 +52,9 @@ public static partial class Scenes
 
 		Obj("SessionDataBig").AddComponent<SessionDataBig>();
 		Obj("SessionData").AddComponent<SessionData>();
-		Obj("NetworkManager").AddComponent<NetworkManagerExtra>();
+		GameObject networkManager = Obj("NetworkManager");
+		networkManager.AddComponent<NetworkManagerExtra>();
+		networkManager.AddComponent<UnityEngine.Networking.NetworkManagerHUD>();
 		GameObject chunkLoadBasic = Obj("ChunkLoadBasic");
 		chunkLoadBasic.AddComponent<ChunkLoadBasic>();
 		chunkLoadBasic.AddComponent<ReadChunks>().chunkPrefab = Prefab("Chunk");
