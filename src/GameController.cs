@@ -578,6 +578,8 @@ public class GameController : MonoBehaviour
 		myAgent.isPlayer = playerNum;
 		myAgent.localPlayer = true;
 		myAgent.playerColor = playerNum;
+		string controller = playerNum == 1 ? sessionDataBig.player1Controller : playerNum == 2 ? sessionDataBig.player2Controller : "Gamepad";
+		myAgent.controllerTypeSpecific = controller ?? (playerNum == 1 && !consoleVersion ? "Keyboard" : "Gamepad");
 		myAgentObject.name = "Player" + playerNum;
 		AddMultPlayerDetails(myAgentObject, playerNum);
 	}
@@ -626,12 +628,12 @@ public class GameController : MonoBehaviour
 		{
 			yield return null;
 		}
-		yield return null;
-		loadCompleteEarly = true;
 		if (!awakenedObjects)
 		{
 			AwakenObjects();
 		}
+		yield return null;
+		loadCompleteEarly = true;
 		yield return null;
 		cameraScript.RealStart();
 		if (coopMode || fourPlayerMode)

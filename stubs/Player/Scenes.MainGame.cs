@@ -83,6 +83,7 @@ public static partial class Scenes
 
 		GameObject dummyAgent = UnityEngine.Object.Instantiate(AgentPrefab(), new Vector3(-10f, -10f, 0f), Quaternion.identity);
 		dummyAgent.name = "DummyAgent";
+		AgentSceneParts(gcObject);
 
 		Cameras();
 		Gui();
