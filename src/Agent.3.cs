@@ -10,6 +10,34 @@ using UnityEngine.UI;
 using Object = System.Object;
 
 public partial class Agent : PlayfieldObject {
+	public void FallInHole(Hole myHole)
+	{
+		fellInHole = true;
+		fellInHoleLocal = true;
+		myHole.agentsInHole++;
+		fakeDead = true;
+		bulletsCanPass = true;
+		meleeCanPass = true;
+		GetComponent<Rigidbody2D> ().isKinematic = true;
+		agentCollider.enabled = false;
+		EnableHitboxes (false);
+		agentItemColliderTr.GetComponent<BoxCollider2D> ().enabled = false;
+		if (gc.consoleVersion == false) {
+			EnableMouseboxes (false);
+		}
+		disappeared = true;
+		agentSpriteTransform.gameObject.SetActive (false);
+		agentHitboxScript.shadowGO.SetActive (false);
+		if (lightReal != null) {
+			lightReal.gameObject.SetActive (false);
+		}
+		gun.enabled = false;
+		melee.enabled = false;
+		bodyVanished = true;
+		gc.audioHandler.Play (this, "FallInHole");
+		StartCoroutine (AgentFell (myHole, myHole.playfieldObject as TrapDoor));
+	}
+
 	private IEnumerator AgentFell(Hole myHole, TrapDoor trapDoor)
 	{
 		Agent agent = this;

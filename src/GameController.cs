@@ -617,6 +617,9 @@ public class GameController : MonoBehaviour
 			break;
 		}
 		myAgent.mainGUI.agent = myAgent;
+		myAgent.target = GameObject.Find("Target" + playerNum).GetComponent<Target>();
+		myAgent.targetImage = GameObject.Find("TargetImage" + playerNum).GetComponent<TargetImage>();
+		myAgent.targetImage.agent = myAgent;
 	}
 
 	public IEnumerator WaitForRealStart()

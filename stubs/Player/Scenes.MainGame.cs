@@ -112,6 +112,15 @@ public static partial class Scenes
 		{
 			Obj(helper, nest).AddComponent<Movement>();
 		}
+		for (int i = 1; i <= 4; i++)
+		{
+			nest.transform.Find("Target" + i).gameObject.AddComponent<Target>();
+			GameObject targetImage = Obj("TargetImage" + i, nest);
+			GameObject targetSprite = Obj("TargetSprite", targetImage);
+			targetSprite.AddComponent<MeshRenderer>();
+			targetSprite.AddComponent<tk2dSprite>();
+			targetImage.AddComponent<TargetImage>();
+		}
 	}
 
 	private static GameObject CameraContainer(string containerName, string cameraName, GameObject nest)

@@ -21,6 +21,26 @@ public class Hole : PlayfieldObject
 		gc.holeList.Add(this);
 	}
 
+	private void OnTriggerStay2D(Collider2D other)
+	{
+		if (other.CompareTag("Agent"))
+		{
+			Agent agent = other.GetComponent<Agent>();
+			if (!agent.FellInHole() && !agent.jumped)
+			{
+				agent.FallInHole(this);
+			}
+		}
+		else if (other.CompareTag("Item"))
+		{
+			Item item = other.GetComponent<Item>();
+			if (!item.fellInHole && !item.airborne)
+			{
+				item.FallInHole(this);
+			}
+		}
+	}
+
 	public void ObjectHoleAppear(string holeType)
 	{
 		objectHoleType = holeType;
