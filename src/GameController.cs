@@ -620,6 +620,9 @@ public class GameController : MonoBehaviour
 		}
 		myAgent.mainGUI.agent = myAgent;
 		myAgent.worldSpaceGUI.agent = myAgent;
+		myAgent.target = GameObject.Find("Target" + playerNum).GetComponent<Target>();
+		myAgent.targetImage = GameObject.Find("TargetImage" + playerNum).GetComponent<TargetImage>();
+		myAgent.targetImage.agent = myAgent;
 	}
 
 	public IEnumerator WaitForRealStart()
