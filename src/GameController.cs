@@ -345,7 +345,6 @@ public class GameController : MonoBehaviour
 
 	public bool serverPlayer = true;
 	public bool multiplayerMode;
-	public bool multiplayer;
 	public bool coopMode;
 	public bool fourPlayerMode;
 	public bool splitScreen;
@@ -495,6 +494,7 @@ public class GameController : MonoBehaviour
 		audioHandler.RealAwake();
 		audioHandler.SetupDics();
 		unlocks.LoadUnlockData(false);
+		saveGame.IsValid(false, false);
 		rnd.LoadRandomnessEarly();
 		rnd.LoadRandomness();
 		networkManagerExtra.RealAwake();
@@ -621,6 +621,10 @@ public class GameController : MonoBehaviour
 			break;
 		}
 		myAgent.mainGUI.agent = myAgent;
+		myAgent.worldSpaceGUI.agent = myAgent;
+		myAgent.target = GameObject.Find("Target" + playerNum).GetComponent<Target>();
+		myAgent.targetImage = GameObject.Find("TargetImage" + playerNum).GetComponent<TargetImage>();
+		myAgent.targetImage.agent = myAgent;
 	}
 
 	public IEnumerator WaitForRealStart()

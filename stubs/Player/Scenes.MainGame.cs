@@ -28,7 +28,6 @@ public static partial class Scenes
 		gcObject.AddComponent<Timer>();
 		gcObject.AddComponent<MouseCursorSet>();
 		gcObject.AddComponent<LevelEditor>();
-		gcObject.AddComponent<FPSCounter>();
 		gcObject.AddComponent<InputHandler>();
 		SpawnerMainObject();
 
@@ -57,7 +56,7 @@ public static partial class Scenes
 		networkManager.AddComponent<NetworkManagerExtra>();
 		networkManager.AddComponent<UnityEngine.Networking.NetworkManagerHUD>();
 		GameObject chunkLoadBasic = Obj("ChunkLoadBasic");
-		chunkLoadBasic.AddComponent<ChunkLoadBasic>();
+		ChunkLayouts.Fill(chunkLoadBasic.AddComponent<ChunkLoadBasic>());
 		chunkLoadBasic.AddComponent<ReadChunks>().chunkPrefab = Prefab("Chunk");
 		chunkLoadBasic.AddComponent<BasicSpawn>();
 		chunkLoadBasic.AddComponent<BasicWall>();
@@ -88,6 +87,7 @@ public static partial class Scenes
 
 		Cameras();
 		Gui();
+		Faders();
 	}
 
 	// SpawnerMain with a prefab for each *Prefab field, of the field's type or of the game class its name says.
@@ -98,8 +98,28 @@ public static partial class Scenes
 		spawnerMain.agentPlayerPrefab = spawnerMain.agentPrefab;
 		spawnerMain.objectAgentPrefab = ObjectAgentPrefab();
 		spawnerMain.itemPrefab = ItemPrefab().GetComponent<Item>();
+		spawnerMain.wreckagePrefab = ItemPrefab("Wreckage", "Wreckage").GetComponent<Item>();
+		spawnerMain.factoryObjectPrefab = ItemPrefab("FactoryObject", "Wreckage").GetComponent<Item>();
+		spawnerMain.wreckage2Prefab = SpritePrefab("Wreckage2");
+		spawnerMain.floorDecalPrefab = SpritePrefab("FloorDecal");
+		spawnerMain.ownerPropertyColliderPrefab = Prefab("OwnerPropertyCollider");
+		spawnerMain.ownerPropertyColliderPrefab.AddComponent<BoxCollider2D>().isTrigger = true;
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
 		FillPrefabs(spawnerMain);
+	}
+
+	// The black screen of each MainGUI that a floor fades in from and a level change fades out to.
+	private static void Faders()
+	{
+		foreach (MainGUI mainGUI in UnityEngine.Object.FindObjectsOfType<MainGUI>())
+		{
+			if (mainGUI.fader.GetComponent<Fader>() == null)
+			{
+				mainGUI.fader.AddComponent<Image>().color = Color.black;
+				mainGUI.fader.AddComponent<Animator>();
+				mainGUI.fader.AddComponent<Fader>();
+			}
+		}
 	}
 
 	// The camera of the full screen and of each split-screen part, under one nest with the helpers and targets it follows.
@@ -114,6 +134,15 @@ public static partial class Scenes
 		foreach (string helper in new string[] { "CameraHelper", "CameraBumpHelper", "CameraHelperS1", "CameraBumpHelperS1", "CameraHelperS2", "CameraBumpHelperS2", "CameraHelperS3", "CameraBumpHelperS3", "CameraHelperS4", "CameraBumpHelperS4", "Target1", "Target2", "Target3", "Target4" })
 		{
 			Obj(helper, nest).AddComponent<Movement>();
+		}
+		for (int i = 1; i <= 4; i++)
+		{
+			nest.transform.Find("Target" + i).gameObject.AddComponent<Target>();
+			GameObject targetImage = Obj("TargetImage" + i, nest);
+			GameObject targetSprite = Obj("TargetSprite", targetImage);
+			targetSprite.AddComponent<MeshRenderer>();
+			targetSprite.AddComponent<tk2dSprite>();
+			targetImage.AddComponent<TargetImage>();
 		}
 	}
 
@@ -135,16 +164,17 @@ public static partial class Scenes
 		return container;
 	}
 
-	// A prefab for each empty *Prefab field of the script: the field's component, or the game class whose name the field's name starts with.
+	// A prefab for each empty *Prefab (or *Prefab_S, _M, _B: the bullet sizes) field of the script: the field's component, or the game class whose name the field's name starts with.
 	public static void FillPrefabs(Component c)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 		{
-			if (!f.Name.EndsWith("Prefab") || (UnityEngine.Object)f.GetValue(c) != null)
+			int at = f.Name.LastIndexOf("Prefab");
+			if (at < 1 || (at + 6 != f.Name.Length && f.Name[at + 6] != '_') || (UnityEngine.Object)f.GetValue(c) != null)
 			{
 				continue;
 			}
-			string name = char.ToUpper(f.Name[0]) + f.Name.Substring(1, f.Name.Length - 7);
+			string name = char.ToUpper(f.Name[0]) + f.Name.Substring(1, at - 1) + f.Name.Substring(at + 6);
 			Type type = typeof(Component).IsAssignableFrom(f.FieldType) ? f.FieldType : GameType(name);
 			GameObject prefab = type == null ? Prefab(name) : PrefabWith(name, type);
 			if (f.FieldType == typeof(GameObject))
