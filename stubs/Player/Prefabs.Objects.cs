@@ -61,7 +61,7 @@ public static partial class Scenes
 		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider));
 		if (go.name.Contains("Fire"))
 		{
-			Part(go, "LightTemp2", typeof(LightTemp));
+			LightParts(Part(go, "LightTemp2"), typeof(LightTemp));
 		}
 	}
 
