@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+// Runs the built Player as its own process on a command script, with a fresh GAME_DATA folder, and keeps what it printed.
+public class GameRun
+{
+	public string Output;
+	public List<string> Screens = new List<string>();
+	public string DataDir;
+
+	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null)
+	{
+		GameRun run = new GameRun();
+		run.DataDir = dataDir ?? Directory.CreateTempSubdirectory("game-test-").FullName;
+		string scriptFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+		File.WriteAllText(scriptFile, script);
+		ProcessStartInfo psi = new ProcessStartInfo("dotnet");
+		psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+		psi.ArgumentList.Add("--script");
+		psi.ArgumentList.Add(scriptFile);
+		psi.ArgumentList.Add("--frames");
+		psi.ArgumentList.Add(frameBudget.ToString());
+		psi.Environment["GAME_DATA"] = run.DataDir;
+		psi.RedirectStandardOutput = true;
+		psi.RedirectStandardError = true;
+		psi.RedirectStandardInput = true;
+		using (Process p = Process.Start(psi))
+		{
+			p.StandardInput.Close();
+			var err = p.StandardError.ReadToEndAsync();
+			run.Output = p.StandardOutput.ReadToEnd();
+			if (!p.WaitForExit(120000))
+			{
+				p.Kill(true);
+				throw new TimeoutException("Player did not stop:\n" + run.Output);
+			}
+			run.Output += err.Result;
+		}
+		File.Delete(scriptFile);
+		foreach (string part in run.Output.Split("> screen\n")[1..])
+		{
+			int end = part.IndexOf("\n> ");
+			run.Screens.Add(end < 0 ? part : part.Substring(0, end + 1));
+		}
+		return run;
+	}
+
+	public string Screen => Screens[Screens.Count - 1];
+
+	public string DataFile(string relative) => Path.Combine(DataDir, relative);
+}
