@@ -50,4 +50,27 @@ public class GameRun
 	public string Screen => Screens[Screens.Count - 1];
 
 	public string DataFile(string relative) => Path.Combine(DataDir, relative);
+
+	// The text shown by the child CHILD of the first object NAME on the last screen, or null.
+	public string Shown(string name, string child)
+	{
+		string[] lines = Screen.Split('\n');
+		for (int i = 0; i < lines.Length; i++)
+		{
+			string t = lines[i].TrimStart();
+			if (t == name || t.StartsWith(name + " ") || t.StartsWith(name + ":"))
+			{
+				int depth = lines[i].Length - t.Length;
+				for (int j = i + 1; j < lines.Length && lines[j].Length - lines[j].TrimStart().Length > depth; j++)
+				{
+					if (lines[j].TrimStart().StartsWith(child + ": \""))
+					{
+						return lines[j].TrimStart().Substring(child.Length + 3).TrimEnd('"');
+					}
+				}
+				return null;
+			}
+		}
+		return null;
+	}
 }

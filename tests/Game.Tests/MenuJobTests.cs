@@ -15,4 +15,17 @@ public class MenuJobTests
 		Assert.True(new FileInfo(run.DataFile("CloudData/GameSettings.dat")).Length > 0);
 		Assert.True(new FileInfo(run.DataFile("TechSettings.dat")).Length > 0);
 	}
+
+	// Job 7: a gameplay setting changed in the settings menu is saved on Done, and the next start loads it instead of making new settings.
+	[Fact]
+	public void ChangedSettingIsSavedAndLoadedAtNextStart()
+	{
+		string open = "frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\n";
+		GameRun first = GameRun.Start(open + "click AutoAimButton\nframes 2\nscreen\nclick DoneButtonGameplay\nframes 10\nquit\n");
+		Assert.Contains("CREATE SETTINGS FILE", first.Output);
+		Assert.Equal("E_Off", first.Shown("AutoAimButton", "Text2"));
+		GameRun second = GameRun.Start(open + "screen\nquit\n", dataDir: first.DataDir);
+		Assert.DoesNotContain("CREATE SETTINGS FILE", second.Output);
+		Assert.Equal("E_Off", second.Shown("AutoAimButton", "Text2"));
+	}
 }
