@@ -9,6 +9,7 @@ public class GameRun
 	public string Output;
 	public List<string> Screens = new List<string>();
 	public string DataDir;
+	public int ExitCode;
 
 	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null)
 	{
@@ -37,6 +38,7 @@ public class GameRun
 				throw new TimeoutException("Player did not stop:\n" + run.Output);
 			}
 			run.Output += err.Result;
+			run.ExitCode = p.ExitCode;
 		}
 		File.Delete(scriptFile);
 		foreach (string part in run.Output.Split("> screen\n")[1..])

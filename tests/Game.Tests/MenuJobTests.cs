@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 public class MenuJobTests
@@ -27,5 +28,19 @@ public class MenuJobTests
 		GameRun second = GameRun.Start(open + "screen\nquit\n", dataDir: first.DataDir);
 		Assert.DoesNotContain("CREATE SETTINGS FILE", second.Output);
 		Assert.Equal("E_Off", second.Shown("AutoAimButton", "Text2"));
+	}
+
+	// Job 12: Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
+	[Fact]
+	public void QuitAsksThenNoKeepsMenuAndYesEndsGame()
+	{
+		GameRun run = GameRun.Start("frames 60\nclick Quit\nframes 5\nscreen\nclick NoButton\nframes 5\nscreen\n"
+			+ "click Quit\nframes 5\nclick YesButton\nframes 5\nscreen\n");
+		Assert.Equal(2, run.Screens.Count);
+		Assert.Contains("YesNoScreen", run.Screens[0]);
+		Assert.DoesNotContain("YesNoScreen", run.Screens[1]);
+		Assert.Contains("Quit [button]", run.Screens[1]);
+		Assert.Equal(0, run.ExitCode);
+		Assert.Equal("> click YesButton", run.Output.Split('\n').Last(l => l.StartsWith("> ")));
 	}
 }
