@@ -30,6 +30,19 @@ public class MenuJobTests
 		Assert.Equal("E_Off", second.Shown("AutoAimButton", "Text2"));
 	}
 
+	// Job 7's error path: a damaged settings file is reported, and the game still reaches the menus with the default settings.
+	[Fact]
+	public void DamagedSettingsFileFallsBackToDefaults()
+	{
+		string dir = Directory.CreateTempSubdirectory("game-test-").FullName;
+		Directory.CreateDirectory(Path.Combine(dir, "CloudData"));
+		File.WriteAllText(Path.Combine(dir, "CloudData/GameSettings.dat"), "damaged");
+		GameRun run = GameRun.Start("frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\nscreen\nquit\n", dataDir: dir);
+		Assert.Contains("Failed to Load GameSettings", run.Output);
+		Assert.Contains("StartNewGame [button]", run.Screen);
+		Assert.Equal("E_On", run.Shown("AutoAimButton", "Text2"));
+	}
+
 	// Job 12: Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
 	[Fact]
 	public void QuitAsksThenNoKeepsMenuAndYesEndsGame()
