@@ -345,7 +345,6 @@ public class GameController : MonoBehaviour
 
 	public bool serverPlayer = true;
 	public bool multiplayerMode;
-	public bool multiplayer;
 	public bool coopMode;
 	public bool fourPlayerMode;
 	public bool splitScreen;
@@ -495,6 +494,7 @@ public class GameController : MonoBehaviour
 		audioHandler.RealAwake();
 		audioHandler.SetupDics();
 		unlocks.LoadUnlockData(false);
+		saveGame.IsValid(false, false);
 		rnd.LoadRandomnessEarly();
 		rnd.LoadRandomness();
 		networkManagerExtra.RealAwake();
