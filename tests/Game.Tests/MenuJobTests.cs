@@ -1,0 +1,59 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class MenuJobTests
+{
+	// Job 1: the game starts from StartScreen, loads MainGame and shows the title menu; the settings files are written.
+	[Fact]
+	public void StartShowsTitleMenuAndWritesSettings()
+	{
+		GameRun run = GameRun.Start("frames 120\nscreen\nquit\n");
+		Assert.Contains("STARTING GAME", run.Output);
+		Assert.Contains("\n  MainMenu\n", run.Screen);
+		Assert.Contains("StartNewGame [button]", run.Screen);
+		Assert.Contains("Quit [button]", run.Screen);
+		Assert.True(new FileInfo(run.DataFile("CloudData/GameSettings.dat")).Length > 0);
+		Assert.True(new FileInfo(run.DataFile("TechSettings.dat")).Length > 0);
+	}
+
+	// Job 7: a gameplay setting changed in the settings menu is saved on Done, and the next start loads it instead of making new settings.
+	[Fact]
+	public void ChangedSettingIsSavedAndLoadedAtNextStart()
+	{
+		string open = "frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\n";
+		GameRun first = GameRun.Start(open + "click AutoAimButton\nframes 2\nscreen\nclick DoneButtonGameplay\nframes 10\nquit\n");
+		Assert.Contains("CREATE SETTINGS FILE", first.Output);
+		Assert.Equal("E_Off", first.Shown("AutoAimButton", "Text2"));
+		GameRun second = GameRun.Start(open + "screen\nquit\n", dataDir: first.DataDir);
+		Assert.DoesNotContain("CREATE SETTINGS FILE", second.Output);
+		Assert.Equal("E_Off", second.Shown("AutoAimButton", "Text2"));
+	}
+
+	// Job 7's error path: a damaged settings file is reported, and the game still reaches the menus with the default settings.
+	[Fact]
+	public void DamagedSettingsFileFallsBackToDefaults()
+	{
+		string dir = Directory.CreateTempSubdirectory("game-test-").FullName;
+		Directory.CreateDirectory(Path.Combine(dir, "CloudData"));
+		File.WriteAllText(Path.Combine(dir, "CloudData/GameSettings.dat"), "damaged");
+		GameRun run = GameRun.Start("frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\nscreen\nquit\n", dataDir: dir);
+		Assert.Contains("Failed to Load GameSettings", run.Output);
+		Assert.Contains("StartNewGame [button]", run.Screen);
+		Assert.Equal("E_On", run.Shown("AutoAimButton", "Text2"));
+	}
+
+	// Job 12: Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
+	[Fact]
+	public void QuitAsksThenNoKeepsMenuAndYesEndsGame()
+	{
+		GameRun run = GameRun.Start("frames 60\nclick Quit\nframes 5\nscreen\nclick NoButton\nframes 5\nscreen\n"
+			+ "click Quit\nframes 5\nclick YesButton\nframes 5\nscreen\n");
+		Assert.Equal(2, run.Screens.Count);
+		Assert.Contains("YesNoScreen", run.Screens[0]);
+		Assert.DoesNotContain("YesNoScreen", run.Screens[1]);
+		Assert.Contains("Quit [button]", run.Screens[1]);
+		Assert.Equal(0, run.ExitCode);
+		Assert.Equal("> click YesButton", run.Output.Split('\n').Last(l => l.StartsWith("> ")));
+	}
+}
