@@ -345,7 +345,6 @@ public class GameController : MonoBehaviour
 
 	public bool serverPlayer = true;
 	public bool multiplayerMode;
-	public bool multiplayer;
 	public bool coopMode;
 	public bool fourPlayerMode;
 	public bool splitScreen;
@@ -495,6 +494,7 @@ public class GameController : MonoBehaviour
 		audioHandler.RealAwake();
 		audioHandler.SetupDics();
 		unlocks.LoadUnlockData(false);
+		saveGame.IsValid(false, false);
 		rnd.LoadRandomnessEarly();
 		rnd.LoadRandomness();
 		networkManagerExtra.RealAwake();
@@ -578,8 +578,12 @@ public class GameController : MonoBehaviour
 		myAgent.isPlayer = playerNum;
 		myAgent.localPlayer = true;
 		myAgent.playerColor = playerNum;
+		string controller = playerNum == 1 ? sessionDataBig.player1Controller : playerNum == 2 ? sessionDataBig.player2Controller : "Gamepad";
+		myAgent.controllerTypeSpecific = controller ?? (playerNum == 1 && !consoleVersion ? "Keyboard" : "Gamepad");
 		myAgentObject.name = "Player" + playerNum;
 		AddMultPlayerDetails(myAgentObject, playerNum);
+		myAgent.SetBrainActive(true);
+		myAgent.StartCoroutine(myAgent.brainUpdate.BeginWhenLoaded());
 	}
 
 	public void AddMultPlayerDetails(GameObject myAgentObject, int playerNum)
@@ -617,6 +621,10 @@ public class GameController : MonoBehaviour
 			break;
 		}
 		myAgent.mainGUI.agent = myAgent;
+		myAgent.worldSpaceGUI.agent = myAgent;
+		myAgent.target = GameObject.Find("Target" + playerNum).GetComponent<Target>();
+		myAgent.targetImage = GameObject.Find("TargetImage" + playerNum).GetComponent<TargetImage>();
+		myAgent.targetImage.agent = myAgent;
 	}
 
 	public IEnumerator WaitForRealStart()
@@ -625,12 +633,12 @@ public class GameController : MonoBehaviour
 		{
 			yield return null;
 		}
-		yield return null;
-		loadCompleteEarly = true;
 		if (!awakenedObjects)
 		{
 			AwakenObjects();
 		}
+		yield return null;
+		loadCompleteEarly = true;
 		yield return null;
 		cameraScript.RealStart();
 		if (coopMode || fourPlayerMode)

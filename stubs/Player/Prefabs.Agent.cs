@@ -1,4 +1,4 @@
-// The agent prefabs of SpawnerMain: the components and the child hierarchy that Agent.Awake and its pieces look up.
+// The agent prefabs of SpawnerMain, the components and the child hierarchy that Agent.Awake and its pieces look up, and the shaders, materials and effect prefabs they use.
 using System;
 using UnityEngine;
 using Pathfinding;
@@ -31,24 +31,28 @@ public static partial class Scenes
 		GameObject hitbox = Part(container, "AgentHitbox", typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite), typeof(Animator), typeof(AgentHitbox));
 		hitbox.tag = "AgentSprite";
 		GameObject colliders = Part(hitbox, "AgentHitboxColliders");
-		Part(colliders, "AgentColliderNormal", typeof(BoxCollider2D), typeof(Rigidbody2D));
-		Part(colliders, "AgentColliderDead", typeof(BoxCollider2D), typeof(Rigidbody2D)).SetActive(false);
+		Part(colliders, "AgentColliderNormal", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentColliderBox)).tag = "AgentSprite";
+		GameObject colliderDead = Part(colliders, "AgentColliderDead", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentColliderBox));
+		colliderDead.tag = "AgentSprite";
+		colliderDead.SetActive(false);
 		Part(hitbox, "RogueLight", typeof(Light2D.LightSprite));
 		Part(hitbox, "WholeBody", typeof(WholeBody));
-		Part(hitbox, "PlayerIdentifier");
+		Part(hitbox, "PlayerIdentifier", typeof(MeshRenderer), typeof(tk2dSprite));
+		LightParts(Part(hitbox, "LightRealAgent"), typeof(LightReal));
 		GameObject meleeContainer = Part(hitbox, "MeleeContainer", typeof(Animator), typeof(Movement), typeof(MeleeContainer));
 		Part(meleeContainer, "MeleeHelper");
 		GameObject meleeContainer2 = Part(meleeContainer, "MeleeContainer2");
 		GameObject melee = Part(meleeContainer2, "Melee");
+		melee.tag = "Melee";
 		GameObject arm1 = Part(melee, "Arm1", typeof(MeshRenderer), typeof(tk2dSprite));
-		GameObject meleeSprite = Part(arm1, "MeleeSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+		GameObject meleeSprite = Part(arm1, "MeleeSprite", typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(MeleeHitbox));
+		meleeSprite.tag = "MeleeHitbox";
 		Part(meleeSprite, "MeleeSpriteH", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(arm1, "HitParticles");
 		Part(melee, "Arm2", typeof(MeshRenderer), typeof(tk2dSprite));
-		Part(melee, "MeleeHitbox", typeof(BoxCollider2D), typeof(MeleeHitbox));
 		melee.AddComponent<Movement>();
 		melee.AddComponent<Melee>();
-		Part(meleeContainer2, "MeleeColliders", typeof(MeleeColliders));
+		MeleeCollidersPart(meleeContainer2);
 		GameObject gunContainer = Part(hitbox, "GunContainer", typeof(Animator), typeof(Movement));
 		GameObject gun = Part(Part(gunContainer, "GunContainer2"), "Gun");
 		Part(gun, "GunSprite", typeof(MeshRenderer), typeof(tk2dSprite));
@@ -60,8 +64,8 @@ public static partial class Scenes
 		Fill(hitbox.GetComponent<AgentHitbox>());
 		Part(container, "DepthMask");
 		Part(agent, "InteractionHelper", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(InteractionHelper));
-		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D));
-		Part(agent, "DangerDetector", typeof(CircleCollider2D));
+		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
+		Part(agent, "DangerDetector", typeof(CircleCollider2D)).tag = "DangerDetector";
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));
 		Part(agent, "WallDestroyDetector2", typeof(CircleCollider2D), typeof(Rigidbody2D));
 		Part(agent, "AgentSecurityBeams");
@@ -71,6 +75,100 @@ public static partial class Scenes
 		Part(agent, "AgentHelper");
 		agentPrefab = agent;
 		return agent;
+	}
+
+	// The melee's hit boxes, shown one at a time by size: "Fist" Size1-10, "Stab" and "Swing" Size1-5, off until an attack.
+	private static void MeleeCollidersPart(GameObject meleeContainer2)
+	{
+		GameObject meleeColliders = Part(meleeContainer2, "MeleeColliders", typeof(MeleeColliders));
+		foreach (string kind in new string[] { "Fist", "Stab", "Swing" })
+		{
+			GameObject sizes = Part(meleeColliders, kind);
+			for (int i = 1; i <= (kind == "Fist" ? 10 : 5); i++)
+			{
+				GameObject box = Part(sizes, "Size" + i, typeof(BoxCollider2D), typeof(MeleeColliderBox));
+				box.tag = "MeleeHitbox";
+				box.GetComponent<BoxCollider2D>().isTrigger = true;
+				box.SetActive(false);
+			}
+		}
+		meleeColliders.SetActive(false);
+	}
+
+	// What the editor holds for the agents in the scene's inspectors: PlayerControl's player count, GameController's shaders, SpawnerMain's
+	// materials (each "...Material" field) that the agents' sprites switch between, the player indicator and operating bar that each agent
+	// gets, and the effect and light prefabs that the agents' weapons spawn, with their children.
+	public static void AgentSceneParts(GameObject gcObject)
+	{
+		GameController gc = gcObject.GetComponent<GameController>();
+		// No player reads input until PlayerControl.RealAwake makes the four players' arrays.
+		gcObject.GetComponent<PlayerControl>().players = 0;
+		gc.litShader = new Shader();
+		gc.litShader.name = "LitShader";
+		gc.normalShader = new Shader();
+		gc.normalShader.name = "NormalShader";
+		gc.lightUpShader = new Shader();
+		gc.lightUpShader.name = "LightUpShader";
+		SpawnerMain spawnerMain = GameObject.Find("SpawnerMain").GetComponent<SpawnerMain>();
+		foreach (System.Reflection.FieldInfo f in typeof(SpawnerMain).GetFields())
+		{
+			if (f.FieldType == typeof(Material) && f.Name.EndsWith("Material") && f.GetValue(spawnerMain) == null)
+			{
+				Material m = new Material(gc.normalShader);
+				m.name = char.ToUpper(f.Name[0]) + f.Name.Substring(1);
+				f.SetValue(spawnerMain, m);
+			}
+		}
+		spawnerMain.explosionPrefab = EffectPrefab("Explosion", typeof(Explosion), "Explosion", typeof(CircleCollider2D)).GetComponent<Explosion>();
+		Part(spawnerMain.explosionPrefab.gameObject, "ExplosionHelper");
+		GameObject fire = EffectPrefab("Fire", typeof(Fire), "Fire", typeof(CircleCollider2D), typeof(ObjectMultFire));
+		Part(fire, "PathingHelper", typeof(BoxCollider2D), typeof(PlayfieldObject));
+		Part(fire, "P_FireHot", typeof(ParticleSystem), typeof(ParticleEffect));
+		Part(fire, "P_FireSmoke", typeof(ParticleSystem), typeof(ParticleEffect));
+		spawnerMain.firePrefab = fire.GetComponent<Fire>();
+		spawnerMain.gasPrefab = EffectPrefab("Gas", typeof(Gas), "Gas", typeof(CircleCollider2D), typeof(ObjectMultGas)).GetComponent<Gas>();
+		GameObject playerIndicator = Prefab("PlayerIndicator");
+		playerIndicator.AddComponent<Animator>();
+		playerIndicator.AddComponent<PlayerIndicator>();
+		Kids(playerIndicator, "Text:Text Image:Image");
+		spawnerMain.playerIndicatorPrefab = playerIndicator;
+		GameObject operatingBar = Prefab("OperatingBar");
+		operatingBar.AddComponent<OperatingBar>();
+		Kids(operatingBar, "Text:Text OperatingBarDynamic:Image");
+		spawnerMain.operatingBarPrefab = operatingBar;
+		spawnerMain.lightTempPrefab = LightParts(Prefab("LightTemp"), typeof(LightTemp)).GetComponent<LightTemp>();
+		spawnerMain.lightTemp2Prefab = LightParts(Prefab("LightTemp2"), typeof(LightTemp)).GetComponent<LightTemp>();
+		spawnerMain.lightRealPrefab = LightParts(Prefab("LightReal"), typeof(LightReal));
+		spawnerMain.lightReal2Prefab = LightParts(Prefab("LightReal2"), typeof(LightReal));
+		spawnerMain.lightReal2MedPrefab = LightParts(Prefab("LightReal2Med"), typeof(LightReal));
+		spawnerMain.lightRealFirePrefab = LightParts(Prefab("LightRealFire"), typeof(LightReal));
+		spawnerMain.lightRobotPrefab = LightParts(Prefab("LightRobot"), typeof(LightReal));
+	}
+
+	// A light: the plain light and the 2D light sprite under it that LightReal and LightTemp switch on and off.
+	public static GameObject LightParts(GameObject go, Type type)
+	{
+		go.AddComponent<Light>();
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<Animator>();
+		go.AddComponent(type);
+		Part(go, "LightSprite", typeof(MeshRenderer), typeof(Light2D.LightSprite));
+		return go;
+	}
+
+	// A networked playfield effect with its tag and components.
+	private static GameObject EffectPrefab(string name, Type type, string tag, params Type[] components)
+	{
+		GameObject go = Prefab(name);
+		go.tag = tag;
+		go.AddComponent<NetworkIdentity>();
+		go.AddComponent<ObjectMult>();
+		foreach (Type t in components)
+		{
+			go.AddComponent(t);
+		}
+		go.AddComponent(type);
+		return go;
 	}
 
 	private static GameObject objectAgentPrefab;
@@ -92,7 +190,10 @@ public static partial class Scenes
 		agent.tag = "Agent";
 		agent.AddComponent<Agent>();
 		agent.AddComponent<CircleCollider2D>();
-		agent.AddComponent<Rigidbody2D>();
+		Rigidbody2D rb = agent.AddComponent<Rigidbody2D>();
+		rb.mass = 0.5f;
+		rb.drag = 10f;
+		rb.gravityScale = 0f;
 		agent.AddComponent<NetworkIdentity>();
 		agent.AddComponent<ObjectMult>();
 		agent.AddComponent<ObjectMultAgent>();

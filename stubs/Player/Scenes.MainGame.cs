@@ -28,7 +28,6 @@ public static partial class Scenes
 		gcObject.AddComponent<Timer>();
 		gcObject.AddComponent<MouseCursorSet>();
 		gcObject.AddComponent<LevelEditor>();
-		gcObject.AddComponent<FPSCounter>();
 		gcObject.AddComponent<InputHandler>();
 		SpawnerMainObject();
 
@@ -84,6 +83,7 @@ public static partial class Scenes
 
 		GameObject dummyAgent = UnityEngine.Object.Instantiate(AgentPrefab(), new Vector3(-10f, -10f, 0f), Quaternion.identity);
 		dummyAgent.name = "DummyAgent";
+		AgentSceneParts(gcObject);
 
 		Cameras();
 		Gui();
@@ -134,6 +134,15 @@ public static partial class Scenes
 		foreach (string helper in new string[] { "CameraHelper", "CameraBumpHelper", "CameraHelperS1", "CameraBumpHelperS1", "CameraHelperS2", "CameraBumpHelperS2", "CameraHelperS3", "CameraBumpHelperS3", "CameraHelperS4", "CameraBumpHelperS4", "Target1", "Target2", "Target3", "Target4" })
 		{
 			Obj(helper, nest).AddComponent<Movement>();
+		}
+		for (int i = 1; i <= 4; i++)
+		{
+			nest.transform.Find("Target" + i).gameObject.AddComponent<Target>();
+			GameObject targetImage = Obj("TargetImage" + i, nest);
+			GameObject targetSprite = Obj("TargetSprite", targetImage);
+			targetSprite.AddComponent<MeshRenderer>();
+			targetSprite.AddComponent<tk2dSprite>();
+			targetImage.AddComponent<TargetImage>();
 		}
 	}
 

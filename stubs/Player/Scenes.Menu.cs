@@ -15,6 +15,8 @@ public static partial class Scenes
 		menu.blackScreen = blackScreen;
 		menu.blackScreenCanvasGroup = blackScreen.AddComponent<CanvasGroup>();
 		Label("CreditsTextFake", root);
+		menu.titleScreenPanel = Ui("TitleScreenPanel", root, false);
+		Tree(menu.titleScreenPanel, "TitleScreenPanelCanvas:CanvasGroup TitleScreenPanelCanvas/GameButtonsGroup:VerticalLayoutGroup TitleScreenPanelCanvas/MutatorsPanel:ContentSizeFitter TitleScreenPanelCanvas/TotemPanel:ContentSizeFitter");
 		GameObject websiteCTA = Ui("WebsiteCTA", root);
 		Label("CTAtext", websiteCTA);
 		Btn("DownloadButton", websiteCTA, "Download", menu.PressedDownloadButton);
@@ -37,8 +39,8 @@ public static partial class Scenes
 		Label("DailyRunClockText", dailyRun);
 		Label("DailyRunInfoText", dailyRun);
 		Label("DailyRunMutatorDetailsText", dailyRun);
-		GameObject credits = Panel(menu, "creditsMenu", "DoneButtonCreditsMenu");
-		Label("CreditsText", credits);
+		Panel(menu, "creditsMenu", "DoneButtonCreditsMenu");
+		Label("CreditsText", menu.creditsMenuContent);
 		Panel(menu, "multiplayerMenu", "MultiplayerHostButton", "MultiplayerJoinButton", "MultiplayerLANButton", "MultiplayerSettingsButton", "GoBackButtonMultiplayerMenu");
 		GameObject host = Panel(menu, "multiplayerHost", "StartHostMatchButton", "ResumeHostMatchButton", "HostNameButton", "HostPlayerNameButton", "HostPasswordButton", "GoBackButtonMultiplayerHost");
 		Rows(host, menu, "LevelHostButton", "PlayerLimitButton");
@@ -68,7 +70,7 @@ public static partial class Scenes
 		Field("TwitchChannelField", twitch, "TwitchChannelButton");
 		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
 		Rows(Panel(menu, "controlSetup", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton");
-		Panel(menu, "yesNoScreen", "YesButton", "NoButton");
+		Label("CountdownText", Panel(menu, "yesNoScreen", "YesButton", "NoButton"));
 		Panel(menu, "notification", "OKButton", "NoThanksButton");
 		GameObject password = Panel(menu, "passwordEntry", "SubmitPasswordButton");
 		Field("PasswordEntryField", password, null);
@@ -80,14 +82,21 @@ public static partial class Scenes
 		Btn("KeyboardButton", firstController, "Keyboard", menu.PressedFirstControllerSelectKeyboard);
 		Btn("GamepadButton", firstController, "Gamepad", menu.PressedFirstControllerSelectGamepad);
 		Btn("GamepadButton", Panel(menu, "firstControllerSelectConsole"), "Gamepad", menu.PressedFirstControllerSelectConsole);
-		Rows(Panel(menu, "firstGraphicsSelect", "DoneButtonGraphics"), menu, "ResolutionButton", "MonitorNumButton", "FullScreenButton");
+		Rows(Panel(menu, "firstGraphicsSelect", "DoneButtonGraphics", "ControlBindingsButton"), menu, "ResolutionButton", "MonitorNumButton", "FullScreenButton");
 		GameObject firstLanguage = Panel(menu, "firstLanguageSelect");
 		Btn("EnglishButton", firstLanguage, "English", menu.PressedFirstLanguageSelectEnglish);
 		Btn("TranslationFilesButton", firstLanguage, "Translation files", menu.PressedFirstLanguageSelectTranslationFiles);
 		Panel(menu, "firstUserSelect");
 		Panel(menu, "multBetaNotification", "OKButton");
 		Panel(menu, "twitchSignIn");
+		menu.controlMapper = GameObject.Find("ControlMapper").GetComponent<Rewired.UI.ControlMapper.ControlMapper>();
+		menu.controlMapperCanvas = menu.controlMapper.transform.Find("Canvas");
+		menu.controlMapper2 = GameObject.Find("ControlMapper2").GetComponent<Rewired.UI.ControlMapper.ControlMapper>();
+		menu.controlMapper2Canvas = menu.controlMapper2.transform.Find("Canvas");
 		Fill(menu);
+		menu.curSelected = null;
+		menu.prevSelected = null;
+		menu.previousCurSelected = null;
 		return menu;
 	}
 

@@ -224,7 +224,8 @@ public class WorldSpaceGUI : MonoBehaviour
 	{
 		this.intObject = go;
 		this.interactionObject = go;
-		myAgent.mainGUI.invInterface.npcChestDatabase = myDatabase;
+		myAgent.mainGUI.invInterface.chestDatabase = myDatabase;
+		myAgent.NPCChestIsSpecial = isSpecialDatabase;
 		this.openedChest2 = true;
 		if (!myAgent.mainGUI.openedInventory)
 		{
