@@ -24,7 +24,6 @@ public static partial class Scenes
 		gcObject.AddComponent<Tutorial>();
 		gcObject.AddComponent<MultFailSafes>();
 		gcObject.AddComponent<AlienFX>();
-		gcObject.AddComponent<Clock>();
 		gcObject.AddComponent<Timer>();
 		gcObject.AddComponent<MouseCursorSet>();
 		gcObject.AddComponent<LevelEditor>();
@@ -88,6 +87,7 @@ public static partial class Scenes
 		Cameras();
 		Gui();
 		Faders();
+		ClockObject();
 	}
 
 	// SpawnerMain with a prefab for each *Prefab field, of the field's type or of the game class its name says.
@@ -120,6 +120,15 @@ public static partial class Scenes
 				mainGUI.fader.AddComponent<Fader>();
 			}
 		}
+	}
+
+	// The countdown of a timed floor: a HUD text (its first child) in a canvas group.
+	private static void ClockObject()
+	{
+		GameObject clock = Ui("Clock", GameObject.Find("HUD"));
+		Label("ClockText", clock);
+		clock.AddComponent<CanvasGroup>();
+		clock.AddComponent<Clock>();
 	}
 
 	// The camera of the full screen and of each split-screen part, under one nest with the helpers and targets it follows.
