@@ -35,10 +35,10 @@ public static partial class Scenes
 		Label("CharacterSelectText2", charSelect);
 		Label("SteamOnlyText3", charSelect);
 		Label("SteamOnlyText4", charSelect);
-		GameObject dailyRun = Panel(menu, "dailyRunScreen", "StartDailyRunButton", "DailyRunLeaderboardsButton", "GoBackButtonDailyRun");
-		Label("DailyRunClockText", dailyRun);
-		Label("DailyRunInfoText", dailyRun);
-		Label("DailyRunMutatorDetailsText", dailyRun);
+		Panel(menu, "dailyRunScreen", "StartDailyRunButton", "DailyRunLeaderboardsButton", "GoBackButtonDailyRun");
+		Label("DailyRunClockText", menu.dailyRunScreenContent);
+		Label("DailyRunInfoText", menu.dailyRunScreenContent);
+		Label("DailyRunMutatorDetailsText", menu.dailyRunScreenContent);
 		Panel(menu, "creditsMenu", "DoneButtonCreditsMenu");
 		Label("CreditsText", menu.creditsMenuContent);
 		Panel(menu, "multiplayerMenu", "MultiplayerHostButton", "MultiplayerJoinButton", "MultiplayerLANButton", "MultiplayerSettingsButton", "GoBackButtonMultiplayerMenu");
