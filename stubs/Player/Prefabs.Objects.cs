@@ -28,7 +28,7 @@ public static partial class Scenes
 			go.AddComponent<ObjectMult>();
 			go.AddComponent(MultPart(type));
 			go.AddComponent(type);
-			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite));
+			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite)).GetComponent<BoxCollider2D>().isTrigger = true;
 		}
 		else
 		{

@@ -77,7 +77,10 @@ public static partial class Scenes
 			buffDisplay.AddComponent<BuffDisplay>();
 			Fill(nonClickable.AddComponent<NonClickableGUI>());
 			WorldSpaceGui("WorldSpaceGUI" + n);
-			Ui("WeaponSelection" + n, nonClickable);
+			if (i > 1)
+			{
+				Ui("WeaponSelection" + n, nonClickable);
+			}
 			Ui("ObjectInfoNestP" + i, (Transform)null);
 		}
 
@@ -128,6 +131,10 @@ public static partial class Scenes
 	{
 		GameObject go = CanvasObj(name);
 		Tree(go, "Scaler/SelectionBox:Canvas:Animator");
+		if (name == "WorldSpaceGUI")
+		{
+			WeaponSelection(Ui("WeaponSelection", go.transform.Find("Scaler")));
+		}
 		Tooltip(Ui("Tooltip", go.transform.Find("Scaler")));
 		Tree(go, "Chest:Canvas:GraphicRaycaster Chest/ChestSlots NPCChest:Canvas:GraphicRaycaster NPCChest/NPCChestSlots UseOn:Canvas ObjectNameDisplay:Canvas ObjectNameDisplay/Text:Text StartingInfo/Text:Text StartingInfo2/Text:Text StateIndicatorNest StatusEffectTextNest TalkTextNest");
 		GameObject objectButtons = Ui("ObjectButtons", go);
@@ -141,6 +148,17 @@ public static partial class Scenes
 		WorldSpaceGUI worldSpaceGUI = go.AddComponent<WorldSpaceGUI>();
 		worldSpaceGUI.npcChest = go.transform.Find("NPCChest").gameObject;
 		Fill(worldSpaceGUI);
+	}
+
+	// Player 1's weapon wheel over the agent (GameController finds it as "WeaponSelection"): nine weapon images, each with its text, and the box with the name of the chosen one.
+	private static void WeaponSelection(GameObject go)
+	{
+		go.AddComponent<CanvasGroup>();
+		for (int w = 1; w <= 9; w++)
+		{
+			Tree(go, "WeaponSelectImage" + w + ":Image:CanvasGroup:WeaponSelectImage WeaponSelectImage" + w + "/Text:Text");
+		}
+		Tree(go, "WeaponSelectBox:Image WeaponSelectBox/Text:Text");
 	}
 
 	// An item tooltip: its background, then the five texts the inventory reads by index, and the item action images.
