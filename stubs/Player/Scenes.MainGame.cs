@@ -102,6 +102,8 @@ public static partial class Scenes
 		spawnerMain.factoryObjectPrefab = ItemPrefab("FactoryObject", "Wreckage").GetComponent<Item>();
 		spawnerMain.wreckage2Prefab = SpritePrefab("Wreckage2");
 		spawnerMain.floorDecalPrefab = SpritePrefab("FloorDecal");
+		spawnerMain.talkTextPrefab = TextPrefab("TalkText", typeof(Canvas), typeof(TalkText)).GetComponent<TalkText>();
+		spawnerMain.statusTextPrefab = TextPrefab("StatusText", typeof(Animator), typeof(StatusText)).GetComponent<StatusText>();
 		spawnerMain.ownerPropertyColliderPrefab = Prefab("OwnerPropertyCollider");
 		spawnerMain.ownerPropertyColliderPrefab.AddComponent<BoxCollider2D>().isTrigger = true;
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
@@ -129,6 +131,18 @@ public static partial class Scenes
 		Label("ClockText", clock);
 		clock.AddComponent<CanvasGroup>();
 		clock.AddComponent<Clock>();
+	}
+
+	// A floating text over an agent: its components and the Text child it writes.
+	private static GameObject TextPrefab(string name, params Type[] components)
+	{
+		GameObject go = Prefab(name);
+		foreach (Type t in components)
+		{
+			go.AddComponent(t);
+		}
+		Label("Text", go);
+		return go;
 	}
 
 	// The camera of the full screen and of each split-screen part, under one nest with the helpers and targets it follows.
