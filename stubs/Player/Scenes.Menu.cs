@@ -15,6 +15,7 @@ public static partial class Scenes
 		menu.blackScreen = blackScreen;
 		menu.blackScreenCanvasGroup = blackScreen.AddComponent<CanvasGroup>();
 		Label("CreditsTextFake", root);
+		Tree(root, "NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot");
 		menu.titleScreenPanel = Ui("TitleScreenPanel", root, false);
 		Tree(menu.titleScreenPanel, "TitleScreenPanelCanvas:CanvasGroup TitleScreenPanelCanvas/GameButtonsGroup:VerticalLayoutGroup TitleScreenPanelCanvas/MutatorsPanel:ContentSizeFitter TitleScreenPanelCanvas/TotemPanel:ContentSizeFitter");
 		GameObject websiteCTA = Ui("WebsiteCTA", root);
@@ -97,6 +98,8 @@ public static partial class Scenes
 		menu.curSelected = null;
 		menu.prevSelected = null;
 		menu.previousCurSelected = null;
+		// Closed until OpenMainMenu shows it (the title screen opens it once the level is ready; in play the Menu button does).
+		root.SetActive(false);
 		return menu;
 	}
 
