@@ -15,7 +15,7 @@ public static partial class Scenes
 		menu.blackScreen = blackScreen;
 		menu.blackScreenCanvasGroup = blackScreen.AddComponent<CanvasGroup>();
 		Label("CreditsTextFake", root);
-		Tree(root, "NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot");
+		Tree(root, "NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot PressInteractConsole/PressInteractConsoleText:Text SoundtrackButton/Text:Text SoundtrackButton:Image:Button");
 		menu.titleScreenPanel = Ui("TitleScreenPanel", root, false);
 		Tree(menu.titleScreenPanel, "TitleScreenPanelCanvas:CanvasGroup TitleScreenPanelCanvas/GameButtonsGroup:VerticalLayoutGroup TitleScreenPanelCanvas/MutatorsPanel:ContentSizeFitter TitleScreenPanelCanvas/TotemPanel:ContentSizeFitter");
 		GameObject websiteCTA = Ui("WebsiteCTA", root);
@@ -60,17 +60,17 @@ public static partial class Scenes
 		Label("LANHostText", lan);
 		Label("LANJoinText", lan);
 		Panel(menu, "multiplayerSettings", "GoBackButtonMultiplayerSettings");
-		Panel(menu, "settings", "GraphicsButton", "AudioButton", "GameplayButton", "LanguagesButton", "TwitchButton", "ControlSetupButton", "ControlSetup2Button", "ControlSetup3Button", "ControlBindingsButton", "DeleteSaveDataButton", "DoneButtonSettings");
+		Panel(menu, "settings", "GraphicsButton", "AudioButton", "GameplayButton", "LanguagesButton", "TwitchButton", "ControlSetupButton", "ControlSetup2Button", "ControlSetup3Button", "ControlBindingsButton", "DoneButtonSettings");
 		Rows(Panel(menu, "settingsGraphics", "ResetDefaultsButtonGraphics", "DoneButtonGraphics"), menu, "ResolutionButton", "FullScreenButton", "MonitorNumButton", "VSyncButton", "LightingButton");
 		Rows(Panel(menu, "settingsAudio", "ResetDefaultsButtonAudio", "DoneButtonAudio"), menu, "SFXVolumeButton", "MusicVolumeButton", "SoundWhenUnfocusedButton");
-		Rows(Panel(menu, "settingsGameplay", "ResetDefaultsButtonGameplay", "DoneButtonGameplay"), menu, "AlienFXButton", "AutoAimButton", "AutoEquipWeaponsButton", "AutoSortInventoryButton", "BloodButton", "ChangeSaveSlotButton", "CoopCameraButton", "DamageNumbersButton", "FourPlayerCameraButton", "FreezeFrameButton", "MinimapButton", "ObjectGlowButton", "PvpButton", "ScreenShakeButton", "ShowPlayerIdentifierButton", "SlowMotionCinematic1PButton", "SlowMotionMenus1PButton", "TimerOnButton", "TrackpadModeButton");
+		Rows(Panel(menu, "settingsGameplay", "DeleteSaveDataButton", "ResetDefaultsButtonGameplay", "DoneButtonGameplay"), menu, "AlienFXButton", "AutoAimButton", "AutoEquipWeaponsButton", "AutoSortInventoryButton", "BloodButton", "ChangeSaveSlotButton", "CoopCameraButton", "DamageNumbersButton", "FourPlayerCameraButton", "FreezeFrameButton", "MinimapButton", "ObjectGlowButton", "PvpButton", "ScreenShakeButton", "ShowPlayerIdentifierButton", "SlowMotionCinematic1PButton", "SlowMotionMenus1PButton", "TimerOnButton", "TrackpadModeButton");
 		Rows(Panel(menu, "settingsLanguages", "EnglishButton", "TranslationFilesButton", "DoneButtonLanguages"), menu, "FanTranslationsOnButton");
 		GameObject twitch = Panel(menu, "settingsTwitch", "TwitchNameButton", "TwitchChannelButton", "TwitchOAuthButton", "ResetDefaultsButtonTwitch", "DoneButtonTwitch");
 		Rows(twitch, menu, "TwitchOnButton", "TwitchVoteDurationButton", "TwitchTraitsButton", "TwitchRewardsButton", "TwitchLevelFeelingsButton");
 		Field("TwitchNameField", twitch, "TwitchNameButton");
 		Field("TwitchChannelField", twitch, "TwitchChannelButton");
 		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
-		Rows(Panel(menu, "controlSetup", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton");
+		Rows(Panel(menu, "controlSetup", "ControlSetup2Button", "ControlSetup3Button", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton");
 		Label("CountdownText", Panel(menu, "yesNoScreen", "YesButton", "NoButton"));
 		Panel(menu, "notification", "OKButton", "NoThanksButton");
 		GameObject password = Panel(menu, "passwordEntry", "SubmitPasswordButton");
@@ -113,6 +113,7 @@ public static partial class Scenes
 		Label("TitleText", panel);
 		Label("InstructionText", panel);
 		Label("Text", panel);
+		Label("Text1", panel);
 		Ui("Scrollbar", panel).AddComponent<Scrollbar>();
 		GameObject content = panel;
 		FieldInfo contentField = typeof(MenuGUI).GetField(field + "Content");
