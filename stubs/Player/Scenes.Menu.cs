@@ -15,6 +15,10 @@ public static partial class Scenes
 		menu.blackScreen = blackScreen;
 		menu.blackScreenCanvasGroup = blackScreen.AddComponent<CanvasGroup>();
 		Label("CreditsTextFake", root);
+		foreach (string title in new string[] { "CreditsTitle", "CreditsTitle2", "CreditsTitle3", "CreditsTitle4", "CreditsTitle5", "CreditsTitle6" })
+		{
+			Label(title, root);
+		}
 		Tree(root, "NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot PressInteractConsole/PressInteractConsoleText:Text SoundtrackButton/Text:Text SoundtrackButton:Image:Button");
 		menu.titleScreenPanel = Ui("TitleScreenPanel", root, false);
 		Tree(menu.titleScreenPanel, "TitleScreenPanelCanvas:CanvasGroup TitleScreenPanelCanvas/GameButtonsGroup:VerticalLayoutGroup TitleScreenPanelCanvas/MutatorsPanel:ContentSizeFitter TitleScreenPanelCanvas/TotemPanel:ContentSizeFitter");
@@ -63,14 +67,14 @@ public static partial class Scenes
 		Panel(menu, "settings", "GraphicsButton", "AudioButton", "GameplayButton", "LanguagesButton", "TwitchButton", "ControlSetupButton", "ControlSetup2Button", "ControlSetup3Button", "ControlBindingsButton", "DoneButtonSettings");
 		Rows(Panel(menu, "settingsGraphics", "ResetDefaultsButtonGraphics", "DoneButtonGraphics"), menu, "ResolutionButton", "FullScreenButton", "MonitorNumButton", "VSyncButton", "LightingButton");
 		Rows(Panel(menu, "settingsAudio", "ResetDefaultsButtonAudio", "DoneButtonAudio"), menu, "SFXVolumeButton", "MusicVolumeButton", "SoundWhenUnfocusedButton");
-		Rows(Panel(menu, "settingsGameplay", "DeleteSaveDataButton", "ResetDefaultsButtonGameplay", "DoneButtonGameplay"), menu, "AlienFXButton", "AutoAimButton", "AutoEquipWeaponsButton", "AutoSortInventoryButton", "BloodButton", "ChangeSaveSlotButton", "CoopCameraButton", "DamageNumbersButton", "FourPlayerCameraButton", "FreezeFrameButton", "MinimapButton", "ObjectGlowButton", "PvpButton", "ScreenShakeButton", "ShowPlayerIdentifierButton", "SlowMotionCinematic1PButton", "SlowMotionMenus1PButton", "TimerOnButton", "TrackpadModeButton");
+		Rows(Panel(menu, "settingsGameplay", "DeleteSaveDataButton", "ResetDefaultsButtonGameplay", "DoneButtonGameplay"), menu, "AlienFXButton", "AutoAimButton", "AutoEquipWeaponsButton", "AutoSortInventoryButton", "BloodButton", "ChangeSaveSlotButton", "CoopCameraButton", "DamageNumbersButton", "FourPlayerCameraButton", "FreezeFrameButton", "MinimapButton", "ObjectGlowButton", "PvpButton", "ScreenShakeButton", "ShowPlayerIdentifierButton", "SlowMotionCinematic1PButton", "SlowMotionMenus1PButton", "TimerOnButton");
 		Rows(Panel(menu, "settingsLanguages", "EnglishButton", "TranslationFilesButton", "DoneButtonLanguages"), menu, "FanTranslationsOnButton");
 		GameObject twitch = Panel(menu, "settingsTwitch", "TwitchNameButton", "TwitchChannelButton", "TwitchOAuthButton", "ResetDefaultsButtonTwitch", "DoneButtonTwitch");
 		Rows(twitch, menu, "TwitchOnButton", "TwitchVoteDurationButton", "TwitchTraitsButton", "TwitchRewardsButton", "TwitchLevelFeelingsButton");
 		Field("TwitchNameField", twitch, "TwitchNameButton");
 		Field("TwitchChannelField", twitch, "TwitchChannelButton");
 		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
-		Rows(Panel(menu, "controlSetup", "ControlSetup2Button", "ControlSetup3Button", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton");
+		Rows(Panel(menu, "controlSetup", "ControlSetup2Button", "ControlSetup3Button", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton", "TrackpadModeButton");
 		Label("CountdownText", Panel(menu, "yesNoScreen", "YesButton", "NoButton"));
 		Panel(menu, "notification", "OKButton", "NoThanksButton");
 		GameObject password = Panel(menu, "passwordEntry", "SubmitPasswordButton");
