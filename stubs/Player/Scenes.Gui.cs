@@ -101,7 +101,7 @@ public static partial class Scenes
 
 		GameObject minimap = CanvasObj("Minimap");
 		minimap.AddComponent<Image>();
-		Tree(minimap, "AlertToggle:Image:AlertToggle MinimapImage:Image PlayerMarker:Image PlayerMarker2:Image PlayerMarker3:Image PlayerMarker4:Image PlayerMarker5:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
+		Tree(minimap, "AlertToggle:Image:Button:AlertToggle MinimapImage:Image PlayerMarker:Image PlayerMarker2:Image PlayerMarker3:Image PlayerMarker4:Image PlayerMarker5:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 		Fill(minimap.AddComponent<Minimap>());
 
 		GameObject chat = CanvasObj("Chatlog");

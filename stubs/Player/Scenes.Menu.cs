@@ -44,7 +44,7 @@ public static partial class Scenes
 		Label("DailyRunClockText", dailyRun);
 		Label("DailyRunInfoText", dailyRun);
 		Label("DailyRunMutatorDetailsText", dailyRun);
-		Panel(menu, "creditsMenu", "DoneButtonCreditsMenu");
+		MenuButtons(menu, Panel(menu, "creditsMenu"), "DoneButtonCreditsMenu");
 		Label("CreditsText", menu.creditsMenuContent);
 		Panel(menu, "multiplayerMenu", "MultiplayerHostButton", "MultiplayerJoinButton", "MultiplayerLANButton", "MultiplayerSettingsButton", "GoBackButtonMultiplayerMenu");
 		GameObject host = Panel(menu, "multiplayerHost", "StartHostMatchButton", "ResumeHostMatchButton", "HostNameButton", "HostPlayerNameButton", "HostPasswordButton", "GoBackButtonMultiplayerHost");
@@ -74,7 +74,17 @@ public static partial class Scenes
 		Field("TwitchNameField", twitch, "TwitchNameButton");
 		Field("TwitchChannelField", twitch, "TwitchChannelButton");
 		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
-		Rows(Panel(menu, "controlSetup", "ControlSetup2Button", "ControlSetup3Button", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton", "TrackpadModeButton");
+		GameObject controlSetup = Panel(menu, "controlSetup", "ControlSetup2Button", "ControlSetup3Button", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup");
+		Rows(controlSetup, menu, "ControllerTypeButton", "TrackpadModeButton", "CameraSpeedKeyboardButton");
+		Button playerNum = null;
+		playerNum = Btn("PlayerNumButton", controlSetup, "PlayerNumButton", delegate
+		{
+			menu.curSelected = playerNum;
+			menu.SelectRight();
+		});
+		playerNum.gameObject.AddComponent<MenuButtonHelper>();
+		Label("Text2", playerNum.gameObject);
+		Label("Text3", playerNum.gameObject);
 		Label("CountdownText", Panel(menu, "yesNoScreen", "YesButton", "NoButton"));
 		Panel(menu, "notification", "OKButton", "NoThanksButton");
 		GameObject password = Panel(menu, "passwordEntry", "SubmitPasswordButton");
