@@ -484,6 +484,18 @@ public class GameController : MonoBehaviour
 		sessionData = SessionData.sessionData;
 		chunkLoadBasic.RealAwake();
 		chunkLoadBasic = ChunkLoadBasic.chunkLoadBasic;
+		coopMode = sessionDataBig.coopMode;
+		fourPlayerMode = sessionDataBig.fourPlayerMode;
+		multiplayerMode = sessionDataBig.multiplayerMode;
+		MainGUI[] mainGUIs = { mainGUI, mainGUI2, mainGUI3, mainGUI4 };
+		NonClickableGUI[] nonClickableGUIs = { nonClickableGUI, nonClickableGUI2, nonClickableGUI3, nonClickableGUI4 };
+		WorldSpaceGUI[] worldSpaceGUIs = { worldSpaceGUI, worldSpaceGUI2, worldSpaceGUI3, worldSpaceGUI4 };
+		for (int i = NumLocalPlayers(); i < 4; i++)
+		{
+			Destroy(mainGUIs[i].gameObject);
+			Destroy(nonClickableGUIs[i].gameObject);
+			Destroy(worldSpaceGUIs[i].gameObject);
+		}
 	}
 
 	private void Start()
