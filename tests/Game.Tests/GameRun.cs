@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Numerics;
+using System.Text.RegularExpressions;
 
 // Runs the built Player as its own process on a command script, with a fresh GAME_DATA folder, and keeps what it printed.
 public class GameRun
@@ -52,6 +55,17 @@ public class GameRun
 	public string Screen => Screens[Screens.Count - 1];
 
 	public string DataFile(string relative) => Path.Combine(DataDir, relative);
+
+	// The positions printed by the pos commands for NAME, in order.
+	public List<Vector2> Positions(string name)
+	{
+		List<Vector2> list = new List<Vector2>();
+		foreach (Match m in Regex.Matches(Output, "^" + Regex.Escape(name) + " at (\\S+) (\\S+)$", RegexOptions.Multiline))
+		{
+			list.Add(new Vector2(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)));
+		}
+		return list;
+	}
 
 	// The text shown by the child CHILD of the first object NAME on the last screen, or null.
 	public string Shown(string name, string child)

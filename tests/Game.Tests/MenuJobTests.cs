@@ -4,7 +4,8 @@ using Xunit;
 
 public class MenuJobTests
 {
-	// Job 1: the game starts from StartScreen, loads MainGame and shows the title menu; the settings files are written.
+	// Job 1: the game starts from StartScreen, loads MainGame and shows the title menu, on a first start with the graphics prompt;
+	// the settings files are written.
 	[Fact]
 	public void StartShowsTitleMenuAndWritesSettings()
 	{
@@ -13,6 +14,7 @@ public class MenuJobTests
 		Assert.Contains("\n  MainMenu\n", run.Screen);
 		Assert.Contains("StartNewGame [button]", run.Screen);
 		Assert.Contains("Quit [button]", run.Screen);
+		Assert.Contains("FirstGraphicsSelect", run.Screen);
 		Assert.True(new FileInfo(run.DataFile("CloudData/GameSettings.dat")).Length > 0);
 		Assert.True(new FileInfo(run.DataFile("TechSettings.dat")).Length > 0);
 	}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Numerics;
+using Xunit;
+
+public class PlayJobTests
+{
+	private const string NewGame = "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\n";
+
+	// Job 2: a new game from the title menu goes through BetweenLevels to the Home Base, with the player's agent and its HUD.
+	[Fact]
+	public void NewGameReachesHomeBaseWithPlayer()
+	{
+		GameRun run = GameRun.Start(NewGame + "screen\npos Player1\nquit\n");
+		Assert.Contains("In Between", run.Output);
+		Assert.DoesNotContain("StartNewGame [button]", run.Screen);
+		Assert.Matches(@"^E_Health: \d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
+		Assert.Single(run.Positions("Player1"));
+	}
+
+	// Job 18: held movement keys move the player's agent right, then up, and the camera follows it.
+	[Fact]
+	public void HeldKeysMovePlayerAndCameraFollows()
+	{
+		string look = "pos Player1\npos Camera\n";
+		GameRun run = GameRun.Start(NewGame + look + "hold MoveRightK\nframes 30\nrelease MoveRightK\nframes 30\n" + look
+			+ "hold MoveUpK\nframes 30\nrelease MoveUpK\nframes 30\n" + look + "quit\n");
+		List<Vector2> agent = run.Positions("Player1");
+		List<Vector2> camera = run.Positions("Camera");
+		Assert.True(agent[1].X > agent[0].X + 1 && agent[1].Y == agent[0].Y, "right: " + agent[0] + " -> " + agent[1]);
+		Assert.True(agent[2].Y > agent[1].Y + 1 && agent[2].X == agent[1].X, "up: " + agent[1] + " -> " + agent[2]);
+		Assert.True(camera[1].X > camera[0].X && camera[2].Y > camera[1].Y, "camera: " + string.Join(", ", camera));
+	}
+}
