@@ -67,10 +67,10 @@ public class GameRun
 		return list;
 	}
 
-	// The text shown by the child CHILD of the first object NAME on the last screen, or null.
-	public string Shown(string name, string child)
+	// The text shown by the child CHILD of the first object NAME on the last screen (or screen number N), or null.
+	public string Shown(string name, string child, int n = -1)
 	{
-		string[] lines = Screen.Split('\n');
+		string[] lines = (n < 0 ? Screen : Screens[n]).Split('\n');
 		for (int i = 0; i < lines.Length; i++)
 		{
 			string t = lines[i].TrimStart();

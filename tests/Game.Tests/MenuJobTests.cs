@@ -45,6 +45,17 @@ public class MenuJobTests
 		Assert.Equal("E_On", run.Shown("AutoAimButton", "Text2"));
 	}
 
+	// Jobs 9 and 10: Read This opens the credits menu with its text; its Done button goes back to the title menu.
+	[Fact]
+	public void ReadThisShowsCreditsAndDoneCloses()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick ReadThisButton\nframes 10\nscreen\nclick DoneButtonCreditsMenu\nframes 10\nscreen\nquit\n");
+		Assert.Contains("\n    CreditsMenu\n", run.Screens[0]);
+		Assert.StartsWith("Credits", run.Shown("CreditsMenu", "CreditsText", 0));
+		Assert.DoesNotContain("CreditsMenu", run.Screens[1]);
+		Assert.Contains("StartNewGame [button]", run.Screens[1]);
+	}
+
 	// Job 12: Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
 	[Fact]
 	public void QuitAsksThenNoKeepsMenuAndYesEndsGame()
