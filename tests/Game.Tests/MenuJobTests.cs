@@ -18,33 +18,6 @@ public class MenuJobTests
 		Assert.True(new FileInfo(run.DataFile("CloudData/GameSettings.dat")).Length > 0);
 		Assert.True(new FileInfo(run.DataFile("TechSettings.dat")).Length > 0);
 	}
-
-	// Job 7: a gameplay setting changed in the settings menu is saved on Done, and the next start loads it instead of making new settings.
-	[Fact]
-	public void ChangedSettingIsSavedAndLoadedAtNextStart()
-	{
-		string open = "frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\n";
-		GameRun first = GameRun.Start(open + "click AutoAimButton\nframes 2\nscreen\nclick DoneButtonGameplay\nframes 10\nquit\n");
-		Assert.Contains("CREATE SETTINGS FILE", first.Output);
-		Assert.Equal("E_Off", first.Shown("AutoAimButton", "Text2"));
-		GameRun second = GameRun.Start(open + "screen\nquit\n", dataDir: first.DataDir);
-		Assert.DoesNotContain("CREATE SETTINGS FILE", second.Output);
-		Assert.Equal("E_Off", second.Shown("AutoAimButton", "Text2"));
-	}
-
-	// Job 7's error path: a damaged settings file is reported, and the game still reaches the menus with the default settings.
-	[Fact]
-	public void DamagedSettingsFileFallsBackToDefaults()
-	{
-		string dir = Directory.CreateTempSubdirectory("game-test-").FullName;
-		Directory.CreateDirectory(Path.Combine(dir, "CloudData"));
-		File.WriteAllText(Path.Combine(dir, "CloudData/GameSettings.dat"), "damaged");
-		GameRun run = GameRun.Start("frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\nscreen\nquit\n", dataDir: dir);
-		Assert.Contains("Failed to Load GameSettings", run.Output);
-		Assert.Contains("StartNewGame [button]", run.Screen);
-		Assert.Equal("E_On", run.Shown("AutoAimButton", "Text2"));
-	}
-
 	// Jobs 9 and 10: Read This opens the credits menu with its text; its Done button goes back to the title menu.
 	[Fact]
 	public void ReadThisShowsCreditsAndDoneCloses()
@@ -55,7 +28,6 @@ public class MenuJobTests
 		Assert.DoesNotContain("CreditsMenu", run.Screens[1]);
 		Assert.Contains("StartNewGame [button]", run.Screens[1]);
 	}
-
 	// Job 12: Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
 	[Fact]
 	public void QuitAsksThenNoKeepsMenuAndYesEndsGame()

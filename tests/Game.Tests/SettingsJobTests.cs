@@ -1,0 +1,44 @@
+using System.IO;
+using Xunit;
+
+public class SettingsJobTests
+{
+	// Job 7: a gameplay setting changed in the settings menu is saved on Done, and the next start loads it instead of making new settings.
+	[Fact]
+	public void ChangedSettingIsSavedAndLoadedAtNextStart()
+	{
+		string open = "frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\n";
+		GameRun first = GameRun.Start(open + "click AutoAimButton\nframes 2\nscreen\nclick DoneButtonGameplay\nframes 10\nquit\n");
+		Assert.Contains("CREATE SETTINGS FILE", first.Output);
+		Assert.Equal("E_Off", first.Shown("AutoAimButton", "Text2"));
+		GameRun second = GameRun.Start(open + "screen\nquit\n", dataDir: first.DataDir);
+		Assert.DoesNotContain("CREATE SETTINGS FILE", second.Output);
+		Assert.Equal("E_Off", second.Shown("AutoAimButton", "Text2"));
+	}
+	// Job 7's error path: a damaged settings file is reported, and the game still reaches the menus with the default settings.
+	[Fact]
+	public void DamagedSettingsFileFallsBackToDefaults()
+	{
+		string dir = Directory.CreateTempSubdirectory("game-test-").FullName;
+		Directory.CreateDirectory(Path.Combine(dir, "CloudData"));
+		File.WriteAllText(Path.Combine(dir, "CloudData/GameSettings.dat"), "damaged");
+		GameRun run = GameRun.Start("frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\nscreen\nquit\n", dataDir: dir);
+		Assert.Contains("Failed to Load GameSettings", run.Output);
+		Assert.Contains("StartNewGame [button]", run.Screen);
+		Assert.Equal("E_On", run.Shown("AutoAimButton", "Text2"));
+	}
+	// Job 8: the control setup menu switches trackpad mode on and the keyboard camera speed up; Done keeps them for the next start.
+	[Fact]
+	public void ControlSetupChangesAreKeptForNextStart()
+	{
+		string open = "frames 30\nclick SettingsButton\nframes 5\nclick ControlSetupButton\nframes 5\n";
+		GameRun first = GameRun.Start(open + "screen\nclick TrackpadModeButton\nclick CameraSpeedKeyboardButton\nframes 5\nscreen\n"
+			+ "click DoneButtonControlSetup\nframes 10\nquit\n");
+		Assert.Equal("E_Off", first.Shown("TrackpadModeButton", "Text2", 0));
+		Assert.Equal("E_On", first.Shown("TrackpadModeButton", "Text2"));
+		Assert.NotEqual(first.Shown("CameraSpeedKeyboardButton", "Text2", 0), first.Shown("CameraSpeedKeyboardButton", "Text2"));
+		GameRun second = GameRun.Start(open + "screen\nquit\n", dataDir: first.DataDir);
+		Assert.Equal("E_On", second.Shown("TrackpadModeButton", "Text2"));
+		Assert.Equal(first.Shown("CameraSpeedKeyboardButton", "Text2"), second.Shown("CameraSpeedKeyboardButton", "Text2"));
+	}
+}
