@@ -27,11 +27,25 @@ public static class ArtNames
 
 	public static readonly string[] Objects = { "SwitchBasic2", "Podium" };
 
-	public static readonly string[] Hair = { "Curtains", "Sidewinder" };
+	public static readonly string[] Hair =
+	{
+		"Afro", "AlienHead", "AssassinMask", "Bald", "Balding", "BangsLong", "BangsMedium", "ButlerBotHead", "CopBotHead", "Curtains", "Cutoff",
+		"FlatLong", "GorillaHead", "HoboBeard", "HologramHead", "Hoodie", "Leia", "MessyLong", "Military", "Mohawk", "None", "Normal", "NormalHigh",
+		"Pompadour", "Ponytail", "PuffyLong", "PuffyShort", "RobotHead", "Sidewinder", "SlavemasterMask", "SlavemasterMaskSpecial", "Spiky",
+		"SpikyShort", "Suave", "Wave", "WerewolfHead"
+	};
 
-	public static readonly string[] FacialHair = { "Beard", "MustacheRedneck", "None" };
+	public static readonly string[] FacialHair = { "Beard", "Mustache", "MustacheCircus", "MustacheRedneck", "None" };
 
-	public static readonly string[] Bodies = { "ShapeShifter" };
+	public static readonly string[] Bodies =
+	{
+		"Actor", "Alien", "Artist", "Assassin", "Athlete", "Bartender", "Bouncer", "Businessman", "ButlerBot", "Cannibal", "Caveman", "Celebrity",
+		"Clerk", "Comedian", "Cop", "Cop2", "CopB", "CopBot", "Cultist", "Custom", "Doctor", "DrugDealer", "Farmer", "Firefighter", "Gangbanger",
+		"GangbangerB", "Ghost", "Gorilla", "Guard", "Guard2", "Hacker", "Hobo", "Hologram", "Janitor", "Judge", "Lawyer", "Mafia", "Magician",
+		"Mayor", "Mortician", "Musician", "ObjectAgent", "OfficeDrone", "Pastor", "Pimp", "Politician", "Prostitute", "Reporter",
+		"ResistanceLeader", "Robot", "Scientist", "ShapeShifter", "Shopkeeper", "Slave", "Slavemaster", "Soldier", "Thief", "UpperCruster",
+		"Vampire", "Werewolf", "WerewolfB", "Worker", "Wrestler", "Zombie"
+	};
 
 	public static readonly string[] HeadPieces = { };
 }

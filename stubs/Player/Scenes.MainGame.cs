@@ -29,6 +29,9 @@ public static partial class Scenes
 		gcObject.AddComponent<LevelEditor>();
 		gcObject.AddComponent<InputHandler>();
 		SpawnerMainObject();
+		TwitchFunctions twitchFunctions = Obj("TwitchFunctions").AddComponent<TwitchFunctions>();
+		twitchFunctions.twitchVote = Ui("TwitchVote", twitchFunctions.transform, false);
+		twitchFunctions.twitchVoteText = Label("TwitchVoteText", twitchFunctions.twitchVote);
 
 		GameObject scriptObject = Obj("ScriptObject");
 		scriptObject.AddComponent<TileInfo>();
