@@ -162,9 +162,20 @@ public static class Program
 		Console.WriteLine("Player: no active Button named " + name);
 	}
 
-	// Prints the position of the active object named NAME.
+	// Prints the position of the active object named NAME, or of each whose name starts with NAME when it ends in *.
 	private static void Position(string name)
 	{
+		if (name.EndsWith("*"))
+		{
+			foreach (Transform each in UnityEngine.Object.FindObjectsOfType<Transform>())
+			{
+				if (each.gameObject.activeInHierarchy && each.name.StartsWith(name.Substring(0, name.Length - 1)))
+				{
+					Position(each.name);
+				}
+			}
+			return;
+		}
 		GameObject go = GameObject.Find(name);
 		if (go == null)
 		{
