@@ -684,6 +684,7 @@ public class GameController : MonoBehaviour
 				statusEffectDisplay.RealStart();
 			}
 			nonClickableGUIs[i].GetComponentInChildren<BuffDisplay>(true).RealStart();
+			nonClickableGUIs[i].GetComponentInChildren<BuffDisplay>(true).moneySlot.RealStart();
 		}
 		foreach (NuggetSlot nuggetSlot in FindObjectsOfType<NuggetSlot>())
 		{

@@ -68,9 +68,13 @@ public static partial class Scenes
 			Tree(skillBar, "SkillBarFace SkillBarDynamic:Image SkillBarStatic:Image SkillBarText:Text:CanvasGroup SkillBarDynamicTextHolder/SkillBarDynamicText/Text:Text SkillBarDynamicTextHolder/SkillBarDynamicText:Animator:SkillBarDynamicText");
 			Tree(nonClickable, "SkillBarLevelNum:Text:CanvasGroup");
 			skillBar.AddComponent<SkillBar>();
-			GameObject statusEffects = Ui("StatusEffectDisplay", nonClickable);
-			Kids(statusEffects, "Mask");
-			statusEffects.AddComponent<StatusEffectDisplay>();
+			foreach (string display in new string[] { "StatusEffectDisplay", "TraitDisplay" })
+			{
+				GameObject statusEffects = Ui(display, nonClickable);
+				statusEffects.AddComponent<CanvasGroup>();
+				Kids(statusEffects, "StatusEffectText:Text Mask");
+				statusEffects.AddComponent<StatusEffectDisplay>();
+			}
 			GameObject buffDisplay = Ui("BuffDisplay", nonClickable);
 			Kids(buffDisplay, "WeaponSlot MoneySlot");
 			Tree(buffDisplay, "WeaponSlot/ItemImage:Image WeaponSlot/CountText:Text WeaponSlot/ExtraSlotImage:Image WeaponSlot:EquippedItemSlot MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot");
@@ -108,6 +112,47 @@ public static partial class Scenes
 		Tree(chat, "ChatlogScrollView/ChatlogContent/ChatlogText:Text ChatlogScrollbar:Scrollbar ChatlogScrollbar/PanelEdges:Image ChatlogScrollbar/Sliding_Area ChatlogInput:InputField");
 		Fill(chat.AddComponent<Chatlog>());
 		AgentHealthBarPrefab();
+		GuiPrefabs(UnityEngine.Object.FindObjectOfType<SpawnerMain>());
+	}
+
+	// The world-space texts and marks that SpawnerMain spawns from its pools: an object's info box (its texts and backgrounds under one
+	// holder), the state mark over an agent (its image first), the dizzy stars, damage and speech texts, interface animations and the
+	// status effect lines of the HUD.
+	private static void GuiPrefabs(SpawnerMain spawnerMain)
+	{
+		GameObject objectInfo = PrefabWith("ObjectInfo", typeof(ObjectInfo));
+		objectInfo.AddComponent<RectTransform>();
+		objectInfo.AddComponent<Canvas>();
+		objectInfo.AddComponent<CanvasGroup>();
+		spawnerMain.objectInfoPrefab = objectInfo.GetComponent<ObjectInfo>();
+		Tree(objectInfo, "ObjectInfoHolder/Background:Image ObjectInfoHolder/Background2:Image ObjectInfoHolder/Background3:Image ObjectInfoHolder/Background4:Image ObjectInfoHolder/ObjectInfoText:Text:CanvasGroup ObjectInfoHolder/ObjectInfoText2:Text:CanvasGroup ObjectInfoHolder/ObjectInfoText3:Text:CanvasGroup ObjectInfoHolder/ObjectInfoText4:Text:CanvasGroup");
+		GameObject stateIndicator = PrefabWith("StateIndicator", typeof(StateIndicator));
+		stateIndicator.AddComponent<RectTransform>();
+		stateIndicator.AddComponent<Canvas>();
+		stateIndicator.AddComponent<Animator>();
+		Tree(stateIndicator, "Image:Image");
+		spawnerMain.stateIndicatorPrefab = stateIndicator.GetComponent<StateIndicator>();
+		spawnerMain.dizzyStarsPrefab = PrefabWith("DizzyStars", typeof(Animator));
+		spawnerMain.dizzyBStarsPrefab = PrefabWith("DizzyBStars", typeof(Animator));
+		Tree(spawnerMain.dizzyStarsPrefab, "Star1:tk2dSprite Star2:tk2dSprite");
+		Tree(spawnerMain.dizzyBStarsPrefab, "Star1:tk2dSprite Star2:tk2dSprite");
+		spawnerMain.statusTextPrefab = TextPrefab<StatusText>("Text:Text");
+		spawnerMain.talkTextPrefab = TextPrefab<TalkText>("Text:Text");
+		spawnerMain.uiAnimPrefab = TextPrefab<UIAnim>("Image:Image");
+		GameObject piece = Prefab("StatusEffectDisplayPiece");
+		piece.AddComponent<RectTransform>();
+		piece.AddComponent<Text>();
+		spawnerMain.statusEffectDisplayPiecePrefab = piece;
+	}
+
+	private static T TextPrefab<T>(string kids) where T : Component
+	{
+		GameObject go = PrefabWith(typeof(T).Name, typeof(T));
+		go.AddComponent<RectTransform>();
+		go.AddComponent<Canvas>();
+		go.AddComponent<Animator>();
+		Tree(go, kids);
+		return go.GetComponent<T>();
 	}
 
 	// The health bar over an agent, which SpawnerMain spawns from its pool.
@@ -127,7 +172,7 @@ public static partial class Scenes
 	private static void WorldSpaceGui(string name)
 	{
 		GameObject go = CanvasObj(name);
-		Tree(go, "Scaler/SelectionBox:Canvas:Animator");
+		Tree(go, "Scaler/SelectionBox:Canvas:Animator Scaler/ThrownItemTarget:Movement");
 		Tooltip(Ui("Tooltip", go.transform.Find("Scaler")));
 		Tree(go, "Chest:Canvas:GraphicRaycaster Chest/ChestSlots NPCChest:Canvas:GraphicRaycaster NPCChest/NPCChestSlots UseOn:Canvas ObjectNameDisplay:Canvas ObjectNameDisplay/Text:Text StartingInfo/Text:Text StartingInfo2/Text:Text StateIndicatorNest StatusEffectTextNest TalkTextNest");
 		GameObject objectButtons = Ui("ObjectButtons", go);
