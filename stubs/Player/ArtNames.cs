@@ -27,9 +27,15 @@ public static class ArtNames
 
 	public static readonly string[] Objects = { "SwitchBasic2", "Podium" };
 
-	public static readonly string[] Hair = { "Curtains", "Sidewinder" };
+	public static readonly string[] Hair =
+	{
+		"Afro", "AlienHead", "AssassinMask", "Bald", "Balding", "BangsLong", "BangsMedium", "ButlerBotHead", "CopBotHead", "Curtains", "Cutoff",
+		"FlatLong", "GorillaHead", "HoboBeard", "HologramHead", "Hoodie", "Leia", "MessyLong", "Military", "Mohawk", "Normal", "NormalHigh",
+		"Pompadour", "Ponytail", "PuffyLong", "PuffyShort", "RobotHead", "Sidewinder", "SlavemasterMask", "SlavemasterMaskSpecial", "Spiky",
+		"SpikyShort", "Suave", "Wave", "WerewolfHead"
+	};
 
-	public static readonly string[] FacialHair = { "Beard", "MustacheRedneck", "None" };
+	public static readonly string[] FacialHair = { "Beard", "Mustache", "MustacheCircus", "MustacheRedneck", "None" };
 
 	public static readonly string[] Bodies = { "ShapeShifter" };
 

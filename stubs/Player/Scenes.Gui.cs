@@ -52,6 +52,12 @@ public static partial class Scenes
 			GameObject controlMapper = CanvasObj(mapper);
 			controlMapper.AddComponent<Rewired.UI.ControlMapper.ControlMapper>();
 			CanvasObj("Canvas", controlMapper.transform);
+			Tree(controlMapper, "Canvas/MainPageGroup/MainContent/MainContentInner/PlayersGroup/ButtonLayoutGroup");
+			Transform playerButtons = controlMapper.transform.Find("Canvas/MainPageGroup/MainContent/MainContentInner/PlayersGroup/ButtonLayoutGroup");
+			for (int p = 0; p < 4; p++)
+			{
+				Ui("Player" + p + "Button", playerButtons).AddComponent<Rewired.UI.ControlMapper.CustomButton>();
+			}
 		}
 		for (int i = 1; i <= 4; i++)
 		{

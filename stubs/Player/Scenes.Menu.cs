@@ -75,16 +75,10 @@ public static partial class Scenes
 		Field("TwitchChannelField", twitch, "TwitchChannelButton");
 		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
 		GameObject controlSetup = Panel(menu, "controlSetup", "ControlSetup2Button", "ControlSetup3Button", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup");
-		Rows(controlSetup, menu, "ControllerTypeButton", "TrackpadModeButton", "CameraSpeedKeyboardButton");
-		Button playerNum = null;
-		playerNum = Btn("PlayerNumButton", controlSetup, "PlayerNumButton", delegate
-		{
-			menu.curSelected = playerNum;
-			menu.SelectRight();
-		});
-		playerNum.gameObject.AddComponent<MenuButtonHelper>();
-		Label("Text2", playerNum.gameObject);
-		Label("Text3", playerNum.gameObject);
+		Rows(controlSetup, menu, "ControllerTypeButton", "TrackpadModeButton", "CameraSpeedKeyboardButton", "CameraSpeedG1Button", "VibrationG1Button", "ButtonImagesG1Button", "CameraSpeedG2Button", "VibrationG2Button", "ButtonImagesG2Button", "CameraSpeedG3Button", "VibrationG3Button", "ButtonImagesG3Button", "CameraSpeedG4Button", "VibrationG4Button", "ButtonImagesG4Button");
+		// The gamepad bindings that the menu selects into, and the bindings screen that ControlSetup2/3 show over the panel.
+		Rows(Ui("GamepadControls", menu.controlSetupContent), menu, "KeyAttack", "KeyCancel", "KeyInteract", "KeyUseHealth", "KeyInventory", "KeyQuests", "KeyStats", "KeySelectUp", "KeySelectDown", "KeySelectLeft", "KeySelectRight", "KeySelectNext", "KeySelectPrev", "KeyMenuJ", "KeyUseItem");
+		Ui("ControlSetup2", controlSetup, false);
 		Label("CountdownText", Panel(menu, "yesNoScreen", "YesButton", "NoButton"));
 		Panel(menu, "notification", "OKButton", "NoThanksButton");
 		GameObject password = Panel(menu, "passwordEntry", "SubmitPasswordButton");
