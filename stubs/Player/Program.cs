@@ -196,7 +196,7 @@ public static class Program
 		Console.WriteLine("Player: no active InputField named " + name);
 	}
 
-	// Prints the active objects under each Canvas, with the text of its Texts, then the active Texts outside any Canvas.
+	// Prints the active objects under each enabled Canvas (a disabled Canvas draws nothing under it), with the text of its Texts, then the active Texts outside any Canvas.
 	private static void Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -204,7 +204,7 @@ public static class Program
 		foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas>())
 		{
 			Transform p = canvas.transform.parent;
-			if (p != null && p.GetComponentInParent<Canvas>() != null)
+			if ((p != null && p.GetComponentInParent<Canvas>() != null) || !canvas.enabled)
 			{
 				continue;
 			}
@@ -226,7 +226,8 @@ public static class Program
 
 	private static void Describe(Transform t, int depth, StringBuilder sb, HashSet<Text> shown)
 	{
-		if (!t.gameObject.activeSelf)
+		Canvas canvas = t.GetComponent<Canvas>();
+		if (!t.gameObject.activeSelf || (canvas != null && !canvas.enabled))
 		{
 			return;
 		}

@@ -192,6 +192,12 @@ public static partial class Scenes
 		WorldSpaceGUI worldSpaceGUI = go.AddComponent<WorldSpaceGUI>();
 		worldSpaceGUI.npcChest = go.transform.Find("NPCChest").gameObject;
 		Fill(worldSpaceGUI);
+		// Shown when the player opens a chest, a shop, an object's buttons or uses an item on something.
+		foreach (string shown in new string[] { "Chest", "NPCChest", "ObjectButtons", "ObjectNameDisplay" })
+		{
+			go.transform.Find(shown).GetComponent<Canvas>().enabled = false;
+		}
+		go.transform.Find("UseOn").gameObject.SetActive(false);
 	}
 
 	// An item tooltip: its background, then the five texts the inventory reads by index, and the item action images.
@@ -372,7 +378,12 @@ public static partial class Scenes
 		Sheet<ScrollingMenu>(canvas, "ScrollingMenuPersonal", scrollingMenu);
 		CharacterCreationSheet(canvas);
 		CanvasObj("CreditsList", canvas.transform).AddComponent<CreditsList>().credits.Add("Credits");
+		mainGUI.controlMapper = GameObject.Find("ControlMapper");
+		mainGUI.controlMapperCanvas = mainGUI.controlMapper.transform.Find("Canvas");
+		mainGUI.controlMapper2 = GameObject.Find("ControlMapper2");
+		mainGUI.controlMapper2Canvas = mainGUI.controlMapper2.transform.Find("Canvas");
 		Fill(mainGUI);
+		Unfill(mainGUI, "curSelected", "previousCurSelectedCharSelect", "lastSelectedSlot", "lastSelectedPlayerSlot", "lastSelectedPlayerSlotChest", "lastSelectedChestSlot", "lastUseObject");
 		mainGUI.scrollingMenuScript = canvas.transform.Find("ScrollingMenu").GetComponent<ScrollingMenu>();
 		mainGUI.scrollingMenuPersonalScript = canvas.transform.Find("ScrollingMenuPersonal").GetComponent<ScrollingMenu>();
 	}
@@ -396,6 +407,22 @@ public static partial class Scenes
 			kids += button + "/Text:Text " + button + "/Text2:Text " + button + ":Image:Button:MenuButtonHelper ";
 		}
 		Sheet<CharacterCreation>(canvas, "CharacterCreation", kids);
+	}
+
+	// Fields that hold what the player selects or uses while playing, empty in the editor: Fill's placeholders are taken away.
+	private static void Unfill(Component c, params string[] fields)
+	{
+		foreach (string field in fields)
+		{
+			System.Reflection.FieldInfo f = c.GetType().GetField(field);
+			UnityEngine.Object v = (UnityEngine.Object)f.GetValue(c);
+			GameObject go = v is Component ? ((Component)v).gameObject : v as GameObject;
+			if (go != null)
+			{
+				UnityEngine.Object.DestroyImmediate(go);
+			}
+			f.SetValue(c, null);
+		}
 	}
 
 	private static T Sheet<T>(GameObject canvas, string name, string kids) where T : Component
