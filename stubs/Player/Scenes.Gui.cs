@@ -190,8 +190,11 @@ public static partial class Scenes
 			Btn("ObjectButton" + b, buttons, string.Empty, null);
 		}
 		WorldSpaceGUI worldSpaceGUI = go.AddComponent<WorldSpaceGUI>();
+		Btn("TakeAllButton", go.transform.Find("Chest"), string.Empty, worldSpaceGUI.TakeAllFromChest);
 		worldSpaceGUI.npcChest = go.transform.Find("NPCChest").gameObject;
+		worldSpaceGUI.objectNameDisplayText = go.transform.Find("ObjectNameDisplay/Text").GetComponent<Text>();
 		Fill(worldSpaceGUI);
+		Unfill(worldSpaceGUI, "intObject", "interactionObject");
 		// Shown when the player opens a chest, a shop, an object's buttons or uses an item on something.
 		foreach (string shown in new string[] { "Chest", "NPCChest", "ObjectButtons", "ObjectNameDisplay" })
 		{
