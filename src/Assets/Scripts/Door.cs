@@ -132,6 +132,10 @@ public class Door : ObjectReal
 	public override void Interact(Agent agent)
 	{
 		base.Interact(agent);
+		if (gc.levelType == "Tutorial")
+		{
+			gc.tutorial.InteractedDoor();
+		}
 		if (locked)
 		{
 			if (HasKey(agent))
@@ -225,6 +229,10 @@ public class Door : ObjectReal
 		objectCollider.enabled = false;
 		objectSprite.meshRenderer.enabled = false;
 		gc.tileInfo.ToggleDoorAtPosition(tr.position.x, tr.position.y, false, true);
+		if (gc.levelType == "Tutorial" && myAgent != null && myAgent.isPlayer > 0)
+		{
+			gc.tutorial.OpenedDoor();
+		}
 		if (myAgent != null && myAgent.isPlayer == 0)
 		{
 			gc.audioHandler.Play(this, "DoorOpenAI");
@@ -349,6 +357,10 @@ public class Door : ObjectReal
 		if (!destroying)
 		{
 			gc.tileInfo.ToggleDoorAtPosition(tr.position.x, tr.position.y, true, true);
+			if (gc.levelType == "Tutorial")
+			{
+				gc.tutorial.DestroyedDoor();
+			}
 		}
 		base.DestroyMe(damagerObject);
 	}

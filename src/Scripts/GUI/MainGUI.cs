@@ -148,6 +148,9 @@ public partial class MainGUI : MonoBehaviour, IPointerEnterHandler, IPointerExit
 	}
 	
 	public IEnumerator ShowInterfaceAnim (string interfaceType) {
+		if (gc.levelType == "Tutorial") {
+			gc.tutorial.OpenedInterface(interfaceType);
+		}
 		if (interfaceType == "Minimap") {
 			var newColor = gc.minimapImage.color;
 			newColor.a = 0.0f;

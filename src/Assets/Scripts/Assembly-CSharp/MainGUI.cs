@@ -1243,6 +1243,11 @@ public partial class MainGUI : MonoBehaviour, IPointerEnterHandler, IPointerExit
 		if (!this.openedExtraInfo && !this.showingInterface && this.gc.loadComplete)
 		{
 			this.openedExtraInfo = true;
+			this.gc.spawnerMain.SpawnAllObjectInfo(this.agent);
+			if (this.gc.levelType == "Tutorial")
+			{
+				this.gc.tutorial.OpenedInterface("ObjectInfo");
+			}
 			if (!this.openedMinimap)
 			{
 				this.openedMinimap = true;
@@ -1254,12 +1259,14 @@ public partial class MainGUI : MonoBehaviour, IPointerEnterHandler, IPointerExit
 	public void ReleasedExtraInfo()
 	{
 		this.openedExtraInfo = false;
+		this.gc.spawnerMain.RemoveAllObjectInfo(this.agent);
 		this.HideMinimap(true);
 	}
 
 	public void HideExtraInfoAndMinimap()
 	{
 		this.openedExtraInfo = false;
+		this.gc.spawnerMain.RemoveAllObjectInfo(this.agent);
 		this.HideMinimap(true);
 	}
 

@@ -2527,6 +2527,9 @@ public partial class StatusEffects : MonoBehaviour {
 		case "WerewolfTransform":
 			WerewolfTransformStart();
 			break;
+		case "TutorialAbility":
+			gc.tutorial.UsedSpecialAbility();
+			break;
 		case "Bite":
 		case "Cannibalize":
 		{
