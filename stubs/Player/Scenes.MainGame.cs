@@ -24,7 +24,10 @@ public static partial class Scenes
 		gcObject.AddComponent<Tutorial>();
 		gcObject.AddComponent<MultFailSafes>();
 		gcObject.AddComponent<AlienFX>();
-		gcObject.AddComponent<Clock>();
+		GameObject clock = Ui("Clock", (Transform)null);
+		Label("ClockText", clock);
+		clock.AddComponent<CanvasGroup>();
+		clock.AddComponent<Clock>();
 		gcObject.AddComponent<Timer>();
 		gcObject.AddComponent<MouseCursorSet>();
 		gcObject.AddComponent<LevelEditor>();

@@ -554,12 +554,14 @@ public class LoadLevel : MonoBehaviour
 		this.tileInfo.DeterminePrivateProperty();
 		this.tileInfo.DeterminePrisons();
 		this.tileInfo.Regen();
+		this.gc.minimap.UpdateMiniMap();
 		this.startedSetupMore3 = true;
 		if (this.gc.levelType == "Normal")
 		{
 			this.gc.quests.SetupQuests();
 			this.gc.levelFeelingsScript.StartLevelFeelings();
 		}
+		this.gc.clock.StartClock();
 		this.gc.proTip.IncreaseLoadAmount();
 		yield return null;
 		this.SetupMore4();

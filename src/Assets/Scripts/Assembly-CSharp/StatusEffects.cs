@@ -47,6 +47,18 @@ public partial class StatusEffects : MonoBehaviour {
 	private void Start()
 	{
 		SetupDisplays();
+		if (gc.multiplayerMode && agent.playerColor != 0 && (gc.sessionData.gotData || (gc.clientRestoringCharacter && agent == gc.playerAgent)) && gc.sessionData.filled[agent.playerColor])
+		{
+			gc.sessionData.RetrieveStatusEffects(agent.playerColor, null);
+		}
+		else if (agent.isPlayer > 0 && gc.sessionData.gotData && agent.localPlayer && (!gc.fourPlayerMode || gc.sessionData.fourPlayerActive[agent.isPlayer - 1]))
+		{
+			gc.sessionData.RetrieveStatusEffects(agent.isPlayer, null);
+		}
+		else if (agent.npcFromPreviousLevel > 0)
+		{
+			gc.sessionData.RetrieveStatusEffects(agent.npcFromPreviousLevel, agent);
+		}
 	}
 
 	public void SetupDisplays()
