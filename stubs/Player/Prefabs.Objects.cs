@@ -28,7 +28,7 @@ public static partial class Scenes
 			go.AddComponent<ObjectMult>();
 			go.AddComponent(MultPart(type));
 			go.AddComponent(type);
-			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite));
+			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite)).GetComponent<BoxCollider2D>().isTrigger = true;
 		}
 		else
 		{
@@ -105,7 +105,8 @@ public static partial class Scenes
 		go.AddComponent<Movement>();
 		go.AddComponent<Item>();
 		GameObject image = Part(go, "ItemImage", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(Animator), typeof(ObjectSprite), typeof(ItemHitbox), typeof(ItemHitboxStay));
-		Part(image, "ItemImageReal", typeof(MeshRenderer), typeof(tk2dSprite));
+		image.tag = "ItemImage";
+		Part(image, "RealImage", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(image, "DepthMask");
 		Part(image, "Shadow", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "ItemHelper");
