@@ -216,7 +216,7 @@ public static class Program
 		}
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
 		{
-			if (!shown.Contains(text) && text.isActiveAndEnabled && text.text != string.Empty)
+			if (!shown.Contains(text) && text.GetComponentInParent<Canvas>() == null && text.isActiveAndEnabled && text.text != string.Empty)
 			{
 				sb.Append("Text ").Append(text.name).Append(": ").Append(Quote(text.text)).Append('\n');
 			}
