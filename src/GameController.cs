@@ -339,7 +339,19 @@ public class GameController : MonoBehaviour
 	public float timeSinceLoad;
 	public float freezeFrame = -1f;
 	public bool justEndedFreezeFrame;
-	public float mainTimeScale = 1f;
+	private float _mainTimeScale = 1f;
+	public float mainTimeScale
+	{
+		get
+		{
+			return _mainTimeScale;
+		}
+		set
+		{
+			_mainTimeScale = value;
+			SetTimeScale();
+		}
+	}
 	public float selectedTimeScale = 1f;
 	public float secondaryTimeScale = -1f;
 
