@@ -84,7 +84,7 @@ public static partial class Scenes
 			GameObject buffDisplay = Ui("BuffDisplay", nonClickable);
 			Kids(buffDisplay, "WeaponSlot MoneySlot");
 			Tree(buffDisplay, "WeaponSlot/ItemImage:Image WeaponSlot/CountText:Text WeaponSlot/ExtraSlotImage:Image WeaponSlot:EquippedItemSlot MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot");
-			buffDisplay.AddComponent<BuffDisplay>();
+			buffDisplay.AddComponent<BuffDisplay>().equippedItemSlotPrefab = EquippedItemSlotPrefab();
 			Fill(nonClickable.AddComponent<NonClickableGUI>());
 			WorldSpaceGui("WorldSpaceGUI" + n);
 			if (i > 1)
@@ -261,6 +261,21 @@ public static partial class Scenes
 			Tree(slotAgentPrefab, Portrait);
 		}
 		return slotAgentPrefab;
+	}
+
+	private static GameObject equippedItemSlotPrefab;
+
+	// The slot the buff display copies for a special ability or a critter: image, count text and extra image, as the weapon slot.
+	private static GameObject EquippedItemSlotPrefab()
+	{
+		if (equippedItemSlotPrefab == null)
+		{
+			equippedItemSlotPrefab = Prefab("EquippedItemSlot");
+			equippedItemSlotPrefab.AddComponent<RectTransform>();
+			Tree(equippedItemSlotPrefab, "ItemImage:Image CountText:Text ExtraSlotImage:Image");
+			equippedItemSlotPrefab.AddComponent<EquippedItemSlot>();
+		}
+		return equippedItemSlotPrefab;
 	}
 
 	private static GameObject slotPrefab;
