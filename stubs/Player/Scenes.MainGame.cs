@@ -55,7 +55,7 @@ public static partial class Scenes
 		Obj("SessionDataBig").AddComponent<SessionDataBig>();
 		Obj("SessionData").AddComponent<SessionData>();
 		GameObject networkManager = Obj("NetworkManager");
-		networkManager.AddComponent<NetworkManagerExtra>();
+		networkManager.AddComponent<NetworkManagerExtra>().playerPrefab = AgentPrefab();
 		networkManager.AddComponent<UnityEngine.Networking.NetworkManagerHUD>();
 		GameObject chunkLoadBasic = Obj("ChunkLoadBasic");
 		ChunkLayouts.Fill(chunkLoadBasic.AddComponent<ChunkLoadBasic>());
