@@ -37,7 +37,15 @@ public static class ArtNames
 
 	public static readonly string[] FacialHair = { "Beard", "Mustache", "MustacheCircus", "MustacheRedneck", "None" };
 
-	public static readonly string[] Bodies = { "ShapeShifter" };
+	public static readonly string[] Bodies =
+	{
+		"Actor", "Alien", "Artist", "Assassin", "Athlete", "Bartender", "Bouncer", "Businessman", "ButlerBot", "Cannibal", "Caveman", "Celebrity",
+		"Clerk", "Comedian", "Cop", "Cop2", "CopB", "CopBot", "Cultist", "Custom", "Doctor", "DrugDealer", "Farmer", "Firefighter", "Gangbanger",
+		"GangbangerB", "Ghost", "Gorilla", "Guard", "Guard2", "Hacker", "Hobo", "Hologram", "Janitor", "Judge", "Lawyer", "Mafia", "Magician",
+		"Mayor", "Mortician", "Musician", "ObjectAgent", "OfficeDrone", "Pastor", "Pimp", "Politician", "Prostitute", "Reporter",
+		"ResistanceLeader", "Robot", "Scientist", "ShapeShifter", "Shopkeeper", "Slave", "Slavemaster", "Soldier", "Thief", "UpperCruster",
+		"Vampire", "Werewolf", "WerewolfB", "Worker", "Wrestler", "Zombie"
+	};
 
 	public static readonly string[] HeadPieces = { };
 }

@@ -258,7 +258,7 @@ public static partial class Scenes
 			slotAgentPrefab = Prefab("SlotAgent");
 			slotAgentPrefab.AddComponent<RectTransform>();
 			slotAgentPrefab.AddComponent<Animator>();
-			Tree(slotAgentPrefab, Portrait);
+			Tree(slotAgentPrefab, Portrait.Replace(" Arm2:", " Arms/Arm2:"));
 		}
 		return slotAgentPrefab;
 	}
