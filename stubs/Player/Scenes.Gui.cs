@@ -345,7 +345,14 @@ public static partial class Scenes
 			characterSelect.AddComponent<CanvasGroup>();
 			Tree(characterSelect, "CharacterBoxes");
 			mainGUI.characterSelect = characterSelect;
-			Fill(characterSelect.AddComponent<CharacterSelect>());
+			CharacterSelect characterSelectScript = characterSelect.AddComponent<CharacterSelect>();
+			for (int p = 0; p < 4; p++)
+			{
+				GameObject playerSlotAgent = UnityEngine.Object.Instantiate(SlotAgentPrefab(), characterSelect.transform);
+				playerSlotAgent.name = "PlayerSlotAgent" + (p + 1);
+				characterSelectScript.slotAgentAnimator[p] = playerSlotAgent.GetComponent<Animator>();
+			}
+			Fill(characterSelectScript);
 			GameObject interfaceTarget = Ui("InterfaceTarget", canvas, false);
 			interfaceTarget.AddComponent<Image>();
 			Tree(interfaceTarget, "InterfaceTargetText:Text InterfaceTargetText2:Text");
