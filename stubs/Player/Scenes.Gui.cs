@@ -278,6 +278,34 @@ public static partial class Scenes
 		return equippedItemSlotPrefab;
 	}
 
+	// The scroller of a scrolling menu's list (on its ScrollViewNew) and the button it makes for each row.
+	private static void ScrollingMenuScroller(ScrollingMenu menu)
+	{
+		ScrollerController scrollerController = menu.transform.Find("ScrollerController").GetComponent<ScrollerController>();
+		scrollerController.myScroller = menu.transform.Find("ScrollViewNew").gameObject.AddComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
+		scrollerController.scrollingMenuButtonPrefab = ScrollingMenuButtonPrefab();
+	}
+
+	private static ButtonHelper scrollingMenuButtonPrefab;
+
+	// A row of a scrolling menu: its text and edges, and the click that ButtonHelper hands to the menu.
+	private static ButtonHelper ScrollingMenuButtonPrefab()
+	{
+		if (scrollingMenuButtonPrefab == null)
+		{
+			GameObject go = Prefab("ScrollingMenuButton");
+			go.AddComponent<RectTransform>();
+			go.AddComponent<Image>();
+			Button button = go.AddComponent<Button>();
+			go.AddComponent<CanvasGroup>();
+			Tree(go, "Text:Text ButtonEdges:Image");
+			scrollingMenuButtonPrefab = go.AddComponent<ButtonHelper>();
+			scrollingMenuButtonPrefab.cellIdentifier = "ScrollingMenuButton";
+			button.onClick.AddListener(scrollingMenuButtonPrefab.PressedScrollingMenuButtonMouse);
+		}
+		return scrollingMenuButtonPrefab;
+	}
+
 	private static GameObject slotPrefab;
 
 	// The slot the inventory instantiates for each of its places, with the toolbar arrow.
@@ -417,8 +445,8 @@ public static partial class Scenes
 		}
 		Sheet<StatsScreen>(canvas, "StatsScreen", "ScrollView:ScrollRect ScrollView/Text:Text");
 		string scrollingMenu = "Content ControlInstructions Details/DetailsImage:Image Details/DetailsText:Text Details/DetailsTitle:Text InstructionTextMain:Text InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionText3:Text InstructionText/InstructionText4:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image InstructionText/InstructionTextImage3:Image InstructionText/InstructionTextImage4:Image InstructionText/InstructionTextImage5:Image InstructionTextB/InstructionText1:Text InstructionTextB/InstructionText2:Text InstructionTextB/InstructionText3:Text MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot ScrollView:ScrollRect ScrollView/Content ScrollViewDetails:ScrollRect ScrollViewDetails/DetailsText:Text ScrollViewNew:ScrollRect Scrollbar:Scrollbar ScrollbarDetails:Scrollbar ScrollerController:ScrollerController ScrollingMenuTitle:Text";
-		Sheet<ScrollingMenu>(canvas, "ScrollingMenu", scrollingMenu);
-		Sheet<ScrollingMenu>(canvas, "ScrollingMenuPersonal", scrollingMenu);
+		ScrollingMenuScroller(Sheet<ScrollingMenu>(canvas, "ScrollingMenu", scrollingMenu));
+		ScrollingMenuScroller(Sheet<ScrollingMenu>(canvas, "ScrollingMenuPersonal", scrollingMenu));
 		CharacterCreationSheet(canvas);
 		CanvasObj("CreditsList", canvas.transform).AddComponent<CreditsList>().credits.Add("Credits");
 		mainGUI.controlMapper = GameObject.Find("ControlMapper");

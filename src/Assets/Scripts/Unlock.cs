@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 [System.Serializable]
-public class Unlock
+public class Unlock : System.IComparable<Unlock>
 {
 	public static int extraCount;
 	public static int homeBaseCount;
@@ -70,5 +70,10 @@ public class Unlock
 			unlockNameType = "Agent";
 			unlockDescriptionType = "Description";
 		}
+	}
+
+	public int CompareTo(Unlock other)
+	{
+		return string.CompareOrdinal(unlockName, other.unlockName);
 	}
 }
