@@ -142,11 +142,19 @@ public static class Program
 		return true;
 	}
 
+	// NAME#N clicks the Nth of the active Buttons named NAME (rows of a list share a name).
 	private static void Click(string name)
 	{
+		int skip = 0;
+		int at = name.LastIndexOf('#');
+		if (at > 0 && int.TryParse(name.Substring(at + 1), out skip))
+		{
+			name = name.Substring(0, at);
+			skip--;
+		}
 		foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
 		{
-			if (button.isActiveAndEnabled && Named(button.gameObject, name))
+			if (button.isActiveAndEnabled && Named(button.gameObject, name) && skip-- <= 0)
 			{
 				try
 				{
