@@ -147,6 +147,10 @@ public class Quests : MonoBehaviour
 		{
 			quest.questTargetName1 = questTarget.objectName;
 		}
+		if (questType == "Destroy")
+		{
+			((ObjectReal)questTarget).destroyForQuest = quest;
+		}
 		string rewardItem = this.GetRewardItem(false);
 		if (rewardItem != null && rewardItem != string.Empty)
 		{
