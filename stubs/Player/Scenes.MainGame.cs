@@ -24,10 +24,6 @@ public static partial class Scenes
 		gcObject.AddComponent<Tutorial>();
 		gcObject.AddComponent<MultFailSafes>();
 		gcObject.AddComponent<AlienFX>();
-		GameObject clock = Ui("Clock", (Transform)null);
-		Label("ClockText", clock);
-		clock.AddComponent<CanvasGroup>();
-		clock.AddComponent<Clock>();
 		gcObject.AddComponent<Timer>();
 		gcObject.AddComponent<MouseCursorSet>();
 		gcObject.AddComponent<LevelEditor>();
@@ -91,6 +87,7 @@ public static partial class Scenes
 		Cameras();
 		Gui();
 		Faders();
+		ClockObject();
 	}
 
 	// SpawnerMain with a prefab for each *Prefab field, of the field's type or of the game class its name says.
@@ -105,6 +102,8 @@ public static partial class Scenes
 		spawnerMain.factoryObjectPrefab = ItemPrefab("FactoryObject", "Wreckage").GetComponent<Item>();
 		spawnerMain.wreckage2Prefab = SpritePrefab("Wreckage2");
 		spawnerMain.floorDecalPrefab = SpritePrefab("FloorDecal");
+		spawnerMain.talkTextPrefab = TextPrefab("TalkText", typeof(Canvas), typeof(TalkText)).GetComponent<TalkText>();
+		spawnerMain.statusTextPrefab = TextPrefab("StatusText", typeof(Animator), typeof(StatusText)).GetComponent<StatusText>();
 		spawnerMain.ownerPropertyColliderPrefab = Prefab("OwnerPropertyCollider");
 		spawnerMain.ownerPropertyColliderPrefab.AddComponent<BoxCollider2D>().isTrigger = true;
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
@@ -123,6 +122,27 @@ public static partial class Scenes
 				mainGUI.fader.AddComponent<Fader>();
 			}
 		}
+	}
+
+	// The countdown of a timed floor: a HUD text (its first child) in a canvas group.
+	private static void ClockObject()
+	{
+		GameObject clock = Ui("Clock", GameObject.Find("HUD"));
+		Label("ClockText", clock);
+		clock.AddComponent<CanvasGroup>();
+		clock.AddComponent<Clock>();
+	}
+
+	// A floating text over an agent: its components and the Text child it writes.
+	private static GameObject TextPrefab(string name, params Type[] components)
+	{
+		GameObject go = Prefab(name);
+		foreach (Type t in components)
+		{
+			go.AddComponent(t);
+		}
+		Label("Text", go);
+		return go;
 	}
 
 	// The camera of the full screen and of each split-screen part, under one nest with the helpers and targets it follows.

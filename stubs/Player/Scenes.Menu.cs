@@ -15,6 +15,11 @@ public static partial class Scenes
 		menu.blackScreen = blackScreen;
 		menu.blackScreenCanvasGroup = blackScreen.AddComponent<CanvasGroup>();
 		Label("CreditsTextFake", root);
+		foreach (string title in new string[] { "CreditsTitle", "CreditsTitle2", "CreditsTitle3", "CreditsTitle4", "CreditsTitle5", "CreditsTitle6" })
+		{
+			Label(title, root);
+		}
+		Tree(root, "NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot PressInteractConsole/PressInteractConsoleText:Text SoundtrackButton/Text:Text SoundtrackButton:Image:Button");
 		menu.titleScreenPanel = Ui("TitleScreenPanel", root, false);
 		Tree(menu.titleScreenPanel, "TitleScreenPanelCanvas:CanvasGroup TitleScreenPanelCanvas/GameButtonsGroup:VerticalLayoutGroup TitleScreenPanelCanvas/MutatorsPanel:ContentSizeFitter TitleScreenPanelCanvas/TotemPanel:ContentSizeFitter");
 		GameObject websiteCTA = Ui("WebsiteCTA", root);
@@ -35,11 +40,11 @@ public static partial class Scenes
 		Label("CharacterSelectText2", charSelect);
 		Label("SteamOnlyText3", charSelect);
 		Label("SteamOnlyText4", charSelect);
-		GameObject dailyRun = Panel(menu, "dailyRunScreen", "StartDailyRunButton", "DailyRunLeaderboardsButton", "GoBackButtonDailyRun");
-		Label("DailyRunClockText", dailyRun);
-		Label("DailyRunInfoText", dailyRun);
-		Label("DailyRunMutatorDetailsText", dailyRun);
-		Panel(menu, "creditsMenu", "DoneButtonCreditsMenu");
+		Panel(menu, "dailyRunScreen", "StartDailyRunButton", "DailyRunLeaderboardsButton", "GoBackButtonDailyRun");
+		Label("DailyRunClockText", menu.dailyRunScreenContent);
+		Label("DailyRunInfoText", menu.dailyRunScreenContent);
+		Label("DailyRunMutatorDetailsText", menu.dailyRunScreenContent);
+		MenuButtons(menu, Panel(menu, "creditsMenu"), "DoneButtonCreditsMenu");
 		Label("CreditsText", menu.creditsMenuContent);
 		Panel(menu, "multiplayerMenu", "MultiplayerHostButton", "MultiplayerJoinButton", "MultiplayerLANButton", "MultiplayerSettingsButton", "GoBackButtonMultiplayerMenu");
 		GameObject host = Panel(menu, "multiplayerHost", "StartHostMatchButton", "ResumeHostMatchButton", "HostNameButton", "HostPlayerNameButton", "HostPasswordButton", "GoBackButtonMultiplayerHost");
@@ -59,17 +64,27 @@ public static partial class Scenes
 		Label("LANHostText", lan);
 		Label("LANJoinText", lan);
 		Panel(menu, "multiplayerSettings", "GoBackButtonMultiplayerSettings");
-		Panel(menu, "settings", "GraphicsButton", "AudioButton", "GameplayButton", "LanguagesButton", "TwitchButton", "ControlSetupButton", "ControlSetup2Button", "ControlSetup3Button", "ControlBindingsButton", "DeleteSaveDataButton", "DoneButtonSettings");
+		Panel(menu, "settings", "GraphicsButton", "AudioButton", "GameplayButton", "LanguagesButton", "TwitchButton", "ControlSetupButton", "ControlSetup2Button", "ControlSetup3Button", "ControlBindingsButton", "DoneButtonSettings");
 		Rows(Panel(menu, "settingsGraphics", "ResetDefaultsButtonGraphics", "DoneButtonGraphics"), menu, "ResolutionButton", "FullScreenButton", "MonitorNumButton", "VSyncButton", "LightingButton");
 		Rows(Panel(menu, "settingsAudio", "ResetDefaultsButtonAudio", "DoneButtonAudio"), menu, "SFXVolumeButton", "MusicVolumeButton", "SoundWhenUnfocusedButton");
-		Rows(Panel(menu, "settingsGameplay", "ResetDefaultsButtonGameplay", "DoneButtonGameplay"), menu, "AlienFXButton", "AutoAimButton", "AutoEquipWeaponsButton", "AutoSortInventoryButton", "BloodButton", "ChangeSaveSlotButton", "CoopCameraButton", "DamageNumbersButton", "FourPlayerCameraButton", "FreezeFrameButton", "MinimapButton", "ObjectGlowButton", "PvpButton", "ScreenShakeButton", "ShowPlayerIdentifierButton", "SlowMotionCinematic1PButton", "SlowMotionMenus1PButton", "TimerOnButton", "TrackpadModeButton");
+		Rows(Panel(menu, "settingsGameplay", "DeleteSaveDataButton", "ResetDefaultsButtonGameplay", "DoneButtonGameplay"), menu, "AlienFXButton", "AutoAimButton", "AutoEquipWeaponsButton", "AutoSortInventoryButton", "BloodButton", "ChangeSaveSlotButton", "CoopCameraButton", "DamageNumbersButton", "FourPlayerCameraButton", "FreezeFrameButton", "MinimapButton", "ObjectGlowButton", "PvpButton", "ScreenShakeButton", "ShowPlayerIdentifierButton", "SlowMotionCinematic1PButton", "SlowMotionMenus1PButton", "TimerOnButton");
 		Rows(Panel(menu, "settingsLanguages", "EnglishButton", "TranslationFilesButton", "DoneButtonLanguages"), menu, "FanTranslationsOnButton");
 		GameObject twitch = Panel(menu, "settingsTwitch", "TwitchNameButton", "TwitchChannelButton", "TwitchOAuthButton", "ResetDefaultsButtonTwitch", "DoneButtonTwitch");
 		Rows(twitch, menu, "TwitchOnButton", "TwitchVoteDurationButton", "TwitchTraitsButton", "TwitchRewardsButton", "TwitchLevelFeelingsButton");
 		Field("TwitchNameField", twitch, "TwitchNameButton");
 		Field("TwitchChannelField", twitch, "TwitchChannelButton");
 		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
-		Rows(Panel(menu, "controlSetup", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup"), menu, "PlayerNumButton", "ControllerTypeButton");
+		GameObject controlSetup = Panel(menu, "controlSetup", "ControlSetup2Button", "ControlSetup3Button", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup");
+		Rows(controlSetup, menu, "ControllerTypeButton", "TrackpadModeButton", "CameraSpeedKeyboardButton");
+		Button playerNum = null;
+		playerNum = Btn("PlayerNumButton", controlSetup, "PlayerNumButton", delegate
+		{
+			menu.curSelected = playerNum;
+			menu.SelectRight();
+		});
+		playerNum.gameObject.AddComponent<MenuButtonHelper>();
+		Label("Text2", playerNum.gameObject);
+		Label("Text3", playerNum.gameObject);
 		Label("CountdownText", Panel(menu, "yesNoScreen", "YesButton", "NoButton"));
 		Panel(menu, "notification", "OKButton", "NoThanksButton");
 		GameObject password = Panel(menu, "passwordEntry", "SubmitPasswordButton");
@@ -97,6 +112,8 @@ public static partial class Scenes
 		menu.curSelected = null;
 		menu.prevSelected = null;
 		menu.previousCurSelected = null;
+		// Closed until OpenMainMenu shows it (the title screen opens it once the level is ready; in play the Menu button does).
+		root.SetActive(false);
 		return menu;
 	}
 
@@ -110,6 +127,7 @@ public static partial class Scenes
 		Label("TitleText", panel);
 		Label("InstructionText", panel);
 		Label("Text", panel);
+		Label("Text1", panel);
 		Ui("Scrollbar", panel).AddComponent<Scrollbar>();
 		GameObject content = panel;
 		FieldInfo contentField = typeof(MenuGUI).GetField(field + "Content");

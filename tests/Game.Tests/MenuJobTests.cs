@@ -1,0 +1,44 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class MenuJobTests
+{
+	// Job 1: the game starts from StartScreen, loads MainGame and shows the title menu, on a first start with the graphics prompt;
+	// the settings files are written.
+	[Fact]
+	public void StartShowsTitleMenuAndWritesSettings()
+	{
+		GameRun run = GameRun.Start("frames 120\nscreen\nquit\n");
+		Assert.Contains("STARTING GAME", run.Output);
+		Assert.Contains("\n  MainMenu\n", run.Screen);
+		Assert.Contains("StartNewGame [button]", run.Screen);
+		Assert.Contains("Quit [button]", run.Screen);
+		Assert.Contains("FirstGraphicsSelect", run.Screen);
+		Assert.True(new FileInfo(run.DataFile("CloudData/GameSettings.dat")).Length > 0);
+		Assert.True(new FileInfo(run.DataFile("TechSettings.dat")).Length > 0);
+	}
+	// Jobs 9 and 10: Read This opens the credits menu with its text; its Done button goes back to the title menu.
+	[Fact]
+	public void ReadThisShowsCreditsAndDoneCloses()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick ReadThisButton\nframes 10\nscreen\nclick DoneButtonCreditsMenu\nframes 10\nscreen\nquit\n");
+		Assert.Contains("\n    CreditsMenu\n", run.Screens[0]);
+		Assert.StartsWith("Credits", run.Shown("CreditsMenu", "CreditsText", 0));
+		Assert.DoesNotContain("CreditsMenu", run.Screens[1]);
+		Assert.Contains("StartNewGame [button]", run.Screens[1]);
+	}
+	// Job 12: Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
+	[Fact]
+	public void QuitAsksThenNoKeepsMenuAndYesEndsGame()
+	{
+		GameRun run = GameRun.Start("frames 60\nclick Quit\nframes 5\nscreen\nclick NoButton\nframes 5\nscreen\n"
+			+ "click Quit\nframes 5\nclick YesButton\nframes 5\nscreen\n");
+		Assert.Equal(2, run.Screens.Count);
+		Assert.Contains("YesNoScreen", run.Screens[0]);
+		Assert.DoesNotContain("YesNoScreen", run.Screens[1]);
+		Assert.Contains("Quit [button]", run.Screens[1]);
+		Assert.Equal(0, run.ExitCode);
+		Assert.Equal("> click YesButton", run.Output.Split('\n').Last(l => l.StartsWith("> ")));
+	}
+}
