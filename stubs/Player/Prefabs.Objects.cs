@@ -29,6 +29,13 @@ public static partial class Scenes
 			go.AddComponent(MultPart(type));
 			go.AddComponent(type);
 			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite)).GetComponent<BoxCollider2D>().isTrigger = true;
+			// A hole: a trigger that what stands in it falls through, and the zone around it that Hole.Awake finds.
+			if (type == typeof(Hole))
+			{
+				go.tag = "Hole";
+				go.GetComponent<BoxCollider2D>().isTrigger = true;
+				Part(go, "HoleNoWalkZone", typeof(BoxCollider2D));
+			}
 		}
 		else
 		{
