@@ -553,6 +553,7 @@ public class LoadLevel : MonoBehaviour
 		yield return null;
 		this.tileInfo.DeterminePrivateProperty();
 		this.tileInfo.DeterminePrisons();
+		this.tileInfo.DetermineSwimInfo();
 		this.tileInfo.Regen();
 		this.gc.minimap.UpdateMiniMap();
 		this.startedSetupMore3 = true;
