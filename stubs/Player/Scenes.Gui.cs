@@ -52,6 +52,12 @@ public static partial class Scenes
 			GameObject controlMapper = CanvasObj(mapper);
 			controlMapper.AddComponent<Rewired.UI.ControlMapper.ControlMapper>();
 			CanvasObj("Canvas", controlMapper.transform);
+			Tree(controlMapper, "Canvas/MainPageGroup/MainContent/MainContentInner/PlayersGroup/ButtonLayoutGroup");
+			Transform playerButtons = controlMapper.transform.Find("Canvas/MainPageGroup/MainContent/MainContentInner/PlayersGroup/ButtonLayoutGroup");
+			for (int p = 0; p < 4; p++)
+			{
+				Ui("Player" + p + "Button", playerButtons).AddComponent<Rewired.UI.ControlMapper.CustomButton>();
+			}
 		}
 		for (int i = 1; i <= 4; i++)
 		{
@@ -68,9 +74,13 @@ public static partial class Scenes
 			Tree(skillBar, "SkillBarFace SkillBarDynamic:Image SkillBarStatic:Image SkillBarText:Text:CanvasGroup SkillBarDynamicTextHolder/SkillBarDynamicText/Text:Text SkillBarDynamicTextHolder/SkillBarDynamicText:Animator:SkillBarDynamicText");
 			Tree(nonClickable, "SkillBarLevelNum:Text:CanvasGroup");
 			skillBar.AddComponent<SkillBar>();
-			GameObject statusEffects = Ui("StatusEffectDisplay", nonClickable);
-			Kids(statusEffects, "Mask");
-			statusEffects.AddComponent<StatusEffectDisplay>();
+			foreach (string display in new string[] { "StatusEffectDisplay", "TraitDisplay" })
+			{
+				GameObject statusEffects = Ui(display, nonClickable);
+				statusEffects.AddComponent<CanvasGroup>();
+				Kids(statusEffects, "StatusEffectText:Text Mask");
+				statusEffects.AddComponent<StatusEffectDisplay>();
+			}
 			GameObject buffDisplay = Ui("BuffDisplay", nonClickable);
 			Kids(buffDisplay, "WeaponSlot MoneySlot");
 			Tree(buffDisplay, "WeaponSlot/ItemImage:Image WeaponSlot/CountText:Text WeaponSlot/ExtraSlotImage:Image WeaponSlot:EquippedItemSlot MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot");
@@ -111,6 +121,47 @@ public static partial class Scenes
 		Tree(chat, "ChatlogScrollView/ChatlogContent/ChatlogText:Text ChatlogScrollbar:Scrollbar ChatlogScrollbar/PanelEdges:Image ChatlogScrollbar/Sliding_Area ChatlogInput:InputField");
 		Fill(chat.AddComponent<Chatlog>());
 		AgentHealthBarPrefab();
+		GuiPrefabs(UnityEngine.Object.FindObjectOfType<SpawnerMain>());
+	}
+
+	// The world-space texts and marks that SpawnerMain spawns from its pools: an object's info box (its texts and backgrounds under one
+	// holder), the state mark over an agent (its image first), the dizzy stars, damage and speech texts, interface animations and the
+	// status effect lines of the HUD.
+	private static void GuiPrefabs(SpawnerMain spawnerMain)
+	{
+		GameObject objectInfo = PrefabWith("ObjectInfo", typeof(ObjectInfo));
+		objectInfo.AddComponent<RectTransform>();
+		objectInfo.AddComponent<Canvas>();
+		objectInfo.AddComponent<CanvasGroup>();
+		spawnerMain.objectInfoPrefab = objectInfo.GetComponent<ObjectInfo>();
+		Tree(objectInfo, "ObjectInfoHolder/Background:Image ObjectInfoHolder/Background2:Image ObjectInfoHolder/Background3:Image ObjectInfoHolder/Background4:Image ObjectInfoHolder/ObjectInfoText:Text:CanvasGroup ObjectInfoHolder/ObjectInfoText2:Text:CanvasGroup ObjectInfoHolder/ObjectInfoText3:Text:CanvasGroup ObjectInfoHolder/ObjectInfoText4:Text:CanvasGroup");
+		GameObject stateIndicator = PrefabWith("StateIndicator", typeof(StateIndicator));
+		stateIndicator.AddComponent<RectTransform>();
+		stateIndicator.AddComponent<Canvas>();
+		stateIndicator.AddComponent<Animator>();
+		Tree(stateIndicator, "Image:Image");
+		spawnerMain.stateIndicatorPrefab = stateIndicator.GetComponent<StateIndicator>();
+		spawnerMain.dizzyStarsPrefab = PrefabWith("DizzyStars", typeof(Animator));
+		spawnerMain.dizzyBStarsPrefab = PrefabWith("DizzyBStars", typeof(Animator));
+		Tree(spawnerMain.dizzyStarsPrefab, "Star1:tk2dSprite Star2:tk2dSprite");
+		Tree(spawnerMain.dizzyBStarsPrefab, "Star1:tk2dSprite Star2:tk2dSprite");
+		spawnerMain.statusTextPrefab = TextPrefab<StatusText>("Text:Text");
+		spawnerMain.talkTextPrefab = TextPrefab<TalkText>("Text:Text");
+		spawnerMain.uiAnimPrefab = TextPrefab<UIAnim>("Image:Image");
+		GameObject piece = Prefab("StatusEffectDisplayPiece");
+		piece.AddComponent<RectTransform>();
+		piece.AddComponent<Text>();
+		spawnerMain.statusEffectDisplayPiecePrefab = piece;
+	}
+
+	private static T TextPrefab<T>(string kids) where T : Component
+	{
+		GameObject go = PrefabWith(typeof(T).Name, typeof(T));
+		go.AddComponent<RectTransform>();
+		go.AddComponent<Canvas>();
+		go.AddComponent<Animator>();
+		Tree(go, kids);
+		return go.GetComponent<T>();
 	}
 
 	// The health bar over an agent, which SpawnerMain spawns from its pool.
@@ -130,7 +181,7 @@ public static partial class Scenes
 	private static void WorldSpaceGui(string name)
 	{
 		GameObject go = CanvasObj(name);
-		Tree(go, "Scaler/SelectionBox:Canvas:Animator");
+		Tree(go, "Scaler/SelectionBox:Canvas:Animator Scaler/ThrownItemTarget:Movement");
 		if (name == "WorldSpaceGUI")
 		{
 			WeaponSelection(Ui("WeaponSelection", go.transform.Find("Scaler")));
@@ -146,8 +197,17 @@ public static partial class Scenes
 			Btn("ObjectButton" + b, buttons, string.Empty, null);
 		}
 		WorldSpaceGUI worldSpaceGUI = go.AddComponent<WorldSpaceGUI>();
+		Btn("TakeAllButton", go.transform.Find("Chest"), string.Empty, worldSpaceGUI.TakeAllFromChest);
 		worldSpaceGUI.npcChest = go.transform.Find("NPCChest").gameObject;
+		worldSpaceGUI.objectNameDisplayText = go.transform.Find("ObjectNameDisplay/Text").GetComponent<Text>();
 		Fill(worldSpaceGUI);
+		Unfill(worldSpaceGUI, "intObject", "interactionObject");
+		// Shown when the player opens a chest, a shop, an object's buttons or uses an item on something.
+		foreach (string shown in new string[] { "Chest", "NPCChest", "ObjectButtons", "ObjectNameDisplay" })
+		{
+			go.transform.Find(shown).GetComponent<Canvas>().enabled = false;
+		}
+		go.transform.Find("UseOn").gameObject.SetActive(false);
 	}
 
 	// Player 1's weapon wheel over the agent (GameController finds it as "WeaponSelection"): nine weapon images, each with its text, and the box with the name of the chosen one.
@@ -339,7 +399,12 @@ public static partial class Scenes
 		Sheet<ScrollingMenu>(canvas, "ScrollingMenuPersonal", scrollingMenu);
 		CharacterCreationSheet(canvas);
 		CanvasObj("CreditsList", canvas.transform).AddComponent<CreditsList>().credits.Add("Credits");
+		mainGUI.controlMapper = GameObject.Find("ControlMapper");
+		mainGUI.controlMapperCanvas = mainGUI.controlMapper.transform.Find("Canvas");
+		mainGUI.controlMapper2 = GameObject.Find("ControlMapper2");
+		mainGUI.controlMapper2Canvas = mainGUI.controlMapper2.transform.Find("Canvas");
 		Fill(mainGUI);
+		Unfill(mainGUI, "curSelected", "previousCurSelectedCharSelect", "lastSelectedSlot", "lastSelectedPlayerSlot", "lastSelectedPlayerSlotChest", "lastSelectedChestSlot", "lastUseObject");
 		mainGUI.scrollingMenuScript = canvas.transform.Find("ScrollingMenu").GetComponent<ScrollingMenu>();
 		mainGUI.scrollingMenuPersonalScript = canvas.transform.Find("ScrollingMenuPersonal").GetComponent<ScrollingMenu>();
 	}
@@ -363,6 +428,22 @@ public static partial class Scenes
 			kids += button + "/Text:Text " + button + "/Text2:Text " + button + ":Image:Button:MenuButtonHelper ";
 		}
 		Sheet<CharacterCreation>(canvas, "CharacterCreation", kids);
+	}
+
+	// Fields that hold what the player selects or uses while playing, empty in the editor: Fill's placeholders are taken away.
+	private static void Unfill(Component c, params string[] fields)
+	{
+		foreach (string field in fields)
+		{
+			System.Reflection.FieldInfo f = c.GetType().GetField(field);
+			UnityEngine.Object v = (UnityEngine.Object)f.GetValue(c);
+			GameObject go = v is Component ? ((Component)v).gameObject : v as GameObject;
+			if (go != null)
+			{
+				UnityEngine.Object.DestroyImmediate(go);
+			}
+			f.SetValue(c, null);
+		}
 	}
 
 	private static T Sheet<T>(GameObject canvas, string name, string kids) where T : Component
