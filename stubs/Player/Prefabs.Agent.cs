@@ -36,7 +36,7 @@ public static partial class Scenes
 		colliderDead.tag = "AgentSprite";
 		colliderDead.SetActive(false);
 		Part(hitbox, "RogueLight", typeof(Light2D.LightSprite));
-		Part(hitbox, "WholeBody", typeof(WholeBody));
+		Part(Part(hitbox, "WholeBody", typeof(WholeBody)), "WholeBodyContainer");
 		Part(hitbox, "PlayerIdentifier", typeof(MeshRenderer), typeof(tk2dSprite));
 		LightParts(Part(hitbox, "LightRealAgent"), typeof(LightReal));
 		GameObject meleeContainer = Part(hitbox, "MeleeContainer", typeof(Animator), typeof(Movement), typeof(MeleeContainer));
@@ -71,7 +71,10 @@ public static partial class Scenes
 		Part(agent, "AgentSecurityBeams");
 		GameObject mouseBox = Part(agent, "MouseBox");
 		Part(mouseBox, "MouseBoxNormal", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentMouseBox));
-		Part(mouseBox, "MouseBoxDead", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentMouseBox)).SetActive(false);
+		GameObject mouseBoxDead = Part(mouseBox, "MouseBoxDead", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentMouseBox));
+		// Its collider is held in the inspector, as the box stays inactive (no Awake) until the agent dies.
+		mouseBoxDead.GetComponent<AgentMouseBox>().mouseBoxCollider = mouseBoxDead.GetComponent<BoxCollider2D>();
+		mouseBoxDead.SetActive(false);
 		Part(agent, "AgentHelper");
 		agentPrefab = agent;
 		return agent;
