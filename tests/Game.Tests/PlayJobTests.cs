@@ -30,4 +30,17 @@ public class PlayJobTests
 		Assert.True(agent[2].Y > agent[1].Y + 1 && agent[2].X == agent[1].X, "up: " + agent[1] + " -> " + agent[2]);
 		Assert.True(camera[1].X > camera[0].X && camera[2].Y > camera[1].Y, "camera: " + string.Join(", ", camera));
 	}
+
+	// Job 13: the Menu key pauses play under the main menu (held keys move nothing); Resume closes it and play goes on.
+	[Fact]
+	public void MenuKeyPausesAndResumeGoesOn()
+	{
+		string walk = "pos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\n";
+		GameRun run = GameRun.Start(NewGame + "press Menu\nframes 10\nscreen\n" + walk + "click ResumeGame\nframes 10\nscreen\n" + walk + "quit\n");
+		List<Vector2> agent = run.Positions("Player1");
+		Assert.Contains("ResumeGame [button]", run.Screens[0]);
+		Assert.Equal(agent[0], agent[1]);
+		Assert.DoesNotContain("ResumeGame [button]", run.Screens[1]);
+		Assert.True(agent[3].X > agent[2].X + 1, "after resume: " + agent[2] + " -> " + agent[3]);
+	}
 }
