@@ -14,10 +14,28 @@ public class GameRun
 	public string DataDir;
 	public int ExitCode;
 
+	private static List<string> made = new List<string>();
+
+	static GameRun()
+	{
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => made.ForEach(dir => Directory.Delete(dir, true));
+	}
+
+	// A fresh data folder, deleted when the tests end.
+	public static string NewDataDir()
+	{
+		string dir = Directory.CreateTempSubdirectory("game-test-").FullName;
+		lock (made)
+		{
+			made.Add(dir);
+		}
+		return dir;
+	}
+
 	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null)
 	{
 		GameRun run = new GameRun();
-		run.DataDir = dataDir ?? Directory.CreateTempSubdirectory("game-test-").FullName;
+		run.DataDir = dataDir ?? NewDataDir();
 		string scriptFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
 		File.WriteAllText(scriptFile, script);
 		ProcessStartInfo psi = new ProcessStartInfo("dotnet");

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 
 public class SettingsJobTests
@@ -19,7 +20,7 @@ public class SettingsJobTests
 	[Fact]
 	public void DamagedSettingsFileFallsBackToDefaults()
 	{
-		string dir = Directory.CreateTempSubdirectory("game-test-").FullName;
+		string dir = GameRun.NewDataDir();
 		Directory.CreateDirectory(Path.Combine(dir, "CloudData"));
 		File.WriteAllText(Path.Combine(dir, "CloudData/GameSettings.dat"), "damaged");
 		GameRun run = GameRun.Start("frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\nscreen\nquit\n", dataDir: dir);
@@ -40,5 +41,24 @@ public class SettingsJobTests
 		GameRun second = GameRun.Start(open + "screen\nquit\n", dataDir: first.DataDir);
 		Assert.Equal("E_On", second.Shown("TrackpadModeButton", "Text2"));
 		Assert.Equal(first.Shown("CameraSpeedKeyboardButton", "Text2"), second.Shown("CameraSpeedKeyboardButton", "Text2"));
+	}
+
+	// Job 11: Delete Save Data asks twice, then deletes the saved run and the unlocks and goes back to the title menu.
+	[Fact]
+	public void DeleteSaveDataAsksTwiceThenDeletesTheSavedRun()
+	{
+		string dir = GameRun.NewDataDir();
+		Directory.CreateDirectory(Path.Combine(dir, "CloudData"));
+		using (FileStream file = File.Create(Path.Combine(dir, "CloudData/SavedGame.dat")))
+		{
+			new BinaryFormatter().Serialize(file, new SaveGameData());
+		}
+		GameRun run = GameRun.Start("frames 30\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\nclick DeleteSaveDataButton\nframes 5\n"
+			+ "screen\nclick YesButton\nframes 5\nscreen\nclick YesButton\nframes 60\nscreen\nquit\n", dataDir: dir);
+		Assert.Equal("E_DeleteSaveDataWarning", run.Shown("YesNoScreen", "Text", 0));
+		Assert.Equal("E_DeleteSaveDataWarning2", run.Shown("YesNoScreen", "Text", 1));
+		Assert.False(File.Exists(run.DataFile("CloudData/SavedGame.dat")));
+		Assert.DoesNotContain("YesNoScreen", run.Screen);
+		Assert.Contains("StartNewGame [button]", run.Screen);
 	}
 }
