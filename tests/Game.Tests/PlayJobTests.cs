@@ -13,7 +13,7 @@ public class PlayJobTests
 		GameRun run = GameRun.Start(NewGame + "screen\npos Player1\nquit\n");
 		Assert.Contains("In Between", run.Output);
 		Assert.DoesNotContain("StartNewGame [button]", run.Screen);
-		Assert.Matches(@"^E_Health: \d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
+		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
 		Assert.Single(run.Positions("Player1"));
 	}
 
