@@ -592,6 +592,7 @@ public class GameController : MonoBehaviour
 		myAgent.playerColor = playerNum;
 		string controller = playerNum == 1 ? sessionDataBig.player1Controller : playerNum == 2 ? sessionDataBig.player2Controller : "Gamepad";
 		myAgent.controllerTypeSpecific = controller ?? (playerNum == 1 && !consoleVersion ? "Keyboard" : "Gamepad");
+		myAgent.controllerType = myAgent.controllerTypeSpecific;
 		myAgentObject.name = "Player" + playerNum;
 		AddMultPlayerDetails(myAgentObject, playerNum);
 		myAgent.SetBrainActive(true);

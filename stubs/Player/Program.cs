@@ -112,6 +112,9 @@ public static class Program
 		case "pos":
 			Position(arg);
 			break;
+		case "agents":
+			Agents();
+			break;
 		case "quit":
 			Application.Quit();
 			return false;
@@ -173,6 +176,40 @@ public static class Program
 		}
 		Vector3 p = go.transform.position;
 		Console.WriteLine(name + " at " + p.x.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+	}
+
+	// Prints each active agent: its name and position, its health, whether it is knocked out or dead, its relationship to player 1 and its goal.
+	private static void Agents()
+	{
+		GameController gc = GameController.gameController;
+		foreach (Agent agent in UnityEngine.Object.FindObjectsOfType<Agent>())
+		{
+			if (agent.objectAgent || !agent.gameObject.activeInHierarchy)
+			{
+				continue;
+			}
+			Vector3 p = agent.transform.position;
+			StringBuilder sb = new StringBuilder();
+			sb.Append("Agent ").Append(agent.name).Append(" at ").Append(p.x.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).Append(' ').Append(p.y.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+			sb.Append(" health ").Append(agent.health.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture));
+			if (agent.dead)
+			{
+				sb.Append(" dead");
+			}
+			else if (agent.KnockedOut())
+			{
+				sb.Append(" knockedout");
+			}
+			if (gc != null && gc.playerAgent != null && agent != gc.playerAgent && agent.relationships != null)
+			{
+				sb.Append(" rel ").Append(agent.relationships.GetRel(gc.playerAgent));
+			}
+			if (agent.brain != null && agent.brain.Goals.Count > 0)
+			{
+				sb.Append(" goal ").Append(agent.brain.Goals[0].goalName);
+			}
+			Console.WriteLine(sb.ToString());
+		}
 	}
 
 	private static void TypeText(string name, string text)

@@ -74,7 +74,7 @@ public static partial class Scenes
 			GameObject buffDisplay = Ui("BuffDisplay", nonClickable);
 			Kids(buffDisplay, "WeaponSlot MoneySlot");
 			Tree(buffDisplay, "WeaponSlot/ItemImage:Image WeaponSlot/CountText:Text WeaponSlot/ExtraSlotImage:Image WeaponSlot:EquippedItemSlot MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot");
-			buffDisplay.AddComponent<BuffDisplay>();
+			buffDisplay.AddComponent<BuffDisplay>().equippedItemSlotPrefab = EquippedItemSlotPrefab();
 			Fill(nonClickable.AddComponent<NonClickableGUI>());
 			WorldSpaceGui("WorldSpaceGUI" + n);
 			if (i > 1)
@@ -113,6 +113,22 @@ public static partial class Scenes
 		AgentHealthBarPrefab();
 	}
 
+	private static GameObject equippedItemSlotPrefab;
+
+	// The slot that BuffDisplay copies for a special ability or a critter armor: the image, count text and extra image its Awake reads by index.
+	private static GameObject EquippedItemSlotPrefab()
+	{
+		if (equippedItemSlotPrefab == null)
+		{
+			equippedItemSlotPrefab = Prefab("EquippedItemSlot");
+			equippedItemSlotPrefab.AddComponent<RectTransform>();
+			Tree(equippedItemSlotPrefab, "ItemImage:Image CountText:Text ExtraSlotImage:Image");
+			equippedItemSlotPrefab.transform.Find("ExtraSlotImage").gameObject.SetActive(false);
+			equippedItemSlotPrefab.AddComponent<EquippedItemSlot>();
+		}
+		return equippedItemSlotPrefab;
+	}
+
 	// The health bar over an agent, which SpawnerMain spawns from its pool.
 	private static void AgentHealthBarPrefab()
 	{
@@ -135,6 +151,8 @@ public static partial class Scenes
 		{
 			WeaponSelection(Ui("WeaponSelection", go.transform.Find("Scaler")));
 		}
+		// Where a keyboard player's thrown item lands, shown while aiming a throw.
+		Ui("ThrownItemTarget", go.transform.Find("Scaler"), false).AddComponent<Movement>().gameObject.AddComponent<Image>();
 		Tooltip(Ui("Tooltip", go.transform.Find("Scaler")));
 		Tree(go, "Chest:Canvas:GraphicRaycaster Chest/ChestSlots NPCChest:Canvas:GraphicRaycaster NPCChest/NPCChestSlots UseOn:Canvas ObjectNameDisplay:Canvas ObjectNameDisplay/Text:Text StartingInfo/Text:Text StartingInfo2/Text:Text StateIndicatorNest StatusEffectTextNest TalkTextNest");
 		GameObject objectButtons = Ui("ObjectButtons", go);
