@@ -582,6 +582,7 @@ public class LoadLevel : MonoBehaviour
 		{
 			yield return null;
 		}
+		this.SetupAgents();
 		this.AIOffsetGroupsCoroutine = base.StartCoroutine(this.AIOffsetGroupsUpdate());
 		if (!this.gc.mainGUI.doingInitialCharacterSelect)
 		{
@@ -590,6 +591,33 @@ public class LoadLevel : MonoBehaviour
 		yield return new WaitForSeconds(2f);
 		this.recentlyStartedLevel = false;
 		yield break;
+	}
+
+	// The agents that the chunks spawned, and the players, get what SpawnerMain.SpawnAgent gives a spawned agent: their relationships with
+	// every other agent, and a brain that starts.
+	public void SetupAgents()
+	{
+		for (int i = 0; i < this.gc.agentList.Count; i++)
+		{
+			this.gc.agentList[i].relationships.SetupRelationshipList();
+			this.gc.agentList[i].relationships.SetupRelationshipList2();
+		}
+		for (int j = 0; j < this.gc.agentList.Count; j++)
+		{
+			Agent agent = this.gc.agentList[j];
+			for (int k = 0; k < this.gc.agentList.Count; k++)
+			{
+				if (k != j)
+				{
+					agent.relationships.SetupRelationshipOriginal(this.gc.agentList[k]);
+				}
+			}
+			if (!agent.brainUpdate.startedBrain)
+			{
+				base.StartCoroutine(agent.brainUpdate.StartBrain(this.totalAISpeedOffset));
+				agent.SetBrainActive(true);
+			}
+		}
 	}
 
 	private IEnumerator AIOffsetGroupsUpdate()
