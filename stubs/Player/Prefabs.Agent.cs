@@ -40,11 +40,14 @@ public static partial class Scenes
 		Part(hitbox, "PlayerIdentifier", typeof(MeshRenderer), typeof(tk2dSprite));
 		LightParts(Part(hitbox, "LightRealAgent"), typeof(LightReal));
 		GameObject meleeContainer = Part(hitbox, "MeleeContainer", typeof(Animator), typeof(Movement), typeof(MeleeContainer));
+		meleeContainer.GetComponent<Animator>().runtimeAnimatorController = MeleeAnimations();
 		Part(meleeContainer, "MeleeHelper");
 		GameObject meleeContainer2 = Part(meleeContainer, "MeleeContainer2");
 		GameObject melee = Part(meleeContainer2, "Melee");
 		melee.tag = "Melee";
 		GameObject arm1 = Part(melee, "Arm1", typeof(MeshRenderer), typeof(tk2dSprite));
+		// The hand in front of the agent, where a swing reaches and the melee hit boxes follow it.
+		arm1.transform.localPosition = new Vector3(0.32f, 0f, 0f);
 		GameObject meleeSprite = Part(arm1, "MeleeSprite", typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(MeleeHitbox));
 		meleeSprite.tag = "MeleeHitbox";
 		Part(meleeSprite, "MeleeSpriteH", typeof(MeshRenderer), typeof(tk2dSprite));
@@ -75,6 +78,32 @@ public static partial class Scenes
 		Part(agent, "AgentHelper");
 		agentPrefab = agent;
 		return agent;
+	}
+
+	// The melee container's swings: each clip lets the weapon hurt, then stops it hurting, lets the agent attack again and ends the swing
+	// (the events that MeleeContainer receives); the duster's only ends.
+	private static RuntimeAnimatorController MeleeAnimations()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.name = "MeleeContainer";
+		string[] swings = new string[] { "Melee-Punch", "Melee-PunchBig", "Melee-Knife", "Melee-SwingShort", "Melee-SwingClawBig", "Melee-SwingClawMed", "Melee-Dust" };
+		controller.animationClips = new AnimationClip[swings.Length];
+		for (int i = 0; i < swings.Length; i++)
+		{
+			AnimationClip clip = new AnimationClip();
+			clip.name = swings[i];
+			clip.length = 1f;
+			if (swings[i] == "Melee-Dust")
+			{
+				clip.events = new AnimationEvent[] { new AnimationEvent(1f, "stopMeleeAnim") };
+			}
+			else
+			{
+				clip.events = new AnimationEvent[] { new AnimationEvent(0.1f, "SetCanDamage"), new AnimationEvent(0.6f, "SetCantDamage"), new AnimationEvent(0.8f, "SetCanAttackAgain"), new AnimationEvent(1f, "stopMeleeAnim") };
+			}
+			controller.animationClips[i] = clip;
+		}
+		return controller;
 	}
 
 	// The melee's hit boxes, shown one at a time by size: "Fist" Size1-10, "Stab" and "Swing" Size1-5, off until an attack.

@@ -16,7 +16,7 @@ namespace UnityEngine
 		private static List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
 		private static bool s_Dirty;
 
-		// Runs one frame of 1/60 s: scene loads asked for, Start of new scripts, FixedUpdate and physics, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines and destroys.
+		// Runs one frame of 1/60 s: scene loads asked for, Start of new scripts, FixedUpdate and physics, Update, coroutines, Invoke, animation events, LateUpdate, end-of-frame coroutines and destroys.
 		public static void RunFrame()
 		{
 			SceneManager.ProcessPending();
@@ -34,6 +34,7 @@ namespace UnityEngine
 			CallAll(ScriptMethods.Update);
 			Coroutines.Resume(Coroutines.Phase.Update);
 			Invokes.Run();
+			Animator.Advance(Time.deltaTime);
 			CallAll(ScriptMethods.LateUpdate);
 			Coroutines.Resume(Coroutines.Phase.EndOfFrame);
 			ProcessDestroys();
