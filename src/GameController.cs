@@ -596,7 +596,7 @@ public class GameController : MonoBehaviour
 		myAgentObject.name = "Player" + playerNum;
 		AddMultPlayerDetails(myAgentObject, playerNum);
 		myAgent.SetBrainActive(true);
-		myAgent.StartCoroutine(myAgent.brainUpdate.BeginWhenLoaded());
+		myAgent.StartCoroutine(myAgent.brainUpdate.StartBrain(loadLevel.totalAISpeedOffset));
 	}
 
 	public void AddMultPlayerDetails(GameObject myAgentObject, int playerNum)
