@@ -202,8 +202,6 @@ public static partial class Scenes
 		{
 			WeaponSelection(Ui("WeaponSelection", go.transform.Find("Scaler")));
 		}
-		// Where a keyboard player's thrown item lands, shown while aiming a throw.
-		Ui("ThrownItemTarget", go.transform.Find("Scaler"), false).AddComponent<Movement>().gameObject.AddComponent<Image>();
 		Tooltip(Ui("Tooltip", go.transform.Find("Scaler")));
 		Tree(go, "Chest:Canvas:GraphicRaycaster Chest/ChestSlots NPCChest:Canvas:GraphicRaycaster NPCChest/NPCChestSlots UseOn:Canvas ObjectNameDisplay:Canvas ObjectNameDisplay/Text:Text StartingInfo/Text:Text StartingInfo2/Text:Text StateIndicatorNest StatusEffectTextNest TalkTextNest");
 		GameObject objectButtons = Ui("ObjectButtons", go);
