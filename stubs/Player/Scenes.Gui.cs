@@ -84,7 +84,7 @@ public static partial class Scenes
 			GameObject buffDisplay = Ui("BuffDisplay", nonClickable);
 			Kids(buffDisplay, "WeaponSlot MoneySlot");
 			Tree(buffDisplay, "WeaponSlot/ItemImage:Image WeaponSlot/CountText:Text WeaponSlot/ExtraSlotImage:Image WeaponSlot:EquippedItemSlot MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot");
-			buffDisplay.AddComponent<BuffDisplay>();
+			buffDisplay.AddComponent<BuffDisplay>().equippedItemSlotPrefab = EquippedItemSlotPrefab();
 			Fill(nonClickable.AddComponent<NonClickableGUI>());
 			WorldSpaceGui("WorldSpaceGUI" + n);
 			if (i > 1)
@@ -162,6 +162,22 @@ public static partial class Scenes
 		go.AddComponent<Animator>();
 		Tree(go, kids);
 		return go.GetComponent<T>();
+	}
+
+	private static GameObject equippedItemSlotPrefab;
+
+	// The slot that BuffDisplay copies for a special ability or a critter armor: the image, count text and extra image its Awake reads by index.
+	private static GameObject EquippedItemSlotPrefab()
+	{
+		if (equippedItemSlotPrefab == null)
+		{
+			equippedItemSlotPrefab = Prefab("EquippedItemSlot");
+			equippedItemSlotPrefab.AddComponent<RectTransform>();
+			Tree(equippedItemSlotPrefab, "ItemImage:Image CountText:Text ExtraSlotImage:Image");
+			equippedItemSlotPrefab.transform.Find("ExtraSlotImage").gameObject.SetActive(false);
+			equippedItemSlotPrefab.AddComponent<EquippedItemSlot>();
+		}
+		return equippedItemSlotPrefab;
 	}
 
 	// The health bar over an agent, which SpawnerMain spawns from its pool.
