@@ -29,6 +29,9 @@ public static partial class Scenes
 		gcObject.AddComponent<LevelEditor>();
 		gcObject.AddComponent<InputHandler>();
 		SpawnerMainObject();
+		TwitchFunctions twitchFunctions = Obj("TwitchFunctions").AddComponent<TwitchFunctions>();
+		twitchFunctions.twitchVote = Ui("TwitchVote", twitchFunctions.transform, false);
+		twitchFunctions.twitchVoteText = Label("TwitchVoteText", twitchFunctions.twitchVote);
 
 		GameObject scriptObject = Obj("ScriptObject");
 		scriptObject.AddComponent<TileInfo>();
@@ -52,7 +55,7 @@ public static partial class Scenes
 		Obj("SessionDataBig").AddComponent<SessionDataBig>();
 		Obj("SessionData").AddComponent<SessionData>();
 		GameObject networkManager = Obj("NetworkManager");
-		networkManager.AddComponent<NetworkManagerExtra>();
+		networkManager.AddComponent<NetworkManagerExtra>().playerPrefab = AgentPrefab();
 		networkManager.AddComponent<UnityEngine.Networking.NetworkManagerHUD>();
 		GameObject chunkLoadBasic = Obj("ChunkLoadBasic");
 		ChunkLayouts.Fill(chunkLoadBasic.AddComponent<ChunkLoadBasic>());
