@@ -279,21 +279,6 @@ public static partial class Scenes
 		return slotAgentPrefab;
 	}
 
-	private static GameObject equippedItemSlotPrefab;
-
-	// The slot the buff display copies for a special ability or a critter: image, count text and extra image, as the weapon slot.
-	private static GameObject EquippedItemSlotPrefab()
-	{
-		if (equippedItemSlotPrefab == null)
-		{
-			equippedItemSlotPrefab = Prefab("EquippedItemSlot");
-			equippedItemSlotPrefab.AddComponent<RectTransform>();
-			Tree(equippedItemSlotPrefab, "ItemImage:Image CountText:Text ExtraSlotImage:Image");
-			equippedItemSlotPrefab.AddComponent<EquippedItemSlot>();
-		}
-		return equippedItemSlotPrefab;
-	}
-
 	// The scroller of a scrolling menu's list (on its ScrollViewNew) and the button it makes for each row.
 	private static void ScrollingMenuScroller(ScrollingMenu menu)
 	{
