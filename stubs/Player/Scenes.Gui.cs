@@ -164,6 +164,22 @@ public static partial class Scenes
 		return go.GetComponent<T>();
 	}
 
+	private static GameObject equippedItemSlotPrefab;
+
+	// The slot that BuffDisplay copies for a special ability or a critter armor: the image, count text and extra image its Awake reads by index.
+	private static GameObject EquippedItemSlotPrefab()
+	{
+		if (equippedItemSlotPrefab == null)
+		{
+			equippedItemSlotPrefab = Prefab("EquippedItemSlot");
+			equippedItemSlotPrefab.AddComponent<RectTransform>();
+			Tree(equippedItemSlotPrefab, "ItemImage:Image CountText:Text ExtraSlotImage:Image");
+			equippedItemSlotPrefab.transform.Find("ExtraSlotImage").gameObject.SetActive(false);
+			equippedItemSlotPrefab.AddComponent<EquippedItemSlot>();
+		}
+		return equippedItemSlotPrefab;
+	}
+
 	// The health bar over an agent, which SpawnerMain spawns from its pool.
 	private static void AgentHealthBarPrefab()
 	{
@@ -261,21 +277,6 @@ public static partial class Scenes
 			Tree(slotAgentPrefab, Portrait.Replace(" Arm2:", " Arms/Arm2:"));
 		}
 		return slotAgentPrefab;
-	}
-
-	private static GameObject equippedItemSlotPrefab;
-
-	// The slot the buff display copies for a special ability or a critter: image, count text and extra image, as the weapon slot.
-	private static GameObject EquippedItemSlotPrefab()
-	{
-		if (equippedItemSlotPrefab == null)
-		{
-			equippedItemSlotPrefab = Prefab("EquippedItemSlot");
-			equippedItemSlotPrefab.AddComponent<RectTransform>();
-			Tree(equippedItemSlotPrefab, "ItemImage:Image CountText:Text ExtraSlotImage:Image");
-			equippedItemSlotPrefab.AddComponent<EquippedItemSlot>();
-		}
-		return equippedItemSlotPrefab;
 	}
 
 	// The scroller of a scrolling menu's list (on its ScrollViewNew) and the button it makes for each row.

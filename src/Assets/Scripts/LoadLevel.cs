@@ -553,6 +553,7 @@ public class LoadLevel : MonoBehaviour
 		yield return null;
 		this.tileInfo.DeterminePrivateProperty();
 		this.tileInfo.DeterminePrisons();
+		this.tileInfo.DetermineSwimInfo();
 		this.tileInfo.Regen();
 		this.gc.minimap.UpdateMiniMap();
 		this.startedSetupMore3 = true;
@@ -584,6 +585,7 @@ public class LoadLevel : MonoBehaviour
 		{
 			yield return null;
 		}
+		this.SetupAgents();
 		this.AIOffsetGroupsCoroutine = base.StartCoroutine(this.AIOffsetGroupsUpdate());
 		if (!this.gc.mainGUI.doingInitialCharacterSelect)
 		{
@@ -592,6 +594,33 @@ public class LoadLevel : MonoBehaviour
 		yield return new WaitForSeconds(2f);
 		this.recentlyStartedLevel = false;
 		yield break;
+	}
+
+	// The agents that the chunks spawned, and the players, get what SpawnerMain.SpawnAgent gives a spawned agent: their relationships with
+	// every other agent, and a brain that starts.
+	public void SetupAgents()
+	{
+		for (int i = 0; i < this.gc.agentList.Count; i++)
+		{
+			this.gc.agentList[i].relationships.SetupRelationshipList();
+			this.gc.agentList[i].relationships.SetupRelationshipList2();
+		}
+		for (int j = 0; j < this.gc.agentList.Count; j++)
+		{
+			Agent agent = this.gc.agentList[j];
+			for (int k = 0; k < this.gc.agentList.Count; k++)
+			{
+				if (k != j)
+				{
+					agent.relationships.SetupRelationshipOriginal(this.gc.agentList[k]);
+				}
+			}
+			if (!agent.brainUpdate.startedBrain)
+			{
+				base.StartCoroutine(agent.brainUpdate.StartBrain(this.totalAISpeedOffset));
+				agent.SetBrainActive(true);
+			}
+		}
 	}
 
 	private IEnumerator AIOffsetGroupsUpdate()
