@@ -24,7 +24,6 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Object", "Unlocker", 7, 1), 0, "N");
 		Add(chunkData, Spawner("Object", "ChallengeSetter", 4, 3), 0, "E");
 		Add(chunkData, Spawner("Object", "LoadoutMachine", 10, 3), 0, "W");
-		Add(chunkData, Spawner("Object", "FreeItemMachine", 12, 7), 0, "W");
 		return chunkData;
 	}
 

@@ -27,6 +27,10 @@ public static partial class Scenes
 			go.AddComponent<NetworkIdentity>();
 			go.AddComponent<ObjectMult>();
 			go.AddComponent(MultPart(type));
+			if (typeof(ObjectReal).IsAssignableFrom(type))
+			{
+				go.AddComponent<Pathfinding.GraphUpdateScene>();
+			}
 			go.AddComponent(type);
 			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite)).GetComponent<BoxCollider2D>().isTrigger = true;
 			// A hole: a trigger that what stands in it falls through, and the zone around it that Hole.Awake finds.
@@ -154,6 +158,13 @@ public static partial class Scenes
 				GameObject go = PrefabWith(t.Name, t);
 				go.tag = "ObjectReal";
 				go.transform.GetChild(0).tag = "ObjectRealSprite";
+				if (t == typeof(LoadoutMachine))
+				{
+					for (int i = 1; i <= 4; i++)
+					{
+						Part(go, "SpecialInventory" + i, typeof(InvDatabase));
+					}
+				}
 				list.Add(go);
 			}
 		}
