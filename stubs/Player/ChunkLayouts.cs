@@ -31,10 +31,14 @@ public static class ChunkLayouts
 	{
 		ChunkData chunkData = NewChunk("Tutorial", 0, "Tutorial", "Tutorial");
 		Room(chunkData, "Normal", 0, 0, 15, 15);
-		Add(chunkData, Spawner("Object", "StartingPoint", 7, 3));
-		Add(chunkData, Spawner("Object", "Elevator", 7, 13), 1, "S");
-		Add(chunkData, Spawner("Object", "ExitPoint", 9, 12));
+		Add(chunkData, Spawner("Object", "StartingPoint", 8, 5));
+		Add(chunkData, Spawner("Object", "Elevator", 7, 14), 1, "S");
+		Add(chunkData, Spawner("Object", "ExitPoint", 9, 13));
 		Add(chunkData, Spawner("Item", "Banana", 4, 8));
+		Add(chunkData, Spawner("Agent", "ResistanceLeader", 4, 11));
+		Add(chunkData, Spawner("Agent", "ResistanceLeader", 10, 11));
+		Add(chunkData, Spawner("Agent", "Bouncer", 2, 2));
+		Add(chunkData, Spawner("Agent", "Shopkeeper", 13, 2));
 		return chunkData;
 	}
 

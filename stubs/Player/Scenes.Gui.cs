@@ -307,6 +307,19 @@ public static partial class Scenes
 		return scrollingMenuButtonPrefab;
 	}
 
+	// The logo's animation, which tells the logo when it has finished.
+	private static RuntimeAnimatorController LogoAnimation()
+	{
+		AnimationClip clip = new AnimationClip();
+		clip.name = "AnimatedLogo";
+		clip.length = 3f;
+		clip.events = new AnimationEvent[] { new AnimationEvent(3f, "FinishedAnimating") };
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.name = "AnimatedLogo";
+		controller.animationClips = new AnimationClip[] { clip };
+		return controller;
+	}
+
 	private static GameObject slotPrefab;
 
 	// The slot the inventory instantiates for each of its places, with the toolbar arrow.
@@ -354,13 +367,21 @@ public static partial class Scenes
 			proTip.AddComponent<CanvasGroup>();
 			Tree(proTip, "ProTipBox:Animator ProTipBox/Text:Text ProTipBox/ProTipEscText:Text ProTipBox/ProTipEscTextJ:Text ProTipBox/ProTipEscImage:Image");
 			Fill(proTip.AddComponent<ProTip>());
-			Label("IntroText", canvas);
+			Label("IntroText", canvas).gameObject.SetActive(false);
 			Label("PressStart", canvas);
-			Fill(Ui("AnimatedLogo", canvas).AddComponent<AnimatedLogo>());
-			GameObject dialogue = CanvasObj("DialogueBox", canvas.transform);
-			Tree(dialogue, "Text:Text TextFull:Text BigSlot/Text:Text InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image");
-			Tree(Ui("SlotAgent", dialogue.transform.Find("BigSlot")), Portrait);
-			Fill(dialogue.AddComponent<DialogueBox>());
+			GameObject animatedLogo = Ui("AnimatedLogo", canvas, false);
+			animatedLogo.AddComponent<Image>();
+			animatedLogo.AddComponent<Animator>().runtimeAnimatorController = LogoAnimation();
+			Fill(animatedLogo.AddComponent<AnimatedLogo>());
+			Tree(canvas, "SkipCutscene/InstructionText1:Text SkipCutscene/InstructionTextImage1:Image");
+			foreach (string box in new string[] { "DialogueBox", "DialogueBox2" })
+			{
+				GameObject dialogue = CanvasObj(box, canvas.transform);
+				Tree(dialogue, "Text:Text TextFull:Text BigSlot/Text:Text InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image");
+				Tree(Ui("SlotAgent", dialogue.transform.Find("BigSlot")), Portrait);
+				Fill(dialogue.AddComponent<DialogueBox>());
+			}
+			canvas.transform.Find("DialogueBox2").GetComponent<Canvas>().enabled = false;
 			GameObject questNotification = Ui("QuestNotification", canvas);
 			questNotification.AddComponent<Animator>();
 			questNotification.AddComponent<CanvasGroup>();

@@ -331,12 +331,19 @@ public class LoadLevel : MonoBehaviour
 		if (this.gc.levelType == "HomeBase" || this.gc.levelType == "Tutorial")
 		{
 			ChunkData chunkData = this.FindChunkData(this.gc.levelType);
-			this.CreateChunk(chunkData, 1, 1, 0);
+			int chunkX = 1;
+			int chunkY = 1;
+			if (this.gc.levelType == "Tutorial")
+			{
+				chunkX = 5;
+				chunkY = 3;
+			}
+			this.CreateChunk(chunkData, chunkX, chunkY, 0);
 			this.levelSize = 1;
-			this.levelNorth = 1;
-			this.levelSouth = 1;
-			this.levelEast = 1;
-			this.levelWest = 1;
+			this.levelNorth = chunkY;
+			this.levelSouth = chunkY;
+			this.levelEast = chunkX;
+			this.levelWest = chunkX;
 		}
 		else
 		{
@@ -563,6 +570,7 @@ public class LoadLevel : MonoBehaviour
 			this.gc.levelFeelingsScript.StartLevelFeelings();
 		}
 		this.gc.clock.StartClock();
+		this.gc.audioHandler.MusicLoad();
 		this.gc.proTip.IncreaseLoadAmount();
 		yield return null;
 		this.SetupMore4();
@@ -648,6 +656,10 @@ public class LoadLevel : MonoBehaviour
 		this.switchingLevel = false;
 		this.restartingGame = false;
 		this.quittingToMainMenu = false;
+		if (this.gc.levelType == "Tutorial")
+		{
+			this.gc.tutorial.StartCinematics();
+		}
 	}
 
 	public int FindExtraPlayers()

@@ -2378,6 +2378,8 @@ public partial class StatusEffects : MonoBehaviour {
 
 	public void Reappear()
 	{
+		agent.dead = false;
+		gc.deadAgentList.Remove(agent);
 		agent.disappeared = false;
 		agent.bodyVanished = false;
 		agent.bulletsCanPass = agent.ghost;

@@ -1,0 +1,21 @@
+using System.Linq;
+using Xunit;
+
+public class StoryJobTests
+{
+	private static string Presses(string action, int n) => string.Concat(Enumerable.Repeat("press " + action + "\nframes 30\n", n));
+
+	// Job 4: the first run goes from the graphics prompt into the tutorial: the intro told in the dialogue box, the logo, the resistance
+	// leader's lines, then his moving lesson in the small box; walking on brings his next lesson.
+	[Fact]
+	public void FirstRunPlaysTutorialIntroAndMovingLesson()
+	{
+		GameRun run = GameRun.Start("frames 120\nclick DoneButtonGraphics\nframes 10\nclick YesButton\nframes 450\nscreen\n" + Presses("InteractK", 11)
+			+ "frames 500\nscreen\n" + Presses("InteractK", 3) + "frames 60\nscreen\nhold MoveRightK\nframes 70\nrelease MoveRightK\nframes 60\nscreen\nquit\n");
+		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "TextFull", 0));
+		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "Text", 1));
+		Assert.Equal("E_ResistanceLeader", run.Shown("BigSlot", "Text", 1));
+		Assert.Equal("E_NoDialog W, S, A, D ! E_NoDialog", run.Shown("DialogueBox2", "Text", 2));
+		Assert.Equal("E_NoDialog E", run.Shown("DialogueBox2", "Text", 3));
+	}
+}
