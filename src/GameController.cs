@@ -663,7 +663,6 @@ public class GameController : MonoBehaviour
 			AwakenObjects();
 		}
 		yield return null;
-		loadCompleteEarly = true;
 		yield return null;
 		cameraScript.RealStart();
 		if (coopMode || fourPlayerMode)
@@ -699,6 +698,7 @@ public class GameController : MonoBehaviour
 			nonClickableGUIs[i].GetComponentInChildren<BuffDisplay>(true).RealStart();
 			nonClickableGUIs[i].GetComponentInChildren<BuffDisplay>(true).moneySlot.RealStart();
 		}
+		loadCompleteEarly = true;
 		foreach (NuggetSlot nuggetSlot in FindObjectsOfType<NuggetSlot>())
 		{
 			nuggetSlot.RealStart();

@@ -161,6 +161,7 @@ public static class Program
 			{
 				try
 				{
+					PointerDown(button.gameObject);
 					button.onClick.Invoke();
 				}
 				catch (Exception e)
@@ -171,6 +172,21 @@ public static class Program
 			}
 		}
 		Console.WriteLine("Player: no active Button named " + name);
+	}
+
+	// A slot that takes the pointer going down on it (an inventory or character slot) gets, as from a left click of the mouse over it,
+	// the pointer entering and going down, with the left button down in this frame.
+	private static void PointerDown(GameObject go)
+	{
+		if (go.GetComponent<UnityEngine.EventSystems.IPointerDownHandler>() == null)
+		{
+			return;
+		}
+		Input.Press("Mouse0");
+		UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+		data.button = UnityEngine.EventSystems.PointerEventData.InputButton.Left;
+		go.GetComponent<UnityEngine.EventSystems.IPointerEnterHandler>()?.OnPointerEnter(data);
+		go.GetComponent<UnityEngine.EventSystems.IPointerDownHandler>().OnPointerDown(data);
 	}
 
 	// Prints the position of the active object named NAME, or of each whose name starts with NAME when it ends in *.

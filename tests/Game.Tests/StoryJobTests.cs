@@ -18,4 +18,18 @@ public class StoryJobTests
 		Assert.Equal("E_NoDialog W, S, A, D ! E_NoDialog", run.Shown("DialogueBox2", "Text", 2));
 		Assert.Equal("E_NoDialog E", run.Shown("DialogueBox2", "Text", 3));
 	}
+
+	// Job 35: a quick start reaches the Home Base under the character select; the first click on a character shows it, the second takes
+	// it: the menu closes and the player's agent is now that character (the doctor, with his health), and walks.
+	[Fact]
+	public void QuickStartSelectsCharacterInHomeBase()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick QuickStartButton\nclick StartButton\nframes 200\nscreen\n"
+			+ "click CharacterSelectSlot (2.1)\nframes 10\nclick CharacterSelectSlot (2.1)\nframes 60\nscreen\npos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\nquit\n");
+		Assert.Contains("\n  CharacterSelectMenu\n", run.Screens[0]);
+		Assert.DoesNotContain("CharacterSelectMenu", run.Screens[1]);
+		Assert.Contains("Player Info: Player1 (Agent) - Doctor", run.Output);
+		Assert.Equal("E_Health: 100/100", run.Shown("HealthBar", "HealthBarText", 1));
+		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1);
+	}
 }
