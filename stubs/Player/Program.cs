@@ -175,7 +175,7 @@ public static class Program
 	}
 
 	// A slot that takes the pointer going down on it (an inventory or character slot) gets, as from a left click of the mouse over it,
-	// the pointer entering and going down, with the left button down in this frame.
+	// the pointer entering it and the objects that hold it, and going down, with the left button down in this frame.
 	private static void PointerDown(GameObject go)
 	{
 		if (go.GetComponent<UnityEngine.EventSystems.IPointerDownHandler>() == null)
@@ -185,7 +185,13 @@ public static class Program
 		Input.Press("Mouse0");
 		UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
 		data.button = UnityEngine.EventSystems.PointerEventData.InputButton.Left;
-		go.GetComponent<UnityEngine.EventSystems.IPointerEnterHandler>()?.OnPointerEnter(data);
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			foreach (Component c in t.GetComponents<Component>())
+			{
+				(c as UnityEngine.EventSystems.IPointerEnterHandler)?.OnPointerEnter(data);
+			}
+		}
 		go.GetComponent<UnityEngine.EventSystems.IPointerDownHandler>().OnPointerDown(data);
 	}
 

@@ -487,7 +487,7 @@ public static partial class Scenes
 	private static void CharacterCreationSheet(GameObject canvas)
 	{
 		string details = "/Details/DetailsTitle:Text {0}/Details/DetailsText:Text {0}/Details/DetailsImage:Image ";
-		string list = "{0}/ScrollView:ScrollRect {0}/ScrollView/Content {0}/Scrollbar:Scrollbar ";
+		string list = "{0}/ScrollView:ScrollRect {0}/ScrollView/Content {0}/Scrollbar:Scrollbar {0}/ScrollerController:ScrollerController ";
 		string kids = "CharacterCreationTitle:Text MenuSelector/Text2:Text SavePrompt ClearCharacterPrompt CancelPrompt Notification LoadSelection/LoadSelectionTitle:Text LoadSelection/DeletePrompt PointTally/DetailsText:Text SortByText:Text NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot ";
 		kids += "BasicDetails/CharacterName/CharacterNameField:InputField BasicDetails/CharacterDescription/CharacterDescriptionField:InputField Appearance/CharacterCreationBigSlot/SlotAgent InstructionTextMain:Text ";
 		kids += "InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionText3:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image InstructionText/InstructionTextImage3:Image InstructionText/InstructionTextImage4:Image InstructionText/InstructionTextImageLB:Image InstructionText/InstructionTextImageRB:Image ";
@@ -498,9 +498,32 @@ public static partial class Scenes
 		kids += string.Format("{0}" + details, "Attributes");
 		foreach (string button in new string[] { "Attributes/Strength", "Attributes/Endurance", "Attributes/Accuracy", "Attributes/Speed", "Appearance/BodyType", "Appearance/BodyColor", "Appearance/HairType", "Appearance/HairColor", "Appearance/FacialHair", "Appearance/SkinColor", "Appearance/LegsColor", "Appearance/EyesType", "Appearance/EyesColor", "Appearance/StartingHeadPiece", "Appearance/Randomize", "PointTally/SaveCharacterButton", "LoadSelection/DeleteCharacterButton", "SortByButton", "ClearCharacterButton", "Cancel", "LoadSelection/Cancel", "LoadCharacterButton" })
 		{
-			kids += button + "/Text:Text " + button + "/Text2:Text " + button + ":Image:Button:MenuButtonHelper ";
+			kids += button + "/Text:Text " + button + "/Text2:Text " + button + "/ButtonImage:Image " + button + ":Image:Button:MenuButtonHelper ";
 		}
-		Sheet<CharacterCreation>(canvas, "CharacterCreation", kids);
+		foreach (string prompt in new string[] { "SavePrompt", "ClearCharacterPrompt", "CancelPrompt", "LoadSelection/DeletePrompt" })
+		{
+			kids += prompt + "/Text:Text " + prompt + "/YesButton:Image:Button:MenuButtonHelper " + prompt + "/NoButton:Image:Button:MenuButtonHelper ";
+		}
+		kids += "Notification/Text:Text Notification/OKButton:Image:Button:MenuButtonHelper BasicDetails/CharacterName/Text:Text BasicDetails/CharacterDescription/Text:Text Appearance/ImportBodyInstructions:Text BasicDetails/CharacterName/CharacterNameField/Placeholder:Text BasicDetails/CharacterDescription/CharacterDescriptionField/Placeholder:Text ";
+		foreach (string part in Portrait.Replace(" Arm2:", " Arms/Arm2:").Split(' '))
+		{
+			kids += "Appearance/CharacterCreationBigSlot/SlotAgent/" + part + " ";
+		}
+		kids += "Appearance/CharacterCreationBigSlot/InvItemIcon:Image Appearance/CharacterCreationBigSlot/InvItemCount:Text Appearance/CharacterCreationBigSlot/ToolbarSlotNum:Text Appearance/CharacterCreationBigSlot:Image:Button:InvSlot";
+		CharacterCreation characterCreation = Sheet<CharacterCreation>(canvas, "CharacterCreation", kids);
+		Transform tr = characterCreation.transform;
+		foreach (string menu in new string[] { "LoadSelection", "TraitSelection", "ItemSelection", "AbilitiesSelection" })
+		{
+			ScrollerController scrollerController = tr.Find(menu + "/ScrollerController").GetComponent<ScrollerController>();
+			scrollerController.myScroller = tr.Find(menu + "/ScrollView").gameObject.AddComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
+			scrollerController.scrollingMenuButtonPrefab = ScrollingMenuButtonPrefab();
+		}
+		tr.Find("PointTally/SaveCharacterButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedSave);
+		tr.Find("SavePrompt/YesButton").GetComponent<Button>().onClick.AddListener(characterCreation.DoSave);
+		tr.Find("SavePrompt/NoButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseSavePrompt);
+		tr.Find("Notification/OKButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseNotification);
+		tr.Find("LoadCharacterButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedLoad);
+		tr.Find("LoadSelection/Cancel").GetComponent<Button>().onClick.AddListener(characterCreation.CloseLoad);
 	}
 
 	// Fields that hold what the player selects or uses while playing, empty in the editor: Fill's placeholders are taken away.

@@ -98,6 +98,7 @@ public static partial class Scenes
 		Panel(menu, "firstUserSelect");
 		Panel(menu, "multBetaNotification", "OKButton");
 		Panel(menu, "twitchSignIn");
+		menu.logoMenu = Ui("LogoMenu", root).AddComponent<LogoMenu>();
 		menu.controlMapper = GameObject.Find("ControlMapper").GetComponent<Rewired.UI.ControlMapper.ControlMapper>();
 		menu.controlMapperCanvas = menu.controlMapper.transform.Find("Canvas");
 		menu.controlMapper2 = GameObject.Find("ControlMapper2").GetComponent<Rewired.UI.ControlMapper.ControlMapper>();
@@ -106,8 +107,15 @@ public static partial class Scenes
 		menu.curSelected = null;
 		menu.prevSelected = null;
 		menu.previousCurSelected = null;
-		// Closed until OpenMainMenu shows it (the title screen opens it once the level is ready; in play the Menu button does).
-		root.SetActive(false);
+		// Awake with the scene, then closed until OpenMainMenu shows it (the title screen opens it once the level is ready; in play the
+		// Menu button does).
+		System.Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> close = null;
+		close = (scene, mode) =>
+		{
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded -= close;
+			root.SetActive(false);
+		};
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += close;
 		return menu;
 	}
 

@@ -32,4 +32,19 @@ public class StoryJobTests
 		Assert.Equal("E_Health: 100/100", run.Shown("HealthBar", "HealthBarText", 1));
 		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1);
 	}
+
+	// Job 36: an empty custom slot of the character select opens the character creation; a name and Save, Yes write the character to
+	// CloudData/Characters and go back to the select; from another empty slot, Load lists the saved character and takes its name.
+	[Fact]
+	public void CharacterCreationSavesAndLoadsCharacter()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick QuickStartButton\nclick StartButton\nframes 200\nclick CharacterSelectSlot (5.1)\nframes 30\n"
+			+ "type CharacterNameField Zed\nclick SaveCharacterButton\nframes 30\nscreen\nclick YesButton\nframes 30\nscreen\n"
+			+ "click CharacterSelectSlot (5.2)\nframes 30\nclick LoadCharacterButton\nframes 30\nscreen\nclick ScrollingMenuButton(Clone)\nframes 30\nscreen\nquit\n");
+		Assert.Contains("\n    SavePrompt\n", run.Screens[0]);
+		Assert.True(new System.IO.FileInfo(run.DataFile("CloudData/Characters/Zed.dat")).Length > 0);
+		Assert.DoesNotContain("\n  CharacterCreation\n", run.Screens[1]);
+		Assert.Equal("Zed", run.Shown("ScrollingMenuButton(Clone)", "Text", 2));
+		Assert.Contains("CharacterNameField [field \"Zed\"]", run.Screens[3]);
+	}
 }
