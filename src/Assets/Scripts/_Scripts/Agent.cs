@@ -82,11 +82,12 @@ public partial class Agent : PlayfieldObject
             previousDefaultGoalCode = GetGoalCode(myGoal);
         }
     }
+    static Dictionary<string, int> goalCodes;
     public goalType GetGoalCode(string myGoal)
     {
         if (myGoal != null)
         {
-            if (ats == null)
+            if (goalCodes == null)
             {
                 var dictionary = new Dictionary<string, int>(39);
                 dictionary.Add(string.Empty, 0);
@@ -128,10 +129,10 @@ public partial class Agent : PlayfieldObject
                 dictionary.Add("GoGet", 36);
                 dictionary.Add("GetElectionResults", 37);
                 dictionary.Add("CommitArson", 38);
-                ats = dictionary;
+                goalCodes = dictionary;
             }
             int num;
-            if (ats.TryGetValue(myGoal, out num))
+            if (goalCodes.TryGetValue(myGoal, out num))
             {
                 switch (num)
                 {
