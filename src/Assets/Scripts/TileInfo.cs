@@ -521,7 +521,7 @@ public partial class TileInfo : MonoBehaviour
 
     public bool WallExist(TileData myTileData)
     {
-        if (myTileData.wallMaterial == wallMaterialType.Empty)
+        if (myTileData.wallMaterial == wallMaterialType.None)
         {
             return false;
         }
