@@ -161,6 +161,16 @@ public static class Program
 			{
 				try
 				{
+					UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+					data.position = Input.mousePosition;
+					foreach (UnityEngine.EventSystems.IPointerEnterHandler handler in button.GetComponents<UnityEngine.EventSystems.IPointerEnterHandler>())
+					{
+						handler.OnPointerEnter(data);
+					}
+					foreach (UnityEngine.EventSystems.IPointerDownHandler handler in button.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>())
+					{
+						handler.OnPointerDown(data);
+					}
 					button.onClick.Invoke();
 				}
 				catch (Exception e)
