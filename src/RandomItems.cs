@@ -80,6 +80,12 @@ public class RandomItems
         randomSelection.CreateRandomElement(itemList, "Shotgun", 1);
 
         // ################ Quest Rewards ################
+        itemList = randomSelection.CreateRandomList("ShopkeeperSpecialInv", "Items", "Item");
+        randomSelection.CreateRandomElement(itemList, "ItemTier1", 1);
+
+        itemList = randomSelection.CreateRandomList("DrugDealerSpecialInv", "Items", "Item");
+        randomSelection.CreateRandomElement(itemList, "Drugs", 1);
+
         itemList = randomSelection.CreateRandomList("DefaultChallenge", "Items", "Item");
         randomSelection.CreateRandomElement(itemList, "FirstAidKit", 3);
         randomSelection.CreateRandomElement(itemList, "Lockpick", 2);

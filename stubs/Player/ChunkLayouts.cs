@@ -11,6 +11,7 @@ public static class ChunkLayouts
 		chunkLoadBasic.chunkListBasic.Add(LevelEnd());
 		chunkLoadBasic.chunkListBasic.Add(House());
 		chunkLoadBasic.chunkListBasic.Add(Street());
+		chunkLoadBasic.chunkListBasic.Add(Shop());
 	}
 
 	private static ChunkData HomeBase()
@@ -85,6 +86,21 @@ public static class ChunkLayouts
 		agent2.defaultGoal = "WanderFar";
 		Add(chunkData, agent2);
 		Add(chunkData, Spawner("Item", "Food", 8, 8));
+		return chunkData;
+	}
+
+	private static ChunkData Shop()
+	{
+		ChunkData chunkData = NewChunk("Shop", 0, "Normal", "Shop");
+		chunkData.spawnerList.Add(Block("Floor", "Normal", 5, 5, 10, 10));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 11, 11, 11));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 5, 4, 10));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 11, 5, 11, 10));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 4, 6, 4));
+		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 9, 4, 11, 4));
+		SpawnerBasic shopkeeper = Spawner("Agent", "Shopkeeper", 7, 9);
+		shopkeeper.defaultGoal = "Guard";
+		Add(chunkData, shopkeeper);
 		return chunkData;
 	}
 

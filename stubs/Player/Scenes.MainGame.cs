@@ -110,6 +110,10 @@ public static partial class Scenes
 		spawnerMain.ownerPropertyColliderPrefab = Prefab("OwnerPropertyCollider");
 		spawnerMain.ownerPropertyColliderPrefab.AddComponent<BoxCollider2D>().isTrigger = true;
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
+		// The stock of a shopkeeper, which SetupSpecialInvDatabase puts under the agent and FillSpecialInv fills.
+		spawnerMain.specialInvDatabasePrefab = Prefab("SpecialInvDatabase");
+		spawnerMain.specialInvDatabasePrefab.tag = "SpecialInvDatabase";
+		spawnerMain.specialInvDatabasePrefab.AddComponent<InvDatabase>();
 		FillPrefabs(spawnerMain);
 	}
 
