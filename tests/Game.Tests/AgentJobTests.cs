@@ -7,8 +7,13 @@ using Xunit;
 
 public class AgentJobTests
 {
-	// A daily run starts on floor 1, which has NPCs (the Home Base has none).
-	private const string DailyRun = "frames 30\nclick StartNewGame\nclick DailyRunButton\nframes 5\nclick StartDailyRunButton\nframes 120\n";
+	// A new game's Home Base, its elevator's character select: the Gangbanger (slot 2.2) starts the run on floor 1.
+	private const string Floor1 = "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 85\nrelease MoveUpK\n"
+		+ "press InteractK\nframes 10\npress Mouse0\nclick CharacterSelectSlot (2.2)\nframes 2\npress Mouse0\nclick CharacterSelectSlot (2.2)\nframes 120\n";
+
+	// Up to the shopkeeper north of the start, pressing Interact after each step until the interaction holds the player.
+	private static readonly string ToShopkeeper = "hold MoveUpK\nframes 150\nrelease MoveUpK\n"
+		+ string.Concat(Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30)) + "frames 10\n";
 
 	// The NPCs that the agents command listed, by name, in each listing: their positions.
 	private static List<Dictionary<string, Vector2>> Listings(GameRun run)
@@ -26,29 +31,57 @@ public class AgentJobTests
 		return listings;
 	}
 
-	// Job 25: the player walks up to the NPC in the house north of the start, interacts and sees its name and its buttons;
-	// the first button (its price unpaid) closes them and a speech bubble answers.
+	// Job 25: Interact by the shopkeeper shows its name and its buttons; Borrow Money closes them and puts its loan in the player's money.
 	[Fact]
-	public void InteractWithNpcShowsButtonsAndPressedButtonAnswers()
+	public void InteractWithNpcShowsButtonsAndBorrowMoneyPays()
 	{
-		// The run's character sets the walking speed: it steps up, pressing Interact after each step, and stops once it interacts.
-		string steps = string.Concat(Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30));
-		GameRun run = GameRun.Start(DailyRun + "hold MoveUpK\nframes 130\nrelease MoveUpK\n" + steps + "frames 10\nscreen\nclick ObjectButton1\nframes 10\nscreen\nquit\n");
-		Assert.Matches(@"^E_\w+$", run.Shown("ObjectNameDisplay", "Text", 0));
-		Assert.False(string.IsNullOrEmpty(run.Shown("ObjectButton1", "Text", 0)));
+		GameRun run = GameRun.Start(Floor1 + ToShopkeeper + "screen\nclick ObjectButton2\nframes 30\nscreen\nquit\n");
+		Assert.Equal("E_Shopkeeper", run.Shown("ObjectNameDisplay", "Text", 0));
+		Assert.Equal("E_BuyItem", run.Shown("ObjectButton1", "Text", 0));
+		Assert.Equal("E_BorrowMoney", run.Shown("ObjectButton2", "Text", 0));
+		Assert.Equal("0", run.Shown("MoneySlot", "MoneyText", 0));
 		Assert.DoesNotContain("ObjectButton1", run.Screens[1]);
-		Assert.Matches(@"^E_\w+$", run.Shown("TalkText(Clone)", "Text", 1));
+		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 1));
 	}
 
-	// Job 26: the NPCs' brains give them their default goals, and the wanderers walk to places on the floor.
+	// Job 24: with the borrowed money, Buy Item opens the shopkeeper's stock with prices; a slot clicked is bought: its price is paid and
+	// the shopkeeper says so.
+	[Fact]
+	public void ShopkeeperSellsAnItemForItsPrice()
+	{
+		GameRun run = GameRun.Start(Floor1 + ToShopkeeper + "click ObjectButton2\nframes 30\npress InteractK\nframes 10\nclick ObjectButton1\nframes 10\nscreen\n"
+			+ "press Mouse0\nclick NPCSlot (2)\nframes 10\nscreen\nquit\n");
+		int price = int.Parse(run.Shown("NPCSlot (2)", "ToolbarSlotNum", 0).TrimStart('$'));
+		Assert.True(price > 0);
+		Assert.Equal((100 - price).ToString(), run.Shown("MoneySlot", "MoneyText", 1));
+		Assert.Equal("E_Bought", run.Shown("TalkText(Clone)", "Text", 1));
+	}
+
+	// Job 26: the NPCs' brains give them their default goals: the shopkeeper guards its place, the wanderers walk about the floor.
 	[Fact]
 	public void NpcsTakeTheirDefaultGoalsAndWander()
 	{
-		GameRun run = GameRun.Start(DailyRun + "agents\nframes 300\nagents\nquit\n");
+		GameRun run = GameRun.Start(Floor1 + "agents\nframes 300\nagents\nquit\n");
 		List<Dictionary<string, Vector2>> listings = Listings(run);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) .* goal Guard", run.Output);
 		Assert.Contains(" goal WanderFar", run.Output);
 		int moved = listings[0].Keys.Count(name => Vector2.Distance(listings[0][name], listings[1][name]) > 1f);
 		Assert.True(moved >= 2, "NPCs that moved: " + moved);
+	}
+
+	// Job 27: the player's gang is aligned with it, the rival gang hates it, others are neutral; a neutral NPC hit by the player
+	// turns hateful and fights back.
+	[Fact]
+	public void RelationshipsFollowGangsAndAnAttackMakesAnNpcHostile()
+	{
+		GameRun run = GameRun.Start(Floor1 + "hold MoveUpK\nframes 182\nrelease MoveUpK\nframes 5\nagents\n"
+			+ "press AttackK\nframes 40\npress AttackK\nframes 40\npress AttackK\nframes 40\nagents\nquit\n");
+		string[] before = run.Output.Split("> agents\n")[1].Split('\n');
+		string[] after = run.Output.Split("> agents\n")[2].Split('\n');
+		Assert.Contains(before, l => l.StartsWith("Agent Gangbanger (") && l.Contains(" rel Aligned "));
+		Assert.Contains(before, l => l.StartsWith("Agent GangbangerB (") && l.Contains(" rel Hateful "));
+		Assert.Contains(before, l => l.StartsWith("Agent Shopkeeper (") && l.Contains(" rel Neutral "));
+		Assert.Contains(after, l => l.StartsWith("Agent Shopkeeper (") && l.Contains(" rel Hateful ") && l.EndsWith(" goal Battle"));
 	}
 
 	// Agent.GetGoalCode: a default goal's name gives its code, an unknown name None (the arbiter then picks Idle).
