@@ -24,6 +24,8 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Object", "Unlocker", 7, 1), 0, "N");
 		Add(chunkData, Spawner("Object", "ChallengeSetter", 4, 3), 0, "E");
 		Add(chunkData, Spawner("Object", "LoadoutMachine", 10, 3), 0, "W");
+		Add(chunkData, Spawner("Object", "ATMMachine", 2, 7), 0, "E");
+		Add(chunkData, Spawner("Object", "Mine", 12, 7));
 		return chunkData;
 	}
 

@@ -151,8 +151,10 @@ public static partial class Scenes
 				f.SetValue(spawnerMain, m);
 			}
 		}
-		spawnerMain.explosionPrefab = EffectPrefab("Explosion", typeof(Explosion), "Explosion", typeof(CircleCollider2D)).GetComponent<Explosion>();
+		spawnerMain.explosionPrefab = EffectPrefab("Explosion", typeof(Explosion), "Explosion", typeof(CircleCollider2D), typeof(Rigidbody2D)).GetComponent<Explosion>();
 		Part(spawnerMain.explosionPrefab.gameObject, "ExplosionHelper");
+		spawnerMain.explosionPrefab.GetComponent<CircleCollider2D>().isTrigger = true;
+		spawnerMain.explosionPrefab.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
 		GameObject fire = EffectPrefab("Fire", typeof(Fire), "Fire", typeof(CircleCollider2D), typeof(ObjectMultFire));
 		Part(fire, "PathingHelper", typeof(BoxCollider2D), typeof(PlayfieldObject));
 		Part(fire, "P_FireHot", typeof(ParticleSystem), typeof(ParticleEffect));
