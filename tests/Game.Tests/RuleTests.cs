@@ -6,6 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // The rules the jobs rest on, through the game's own classes in this process (no frames run). One class: its tests run one at a time.
+[Collection("InProcess")]
 public class RuleTests
 {
 	private static GameController NewGame()

@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class ObjectJobTests
+{
+	private const string NewGame = "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\n";
+	// From the start point: up to the ATM's row, left to stand before it, facing it.
+	private const string ToAtm = "hold MoveUpK\nframes 21\nrelease MoveUpK\nhold MoveLeftK\nframes 46\nrelease MoveLeftK\nframes 5\n";
+
+	// The texts of the active buttons whose name matches NAME, in order.
+	private static string[] ButtonTexts(string screen, string name = "ObjectButton\\d")
+	{
+		List<string> texts = new List<string>();
+		foreach (Match m in Regex.Matches(screen, name + " \\[button\\]\n\\s+Text: \"([^\"]*)\""))
+		{
+			texts.Add(m.Groups[1].Value);
+		}
+		return texts.ToArray();
+	}
+
+	// Job 30: the Home Base ATM, interacted with, shows its name and buttons (store an item; for the Hobo quest, put $50 toward a
+	// home); "Store Item" closes the buttons, opens the inventory to choose the item and the ATM says its instruction.
+	[Fact]
+	public void AtmShowsItsButtonsAndStoreItemOpensTheInventory()
+	{
+		GameRun run = GameRun.Start(NewGame + ToAtm + "press InteractK\nframes 20\nscreen\nclick ObjectButton1\nframes 20\nscreen\nquit\n");
+		Assert.EndsWith("ATMMachine", run.Shown("ObjectNameDisplay", "Text", 0));
+		string[] buttons = ButtonTexts(run.Screens[0]);
+		Assert.Equal(2, buttons.Length);
+		Assert.EndsWith("StoreItem", buttons[0]);
+		Assert.Matches("PutMoneyTowardHome - \\$50$", buttons[1]);
+		Assert.DoesNotContain("InvSlot (1.1) [button]", run.Screens[0]);
+		Assert.Empty(ButtonTexts(run.Screens[1]));
+		Assert.Contains("InvSlot (1.1) [button]", run.Screens[1]);
+		Assert.Contains("TalkText(Clone)", run.Screens[1]);
+	}
+
+	// Job 31: a mine stepped on counts down over the player and explodes, knocking the player away (in the Home Base it does no harm).
+	[Fact]
+	public void MineCountsDownAndItsExplosionKnocksThePlayerBack()
+	{
+		GameRun run = GameRun.Start(NewGame + "hold MoveUpK\nframes 21\nrelease MoveUpK\nhold MoveRightK\nframes 52\nrelease MoveRightK\npos Player1\n"
+			+ "frames 40\nscreen\nframes 200\npos Player1\nagents\nquit\n");
+		List<System.Numerics.Vector2> player = run.Positions("Player1");
+		Assert.Equal("3", run.Shown("StatusText(Clone)", "Text", 0));
+		Assert.True(System.Numerics.Vector2.Distance(player[0], player[1]) > 1f, "knocked back: " + player[0] + " -> " + player[1]);
+		Assert.Matches("Agent Player1 at \\S+ \\S+ health 100 ", run.Output);
+	}
+
+	// Job 16: the Sandbox mutator chosen at the Home Base's challenge setter changes the rules: the ATM no longer offers to store items.
+	[Fact]
+	public void SandboxMutatorTakesAwayTheAtmStorage()
+	{
+		string toSetter = "hold MoveDownK\nframes 21\nrelease MoveDownK\nhold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nscreen\n";
+		string setterToAtm = "hold MoveUpK\nframes 44\nrelease MoveUpK\nhold MoveLeftK\nframes 21\nrelease MoveLeftK\nframes 5\n";
+		GameRun run = GameRun.Start(NewGame + toSetter + "click ScrollingMenuButton(Clone)#36\nframes 5\npress UICancel\nframes 5\n" + setterToAtm
+			+ "press InteractK\nframes 20\nscreen\nquit\n");
+		Assert.EndsWith("Sandbox", ButtonTexts(run.Screens[0], "ScrollingMenuButton\\(Clone\\)")[35]);
+		string[] buttons = ButtonTexts(run.Screens[1]);
+		Assert.Single(buttons);
+		Assert.Contains("PutMoneyTowardHome", buttons[0]);
+	}
+}
+
+// The rules of the world objects and the mutators, through the game's classes in this process: components on inactive objects
+// (so no Awake runs), joined by hand as the prefab would join them.
+[Collection("InProcess")]
+public class ObjectRuleTests
+{
+	private static ATMMachine NewAtm(string bigQuest, params string[] challenges)
+	{
+		GameController gc = new GameController();
+		gc.challenges.AddRange(challenges);
+		GameObject holder = new GameObject("SessionDataBig");
+		holder.SetActive(false);
+		gc.sessionDataBig = holder.AddComponent<SessionDataBig>();
+		gc.sessionDataBig.curLevelEndless = 1;
+		GameObject go = new GameObject("ATMMachine");
+		go.SetActive(false);
+		ATMMachine atm = go.AddComponent<ATMMachine>();
+		atm.gc = gc;
+		atm.specialInvDatabase = go.AddComponent<InvDatabase>();
+		GameObject agentGo = new GameObject("Agent");
+		agentGo.SetActive(false);
+		Agent agent = agentGo.AddComponent<Agent>();
+		agent.interactionHelper = agentGo.AddComponent<InteractionHelper>();
+		agent.statusEffects = agentGo.AddComponent<StatusEffects>();
+		agent.bigQuest = bigQuest;
+		atm.interactingAgent = agent;
+		return atm;
+	}
+
+	// ATM buttons: storing unless the Sandbox or SpeedRun mutator is on, taking back once something is stored (not in a SpeedRun),
+	// putting money toward a home only on the Hobo's quest.
+	[Fact]
+	public void AtmButtonsFollowMutatorsStorageAndQuest()
+	{
+		ATMMachine atm = NewAtm("Hobo");
+		atm.DetermineButtons();
+		Assert.Equal(new[] { "StoreItem", "PutMoneyTowardHome" }, atm.buttons);
+		atm = NewAtm("Hobo", "SpeedRun");
+		atm.DetermineButtons();
+		Assert.Equal(new[] { "PutMoneyTowardHome" }, atm.buttons);
+		atm = NewAtm("Cop", "Sandbox");
+		atm.specialInvDatabase.InvItemList.Add(new InvItem { invItemName = "Banana" });
+		atm.DetermineButtons();
+		Assert.Equal(new[] { "RetrieveStoredItem" }, atm.buttons);
+	}
+
+	// Prices: HighCost raises (x1.4) and QuickGame lowers (x0.8) what is paid in real money; money put toward a home stays $50.
+	[Fact]
+	public void CostMutatorsChangeRealMoneyPricesOnly()
+	{
+		Assert.Equal(50, NewAtm("Hobo").determineMoneyCost("FundResearch"));
+		Assert.Equal(70, NewAtm("Hobo", "HighCost").determineMoneyCost("FundResearch"));
+		Assert.Equal(40, NewAtm("Hobo", "QuickGame").determineMoneyCost("FundResearch"));
+		Assert.Equal(50, NewAtm("Hobo", "HighCost").determineMoneyCost("PutMoneyTowardHome"));
+	}
+}
