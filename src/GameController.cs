@@ -599,6 +599,7 @@ public class GameController : MonoBehaviour
 	public void CreateMultPlayerAgent(GameObject myAgentObject, int playerNum)
 	{
 		Agent myAgent = myAgentObject.GetComponent<Agent>();
+		Agent previousAgent = playerNum == 1 ? playerAgent : playerNum == 2 ? playerAgent2 : playerNum == 3 ? playerAgent3 : playerAgent4;
 		myAgent.isPlayer = playerNum;
 		myAgent.localPlayer = true;
 		myAgent.playerColor = playerNum;
@@ -609,6 +610,58 @@ public class GameController : MonoBehaviour
 		AddMultPlayerDetails(myAgentObject, playerNum);
 		myAgent.SetBrainActive(true);
 		myAgent.StartCoroutine(myAgent.brainUpdate.StartBrain(loadLevel.totalAISpeedOffset));
+		if (previousAgent != null && previousAgent != myAgent && awakenedObjects)
+		{
+			playerAgentList.Remove(previousAgent);
+			Destroy(previousAgent.gameObject);
+			AwakenObjectsB(playerNum);
+		}
+	}
+
+	public void AwakenObjectsB(int playerNum)
+	{
+		MainGUI[] mainGUIs = { mainGUI, mainGUI2, mainGUI3, mainGUI4 };
+		NonClickableGUI[] nonClickableGUIs = { nonClickableGUI, nonClickableGUI2, nonClickableGUI3, nonClickableGUI4 };
+		MainGUI myMainGUI = mainGUIs[playerNum - 1];
+		NonClickableGUI myNonClickableGUI = nonClickableGUIs[playerNum - 1];
+		Agent myAgent = myMainGUI.agent;
+		cameraScript.RealAwakeB();
+		playerControl.RealAwakeB();
+		myMainGUI.GetComponentInChildren<InvInterface>(true).RealAwakeB();
+		HealthBar healthBar = myNonClickableGUI.GetComponentInChildren<HealthBar>(true);
+		healthBar.agent = myAgent;
+		healthBar.RealAwakeB();
+		SkillBar skillBar = myNonClickableGUI.GetComponentInChildren<SkillBar>(true);
+		skillBar.agent = myAgent;
+		skillBar.RealAwakeB();
+		StartCoroutine(RealStartB(myMainGUI, myNonClickableGUI));
+	}
+
+	private IEnumerator RealStartB(MainGUI myMainGUI, NonClickableGUI myNonClickableGUI)
+	{
+		Agent myAgent = myMainGUI.agent;
+		while (!myAgent.didStartReal)
+		{
+			yield return null;
+		}
+		myNonClickableGUI.GetComponentInChildren<HealthBar>(true).RealStartB();
+		myNonClickableGUI.GetComponentInChildren<SkillBar>(true).RealStartB();
+		myMainGUI.RealStartB();
+		myMainGUI.GetComponentInChildren<CharacterSheet>(true).RealStartB();
+		myMainGUI.GetComponentInChildren<BigImage>(true).RealStartB();
+		myMainGUI.GetComponentInChildren<BigMessage>(true).RealStartB();
+		myMainGUI.GetComponentInChildren<SetSeed>(true).RealStartB();
+		foreach (InvSlot invSlot in myMainGUI.GetComponentsInChildren<InvSlot>(true))
+		{
+			invSlot.RealStartB();
+		}
+		foreach (StatusEffectDisplay statusEffectDisplay in myNonClickableGUI.GetComponentsInChildren<StatusEffectDisplay>(true))
+		{
+			statusEffectDisplay.RealStartB();
+		}
+		BuffDisplay buffDisplay = myNonClickableGUI.GetComponentInChildren<BuffDisplay>(true);
+		buffDisplay.agent = myAgent;
+		buffDisplay.RealStartB();
 	}
 
 	public void AddMultPlayerDetails(GameObject myAgentObject, int playerNum)

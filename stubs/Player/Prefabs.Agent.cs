@@ -229,6 +229,7 @@ public static partial class Scenes
 		agent.AddComponent<NetworkIdentity>();
 		agent.AddComponent<ObjectMult>();
 		agent.AddComponent<ObjectMultAgent>();
+		agent.AddComponent<NetworkTransform>();
 		agent.AddComponent<NetworkVisibility2>();
 		agent.AddComponent<Seeker>();
 		agent.AddComponent<SimpleSmoothModifier>();

@@ -114,7 +114,7 @@ public static partial class Scenes
 
 		GameObject minimap = CanvasObj("Minimap");
 		minimap.AddComponent<Image>();
-		Tree(minimap, "AlertToggle:Image:Button:AlertToggle MinimapImage:Image PlayerMarker:Image PlayerMarker2:Image PlayerMarker3:Image PlayerMarker4:Image PlayerMarker5:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
+		Tree(minimap, "AlertToggle:Image:Button:AlertToggle MinimapImage:Image PlayerMarker:Image:QuestMarkerSmall PlayerMarker2:Image:QuestMarkerSmall PlayerMarker3:Image:QuestMarkerSmall PlayerMarker4:Image:QuestMarkerSmall PlayerMarker5:Image:QuestMarkerSmall StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 		Fill(minimap.AddComponent<Minimap>());
 
 		GameObject chat = CanvasObj("Chatlog");
@@ -433,7 +433,7 @@ public static partial class Scenes
 			}
 			GameObject minimapBig = Ui("MinimapBig", questSheet);
 			minimapBig.AddComponent<Image>();
-			Tree(minimapBig, "PlayerMarker/Image1:Image PlayerMarker2/Image1:Image PlayerMarker3/Image1:Image PlayerMarker4/Image1:Image PlayerMarker5/Image1:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
+			Tree(minimapBig, "PlayerMarker:QuestMarkerSmall PlayerMarker2:QuestMarkerSmall PlayerMarker3:QuestMarkerSmall PlayerMarker4:QuestMarkerSmall PlayerMarker5:QuestMarkerSmall PlayerMarker/Image1:Image PlayerMarker2/Image1:Image PlayerMarker3/Image1:Image PlayerMarker4/Image1:Image PlayerMarker5/Image1:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 			Fill(minimapBig.AddComponent<MinimapBig>());
 			Fill(questSheet.AddComponent<QuestSheet>());
 		}

@@ -480,6 +480,8 @@ public class ObjectMultAgent : ObjectMultPlayfield
 	{
 		agent.localPlayer = true;
 		agent.startedLocalPlayer = true;
+		agent.playerUniqueIDLocal = gc.sessionDataBig.multPlayerName;
+		agent.playerUniqueID = agent.playerUniqueIDLocal;
 	}
 
 	public void SetIdentity()
