@@ -557,6 +557,7 @@ public class GameController : MonoBehaviour
 		for (int i = 0; i < NumLocalPlayers(); i++)
 		{
 			mainGUIs[i].GetComponentInChildren<InvInterface>(true).RealAwake();
+			mainGUIs[i].RealStartB();
 			nonClickableGUIs[i].GetComponentInChildren<HealthBar>(true).RealAwake();
 			nonClickableGUIs[i].GetComponentInChildren<SkillBar>(true).RealAwake();
 		}

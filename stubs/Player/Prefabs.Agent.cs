@@ -49,7 +49,6 @@ public static partial class Scenes
 		// The hand in front of the agent, where a swing reaches and the melee hit boxes follow it.
 		arm1.transform.localPosition = new Vector3(0.32f, 0f, 0f);
 		GameObject meleeSprite = Part(arm1, "MeleeSprite", typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(MeleeHitbox));
-		meleeSprite.tag = "MeleeHitbox";
 		Part(meleeSprite, "MeleeSpriteH", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(arm1, "HitParticles");
 		Part(melee, "Arm2", typeof(MeshRenderer), typeof(tk2dSprite));

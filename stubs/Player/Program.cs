@@ -161,6 +161,7 @@ public static class Program
 			{
 				try
 				{
+					Point(button.gameObject);
 					button.onClick.Invoke();
 				}
 				catch (Exception e)
@@ -171,6 +172,27 @@ public static class Program
 			}
 		}
 		Console.WriteLine("Player: no active Button named " + name);
+	}
+
+	// What the mouse does to a slot that takes pointer events (an inventory or character slot): it moves over it and presses the left button on it.
+	private static void Point(GameObject go)
+	{
+		UnityEngine.EventSystems.IPointerDownHandler[] downs = go.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>();
+		if (downs.Length == 0)
+		{
+			return;
+		}
+		UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+		data.button = UnityEngine.EventSystems.PointerEventData.InputButton.Left;
+		foreach (UnityEngine.EventSystems.IPointerEnterHandler enter in go.GetComponents<UnityEngine.EventSystems.IPointerEnterHandler>())
+		{
+			enter.OnPointerEnter(data);
+		}
+		Input.Press("Mouse0");
+		foreach (UnityEngine.EventSystems.IPointerDownHandler down in downs)
+		{
+			down.OnPointerDown(data);
+		}
 	}
 
 	// Prints the position of the active object named NAME, or of each whose name starts with NAME when it ends in *.
