@@ -362,7 +362,7 @@ public static partial class Scenes
 			Tree(Ui("SlotAgent", dialogue.transform.Find("BigSlot")), Portrait);
 			Fill(dialogue.AddComponent<DialogueBox>());
 			GameObject questNotification = Ui("QuestNotification", canvas);
-			questNotification.AddComponent<Animator>();
+			questNotification.AddComponent<Animator>().runtimeAnimatorController = QuestNotificationAnimations();
 			questNotification.AddComponent<CanvasGroup>();
 			Tree(questNotification, "Blocker QuestNotificationBackground:Image");
 			Tree(questNotification, "QuestNotificationTextHolder/QuestNotificationText:Text QuestNotificationTextHolder/QuestNotificationText2:Text QuestNotificationTextHolder/QuestNotificationRewardText:Text QuestNotificationTextHolder/QuestNotificationRewardImage:Image QuestNotificationTextHolder/QuestNotificationRewardCount:Text QuestNotificationTextHolder/QuestNotificationRewardItemText:Text QuestNotificationTextHolder/QuestNotificationRewardPlayerIdentifier:Text QuestNotificationTextHolder/QuestNotificationExtraText:Text");
@@ -523,5 +523,18 @@ public static partial class Scenes
 		QuestSlot slot = go.AddComponent<QuestSlot>();
 		Fill(slot);
 		return slot;
+	}
+
+	// The quest notification's death clip, which tells it when the death animation has ended (its DeathAnimationCompleted event).
+	private static RuntimeAnimatorController QuestNotificationAnimations()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.name = "QuestNotification";
+		AnimationClip dead = new AnimationClip();
+		dead.name = "QuestNotificationDead1";
+		dead.length = 2f;
+		dead.events = new AnimationEvent[] { new AnimationEvent(2f, "DeathAnimationCompleted") };
+		controller.animationClips = new AnimationClip[] { dead };
+		return controller;
 	}
 }
