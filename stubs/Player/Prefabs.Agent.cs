@@ -66,7 +66,7 @@ public static partial class Scenes
 		gun.AddComponent<Gun>();
 		Fill(hitbox.GetComponent<AgentHitbox>());
 		Part(container, "DepthMask");
-		Part(agent, "InteractionHelper", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(InteractionHelper));
+		Part(agent, "InteractionHelper", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(InteractionHelper)).GetComponent<BoxCollider2D>().isTrigger = true;
 		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
 		Part(agent, "DangerDetector", typeof(CircleCollider2D)).tag = "DangerDetector";
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));

@@ -117,7 +117,9 @@ public static partial class Scenes
 		go.AddComponent<Item>();
 		GameObject image = Part(go, "ItemImage", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(Animator), typeof(ObjectSprite), typeof(ItemHitbox), typeof(ItemHitboxStay));
 		image.tag = "ItemImage";
+		image.GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(image, "RealImage", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(image, "Highlight", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(image, "DepthMask");
 		Part(image, "Shadow", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "ItemHelper");

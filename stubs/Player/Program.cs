@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -103,6 +104,9 @@ public static class Program
 		case "click":
 			Click(line.Substring(line.IndexOf(' ') + 1).Trim());
 			break;
+		case "point":
+			Point(line.Substring(line.IndexOf(' ') + 1).Trim());
+			break;
 		case "type":
 			TypeText(arg, words.Length > 2 ? words[2] : string.Empty);
 			break;
@@ -171,6 +175,40 @@ public static class Program
 			}
 		}
 		Console.WriteLine("Player: no active Button named " + name);
+	}
+
+	// The pointer goes over the active object NAME: its pointer-enter handlers run, and with a mouse button down this frame its pointer-down handlers.
+	private static void Point(string name)
+	{
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+		{
+			if (t.gameObject.activeInHierarchy && Named(t.gameObject, name))
+			{
+				PointerEventData data = new PointerEventData(EventSystem.current);
+				data.position = Input.mousePosition;
+				data.button = Input.GetMouseButtonDown(1) ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left;
+				try
+				{
+					foreach (IPointerEnterHandler handler in t.GetComponents<IPointerEnterHandler>())
+					{
+						handler.OnPointerEnter(data);
+					}
+					if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
+					{
+						foreach (IPointerDownHandler handler in t.GetComponents<IPointerDownHandler>())
+						{
+							handler.OnPointerDown(data);
+						}
+					}
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+				return;
+			}
+		}
+		Console.WriteLine("Player: no active object named " + name);
 	}
 
 	// Prints the position of the active object named NAME, or of each whose name starts with NAME when it ends in *.

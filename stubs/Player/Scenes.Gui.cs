@@ -409,6 +409,8 @@ public static partial class Scenes
 		invInterface.tooltip = tooltip;
 		invInterface.tooltipCanvas = tooltip.GetComponent<Canvas>();
 		Fill(invInterface);
+		invInterface.draggedItem.SetActive(false);
+		invInterface.invBackground.SetActive(false);
 		GameObject toolbar = Ui("Toolbar", canvas);
 		toolbar.AddComponent<CanvasGroup>();
 		toolbar.AddComponent<Canvas>();

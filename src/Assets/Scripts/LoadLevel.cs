@@ -586,6 +586,7 @@ public class LoadLevel : MonoBehaviour
 			yield return null;
 		}
 		this.SetupAgents();
+		this.SetupItems();
 		this.AIOffsetGroupsCoroutine = base.StartCoroutine(this.AIOffsetGroupsUpdate());
 		if (!this.gc.mainGUI.doingInitialCharacterSelect)
 		{
@@ -619,6 +620,19 @@ public class LoadLevel : MonoBehaviour
 			{
 				base.StartCoroutine(agent.brainUpdate.StartBrain(this.totalAISpeedOffset));
 				agent.SetBrainActive(true);
+			}
+		}
+	}
+
+	public void SetupItems()
+	{
+		foreach (Item item in this.gc.itemsNest.GetComponentsInChildren<Item>(true))
+		{
+			if (!item.gameObject.activeSelf && !this.gc.itemList.Contains(item))
+			{
+				item.gameObject.SetActive(true);
+				item.FakeSetActive();
+				item.interactable = true;
 			}
 		}
 	}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Numerics;
+using Xunit;
+
+public class ItemJobTests
+{
+	// First start: the graphics prompt is confirmed and the game goes on to the tutorial floor, whose banana lies up and left of the player.
+	private const string Tutorial = "frames 60\nclick DoneButtonGraphics\nframes 5\nclick YesButton\nframes 300\n";
+	private const string WalkToBanana = "hold MoveLeftK\nframes 40\nrelease MoveLeftK\nhold MoveUpK\nframes 40\nrelease MoveUpK\nframes 10\n";
+
+	// Job 23: the Interact key picks the banana up into the first slot; the inventory key opens the inventory, a right click on the slot
+	// uses it (at full health the player says so), a shift click drops it back on the floor.
+	[Fact]
+	public void PickUpUseAndDropBanana()
+	{
+		GameRun run = GameRun.Start(Tutorial + "pos Banana*\n" + WalkToBanana + "press InteractK\nframes 30\npos Banana*\npress InventoryK\nframes 10\n"
+			+ "press Mouse1\npoint InvSlot (1.1)\nframes 10\nscreen\nhold LeftShift\npress Mouse0\npoint InvSlot (1.1)\nframes 10\nrelease LeftShift\npos Banana*\npos Player1\nquit\n");
+		Assert.Contains("Attempted Add Item: Banana", run.Output);
+		Assert.Equal("1", run.Shown("InvSlot (1.1)", "InvItemCount"));
+		Assert.Equal("E_HealthFullCantUseItem", run.Shown("TalkText(Clone)", "Text"));
+		Assert.Contains("DropItem: Banana", run.Output);
+		List<Vector2> banana = new List<Vector2>();
+		foreach (string line in run.Output.Split('\n'))
+		{
+			if (line.StartsWith("Banana ("))
+			{
+				banana.Add(run.Positions(line.Substring(0, line.IndexOf(" at ")))[0]);
+			}
+		}
+		Assert.Equal(2, banana.Count);
+		Assert.True(Vector2.Distance(banana[1], run.Positions("Player1")[0]) < 0.5f, "dropped at the player: " + banana[1]);
+	}
+}
