@@ -31,3 +31,32 @@ public class ItemJobTests
 		Assert.True(Vector2.Distance(banana[1], run.Positions("Player1")[0]) < 0.5f, "dropped at the player: " + banana[1]);
 	}
 }
+
+// The rules that the inventory job rests on, through the game's own classes in this process (no frames run, no scene objects).
+public class ItemRuleTests
+{
+	// MainGUI.ToggleInventory: the inventory key opens nothing in the Home Base, for a dead or ghost agent, or while buttons are blocked.
+	[Fact]
+	public void InventoryKeyIsRefusedWhereTheRulesForbid()
+	{
+		GameController gc = new GameController();
+		gc.playerControl = new PlayerControl();
+		Agent agent = new Agent();
+		agent.objectMultAgent = new ObjectMultAgent();
+		MainGUI mainGUI = new MainGUI();
+		mainGUI.gc = gc;
+		mainGUI.agent = agent;
+		gc.levelType = "HomeBase";
+		mainGUI.ToggleInventory();
+		gc.levelType = "Normal";
+		agent.dead = true;
+		mainGUI.ToggleInventory();
+		agent.dead = false;
+		agent.ghost = true;
+		mainGUI.ToggleInventory();
+		agent.ghost = false;
+		gc.playerControl.cantPressButtons = true;
+		mainGUI.ToggleInventory();
+		Assert.False(mainGUI.openedInventory);
+	}
+}
