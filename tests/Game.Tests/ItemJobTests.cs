@@ -59,4 +59,31 @@ public class ItemRuleTests
 		mainGUI.ToggleInventory();
 		Assert.False(mainGUI.openedInventory);
 	}
+
+	// StatusEffects traits: a trait is held once; one given at the start or before the floor has loaded is not "added in game" (the trait
+	// display leaves it out), one given later is; removing takes it away, and removing a trait not held changes nothing.
+	[Fact]
+	public void TraitsAreHeldOnceAndMarkedWhenAddedInGame()
+	{
+		GameController gc = new GameController();
+		Agent agent = new Agent();
+		agent.objectMult = new ObjectMult();
+		agent.objectMult.gc = gc;
+		agent.objectMult.agent = agent;
+		StatusEffects statusEffects = new StatusEffects();
+		statusEffects.gc = gc;
+		statusEffects.agent = agent;
+		statusEffects.AddTrait("Strong");
+		statusEffects.AddTrait("Strong");
+		gc.loadComplete = true;
+		statusEffects.AddTrait("Likeable", true);
+		statusEffects.AddTrait("Tough");
+		Assert.Equal(new[] { "Strong", "Likeable", "Tough" }, statusEffects.TraitList.ConvertAll(t => t.traitName));
+		Assert.Equal(new[] { false, false, true }, statusEffects.TraitList.ConvertAll(t => t.addedInGame));
+		statusEffects.RemoveTrait("Strong");
+		statusEffects.RemoveTrait("Fast");
+		Assert.False(statusEffects.hasTrait("Strong"));
+		Assert.True(statusEffects.hasTrait("Tough"));
+		Assert.Equal(2, statusEffects.TraitList.Count);
+	}
 }
