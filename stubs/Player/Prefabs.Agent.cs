@@ -66,7 +66,10 @@ public static partial class Scenes
 		gun.AddComponent<Gun>();
 		Fill(hitbox.GetComponent<AgentHitbox>());
 		Part(container, "DepthMask");
-		Part(agent, "InteractionHelper", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(InteractionHelper)).GetComponent<BoxCollider2D>().isTrigger = true;
+		GameObject interactionHelper = Part(agent, "InteractionHelper", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(InteractionHelper));
+		// The player's reach: a trigger that InteractionHelper and PlayfieldObject switch between 0.98 and 1.7.
+		interactionHelper.GetComponent<BoxCollider2D>().isTrigger = true;
+		interactionHelper.GetComponent<BoxCollider2D>().size = new Vector2(0.98f, 0.98f);
 		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
 		Part(agent, "DangerDetector", typeof(CircleCollider2D)).tag = "DangerDetector";
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));
@@ -151,8 +154,10 @@ public static partial class Scenes
 				f.SetValue(spawnerMain, m);
 			}
 		}
-		spawnerMain.explosionPrefab = EffectPrefab("Explosion", typeof(Explosion), "Explosion", typeof(CircleCollider2D)).GetComponent<Explosion>();
+		spawnerMain.explosionPrefab = EffectPrefab("Explosion", typeof(Explosion), "Explosion", typeof(CircleCollider2D), typeof(Rigidbody2D)).GetComponent<Explosion>();
 		Part(spawnerMain.explosionPrefab.gameObject, "ExplosionHelper");
+		spawnerMain.explosionPrefab.GetComponent<CircleCollider2D>().isTrigger = true;
+		spawnerMain.explosionPrefab.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
 		GameObject fire = EffectPrefab("Fire", typeof(Fire), "Fire", typeof(CircleCollider2D), typeof(ObjectMultFire));
 		Part(fire, "PathingHelper", typeof(BoxCollider2D), typeof(PlayfieldObject));
 		Part(fire, "P_FireHot", typeof(ParticleSystem), typeof(ParticleEffect));
@@ -229,6 +234,7 @@ public static partial class Scenes
 		agent.AddComponent<NetworkIdentity>();
 		agent.AddComponent<ObjectMult>();
 		agent.AddComponent<ObjectMultAgent>();
+		agent.AddComponent<NetworkTransform>();
 		agent.AddComponent<NetworkVisibility2>();
 		agent.AddComponent<Seeker>();
 		agent.AddComponent<SimpleSmoothModifier>();

@@ -114,7 +114,7 @@ public static partial class Scenes
 
 		GameObject minimap = CanvasObj("Minimap");
 		minimap.AddComponent<Image>();
-		Tree(minimap, "AlertToggle:Image:Button:AlertToggle MinimapImage:Image PlayerMarker:Image PlayerMarker2:Image PlayerMarker3:Image PlayerMarker4:Image PlayerMarker5:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
+		Tree(minimap, "AlertToggle:Image:Button:AlertToggle MinimapImage:Image PlayerMarker:Image:QuestMarkerSmall PlayerMarker2:Image:QuestMarkerSmall PlayerMarker3:Image:QuestMarkerSmall PlayerMarker4:Image:QuestMarkerSmall PlayerMarker5:Image:QuestMarkerSmall StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 		Fill(minimap.AddComponent<Minimap>());
 
 		GameObject chat = CanvasObj("Chatlog");
@@ -213,6 +213,11 @@ public static partial class Scenes
 			Btn("ObjectButton" + b, buttons, string.Empty, null);
 		}
 		WorldSpaceGUI worldSpaceGUI = go.AddComponent<WorldSpaceGUI>();
+		for (int b = 1; b <= 8; b++)
+		{
+			int buttonNum = b;
+			buttons.transform.Find("ObjectButton" + b).GetComponent<Button>().onClick.AddListener(delegate { worldSpaceGUI.PressedButton(buttonNum); });
+		}
 		Btn("TakeAllButton", go.transform.Find("Chest"), string.Empty, worldSpaceGUI.TakeAllFromChest);
 		worldSpaceGUI.npcChest = go.transform.Find("NPCChest").gameObject;
 		worldSpaceGUI.objectNameDisplayText = go.transform.Find("ObjectNameDisplay/Text").GetComponent<Text>();
@@ -435,7 +440,7 @@ public static partial class Scenes
 			}
 			GameObject minimapBig = Ui("MinimapBig", questSheet);
 			minimapBig.AddComponent<Image>();
-			Tree(minimapBig, "PlayerMarker/Image1:Image PlayerMarker2/Image1:Image PlayerMarker3/Image1:Image PlayerMarker4/Image1:Image PlayerMarker5/Image1:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
+			Tree(minimapBig, "PlayerMarker:QuestMarkerSmall PlayerMarker2:QuestMarkerSmall PlayerMarker3:QuestMarkerSmall PlayerMarker4:QuestMarkerSmall PlayerMarker5:QuestMarkerSmall PlayerMarker/Image1:Image PlayerMarker2/Image1:Image PlayerMarker3/Image1:Image PlayerMarker4/Image1:Image PlayerMarker5/Image1:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 			Fill(minimapBig.AddComponent<MinimapBig>());
 			Fill(questSheet.AddComponent<QuestSheet>());
 		}
