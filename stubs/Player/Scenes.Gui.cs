@@ -219,11 +219,6 @@ public static partial class Scenes
 			buttons.transform.Find("ObjectButton" + b).GetComponent<Button>().onClick.AddListener(delegate { worldSpaceGUI.PressedButton(buttonNum); });
 		}
 		Btn("TakeAllButton", go.transform.Find("Chest"), string.Empty, worldSpaceGUI.TakeAllFromChest);
-		for (int b = 1; b <= 8; b++)
-		{
-			int buttonNum = b;
-			buttons.transform.Find("ObjectButton" + b).GetComponent<Button>().onClick.AddListener(() => worldSpaceGUI.PressedButton(buttonNum));
-		}
 		worldSpaceGUI.npcChest = go.transform.Find("NPCChest").gameObject;
 		worldSpaceGUI.objectNameDisplayText = go.transform.Find("ObjectNameDisplay/Text").GetComponent<Text>();
 		Fill(worldSpaceGUI);
