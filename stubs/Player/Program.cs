@@ -161,6 +161,7 @@ public static class Program
 			{
 				try
 				{
+					PointerClick(button.gameObject);
 					button.onClick.Invoke();
 				}
 				catch (Exception e)
@@ -171,6 +172,27 @@ public static class Program
 			}
 		}
 		Console.WriteLine("Player: no active Button named " + name);
+	}
+
+	// The mouse's part of a click, for an object that takes pointer events: the left button goes down (for this frame), the pointer enters, then presses.
+	private static void PointerClick(GameObject go)
+	{
+		UnityEngine.EventSystems.IPointerDownHandler[] downs = go.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>();
+		if (downs.Length == 0)
+		{
+			return;
+		}
+		UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+		data.button = UnityEngine.EventSystems.PointerEventData.InputButton.Left;
+		Input.Press("Mouse0");
+		foreach (UnityEngine.EventSystems.IPointerEnterHandler handler in go.GetComponents<UnityEngine.EventSystems.IPointerEnterHandler>())
+		{
+			handler.OnPointerEnter(data);
+		}
+		foreach (UnityEngine.EventSystems.IPointerDownHandler handler in downs)
+		{
+			handler.OnPointerDown(data);
+		}
 	}
 
 	// Prints the position of the active object named NAME, or of each whose name starts with NAME when it ends in *.
