@@ -288,9 +288,10 @@ public class CharacterSelect : MonoBehaviour
 				return;
 			}
 		}
+		bool initialSelect = gc.sessionDataBig.mustSelectCharacter || gc.mainGUI.doingInitialCharacterSelect;
 		gc.sessionDataBig.mustSelectCharacter = false;
 		gc.mainGUI.doingInitialCharacterSelect = false;
-		if (gc.levelType == "HomeBase")
+		if (gc.levelType == "HomeBase" && initialSelect)
 		{
 			for (int j = 0; j < 4; j++)
 			{
