@@ -45,6 +45,7 @@ public static class ChunkLayouts
 		ChunkData chunkData = NewChunk("LevelStart", 10, "Normal", "Street");
 		Add(chunkData, Spawner("Object", "Elevator", 7, 2), 0, "N");
 		Add(chunkData, Spawner("Object", "StartingPoint", 7, 4));
+		Add(chunkData, Spawner("Object", "Sign", 9, 4), 0, "W");
 		return chunkData;
 	}
 

@@ -10,8 +10,9 @@ public static partial class Scenes
 	{
 		GameObject gcObject = Obj("GameController");
 		gcObject.AddComponent<GameController>();
-		gcObject.AddComponent<Updater>();
+		// PlayerControl reads the input of a frame before Updater runs the agents and the interface on it (the project's script execution order).
 		gcObject.AddComponent<PlayerControl>();
+		gcObject.AddComponent<Updater>();
 		gcObject.AddComponent<SaveLoad>();
 		gcObject.AddComponent<SaveGame>();
 		gcObject.AddComponent<Unlocks>();
