@@ -662,6 +662,8 @@ public class GameController : MonoBehaviour
 		BuffDisplay buffDisplay = myNonClickableGUI.GetComponentInChildren<BuffDisplay>(true);
 		buffDisplay.agent = myAgent;
 		buffDisplay.RealStartB();
+		playerControl.SetCanPressAllButtons();
+		loadLevel.SetupMore5();
 	}
 
 	public void AddMultPlayerDetails(GameObject myAgentObject, int playerNum)

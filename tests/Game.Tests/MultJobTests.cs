@@ -7,19 +7,20 @@ public class MultJobTests
 	private const string LANHost = "frames 30\nclick StartNewGame\nclick MultiplayerMenuButton\nclick MultiplayerLANButton\ntype LANPlayerNameField Bob\n"
 		+ "click StartLANHostButton\nframes 120\n";
 
-	// Job 39: hosting a LAN game closes the title menu; the host's player joins under its LAN name, gets the HUD, and play runs
-	// without errors.
+	// Job 39: hosting a LAN game closes the title menu and the loading tip; the host's player joins under its LAN name, gets the
+	// HUD, walks, and play runs without errors.
 	[Fact]
 	public void LANHostJoinsWithHudAndNoErrors()
 	{
-		GameRun run = GameRun.Start(LANHost + "frames 60\nscreen\npos Player1\nquit\n");
+		GameRun run = GameRun.Start(LANHost + "pos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\nscreen\nquit\n");
 		string play = run.Output.Substring(run.Output.IndexOf("> click StartLANHostButton"));
 		Assert.Contains("*** SERVER CONNECTED ***", play);
 		Assert.DoesNotContain("Exception", play);
 		Assert.DoesNotContain("StartNewGame [button]", run.Screen);
 		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
 		Assert.Contains("<color=cyan>Bob </color><color=yellow>E_MultMsg_JoinedGame</color>", run.Shown("ChatlogContent", "ChatlogText"));
-		Assert.Single(run.Positions("Player1"));
+		Assert.DoesNotContain("ProTipBox", run.Screen);
+		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, "host's player walks");
 	}
 
 	// Job 39: a LAN client to a host that is not there, on this machine, waits under Connecting after its connection fails; Cancel
