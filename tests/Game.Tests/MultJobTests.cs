@@ -1,3 +1,5 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
@@ -48,6 +50,12 @@ public class MultJobTests
 		Assert.Contains("ChatlogInput [field \"\"]", run.Screen);
 	}
 
+}
+
+// The rules of the multiplayer messages, through the game's own classes in this process.
+[Collection("InProcess")]
+public class MultRuleTests
+{
 	// ObjectMult: the full state that a host sends for an agent (names, ids, position, health) comes back whole through
 	// NetworkWriter and NetworkReader.
 	[Fact]
@@ -83,5 +91,40 @@ public class MultJobTests
 		got.OnDeserialize(new NetworkReader(writer), false);
 		Assert.Equal("Bob", got.playerUniqueID);
 		Assert.Equal("Soldier", got.agentName);
+	}
+
+	// SaveGame: the title menu offers Continue (offlineSaveValid 2) only for a saved run on file that a new game has not invalidated;
+	// no file, an invalidated run or a file that does not read back all withhold it (1).
+	[Fact]
+	public void SavedRunIsValidOnlyWhenOnFileAndNotInvalidated()
+	{
+		GameController gc = new GameController();
+		GameController.gameController = gc;
+		GameObject holder = new GameObject("SaveHolder");
+		holder.SetActive(false);
+		gc.sessionDataBig = holder.AddComponent<SessionDataBig>();
+		gc.sessionDataBig.saveSlot = 7;
+		gc.menuGUI = holder.AddComponent<MenuGUI>();
+		SaveGame saveGame = holder.AddComponent<SaveGame>();
+		string file = Path.Combine(Application.persistentDataPath, "CloudData", "7_SavedGame.dat");
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.Delete(file);
+		int[] found = new int[4];
+		saveGame.IsValid(false, false);
+		found[0] = gc.menuGUI.offlineSaveValid;
+		foreach (bool invalidate in new[] { false, true })
+		{
+			using (FileStream stream = File.Create(file))
+			{
+				new BinaryFormatter().Serialize(stream, new SaveGameData { invalidate = invalidate, curLevel = 2 });
+			}
+			saveGame.IsValid(false, false);
+			found[invalidate ? 2 : 1] = gc.menuGUI.offlineSaveValid;
+		}
+		File.WriteAllText(file, "not a saved run");
+		saveGame.IsValid(false, false);
+		found[3] = gc.menuGUI.offlineSaveValid;
+		File.Delete(file);
+		Assert.Equal(new[] { 1, 2, 1, 1 }, found);
 	}
 }
