@@ -78,6 +78,7 @@ public class MultRuleTests
 		gc.sessionData.filled[1] = true;
 		gc.sessionData.agentName[1] = "Soldier";
 		gc.sessionData.hairType[1] = "Military";
+		gc.sessionData.facialHairType[1] = "None";
 		gc.sessionData.health[1] = 50;
 		gc.sessionData.healthMax[1] = 100;
 		new GameObject("SaveGame").AddComponent<SaveGame>().Save();
