@@ -1,3 +1,6 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
@@ -7,19 +10,20 @@ public class MultJobTests
 	private const string LANHost = "frames 30\nclick StartNewGame\nclick MultiplayerMenuButton\nclick MultiplayerLANButton\ntype LANPlayerNameField Bob\n"
 		+ "click StartLANHostButton\nframes 120\n";
 
-	// Job 39: hosting a LAN game closes the title menu; the host's player joins under its LAN name, gets the HUD, and play runs
-	// without errors.
+	// Job 39: hosting a LAN game closes the title menu and the loading tip; the host's player joins under its LAN name, gets the
+	// HUD, walks, and play runs without errors.
 	[Fact]
 	public void LANHostJoinsWithHudAndNoErrors()
 	{
-		GameRun run = GameRun.Start(LANHost + "frames 60\nscreen\npos Player1\nquit\n");
+		GameRun run = GameRun.Start(LANHost + "pos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\nscreen\nquit\n");
 		string play = run.Output.Substring(run.Output.IndexOf("> click StartLANHostButton"));
 		Assert.Contains("*** SERVER CONNECTED ***", play);
 		Assert.DoesNotContain("Exception", play);
 		Assert.DoesNotContain("StartNewGame [button]", run.Screen);
 		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
 		Assert.Contains("<color=cyan>Bob </color><color=yellow>E_MultMsg_JoinedGame</color>", run.Shown("ChatlogContent", "ChatlogText"));
-		Assert.Single(run.Positions("Player1"));
+		Assert.DoesNotContain("ProTipBox", run.Screen);
+		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, "host's player walks");
 	}
 
 	// Job 39: a LAN client to a host that is not there, on this machine, waits under Connecting after its connection fails; Cancel
@@ -45,6 +49,48 @@ public class MultJobTests
 		GameRun run = GameRun.Start(LANHost + "press ChatK\nframes 5\ntype ChatlogInput hello there\npress Return\nframes 5\nscreen\nquit\n");
 		Assert.EndsWith("<color=cyan>Bob</color> hello there", run.Shown("ChatlogContent", "ChatlogText"));
 		Assert.Contains("ChatlogInput [field \"\"]", run.Screen);
+	}
+
+}
+
+// The rules of the multiplayer messages, through the game's own classes in this process.
+[Collection("InProcess")]
+public class MultRuleTests
+{
+	// Job 5: a run saved at the end of floor 1 (the game's own SaveGame.Save of the session that floor leaves: a Soldier at 50 of
+	// 100 health) is offered by the title menu; Continue reads it back and starts the next floor with that player.
+	[Fact]
+	public void ContinueStartsNextFloorOfSavedRun()
+	{
+		GameController gc = new GameController();
+		GameController.gameController = gc;
+		GameObject holder = new GameObject("Session");
+		holder.SetActive(false);
+		SessionData.sessionData = null;
+		gc.sessionData = holder.AddComponent<SessionData>();
+		gc.sessionData.RealAwake();
+		SessionDataBig.sessionDataBig = null;
+		gc.sessionDataBig = holder.AddComponent<SessionDataBig>();
+		gc.sessionDataBig.RealAwake();
+		gc.sessionDataBig.curLevel = 1;
+		gc.sessionDataBig.curLevelEndless = 1;
+		gc.sessionDataBig.curLevelActual = 1;
+		gc.sessionData.filled[1] = true;
+		gc.sessionData.agentName[1] = "Soldier";
+		gc.sessionData.hairType[1] = "Military";
+		gc.sessionData.facialHairType[1] = "None";
+		gc.sessionData.health[1] = 50;
+		gc.sessionData.healthMax[1] = 100;
+		new GameObject("SaveGame").AddComponent<SaveGame>().Save();
+		string saved = Path.Combine(Application.persistentDataPath, "CloudData", "SavedGame.dat");
+		string dataDir = GameRun.NewDataDir();
+		Directory.CreateDirectory(Path.Combine(dataDir, "CloudData"));
+		File.Move(saved, Path.Combine(dataDir, "CloudData", "SavedGame.dat"));
+		GameRun run = GameRun.Start("frames 30\nscreen\nclick ResumeGame\nframes 300\nscreen\npos ExitPoint*\nquit\n", dataDir: dataDir);
+		Assert.Contains("ResumeGame [button]", run.Screens[0]);
+		Assert.Contains("CURLEVEL_20: 1", run.Output);
+		Assert.Equal("E_Health: 50/100", run.Shown("HealthBar", "HealthBarText"));
+		Assert.Single(Regex.Matches(run.Output, "^ExitPoint \\S+ at ", RegexOptions.Multiline));
 	}
 
 	// ObjectMult: the full state that a host sends for an agent (names, ids, position, health) comes back whole through
@@ -82,5 +128,40 @@ public class MultJobTests
 		got.OnDeserialize(new NetworkReader(writer), false);
 		Assert.Equal("Bob", got.playerUniqueID);
 		Assert.Equal("Soldier", got.agentName);
+	}
+
+	// SaveGame: the title menu offers Continue (offlineSaveValid 2) only for a saved run on file that a new game has not invalidated;
+	// no file, an invalidated run or a file that does not read back all withhold it (1).
+	[Fact]
+	public void SavedRunIsValidOnlyWhenOnFileAndNotInvalidated()
+	{
+		GameController gc = new GameController();
+		GameController.gameController = gc;
+		GameObject holder = new GameObject("SaveHolder");
+		holder.SetActive(false);
+		gc.sessionDataBig = holder.AddComponent<SessionDataBig>();
+		gc.sessionDataBig.saveSlot = 7;
+		gc.menuGUI = holder.AddComponent<MenuGUI>();
+		SaveGame saveGame = holder.AddComponent<SaveGame>();
+		string file = Path.Combine(Application.persistentDataPath, "CloudData", "7_SavedGame.dat");
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.Delete(file);
+		int[] found = new int[4];
+		saveGame.IsValid(false, false);
+		found[0] = gc.menuGUI.offlineSaveValid;
+		foreach (bool invalidate in new[] { false, true })
+		{
+			using (FileStream stream = File.Create(file))
+			{
+				new BinaryFormatter().Serialize(stream, new SaveGameData { invalidate = invalidate, curLevel = 2 });
+			}
+			saveGame.IsValid(false, false);
+			found[invalidate ? 2 : 1] = gc.menuGUI.offlineSaveValid;
+		}
+		File.WriteAllText(file, "not a saved run");
+		saveGame.IsValid(false, false);
+		found[3] = gc.menuGUI.offlineSaveValid;
+		File.Delete(file);
+		Assert.Equal(new[] { 1, 2, 1, 1 }, found);
 	}
 }
