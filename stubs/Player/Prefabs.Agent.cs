@@ -66,7 +66,10 @@ public static partial class Scenes
 		gun.AddComponent<Gun>();
 		Fill(hitbox.GetComponent<AgentHitbox>());
 		Part(container, "DepthMask");
-		Part(agent, "InteractionHelper", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(InteractionHelper));
+		GameObject interactionHelper = Part(agent, "InteractionHelper", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(InteractionHelper));
+		// The player's reach: a trigger that InteractionHelper and PlayfieldObject switch between 0.98 and 1.7.
+		interactionHelper.GetComponent<BoxCollider2D>().isTrigger = true;
+		interactionHelper.GetComponent<BoxCollider2D>().size = new Vector2(0.98f, 0.98f);
 		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
 		Part(agent, "DangerDetector", typeof(CircleCollider2D)).tag = "DangerDetector";
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));

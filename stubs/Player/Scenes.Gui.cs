@@ -213,6 +213,11 @@ public static partial class Scenes
 			Btn("ObjectButton" + b, buttons, string.Empty, null);
 		}
 		WorldSpaceGUI worldSpaceGUI = go.AddComponent<WorldSpaceGUI>();
+		for (int b = 1; b <= 8; b++)
+		{
+			int buttonNum = b;
+			buttons.transform.Find("ObjectButton" + b).GetComponent<Button>().onClick.AddListener(delegate { worldSpaceGUI.PressedButton(buttonNum); });
+		}
 		Btn("TakeAllButton", go.transform.Find("Chest"), string.Empty, worldSpaceGUI.TakeAllFromChest);
 		worldSpaceGUI.npcChest = go.transform.Find("NPCChest").gameObject;
 		worldSpaceGUI.objectNameDisplayText = go.transform.Find("ObjectNameDisplay/Text").GetComponent<Text>();

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class HomeBaseJobTests
+{
+	// A first start writes the unlock file; with 5 nuggets put in it, the next start goes to the Home Base, opens the Unlocker's
+	// item list and buys its first item.
+	private static UnlockSaveData firstUnlocks;
+
+	private static readonly Lazy<GameRun> unlocker = new Lazy<GameRun>(() =>
+	{
+		GameRun first = GameRun.Start("frames 60\nquit\n");
+		UnlockSaveData data = firstUnlocks = Read<UnlockSaveData>(first.DataFile("CloudData/GameUnlocks.dat"));
+		data.nuggets = 5;
+		using (FileStream file = File.Create(first.DataFile("CloudData/GameUnlocks.dat")))
+		{
+			new BinaryFormatter().Serialize(file, data);
+		}
+		return GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nscreen\n"
+			+ "hold MoveDownK\nframes 40\nrelease MoveDownK\nframes 5\npress InteractK\nframes 60\nscreen\n"
+			+ "click ScrollingMenuButton(Clone)#1\nframes 30\nscreen\nquit\n", dataDir: first.DataDir);
+	});
+
+	private static T Read<T>(string path)
+	{
+		using (FileStream file = File.OpenRead(path))
+		{
+			return (T)new BinaryFormatter().Deserialize(file);
+		}
+	}
+
+	// Job 3: Quick Start opens the character select, whose second-player and lighting buttons change their text; Start goes to the
+	// Home Base, where the player must first choose a character.
+	[Fact]
+	public void QuickStartGoesToHomeBaseCharacterSelect()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick QuickStartButton\nframes 5\nscreen\nclick ControllerSelect2\nclick LightingButton\n"
+			+ "frames 2\nscreen\nclick StartButton\nframes 120\nscreen\nquit\n");
+		Assert.Equal("None", run.Shown("ControllerSelect2", "Text", 0));
+		Assert.Equal("E_Gamepad", run.Shown("ControllerSelect2", "Text", 1));
+		Assert.Equal("E_Med", run.Shown("LightingButton", "Text", 1));
+		Assert.Contains("In Between", run.Output);
+		Assert.Contains("\n  CharacterSelectMenu\n", run.Screens[2]);
+		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
+	}
+
+	// Job 37: the unlock file written at the first start holds the initial unlocks, some unlocked and some not; the nuggets kept in it
+	// are shown in the Home Base.
+	[Fact]
+	public void UnlockFileHoldsInitialUnlocksAndNuggetsAreShown()
+	{
+		GameRun run = unlocker.Value;
+		Assert.Equal(0, firstUnlocks.nuggets);
+		Assert.Contains(firstUnlocks.unlocks, u => u.unlockType == "Item" && u.unlocked);
+		Assert.Contains(firstUnlocks.unlocks, u => u.unlockType == "Item" && !u.unlocked);
+		Assert.Contains(firstUnlocks.unlocks, u => u.unlockType == "Challenge");
+		Assert.Equal("5", run.Shown("NuggetSlot", "NuggetText", 0));
+	}
+
+	// Job 34: the Unlocker shows its item list with their nugget prices; buying the first item unlocks it, takes its price off the
+	// nuggets shown and writes both to CloudData/GameUnlocks.dat.
+	[Fact]
+	public void UnlockerBuysAnItemAndWritesTheUnlockFile()
+	{
+		GameRun run = unlocker.Value;
+		Match first = Regex.Match(run.Screens[1], "ScrollingMenuButton\\(Clone\\) \\[button\\]\n\\s+Text: \"E_(\\w+) - \\$(\\d+)\"");
+		Assert.True(first.Success, run.Screens[1]);
+		string item = first.Groups[1].Value;
+		int price = int.Parse(first.Groups[2].Value);
+		UnlockSaveData saved = Read<UnlockSaveData>(run.DataFile("CloudData/GameUnlocks.dat"));
+		Assert.Equal(5 - price, saved.nuggets);
+		Assert.True(saved.unlocks.Single(u => u.unlockName == item && u.unlockType == "Item").unlocked);
+		Assert.Equal((5 - price).ToString(), run.Shown("NuggetSlot", "NuggetText", 2));
+	}
+}
