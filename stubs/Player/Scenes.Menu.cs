@@ -35,7 +35,7 @@ public static partial class Scenes
 		GameObject charSelect = Panel(menu, "characterSelect", "StartButton", "StartButton2", "StartButton3", "StartButton4", "StartBackButton");
 		Btn("ControllerSelect1", charSelect, "Keyboard", delegate { menu.PressedControllerSelect(1); });
 		Btn("ControllerSelect2", charSelect, "None", delegate { menu.PressedControllerSelect(2); });
-		menu.lightingSelectText = Btn("LightingButton", charSelect, "Full", menu.PressedLightingSelect).GetComponentInChildren<Text>();
+		menu.lightingSelectText = Btn("LightingButton", charSelect, "Full", menu.PressedLightingSelect).transform.Find("Text").GetComponent<Text>();
 		Label("CharacterSelectText1", charSelect);
 		Label("CharacterSelectText2", charSelect);
 		Label("SteamOnlyText3", charSelect);

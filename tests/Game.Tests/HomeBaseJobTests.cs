@@ -11,10 +11,13 @@ public class HomeBaseJobTests
 	// item list and buys its first item.
 	private static UnlockSaveData firstUnlocks;
 
+	private static int firstNuggets;
+
 	private static readonly Lazy<GameRun> unlocker = new Lazy<GameRun>(() =>
 	{
 		GameRun first = GameRun.Start("frames 60\nquit\n");
 		UnlockSaveData data = firstUnlocks = Read<UnlockSaveData>(first.DataFile("CloudData/GameUnlocks.dat"));
+		firstNuggets = data.nuggets;
 		data.nuggets = 5;
 		using (FileStream file = File.Create(first.DataFile("CloudData/GameUnlocks.dat")))
 		{
@@ -54,7 +57,7 @@ public class HomeBaseJobTests
 	public void UnlockFileHoldsInitialUnlocksAndNuggetsAreShown()
 	{
 		GameRun run = unlocker.Value;
-		Assert.Equal(0, firstUnlocks.nuggets);
+		Assert.Equal(0, firstNuggets);
 		Assert.Contains(firstUnlocks.unlocks, u => u.unlockType == "Item" && u.unlocked);
 		Assert.Contains(firstUnlocks.unlocks, u => u.unlockType == "Item" && !u.unlocked);
 		Assert.Contains(firstUnlocks.unlocks, u => u.unlockType == "Challenge");
