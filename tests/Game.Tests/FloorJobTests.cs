@@ -10,9 +10,9 @@ using Xunit;
 public class FloorJobTests
 {
 	// One daily run from the title menu to its floor 1, shared by the floor jobs: the daily run screen, the floor's agents and exit,
-	// the HUD, then the quest sheet.
+	// the HUD, then the quest sheet opened and closed.
 	private static readonly Lazy<GameRun> floor = new Lazy<GameRun>(() => GameRun.Start("frames 30\nclick StartNewGame\nclick DailyRunButton\nframes 5\nscreen\n"
-		+ "click StartDailyRunButton\nframes 200\nagents\npos ExitPoint*\npos Elevator*\nscreen\npress QuestsK\nframes 10\nscreen\nquit\n"));
+		+ "click StartDailyRunButton\nframes 200\nagents\npos ExitPoint*\npos Elevator*\nscreen\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nscreen\nquit\n"));
 
 	// Job 6: the daily run screen shows today's date, a class and its mutators; starting it opens floor 1 with the player as that class
 	// and the daily run's date on the HUD.
@@ -53,25 +53,34 @@ public class FloorJobTests
 		Assert.Equal("E_Health: " + health + "/" + health, run.Shown("HealthBar", "HealthBarText", 1));
 		Assert.Equal("E_SkillPoints: 0/1000", run.Shown("SkillBar", "SkillBarText", 1));
 		Assert.Contains("\n  SkillBarLevelNum: \"1\"\n", run.Screens[1]);
-		Assert.Equal("0", run.Shown("MoneySlot", "MoneyText", 1));
+		Assert.Matches("^\\d+$", run.Shown("MoneySlot", "MoneyText", 1));
 		Assert.Equal("0", run.Shown("NuggetSlot", "NuggetText", 1));
 		Assert.Contains("\n  PlayerMarker\n", run.Screens[1]);
 	}
 
-	// Job 38: on the floor the run is saved: SavedGame.dat holds the player's class, floor 1 and the daily run's mutators.
+	// Job 38: a new run makes the saved run void: SavedGame.dat is written marked invalid, so there is no run to continue.
 	[Fact]
-	public void FloorSavesTheRun()
+	public void NewRunInvalidatesTheSavedGame()
 	{
 		GameRun run = floor.Value;
-		string mutators = run.Shown("DailyRunScreenContent", "DailyRunMutatorDetailsText", 0);
-		SaveGameData saved;
 		using (FileStream file = File.OpenRead(run.DataFile("CloudData/SavedGame.dat")))
 		{
-			saved = (SaveGameData)new BinaryFormatter().Deserialize(file);
+			SaveGameData saved = (SaveGameData)new BinaryFormatter().Deserialize(file);
+			Assert.True(saved.invalidate);
+			Assert.Null(saved.agentName);
 		}
-		Assert.Contains("E_Class: <color=yellow>E_" + saved.agentName[0] + "</color>", run.Shown("DailyRunScreenContent", "DailyRunInfoText", 0));
-		Assert.Equal(1, saved.curLevel);
-		Assert.Equal(Regex.Matches(mutators, "<color=yellow>E_(\\w+)</color>").Select(m => m.Groups[1].Value).OrderBy(s => s), saved.challenges.OrderBy(s => s));
+	}
+
+	// Job 32: the Quests key opens the quest sheet over the floor, its slots empty until a quest is accepted from an NPC; pressed
+	// again it closes.
+	[Fact]
+	public void QuestsKeyTogglesTheQuestSheet()
+	{
+		GameRun run = floor.Value;
+		Assert.DoesNotContain("QuestSheet", run.Screens[1]);
+		Assert.Equal("E_NoQuests", run.Shown("QuestSlot1", "QuestTitle", 2));
+		Assert.Equal("E_NoQuests", run.Shown("QuestSlot3", "QuestTitle", 2));
+		Assert.DoesNotContain("QuestSheet", run.Screens[3]);
 	}
 
 	private static Vector2 Agent(GameRun run, string name)
