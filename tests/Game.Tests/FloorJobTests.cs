@@ -25,7 +25,7 @@ public class FloorJobTests
 		Assert.Equal(date, info.Groups[1].Value);
 		Assert.StartsWith("<color=yellow>E_", run.Shown("DailyRunScreenContent", "DailyRunMutatorDetailsText", 0));
 		Assert.Contains("CURLEVEL_18: 1", run.Output);
-		Assert.Contains("Set BigQuest: " + info.Groups[2].Value + "\n", run.Output);
+		Assert.Contains("Player Info: Player1 (Agent) - " + info.Groups[2].Value + " - ", run.Output);
 		Assert.Equal("E_DailyRun " + date, run.Shown("Canvas HUD", "DailyRunText", 1));
 	}
 

@@ -79,4 +79,23 @@ public class HomeBaseJobTests
 		Assert.True(saved.unlocks.Single(u => u.unlockName == item && u.unlockType == "Item").unlocked);
 		Assert.Equal((5 - price).ToString(), run.Shown("NuggetSlot", "NuggetText", 2));
 	}
+
+	// Job 37's error path: a damaged unlock file is reported and the backup copy is loaded instead, with its nuggets.
+	[Fact]
+	public void DamagedUnlockFileFallsBackToTheBackup()
+	{
+		UnlockSaveData backup = Read<UnlockSaveData>(unlocker.Value.DataFile("CloudData/GameUnlocks.dat"));
+		backup.nuggets = 7;
+		string dir = GameRun.NewDataDir();
+		Directory.CreateDirectory(Path.Combine(dir, "CloudData"));
+		Directory.CreateDirectory(Path.Combine(dir, "BackupData"));
+		File.WriteAllText(Path.Combine(dir, "CloudData/GameUnlocks.dat"), "damaged");
+		using (FileStream file = File.Create(Path.Combine(dir, "BackupData/BackupGameUnlocks2.dat")))
+		{
+			new BinaryFormatter().Serialize(file, backup);
+		}
+		GameRun run = GameRun.Start("frames 60\nscreen\nquit\n", dataDir: dir);
+		Assert.Contains("Failed to Load GameUnlocks, Trying Backup", run.Output);
+		Assert.Equal("7", run.Shown("NuggetSlot", "NuggetText"));
+	}
 }

@@ -1,0 +1,131 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The rules of level set-up, quests and the character select menu, through the game's classes in this process: components on
+// inactive objects (so no Awake runs), joined by hand.
+[Collection("InProcess")]
+public class PartRuleTests
+{
+	private static T Part<T>(string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	private static GameController NewGame(string levelType)
+	{
+		GameController gc = new GameController();
+		GameController.gameController = gc;
+		gc.levelType = levelType;
+		gc.serverPlayer = true;
+		SessionDataBig.sessionDataBig = null;
+		gc.sessionDataBig = Part<SessionDataBig>("SessionDataBig");
+		gc.sessionDataBig.RealAwake();
+		gc.rnd = new RandomSelection();
+		gc.rnd.gc = gc;
+		gc.quests = Part<Quests>("Quests");
+		gc.quests.gc = gc;
+		gc.nameDB = Part<NameDB>("NameDB");
+		gc.gameResources = Part<GameResources>("GameResources");
+		gc.scriptObject = gc.gameResources.gameObject;
+		gc.rnd.CreateRandomElement(gc.rnd.CreateRandomList("DefaultChallenge", "Items", "Item"), "Banana", 1);
+		return gc;
+	}
+
+	private static Agent NewAgent(GameController gc, string agentName)
+	{
+		Agent agent = Part<Agent>(agentName);
+		agent.objectMultAgent = agent.gameObject.AddComponent<ObjectMultAgent>();
+		agent.agentName = agentName;
+		gc.agentList.Add(agent);
+		return agent;
+	}
+
+	// Quests: on a normal floor each NPC whose kind has a quest list may give one quest (at most three a floor), a Kill quest aimed at
+	// another NPC; the exit stays shut until every quest is done or failed. No quests outside normal floors, whose exit is always open.
+	[Fact]
+	public void FloorQuestsGoToNpcsWithQuestListsAndHoldTheExit()
+	{
+		GameController gc = NewGame("Normal");
+		RandomList list = gc.rnd.CreateRandomList("GangbangerQuests", "Quests");
+		gc.rnd.CreateRandomElement(list, "Kill", 1);
+		Agent[] givers = Enumerable.Range(0, 5).Select(i => NewAgent(gc, "Gangbanger")).ToArray();
+		Agent hobo = NewAgent(gc, "Hobo");
+		ExitPoint exit = Part<ExitPoint>("ExitPoint");
+		exit.gc = gc;
+		gc.quests.SetupQuests();
+		Assert.Equal(3, gc.quests.mainQuestList.Count);
+		Assert.Null(hobo.questGiverQuest);
+		foreach (Quest quest in gc.quests.mainQuestList)
+		{
+			Assert.Equal("Kill", quest.questType);
+			Assert.Contains(quest.questGiver, givers);
+			Assert.NotSame(quest.questGiver, quest.questTarget1);
+			Assert.Same(quest, ((Agent)quest.questTarget1).killForQuest);
+			Assert.Equal("Banana", quest.reward1.invItemName);
+		}
+		Assert.False(exit.DetermineIfCanExit());
+		gc.quests.mainQuestList.ForEach(q => gc.quests.SetQuestProgress(q, "Failed", string.Empty));
+		Assert.True(exit.DetermineIfCanExit());
+		Assert.True(gc.quests.floorComplete);
+
+		gc = NewGame("HomeBase");
+		list = gc.rnd.CreateRandomList("GangbangerQuests", "Quests");
+		gc.rnd.CreateRandomElement(list, "Kill", 1);
+		NewAgent(gc, "Gangbanger");
+		NewAgent(gc, "Gangbanger");
+		gc.quests.SetupQuests();
+		Assert.Empty(gc.quests.mainQuestList);
+	}
+
+	// Character select: the second player's controller goes from None to the one the first player does not use and back to None; the
+	// first player's switch hands the other controller to the second. The lighting button goes round Full, Med, None.
+	[Fact]
+	public void CharacterSelectControllersAndLightingCycle()
+	{
+		NewGame("HomeBase");
+		MenuGUI menu = new GameObject("MainMenu").AddComponent<MenuGUI>();
+		Text[] texts = Enumerable.Range(0, 4).Select(i => Part<Text>("Text" + i)).ToArray();
+		menu.controllerSelectText1 = texts[0];
+		menu.controllerSelectText2 = texts[1];
+		menu.characterSelectText2 = texts[2];
+		menu.lightingSelectText = texts[3];
+		menu.PressedControllerSelect(2);
+		Assert.Equal("E_Gamepad", texts[1].text);
+		menu.PressedControllerSelect(1);
+		Assert.Equal(("E_Gamepad", "E_Keyboard"), (texts[0].text, texts[1].text));
+		menu.PressedControllerSelect(2);
+		Assert.Equal(("E_None", "E_None"), (texts[1].text, texts[2].text));
+		menu.PressedControllerSelect(2);
+		Assert.Equal("E_Keyboard", texts[1].text);
+		string[] lighting = Enumerable.Range(0, 3).Select(i => { menu.PressedLightingSelect(); return texts[3].text; }).ToArray();
+		Assert.Equal(new[] { "E_Med", "E_None", "E_Full" }, lighting);
+	}
+
+	// Level details: the level type comes from the session (the Home Base when none is set); a normal floor is at least floor 1 and
+	// takes the theme of its group of three floors.
+	[Fact]
+	public void LevelDetailsFollowTheSession()
+	{
+		GameController gc = NewGame("Normal");
+		gc.sessionData = Part<SessionData>("SessionData");
+		LoadLevel loadLevel = new GameObject("LoadLevel").AddComponent<LoadLevel>();
+		gc.sessionDataBig.nextLevelType = string.Empty;
+		loadLevel.SetupLevelDetails();
+		Assert.Equal("HomeBase", gc.levelType);
+		Assert.Equal(0, gc.levelTheme);
+		gc.sessionDataBig.nextLevelType = "Normal";
+		gc.sessionDataBig.curLevel = 0;
+		loadLevel.SetupLevelDetails();
+		Assert.Equal(1, gc.sessionDataBig.curLevel);
+		Assert.Equal(0, gc.levelTheme);
+		loadLevel = new GameObject("LoadLevel").AddComponent<LoadLevel>();
+		gc.sessionDataBig.curLevel = 8;
+		loadLevel.SetupLevelDetails();
+		Assert.Equal(2, gc.levelTheme);
+		Assert.Equal("3-2", gc.floorNameNum);
+	}
+}
