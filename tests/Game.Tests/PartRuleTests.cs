@@ -45,7 +45,7 @@ public class PartRuleTests
 	}
 
 	// Quests: on a normal floor each NPC whose kind has a quest list may give one quest (at most three a floor), a Kill quest aimed at
-	// another NPC; the exit stays shut until every quest is done or failed. No quests outside normal floors, whose exit is always open.
+	// another NPC; the exit stays shut while an accepted quest is neither done nor failed. No quests outside normal floors, whose exit is always open.
 	[Fact]
 	public void FloorQuestsGoToNpcsWithQuestListsAndHoldTheExit()
 	{
@@ -67,6 +67,8 @@ public class PartRuleTests
 			Assert.Same(quest, ((Agent)quest.questTarget1).killForQuest);
 			Assert.Equal("Banana", quest.reward1.invItemName);
 		}
+		Assert.True(exit.DetermineIfCanExit());
+		gc.quests.SetQuestProgress(gc.quests.mainQuestList[0], "Accepted", string.Empty);
 		Assert.False(exit.DetermineIfCanExit());
 		gc.quests.mainQuestList.ForEach(q => gc.quests.SetQuestProgress(q, "Failed", string.Empty));
 		Assert.True(exit.DetermineIfCanExit());

@@ -40,7 +40,7 @@ public class ExitPoint : ObjectReal
 		for (int i = 0; i < gc.quests.mainQuestList.Count; i++)
 		{
 			string questStatus = gc.quests.mainQuestList[i].questStatus;
-			if (questStatus != "Done" && questStatus != "Failed")
+			if (questStatus != "Done" && questStatus != "Failed" && questStatus != "NotAccepted")
 			{
 				return false;
 			}
