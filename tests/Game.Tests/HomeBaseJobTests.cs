@@ -8,7 +8,7 @@ using Xunit;
 public class HomeBaseJobTests
 {
 	// A first start writes the unlock file; with 5 nuggets put in it, the next start goes to the Home Base, opens the Unlocker's
-	// item list and buys its first item.
+	// item list, buys its first item, then tries the third ($10).
 	private static UnlockSaveData firstUnlocks;
 
 	private static int firstNuggets;
@@ -25,7 +25,7 @@ public class HomeBaseJobTests
 		}
 		return GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nscreen\n"
 			+ "hold MoveDownK\nframes 40\nrelease MoveDownK\nframes 5\npress InteractK\nframes 60\nscreen\n"
-			+ "click ScrollingMenuButton(Clone)#1\nframes 30\nscreen\nquit\n", dataDir: first.DataDir);
+			+ "click ScrollingMenuButton(Clone)#1\nframes 30\nscreen\nclick ScrollingMenuButton(Clone)#3\nframes 30\nscreen\nquit\n", dataDir: first.DataDir);
 	});
 
 	private static T Read<T>(string path)
@@ -64,8 +64,8 @@ public class HomeBaseJobTests
 		Assert.Equal("5", run.Shown("NuggetSlot", "NuggetText", 0));
 	}
 
-	// Job 34: the Unlocker shows its item list with their nugget prices; buying the first item unlocks it, takes its price off the
-	// nuggets shown and writes both to CloudData/GameUnlocks.dat.
+	// Job 34: the Unlocker shows its item list with their nugget prices; buying the first item unlocks it (its price goes), takes its
+	// price off the nuggets shown and writes both to CloudData/GameUnlocks.dat; an item dearer than the nuggets left is not bought.
 	[Fact]
 	public void UnlockerBuysAnItemAndWritesTheUnlockFile()
 	{
@@ -78,6 +78,10 @@ public class HomeBaseJobTests
 		Assert.Equal(5 - price, saved.nuggets);
 		Assert.True(saved.unlocks.Single(u => u.unlockName == item && u.unlockType == "Item").unlocked);
 		Assert.Equal((5 - price).ToString(), run.Shown("NuggetSlot", "NuggetText", 2));
+		Assert.Contains("Text: \"E_" + item + "\"\n", run.Screens[2]);
+		Assert.Contains("Text: \"E_BulletproofVest - $10\"\n", run.Screens[3]);
+		Assert.Equal((5 - price).ToString(), run.Shown("NuggetSlot", "NuggetText", 3));
+		Assert.False(saved.unlocks.Single(u => u.unlockName == "BulletproofVest" && u.unlockType == "Item").unlocked);
 	}
 
 	// Job 37's error path: a damaged unlock file is reported and the backup copy is loaded instead, with its nuggets.
