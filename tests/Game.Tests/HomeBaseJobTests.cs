@@ -7,12 +7,12 @@ using Xunit;
 
 public class HomeBaseJobTests
 {
-	// A first start writes the unlock file; with 5 nuggets put in it, the next start goes to the Home Base, opens the Unlocker's
-	// item list, buys its first item, then tries the third ($10).
 	private static UnlockSaveData firstUnlocks;
 
 	private static int firstNuggets;
 
+	// A first start writes the unlock file; with 5 nuggets put in it, the next start goes to the Home Base, opens the Unlocker's
+	// item list, buys its first item, then tries the third ($10).
 	private static readonly Lazy<GameRun> unlocker = new Lazy<GameRun>(() =>
 	{
 		GameRun first = GameRun.Start("frames 60\nquit\n");
