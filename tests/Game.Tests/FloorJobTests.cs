@@ -83,6 +83,19 @@ public class FloorJobTests
 		Assert.DoesNotContain("QuestSheet", run.Screens[3]);
 	}
 
+	// Job 17: on the first start's tutorial floor (no Unlocker there), the exit elevator ends the floor with the stats screen of the
+	// floor's stats; Submit stores the player's session and goes on to the next level, the Home Base with its Unlocker.
+	[Fact]
+	public void ExitShowsStatsThenNextLevel()
+	{
+		GameRun run = GameRun.Start("frames 60\nclick DoneButtonGraphics\nframes 5\nclick YesButton\nframes 200\npos Unlocker*\n"
+			+ "hold MoveUpK\nframes 100\nrelease MoveUpK\nframes 5\npress InteractK\nframes 60\nscreen\npress UISubmit\nframes 150\nscreen\npos Unlocker*\nquit\n");
+		Assert.StartsWith("E_Killed: 0\\nE_KnockedOut: 0", run.Shown("StatsScreen", "Text", 0));
+		Assert.DoesNotContain("StatsScreen", run.Screens[1]);
+		Assert.Contains("Store MyAgent: Player1 (Agent) - 1\n", run.Output);
+		Assert.Single(Regex.Matches(run.Output, @"^Unlocker \(\d+\) at", RegexOptions.Multiline));
+	}
+
 	private static Vector2 Agent(GameRun run, string name)
 	{
 		Match m = Regex.Match(run.Output, "^Agent " + name + @" at (\S+) (\S+)", RegexOptions.Multiline);
