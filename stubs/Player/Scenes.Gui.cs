@@ -292,6 +292,24 @@ public static partial class Scenes
 		scrollerController.scrollingMenuButtonPrefab = ScrollingMenuButtonPrefab();
 	}
 
+	// The banners of the quest notification that end by telling it so: the floor's start, then its level feeling.
+	private static RuntimeAnimatorController QuestNotificationAnimations()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.name = "QuestNotification";
+		string[] banners = new string[] { "LevelStart", "LevelFeeling" };
+		controller.animationClips = new AnimationClip[banners.Length];
+		for (int i = 0; i < banners.Length; i++)
+		{
+			AnimationClip clip = new AnimationClip();
+			clip.name = banners[i];
+			clip.length = 3f;
+			clip.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
+			controller.animationClips[i] = clip;
+		}
+		return controller;
+	}
+
 	private static ButtonHelper scrollingMenuButtonPrefab;
 
 	// A row of a scrolling menu: its text and edges, and the click that ButtonHelper hands to the menu.
@@ -367,7 +385,7 @@ public static partial class Scenes
 			Tree(Ui("SlotAgent", dialogue.transform.Find("BigSlot")), Portrait);
 			Fill(dialogue.AddComponent<DialogueBox>());
 			GameObject questNotification = Ui("QuestNotification", canvas);
-			questNotification.AddComponent<Animator>();
+			questNotification.AddComponent<Animator>().runtimeAnimatorController = QuestNotificationAnimations();
 			questNotification.AddComponent<CanvasGroup>();
 			Tree(questNotification, "Blocker QuestNotificationBackground:Image");
 			Tree(questNotification, "QuestNotificationTextHolder/QuestNotificationText:Text QuestNotificationTextHolder/QuestNotificationText2:Text QuestNotificationTextHolder/QuestNotificationRewardText:Text QuestNotificationTextHolder/QuestNotificationRewardImage:Image QuestNotificationTextHolder/QuestNotificationRewardCount:Text QuestNotificationTextHolder/QuestNotificationRewardItemText:Text QuestNotificationTextHolder/QuestNotificationRewardPlayerIdentifier:Text QuestNotificationTextHolder/QuestNotificationExtraText:Text");

@@ -49,18 +49,20 @@ public class ObjectJobTests
 		Assert.Matches("Agent Player1 at \\S+ \\S+ health 100 ", run.Output);
 	}
 
-	// Job 16: the Sandbox mutator chosen at the Home Base's challenge setter changes the rules: the ATM no longer offers to store items.
+	// Job 16: the "level feelings every level" mutator chosen at the Home Base's challenge setter gives floor 1 (by the elevator and
+	// the character select) a level feeling: after the floor's start, its banner shows, then the feeling starts.
 	[Fact]
-	public void SandboxMutatorTakesAwayTheAtmStorage()
+	public void MutatorGivesFloorOneALevelFeelingWithItsBanner()
 	{
 		string toSetter = "hold MoveDownK\nframes 21\nrelease MoveDownK\nhold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nscreen\n";
-		string setterToAtm = "hold MoveUpK\nframes 44\nrelease MoveUpK\nhold MoveLeftK\nframes 21\nrelease MoveLeftK\nframes 5\n";
-		GameRun run = GameRun.Start(NewGame + toSetter + "click ScrollingMenuButton(Clone)#36\nframes 5\npress UICancel\nframes 5\n" + setterToAtm
-			+ "press InteractK\nframes 20\nscreen\nquit\n");
-		Assert.EndsWith("Sandbox", ButtonTexts(run.Screens[0], "ScrollingMenuButton\\(Clone\\)")[35]);
-		string[] buttons = ButtonTexts(run.Screens[1]);
-		Assert.Single(buttons);
-		Assert.Contains("PutMoneyTowardHome", buttons[0]);
+		string setterToElevator = "hold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n";
+		string pickHobo = "click CharacterSelectSlot (2.6)\nframes 30\nclick CharacterSelectSlot (2.6)\n";
+		GameRun run = GameRun.Start(NewGame + toSetter + "click ScrollingMenuButton(Clone)#13\nframes 5\npress UICancel\nframes 5\n" + setterToElevator
+			+ pickHobo + "frames 300\nscreen\nframes 300\nquit\n");
+		Assert.EndsWith("LevelFeelingsEveryLevel", ButtonTexts(run.Screens[0], "ScrollingMenuButton\\(Clone\\)")[12]);
+		Match banner = Regex.Match(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 1) ?? string.Empty, "LevelFeeling(\\w+)1$");
+		Assert.True(banner.Success, "banner: " + run.Screens[1]);
+		Assert.Contains("\n" + banner.Groups[1].Value + "\n", run.Output);
 	}
 }
 

@@ -645,6 +645,10 @@ public class LoadLevel : MonoBehaviour
 	{
 		this.gc.proTip.ClearProTip();
 		this.gc.mainGUI.fader.GetComponent<Fader>().FadeIn();
+		if (this.gc.levelType == "Normal")
+		{
+			base.StartCoroutine(this.gc.mainGUI.questNotification.LevelStart());
+		}
 		this.switchingLevel = false;
 		this.restartingGame = false;
 		this.quittingToMainMenu = false;
