@@ -557,6 +557,7 @@ public class GameController : MonoBehaviour
 		for (int i = 0; i < NumLocalPlayers(); i++)
 		{
 			mainGUIs[i].GetComponentInChildren<InvInterface>(true).RealAwake();
+			mainGUIs[i].RealStartB();
 			nonClickableGUIs[i].GetComponentInChildren<HealthBar>(true).RealAwake();
 			nonClickableGUIs[i].GetComponentInChildren<SkillBar>(true).RealAwake();
 		}
@@ -662,6 +663,8 @@ public class GameController : MonoBehaviour
 		BuffDisplay buffDisplay = myNonClickableGUI.GetComponentInChildren<BuffDisplay>(true);
 		buffDisplay.agent = myAgent;
 		buffDisplay.RealStartB();
+		playerControl.SetCanPressAllButtons();
+		loadLevel.SetupMore5();
 	}
 
 	public void AddMultPlayerDetails(GameObject myAgentObject, int playerNum)

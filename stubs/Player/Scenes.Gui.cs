@@ -432,6 +432,8 @@ public static partial class Scenes
 		invInterface.tooltip = tooltip;
 		invInterface.tooltipCanvas = tooltip.GetComponent<Canvas>();
 		Fill(invInterface);
+		invInterface.draggedItem.SetActive(false);
+		invInterface.invBackground.SetActive(false);
 		GameObject toolbar = Ui("Toolbar", canvas);
 		toolbar.AddComponent<CanvasGroup>();
 		toolbar.AddComponent<Canvas>();
@@ -545,5 +547,18 @@ public static partial class Scenes
 		QuestSlot slot = go.AddComponent<QuestSlot>();
 		Fill(slot);
 		return slot;
+	}
+
+	// The quest notification's death clip, which tells it when the death animation has ended (its DeathAnimationCompleted event).
+	private static RuntimeAnimatorController QuestNotificationAnimations()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.name = "QuestNotification";
+		AnimationClip dead = new AnimationClip();
+		dead.name = "QuestNotificationDead1";
+		dead.length = 2f;
+		dead.events = new AnimationEvent[] { new AnimationEvent(2f, "DeathAnimationCompleted") };
+		controller.animationClips = new AnimationClip[] { dead };
+		return controller;
 	}
 }
