@@ -292,13 +292,14 @@ public static partial class Scenes
 		scrollerController.scrollingMenuButtonPrefab = ScrollingMenuButtonPrefab();
 	}
 
-	// The banners of the quest notification that end by telling it so: the floor's start, then its level feeling.
+	// The quest notification's clips that tell it when they end: the floor's start and its level feeling (AnimationCompleted), the
+	// death (DeathAnimationCompleted).
 	private static RuntimeAnimatorController QuestNotificationAnimations()
 	{
 		RuntimeAnimatorController controller = new RuntimeAnimatorController();
 		controller.name = "QuestNotification";
 		string[] banners = new string[] { "LevelStart", "LevelFeeling" };
-		controller.animationClips = new AnimationClip[banners.Length];
+		controller.animationClips = new AnimationClip[banners.Length + 1];
 		for (int i = 0; i < banners.Length; i++)
 		{
 			AnimationClip clip = new AnimationClip();
@@ -307,6 +308,11 @@ public static partial class Scenes
 			clip.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
 			controller.animationClips[i] = clip;
 		}
+		AnimationClip dead = new AnimationClip();
+		dead.name = "QuestNotificationDead1";
+		dead.length = 2f;
+		dead.events = new AnimationEvent[] { new AnimationEvent(2f, "DeathAnimationCompleted") };
+		controller.animationClips[banners.Length] = dead;
 		return controller;
 	}
 
@@ -547,18 +553,5 @@ public static partial class Scenes
 		QuestSlot slot = go.AddComponent<QuestSlot>();
 		Fill(slot);
 		return slot;
-	}
-
-	// The quest notification's death clip, which tells it when the death animation has ended (its DeathAnimationCompleted event).
-	private static RuntimeAnimatorController QuestNotificationAnimations()
-	{
-		RuntimeAnimatorController controller = new RuntimeAnimatorController();
-		controller.name = "QuestNotification";
-		AnimationClip dead = new AnimationClip();
-		dead.name = "QuestNotificationDead1";
-		dead.length = 2f;
-		dead.events = new AnimationEvent[] { new AnimationEvent(2f, "DeathAnimationCompleted") };
-		controller.animationClips = new AnimationClip[] { dead };
-		return controller;
 	}
 }
