@@ -120,4 +120,43 @@ public class ObjectRuleTests
 		Assert.Equal(40, NewAtm("Hobo", "QuickGame").determineMoneyCost("FundResearch"));
 		Assert.Equal(50, NewAtm("Hobo", "HighCost").determineMoneyCost("PutMoneyTowardHome"));
 	}
+
+	// Level feelings: the "every level" mutator gives each floor one; otherwise the floors after 2, 5, 8... have one, or in a quick
+	// game those after 4 and 8; a NoD_ mutator takes its feeling out of the draw.
+	[Fact]
+	public void LevelFeelingsFollowFloorsAndMutators()
+	{
+		GameController gc = new GameController();
+		GameController.gameController = gc;
+		GameObject holder = new GameObject("SessionDataBig");
+		holder.SetActive(false);
+		gc.sessionDataBig = holder.AddComponent<SessionDataBig>();
+		GameObject scripts = new GameObject("ScriptObject");
+		scripts.SetActive(false);
+		gc.loadLevel = scripts.AddComponent<LoadLevel>();
+		gc.audioHandler = scripts.AddComponent<AudioHandler>();
+		gc.rnd = new RandomSelection();
+		gc.rnd.gc = gc;
+		new GameObject("FloorCover").AddComponent<tk2dSprite>();
+		LevelFeelings feelings = new GameObject("LevelFeelings").AddComponent<LevelFeelings>();
+		gc.sessionDataBig.curLevel = 2;
+		Assert.True(feelings.DoesNextLevelHaveFeeling(false));
+		gc.sessionDataBig.curLevel = 3;
+		Assert.False(feelings.DoesNextLevelHaveFeeling(false));
+		gc.challenges.Add("LevelFeelingsEveryLevel");
+		Assert.True(feelings.DoesNextLevelHaveFeeling(false));
+		gc.challenges.Clear();
+		gc.challenges.Add("QuickGame");
+		Assert.False(feelings.DoesNextLevelHaveFeeling(false));
+		gc.sessionDataBig.curLevel = 4;
+		Assert.True(feelings.DoesNextLevelHaveFeeling(false));
+		RandomList list = gc.rnd.CreateRandomList("LevelFeelings", "Scenarios", string.Empty);
+		gc.rnd.CreateRandomElement(list, "Riot", 1);
+		gc.rnd.CreateRandomElement(list, "Lockdown", 1);
+		gc.challenges.Add("NoD_Riot");
+		for (int i = 0; i < 4; i++)
+		{
+			Assert.Equal("Lockdown", feelings.GetLevelFeeling());
+		}
+	}
 }
