@@ -292,30 +292,6 @@ public static partial class Scenes
 		scrollerController.scrollingMenuButtonPrefab = ScrollingMenuButtonPrefab();
 	}
 
-	// The quest notification's clips that tell it when they end: the floor's start and its level feeling (AnimationCompleted), the
-	// death (DeathAnimationCompleted).
-	private static RuntimeAnimatorController QuestNotificationAnimations()
-	{
-		RuntimeAnimatorController controller = new RuntimeAnimatorController();
-		controller.name = "QuestNotification";
-		string[] banners = new string[] { "LevelStart", "LevelFeeling" };
-		controller.animationClips = new AnimationClip[banners.Length + 1];
-		for (int i = 0; i < banners.Length; i++)
-		{
-			AnimationClip clip = new AnimationClip();
-			clip.name = banners[i];
-			clip.length = 3f;
-			clip.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
-			controller.animationClips[i] = clip;
-		}
-		AnimationClip dead = new AnimationClip();
-		dead.name = "QuestNotificationDead1";
-		dead.length = 2f;
-		dead.events = new AnimationEvent[] { new AnimationEvent(2f, "DeathAnimationCompleted") };
-		controller.animationClips[banners.Length] = dead;
-		return controller;
-	}
-
 	private static ButtonHelper scrollingMenuButtonPrefab;
 
 	// A row of a scrolling menu: its text and edges, and the click that ButtonHelper hands to the menu.
@@ -553,5 +529,27 @@ public static partial class Scenes
 		QuestSlot slot = go.AddComponent<QuestSlot>();
 		Fill(slot);
 		return slot;
+	}
+
+	// The quest notification's clips that tell it when they end: the death (its DeathAnimationCompleted event), the floor's start and
+	// its level feeling (AnimationCompleted).
+	private static RuntimeAnimatorController QuestNotificationAnimations()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.name = "QuestNotification";
+		AnimationClip dead = new AnimationClip();
+		dead.name = "QuestNotificationDead1";
+		dead.length = 2f;
+		dead.events = new AnimationEvent[] { new AnimationEvent(2f, "DeathAnimationCompleted") };
+		AnimationClip levelStart = new AnimationClip();
+		levelStart.name = "LevelStart";
+		levelStart.length = 3f;
+		levelStart.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
+		AnimationClip levelFeeling = new AnimationClip();
+		levelFeeling.name = "LevelFeeling";
+		levelFeeling.length = 3f;
+		levelFeeling.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
+		controller.animationClips = new AnimationClip[] { dead, levelStart, levelFeeling };
+		return controller;
 	}
 }
