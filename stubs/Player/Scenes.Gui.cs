@@ -531,7 +531,8 @@ public static partial class Scenes
 		return slot;
 	}
 
-	// The quest notification's death clip, which tells it when the death animation has ended (its DeathAnimationCompleted event).
+	// The quest notification's clips that tell it when they end: the death (its DeathAnimationCompleted event), the floor's start and
+	// its level feeling (AnimationCompleted).
 	private static RuntimeAnimatorController QuestNotificationAnimations()
 	{
 		RuntimeAnimatorController controller = new RuntimeAnimatorController();
@@ -540,7 +541,15 @@ public static partial class Scenes
 		dead.name = "QuestNotificationDead1";
 		dead.length = 2f;
 		dead.events = new AnimationEvent[] { new AnimationEvent(2f, "DeathAnimationCompleted") };
-		controller.animationClips = new AnimationClip[] { dead };
+		AnimationClip levelStart = new AnimationClip();
+		levelStart.name = "LevelStart";
+		levelStart.length = 3f;
+		levelStart.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
+		AnimationClip levelFeeling = new AnimationClip();
+		levelFeeling.name = "LevelFeeling";
+		levelFeeling.length = 3f;
+		levelFeeling.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
+		controller.animationClips = new AnimationClip[] { dead, levelStart, levelFeeling };
 		return controller;
 	}
 }
