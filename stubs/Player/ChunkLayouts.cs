@@ -25,6 +25,8 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Object", "Unlocker", 7, 1), 0, "N");
 		Add(chunkData, Spawner("Object", "ChallengeSetter", 4, 3), 0, "E");
 		Add(chunkData, Spawner("Object", "LoadoutMachine", 10, 3), 0, "W");
+		Add(chunkData, Spawner("Object", "ATMMachine", 2, 7), 0, "E");
+		Add(chunkData, Spawner("Object", "Mine", 12, 7));
 		return chunkData;
 	}
 
@@ -44,6 +46,7 @@ public static class ChunkLayouts
 		ChunkData chunkData = NewChunk("LevelStart", 10, "Normal", "Street");
 		Add(chunkData, Spawner("Object", "Elevator", 7, 2), 0, "N");
 		Add(chunkData, Spawner("Object", "StartingPoint", 7, 4));
+		Add(chunkData, Spawner("Object", "Sign", 9, 4), 0, "W");
 		return chunkData;
 	}
 

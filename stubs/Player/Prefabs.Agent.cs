@@ -49,7 +49,6 @@ public static partial class Scenes
 		// The hand in front of the agent, where a swing reaches and the melee hit boxes follow it.
 		arm1.transform.localPosition = new Vector3(0.32f, 0f, 0f);
 		GameObject meleeSprite = Part(arm1, "MeleeSprite", typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(MeleeHitbox));
-		meleeSprite.tag = "MeleeHitbox";
 		Part(meleeSprite, "MeleeSpriteH", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(arm1, "HitParticles");
 		Part(melee, "Arm2", typeof(MeshRenderer), typeof(tk2dSprite));
@@ -154,8 +153,10 @@ public static partial class Scenes
 				f.SetValue(spawnerMain, m);
 			}
 		}
-		spawnerMain.explosionPrefab = EffectPrefab("Explosion", typeof(Explosion), "Explosion", typeof(CircleCollider2D)).GetComponent<Explosion>();
+		spawnerMain.explosionPrefab = EffectPrefab("Explosion", typeof(Explosion), "Explosion", typeof(CircleCollider2D), typeof(Rigidbody2D)).GetComponent<Explosion>();
 		Part(spawnerMain.explosionPrefab.gameObject, "ExplosionHelper");
+		spawnerMain.explosionPrefab.GetComponent<CircleCollider2D>().isTrigger = true;
+		spawnerMain.explosionPrefab.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
 		GameObject fire = EffectPrefab("Fire", typeof(Fire), "Fire", typeof(CircleCollider2D), typeof(ObjectMultFire));
 		Part(fire, "PathingHelper", typeof(BoxCollider2D), typeof(PlayfieldObject));
 		Part(fire, "P_FireHot", typeof(ParticleSystem), typeof(ParticleEffect));
@@ -232,6 +233,7 @@ public static partial class Scenes
 		agent.AddComponent<NetworkIdentity>();
 		agent.AddComponent<ObjectMult>();
 		agent.AddComponent<ObjectMultAgent>();
+		agent.AddComponent<NetworkTransform>();
 		agent.AddComponent<NetworkVisibility2>();
 		agent.AddComponent<Seeker>();
 		agent.AddComponent<SimpleSmoothModifier>();

@@ -117,7 +117,9 @@ public static partial class Scenes
 		go.AddComponent<Item>();
 		GameObject image = Part(go, "ItemImage", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(Animator), typeof(ObjectSprite), typeof(ItemHitbox), typeof(ItemHitboxStay));
 		image.tag = "ItemImage";
+		image.GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(image, "RealImage", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(image, "Highlight", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(image, "DepthMask");
 		Part(image, "Shadow", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "ItemHelper");
@@ -158,6 +160,13 @@ public static partial class Scenes
 				GameObject go = PrefabWith(t.Name, t);
 				go.tag = "ObjectReal";
 				go.transform.GetChild(0).tag = "ObjectRealSprite";
+				// The ATM: the stored items' database, its animator and the real sprite under its sprite that SetVars resets.
+				if (t == typeof(ATMMachine))
+				{
+					Part(go, "SpecialInventory", typeof(InvDatabase));
+					go.AddComponent<Animator>();
+					Part(go.transform.GetChild(0).gameObject, "RealSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+				}
 				if (t == typeof(LoadoutMachine))
 				{
 					for (int i = 1; i <= 4; i++)

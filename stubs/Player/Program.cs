@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -103,6 +104,9 @@ public static class Program
 		case "click":
 			Click(line.Substring(line.IndexOf(' ') + 1).Trim());
 			break;
+		case "point":
+			Point(line.Substring(line.IndexOf(' ') + 1).Trim());
+			break;
 		case "type":
 			TypeText(arg, words.Length > 2 ? words[2] : string.Empty);
 			break;
@@ -161,16 +165,11 @@ public static class Program
 			{
 				try
 				{
-					UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
-					data.position = Input.mousePosition;
-					foreach (UnityEngine.EventSystems.IPointerEnterHandler handler in button.GetComponents<UnityEngine.EventSystems.IPointerEnterHandler>())
+					if (button.GetComponent<IPointerDownHandler>() != null)
 					{
-						handler.OnPointerEnter(data);
+						Input.Press("Mouse0");
 					}
-					foreach (UnityEngine.EventSystems.IPointerDownHandler handler in button.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>())
-					{
-						handler.OnPointerDown(data);
-					}
+					Point(button.gameObject);
 					button.onClick.Invoke();
 				}
 				catch (Exception e)
@@ -181,6 +180,46 @@ public static class Program
 			}
 		}
 		Console.WriteLine("Player: no active Button named " + name);
+	}
+
+	// The pointer goes over GO: its pointer-enter handlers run, and with a mouse button down this frame its pointer-down handlers.
+	private static void Point(GameObject go)
+	{
+		PointerEventData data = new PointerEventData(EventSystem.current);
+		data.position = Input.mousePosition;
+		data.button = Input.GetMouseButtonDown(1) ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left;
+		foreach (IPointerEnterHandler handler in go.GetComponents<IPointerEnterHandler>())
+		{
+			handler.OnPointerEnter(data);
+		}
+		if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
+		{
+			foreach (IPointerDownHandler handler in go.GetComponents<IPointerDownHandler>())
+			{
+				handler.OnPointerDown(data);
+			}
+		}
+	}
+
+	// The pointer goes over the active object NAME (an inventory or character slot).
+	private static void Point(string name)
+	{
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+		{
+			if (t.gameObject.activeInHierarchy && Named(t.gameObject, name))
+			{
+				try
+				{
+					Point(t.gameObject);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+				return;
+			}
+		}
+		Console.WriteLine("Player: no active object named " + name);
 	}
 
 	// Prints the position of the active object named NAME, or of each whose name starts with NAME when it ends in *.

@@ -114,7 +114,7 @@ public static partial class Scenes
 
 		GameObject minimap = CanvasObj("Minimap");
 		minimap.AddComponent<Image>();
-		Tree(minimap, "AlertToggle:Image:Button:AlertToggle MinimapImage:Image PlayerMarker:Image PlayerMarker2:Image PlayerMarker3:Image PlayerMarker4:Image PlayerMarker5:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
+		Tree(minimap, "AlertToggle:Image:Button:AlertToggle MinimapImage:Image PlayerMarker:Image:QuestMarkerSmall PlayerMarker2:Image:QuestMarkerSmall PlayerMarker3:Image:QuestMarkerSmall PlayerMarker4:Image:QuestMarkerSmall PlayerMarker5:Image:QuestMarkerSmall StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 		Fill(minimap.AddComponent<Minimap>());
 
 		GameObject chat = CanvasObj("Chatlog");
@@ -367,7 +367,7 @@ public static partial class Scenes
 			Tree(Ui("SlotAgent", dialogue.transform.Find("BigSlot")), Portrait);
 			Fill(dialogue.AddComponent<DialogueBox>());
 			GameObject questNotification = Ui("QuestNotification", canvas);
-			questNotification.AddComponent<Animator>();
+			questNotification.AddComponent<Animator>().runtimeAnimatorController = QuestNotificationAnimations();
 			questNotification.AddComponent<CanvasGroup>();
 			Tree(questNotification, "Blocker QuestNotificationBackground:Image");
 			Tree(questNotification, "QuestNotificationTextHolder/QuestNotificationText:Text QuestNotificationTextHolder/QuestNotificationText2:Text QuestNotificationTextHolder/QuestNotificationRewardText:Text QuestNotificationTextHolder/QuestNotificationRewardImage:Image QuestNotificationTextHolder/QuestNotificationRewardCount:Text QuestNotificationTextHolder/QuestNotificationRewardItemText:Text QuestNotificationTextHolder/QuestNotificationRewardPlayerIdentifier:Text QuestNotificationTextHolder/QuestNotificationExtraText:Text");
@@ -414,6 +414,8 @@ public static partial class Scenes
 		invInterface.tooltip = tooltip;
 		invInterface.tooltipCanvas = tooltip.GetComponent<Canvas>();
 		Fill(invInterface);
+		invInterface.draggedItem.SetActive(false);
+		invInterface.invBackground.SetActive(false);
 		GameObject toolbar = Ui("Toolbar", canvas);
 		toolbar.AddComponent<CanvasGroup>();
 		toolbar.AddComponent<Canvas>();
@@ -438,7 +440,7 @@ public static partial class Scenes
 			}
 			GameObject minimapBig = Ui("MinimapBig", questSheet);
 			minimapBig.AddComponent<Image>();
-			Tree(minimapBig, "PlayerMarker/Image1:Image PlayerMarker2/Image1:Image PlayerMarker3/Image1:Image PlayerMarker4/Image1:Image PlayerMarker5/Image1:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
+			Tree(minimapBig, "PlayerMarker:QuestMarkerSmall PlayerMarker2:QuestMarkerSmall PlayerMarker3:QuestMarkerSmall PlayerMarker4:QuestMarkerSmall PlayerMarker5:QuestMarkerSmall PlayerMarker/Image1:Image PlayerMarker2/Image1:Image PlayerMarker3/Image1:Image PlayerMarker4/Image1:Image PlayerMarker5/Image1:Image StartingChunk:Image:QuestMarkerSmall EndingChunk:Image:QuestMarkerSmall");
 			Fill(minimapBig.AddComponent<MinimapBig>());
 			Fill(questSheet.AddComponent<QuestSheet>());
 		}
@@ -527,5 +529,27 @@ public static partial class Scenes
 		QuestSlot slot = go.AddComponent<QuestSlot>();
 		Fill(slot);
 		return slot;
+	}
+
+	// The quest notification's clips that tell it when they end: the death (its DeathAnimationCompleted event), the floor's start and
+	// its level feeling (AnimationCompleted).
+	private static RuntimeAnimatorController QuestNotificationAnimations()
+	{
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.name = "QuestNotification";
+		AnimationClip dead = new AnimationClip();
+		dead.name = "QuestNotificationDead1";
+		dead.length = 2f;
+		dead.events = new AnimationEvent[] { new AnimationEvent(2f, "DeathAnimationCompleted") };
+		AnimationClip levelStart = new AnimationClip();
+		levelStart.name = "LevelStart";
+		levelStart.length = 3f;
+		levelStart.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
+		AnimationClip levelFeeling = new AnimationClip();
+		levelFeeling.name = "LevelFeeling";
+		levelFeeling.length = 3f;
+		levelFeeling.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
+		controller.animationClips = new AnimationClip[] { dead, levelStart, levelFeeling };
+		return controller;
 	}
 }

@@ -586,6 +586,7 @@ public class LoadLevel : MonoBehaviour
 			yield return null;
 		}
 		this.SetupAgents();
+		this.SetupItems();
 		this.AIOffsetGroupsCoroutine = base.StartCoroutine(this.AIOffsetGroupsUpdate());
 		if (!this.gc.mainGUI.doingInitialCharacterSelect)
 		{
@@ -623,6 +624,19 @@ public class LoadLevel : MonoBehaviour
 		}
 	}
 
+	public void SetupItems()
+	{
+		foreach (Item item in this.gc.itemsNest.GetComponentsInChildren<Item>(true))
+		{
+			if (!item.gameObject.activeSelf && !this.gc.itemList.Contains(item))
+			{
+				item.gameObject.SetActive(true);
+				item.FakeSetActive();
+				item.interactable = true;
+			}
+		}
+	}
+
 	private IEnumerator AIOffsetGroupsUpdate()
 	{
 		int group = 0;
@@ -645,6 +659,10 @@ public class LoadLevel : MonoBehaviour
 	{
 		this.gc.proTip.ClearProTip();
 		this.gc.mainGUI.fader.GetComponent<Fader>().FadeIn();
+		if (this.gc.levelType == "Normal")
+		{
+			base.StartCoroutine(this.gc.mainGUI.questNotification.LevelStart());
+		}
 		this.switchingLevel = false;
 		this.restartingGame = false;
 		this.quittingToMainMenu = false;

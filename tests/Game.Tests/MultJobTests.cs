@@ -1,0 +1,167 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+using UnityEngine.Networking;
+using Xunit;
+
+public class MultJobTests
+{
+	private const string LANHost = "frames 30\nclick StartNewGame\nclick MultiplayerMenuButton\nclick MultiplayerLANButton\ntype LANPlayerNameField Bob\n"
+		+ "click StartLANHostButton\nframes 120\n";
+
+	// Job 39: hosting a LAN game closes the title menu and the loading tip; the host's player joins under its LAN name, gets the
+	// HUD, walks, and play runs without errors.
+	[Fact]
+	public void LANHostJoinsWithHudAndNoErrors()
+	{
+		GameRun run = GameRun.Start(LANHost + "pos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\nscreen\nquit\n");
+		string play = run.Output.Substring(run.Output.IndexOf("> click StartLANHostButton"));
+		Assert.Contains("*** SERVER CONNECTED ***", play);
+		Assert.DoesNotContain("Exception", play);
+		Assert.DoesNotContain("StartNewGame [button]", run.Screen);
+		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
+		Assert.Contains("<color=cyan>Bob </color><color=yellow>E_MultMsg_JoinedGame</color>", run.Shown("ChatlogContent", "ChatlogText"));
+		Assert.DoesNotContain("ProTipBox", run.Screen);
+		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, "host's player walks");
+	}
+
+	// Job 39: a LAN client to a host that is not there, on this machine, waits under Connecting after its connection fails; Cancel
+	// goes back; hosting an online match fails as with no network and says so.
+	[Fact]
+	public void LANClientAndOnlineHostFailWithoutNetwork()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick MultiplayerMenuButton\nclick MultiplayerLANButton\ntype LANPlayerNameField Bob\n"
+			+ "type LANClientAddressField 127.0.0.1\nclick StartLANClientButton\nframes 30\nscreen\nclick CancelConnectingButton\nclick GoBackButtonMultiplayerLAN\n"
+			+ "click MultiplayerHostButton\ntype HostPlayerNameField Bob\ntype HostNameField Game1\nclick StartHostMatchButton\nframes 30\nscreen\nquit\n");
+		Assert.Contains("could not connect to 127.0.0.1:7777", run.Output);
+		Assert.Contains("DISCONNECTED FROM SERVER", run.Output);
+		Assert.Contains("CancelConnectingButton [button]", run.Screens[0]);
+		Assert.Equal("E_CreateMatchFailed", run.Shown("Notification", "Text"));
+		Assert.Contains("StartHostMatchButton", run.Screens[1]);
+	}
+
+	// Job 40: in a LAN game the Chat key opens the chat input; Return sends the typed line, which shows in the chat log under the
+	// player's name.
+	[Fact]
+	public void ChatLineShowsInChatlog()
+	{
+		GameRun run = GameRun.Start(LANHost + "press ChatK\nframes 5\ntype ChatlogInput hello there\npress Return\nframes 5\nscreen\nquit\n");
+		Assert.EndsWith("<color=cyan>Bob</color> hello there", run.Shown("ChatlogContent", "ChatlogText"));
+		Assert.Contains("ChatlogInput [field \"\"]", run.Screen);
+	}
+
+}
+
+// The rules of the multiplayer messages, through the game's own classes in this process.
+[Collection("InProcess")]
+public class MultRuleTests
+{
+	// Job 5: a run saved at the end of floor 1 (the game's own SaveGame.Save of the session that floor leaves: a Soldier at 50 of
+	// 100 health) is offered by the title menu; Continue reads it back and starts the next floor with that player.
+	[Fact]
+	public void ContinueStartsNextFloorOfSavedRun()
+	{
+		GameController gc = new GameController();
+		GameController.gameController = gc;
+		GameObject holder = new GameObject("Session");
+		holder.SetActive(false);
+		SessionData.sessionData = null;
+		gc.sessionData = holder.AddComponent<SessionData>();
+		gc.sessionData.RealAwake();
+		SessionDataBig.sessionDataBig = null;
+		gc.sessionDataBig = holder.AddComponent<SessionDataBig>();
+		gc.sessionDataBig.RealAwake();
+		gc.sessionDataBig.curLevel = 1;
+		gc.sessionDataBig.curLevelEndless = 1;
+		gc.sessionDataBig.curLevelActual = 1;
+		gc.sessionData.filled[1] = true;
+		gc.sessionData.agentName[1] = "Soldier";
+		gc.sessionData.hairType[1] = "Military";
+		gc.sessionData.facialHairType[1] = "None";
+		gc.sessionData.health[1] = 50;
+		gc.sessionData.healthMax[1] = 100;
+		new GameObject("SaveGame").AddComponent<SaveGame>().Save();
+		string saved = Path.Combine(Application.persistentDataPath, "CloudData", "SavedGame.dat");
+		string dataDir = GameRun.NewDataDir();
+		Directory.CreateDirectory(Path.Combine(dataDir, "CloudData"));
+		File.Move(saved, Path.Combine(dataDir, "CloudData", "SavedGame.dat"));
+		GameRun run = GameRun.Start("frames 30\nscreen\nclick ResumeGame\nframes 300\nscreen\npos ExitPoint*\nquit\n", dataDir: dataDir);
+		Assert.Contains("ResumeGame [button]", run.Screens[0]);
+		Assert.Contains("CURLEVEL_20: 1", run.Output);
+		Assert.Equal("E_Health: 50/100", run.Shown("HealthBar", "HealthBarText"));
+		Assert.Single(Regex.Matches(run.Output, "^ExitPoint \\S+ at ", RegexOptions.Multiline));
+	}
+
+	// ObjectMult: the full state that a host sends for an agent (names, ids, position, health) comes back whole through
+	// NetworkWriter and NetworkReader.
+	[Fact]
+	public void ObjectMultFullStateRoundTrips()
+	{
+		ObjectMult sent = new GameObject("Sent").AddComponent<ObjectMult>();
+		sent.NetworkplayerUniqueID = "Bob";
+		sent.NetworkagentName = "Soldier";
+		sent.multPos = new Vector2(7f, 1f);
+		sent.currentHealth = 80;
+		sent.employerID = new NetworkInstanceId(12);
+		NetworkWriter writer = new NetworkWriter();
+		Assert.True(sent.OnSerialize(writer, true));
+		ObjectMult got = new GameObject("Got").AddComponent<ObjectMult>();
+		got.OnDeserialize(new NetworkReader(writer), true);
+		Assert.Equal("Bob", got.playerUniqueID);
+		Assert.Equal("Soldier", got.agentName);
+		Assert.Equal(new Vector2(7f, 1f), got.multPos);
+		Assert.Equal(80, got.currentHealth);
+		Assert.Equal(12u, got.employerID.Value);
+	}
+
+	// ObjectMult: a change sends only the SyncVar that changed, under its dirty bit; the other fields of the receiver stay.
+	[Fact]
+	public void ObjectMultDeltaCarriesOnlyChangedSyncVar()
+	{
+		ObjectMult sent = new GameObject("Sent").AddComponent<ObjectMult>();
+		sent.NetworkplayerUniqueID = "Bob";
+		NetworkWriter writer = new NetworkWriter();
+		Assert.True(sent.OnSerialize(writer, false));
+		ObjectMult got = new GameObject("Got").AddComponent<ObjectMult>();
+		got.agentName = "Soldier";
+		got.OnDeserialize(new NetworkReader(writer), false);
+		Assert.Equal("Bob", got.playerUniqueID);
+		Assert.Equal("Soldier", got.agentName);
+	}
+
+	// SaveGame: the title menu offers Continue (offlineSaveValid 2) only for a saved run on file that a new game has not invalidated;
+	// no file, an invalidated run or a file that does not read back all withhold it (1).
+	[Fact]
+	public void SavedRunIsValidOnlyWhenOnFileAndNotInvalidated()
+	{
+		GameController gc = new GameController();
+		GameController.gameController = gc;
+		GameObject holder = new GameObject("SaveHolder");
+		holder.SetActive(false);
+		gc.sessionDataBig = holder.AddComponent<SessionDataBig>();
+		gc.sessionDataBig.saveSlot = 7;
+		gc.menuGUI = holder.AddComponent<MenuGUI>();
+		SaveGame saveGame = holder.AddComponent<SaveGame>();
+		string file = Path.Combine(Application.persistentDataPath, "CloudData", "7_SavedGame.dat");
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.Delete(file);
+		int[] found = new int[4];
+		saveGame.IsValid(false, false);
+		found[0] = gc.menuGUI.offlineSaveValid;
+		foreach (bool invalidate in new[] { false, true })
+		{
+			using (FileStream stream = File.Create(file))
+			{
+				new BinaryFormatter().Serialize(stream, new SaveGameData { invalidate = invalidate, curLevel = 2 });
+			}
+			saveGame.IsValid(false, false);
+			found[invalidate ? 2 : 1] = gc.menuGUI.offlineSaveValid;
+		}
+		File.WriteAllText(file, "not a saved run");
+		saveGame.IsValid(false, false);
+		found[3] = gc.menuGUI.offlineSaveValid;
+		File.Delete(file);
+		Assert.Equal(new[] { 1, 2, 1, 1 }, found);
+	}
+}
