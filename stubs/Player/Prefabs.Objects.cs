@@ -57,19 +57,21 @@ public static partial class Scenes
 		return go;
 	}
 
-	// A bullet: its hitbox first with the sprite under it, then the direction helper and the collider that Bullet.RealAwake finds; a fire bullet its light.
+	// A bullet: its kinematic body that Movement moves, its trigger hitbox first with the sprite under it, then the direction helper and the trigger collider that Bullet.RealAwake finds; a fire bullet its light.
 	private static void BulletParts(GameObject go)
 	{
 		go.tag = "Bullet";
 		go.AddComponent<NetworkIdentity>();
 		go.AddComponent<ObjectMult>();
+		go.AddComponent<Rigidbody2D>().isKinematic = true;
 		go.AddComponent<Movement>();
 		go.AddComponent<Bullet>();
 		GameObject hitbox = Part(go, "BulletHitbox", typeof(CircleCollider2D), typeof(BulletHitbox));
 		hitbox.tag = "BulletHitbox";
+		hitbox.GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(hitbox, "BulletSprite", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "DirHelper");
-		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider));
+		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider)).GetComponent<CircleCollider2D>().isTrigger = true;
 		if (go.name.Contains("Fire"))
 		{
 			LightParts(Part(go, "LightTemp2"), typeof(LightTemp));
