@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class CombatJobTests
+{
+	// From the title menu to the Home Base, up to its elevator, and through the character select (slot: Hobo 2.6, Soldier 3.4) to floor 1.
+	private static string ToFloor(string slot)
+	{
+		string pick = slot == "2.6" ? "click CharacterSelectSlot (2.6)\n" : "click CharacterSelectSlot (" + slot + ")\nframes 2\nclick CharacterSelectSlot (" + slot + ")\n";
+		return "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\npress InteractK\nframes 10\n" + pick + "frames 200\n";
+	}
+
+	private static string Repeat(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
+
+	// The agents printed by the Nth agents command: name -> (health, the rest of the line).
+	private static Dictionary<string, (float health, string state)> Agents(GameRun run, int n)
+	{
+		string part = run.Output.Split("> agents\n")[n + 1];
+		Dictionary<string, (float, string)> agents = new Dictionary<string, (float, string)>();
+		foreach (Match m in Regex.Matches(part, @"^Agent (.+?) at \S+ \S+ health (\S+)(.*)$", RegexOptions.Multiline))
+		{
+			agents[m.Groups[1].Value] = (float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), m.Groups[3].Value);
+		}
+		return agents;
+	}
+
+	// The NPCs whose health went down between two agents listings, with their state in the second.
+	private static List<string> Hurt(GameRun run, int before, int after)
+	{
+		var a = Agents(run, before);
+		var b = Agents(run, after);
+		return b.Where(e => e.Key != "Player1" && a.ContainsKey(e.Key) && e.Value.health < a[e.Key].health).Select(e => e.Key + e.Value.state).ToList();
+	}
+
+	// Job 19: on floor 1 the player walks up to an NPC and punches it: it loses health and turns hostile.
+	[Fact]
+	public void PlayerPunchesNpcWhichLosesHealthAndTurnsHostile()
+	{
+		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveRightK\nframes 100\nrelease MoveRightK\nmouse 1900 540\n" + Repeat("press AttackK\nframes 20\n", 3) + "agents\nquit\n");
+		List<string> hurt = Hurt(run, 0, 1);
+		Assert.Single(hurt);
+		Assert.Contains("rel Hateful", hurt[0]);
+		Assert.Contains("ADDRELHATE: " + hurt[0].Substring(0, hurt[0].IndexOf(')') + 1) + " (Agent) - Player1 (Agent)", run.Output);
+	}
+
+	// Job 20: the Soldier picks his machine gun and fires at an NPC: a bullet flies off and hits, and what it hits turns hostile.
+	[Fact]
+	public void SoldierShootsNpcWithMachineGun()
+	{
+		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nmouse 1485 631\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 3\npos BulletNormal*\nframes 12\n" + Repeat("press AttackK\nframes 15\n", 2) + "frames 30\nagents\nquit\n");
+		List<string> hurt = Hurt(run, 0, 1);
+		Assert.NotEmpty(hurt);
+		Assert.All(hurt, h => Assert.Contains("rel Hateful", h));
+		Assert.True(run.Positions("BulletNormal(Clone)")[0].X > 16f, run.Output);
+	}
+
+	// Job 22: an NPC that was punched fights back: it battles the player, whose health goes down.
+	[Fact]
+	public void PunchedNpcBattlesAndHurtsThePlayer()
+	{
+		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveRightK\nframes 100\nrelease MoveRightK\nmouse 1900 540\npress AttackK\nframes 60\nagents\nframes 400\nagents\nquit\n");
+		Assert.Contains(Hurt(run, 0, 1), s => s.Contains("goal Battle"));
+		Assert.True(Agents(run, 2)["Player1"].health < Agents(run, 0)["Player1"].health, run.Output);
+	}
+
+	// Job 29: beaten to death, the player sees "You died" with the keys to go on; going on opens the character select and starts floor 1 again, alive.
+	[Fact]
+	public void DeadPlayerSeesYouDiedAndStartsAgain()
+	{
+		GameRun run = GameRun.Start(ToFloor("2.6") + "hold MoveRightK\nframes 100\nrelease MoveRightK\nmouse 1900 540\npress AttackK\nframes 1500\nagents\nscreen\npress UISubmit\nframes 30\nscreen\nclick CharacterSelectSlot (2.6)\nframes 200\nagents\nquit\n");
+		Assert.Contains("dead", Agents(run, 0)["Player1"].state);
+		Assert.Equal("E_YouDied", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
+		Assert.Contains("CharacterSelectSlot (2.6) [button]", run.Screens[1]);
+		Assert.Equal(100f, Agents(run, 1)["Player1"].health);
+	}
+}
