@@ -7,9 +7,6 @@ using Xunit;
 
 public class AgentJobTests
 {
-	// A daily run starts on floor 1, which has NPCs (the Home Base has none).
-	private const string DailyRun = "frames 30\nclick StartNewGame\nclick DailyRunButton\nframes 5\nclick StartDailyRunButton\nframes 120\n";
-
 	// The NPCs that the agents command listed, by name, in each listing: their positions.
 	private static List<Dictionary<string, Vector2>> Listings(GameRun run)
 	{
@@ -26,25 +23,23 @@ public class AgentJobTests
 		return listings;
 	}
 
-	// Job 25: the player walks up to the NPC in the house north of the start, interacts and sees its name and its buttons;
-	// the first button (its price unpaid) closes them and a speech bubble answers.
+	// Job 25: on floor 1 (FloorJobTests.Floor) the player walks up to the NPC in the house north of the start, interacts and sees its
+	// name and its buttons; the first button (its price unpaid) closes them and a speech bubble answers.
 	[Fact]
 	public void InteractWithNpcShowsButtonsAndPressedButtonAnswers()
 	{
-		// The run's character sets the walking speed: it steps up, pressing Interact after each step, and stops once it interacts.
-		string steps = string.Concat(Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30));
-		GameRun run = GameRun.Start(DailyRun + "hold MoveUpK\nframes 130\nrelease MoveUpK\n" + steps + "frames 10\nscreen\nclick ObjectButton1\nframes 10\nscreen\nquit\n");
-		Assert.Matches(@"^E_\w+$", run.Shown("ObjectNameDisplay", "Text", 0));
-		Assert.False(string.IsNullOrEmpty(run.Shown("ObjectButton1", "Text", 0)));
-		Assert.DoesNotContain("ObjectButton1", run.Screens[1]);
-		Assert.Matches(@"^E_\w+$", run.Shown("TalkText(Clone)", "Text", 1));
+		GameRun run = FloorJobTests.Floor.Value;
+		Assert.Matches(@"^E_\w+$", run.Shown("ObjectNameDisplay", "Text", 3));
+		Assert.False(string.IsNullOrEmpty(run.Shown("ObjectButton1", "Text", 3)));
+		Assert.DoesNotContain("ObjectButton1", run.Screens[4]);
+		Assert.Matches(@"^E_\w+$", run.Shown("TalkText(Clone)", "Text", 4));
 	}
 
-	// Job 26: the NPCs' brains give them their default goals, and the wanderers walk to places on the floor.
+	// Job 26: the NPCs' brains give them their default goals, and the wanderers walk to places on floor 1 while the player crosses it.
 	[Fact]
 	public void NpcsTakeTheirDefaultGoalsAndWander()
 	{
-		GameRun run = GameRun.Start(DailyRun + "agents\nframes 300\nagents\nquit\n");
+		GameRun run = FloorJobTests.Floor.Value;
 		List<Dictionary<string, Vector2>> listings = Listings(run);
 		Assert.Contains(" goal WanderFar", run.Output);
 		int moved = listings[0].Keys.Count(name => Vector2.Distance(listings[0][name], listings[1][name]) > 1f);

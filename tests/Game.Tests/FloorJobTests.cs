@@ -9,17 +9,34 @@ using Xunit;
 
 public class FloorJobTests
 {
-	// One daily run from the title menu to its floor 1, shared by the floor jobs: the daily run screen, the floor's agents and exit,
-	// the HUD, then the quest sheet opened and closed.
-	private static readonly Lazy<GameRun> floor = new Lazy<GameRun>(() => GameRun.Start("frames 30\nclick StartNewGame\nclick DailyRunButton\nframes 5\nscreen\n"
-		+ "click StartDailyRunButton\nframes 200\nagents\npos ExitPoint*\npos Elevator*\nscreen\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nscreen\nquit\n"));
+	// A new game: the Home Base's left elevator opens the character select, whose Hobo slot starts a run on floor 1 (its layout fixed
+	// by the seeded Random).
+	public const string FloorOne = "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 90\nrelease MoveUpK\n"
+		+ "press InteractK\nframes 5\nclick CharacterSelectSlot (2.6)\nframes 200\n";
+
+	// The SavedGame.dat that finishing floor 1 wrote, as it was then.
+	public static byte[] SavedGame;
+
+	// That floor 1, shared by the floor jobs: its agents, exit and HUD; the quest sheet opened and closed; the player steps up into the
+	// house north of the start (pressing Interact after each step until the NPC there answers) and presses its first button; then walks
+	// out and round the house to the exit elevator (the agents listed again), goes up, sees the stats screen, submits it, and floor 2 loads.
+	public static readonly Lazy<GameRun> Floor = new Lazy<GameRun>(() =>
+	{
+		GameRun run = GameRun.Start(FloorOne + "agents\npos ExitPoint*\npos Elevator*\nscreen\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nscreen\n"
+			+ "hold MoveUpK\nframes 130\nrelease MoveUpK\n" + string.Concat(Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30))
+			+ "frames 10\nscreen\nclick ObjectButton1\nframes 10\nscreen\nhold MoveDownK\nframes 40\nrelease MoveDownK\nhold MoveLeftK\nframes 60\nrelease MoveLeftK\n"
+			+ "hold MoveUpK\nframes 230\nrelease MoveUpK\nhold MoveRightK\nframes 51\nrelease MoveRightK\nhold MoveUpK\nframes 20\nrelease MoveUpK\nagents\n"
+			+ "press InteractK\nframes 5\nclick ObjectButton1\nframes 60\nscreen\npress UISubmit\nframes 200\nscreen\nagents\nquit\n");
+		SavedGame = File.Exists(run.DataFile("CloudData/SavedGame.dat")) ? File.ReadAllBytes(run.DataFile("CloudData/SavedGame.dat")) : null;
+		return run;
+	});
 
 	// Job 6: the daily run screen shows today's date, a class and its mutators; starting it opens floor 1 with the player as that class
 	// and the daily run's date on the HUD.
 	[Fact]
 	public void DailyRunStartsFloorOneAsTheDaysClass()
 	{
-		GameRun run = floor.Value;
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick DailyRunButton\nframes 5\nscreen\nclick StartDailyRunButton\nframes 200\nscreen\nquit\n");
 		string date = DateTime.UtcNow.ToString("MM/dd/yyyy");
 		Match info = Regex.Match(run.Shown("DailyRunScreenContent", "DailyRunInfoText", 0), @"<color=yellow>([^<]+)</color>\\nE_Class: <color=yellow>E_(\w+)</color>");
 		Assert.Equal(date, info.Groups[1].Value);
@@ -34,13 +51,14 @@ public class FloorJobTests
 	[Fact]
 	public void FloorHasNpcsExitAndChunkMarkers()
 	{
-		GameRun run = floor.Value;
-		string[] npcs = Regex.Matches(run.Output, @"^Agent (\w+) \(\d+\) at", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
+		GameRun run = Floor.Value;
+		string first = run.Output.Split("> agents\n")[1];
+		string[] npcs = Regex.Matches(first, @"^Agent (\w+) \(\d+\) at", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
 		Assert.True(npcs.Length >= 5 && npcs.Distinct().Count() >= 2, "NPCs: " + string.Join(", ", npcs));
 		Vector2 exit = run.Positions(Regex.Match(run.Output, @"^(ExitPoint \(\d+\)) at", RegexOptions.Multiline).Groups[1].Value).Single();
 		Assert.True(Vector2.Distance(exit, Agent(run, "Player1")) > 10, "exit " + exit + ", start " + Agent(run, "Player1"));
-		Assert.Contains("\n  StartingChunk\n", run.Screens[1]);
-		Assert.Contains("\n  EndingChunk\n", run.Screens[1]);
+		Assert.Contains("\n  StartingChunk\n", run.Screens[0]);
+		Assert.Contains("\n  EndingChunk\n", run.Screens[0]);
 	}
 
 	// Job 33: the HUD shows the player's health (as the agent has it), skill points, level, money and nuggets, and the minimap its
@@ -48,27 +66,14 @@ public class FloorJobTests
 	[Fact]
 	public void HudShowsPlayersStateAndMinimap()
 	{
-		GameRun run = floor.Value;
+		GameRun run = Floor.Value;
 		string health = Regex.Match(run.Output, @"^Agent Player1 at \S+ \S+ health (\S+)", RegexOptions.Multiline).Groups[1].Value;
-		Assert.Equal("E_Health: " + health + "/" + health, run.Shown("HealthBar", "HealthBarText", 1));
-		Assert.Equal("E_SkillPoints: 0/1000", run.Shown("SkillBar", "SkillBarText", 1));
-		Assert.Contains("\n  SkillBarLevelNum: \"1\"\n", run.Screens[1]);
-		Assert.Matches("^\\d+$", run.Shown("MoneySlot", "MoneyText", 1));
-		Assert.Equal("0", run.Shown("NuggetSlot", "NuggetText", 1));
-		Assert.Contains("\n  PlayerMarker\n", run.Screens[1]);
-	}
-
-	// Job 38: a new run makes the saved run void: SavedGame.dat is written marked invalid, so there is no run to continue.
-	[Fact]
-	public void NewRunInvalidatesTheSavedGame()
-	{
-		GameRun run = floor.Value;
-		using (FileStream file = File.OpenRead(run.DataFile("CloudData/SavedGame.dat")))
-		{
-			SaveGameData saved = (SaveGameData)new BinaryFormatter().Deserialize(file);
-			Assert.True(saved.invalidate);
-			Assert.Null(saved.agentName);
-		}
+		Assert.Equal("E_Health: " + health + "/" + health, run.Shown("HealthBar", "HealthBarText", 0));
+		Assert.Equal("E_SkillPoints: 0/1000", run.Shown("SkillBar", "SkillBarText", 0));
+		Assert.Contains("\n  SkillBarLevelNum: \"1\"\n", run.Screens[0]);
+		Assert.Matches("^\\d+$", run.Shown("MoneySlot", "MoneyText", 0));
+		Assert.Equal("0", run.Shown("NuggetSlot", "NuggetText", 0));
+		Assert.Contains("\n  PlayerMarker\n", run.Screens[0]);
 	}
 
 	// Job 32: the Quests key opens the quest sheet over the floor, its slots empty until a quest is accepted from an NPC; pressed
@@ -76,24 +81,39 @@ public class FloorJobTests
 	[Fact]
 	public void QuestsKeyTogglesTheQuestSheet()
 	{
-		GameRun run = floor.Value;
-		Assert.DoesNotContain("QuestSheet", run.Screens[1]);
-		Assert.Equal("E_NoQuests", run.Shown("QuestSlot1", "QuestTitle", 2));
-		Assert.Equal("E_NoQuests", run.Shown("QuestSlot3", "QuestTitle", 2));
-		Assert.DoesNotContain("QuestSheet", run.Screens[3]);
+		GameRun run = Floor.Value;
+		Assert.DoesNotContain("QuestSheet", run.Screens[0]);
+		Assert.Equal("E_NoQuests", run.Shown("QuestSlot1", "QuestTitle", 1));
+		Assert.Equal("E_NoQuests", run.Shown("QuestSlot3", "QuestTitle", 1));
+		Assert.DoesNotContain("QuestSheet", run.Screens[2]);
 	}
 
-	// Job 17: on the first start's tutorial floor (no Unlocker there), the exit elevator ends the floor with the stats screen of the
-	// floor's stats; Submit stores the player's session and goes on to the next level, the Home Base with its Unlocker.
+	// Job 17: at floor 1's exit elevator, its Go Up button ends the floor with the stats screen of the floor's stats; Submit stores
+	// the player's session and floor 2 loads, where the player is retrieved from the session with its big quest going on.
 	[Fact]
-	public void ExitShowsStatsThenNextLevel()
+	public void ExitShowsStatsThenNextFloor()
 	{
-		GameRun run = GameRun.Start("frames 60\nclick DoneButtonGraphics\nframes 5\nclick YesButton\nframes 200\npos Unlocker*\n"
-			+ "hold MoveUpK\nframes 100\nrelease MoveUpK\nframes 5\npress InteractK\nframes 60\nscreen\npress UISubmit\nframes 150\nscreen\npos Unlocker*\nquit\n");
-		Assert.StartsWith("E_Killed: 0\\nE_KnockedOut: 0", run.Shown("StatsScreen", "Text", 0));
-		Assert.DoesNotContain("StatsScreen", run.Screens[1]);
-		Assert.Contains("Store MyAgent: Player1 (Agent) - 1\n", run.Output);
-		Assert.Single(Regex.Matches(run.Output, @"^Unlocker \(\d+\) at", RegexOptions.Multiline));
+		GameRun run = Floor.Value;
+		Assert.StartsWith("E_Killed: 0\\nE_KnockedOut: 0", run.Shown("StatsScreen", "Text", 5));
+		Assert.DoesNotContain("StatsScreen", run.Screens[6]);
+		string next = run.Output.Substring(run.Output.IndexOf("> press UISubmit"));
+		Assert.Contains("Store MyAgent: Player1 (Agent) - 1\n", next);
+		Assert.Contains("RetrieveStats3: Player1 (Agent) - 1 - \n", next);
+		Assert.Contains("Set BigQuest from SessionData: 1 - Player1 (Agent) - Hobo\n", next);
+		Assert.Contains("SetBigQuestStatus Player1 (Agent) - True - QuestInProgress - 2 - ", next);
+	}
+
+	// Job 38: finishing floor 1 writes CloudData/SavedGame.dat through SaveGame.Save: a valid run of the Hobo at its health, to go on
+	// from floor 1.
+	[Fact]
+	public void FinishedFloorWritesTheSavedGame()
+	{
+		Floor.Value.ToString();
+		SaveGameData saved = (SaveGameData)new BinaryFormatter().Deserialize(new MemoryStream(SavedGame));
+		Assert.False(saved.invalidate);
+		Assert.Equal(1, saved.curLevel);
+		Assert.Equal("Hobo", saved.agentName[1]);
+		Assert.Equal(100f, saved.health[1]);
 	}
 
 	private static Vector2 Agent(GameRun run, string name)

@@ -51,48 +51,29 @@ public class MultJobTests
 		Assert.Contains("ChatlogInput [field \"\"]", run.Screen);
 	}
 
+	// Job 5: after run 1 has finished floor 1 (FloorJobTests.Floor), run 2 on its data folder is offered Continue by the title menu;
+	// Continue starts floor 2 of that run (the same floor as run 1 reached) with the player that floor 1 left: the Hobo, its health
+	// and its big quest.
+	[Fact]
+	public void ContinueStartsNextFloorOfSavedRun()
+	{
+		GameRun first = FloorJobTests.Floor.Value;
+		GameRun run = GameRun.Start("frames 30\nscreen\nclick ResumeGame\nframes 300\nscreen\nagents\nquit\n", dataDir: first.DataDir);
+		Assert.Contains("ResumeGame [button]", run.Screens[0]);
+		Assert.Equal("E_Health: 80/80", run.Shown("HealthBar", "HealthBarText", 0));
+		Assert.Contains("CURLEVEL_20: 1", run.Output);
+		Assert.Contains("Set BigQuest from SessionData: 1 - Player1 (Agent) - Hobo\n", run.Output);
+		Assert.Contains("SetBigQuestStatus Player1 (Agent) - True - QuestInProgress - 2 - ", run.Output);
+		Assert.Equal("E_Health: 100/100", run.Shown("HealthBar", "HealthBarText", 1));
+		Assert.Equal(Regex.Matches(first.Output, @"^Agent Player1 at \S+ \S+", RegexOptions.Multiline)[^1].Value, Regex.Match(run.Output, @"^Agent Player1 at \S+ \S+", RegexOptions.Multiline).Value);
+	}
+
 }
 
 // The rules of the multiplayer messages, through the game's own classes in this process.
 [Collection("InProcess")]
 public class MultRuleTests
 {
-	// Job 5: a run saved at the end of floor 1 (the game's own SaveGame.Save of the session that floor leaves: a Soldier at 50 of
-	// 100 health) is offered by the title menu; Continue reads it back and starts the next floor with that player.
-	[Fact]
-	public void ContinueStartsNextFloorOfSavedRun()
-	{
-		GameController gc = new GameController();
-		GameController.gameController = gc;
-		GameObject holder = new GameObject("Session");
-		holder.SetActive(false);
-		SessionData.sessionData = null;
-		gc.sessionData = holder.AddComponent<SessionData>();
-		gc.sessionData.RealAwake();
-		SessionDataBig.sessionDataBig = null;
-		gc.sessionDataBig = holder.AddComponent<SessionDataBig>();
-		gc.sessionDataBig.RealAwake();
-		gc.sessionDataBig.curLevel = 1;
-		gc.sessionDataBig.curLevelEndless = 1;
-		gc.sessionDataBig.curLevelActual = 1;
-		gc.sessionData.filled[1] = true;
-		gc.sessionData.agentName[1] = "Soldier";
-		gc.sessionData.hairType[1] = "Military";
-		gc.sessionData.facialHairType[1] = "None";
-		gc.sessionData.health[1] = 50;
-		gc.sessionData.healthMax[1] = 100;
-		new GameObject("SaveGame").AddComponent<SaveGame>().Save();
-		string saved = Path.Combine(Application.persistentDataPath, "CloudData", "SavedGame.dat");
-		string dataDir = GameRun.NewDataDir();
-		Directory.CreateDirectory(Path.Combine(dataDir, "CloudData"));
-		File.Move(saved, Path.Combine(dataDir, "CloudData", "SavedGame.dat"));
-		GameRun run = GameRun.Start("frames 30\nscreen\nclick ResumeGame\nframes 300\nscreen\npos ExitPoint*\nquit\n", dataDir: dataDir);
-		Assert.Contains("ResumeGame [button]", run.Screens[0]);
-		Assert.Contains("CURLEVEL_20: 1", run.Output);
-		Assert.Equal("E_Health: 50/100", run.Shown("HealthBar", "HealthBarText"));
-		Assert.Single(Regex.Matches(run.Output, "^ExitPoint \\S+ at ", RegexOptions.Multiline));
-	}
-
 	// ObjectMult: the full state that a host sends for an agent (names, ids, position, health) comes back whole through
 	// NetworkWriter and NetworkReader.
 	[Fact]

@@ -185,6 +185,11 @@ public class WorldSpaceGUI : MonoBehaviour
 		{
 			buttonPrice = this.buttonPrices[buttonNum - 1];
 		}
+		if (buttonPrice == 0)
+		{
+			this.intObject.GetComponent<PlayfieldObject>().PressedButton(this.buttons[buttonNum - 1]);
+			return;
+		}
 		this.intObject.GetComponent<PlayfieldObject>().PressedButton(this.buttons[buttonNum - 1], buttonPrice);
 	}
 
