@@ -104,11 +104,11 @@ public class FloorJobTests
 	}
 
 	// Job 38: finishing floor 1 writes CloudData/SavedGame.dat through SaveGame.Save: a valid run of the Hobo at its health, to go on
-	// from floor 1.
+	// from floor 1, with a copy in BackupData.
 	[Fact]
 	public void FinishedFloorWritesTheSavedGame()
 	{
-		Floor.Value.ToString();
+		Assert.True(File.Exists(Floor.Value.DataFile("BackupData/BackupSavedGame.dat")));
 		SaveGameData saved = (SaveGameData)new BinaryFormatter().Deserialize(new MemoryStream(SavedGame));
 		Assert.False(saved.invalidate);
 		Assert.Equal(1, saved.curLevel);
