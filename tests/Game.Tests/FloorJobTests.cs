@@ -17,15 +17,14 @@ public class FloorJobTests
 	// The SavedGame.dat that finishing floor 1 wrote, as it was then.
 	public static byte[] SavedGame;
 
-	// That floor 1, shared by the floor jobs: its agents, exit and HUD; the quest sheet opened and closed; the player steps up into the
-	// house north of the start (pressing Interact after each step until the NPC there answers) and presses its first button; then walks
-	// out and round the house to the exit elevator (the agents listed again), goes up, sees the stats screen, submits it, and floor 2 loads.
+	// That floor 1, shared by the floor jobs: its agents, exit and HUD; the quest sheet opened and closed; the player walks up, west of
+	// the shop north of the start, to the exit elevator (the agents listed again), goes up, sees the stats screen, submits it, and floor 2
+	// loads.
 	public static readonly Lazy<GameRun> Floor = new Lazy<GameRun>(() =>
 	{
 		GameRun run = GameRun.Start(FloorOne + "agents\npos ExitPoint*\npos Elevator*\nscreen\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nscreen\n"
-			+ "hold MoveUpK\nframes 130\nrelease MoveUpK\n" + string.Concat(Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30))
-			+ "frames 10\nscreen\nclick ObjectButton1\nframes 10\nscreen\nhold MoveDownK\nframes 40\nrelease MoveDownK\nhold MoveLeftK\nframes 60\nrelease MoveLeftK\n"
-			+ "hold MoveUpK\nframes 230\nrelease MoveUpK\nhold MoveRightK\nframes 51\nrelease MoveRightK\nhold MoveUpK\nframes 20\nrelease MoveUpK\nagents\n"
+			+ "hold MoveUpK\nframes 100\nrelease MoveUpK\nhold MoveLeftK\nframes 60\nrelease MoveLeftK\nhold MoveUpK\nframes 260\nrelease MoveUpK\n"
+			+ "hold MoveRightK\nframes 51\nrelease MoveRightK\nhold MoveUpK\nframes 20\nrelease MoveUpK\nagents\n"
 			+ "press InteractK\nframes 5\nclick ObjectButton1\nframes 60\nscreen\npress UISubmit\nframes 200\nscreen\nagents\nquit\n");
 		SavedGame = File.Exists(run.DataFile("CloudData/SavedGame.dat")) ? File.ReadAllBytes(run.DataFile("CloudData/SavedGame.dat")) : null;
 		return run;
@@ -94,8 +93,8 @@ public class FloorJobTests
 	public void ExitShowsStatsThenNextFloor()
 	{
 		GameRun run = Floor.Value;
-		Assert.StartsWith("E_Killed: 0\\nE_KnockedOut: 0", run.Shown("StatsScreen", "Text", 5));
-		Assert.DoesNotContain("StatsScreen", run.Screens[6]);
+		Assert.StartsWith("E_Killed: 0\\nE_KnockedOut: 0", run.Shown("StatsScreen", "Text", 3));
+		Assert.DoesNotContain("StatsScreen", run.Screens[4]);
 		string next = run.Output.Substring(run.Output.IndexOf("> press UISubmit"));
 		Assert.Contains("Store MyAgent: Player1 (Agent) - 1\n", next);
 		Assert.Contains("RetrieveStats3: Player1 (Agent) - 1 - \n", next);
