@@ -57,19 +57,21 @@ public static partial class Scenes
 		return go;
 	}
 
-	// A bullet: its hitbox first with the sprite under it, then the direction helper and the collider that Bullet.RealAwake finds; a fire bullet its light.
+	// A bullet: its kinematic body that Movement moves, its trigger hitbox first with the sprite under it, then the direction helper and the trigger collider that Bullet.RealAwake finds; a fire bullet its light.
 	private static void BulletParts(GameObject go)
 	{
 		go.tag = "Bullet";
 		go.AddComponent<NetworkIdentity>();
 		go.AddComponent<ObjectMult>();
+		go.AddComponent<Rigidbody2D>().isKinematic = true;
 		go.AddComponent<Movement>();
 		go.AddComponent<Bullet>();
 		GameObject hitbox = Part(go, "BulletHitbox", typeof(CircleCollider2D), typeof(BulletHitbox));
 		hitbox.tag = "BulletHitbox";
+		hitbox.GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(hitbox, "BulletSprite", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "DirHelper");
-		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider));
+		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider)).GetComponent<CircleCollider2D>().isTrigger = true;
 		if (go.name.Contains("Fire"))
 		{
 			LightParts(Part(go, "LightTemp2"), typeof(LightTemp));
@@ -117,7 +119,9 @@ public static partial class Scenes
 		go.AddComponent<Item>();
 		GameObject image = Part(go, "ItemImage", typeof(CircleCollider2D), typeof(MeshRenderer), typeof(Animator), typeof(ObjectSprite), typeof(ItemHitbox), typeof(ItemHitboxStay));
 		image.tag = "ItemImage";
+		image.GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(image, "RealImage", typeof(MeshRenderer), typeof(tk2dSprite));
+		Part(image, "Highlight", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(image, "DepthMask");
 		Part(image, "Shadow", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "ItemHelper");
@@ -158,6 +162,13 @@ public static partial class Scenes
 				GameObject go = PrefabWith(t.Name, t);
 				go.tag = "ObjectReal";
 				go.transform.GetChild(0).tag = "ObjectRealSprite";
+				// The ATM: the stored items' database, its animator and the real sprite under its sprite that SetVars resets.
+				if (t == typeof(ATMMachine))
+				{
+					Part(go, "SpecialInventory", typeof(InvDatabase));
+					go.AddComponent<Animator>();
+					Part(go.transform.GetChild(0).gameObject, "RealSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+				}
 				if (t == typeof(LoadoutMachine))
 				{
 					for (int i = 1; i <= 4; i++)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -103,6 +104,9 @@ public static class Program
 		case "click":
 			Click(line.Substring(line.IndexOf(' ') + 1).Trim());
 			break;
+		case "point":
+			Point(line.Substring(line.IndexOf(' ') + 1).Trim());
+			break;
 		case "type":
 			TypeText(arg, words.Length > 2 ? words[2] : string.Empty);
 			break;
@@ -161,7 +165,11 @@ public static class Program
 			{
 				try
 				{
-					PointerDown(button.gameObject);
+					if (button.GetComponent<IPointerDownHandler>() != null)
+					{
+						Input.Press("Mouse0");
+					}
+					Point(button.gameObject);
 					button.onClick.Invoke();
 				}
 				catch (Exception e)
@@ -174,25 +182,48 @@ public static class Program
 		Console.WriteLine("Player: no active Button named " + name);
 	}
 
-	// A slot that takes the pointer going down on it (an inventory or character slot) gets, as from a left click of the mouse over it,
-	// the pointer entering it and the objects that hold it, and going down, with the left button down in this frame.
-	private static void PointerDown(GameObject go)
+	// The pointer goes over GO: the pointer-enter handlers of GO and of the objects that hold it run, and with a mouse button down this
+	// frame GO's pointer-down handlers.
+	private static void Point(GameObject go)
 	{
-		if (go.GetComponent<UnityEngine.EventSystems.IPointerDownHandler>() == null)
-		{
-			return;
-		}
-		Input.Press("Mouse0");
-		UnityEngine.EventSystems.PointerEventData data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
-		data.button = UnityEngine.EventSystems.PointerEventData.InputButton.Left;
+		PointerEventData data = new PointerEventData(EventSystem.current);
+		data.position = Input.mousePosition;
+		data.button = Input.GetMouseButtonDown(1) ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left;
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
-			foreach (Component c in t.GetComponents<Component>())
+			foreach (IPointerEnterHandler handler in t.GetComponents<IPointerEnterHandler>())
 			{
-				(c as UnityEngine.EventSystems.IPointerEnterHandler)?.OnPointerEnter(data);
+				handler.OnPointerEnter(data);
 			}
 		}
-		go.GetComponent<UnityEngine.EventSystems.IPointerDownHandler>().OnPointerDown(data);
+		if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
+		{
+			foreach (IPointerDownHandler handler in go.GetComponents<IPointerDownHandler>())
+			{
+				handler.OnPointerDown(data);
+			}
+		}
+	}
+
+	// The pointer goes over the active object NAME (an inventory or character slot).
+	private static void Point(string name)
+	{
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+		{
+			if (t.gameObject.activeInHierarchy && Named(t.gameObject, name))
+			{
+				try
+				{
+					Point(t.gameObject);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+				return;
+			}
+		}
+		Console.WriteLine("Player: no active object named " + name);
 	}
 
 	// Prints the position of the active object named NAME, or of each whose name starts with NAME when it ends in *.

@@ -10,8 +10,9 @@ public static partial class Scenes
 	{
 		GameObject gcObject = Obj("GameController");
 		gcObject.AddComponent<GameController>();
-		gcObject.AddComponent<Updater>();
+		// PlayerControl reads the input of a frame before Updater runs the agents and the interface on it (the project's script execution order).
 		gcObject.AddComponent<PlayerControl>();
+		gcObject.AddComponent<Updater>();
 		gcObject.AddComponent<SaveLoad>();
 		gcObject.AddComponent<SaveGame>();
 		gcObject.AddComponent<Unlocks>();
@@ -110,6 +111,10 @@ public static partial class Scenes
 		spawnerMain.ownerPropertyColliderPrefab = Prefab("OwnerPropertyCollider");
 		spawnerMain.ownerPropertyColliderPrefab.AddComponent<BoxCollider2D>().isTrigger = true;
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
+		// The stock of a shopkeeper, which SetupSpecialInvDatabase puts under the agent and FillSpecialInv fills.
+		spawnerMain.specialInvDatabasePrefab = Prefab("SpecialInvDatabase");
+		spawnerMain.specialInvDatabasePrefab.tag = "SpecialInvDatabase";
+		spawnerMain.specialInvDatabasePrefab.AddComponent<InvDatabase>();
 		FillPrefabs(spawnerMain);
 	}
 
