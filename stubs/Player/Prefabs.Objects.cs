@@ -33,6 +33,14 @@ public static partial class Scenes
 			}
 			go.AddComponent(type);
 			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite)).GetComponent<BoxCollider2D>().isTrigger = true;
+			// A noise is heard by distance: its colliders touch nothing.
+			if (type == typeof(Noise))
+			{
+				foreach (Collider2D c in go.GetComponentsInChildren<Collider2D>(true))
+				{
+					c.enabled = false;
+				}
+			}
 			// A hole: a trigger that what stands in it falls through, and the zone around it that Hole.Awake finds.
 			if (type == typeof(Hole))
 			{

@@ -110,6 +110,9 @@ public static partial class Scenes
 		spawnerMain.ownerPropertyColliderPrefab = Prefab("OwnerPropertyCollider");
 		spawnerMain.ownerPropertyColliderPrefab.AddComponent<BoxCollider2D>().isTrigger = true;
 		spawnerMain.soundHelperPrefab = SoundHelperPrefab();
+		spawnerMain.dangerPrefab = DangerPrefab("Danger", typeof(CircleCollider2D));
+		spawnerMain.dangerCircleColliderPrefab = DangerPrefab("DangerCircleCollider", typeof(CircleCollider2D));
+		spawnerMain.dangerBoxColliderPrefab = DangerPrefab("DangerBoxCollider", typeof(BoxCollider2D));
 		FillPrefabs(spawnerMain);
 	}
 
@@ -190,6 +193,14 @@ public static partial class Scenes
 		return container;
 	}
 
+
+	// A danger marker: the trigger collider of its kind that SpawnDanger sizes and switches on.
+	private static Danger DangerPrefab(string name, Type collider)
+	{
+		GameObject go = Prefab(name);
+		((Collider2D)go.AddComponent(collider)).isTrigger = true;
+		return go.AddComponent<Danger>();
+	}
 	// A prefab for each empty *Prefab (or *Prefab_S, _M, _B: the bullet sizes) field of the script: the field's component, or the game class whose name the field's name starts with.
 	public static void FillPrefabs(Component c)
 	{

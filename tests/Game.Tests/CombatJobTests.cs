@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Numerics;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -74,5 +75,16 @@ public class CombatJobTests
 		Assert.Equal("E_YouDied", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
 		Assert.Contains("CharacterSelectSlot (2.6) [button]", run.Screens[1]);
 		Assert.Equal(100f, Agents(run, 1)["Player1"].health);
+	}
+
+	// Job 21: the Soldier picks his grenade (second weapon) and throws it to the right: it flies off and explodes there.
+	[Fact]
+	public void SoldierThrowsGrenadeThatExplodes()
+	{
+		GameRun run = GameRun.Start(ToFloor("3.4") + "mouse 1485 631\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npos Player1\npos Explosion(Clone)\npress AttackK\nframes 90\npos Explosion(Clone)\nquit\n");
+		Assert.Contains("Player: no active object named Explosion(Clone)", run.Output);
+		Vector2 player = run.Positions("Player1")[0];
+		Vector2 explosion = Assert.Single(run.Positions("Explosion(Clone)"));
+		Assert.True(explosion.X > player.X + 1f, player + " -> " + explosion);
 	}
 }
