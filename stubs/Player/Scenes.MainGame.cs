@@ -10,8 +10,9 @@ public static partial class Scenes
 	{
 		GameObject gcObject = Obj("GameController");
 		gcObject.AddComponent<GameController>();
-		gcObject.AddComponent<Updater>();
+		// PlayerControl reads the input of a frame before Updater runs the agents and the interface on it (the project's script execution order).
 		gcObject.AddComponent<PlayerControl>();
+		gcObject.AddComponent<Updater>();
 		gcObject.AddComponent<SaveLoad>();
 		gcObject.AddComponent<SaveGame>();
 		gcObject.AddComponent<Unlocks>();
@@ -113,6 +114,10 @@ public static partial class Scenes
 		spawnerMain.dangerPrefab = DangerPrefab("Danger", typeof(CircleCollider2D));
 		spawnerMain.dangerCircleColliderPrefab = DangerPrefab("DangerCircleCollider", typeof(CircleCollider2D));
 		spawnerMain.dangerBoxColliderPrefab = DangerPrefab("DangerBoxCollider", typeof(BoxCollider2D));
+		// The stock of a shopkeeper, which SetupSpecialInvDatabase puts under the agent and FillSpecialInv fills.
+		spawnerMain.specialInvDatabasePrefab = Prefab("SpecialInvDatabase");
+		spawnerMain.specialInvDatabasePrefab.tag = "SpecialInvDatabase";
+		spawnerMain.specialInvDatabasePrefab.AddComponent<InvDatabase>();
 		FillPrefabs(spawnerMain);
 	}
 

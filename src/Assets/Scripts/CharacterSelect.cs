@@ -288,7 +288,7 @@ public class CharacterSelect : MonoBehaviour
 				return;
 			}
 		}
-		bool initialSelect = gc.sessionDataBig.mustSelectCharacter;
+		bool initialSelect = gc.sessionDataBig.mustSelectCharacter || gc.mainGUI.doingInitialCharacterSelect;
 		gc.sessionDataBig.mustSelectCharacter = false;
 		gc.mainGUI.doingInitialCharacterSelect = false;
 		if (gc.levelType == "HomeBase" && initialSelect)
