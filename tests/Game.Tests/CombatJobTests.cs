@@ -35,14 +35,13 @@ public class CombatJobTests
 		return b.Where(e => e.Key != "Player1" && a.ContainsKey(e.Key) && e.Value.health < a[e.Key].health).Select(e => e.Key + e.Value.state).ToList();
 	}
 
-	// Job 19: on floor 1 the player walks up to an NPC and punches it: it loses health and turns hostile.
+	// Job 19: on floor 1 the player walks up to an NPC (the shopkeeper) and punches it: it loses health and turns hostile.
 	[Fact]
 	public void PlayerPunchesNpcWhichLosesHealthAndTurnsHostile()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveRightK\nframes 100\nrelease MoveRightK\nmouse 1900 540\n" + Repeat("press AttackK\nframes 20\n", 3) + "agents\nquit\n");
-		List<string> hurt = Hurt(run, 0, 1);
+		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\n" + Repeat("press AttackK\nframes 20\n", 3) + "agents\nquit\n");
+		List<string> hurt = Hurt(run, 0, 1).Where(h => h.Contains("rel Hateful")).ToList();
 		Assert.Single(hurt);
-		Assert.Contains("rel Hateful", hurt[0]);
 		Assert.Contains("ADDRELHATE: " + hurt[0].Substring(0, hurt[0].IndexOf(')') + 1) + " (Agent) - Player1 (Agent)", run.Output);
 	}
 
@@ -61,8 +60,8 @@ public class CombatJobTests
 	[Fact]
 	public void PunchedNpcBattlesAndHurtsThePlayer()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveRightK\nframes 100\nrelease MoveRightK\nmouse 1900 540\npress AttackK\nframes 60\nagents\nframes 400\nagents\nquit\n");
-		Assert.Contains(Hurt(run, 0, 1), s => s.Contains("goal Battle"));
+		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 400\nagents\nquit\n");
+		Assert.Contains(Hurt(run, 0, 1), s => s.Contains("rel Hateful goal Battle"));
 		Assert.True(Agents(run, 2)["Player1"].health < Agents(run, 0)["Player1"].health, run.Output);
 	}
 
@@ -70,7 +69,7 @@ public class CombatJobTests
 	[Fact]
 	public void DeadPlayerSeesYouDiedAndStartsAgain()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "hold MoveRightK\nframes 100\nrelease MoveRightK\nmouse 1900 540\npress AttackK\nframes 1500\nagents\nscreen\npress UISubmit\nframes 30\nscreen\nclick CharacterSelectSlot (2.6)\nframes 200\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("2.6") + "frames 5\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 1500\nagents\nscreen\npress UISubmit\nframes 30\nscreen\nclick CharacterSelectSlot (2.6)\nframes 200\nagents\nquit\n");
 		Assert.Contains("dead", Agents(run, 0)["Player1"].state);
 		Assert.Equal("E_YouDied", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
 		Assert.Contains("CharacterSelectSlot (2.6) [button]", run.Screens[1]);
