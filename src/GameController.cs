@@ -710,6 +710,7 @@ public class GameController : MonoBehaviour
 
 	public IEnumerator WaitForRealStart()
 	{
+		levelTransitioning = true;
 		while (playerAgent == null || (coopMode && playerAgent2 == null) || (fourPlayerMode && (playerAgent3 == null || playerAgent4 == null)))
 		{
 			yield return null;
@@ -733,6 +734,7 @@ public class GameController : MonoBehaviour
 			}
 		}
 		playerControl.RealStart();
+		levelTransitioning = false;
 		MainGUI[] mainGUIs = { mainGUI, mainGUI2, mainGUI3, mainGUI4 };
 		NonClickableGUI[] nonClickableGUIs = { nonClickableGUI, nonClickableGUI2, nonClickableGUI3, nonClickableGUI4 };
 		for (int i = 0; i < NumLocalPlayers(); i++)

@@ -562,7 +562,6 @@ public class LoadLevel : MonoBehaviour
 			this.gc.quests.SetupQuests();
 			this.gc.levelFeelingsScript.StartLevelFeelings();
 		}
-		this.gc.clock.StartClock();
 		this.gc.proTip.IncreaseLoadAmount();
 		yield return null;
 		this.SetupMore4();
@@ -575,6 +574,7 @@ public class LoadLevel : MonoBehaviour
 		this.creatingMultPlayerAgent = true;
 		this.passedFirstLevelClient = true;
 		this.gc.CreateMainPlayerAgent();
+		this.gc.clock.StartClock();
 		this.gc.StartCoroutine(this.gc.WaitForRealStart());
 		base.StartCoroutine(this.SetupMore4b());
 	}
