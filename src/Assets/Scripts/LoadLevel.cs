@@ -569,7 +569,6 @@ public class LoadLevel : MonoBehaviour
 			this.gc.quests.SetupQuests();
 			this.gc.levelFeelingsScript.StartLevelFeelings();
 		}
-		this.gc.clock.StartClock();
 		this.gc.audioHandler.MusicLoad();
 		this.gc.proTip.IncreaseLoadAmount();
 		yield return null;
@@ -583,6 +582,7 @@ public class LoadLevel : MonoBehaviour
 		this.creatingMultPlayerAgent = true;
 		this.passedFirstLevelClient = true;
 		this.gc.CreateMainPlayerAgent();
+		this.gc.clock.StartClock();
 		this.gc.StartCoroutine(this.gc.WaitForRealStart());
 		base.StartCoroutine(this.SetupMore4b());
 	}
