@@ -108,6 +108,7 @@ public static class ChunkLayouts
 		SpawnerBasic shopkeeper = Spawner("Agent", "Shopkeeper", 7, 9);
 		shopkeeper.defaultGoal = "Guard";
 		Add(chunkData, shopkeeper);
+		Add(chunkData, Spawner("Object", "CapsuleMachine", 10, 8), 0, "W");
 		return chunkData;
 	}
 

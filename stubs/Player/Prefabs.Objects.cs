@@ -177,6 +177,11 @@ public static partial class Scenes
 					go.AddComponent<Animator>();
 					Part(go.transform.GetChild(0).gameObject, "RealSprite", typeof(MeshRenderer), typeof(tk2dSprite));
 				}
+				// The capsule machine: the animator that PlayAnim runs when it sells a capsule.
+				if (t == typeof(CapsuleMachine))
+				{
+					go.AddComponent<Animator>();
+				}
 				if (t == typeof(LoadoutMachine))
 				{
 					for (int i = 1; i <= 4; i++)
