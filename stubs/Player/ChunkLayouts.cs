@@ -42,6 +42,12 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Agent", "ResistanceLeader", 10, 11));
 		Add(chunkData, Spawner("Agent", "Bouncer", 2, 2));
 		Add(chunkData, Spawner("Agent", "Shopkeeper", 13, 2));
+		SpawnerBasic hobo = Spawner("Agent", "Hobo", 12, 8);
+		hobo.defaultGoal = "Guard";
+		Add(chunkData, hobo);
+		SpawnerBasic cop = Spawner("Agent", "Cop", 13, 11);
+		cop.defaultGoal = "Guard";
+		Add(chunkData, cop);
 		return chunkData;
 	}
 
