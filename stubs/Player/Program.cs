@@ -264,13 +264,13 @@ public static class Program
 			StringBuilder sb = new StringBuilder();
 			sb.Append("Agent ").Append(agent.name).Append(" at ").Append(p.x.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).Append(' ').Append(p.y.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(" health ").Append(agent.health.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture));
-			if (agent.dead)
-			{
-				sb.Append(" dead");
-			}
-			else if (agent.KnockedOut())
+			if (agent.KnockedOut())
 			{
 				sb.Append(" knockedout");
+			}
+			else if (agent.dead)
+			{
+				sb.Append(" dead");
 			}
 			if (gc != null && gc.playerAgent != null && agent != gc.playerAgent && agent.relationships != null)
 			{
