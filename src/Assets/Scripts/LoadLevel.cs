@@ -805,6 +805,10 @@ public class LoadLevel : MonoBehaviour
 			this.gc.playerAgent.objectMult.CallRpcFinishLevelAll();
 		}
 		this.gc.finishedLevel = true;
+		if (!this.gc.multiplayerMode)
+		{
+			this.NextLevel();
+		}
 		yield break;
 	}
 

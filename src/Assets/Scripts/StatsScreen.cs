@@ -111,6 +111,11 @@ public class StatsScreen : MonoBehaviour
 		}
 		this.continued = true;
 		this.gc.audioHandler.Play(this.agent, "ClickButton");
+		if (this.agent.skillPoints.levelsGained > 0)
+		{
+			this.agent.mainGUI.ShowScrollingMenu("Traits", null, this.agent);
+			return;
+		}
 		this.gc.loadLevel.NextLevel();
 	}
 
