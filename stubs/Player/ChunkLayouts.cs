@@ -113,8 +113,8 @@ public static class ChunkLayouts
 		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 9, 4, 11, 4));
 		SpawnerBasic shopkeeper = Spawner("Agent", "Shopkeeper", 7, 9);
 		shopkeeper.defaultGoal = "Guard";
-		Add(chunkData, shopkeeper);
-		Add(chunkData, Spawner("Object", "CapsuleMachine", 10, 8), 0, "W");
+		Add(chunkData, shopkeeper, 0, "W");
+		Add(chunkData, Spawner("Object", "CapsuleMachine", 5, 8), 0, "E");
 		return chunkData;
 	}
 
