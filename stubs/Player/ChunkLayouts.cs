@@ -42,6 +42,18 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Agent", "ResistanceLeader", 10, 11));
 		Add(chunkData, Spawner("Agent", "Bouncer", 2, 2));
 		Add(chunkData, Spawner("Agent", "Shopkeeper", 13, 2));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 11, 1, 11, 7));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 11, 9, 11, 14));
+		Add(chunkData, Spawner("Object", "Door", 11, 8), 0, "E");
+		Add(chunkData, Spawner("Object", "ChestBasic", 13, 14), 0, "S");
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 12, 6, 12, 6));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 14, 6, 14, 6));
+		Add(chunkData, Spawner("Object", "Door", 13, 6), 0, "S");
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 4, 1, 4, 2));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 1, 4, 4, 4));
+		SpawnerBasic redDoor = Spawner("Object", "Door", 4, 3);
+		redDoor.ownerID = 2;
+		Add(chunkData, redDoor, 1, "E");
 		return chunkData;
 	}
 

@@ -23,16 +23,17 @@ public static partial class Scenes
 		}
 		else if (typeof(PlayfieldObject).IsAssignableFrom(type))
 		{
-			go.AddComponent<BoxCollider2D>();
-			go.AddComponent<NetworkIdentity>();
-			go.AddComponent<ObjectMult>();
-			go.AddComponent(MultPart(type));
-			if (typeof(ObjectReal).IsAssignableFrom(type))
+			PlayfieldParts(go, type);
+			// A door: the two trigger helpers, before and behind it, that SpawnActions finds by name.
+			if (type == typeof(Door))
 			{
-				go.AddComponent<Pathfinding.GraphUpdateScene>();
+				foreach (Type helper in new Type[] { typeof(DoorHelper), typeof(DoorHelper2) })
+				{
+					GameObject part = Part(go, helper.Name);
+					PlayfieldParts(part, helper);
+					part.GetComponent<BoxCollider2D>().isTrigger = true;
+				}
 			}
-			go.AddComponent(type);
-			Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite)).GetComponent<BoxCollider2D>().isTrigger = true;
 			// A noise is heard by distance: its colliders touch nothing.
 			if (type == typeof(Noise))
 			{
@@ -63,6 +64,20 @@ public static partial class Scenes
 		}
 		prefabs[name] = go;
 		return go;
+	}
+
+	private static void PlayfieldParts(GameObject go, Type type)
+	{
+		go.AddComponent<BoxCollider2D>();
+		go.AddComponent<NetworkIdentity>();
+		go.AddComponent<ObjectMult>();
+		go.AddComponent(MultPart(type));
+		if (typeof(ObjectReal).IsAssignableFrom(type))
+		{
+			go.AddComponent<Pathfinding.GraphUpdateScene>();
+		}
+		go.AddComponent(type);
+		Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite)).GetComponent<BoxCollider2D>().isTrigger = true;
 	}
 
 	// A bullet: its kinematic body that Movement moves, its trigger hitbox first with the sprite under it, then the direction helper and the trigger collider that Bullet.RealAwake finds; a fire bullet its light.
@@ -176,6 +191,10 @@ public static partial class Scenes
 					Part(go, "SpecialInventory", typeof(InvDatabase));
 					go.AddComponent<Animator>();
 					Part(go.transform.GetChild(0).gameObject, "RealSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+				}
+				if (t == typeof(ChestBasic))
+				{
+					go.AddComponent<InvDatabase>();
 				}
 				if (t == typeof(LoadoutMachine))
 				{

@@ -6,17 +6,29 @@ public class StoryJobTests
 	private static string Presses(string action, int n) => string.Concat(Enumerable.Repeat("press " + action + "\nframes 30\n", n));
 
 	// Job 4: the first run goes from the graphics prompt into the tutorial: the intro told in the dialogue box, the logo, the resistance
-	// leader's lines, then his moving lesson in the small box; walking on brings his next lesson.
+	// leader's lines, then his moving lesson in the small box; walking on brings his door lesson; Interact at the door brings the chest
+	// lesson, the Lockpick taken from the chest the next door's, and that door opened the leader's combustion (a "......" line, the
+	// leader dead) and then the shop lesson with its money dropped by the player.
 	[Fact]
-	public void FirstRunPlaysTutorialIntroAndMovingLesson()
+	public void FirstRunPlaysTutorialIntroAndFirstLessons()
 	{
 		GameRun run = GameRun.Start("frames 120\nclick DoneButtonGraphics\nframes 10\nclick YesButton\nframes 450\nscreen\n" + Presses("InteractK", 11)
-			+ "frames 500\nscreen\n" + Presses("InteractK", 3) + "frames 60\nscreen\nhold MoveRightK\nframes 70\nrelease MoveRightK\nframes 60\nscreen\nquit\n");
+			+ "frames 500\nscreen\n" + Presses("InteractK", 3) + "frames 60\nscreen\nhold MoveLeftK\nframes 70\nrelease MoveLeftK\nframes 60\nscreen\n"
+			+ "hold MoveDownK\nframes 7\nrelease MoveDownK\nhold MoveRightK\nframes 95\nrelease MoveRightK\npress InteractK\nframes 60\nscreen\n"
+			+ "hold MoveRightK\nframes 28\nrelease MoveRightK\nhold MoveUpK\nframes 70\nrelease MoveUpK\npress InteractK\nframes 30\nclick TakeAllButton\nframes 60\nscreen\n"
+			+ "press InventoryK\nframes 10\nhold MoveDownK\nframes 90\nrelease MoveDownK\n" + Presses("InteractK", 17).Replace("frames 30", "frames 40\nscreen") + "frames 120\nscreen\nagents\npos Money*\nquit\n");
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "TextFull", 0));
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "Text", 1));
 		Assert.Equal("E_ResistanceLeader", run.Shown("BigSlot", "Text", 1));
 		Assert.Equal("E_NoDialog W, S, A, D ! E_NoDialog", run.Shown("DialogueBox2", "Text", 2));
 		Assert.Equal("E_NoDialog E", run.Shown("DialogueBox2", "Text", 3));
+		Assert.Equal("E_NoDialog  E_NoDialog", run.Shown("DialogueBox2", "Text", 4));
+		Assert.Equal("E_NoDialog", run.Shown("DialogueBox2", "Text", 5));
+		Assert.Equal("1", run.Shown("InvSlot (1.1)", "InvItemCount", 5));
+		Assert.Contains(run.Screens, screen => screen.Contains("\n    Text: \"............\"\n"));
+		Assert.Equal("E_NoDialog E_HackingTool E_NoDialog", run.Shown("DialogueBox2", "Text"));
+		Assert.Matches(@"Agent ResistanceLeader \(\d+\) at \S+ \S+ health \S+ dead", run.Output);
+		Assert.Matches(@"\nMoney \(\d+\) at ", run.Output);
 	}
 
 	// Job 35: a quick start reaches the Home Base under the character select; the first click on a character shows it, the second takes

@@ -558,6 +558,13 @@ public class LoadLevel : MonoBehaviour
 		this.gc.proTip.IncreaseLoadAmount();
 		this.startedSetupMore = true;
 		yield return null;
+		for (int j = 0; j < this.gc.objectRealList.Count; j++)
+		{
+			if (this.gc.objectRealList[j].chestReal && this.gc.objectRealList[j].objectInvDatabase != null)
+			{
+				this.gc.objectRealList[j].objectInvDatabase.FillChest();
+			}
+		}
 		this.tileInfo.DeterminePrivateProperty();
 		this.tileInfo.DeterminePrisons();
 		this.tileInfo.DetermineSwimInfo();
