@@ -42,10 +42,22 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Agent", "ResistanceLeader", 10, 11));
 		Add(chunkData, Spawner("Agent", "Bouncer", 2, 2));
 		Add(chunkData, Spawner("Agent", "Shopkeeper", 13, 2));
-		SpawnerBasic hobo = Spawner("Agent", "Hobo", 12, 8);
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 11, 1, 11, 7));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 11, 9, 11, 14));
+		Add(chunkData, Spawner("Object", "Door", 11, 8), 0, "E");
+		Add(chunkData, Spawner("Object", "ChestBasic", 13, 14), 0, "S");
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 12, 6, 12, 6));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 14, 6, 14, 6));
+		Add(chunkData, Spawner("Object", "Door", 13, 6), 0, "S");
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 4, 1, 4, 2));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 1, 4, 4, 4));
+		SpawnerBasic redDoor = Spawner("Object", "Door", 4, 3);
+		redDoor.ownerID = 2;
+		Add(chunkData, redDoor, 1, "E");
+		SpawnerBasic hobo = Spawner("Agent", "Hobo", 10, 6);
 		hobo.defaultGoal = "Guard";
 		Add(chunkData, hobo);
-		SpawnerBasic cop = Spawner("Agent", "Cop", 13, 11);
+		SpawnerBasic cop = Spawner("Agent", "Cop", 6, 3);
 		cop.defaultGoal = "Guard";
 		Add(chunkData, cop);
 		return chunkData;
@@ -57,6 +69,7 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Object", "Elevator", 7, 2), 0, "N");
 		Add(chunkData, Spawner("Object", "StartingPoint", 7, 4));
 		Add(chunkData, Spawner("Object", "Sign", 9, 4), 0, "W");
+		Add(chunkData, Spawner("Object", "CapsuleMachine", 4, 4), 0, "E");
 		return chunkData;
 	}
 
@@ -114,7 +127,6 @@ public static class ChunkLayouts
 		SpawnerBasic shopkeeper = Spawner("Agent", "Shopkeeper", 7, 9);
 		shopkeeper.defaultGoal = "Guard";
 		Add(chunkData, shopkeeper, 0, "W");
-		Add(chunkData, Spawner("Object", "CapsuleMachine", 5, 8), 0, "E");
 		return chunkData;
 	}
 

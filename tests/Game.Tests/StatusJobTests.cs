@@ -20,8 +20,8 @@ public class StatusJobTests
 	{
 		string before = Run.Output.Split("> agents\n")[1];
 		string after = Run.Output.Split("> agents\n")[2];
-		Assert.Contains("Agent Shopkeeper (1119) at 15.36 26.24 health 33 rel Neutral", before);
-		Assert.Contains("Agent Shopkeeper (1119) at 15.36 26.24 health 0 knockedout", after);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 26.24 health 33 rel Neutral", before);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 26.24 health 0 knockedout", after);
 		Assert.Null(Run.Shown("SpecialAbilitySlot", "CountText", 0));
 		Assert.Equal("5", Run.Shown("SpecialAbilitySlot", "CountText", 1));
 	}
