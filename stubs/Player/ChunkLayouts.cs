@@ -57,7 +57,7 @@ public static class ChunkLayouts
 		SpawnerBasic hobo = Spawner("Agent", "Hobo", 10, 6);
 		hobo.defaultGoal = "Guard";
 		Add(chunkData, hobo);
-		SpawnerBasic cop = Spawner("Agent", "Cop", 6, 3);
+		SpawnerBasic cop = Spawner("Agent", "Cop", 9, 2);
 		cop.defaultGoal = "Guard";
 		Add(chunkData, cop);
 		return chunkData;
