@@ -81,15 +81,21 @@ public static class ChunkLayouts
 		return chunkData;
 	}
 
-	private static ChunkData House()
+	// A walled room in the middle of the chunk, its door gap in the south wall.
+	private static void Room(ChunkData chunkData)
 	{
-		ChunkData chunkData = NewChunk("House", 0, "Normal", "House");
 		chunkData.spawnerList.Add(Block("Floor", "Normal", 5, 5, 10, 10));
 		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 11, 11, 11));
 		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 5, 4, 10));
 		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 11, 5, 11, 10));
 		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 4, 6, 4));
 		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 9, 4, 11, 4));
+	}
+
+	private static ChunkData House()
+	{
+		ChunkData chunkData = NewChunk("House", 0, "Normal", "House");
+		Room(chunkData);
 		Add(chunkData, Spawner("Object", "ChestBasic", 6, 9), 0, "S");
 		Add(chunkData, Spawner("Item", "ItemTier1", 9, 9));
 		SpawnerBasic owner = Spawner("Agent", "SlumsAgent", 8, 7);
@@ -118,12 +124,7 @@ public static class ChunkLayouts
 	private static ChunkData Shop()
 	{
 		ChunkData chunkData = NewChunk("Shop", 0, "Normal", "Shop");
-		chunkData.spawnerList.Add(Block("Floor", "Normal", 5, 5, 10, 10));
-		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 11, 11, 11));
-		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 5, 4, 10));
-		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 11, 5, 11, 10));
-		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 4, 4, 6, 4));
-		chunkData.spawnerList.Add(Block("Wall", "WallsNormal", 9, 4, 11, 4));
+		Room(chunkData);
 		SpawnerBasic shopkeeper = Spawner("Agent", "Shopkeeper", 7, 9);
 		shopkeeper.defaultGoal = "Guard";
 		Add(chunkData, shopkeeper, 0, "W");

@@ -315,13 +315,9 @@ public static partial class Scenes
 	// The logo's animation, which tells the logo when it has finished.
 	private static RuntimeAnimatorController LogoAnimation()
 	{
-		AnimationClip clip = new AnimationClip();
-		clip.name = "AnimatedLogo";
-		clip.length = 3f;
-		clip.events = new AnimationEvent[] { new AnimationEvent(3f, "FinishedAnimating") };
 		RuntimeAnimatorController controller = new RuntimeAnimatorController();
 		controller.name = "AnimatedLogo";
-		controller.animationClips = new AnimationClip[] { clip };
+		controller.animationClips = new AnimationClip[] { Clip("AnimatedLogo", 3f, "FinishedAnimating") };
 		return controller;
 	}
 
@@ -582,19 +578,17 @@ public static partial class Scenes
 	{
 		RuntimeAnimatorController controller = new RuntimeAnimatorController();
 		controller.name = "QuestNotification";
-		AnimationClip dead = new AnimationClip();
-		dead.name = "QuestNotificationDead1";
-		dead.length = 2f;
-		dead.events = new AnimationEvent[] { new AnimationEvent(2f, "DeathAnimationCompleted") };
-		AnimationClip levelStart = new AnimationClip();
-		levelStart.name = "LevelStart";
-		levelStart.length = 3f;
-		levelStart.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
-		AnimationClip levelFeeling = new AnimationClip();
-		levelFeeling.name = "LevelFeeling";
-		levelFeeling.length = 3f;
-		levelFeeling.events = new AnimationEvent[] { new AnimationEvent(3f, "AnimationCompleted") };
-		controller.animationClips = new AnimationClip[] { dead, levelStart, levelFeeling };
+		controller.animationClips = new AnimationClip[] { Clip("QuestNotificationDead1", 2f, "DeathAnimationCompleted"), Clip("LevelStart", 3f, "AnimationCompleted"), Clip("LevelFeeling", 3f, "AnimationCompleted") };
 		return controller;
+	}
+
+	// A clip of LENGTH seconds that sends EVENTNAME as it ends.
+	private static AnimationClip Clip(string name, float length, string eventName)
+	{
+		AnimationClip clip = new AnimationClip();
+		clip.name = name;
+		clip.length = length;
+		clip.events = new AnimationEvent[] { new AnimationEvent(length, eventName) };
+		return clip;
 	}
 }
