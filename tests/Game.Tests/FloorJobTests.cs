@@ -35,10 +35,11 @@ public class FloorJobTests
 	[Fact]
 	public void DailyRunStartsFloorOneAsTheDaysClass()
 	{
+		string before = DateTime.UtcNow.ToString("MM/dd/yyyy");
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick DailyRunButton\nframes 5\nscreen\nclick StartDailyRunButton\nframes 200\nscreen\nquit\n");
-		string date = DateTime.UtcNow.ToString("MM/dd/yyyy");
 		Match info = Regex.Match(run.Shown("DailyRunScreenContent", "DailyRunInfoText", 0), @"<color=yellow>([^<]+)</color>\\nE_Class: <color=yellow>E_(\w+)</color>");
-		Assert.Equal(date, info.Groups[1].Value);
+		string date = info.Groups[1].Value;
+		Assert.Contains(date, new[] { before, DateTime.UtcNow.ToString("MM/dd/yyyy") });
 		Assert.StartsWith("<color=yellow>E_", run.Shown("DailyRunScreenContent", "DailyRunMutatorDetailsText", 0));
 		Assert.Contains("CURLEVEL_18: 1", run.Output);
 		Assert.Contains("Player Info: Player1 (Agent) - " + info.Groups[2].Value + " - ", run.Output);
