@@ -417,7 +417,6 @@ public static partial class Scenes
 		Tree(inventory, "Mask/InvContent/InstructionText/InstructionTextImage1:Image Mask/InvContent/InstructionText/InstructionTextImage2:Image Mask/InvContent/InstructionText/InstructionTextImage3:Image Mask/InvContent/InstructionText/InstructionTextImage4:Image");
 		Tree(inventory, "CursorTextHolder:Canvas CursorTextHolder/CursorText:Text:Canvas CursorTextHolder/CursorText2:Text:Canvas CursorTextHolder/CursorText3:Text:Canvas CursorTextHolder/CursorText4:Text:Canvas CursorTextHolder/CursorText5:Text:Canvas CursorTextHolder/CursorTextBackground:Image:Canvas CursorTextHolder/CursorTextBackground2:Image:Canvas");
 		Tree(inventory, "InvBackground:Image ItemButtons:CanvasGroup DraggedItem:Image:Canvas DraggedItem/Text:Text");
-		inventory.transform.Find("DraggedItem").gameObject.SetActive(false);
 		GameObject itemButtons = inventory.transform.Find("ItemButtons").gameObject;
 		for (int b = 0; b < 6; b++)
 		{

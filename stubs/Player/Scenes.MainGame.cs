@@ -198,7 +198,6 @@ public static partial class Scenes
 		return container;
 	}
 
-
 	// A danger marker: the trigger collider of its kind that SpawnDanger sizes and switches on.
 	private static Danger DangerPrefab(string name, Type collider)
 	{
@@ -206,6 +205,7 @@ public static partial class Scenes
 		((Collider2D)go.AddComponent(collider)).isTrigger = true;
 		return go.AddComponent<Danger>();
 	}
+
 	// A prefab for each empty *Prefab (or *Prefab_S, _M, _B: the bullet sizes) field of the script: the field's component, or the game class whose name the field's name starts with.
 	public static void FillPrefabs(Component c)
 	{
