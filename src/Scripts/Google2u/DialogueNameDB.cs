@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,15 +10,5 @@ namespace Google2u
 		}
 
 		public List<DialogueNameDBRow> Rows = new List<DialogueNameDBRow>();
-
-		public DialogueNameDBRow GetRow(rowIds in_RowID)
-		{
-			return Rows[(int)in_RowID];
-		}
-
-		public DialogueNameDBRow GetRow(string in_RowString)
-		{
-			return Rows[(int)Enum.Parse(typeof(rowIds), in_RowString)];
-		}
 	}
 }

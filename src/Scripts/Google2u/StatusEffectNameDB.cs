@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,15 +10,5 @@ namespace Google2u
 		}
 
 		public List<StatusEffectNameDBRow> Rows = new List<StatusEffectNameDBRow>();
-
-		public StatusEffectNameDBRow GetRow(rowIds in_RowID)
-		{
-			return Rows[(int)in_RowID];
-		}
-
-		public StatusEffectNameDBRow GetRow(string in_RowString)
-		{
-			return Rows[(int)Enum.Parse(typeof(rowIds), in_RowString)];
-		}
 	}
 }
