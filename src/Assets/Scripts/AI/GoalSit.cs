@@ -1,7 +1,5 @@
-using UnityEngine;
-
 [System.Serializable]
-public class GoalSit : Goal
+public class GoalSit : GoalGuard
 {
 	public GoalSit()
 	{
@@ -9,42 +7,11 @@ public class GoalSit : Goal
 		goalCode = goalType.Sit;
 	}
 
-	public override void Activate()
-	{
-		base.Activate();
-		baseGoal = true;
-		if (agent.runBackToPosition || agent.goBackToPosition)
-		{
-			agent.SetTraversable("IgnoreFireSpewer");
-		}
-		else
-		{
-			agent.SetTraversable("Normal");
-		}
-		if (Vector2.Distance(agent.tr.position, agent.startingPosition) > 0.2f)
-		{
-			GoalPathTo goalPathTo = new GoalPathTo();
-			goalPathTo.pathToPosition = agent.startingPosition;
-			brain.AddSubgoal(this, goalPathTo);
-			GoalIdle goalIdle = new GoalIdle();
-			brain.AddSubgoal(this, goalIdle);
-		}
-		agent.needsCurAngle = true;
-		agent.curAngle = agent.tr.eulerAngles.z;
-	}
-
 	public override void Process()
 	{
 		base.Process();
-		brain.ProcessSubgoals(this);
-		brain.ReactivateIfFailed(this);
 		if (agent.pathing == 0)
 		{
-			agent.agentActive = false;
-			if (agent.startingAngle != agent.curAngle)
-			{
-				agent.movement.RotateToAngleTransform(agent.startingAngle);
-			}
 			if (agent.oma.sittingDir == 0)
 			{
 				agent.oma.sittingDir = 1;
@@ -59,8 +26,6 @@ public class GoalSit : Goal
 	public override void Terminate()
 	{
 		base.Terminate();
-		brain.RemoveAllSubgoals(this);
-		agent.needsCurAngle = false;
 		if (!agent.dead && agent.oma.sittingDir != 0)
 		{
 			agent.oma.sittingDir = 0;

@@ -14,11 +14,16 @@ public class GoalWander : Goal
 		base.Activate();
 		agent.SetTraversable("Normal");
 		GoalPathTo goalPathTo = new GoalPathTo();
-		goalPathTo.pathToPosition = gc.tileInfo.FindWanderLocation(agent, false);
+		goalPathTo.pathToPosition = WanderLocation();
 		brain.AddSubgoal(this, goalPathTo);
 		GoalPause goalPause = new GoalPause();
 		goalPause.pauseTime = Random.Range(1f, 4f);
 		brain.AddSubgoal(this, goalPause);
+	}
+
+	protected virtual Vector2 WanderLocation()
+	{
+		return gc.tileInfo.FindWanderLocation(agent, false);
 	}
 
 	public override void Process()

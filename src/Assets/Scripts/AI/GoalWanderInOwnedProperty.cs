@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class GoalWanderInOwnedProperty : Goal
+public class GoalWanderInOwnedProperty : GoalWander
 {
 	public GoalWanderInOwnedProperty()
 	{
@@ -9,32 +9,8 @@ public class GoalWanderInOwnedProperty : Goal
 		goalCode = goalType.WanderInOwnedProperty;
 	}
 
-	public override void Activate()
+	protected override Vector2 WanderLocation()
 	{
-		base.Activate();
-		agent.SetTraversable("Normal");
-		GoalPathTo goalPathTo = new GoalPathTo();
-		goalPathTo.pathToPosition = gc.tileInfo.FindWanderLocation(agent, true);
-		brain.AddSubgoal(this, goalPathTo);
-		GoalPause goalPause = new GoalPause();
-		goalPause.pauseTime = Random.Range(1f, 4f);
-		brain.AddSubgoal(this, goalPause);
-	}
-
-	public override void Process()
-	{
-		base.Process();
-		brain.ProcessSubgoals(this);
-		brain.ReactivateIfFailed(this);
-		if (agent.pathing == 2 || gc.wanderersNeedRepath)
-		{
-			brain.RemoveAllSubgoals(this);
-		}
-	}
-
-	public override void Terminate()
-	{
-		base.Terminate();
-		brain.RemoveAllSubgoals(this);
+		return gc.tileInfo.FindWanderLocation(agent, true);
 	}
 }
