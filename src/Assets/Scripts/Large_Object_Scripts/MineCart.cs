@@ -34,7 +34,7 @@ public class MineCart : ObjectReal
 	protected override void Start()
 	{
 		base.Start();
-		gc.audioHandler.Play(this, "MineCart");
+		gc.audioHandler.Play(this, objectName);
 	}
 
 	public override void ObjectUpdate()
