@@ -81,6 +81,11 @@ public static partial class Scenes
 		mouseBoxDead.GetComponent<AgentMouseBox>().mouseBoxCollider = mouseBoxDead.GetComponent<BoxCollider2D>();
 		mouseBoxDead.SetActive(false);
 		Part(agent, "AgentHelper");
+		// The bodies of the parts go with the agent, pushed by nothing.
+		foreach (Rigidbody2D rb in agent.GetComponentsInChildren<Rigidbody2D>(true))
+		{
+			rb.isKinematic = rb.gameObject != agent;
+		}
 		agentPrefab = agent;
 		return agent;
 	}
@@ -225,7 +230,8 @@ public static partial class Scenes
 		GameObject agent = Prefab(name);
 		agent.tag = "Agent";
 		agent.AddComponent<Agent>();
-		agent.AddComponent<CircleCollider2D>();
+		// The body's circle: as wide as the wall destroy detector that Movement sets to 0.24 when it is not knocked back.
+		agent.AddComponent<CircleCollider2D>().radius = 0.24f;
 		Rigidbody2D rb = agent.AddComponent<Rigidbody2D>();
 		rb.mass = 0.5f;
 		rb.drag = 10f;

@@ -234,7 +234,8 @@ public static partial class Scenes
 		GameObject go = Prefab(name);
 		go.tag = "Wall";
 		go.layer = 8;
-		go.AddComponent<BoxCollider2D>();
+		go.AddComponent<BoxCollider2D>().size = new Vector2(0.64f, 0.64f);
+		go.AddComponent<Pathfinding.GraphUpdateScene>();
 		Part(go, "Sprite", typeof(MeshRenderer), typeof(tk2dSprite));
 		return go;
 	}

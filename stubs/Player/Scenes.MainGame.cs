@@ -74,6 +74,8 @@ public static partial class Scenes
 		{
 			Obj(map).AddComponent<tk2dTileMap>();
 		}
+		// The walls' tiles are solid: each has a wall of LoadLevel's under the map, as the scene's tile map gives its wall tiles colliders.
+		GameObject.Find("TileMapWalls").GetComponent<tk2dTileMap>().tilePrefab = loadLevel.wallNormalPrefab;
 		Obj("A*").AddComponent<AstarPath>();
 		GameObject floorCover = Obj("FloorCover");
 		floorCover.AddComponent<tk2dSprite>();

@@ -63,6 +63,66 @@ namespace UnityEngine
 			return true;
 		}
 
+		// The shortest move that takes the first collider out of the second, and whether they overlap.
+		internal static bool Separate(Collider2D first, Collider2D second, out Vector2 push)
+		{
+			push = Vector2.zero;
+			Vector2 c1;
+			float r1;
+			Vector2 h1;
+			float a1;
+			first.WorldShape(out c1, out r1, out h1, out a1);
+			Vector2 c2;
+			float r2;
+			Vector2 h2;
+			float a2;
+			second.WorldShape(out c2, out r2, out h2, out a2);
+			if (r1 > 0f && r2 > 0f)
+			{
+				Vector2 d = c1 - c2;
+				float dist = d.magnitude;
+				if (dist >= r1 + r2)
+					return false;
+				push = (dist > 0f ? d / dist : Vector2.up) * (r1 + r2 - dist);
+				return true;
+			}
+			if (r1 <= 0f && r2 > 0f)
+			{
+				bool hit = Separate(second, first, out push);
+				push = -push;
+				return hit;
+			}
+			Vector2 local = Rotate(c1 - c2, -a2);
+			Vector2 n;
+			if (r1 > 0f && (Math.Abs(local.x) > h2.x || Math.Abs(local.y) > h2.y))
+			{
+				Vector2 off = local - new Vector2(Mathf.Clamp(local.x, -h2.x, h2.x), Mathf.Clamp(local.y, -h2.y, h2.y));
+				float dist = off.magnitude;
+				if (dist >= r1)
+					return false;
+				n = off / dist * (r1 - dist);
+			}
+			else
+			{
+				Vector2 e = r1 > 0f ? new Vector2(r1, r1) : Extents(h1, a1 - a2);
+				float px = h2.x + e.x - Math.Abs(local.x);
+				float py = h2.y + e.y - Math.Abs(local.y);
+				if (px <= 0f || py <= 0f)
+					return false;
+				n = px < py ? new Vector2(local.x < 0f ? -px : px, 0f) : new Vector2(0f, local.y < 0f ? -py : py);
+			}
+			push = a2 == 0f ? n : Rotate(n, a2);
+			return true;
+		}
+
+		private static Vector2 Extents(Vector2 half, float degrees)
+		{
+			float r = degrees * Mathf.Deg2Rad;
+			float c = Math.Abs((float)Math.Cos(r));
+			float s = Math.Abs((float)Math.Sin(r));
+			return new Vector2(half.x * c + half.y * s, half.x * s + half.y * c);
+		}
+
 		// A ray from origin along the unit direction dir, up to maxDistance: the distance t of the first contact and the surface normal there.
 		internal static bool Ray(Collider2D col, Vector2 origin, Vector2 dir, float maxDistance, out float t, out Vector2 normal)
 		{

@@ -363,6 +363,40 @@ namespace UnityEngine
 			UpdateContacts();
 		}
 
+		// What Unity's solver does for a dynamic body, plainly: each of its solid colliders is pushed out of the solid colliders without a
+		// moving body that it overlaps, the shortest way out (leaving Box2D's slop of overlap, so the contact stays), and the velocity into
+		// them is dropped, so the body stops at a wall and slides along it.
+		internal static void PushOut(Rigidbody2D rb)
+		{
+			foreach (Collider2D own in rb.m_GameObject.GetComponents<Collider2D>())
+			{
+				if (own.isTrigger || !Live(own))
+					continue;
+				for (int pass = 0; pass < 2; pass++)
+				{
+					Vector2 min;
+					Vector2 max;
+					own.WorldBounds(out min, out max);
+					foreach (Collider2D c in Near(min, max))
+					{
+						Rigidbody2D body = c.attachedRigidbody;
+						Vector2 push;
+						if ((object)c == (object)own || c.isTrigger || !Live(c) || ((object)body != null && body.bodyType != RigidbodyType2D.Static) || (s_Ignored.Count > 0 && s_Ignored.Contains(PairKey(own, c))) || !Geometry.Separate(own, c, out push) || push.magnitude <= Slop)
+							continue;
+						Vector2 n = push.normalized;
+						push -= n * Slop;
+						Vector3 p = rb.transform.position;
+						rb.transform.position = new Vector3(p.x + push.x, p.y + push.y, p.z);
+						float into = Vector2.Dot(rb.velocity, n);
+						if (into < 0f)
+							rb.velocity -= n * into;
+					}
+				}
+			}
+		}
+
+		private const float Slop = 0.005f;
+
 		private class Mover
 		{
 			public Collider2D collider;

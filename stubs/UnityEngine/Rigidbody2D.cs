@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Rigidbody2D: a body that moves its transform by its velocity each fixed step (forces change the velocity; no solver, no gravity).
+// Stand-in for Unity's UnityEngine.Rigidbody2D: a body that moves its transform by its velocity each fixed step (forces change the velocity; a dynamic body is pushed out of static solid colliders; no gravity).
 namespace UnityEngine
 {
 	public sealed class Rigidbody2D : Component
@@ -209,6 +209,8 @@ namespace UnityEngine
 			}
 			if (m_AngularVelocity != 0f && !m_FreezeRotation)
 				rotation = rotation + m_AngularVelocity * dt;
+			if (m_BodyType == RigidbodyType2D.Dynamic)
+				Physics2D.PushOut(this);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit's tk2dTileMap: keeps the tiles set on each layer and answers what is at a cell and where a cell lies (tiles of 0.64, cell 0 centred on the map's position); nothing is drawn.
+// Stand-in for 2D Toolkit's tk2dTileMap: keeps the tiles set on each layer and answers what is at a cell and where a cell lies (tiles of 0.64, cell 0 centred on the map's position); a tile of layer 0 has its tile prefab's copy (its collider) while it is set; nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,7 +12,11 @@ public class tk2dTileMap : MonoBehaviour
 
 	public Vector3 tileOrigin = new Vector3(-0.32f, -0.32f, 0f);
 
+	public GameObject tilePrefab;
+
 	private Dictionary<long, int> tiles = new Dictionary<long, int>();
+
+	private Dictionary<long, GameObject> tileObjects = new Dictionary<long, GameObject>();
 
 	public int NumColumns
 	{
@@ -31,6 +35,22 @@ public class tk2dTileMap : MonoBehaviour
 
 	public void SetTile(int x, int y, int layer, int tile)
 	{
+		GameObject tileObject;
+		if (layer == 0 && tilePrefab != null && tileObjects.TryGetValue(Key(x, y, 0), out tileObject) != tile >= 0)
+		{
+			if (tile < 0)
+			{
+				tileObjects.Remove(Key(x, y, 0));
+				tileObject.SetActive(false);
+				Destroy(tileObject);
+			}
+			else
+			{
+				tileObject = Instantiate(tilePrefab, GetTilePosition(x, y) - tileOrigin, Quaternion.identity, transform);
+				tileObject.name = "(" + x + "." + y + ") " + tilePrefab.name;
+				tileObjects[Key(x, y, 0)] = tileObject;
+			}
+		}
 		if (tile < 0)
 		{
 			tiles.Remove(Key(x, y, layer));
