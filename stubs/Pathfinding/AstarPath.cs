@@ -1,4 +1,4 @@
-// Stand-in for A* Pathfinding's AstarPath: the scene's pathfinder, reached by AstarPath.active, with its graphs; paths run straight, so scans and graph updates change nothing.
+// Stand-in for A* Pathfinding's AstarPath: the scene's pathfinder, reached by AstarPath.active, with its grid graph, scanned and updated by physics.
 using Pathfinding;
 using UnityEngine;
 
@@ -23,9 +23,11 @@ public class AstarPath : MonoBehaviour
 
 	public void Scan()
 	{
+		graphs[0].Scan();
 	}
 
 	public void UpdateGraphs(Bounds bounds)
 	{
+		graphs[0].UpdateNodes(bounds, 0, -1);
 	}
 }

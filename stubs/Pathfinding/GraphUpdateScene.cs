@@ -1,4 +1,4 @@
-// Stand-in for A* Pathfinding's GraphUpdateScene: keeps the tag and penalty it would set on the graph, with the bounds of the object's collider.
+// Stand-in for A* Pathfinding's GraphUpdateScene: the nodes under the object's collider are checked again and given its penalty and, with modifyTag, its tag.
 using UnityEngine;
 
 namespace Pathfinding
@@ -15,7 +15,7 @@ namespace Pathfinding
 		{
 			if (AstarPath.active != null)
 			{
-				AstarPath.active.UpdateGraphs(GetBounds());
+				AstarPath.active.graphs[0].UpdateNodes(GetBounds(), (uint)penaltyDelta, modifyTag ? setTag : -1);
 			}
 		}
 

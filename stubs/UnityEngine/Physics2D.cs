@@ -364,7 +364,7 @@ namespace UnityEngine
 		}
 
 		// What Unity's solver does for a dynamic body, plainly: each of its solid colliders is pushed out of the solid colliders without a
-		// moving body that it overlaps, the shortest way out (leaving Box2D's slop of overlap, so the contact stays), and the velocity into
+		// body that it overlaps, the shortest way out (leaving Box2D's slop of overlap, so the contact stays), and the velocity into
 		// them is dropped, so the body stops at a wall and slides along it.
 		internal static void PushOut(Rigidbody2D rb)
 		{
@@ -377,11 +377,10 @@ namespace UnityEngine
 					Vector2 min;
 					Vector2 max;
 					own.WorldBounds(out min, out max);
-					foreach (Collider2D c in Near(min, max))
+					foreach (Collider2D c in Static(min, max))
 					{
-						Rigidbody2D body = c.attachedRigidbody;
 						Vector2 push;
-						if ((object)c == (object)own || c.isTrigger || !Live(c) || ((object)body != null && body.bodyType != RigidbodyType2D.Static) || (s_Ignored.Count > 0 && s_Ignored.Contains(PairKey(own, c))) || !Geometry.Separate(own, c, out push) || push.magnitude <= Slop)
+						if ((s_Ignored.Count > 0 && s_Ignored.Contains(PairKey(own, c))) || !Geometry.Separate(own, c, out push) || push.magnitude <= Slop)
 							continue;
 						Vector2 n = push.normalized;
 						push -= n * Slop;
@@ -393,6 +392,44 @@ namespace UnityEngine
 					}
 				}
 			}
+		}
+
+		// Whether a solid collider without a body, of the layer mask, overlaps the circle (an A* graph's obstacle check).
+		internal static bool SolidAt(Vector2 point, float radius, int layerMask)
+		{
+			Vector2 r = new Vector2(radius, radius);
+			foreach (Collider2D c in Static(point - r, point + r))
+				if ((layerMask & (1 << c.m_GameObject.layer)) != 0 && Geometry.Overlaps(c, point, radius))
+					return true;
+			return false;
+		}
+
+		private static List<Collider2D> s_Static = new List<Collider2D>();
+
+		// The live solid colliders without a body whose bounds touch these.
+		private static List<Collider2D> Static(Vector2 min, Vector2 max)
+		{
+			EnsureGrid();
+			s_Static.Clear();
+			int stamp = ++s_Stamp;
+			for (int x = Mathf.FloorToInt(min.x / Cell); x <= Mathf.FloorToInt(max.x / Cell); x++)
+			{
+				for (int y = Mathf.FloorToInt(min.y / Cell); y <= Mathf.FloorToInt(max.y / Cell); y++)
+				{
+					List<Collider2D> l;
+					if (!s_Grid.TryGetValue(CellKey(x, y), out l))
+						continue;
+					foreach (Collider2D c in l)
+					{
+						if (c.m_Stamp == stamp || !Touch(min, max, c.m_CellMin, c.m_CellMax))
+							continue;
+						c.m_Stamp = stamp;
+						if (!c.isTrigger && Live(c))
+							s_Static.Add(c);
+					}
+				}
+			}
+			return s_Static;
 		}
 
 		private const float Slop = 0.005f;

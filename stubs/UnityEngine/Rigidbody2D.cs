@@ -202,15 +202,20 @@ namespace UnityEngine
 			m_Torque = 0f;
 			if (m_Sleeping)
 				return;
-			if (m_Velocity.x != 0f || m_Velocity.y != 0f)
+			// A dynamic body moves in steps of at most 0.1, each pushed out of the walls, so that it goes into none nor through one.
+			int steps = m_BodyType == RigidbodyType2D.Dynamic ? Mathf.Max(1, Mathf.CeilToInt(m_Velocity.magnitude * dt / 0.1f)) : 1;
+			for (int i = 0; i < steps; i++)
 			{
-				Vector3 p = transform.position;
-				transform.position = new Vector3(p.x + m_Velocity.x * dt, p.y + m_Velocity.y * dt, p.z);
+				if (m_Velocity.x != 0f || m_Velocity.y != 0f)
+				{
+					Vector3 p = transform.position;
+					transform.position = new Vector3(p.x + m_Velocity.x * dt / steps, p.y + m_Velocity.y * dt / steps, p.z);
+				}
+				if (m_BodyType == RigidbodyType2D.Dynamic)
+					Physics2D.PushOut(this);
 			}
 			if (m_AngularVelocity != 0f && !m_FreezeRotation)
 				rotation = rotation + m_AngularVelocity * dt;
-			if (m_BodyType == RigidbodyType2D.Dynamic)
-				Physics2D.PushOut(this);
 		}
 	}
 }
