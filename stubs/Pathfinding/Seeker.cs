@@ -29,9 +29,14 @@ namespace Pathfinding
 			GraphNode to = graph.GetNearest(end, traversableTags);
 			List<GraphNode> route = from == null || to == null ? null : graph.Search(from, to, traversableTags);
 			path.error = route == null;
-			for (int i = 0; route != null && i < route.Count; i++)
+			// From the start itself through the nodes between to the end (or its node, where the end is off the graph).
+			for (int i = 0; route != null && i < route.Count - 1; i++)
 			{
-				path.vectorPath.Add(i == route.Count - 1 && (to.position - end).magnitude < graph.nodeSize ? end : route[i].position);
+				path.vectorPath.Add(i == 0 ? start : route[i].position);
+			}
+			if (route != null)
+			{
+				path.vectorPath.Add((to.position - end).magnitude < graph.nodeSize ? end : to.position);
 			}
 			path.callback = callback;
 			pendingPath = path;

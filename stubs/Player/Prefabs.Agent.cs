@@ -86,7 +86,7 @@ public static partial class Scenes
 		{
 			rb.isKinematic = rb.gameObject != agent;
 		}
-		agentPrefab = agent;
+		agentPrefab = LayerMasks(agent);
 		return agent;
 	}
 
@@ -209,6 +209,24 @@ public static partial class Scenes
 			go.AddComponent(t);
 		}
 		go.AddComponent(type);
+		return LayerMasks(go);
+	}
+
+	// The LayerMask fields that the inspectors set, over the layers that the game puts things on: walls 8 (steel and border 9, glass 21),
+	// agents 20 (10 while knocked through walls), the rest 0. A view, and what a shot, blow or blast reaches, stops at walls (not glass),
+	// objects and agents; an "Efficient" line is blocked by walls alone; a glass check looks for glass walls.
+	public static GameObject LayerMasks(GameObject go)
+	{
+		foreach (Component c in go.GetComponentsInChildren<Component>(true))
+		{
+			foreach (System.Reflection.FieldInfo f in c.GetType().GetFields())
+			{
+				if (f.FieldType == typeof(LayerMask) && ((LayerMask)f.GetValue(c)).value == 0)
+				{
+					f.SetValue(c, (LayerMask)(f.Name.EndsWith("GlassWall") ? 1 << 21 : f.Name.EndsWith("Efficient") ? (1 << 8) | (1 << 9) : 1 | (1 << 8) | (1 << 9) | (1 << 10) | (1 << 20)));
+				}
+			}
+		}
 		return go;
 	}
 
@@ -221,6 +239,7 @@ public static partial class Scenes
 		{
 			objectAgentPrefab = AgentRoot("ObjectAgent");
 			Part(objectAgentPrefab, "AgentSecurityBeams");
+			LayerMasks(objectAgentPrefab);
 		}
 		return objectAgentPrefab;
 	}

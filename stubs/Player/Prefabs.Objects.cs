@@ -63,7 +63,7 @@ public static partial class Scenes
 			go.AddComponent(type);
 		}
 		prefabs[name] = go;
-		return go;
+		return LayerMasks(go);
 	}
 
 	private static void PlayfieldParts(GameObject go, Type type)
@@ -149,7 +149,7 @@ public static partial class Scenes
 		Part(image, "Shadow", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "ItemHelper");
 		prefabs[name] = go;
-		return go;
+		return LayerMasks(go);
 	}
 
 	// A sprite alone: the settled wreckage and the floor decals.
