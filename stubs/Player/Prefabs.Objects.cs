@@ -34,6 +34,11 @@ public static partial class Scenes
 					part.GetComponent<BoxCollider2D>().isTrigger = true;
 				}
 			}
+			// The marks where the player starts and leaves a floor are walked over.
+			if (type == typeof(StartingPoint) || type == typeof(ExitPoint))
+			{
+				go.GetComponent<BoxCollider2D>().isTrigger = true;
+			}
 			// A noise is heard by distance: its colliders touch nothing.
 			if (type == typeof(Noise))
 			{

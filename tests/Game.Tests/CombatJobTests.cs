@@ -45,11 +45,11 @@ public class CombatJobTests
 		Assert.Contains("ADDRELHATE: " + hurt[0].Substring(0, hurt[0].IndexOf(')') + 1) + " (Agent) - Player1 (Agent)", run.Output);
 	}
 
-	// Job 20: the Soldier picks his machine gun and fires at an NPC: a bullet flies off and hits, and what it hits turns hostile.
+	// Job 20: the Soldier picks his machine gun and fires at an NPC (the hobo wandering north-east of him): a bullet flies off and hits, and what it hits turns hostile.
 	[Fact]
 	public void SoldierShootsNpcWithMachineGun()
 	{
-		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nmouse 1485 631\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 3\npos BulletNormal*\nframes 12\n" + Repeat("press AttackK\nframes 15\n", 2) + "frames 30\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nmouse 1485 900\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 3\npos BulletNormal*\nframes 12\n" + Repeat("press AttackK\nframes 15\n", 2) + "frames 30\nagents\nquit\n");
 		List<string> hurt = Hurt(run, 0, 1);
 		Assert.NotEmpty(hurt);
 		Assert.All(hurt, h => Assert.Contains("rel Hateful", h));
@@ -63,6 +63,18 @@ public class CombatJobTests
 		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 400\nagents\nquit\n");
 		Assert.Contains(Hurt(run, 0, 1), s => s.Contains("rel Hateful goal Battle"));
 		Assert.True(Agents(run, 2)["Player1"].health < Agents(run, 0)["Player1"].health, run.Output);
+	}
+
+	// Job 22: the punched shopkeeper hunts the player, who ran out of the shop's door and round to the west of its west wall (x 12.48 to
+	// 13.12, from y 22.72 up): it paths out of the door and round the wall's corner to him.
+	[Fact]
+	public void NpcInBattleGoesRoundAWallToThePlayer()
+	{
+		GameRun run = GameRun.Start(ToFloor("2.6") + "hold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 5\nhold MoveDownK\nframes 55\n"
+			+ "release MoveDownK\nhold MoveLeftK\nframes 50\nrelease MoveLeftK\nhold MoveUpK\nframes 60\nrelease MoveUpK\nframes 40\nagents\nquit\n");
+		string line = Regex.Match(run.Output, @"^Agent Shopkeeper \(\d+\) at .* rel Hateful goal Battle$", RegexOptions.Multiline).Value;
+		Match at = Regex.Match(line, @" at (\S+) (\S+) ");
+		Assert.True(float.Parse(at.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) < 12.48f && float.Parse(at.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture) > 23.36f, run.Output);
 	}
 
 	// Job 29: beaten to death, the player sees "You died" with the keys to go on; going on opens the character select and starts floor 1 again, alive.

@@ -40,13 +40,13 @@ public class PartyJobTests
 		Assert.NotEqual(Agent(run, 0, "Hobo (").Split(" health ")[1].Split(' ')[0], Agent(run, 1, "Hobo (").Split(" health ")[1].Split(' ')[0]);
 	}
 
-	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks to the hobo east of the start: Assist Me hires it
+	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks to the hobo wandering east of the start: Assist Me hires it
 	// for its price; it joins the player and follows where the player goes.
 	[Fact]
 	public void HiredHoboJoinsAndFollowsThePlayer()
 	{
-		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "hold MoveDownK\nframes 230\nrelease MoveDownK\nhold MoveRightK\nframes 150\nrelease MoveRightK\n"
-			+ "hold MoveUpK\nframes 60\nrelease MoveUpK\n" + Steps("MoveUpK", 4, 20) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
+		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "hold MoveDownK\nframes 230\nrelease MoveDownK\nhold MoveRightK\nframes 100\nrelease MoveRightK\n"
+			+ Steps("MoveUpK", 4, 20) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
 			+ "hold MoveDownK\nframes 90\nrelease MoveDownK\nhold MoveLeftK\nframes 150\nrelease MoveLeftK\nframes 180\nagents\nscreen\nquit\n");
 		Assert.Equal("E_AssistMe - $20", run.Shown("ObjectButton1", "Text", 0));
 		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 0));

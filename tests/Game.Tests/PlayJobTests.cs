@@ -17,18 +17,22 @@ public class PlayJobTests
 		Assert.Single(run.Positions("Player1"));
 	}
 
-	// Job 18: held movement keys move the player's agent right, then up, and the camera follows it.
+	// Job 18: held movement keys move the player's agent right, then up, and the camera follows it; held right on, it stops at the Home
+	// Base's east wall (its west face at x 19.52) and, with up held too, slides up along it.
 	[Fact]
 	public void HeldKeysMovePlayerAndCameraFollows()
 	{
 		string look = "pos Player1\npos Camera\n";
 		GameRun run = GameRun.Start(NewGame + look + "hold MoveRightK\nframes 30\nrelease MoveRightK\nframes 30\n" + look
-			+ "hold MoveUpK\nframes 30\nrelease MoveUpK\nframes 30\n" + look + "quit\n");
+			+ "hold MoveUpK\nframes 30\nrelease MoveUpK\nframes 30\n" + look + "hold MoveRightK\nframes 150\n" + look
+			+ "hold MoveUpK\nframes 30\nrelease MoveUpK\nrelease MoveRightK\n" + look + "quit\n");
 		List<Vector2> agent = run.Positions("Player1");
 		List<Vector2> camera = run.Positions("Camera");
 		Assert.True(agent[1].X > agent[0].X + 1 && agent[1].Y == agent[0].Y, "right: " + agent[0] + " -> " + agent[1]);
 		Assert.True(agent[2].Y > agent[1].Y + 1 && agent[2].X == agent[1].X, "up: " + agent[1] + " -> " + agent[2]);
 		Assert.True(camera[1].X > camera[0].X && camera[2].Y > camera[1].Y, "camera: " + string.Join(", ", camera));
+		Assert.True(agent[3].X > agent[2].X + 2 && agent[3].X < 19.52f - 0.2f, "to the wall: " + agent[2] + " -> " + agent[3]);
+		Assert.True(agent[4].Y > agent[3].Y + 0.5f && agent[4].X == agent[3].X, "along the wall: " + agent[3] + " -> " + agent[4]);
 	}
 
 	// Job 13: the Menu key pauses play under the main menu (held keys move nothing); Resume closes it and play goes on.
