@@ -81,10 +81,14 @@ public static partial class Scenes
 		mouseBoxDead.GetComponent<AgentMouseBox>().mouseBoxCollider = mouseBoxDead.GetComponent<BoxCollider2D>();
 		mouseBoxDead.SetActive(false);
 		Part(agent, "AgentHelper");
-		// The bodies of the parts go with the agent, pushed by nothing.
+		// The bodies of the parts go with the agent, pushed by nothing; the detectors and helpers around it are on Ignore Raycast, which no view hits.
 		foreach (Rigidbody2D rb in agent.GetComponentsInChildren<Rigidbody2D>(true))
 		{
 			rb.isKinematic = rb.gameObject != agent;
+		}
+		foreach (string part in new string[] { "InteractionHelper", "ItemCollider", "DangerDetector", "WallDestroyDetector", "WallDestroyDetector2" })
+		{
+			agent.transform.Find(part).gameObject.layer = 2;
 		}
 		agentPrefab = LayerMasks(agent);
 		return agent;
