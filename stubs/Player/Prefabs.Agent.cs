@@ -169,6 +169,7 @@ public static partial class Scenes
 		Kids(playerIndicator, "Text:Text Image:Image");
 		spawnerMain.playerIndicatorPrefab = playerIndicator;
 		GameObject operatingBar = Prefab("OperatingBar");
+		operatingBar.AddComponent<Canvas>();
 		operatingBar.AddComponent<OperatingBar>();
 		Kids(operatingBar, "Text:Text OperatingBarDynamic:Image");
 		spawnerMain.operatingBarPrefab = operatingBar;

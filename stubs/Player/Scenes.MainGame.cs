@@ -185,6 +185,7 @@ public static partial class Scenes
 		GameObject container = Obj(containerName, nest);
 		GameObject cam = Obj(cameraName, container);
 		cam.AddComponent<Camera>();
+		cam.tag = "MainCamera";
 		cam.AddComponent<tk2dCamera>();
 		cam.AddComponent<AudioListener>();
 		cam.AddComponent<Movement>();

@@ -31,6 +31,7 @@ namespace UnityEngine
 				Time.EndFixedStep();
 			}
 			RunStarts();
+			SendMouseDown();
 			CallAll(ScriptMethods.Update);
 			Coroutines.Resume(Coroutines.Phase.Update);
 			Invokes.Run();
@@ -40,6 +41,21 @@ namespace UnityEngine
 			ProcessDestroys();
 			Input.EndFrame();
 			Compact();
+		}
+
+		// Unity's mouse events: pressing the left button sends OnMouseDown to the objects of the nearest colliders under the pointer, as the camera tagged MainCamera sees it.
+		private static void SendMouseDown()
+		{
+			GameObject cam = GameObject.FindWithTag("MainCamera");
+			if (!Input.GetMouseButtonDown(0) || cam == null)
+				return;
+			Collider2D[] hits = Physics2D.OverlapPointAll(cam.GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition));
+			float nearest = float.PositiveInfinity;
+			foreach (Collider2D c in hits)
+				nearest = Mathf.Min(nearest, c.transform.position.z);
+			foreach (Collider2D c in hits)
+				if (c.transform.position.z == nearest)
+					c.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
 		}
 
 		// Makes a prefab: a GameObject that is an asset, not in any scene. It and its children never run scripts and are not found by Find; Instantiate makes live copies.

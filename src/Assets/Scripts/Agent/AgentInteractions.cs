@@ -895,7 +895,27 @@ public class AgentInteractions
 
 	public void FinishedOperating(Agent agent)
 	{
-		if (agent.interactingAgent != null)
+		if (agent.operatingBarType == "Enslaving")
+		{
+			agent.inventory.EquipArmorHead(agent.inventory.AddItem("SlaveHelmet", 1), false);
+			Hire(agent, agent.operatingAgent, "GetSlave");
+			TieSlaveHelmetToRemote(agent, agent.operatingAgent, 0f);
+			agent.gc.audioHandler.Play(agent, "AgentEnslave");
+			agent.StopInteraction();
+		}
+		else if (agent.operatingBarType == "Arresting")
+		{
+			agent.knockedOut = true;
+			agent.knockedOutLocal = true;
+			agent.lastHitByAgent = agent.operatingAgent;
+			agent.justHitByAgent2 = agent.operatingAgent;
+			agent.healthBeforeKnockout = agent.health;
+			agent.deathMethod = "Arrested";
+			agent.deathKiller = agent.operatingAgent.agentName;
+			agent.StopInteraction();
+			agent.statusEffects.ChangeHealth(-200f);
+		}
+		else if (agent.interactingAgent != null)
 		{
 			agent.DetermineButtons();
 			agent.ShowObjectButtons();

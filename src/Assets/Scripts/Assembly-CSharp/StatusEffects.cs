@@ -2544,6 +2544,24 @@ public partial class StatusEffects : MonoBehaviour {
 		case "TutorialAbility":
 			gc.tutorial.UsedSpecialAbility();
 			break;
+		case "Laptop":
+			specialAbility.invInterface = agent.mainGUI.invInterface;
+			specialAbility.invInterface.ShowOrHideTarget(specialAbility);
+			break;
+		case "Joke":
+			gc.audioHandler.Play(agent, "AgentJoke");
+			agent.SayDialogue(true, "Joke_" + gc.Choose(1, 2, 3, 4, 5));
+			StartCoroutine(Joke(gc.spawnerMain.SpawnNoise(agent.tr.position, 1f, agent, "Joke", agent)));
+			break;
+		case "Possess":
+			if (agent.possessing)
+			{
+				DepossessStart(null, false);
+				break;
+			}
+			goto case "Bite";
+		case "Enslave":
+		case "Handcuffs":
 		case "Bite":
 		case "Cannibalize":
 		{
@@ -2570,6 +2588,23 @@ public partial class StatusEffects : MonoBehaviour {
 			{
 				StartBiting(target);
 				StartCoroutine(Bite(target));
+			}
+			else if (specialAbility.invItemName == "Possess")
+			{
+				Possess(target);
+			}
+			else if (specialAbility.invItemName == "Enslave" || specialAbility.invItemName == "Handcuffs")
+			{
+				target.interactingAgent = agent;
+				if (specialAbility.invItemName == "Enslave")
+				{
+					target.agentInteractions.EnslaveAgent(target);
+				}
+				else
+				{
+					target.agentInteractions.ArrestAgent(target);
+				}
+				target.StartCoroutine(target.Operating(agent, specialAbility, 2f, false, specialAbility.invItemName == "Enslave" ? "Enslaving" : "Arresting"));
 			}
 			else
 			{
@@ -2636,6 +2671,48 @@ public partial class StatusEffects : MonoBehaviour {
 		agent.objectMult.SpecialAbility("WerewolfTransform");
 	}
 
+	// The joke: the NPCs in earshot come and listen, then laugh, and those it goes down well with become friendly.
+	private IEnumerator Joke(Noise noise)
+	{
+		List<Agent> listeners = new List<Agent>();
+		for (int i = 0; i < gc.agentList.Count; i++)
+		{
+			Agent listener = gc.agentList[i];
+			if (listener.isPlayer == 0 && !listener.dead && !listener.ghost && !listener.objectAgent && listener.brain.active && !listener.statusEffects.hasStatusEffect("HearingBlocked") && listener.relationships.GetRelCode(agent) != relStatus.Hostile && Vector2.Distance(listener.curPosition, agent.curPosition) < noise.noiseDistance)
+			{
+				listener.listeningToAgentsJoke = agent;
+				listeners.Add(listener);
+			}
+		}
+		yield return new WaitForSeconds(2.5f);
+		for (int i = 0; i < listeners.Count; i++)
+		{
+			Agent listener = listeners[i];
+			listener.listeningToAgentsJoke = null;
+			if (listener.dead)
+			{
+				continue;
+			}
+			listener.SayDialogue("Laugh_" + gc.Choose(1, 2, 3, 4));
+			gc.audioHandler.Play(listener, "AgentLaugh");
+			if (gc.percentChance(agent.DetermineLuck(20, "Joke")) && (listener.relationships.GetRelCode(agent) == relStatus.Neutral || listener.relationships.GetRelCode(agent) == relStatus.Annoyed))
+			{
+				listener.relationships.SetRel(agent, "Friendly");
+			}
+		}
+	}
+
+	// Possession: the player takes the NPC's place and body, which leaves the floor until the player depossesses.
+	public void Possess(Agent otherAgent)
+	{
+		gc.spawnerMain.SpawnParticleEffect("Spawn", agent.tr.position, 0f);
+		gc.audioHandler.Play(agent, "Possess");
+		agent.tr.position = new Vector3(otherAgent.tr.position.x, otherAgent.tr.position.y, agent.tr.position.z);
+		agent.possessing = true;
+		otherAgent.statusEffects.Disappear();
+		gc.spawnerMain.TransformAgent(agent, otherAgent.agentName, "Possessing");
+	}
+
 	public void DepossessStart(InvItem item, bool forced)
 	{
 		if (!agent.possessing)
@@ -2652,6 +2729,8 @@ public partial class StatusEffects : MonoBehaviour {
 		}
 		gc.spawnerMain.SpawnParticleEffect("Spawn", agent.tr.position, 0f);
 		gc.audioHandler.Play(agent, "Spawn");
+		gc.spawnerMain.SpawnAgent(agent.tr.position, agent, agent.agentName, "DepossessedAgent", agent).statusEffects.AddStatusEffect("Dizzy");
+		gc.spawnerMain.TransformAgent(agent, new string[] { gc.sessionDataBig.newCharacter, gc.sessionDataBig.newCharacter2, gc.sessionDataBig.newCharacter3, gc.sessionDataBig.newCharacter4 }[agent.isPlayer - 1], "Possessing");
 	}
 
 	private IEnumerator EndRecentlyPossessed()
