@@ -1,3 +1,5 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 
 public class StatusJobTests
@@ -12,6 +14,34 @@ public class StatusJobTests
 	private static readonly System.Lazy<GameRun> Doctor = new System.Lazy<GameRun>(() => GameRun.Start(DoctorChloroformsShopkeeper));
 
 	private static GameRun Run => Doctor.Value;
+
+	// Floor 1 as the Hacker (slot 2.5): the special ability key shows the Laptop's target, the pointer goes over the capsule machine
+	// south-east of the start and the left button clicks it.
+	private static readonly System.Lazy<GameRun> Hacker = new System.Lazy<GameRun>(() => GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\n"
+		+ "click StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\npress InteractK\nframes 10\nclick CharacterSelectSlot (2.5)\nframes 2\n"
+		+ "click CharacterSelectSlot (2.5)\nframes 200\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 20\nmouse 1115 470\nframes 300\nscreen\n"
+		+ "press Mouse0\npress AttackK\nframes 630\nscreen\nquit\n"));
+
+	// Floor 1 as the Shapeshifter (slot 3.1), once unlocked in the unlock file: the Doctor's walk, a step to the shopkeeper's side, the
+	// special ability key, and once more.
+	private static readonly System.Lazy<GameRun> ShapeShifter = new System.Lazy<GameRun>(() =>
+	{
+		GameRun first = GameRun.Start("frames 60\nquit\n");
+		string path = first.DataFile("CloudData/GameUnlocks.dat");
+		UnlockSaveData data;
+		using (FileStream file = File.OpenRead(path))
+		{
+			data = (UnlockSaveData)new BinaryFormatter().Deserialize(file);
+		}
+		data.unlocks.Find(u => u.unlockName == "ShapeShifter" && u.unlockType == "Agent").unlocked = true;
+		using (FileStream file = File.Create(path))
+		{
+			new BinaryFormatter().Serialize(file, data);
+		}
+		return GameRun.Start(DoctorChloroformsShopkeeper.Replace("(2.1)", "(3.1)").Replace("mouse 1300 600\npress SpecialAbilityK\nframes 60\n",
+			"hold MoveRightK\nframes 22\nrelease MoveRightK\nframes 5\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 60\nagents\nscreen\n"
+			+ "hold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 60\n"), dataDir: first.DataDir);
+	});
 
 	// Job 21: the Doctor's special ability key swings his chloroform hankie: the unaware shopkeeper is knocked out and the ability's slot
 	// shows its recharge count.
@@ -33,5 +63,27 @@ public class StatusJobTests
 		Assert.Equal("E_SkillPoints: 0/1000", Run.Shown("SkillBar", "SkillBarText", 0));
 		Assert.Equal("E_SkillPoints: 10/1000", Run.Shown("SkillBar", "SkillBarText", 1));
 		Assert.Equal("E_KnockOutPointsInnocent +10", Run.Shown("SkillBarDynamicText", "Text", 1));
+	}
+
+	// Job 21: the Hacker's Laptop targets from afar: the clicked capsule machine is hacked over the operating bar and offers its hack.
+	[Fact]
+	public void HackerLaptopHacksCapsuleMachineFromAfar()
+	{
+		Assert.Equal("E_VerbLaptop", Hacker.Value.Shown("CursorTextHolder", "CursorText3", 0));
+		Assert.DoesNotContain("ObjectButton1", Hacker.Value.Screens[0]);
+		Assert.Equal("E_LowerCapsuleMachinePrice", Hacker.Value.Shown("ObjectButton1", "Text", 1));
+	}
+
+	// Job 21: the Shapeshifter takes the shopkeeper's body (its place and health; the shopkeeper leaves the floor) and on the second
+	// press leaves it: the body stays behind as a dizzy shopkeeper and the Shapeshifter has its own health again.
+	[Fact]
+	public void ShapeShifterPossessesShopkeeperAndLeaves()
+	{
+		string possessed = ShapeShifter.Value.Output.Split("> agents\n")[2];
+		string left = ShapeShifter.Value.Output.Split("> agents\n")[3];
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 26.24 health 33 dead", possessed);
+		Assert.Matches(@"Agent Player1 at 15.\d+ 26.\d+ health 33 ", possessed);
+		Assert.Matches(@"Agent Player1 at 15.\d+ 26.\d+ health 80 ", left);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.\d+ 26.\d+ health 33 rel \w+ goal DoNothing", left);
 	}
 }

@@ -2548,6 +2548,15 @@ public partial class StatusEffects : MonoBehaviour {
 			specialAbility.invInterface = agent.mainGUI.invInterface;
 			specialAbility.invInterface.ShowOrHideTarget(specialAbility);
 			break;
+		case "Lunge":
+		case "WerewolfLunge":
+			agent.melee.specialLunge = true;
+			agent.melee.CheckAttack(false);
+			break;
+		case "ZombieSpit":
+			agent.gun.spawnBullet(bulletStatus.ZombieSpit, null, -1, true);
+			gc.audioHandler.Play(agent, "ZombieSpitFire");
+			break;
 		case "Joke":
 			gc.audioHandler.Play(agent, "AgentJoke");
 			agent.SayDialogue(true, "Joke_" + gc.Choose(1, 2, 3, 4, 5));
