@@ -2553,6 +2553,38 @@ public partial class StatusEffects : MonoBehaviour {
 			agent.melee.specialLunge = true;
 			agent.melee.CheckAttack(false);
 			break;
+		case "Toss":
+		{
+			ObjectReal tossObject = null;
+			float closestDist = 1.28f;
+			for (int i = 0; i < gc.objectRealList.Count; i++)
+			{
+				ObjectReal objectReal = gc.objectRealList[i];
+				float dist = Vector2.Distance(agent.curPosition, objectReal.curPosition);
+				if (objectReal.pickUppable && !objectReal.destroyed && dist < closestDist)
+				{
+					tossObject = objectReal;
+					closestDist = dist;
+				}
+			}
+			if (tossObject == null || agent.isHoisting)
+			{
+				if (agent.isPlayer > 0 && agent.localPlayer)
+				{
+					gc.audioHandler.Play(agent, "CantDo");
+				}
+				break;
+			}
+			tossObject.TossObjectPickUp();
+			tossObject.tossedBy = agent;
+			tossObject.tr.position = new Vector3(-10f, -10f, tossObject.tr.position.z);
+			agent.hoistingObject = tossObject;
+			agent.isHoisting = true;
+			InvItem tossItem = agent.inventory.AddItem("TossItem", 1);
+			tossItem.spriteName = tossObject.objectName;
+			agent.inventory.EquipWeapon(tossItem, false);
+			break;
+		}
 		case "ZombieSpit":
 			agent.gun.spawnBullet(bulletStatus.ZombieSpit, null, -1, true);
 			gc.audioHandler.Play(agent, "ZombieSpitFire");
