@@ -293,7 +293,7 @@ public static class Program
 				try
 				{
 					field.text = text;
-					field.onEndEdit.Invoke(text);
+					field.onEndEdit.Invoke(field.text);
 				}
 				catch (Exception e)
 				{

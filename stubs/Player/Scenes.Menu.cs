@@ -14,12 +14,16 @@ public static partial class Scenes
 		GameObject blackScreen = Img("BlackScreen", root).gameObject;
 		menu.blackScreen = blackScreen;
 		menu.blackScreenCanvasGroup = blackScreen.AddComponent<CanvasGroup>();
+		menu.blackScreenCanvasGroup.blocksRaycasts = false;
+		menu.screenBlocker = Ui("ScreenBlocker", root, false);
+		Label("Text", menu.screenBlocker);
 		Label("CreditsTextFake", root);
 		foreach (string title in new string[] { "CreditsTitle", "CreditsTitle2", "CreditsTitle3", "CreditsTitle4", "CreditsTitle5", "CreditsTitle6" })
 		{
 			Label(title, root);
 		}
-		Tree(root, "NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot PressInteractConsole/PressInteractConsoleText:Text SoundtrackButton/Text:Text SoundtrackButton:Image:Button");
+		Tree(root, "NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot PressInteractConsole/PressInteractConsoleText:Text");
+		Btn("SoundtrackButton", root, "", menu.PressedGetSoundtrackButton);
 		menu.titleScreenPanel = Ui("TitleScreenPanel", root, false);
 		Tree(menu.titleScreenPanel, "TitleScreenPanelCanvas:CanvasGroup TitleScreenPanelCanvas/GameButtonsGroup:VerticalLayoutGroup TitleScreenPanelCanvas/MutatorsPanel:ContentSizeFitter TitleScreenPanelCanvas/TotemPanel:ContentSizeFitter");
 		GameObject websiteCTA = Ui("WebsiteCTA", root);
@@ -40,6 +44,11 @@ public static partial class Scenes
 		Label("CharacterSelectText2", charSelect);
 		Label("SteamOnlyText3", charSelect);
 		Label("SteamOnlyText4", charSelect);
+		foreach (string character in new string[] { "Hobo", "Soldier", "Gangbanger", "Thief" })
+		{
+			Btn(character + "Button", charSelect, character, delegate { menu.PressedCharSelected(character); });
+			Btn(character + "Button2", charSelect, character, delegate { menu.PressedCharSelected2(character); });
+		}
 		Panel(menu, "dailyRunScreen", "StartDailyRunButton", "DailyRunLeaderboardsButton", "GoBackButtonDailyRun");
 		Label("DailyRunClockText", menu.dailyRunScreenContent);
 		Label("DailyRunInfoText", menu.dailyRunScreenContent);
@@ -55,12 +64,21 @@ public static partial class Scenes
 		GameObject join = Panel(menu, "multiplayerJoin", "RefreshGamesButton", "ClientPlayerNameButton", "GoBackButtonMultiplayerJoin");
 		Rows(join, menu, "RegionButton", "FilterButton");
 		Field("ClientPlayerNameField", join, "ClientPlayerNameButton");
+		menu.gameBrowser = Ui("GameBrowser", join);
+		GameObject headings = Ui("GameBrowserHeadings", menu.gameBrowser);
+		foreach (string heading in new string[] { "PasswordProtectedHeading", "NumPlayersHeading", "GameNameHeading", "HostNameHeading", "LevelNameHeading", "MutatorsHeading", "VersionNumHeading" })
+		{
+			Label("Text", Ui(heading, headings));
+		}
+		Ui("Scrollbar", menu.gameBrowser).AddComponent<Scrollbar>();
+		menu.gameBrowserContent = Ui("GameBrowserContent", menu.gameBrowser);
+		menu.gameBrowserMessage = Label("GameBrowserMessage", menu.gameBrowser);
 		GameObject lan = Panel(menu, "multiplayerLAN", "StartLANHostButton", "ResumeLANHostButton", "StartLANClientButton", "LANPlayerNameButton", "LANHostPortButton", "LANClientAddressButton", "LANClientPortButton", "GoBackButtonMultiplayerLAN");
 		Rows(lan, menu, "LevelLANButton");
 		Field("LANPlayerNameField", lan, "LANPlayerNameButton");
-		Field("LANHostPortField", lan, "LANHostPortButton");
+		Field("LANHostPortField", lan, "LANHostPortButton").contentType = InputField.ContentType.IntegerNumber;
 		Field("LANClientAddressField", lan, "LANClientAddressButton");
-		Field("LANClientPortField", lan, "LANClientPortButton");
+		Field("LANClientPortField", lan, "LANClientPortButton").contentType = InputField.ContentType.IntegerNumber;
 		Label("LANHostText", lan);
 		Label("LANJoinText", lan);
 		Panel(menu, "multiplayerSettings", "GoBackButtonMultiplayerSettings");
@@ -75,9 +93,13 @@ public static partial class Scenes
 		Field("TwitchChannelField", twitch, "TwitchChannelButton");
 		Field("TwitchOAuthField", twitch, "TwitchOAuthButton");
 		GameObject controlSetup = Panel(menu, "controlSetup", "ControlSetup2Button", "ControlSetup3Button", "ResetControlsButton", "ResetDefaultsButtonControlSetup", "DoneButtonControlSetup");
-		Rows(controlSetup, menu, "ControllerTypeButton", "TrackpadModeButton", "CameraSpeedKeyboardButton", "CameraSpeedG1Button", "VibrationG1Button", "ButtonImagesG1Button", "CameraSpeedG2Button", "VibrationG2Button", "ButtonImagesG2Button", "CameraSpeedG3Button", "VibrationG3Button", "ButtonImagesG3Button", "CameraSpeedG4Button", "VibrationG4Button", "ButtonImagesG4Button");
-		// The gamepad bindings that the menu selects into, and the bindings screen that ControlSetup2/3 show over the panel.
-		Rows(Ui("GamepadControls", menu.controlSetupContent), menu, "KeyAttack", "KeyCancel", "KeyInteract", "KeyUseHealth", "KeyInventory", "KeyQuests", "KeyStats", "KeySelectUp", "KeySelectDown", "KeySelectLeft", "KeySelectRight", "KeySelectNext", "KeySelectPrev", "KeyMenuJ", "KeyUseItem");
+		Rows(controlSetup, menu, "PlayerNumButton", "ControllerTypeButton", "TrackpadModeButton", "CameraSpeedKeyboardButton", "CameraSpeedG1Button", "VibrationG1Button", "ButtonImagesG1Button", "CameraSpeedG2Button", "VibrationG2Button", "ButtonImagesG2Button", "CameraSpeedG3Button", "VibrationG3Button", "ButtonImagesG3Button", "CameraSpeedG4Button", "VibrationG4Button", "ButtonImagesG4Button");
+		Ui("Button", controlSetup.transform.Find("ControllerTypeButton"));
+		Ui("Button2", controlSetup.transform.Find("ControllerTypeButton"));
+		// The keyboard and gamepad bindings that SetControlText shows and the menu selects into (a row pressed changes its key), and the
+		// bindings screen that ControlSetup2/3 show over the panel.
+		MenuButtons(menu, Ui("KeyboardControls", controlSetup), "KeyUp", "KeyDown", "KeyLeft", "KeyRight", "KeyInteract", "KeyUseHealth", "KeyInventory", "KeyQuests", "KeyStats", "KeyItem1", "KeyItem2", "KeyItem3", "KeyItem4", "KeyItem5", "KeyAttack", "KeyCancel", "KeySelectPrev", "KeySelectNext");
+		MenuButtons(menu, Ui("GamepadControls", controlSetup), "KeyAttack", "KeyCancel", "KeyInteract", "KeyUseHealth", "KeyInventory", "KeyQuests", "KeyStats", "KeySelectUp", "KeySelectDown", "KeySelectLeft", "KeySelectRight", "KeySelectNext", "KeySelectPrev", "KeyMenuJ", "KeyUseItem");
 		Ui("ControlSetup2", controlSetup, false);
 		Label("CountdownText", Panel(menu, "yesNoScreen", "YesButton", "NoButton"));
 		Panel(menu, "notification", "OKButton", "NoThanksButton");
@@ -86,6 +108,12 @@ public static partial class Scenes
 		Panel(menu, "connecting", "CancelConnectingButton");
 		Panel(menu, "readThis", "ReadThisCloseButton");
 		Panel(menu, "feedbackInfo");
+		menu.feedbackFormGo = Ui("FeedbackForm", root, false);
+		menu.feedbackForm = menu.feedbackFormGo.AddComponent<FeedbackForm>();
+		menu.mailingList = menu.feedbackFormGo.AddComponent<MailingList>();
+		Btn("SendFeedbackButton", menu.feedbackFormGo, "Send", menu.PressedSendFeedbackButton);
+		Btn("SignUpButton", menu.feedbackFormGo, "Sign up", menu.PressedSignUp);
+		Btn("CloseFeedbackButton", menu.feedbackFormGo, "Close", menu.PressedCloseFeedbackButton);
 		Panel(menu, "firstSaveNotification", "OKButton");
 		GameObject firstController = Panel(menu, "firstControllerSelect");
 		Btn("KeyboardButton", firstController, "Keyboard", menu.PressedFirstControllerSelectKeyboard);
@@ -120,7 +148,8 @@ public static partial class Scenes
 	}
 
 	// A panel of the menu: the object of the MenuGUI field of that name, inactive, with its title, instructions and scroll bar, and its buttons
-	// in the object of the field named with "Content" when the menu has one.
+	// in the object of the field named with "Content" when the menu has one (the control setup's rows stand in the panel itself, where its
+	// code finds them both through controlSetup and controlSetupContent).
 	private static GameObject Panel(MenuGUI menu, string field, params string[] buttons)
 	{
 		GameObject panel = Ui(char.ToUpper(field[0]) + field.Substring(1), menu.transform, false);
@@ -135,7 +164,10 @@ public static partial class Scenes
 		FieldInfo contentField = typeof(MenuGUI).GetField(field + "Content");
 		if (contentField != null)
 		{
-			content = Ui(panel.name + "Content", panel);
+			if (field != "controlSetup")
+			{
+				content = Ui(panel.name + "Content", panel);
+			}
 			contentField.SetValue(menu, content);
 		}
 		MenuButtons(menu, content, buttons);

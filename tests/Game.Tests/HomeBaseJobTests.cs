@@ -36,16 +36,18 @@ public class HomeBaseJobTests
 		}
 	}
 
-	// Job 3: Quick Start opens the character select, whose second-player and lighting buttons change their text; Start goes to the
-	// Home Base, where the player must first choose a character.
+	// Job 3: Quick Start opens the character select, whose second-player, character and lighting buttons change their text; Start
+	// goes to the Home Base, where the player must first choose a character.
 	[Fact]
 	public void QuickStartGoesToHomeBaseCharacterSelect()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick QuickStartButton\nframes 5\nscreen\nclick ControllerSelect2\nclick LightingButton\n"
-			+ "frames 2\nscreen\nclick StartButton\nframes 120\nscreen\nquit\n");
+			+ "click SoldierButton\nclick ThiefButton2\nframes 2\nscreen\nclick StartButton\nframes 120\nscreen\nquit\n");
 		Assert.Equal("None", run.Shown("ControllerSelect2", "Text", 0));
 		Assert.Equal("E_Gamepad", run.Shown("ControllerSelect2", "Text", 1));
 		Assert.Equal("E_Med", run.Shown("LightingButton", "Text", 1));
+		Assert.Equal("Soldier", run.Shown("CharacterSelect", "CharacterSelectText1", 1));
+		Assert.Equal("Thief", run.Shown("CharacterSelect", "CharacterSelectText2", 1));
 		Assert.Contains("In Between", run.Output);
 		Assert.Contains("\n  CharacterSelectMenu\n", run.Screens[2]);
 		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));

@@ -28,6 +28,15 @@ public class MenuJobTests
 		Assert.DoesNotContain("CreditsMenu", run.Screens[1]);
 		Assert.Contains("StartNewGame [button]", run.Screens[1]);
 	}
+	// Job 10: Give Feedback opens the feedback form; sending fails as with no network and keeps it open; Close closes it.
+	[Fact]
+	public void GiveFeedbackOpensFormAndCloseClosesIt()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick GiveFeedback\nclick SendFeedbackButton\nframes 5\nscreen\nclick CloseFeedbackButton\nframes 5\nscreen\nquit\n");
+		Assert.DoesNotContain("Exception", run.Output);
+		Assert.Contains("\n    FeedbackForm\n", run.Screens[0]);
+		Assert.DoesNotContain("FeedbackForm", run.Screens[1]);
+	}
 	// Job 12: Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
 	[Fact]
 	public void QuitAsksThenNoKeepsMenuAndYesEndsGame()

@@ -43,6 +43,25 @@ public class SettingsJobTests
 		Assert.Equal(first.Shown("CameraSpeedKeyboardButton", "Text2"), second.Shown("CameraSpeedKeyboardButton", "Text2"));
 	}
 
+	// Job 8: Reset Controls, once confirmed, shows the keyboard's keys; a key row asks for the new key until one is pressed. With the
+	// controller type set to Gamepad, Attack can't be changed (closing that notice selects the player number), and the title menu
+	// goes by the menu keys: Up, Down and Submit open Settings.
+	[Fact]
+	public void ControlsResetShowKeysAndGamepadNavigatesMenu()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick SettingsButton\nclick ControlSetupButton\nclick ResetControlsButton\nclick YesButton\nframes 2\nscreen\n"
+			+ "click KeyStats\nframes 2\nscreen\npress Z\nframes 2\nclick ControllerTypeButton\nclick KeyAttack\nframes 2\nscreen\nclick OKButton\n"
+			+ "click DoneButtonControlSetup\nclick DoneButtonSettings\nframes 30\nscreen\npress MenuUpJ\nframes 2\npress MenuDownJ\nframes 2\npress UISubmit\nframes 5\nscreen\nquit\n");
+		Assert.DoesNotContain("Exception", run.Output);
+		Assert.Equal("W", run.Shown("KeyUp", "Text2", 0));
+		Assert.Equal("C", run.Shown("KeyStats", "Text2", 0));
+		Assert.Equal("E_ChangeKey", run.Shown("ScreenBlocker", "Text", 1));
+		Assert.DoesNotContain("ScreenBlocker", run.Screens[2]);
+		Assert.Equal("E_CantChangeControlsSpecific", run.Shown("Notification", "Text", 2));
+		Assert.DoesNotContain("\n    Settings\n", run.Screens[3]);
+		Assert.Contains("\n    Settings\n", run.Screen);
+	}
+
 	// Job 11: Delete Save Data asks twice, then deletes the saved run and the unlocks and goes back to the title menu.
 	[Fact]
 	public void DeleteSaveDataAsksTwiceThenDeletesTheSavedRun()

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.InputField: keeps the text typed or set, focus while activated and selected, and onEndEdit.
+// Stand-in for Unity's UnityEngine.UI.InputField: keeps the text typed or set (what its content type allows), focus while activated and selected, and onEndEdit.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -10,7 +10,33 @@ namespace UnityEngine.UI
 		{
 		}
 
-		public string text = string.Empty;
+		public enum ContentType
+		{
+			Standard,
+			IntegerNumber
+		}
+
+		public ContentType contentType;
+
+		private string m_Text = string.Empty;
+
+		// As Unity's, the text keeps only what the content type allows: for an integer, digits and a leading minus.
+		public string text
+		{
+			get { return m_Text; }
+			set
+			{
+				string kept = string.Empty;
+				foreach (char c in value ?? string.Empty)
+				{
+					if (contentType == ContentType.Standard || (c >= '0' && c <= '9') || (c == '-' && kept.Length == 0))
+					{
+						kept += c;
+					}
+				}
+				m_Text = kept;
+			}
+		}
 
 		public SubmitEvent onEndEdit = new SubmitEvent();
 
