@@ -605,7 +605,14 @@ public class GameController : MonoBehaviour
 		myAgent.localPlayer = true;
 		myAgent.playerColor = playerNum;
 		string controller = playerNum == 1 ? sessionDataBig.player1Controller : playerNum == 2 ? sessionDataBig.player2Controller : "Gamepad";
-		myAgent.controllerTypeSpecific = controller ?? (playerNum == 1 && !consoleVersion ? "Keyboard" : "Gamepad");
+		if (controller != null)
+		{
+			myAgent.controllerTypeSpecific = controller;
+		}
+		else
+		{
+			myAgent.controllerTypeSpecific = playerNum == 1 && !consoleVersion ? "Keyboard" : "Gamepad";
+		}
 		myAgent.controllerType = myAgent.controllerTypeSpecific;
 		myAgentObject.name = "Player" + playerNum;
 		AddMultPlayerDetails(myAgentObject, playerNum);
@@ -1093,7 +1100,7 @@ public class GameController : MonoBehaviour
 			floorNameNum = "0";
 			return;
 		}
-		floorName = nameDB.GetName(themeNames[Mathf.Clamp(levelTheme, 0, 5)], "Interface");
+		floorName = nameDB.GetName(themeNames[levelTheme], "Interface");
 		int curLevel = Mathf.Max(sessionDataBig.curLevel, 1);
 		floorNameNum = ((curLevel - 1) / 3 + 1) + "-" + ((curLevel - 1) % 3 + 1);
 	}

@@ -280,7 +280,7 @@ public partial class Agent : PlayfieldObject
     public bool mustSpillMoney;
     public bool dontPickUpWeapons;
     public bool diminutive;
-    public bool updateNetworkVisibilityPlayer;
+    public bool updateNetworkVisibilityPlayer = true;
     public bool noRandomPeopleAligned;
     public bool usedAlarmButton;
     public bool fellInHoleLocal;
