@@ -24,7 +24,16 @@ public class TwitchFunctions : MonoBehaviour
 
 	public int TallyVote(int playerNum)
 	{
-		return -1;
+		int winner = -1;
+		int firstSlot = (playerNum - 1) * 5;
+		for (int i = 0; i < 5; i++)
+		{
+			if (voteCount[firstSlot + i] > 0 && (winner == -1 || voteCount[firstSlot + i] > voteCount[firstSlot + winner]))
+			{
+				winner = i;
+			}
+		}
+		return winner;
 	}
 
 	public void ShowWinner(string winnerName, string winnerType, int playerNum)

@@ -7,12 +7,13 @@ namespace UnityEngine.Networking
 	{
 		private Dictionary<short, NetworkMessageDelegate> m_MessageHandlers = new Dictionary<short, NetworkMessageDelegate>();
 		private NetworkConnection m_Connection;
+		private static bool s_IsActive;
 
 		public static bool active
 		{
 			get
 			{
-				return true;
+				return s_IsActive;
 			}
 		}
 
@@ -36,6 +37,7 @@ namespace UnityEngine.Networking
 		{
 			m_Connection = NetworkServer.localConnection;
 			m_Connection.isConnected = true;
+			s_IsActive = true;
 		}
 
 		internal void Connect(string serverIp, int serverPort)
@@ -43,6 +45,7 @@ namespace UnityEngine.Networking
 			m_Connection = new NetworkConnection();
 			m_Connection.address = serverIp;
 			m_Connection.isConnected = false;
+			s_IsActive = true;
 		}
 
 		public void RegisterHandler(short msgType, NetworkMessageDelegate handler)
@@ -66,6 +69,7 @@ namespace UnityEngine.Networking
 		public void Shutdown()
 		{
 			m_MessageHandlers.Clear();
+			s_IsActive = false;
 		}
 	}
 }
