@@ -1,15 +1,9 @@
+// Stand-in for the game's feedback form, which sends the player's feedback to the maker's web service: not available here, so sending fails as with no network.
 using UnityEngine;
 
 public class FeedbackForm : MonoBehaviour
 {
 	public bool isRunning;
-
-	private GameController gc;
-
-	private void Awake()
-	{
-		gc = GameController.gameController;
-	}
 
 	public void JustOpened()
 	{
@@ -18,6 +12,6 @@ public class FeedbackForm : MonoBehaviour
 
 	public void SubmitFeedback()
 	{
-		gc.audioHandler.PlayMust(gc.playerAgent, "CantDo");
+		Debug.LogError("FeedbackForm: could not send the feedback (no network).");
 	}
 }

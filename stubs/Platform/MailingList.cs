@@ -1,16 +1,10 @@
+// Stand-in for the game's mailing-list sign-up, which sends the address to the maker's web service: not available here, so signing up fails as with no network.
 using UnityEngine;
 
 public class MailingList : MonoBehaviour
 {
-	private GameController gc;
-
-	private void Awake()
-	{
-		gc = GameController.gameController;
-	}
-
 	public void SignUp()
 	{
-		gc.audioHandler.PlayMust(gc.playerAgent, "CantDo");
+		Debug.LogError("MailingList: could not sign up (no network).");
 	}
 }
