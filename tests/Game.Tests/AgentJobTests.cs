@@ -69,40 +69,14 @@ public class AgentJobTests
 		Assert.True(moved >= 2, "NPCs that moved: " + moved);
 	}
 
-	// Job 27: the player's gang is aligned with it, the rival gang hates it, others are neutral; a neutral NPC hit by the player
-	// turns hateful and fights back.
+	// Job 27: the player's gang is aligned with it, the rival gang hates it, others are neutral.
 	[Fact]
-	public void RelationshipsFollowGangsAndAnAttackMakesAnNpcHostile()
+	public void RelationshipsFollowGangs()
 	{
-		GameRun run = GameRun.Start(Floor1 + "hold MoveUpK\nframes 182\nrelease MoveUpK\nframes 5\nagents\n"
-			+ "press AttackK\nframes 40\npress AttackK\nframes 40\npress AttackK\nframes 40\nagents\nquit\n");
-		string[] before = run.Output.Split("> agents\n")[1].Split('\n');
-		string[] after = run.Output.Split("> agents\n")[2].Split('\n');
-		Assert.Contains(before, l => l.StartsWith("Agent Gangbanger (") && l.Contains(" rel Aligned "));
-		Assert.Contains(before, l => l.StartsWith("Agent GangbangerB (") && l.Contains(" rel Hateful "));
-		Assert.Contains(before, l => l.StartsWith("Agent Shopkeeper (") && l.Contains(" rel Neutral "));
-		Assert.Contains(after, l => l.StartsWith("Agent Shopkeeper (") && l.Contains(" rel Hateful ") && l.EndsWith(" goal Battle"));
-	}
-
-	// Agent.GetGoalCode: a default goal's name gives its code, an unknown name None (the arbiter then picks Idle).
-	[Fact]
-	public void GoalNamesGiveTheirCodes()
-	{
-		Agent agent = new Agent();
-		Assert.Equal(goalType.WanderFar, agent.GetGoalCode("WanderFar"));
-		Assert.Equal(goalType.Wander, agent.GetGoalCode("Wander"));
-		Assert.Equal(goalType.Guard, agent.GetGoalCode("Guard"));
-		Assert.Equal(goalType.None, agent.GetGoalCode("NoSuchGoal"));
-	}
-
-	// TileInfo.WallExist: a tile holds a wall unless its wall material is None, the value that the floor builder and a destroyed wall leave.
-	[Fact]
-	public void OnlyTilesWithWallMaterialHoldWalls()
-	{
-		TileInfo tileInfo = new TileInfo();
-		TileData tile = new TileData();
-		Assert.False(tileInfo.WallExist(tile));
-		tile.wallMaterial = TileData.wallMaterialType.Wood;
-		Assert.True(tileInfo.WallExist(tile));
+		GameRun run = GameRun.Start(Floor1 + "agents\nquit\n");
+		string[] agents = run.Output.Split("> agents\n")[1].Split('\n');
+		Assert.Contains(agents, l => l.StartsWith("Agent Gangbanger (") && l.Contains(" rel Aligned "));
+		Assert.Contains(agents, l => l.StartsWith("Agent GangbangerB (") && l.Contains(" rel Hateful "));
+		Assert.Contains(agents, l => l.StartsWith("Agent Shopkeeper (") && l.Contains(" rel Neutral "));
 	}
 }

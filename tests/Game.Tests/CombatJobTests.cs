@@ -35,14 +35,16 @@ public class CombatJobTests
 		return b.Where(e => e.Key != "Player1" && a.ContainsKey(e.Key) && e.Value.health < a[e.Key].health).Select(e => e.Key + e.Value.state).ToList();
 	}
 
-	// Job 19: on floor 1 the player walks up to an NPC (the shopkeeper) and punches it: it loses health and turns hostile.
+	// Jobs 19 and 22: on floor 1 the player walks up to an NPC (the shopkeeper) and punches it: it loses health and turns hostile;
+	// then it fights back: it battles the player, whose health goes down.
 	[Fact]
-	public void PlayerPunchesNpcWhichLosesHealthAndTurnsHostile()
+	public void PunchedNpcTurnsHostileAndHurtsThePlayer()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\n" + Repeat("press AttackK\nframes 20\n", 3) + "agents\nquit\n");
-		List<string> hurt = Hurt(run, 0, 1).Where(h => h.Contains("rel Hateful")).ToList();
-		Assert.Single(hurt);
-		Assert.Contains("ADDRELHATE: " + hurt[0].Substring(0, hurt[0].IndexOf(')') + 1) + " (Agent) - Player1 (Agent)", run.Output);
+		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 400\nagents\nquit\n");
+		string hurt = Assert.Single(Hurt(run, 0, 1), h => h.Contains("rel Hateful"));
+		Assert.Contains("ADDRELHATE: " + hurt.Substring(0, hurt.IndexOf(')') + 1) + " (Agent) - Player1 (Agent)", run.Output);
+		Assert.Contains("goal Battle", hurt);
+		Assert.True(Agents(run, 2)["Player1"].health < Agents(run, 0)["Player1"].health, run.Output);
 	}
 
 	// Job 20: the Soldier picks his machine gun and fires at an NPC: a bullet flies off and hits, and what it hits turns hostile.
@@ -54,15 +56,6 @@ public class CombatJobTests
 		Assert.NotEmpty(hurt);
 		Assert.All(hurt, h => Assert.Contains("rel Hateful", h));
 		Assert.True(run.Positions("BulletNormal(Clone)")[0].X > 16f, run.Output);
-	}
-
-	// Job 22: an NPC that was punched fights back: it battles the player, whose health goes down.
-	[Fact]
-	public void PunchedNpcBattlesAndHurtsThePlayer()
-	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 400\nagents\nquit\n");
-		Assert.Contains(Hurt(run, 0, 1), s => s.Contains("rel Hateful goal Battle"));
-		Assert.True(Agents(run, 2)["Player1"].health < Agents(run, 0)["Player1"].health, run.Output);
 	}
 
 	// Job 29: beaten to death, the player sees "You died" with the keys to go on; going on opens the character select and starts floor 1 again, alive.

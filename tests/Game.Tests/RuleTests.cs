@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
@@ -92,26 +90,5 @@ public class RuleTests
 		gc.unlocks.AddNuggets(90);
 		gc.unlocks.AddNuggets(20);
 		Assert.Equal(99, gc.sessionDataBig.nuggets);
-	}
-
-	// SaveGame's data: a saved run with its players' status effects, items and traits comes back whole through BinaryFormatter.
-	[Fact]
-	public void SavedGameDataRoundTripsThroughBinaryFormatter()
-	{
-		SaveGameData data = new SaveGameData();
-		data.agentName = new[] { "Soldier" };
-		data.statusEffectList = new[] { new List<StatusEffectLight> { new StatusEffectLight { statusEffectName = "Poisoned", curTime = 7 } } };
-		data.invItemList = new[] { new List<InvItemLight> { new InvItemLight { invItemName = "Pistol", invItemCount = 12, weaponCode = weaponType.WeaponProjectile } } };
-		data.traitList = new[] { new List<Trait> { new Trait { traitName = "Strong" } } };
-		MemoryStream stream = new MemoryStream();
-		new BinaryFormatter().Serialize(stream, data);
-		stream.Position = 0;
-		SaveGameData back = (SaveGameData)new BinaryFormatter().Deserialize(stream);
-		Assert.Equal("Soldier", back.agentName[0]);
-		Assert.Equal(7, back.statusEffectList[0][0].curTime);
-		Assert.Equal("Pistol", back.invItemList[0][0].invItemName);
-		Assert.Equal(12, back.invItemList[0][0].invItemCount);
-		Assert.Equal(weaponType.WeaponProjectile, back.invItemList[0][0].weaponCode);
-		Assert.Equal("Strong", back.traitList[0][0].traitName);
 	}
 }

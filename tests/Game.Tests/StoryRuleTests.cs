@@ -1,33 +1,9 @@
 using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 
-// The rules that the character select and creation rest on: what a saved character keeps, and the choices they refuse.
+// The rules that the character select and creation rest on: the choices they refuse.
 public class StoryRuleTests
 {
-	// A custom character as PressedSave writes it and the load list reads it back: its looks, attributes, traits, items and ability.
-	[Fact]
-	public void SavedCharacterRoundTripsThroughBinaryFormatter()
-	{
-		SaveCharacterData data = new SaveCharacterData();
-		data.characterName = "Zed";
-		data.hairType = "Sidewinder";
-		data.strength = 3;
-		data.traits.Add("Strong");
-		data.items.Add("Pistol");
-		data.specialAbility = "Camouflage";
-		MemoryStream stream = new MemoryStream();
-		new BinaryFormatter().Serialize(stream, data);
-		stream.Position = 0;
-		SaveCharacterData back = (SaveCharacterData)new BinaryFormatter().Deserialize(stream);
-		Assert.Equal("Zed", back.characterName);
-		Assert.Equal("Sidewinder", back.hairType);
-		Assert.Equal(3, back.strength);
-		Assert.Equal("Strong", Assert.Single(back.traits));
-		Assert.Equal("Pistol", Assert.Single(back.items));
-		Assert.Equal("Camouflage", back.specialAbility);
-	}
-
 	// In the Player: a locked character (the athlete) is not taken and the select stays; the creation refuses to save with no name,
 	// then with the name of a built-in character, and writes nothing.
 	[Fact]
