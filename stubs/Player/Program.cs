@@ -28,9 +28,13 @@ public static class Program
 			{
 				frameLimit = int.Parse(args[++i]);
 			}
+			else if (args[i] == "--seed" && i + 1 < args.Length)
+			{
+				UnityEngine.Random.InitState(int.Parse(args[++i]));
+			}
 			else
 			{
-				Console.Error.WriteLine("usage: Player [--script FILE] [--frames N]");
+				Console.Error.WriteLine("usage: Player [--script FILE] [--frames N] [--seed N]");
 				return 2;
 			}
 		}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Random: a seeded xorshift128 generator; Range(int, int) excludes max, Range(float, float) includes it.
+// Stand-in for Unity's UnityEngine.Random: a xorshift128 generator seeded from the clock, as Unity's is; Range(int, int) excludes max, Range(float, float) includes it.
 using System;
 
 namespace UnityEngine
@@ -14,8 +14,8 @@ namespace UnityEngine
 			internal uint s3;
 		}
 
-		private static State s_State = Seeded(0);
-		private static int s_Seed;
+		private static int s_Seed = (int)DateTime.Now.Ticks;
+		private static State s_State = Seeded(s_Seed);
 
 		private static State Seeded(int seed)
 		{

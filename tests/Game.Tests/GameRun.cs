@@ -32,7 +32,8 @@ public class GameRun
 		return dir;
 	}
 
-	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null)
+	// The Player's Random starts from SEED (0 keeps the tests' walks); null leaves it to the clock.
+	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null, int? seed = 0)
 	{
 		GameRun run = new GameRun();
 		run.DataDir = dataDir ?? NewDataDir();
@@ -44,6 +45,11 @@ public class GameRun
 		psi.ArgumentList.Add(scriptFile);
 		psi.ArgumentList.Add("--frames");
 		psi.ArgumentList.Add(frameBudget.ToString());
+		if (seed != null)
+		{
+			psi.ArgumentList.Add("--seed");
+			psi.ArgumentList.Add(seed.ToString());
+		}
 		psi.Environment["GAME_DATA"] = run.DataDir;
 		psi.RedirectStandardOutput = true;
 		psi.RedirectStandardError = true;
