@@ -183,7 +183,7 @@ public partial class MenuGUI : MonoBehaviour
 		dailyRunDate = DateTime.UtcNow.ToUniversalTime().ToString("MM/dd/yyyy");
 		dailyRunSeed = dailyRunDate;
 
-		UnityEngine.Random.InitState (dailyRunSeed.GetHashCode ());
+		UnityEngine.Random.InitState (int.Parse (dailyRunSeed.Replace ("/", "")));
 
 		List<string> chars = GameObject.Find ("CharacterSelectMenu").GetComponent<CharacterSelect> ().slotAgentTypes;
 		dailyRunCharacter = chars [UnityEngine.Random.Range (0, chars.Count - 1)];
