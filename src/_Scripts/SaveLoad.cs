@@ -596,7 +596,7 @@ public class SaveLoad : MonoBehaviour
 					Resolution resolution = resolutions[i];
 					if (resolution.width == Screen.width && resolution.height == Screen.height)
 					{
-						techSettingsData.resNum = num;
+						this.gc.sessionDataBig.resNum = num;
 					}
 					num++;
 				}

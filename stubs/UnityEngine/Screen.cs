@@ -1,11 +1,11 @@
-// Stand-in for Unity's UnityEngine.Screen: a fixed 1920 x 1080 screen that SetResolution changes.
+// Stand-in for Unity's UnityEngine.Screen: a 1920 x 1080 screen that SetResolution changes, kept in PlayerPrefs for the next start as Unity's player keeps it.
 namespace UnityEngine
 {
 	public static class Screen
 	{
-		private static int s_Width = 1920;
-		private static int s_Height = 1080;
-		private static bool s_FullScreen = true;
+		private static int s_Width = PlayerPrefs.GetInt("Screenmanager Resolution Width", 1920);
+		private static int s_Height = PlayerPrefs.GetInt("Screenmanager Resolution Height", 1080);
+		private static bool s_FullScreen = PlayerPrefs.GetInt("Screenmanager Is Fullscreen mode", 1) == 1;
 
 		public static int width { get { return s_Width; } }
 		public static int height { get { return s_Height; } }
@@ -50,6 +50,9 @@ namespace UnityEngine
 			s_Width = width;
 			s_Height = height;
 			s_FullScreen = fullscreen;
+			PlayerPrefs.SetInt("Screenmanager Resolution Width", width);
+			PlayerPrefs.SetInt("Screenmanager Resolution Height", height);
+			PlayerPrefs.SetInt("Screenmanager Is Fullscreen mode", fullscreen ? 1 : 0);
 		}
 
 		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
