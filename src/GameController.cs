@@ -298,6 +298,7 @@ public class GameController : MonoBehaviour
 	public bool didSetSoundEffectVol;
 	public bool didSetD;
 	public bool outOfFocus;
+	private bool newSessionDataBig;
 
 	public string levelType = "Normal";
 	public int levelTheme;
@@ -490,6 +491,7 @@ public class GameController : MonoBehaviour
 		versionText2 = GameObject.Find("VersionText2").GetComponent<Text>();
 		dailyRunText = GameObject.Find("DailyRunText").GetComponent<Text>();
 		minimapImage = minimap.GetComponent<Image>();
+		newSessionDataBig = SessionDataBig.sessionDataBig == null;
 		sessionDataBig.RealAwake();
 		sessionData.RealAwake();
 		sessionDataBig = SessionDataBig.sessionDataBig;
@@ -512,8 +514,11 @@ public class GameController : MonoBehaviour
 
 	private void Start()
 	{
-		saveLoad.LoadTechSettings(false);
-		saveLoad.LoadSettings(false);
+		if (newSessionDataBig)
+		{
+			saveLoad.LoadTechSettings(false);
+			saveLoad.LoadSettings(false);
+		}
 		nameDB.RealAwake();
 		audioHandler.RealAwake();
 		audioHandler.SetupDics();
@@ -534,6 +539,16 @@ public class GameController : MonoBehaviour
 		lightingType = sessionDataBig.lightingType;
 		SFXVolume = sessionDataBig.SFXVolume;
 		musicVolume = sessionDataBig.musicVolume;
+		soundWhenUnfocused = sessionDataBig.soundWhenUnfocused;
+		bloodEnabled = sessionDataBig.bloodEnabled;
+		screenShakeDisabled = sessionDataBig.screenShakeDisabled;
+		freezeFramesDisabled = sessionDataBig.freezeFramesDisabled;
+		damageNumbersDisabled = sessionDataBig.damageNumbersDisabled;
+		objectGlowDisabled = sessionDataBig.objectGlowDisabled;
+		autoSortInventory = sessionDataBig.autoSortInventory;
+		pvp = sessionDataBig.pvp;
+		QualitySettings.vSyncCount = sessionDataBig.vSyncEnabled ? 1 : 0;
+		menuGUI.RealAwake();
 		playerControl.RealAwake();
 		SetVersionText();
 		SetDailyRunText();

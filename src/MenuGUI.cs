@@ -682,6 +682,13 @@ public partial class MenuGUI : MonoBehaviour
 		instructionText = settings.transform.Find("InstructionText").GetComponent<Text>();
 	}
 
+	public void RealAwake()
+	{
+		lightingType = gc.sessionDataBig.lightingType;
+		musicVol = gc.sessionDataBig.musicVolume;
+		SFXVol = gc.sessionDataBig.SFXVolume;
+	}
+
 	public void ResetDefaultsAudio()
 	{
 		musicVol = 60;
