@@ -88,13 +88,15 @@ public class FloorJobTests
 		Assert.DoesNotContain("QuestSheet", run.Screens[2]);
 	}
 
-	// Job 17: at floor 1's exit elevator, its Go Up button ends the floor with the stats screen of the floor's stats; Submit stores
+	// Job 17: at floor 1's exit elevator, its Go Up button ends the floor with the stats screen of the floor's stats (the player's own, with
+	// the seconds the floor took); Submit stores
 	// the player's session and floor 2 loads, where the player is retrieved from the session with its big quest going on.
 	[Fact]
 	public void ExitShowsStatsThenNextFloor()
 	{
 		GameRun run = Floor.Value;
 		Assert.StartsWith("E_Killed: 0\\nE_KnockedOut: 0", run.Shown("StatsScreen", "Text", 3));
+		Assert.True(int.Parse(Regex.Match(run.Shown("StatsScreen", "Text", 3), @"E_TimeTaken: (\d+)").Groups[1].Value) > 5, run.Shown("StatsScreen", "Text", 3));
 		Assert.DoesNotContain("StatsScreen", run.Screens[4]);
 		string next = run.Output.Substring(run.Output.IndexOf("> press UISubmit"));
 		Assert.Contains("Store MyAgent: Player1 (Agent) - 1\n", next);

@@ -47,7 +47,7 @@ public class StatsScreen : MonoBehaviour
 
 	public void SetNormalStats()
 	{
-		int num = this.agent.isPlayer - 1;
+		int num = this.agent.isPlayer;
 		Stats stats = this.gc.stats;
 		this.statsText.text = string.Concat(new object[]
 		{
