@@ -106,11 +106,12 @@ public class FloorJobTests
 	}
 
 	// Job 38: finishing floor 1 writes CloudData/SavedGame.dat through SaveGame.Save: a valid run of the Hobo at its health, to go on
-	// from floor 1, with a copy in BackupData.
+	// from floor 1, with a copy in BackupData that the backup a second later writes before floor 2's scene replaces the saving one.
 	[Fact]
 	public void FinishedFloorWritesTheSavedGame()
 	{
-		Assert.True(File.Exists(Floor.Value.DataFile("BackupData/BackupSavedGame.dat")));
+		SaveGameData backup = (SaveGameData)new BinaryFormatter().Deserialize(File.OpenRead(Floor.Value.DataFile("BackupData/BackupSavedGame.dat")));
+		Assert.Equal(1, backup.curLevel);
 		SaveGameData saved = (SaveGameData)new BinaryFormatter().Deserialize(new MemoryStream(SavedGame));
 		Assert.False(saved.invalidate);
 		Assert.Equal(1, saved.curLevel);

@@ -781,7 +781,14 @@ public class LoadLevel : MonoBehaviour
 		this.gc.sessionDataBig.nextLevelType = "Normal";
 		this.gc.sessionData.nextLevelFeeling = string.Empty;
 		this.gc.saveGame.Save();
+		base.StartCoroutine(this.IncreaseLevelAfterBackup());
+	}
+
+	public IEnumerator IncreaseLevelAfterBackup()
+	{
+		yield return new WaitForSeconds(1f);
 		this.IncreaseLevel();
+		yield break;
 	}
 
 	public IEnumerator NextLevelDelayed()
