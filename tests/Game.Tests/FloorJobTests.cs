@@ -46,6 +46,18 @@ public class FloorJobTests
 		Assert.Equal("E_DailyRun " + date, run.Shown("Canvas HUD", "DailyRunText", 1));
 	}
 
+	// Job 6: two starts of the day's run in two processes, each with its own Random, get the same class, mutators and floor.
+	[Fact]
+	public void DailyRunIsTheSameOnEachStartOfTheDay()
+	{
+		string script = "frames 30\nclick StartNewGame\nclick DailyRunButton\nframes 5\nscreen\nclick StartDailyRunButton\nframes 200\nagents\nquit\n";
+		GameRun one = GameRun.Start(script, seed: 1);
+		GameRun two = GameRun.Start(script, seed: 2);
+		Assert.Equal(one.Shown("DailyRunScreenContent", "DailyRunInfoText", 0), two.Shown("DailyRunScreenContent", "DailyRunInfoText", 0));
+		Assert.Equal(one.Shown("DailyRunScreenContent", "DailyRunMutatorDetailsText", 0), two.Shown("DailyRunScreenContent", "DailyRunMutatorDetailsText", 0));
+		Assert.Equal(one.Output.Split("> agents\n")[1], two.Output.Split("> agents\n")[1]);
+	}
+
 	// Job 15: the floor is built from chunks with NPCs of several kinds, the exit point far from the player's start, and the minimap
 	// marks the starting and ending chunks.
 	[Fact]

@@ -16,6 +16,31 @@ public class SettingsJobTests
 		Assert.DoesNotContain("CREATE SETTINGS FILE", second.Output);
 		Assert.EndsWith("Off", second.Shown("AutoAimButton", "Text2"));
 	}
+	// Job 7: after the first start's tutorial is skipped, the title menu's settings changed (blood, the sound volume, lighting, which
+	// reloads the menu, a language and fan translations, which reload it too) show as changed after a restart, and the language is kept.
+	[Fact]
+	public void SettingsComeBackAfterRestart()
+	{
+		GameRun first = GameRun.Start("frames 60\nclick DoneButtonGraphics\nframes 5\nclick YesButton\nframes 120\npress Menu\nframes 10\n"
+			+ "click StartNewGame\nframes 10\nclick YesButton\nframes 60\nquit\n");
+		string open = "frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\n";
+		string shown = "screen\nclick DoneButtonGameplay\nframes 5\nclick AudioButton\nframes 5\nscreen\nclick DoneButtonAudio\nframes 5\n"
+			+ "click LanguagesButton\nframes 5\nscreen\nclick DoneButtonLanguages\nframes 5\nclick GraphicsButton\nframes 5\nscreen\n";
+		GameRun second = GameRun.Start(open + "click BloodButton\n" + shown + "click LightingButton\nclick DoneButtonGraphics\nframes 60\n"
+			+ "click LanguagesButton\nframes 5\nclick GermanButton\nframes 60\nclick FanTranslationsOnButton\nframes 60\nclick DoneButtonLanguages\nframes 5\n"
+			+ "click AudioButton\nframes 5\nclick SFXVolumeButton\nclick DoneButtonAudio\nframes 5\nquit\n", dataDir: first.DataDir);
+		Assert.EndsWith("Off", second.Shown("BloodButton", "Text2", 0));
+		Assert.Equal("70", second.Shown("SFXVolumeButton", "Text2", 1));
+		Assert.EndsWith("Off", second.Shown("FanTranslationsOnButton", "Text2", 2));
+		Assert.EndsWith("Full", second.Shown("LightingButton", "Text2", 3));
+		GameRun third = GameRun.Start(open + shown + "quit\n", dataDir: first.DataDir);
+		Assert.EndsWith("Off", third.Shown("BloodButton", "Text2", 0));
+		Assert.Equal("75", third.Shown("SFXVolumeButton", "Text2", 1));
+		Assert.EndsWith("On", third.Shown("FanTranslationsOnButton", "Text2", 2));
+		Assert.EndsWith("Medium", third.Shown("LightingButton", "Text2", 3));
+		Assert.Contains("german", File.ReadAllText(third.DataFile("CloudData/GameSettings.dat")));
+	}
+
 	// Job 7's error path: a damaged settings file is reported, and the game still reaches the menus with the default settings.
 	[Fact]
 	public void DamagedSettingsFileFallsBackToDefaults()
