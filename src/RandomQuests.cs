@@ -18,7 +18,7 @@ public class RandomQuests
         randomSelection.CreateRandomElement(list, "PrisonBreak", 3);
         randomSelection.CreateRandomElement(list, "Rescue", 3);
         randomSelection.CreateRandomElement(list, "Retrieve", 3);
-        randomSelection.CreateRandomElement(list, "RestrieveDontKill", 3);
+        randomSelection.CreateRandomElement(list, "RetrieveDontKill", 3);
         randomSelection.CreateRandomElement(list, "RoughUp", 3);
         randomSelection.CreateRandomElement(list, "UseObject", 3);
 
@@ -33,7 +33,7 @@ public class RandomQuests
         randomSelection.CreateRandomElement(list, "PrisonBreak", 3);
         randomSelection.CreateRandomElement(list, "Rescue", 3);
         randomSelection.CreateRandomElement(list, "Retrieve", 3);
-        randomSelection.CreateRandomElement(list, "RestrieveDontKill", 3);
+        randomSelection.CreateRandomElement(list, "RetrieveDontKill", 3);
         randomSelection.CreateRandomElement(list, "RoughUp", 3);
         randomSelection.CreateRandomElement(list, "UseObject", 3);
 
@@ -48,7 +48,7 @@ public class RandomQuests
         randomSelection.CreateRandomElement(list, "PrisonBreak", 3);
         randomSelection.CreateRandomElement(list, "Rescue", 3);
         randomSelection.CreateRandomElement(list, "Retrieve", 3);
-        randomSelection.CreateRandomElement(list, "RestrieveDontKill", 3);
+        randomSelection.CreateRandomElement(list, "RetrieveDontKill", 3);
         randomSelection.CreateRandomElement(list, "RoughUp", 3);
         randomSelection.CreateRandomElement(list, "UseObject", 3);
 
@@ -63,7 +63,7 @@ public class RandomQuests
         randomSelection.CreateRandomElement(list, "PrisonBreak", 3);
         randomSelection.CreateRandomElement(list, "Rescue", 3);
         randomSelection.CreateRandomElement(list, "Retrieve", 3);
-        randomSelection.CreateRandomElement(list, "RestrieveDontKill", 3);
+        randomSelection.CreateRandomElement(list, "RetrieveDontKill", 3);
         randomSelection.CreateRandomElement(list, "RoughUp", 3);
         randomSelection.CreateRandomElement(list, "UseObject", 3);
     }

@@ -567,6 +567,7 @@ public static partial class Scenes
 			Slot(slotName, go.transform).tag = "QuestInvSlot";
 		}
 		QuestSlot slot = go.AddComponent<QuestSlot>();
+		go.transform.Find("QuestActionButton").GetComponent<Button>().onClick.AddListener(slot.PushedButton);
 		Fill(slot);
 		return slot;
 	}

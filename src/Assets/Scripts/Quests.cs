@@ -45,6 +45,8 @@ public class Quests : MonoBehaviour
 
 	public bool canHaveBigQuestsAllPlayers;
 
+	private static string[] questItemNames = new string[] { "Blueprints", "Briefcase", "CircuitBoard", "Evidence", "HardDrive", "IncriminatingPhoto", "MacguffinMuffin", "SignedBaseball", "Tooth", "Will" };
+
 	private void Awake()
 	{
 		this.gc = GameController.gameController;
@@ -88,25 +90,25 @@ public class Quests : MonoBehaviour
 	private PlayfieldObject FindQuestTarget(string questType, Agent questGiver)
 	{
 		List<PlayfieldObject> list = new List<PlayfieldObject>();
-		if (questType == "Kill")
-		{
-			for (int i = 0; i < this.gc.agentList.Count; i++)
-			{
-				Agent agent = this.gc.agentList[i];
-				if (agent != questGiver && agent.isPlayer == 0 && !agent.dead && agent.killForQuest == null && agent.questGiverQuest == null)
-				{
-					list.Add(agent);
-				}
-			}
-		}
-		else if (questType == "Destroy")
+		if (questType == "Destroy" || questType == "DestroyAndRetrieve" || questType == "Retrieve" || questType == "UseObject")
 		{
 			for (int j = 0; j < this.gc.objectRealList.Count; j++)
 			{
 				ObjectReal objectReal = this.gc.objectRealList[j];
-				if (!objectReal.destroyed && !objectReal.isQuestObject && objectReal.objectInvDatabase == null)
+				if (!objectReal.destroyed && !objectReal.isQuestObject && (questType == "UseObject" ? objectReal is SwitchBasic : (objectReal.objectInvDatabase != null) == (questType != "Destroy")))
 				{
 					list.Add(objectReal);
+				}
+			}
+		}
+		else
+		{
+			for (int i = 0; i < this.gc.agentList.Count; i++)
+			{
+				Agent agent = this.gc.agentList[i];
+				if (agent != questGiver && agent.isPlayer == 0 && !agent.dead && agent.killForQuest == null && agent.rescueForQuest == null && agent.questGiverQuest == null && agent.questEnderQuest == null && !agent.isQuestObject && (agent.prisoner > 0) == (questType == "PrisonBreak"))
+				{
+					list.Add(agent);
 				}
 			}
 		}
@@ -137,19 +139,73 @@ public class Quests : MonoBehaviour
 		quest.questSlotNum = this.numQuests;
 		quest.questFlavor = questGiver.agentName;
 		questTarget.isQuestObject = true;
-		if (questType == "Kill")
+		if (questTarget.isAgent)
 		{
-			Agent agent = (Agent)questTarget;
-			agent.killForQuest = quest;
-			quest.questTargetName1 = agent.agentName;
+			quest.questTargetName1 = ((Agent)questTarget).agentName;
 		}
 		else
 		{
 			quest.questTargetName1 = questTarget.objectName;
 		}
-		if (questType == "Destroy")
+		if (questType == "Kill" || questType == "KillAndRetrieve")
+		{
+			((Agent)questTarget).killForQuest = quest;
+		}
+		else if (questType == "Rescue")
+		{
+			((Agent)questTarget).rescueForQuest = quest;
+		}
+		else if (questType == "Destroy" || questType == "DestroyAndRetrieve")
 		{
 			((ObjectReal)questTarget).destroyForQuest = quest;
+		}
+		else if (questType == "UseObject")
+		{
+			((ObjectReal)questTarget).useForQuest = quest;
+		}
+		else if (questType == "Retrieve")
+		{
+			((ObjectReal)questTarget).questChest = true;
+		}
+		else if (questType == "GiveStatusEffect")
+		{
+			quest.startingItem1 = new InvItem();
+			quest.startingItem1.invItemName = "Syringe";
+			quest.startingItem1.SetupDetails(false);
+			quest.startingItem1.invItemCount = 1;
+			quest.questTargetName1 = quest.startingItem1.contents[0];
+		}
+		if (questType == "Deliver")
+		{
+			quest.questEnder = (Agent)questTarget;
+			quest.questEnder.questEnderQuest = quest;
+		}
+		if (questType == "Deliver" || questType.Contains("Retrieve"))
+		{
+			string text = Quests.questItemNames[UnityEngine.Random.Range(0, Quests.questItemNames.Length)];
+			for (int i = 0; i < 20 && this.questItemsGiven.Contains(text); i++)
+			{
+				text = Quests.questItemNames[UnityEngine.Random.Range(0, Quests.questItemNames.Length)];
+			}
+			this.questItemsGiven.Add(text);
+			this.questRetrieveItemsGiven.Add(text);
+			quest.targetItem = new InvItem();
+			quest.targetItem.invItemName = text;
+			quest.targetItem.SetupDetails(false);
+			quest.targetItem.invItemCount = 1;
+			quest.questTargetName1 = text;
+			if (questType == "Deliver")
+			{
+				quest.startingItem1 = quest.targetItem;
+			}
+			else if (questTarget.isAgent)
+			{
+				((Agent)questTarget).inventory.AddItem(text, 1);
+			}
+			else
+			{
+				((ObjectReal)questTarget).objectInvDatabase.AddItem(text, 1);
+			}
 		}
 		string rewardItem = this.GetRewardItem(false);
 		if (rewardItem != null && rewardItem != string.Empty)
@@ -164,6 +220,7 @@ public class Quests : MonoBehaviour
 		this.unchangingQuestList.Add(quest);
 		this.levelQuestTypes.Add(questType);
 		this.numQuests++;
+		Debug.Log(string.Concat(new object[] { "CreateQuest: ", questType, " - ", questGiver, " - ", questTarget, " - ", quest.questTargetName1 }));
 	}
 
 	private void Update()
@@ -177,18 +234,69 @@ public class Quests : MonoBehaviour
 			Quest quest = this.mainQuestList[i];
 			if (quest.questStatus == "Accepted")
 			{
-				if (quest.hasQuestGiver && (quest.questGiver == null || quest.questGiver.dead))
+				string failureReason = this.QuestFailure(quest);
+				if (failureReason != null)
 				{
-					this.SetQuestProgress(quest, "Failed", "FailQuestGiverDead");
+					this.SetQuestProgress(quest, "Failed", failureReason);
 					this.StartFailedCoroutine(quest);
 				}
-				else if ((quest.questType == "Kill" && (quest.questTarget1 == null || ((Agent)quest.questTarget1).dead)) || (quest.questType == "Destroy" && (quest.questTarget1 == null || ((ObjectReal)quest.questTarget1).destroyed)))
+				else if (this.QuestDone(quest))
 				{
 					this.SetQuestProgress(quest, "Completed", string.Empty);
 					this.gc.audioHandler.Play(quest.player, "QuestComplete");
 				}
 			}
 		}
+	}
+
+	private string QuestFailure(Quest quest)
+	{
+		if (quest.hasQuestGiver && (quest.questGiver == null || quest.questGiver.dead))
+		{
+			return "FailQuestGiverDead";
+		}
+		if (quest.hasQuestEnder && (quest.questEnder == null || quest.questEnder.dead))
+		{
+			return "FailQuestEnderDead";
+		}
+		string questType = quest.questType;
+		if (questType == "Rescue" || questType == "Escort" || questType == "RetrieveDontKill" || questType == "RoughUp" || questType == "GiveStatusEffect" || questType == "PrisonBreak")
+		{
+			if (quest.questTarget1 == null || ((Agent)quest.questTarget1).dead)
+			{
+				return "FailTargetDead";
+			}
+		}
+		return null;
+	}
+
+	private bool QuestDone(Quest quest)
+	{
+		switch (quest.questType)
+		{
+		case "Kill":
+			return quest.questTarget1 == null || ((Agent)quest.questTarget1).dead;
+		case "Destroy":
+			return quest.questTarget1 == null || ((ObjectReal)quest.questTarget1).destroyed;
+		case "UseObject":
+			return quest.questTarget1 == null || ((ObjectReal)quest.questTarget1).usedObject;
+		case "Retrieve":
+		case "DestroyAndRetrieve":
+		case "KillAndRetrieve":
+		case "RetrieveDontKill":
+			return quest.player.inventory.HasItem(quest.targetItem.invItemName);
+		case "RoughUp":
+			return ((Agent)quest.questTarget1).health <= ((Agent)quest.questTarget1).healthMax / 2f;
+		case "GiveStatusEffect":
+			return ((Agent)quest.questTarget1).statusEffects.hasStatusEffect(quest.questTargetName1);
+		case "PrisonBreak":
+			return ((Agent)quest.questTarget1).prisoner == 0;
+		case "Rescue":
+			return Vector2.Distance(quest.questTarget1.tr.position, (quest.extraVar == 0 ? (PlayfieldObject)this.gc.startingPoint : this.gc.exitPoint).tr.position) < 0.96f;
+		case "Escort":
+			return Vector2.Distance(quest.questTarget1.tr.position, quest.questEnder.tr.position) < 1.28f;
+		}
+		return false;
 	}
 
 	public questStatusType GetQuestStatusCode(string questStatus)
@@ -255,9 +363,17 @@ public class Quests : MonoBehaviour
 		{
 			myAgent.inventory.AddItemOrDrop(myQuest.reward2);
 		}
+		if (myQuest.targetItem != null && myAgent.inventory.HasItem(myQuest.targetItem.invItemName))
+		{
+			myAgent.inventory.DestroyItem(myAgent.inventory.FindItem(myQuest.targetItem.invItemName));
+		}
 		if (myQuest.questGiver != null && myQuest.questGiver.questGiverQuest == myQuest)
 		{
 			myQuest.questGiver.questGiverQuest = null;
+		}
+		if (myQuest.questEnder != null && myQuest.questEnder.questEnderQuest == myQuest)
+		{
+			myQuest.questEnder.questEnderQuest = null;
 		}
 		this.questCoroutineList.Add(base.StartCoroutine(this.gc.mainGUI.questNotification.MissionComplete(myQuest.reward1, myQuest.reward2, myAgent, myQuest)));
 		myAgent.mainGUI.HideQuestSheet();
@@ -394,7 +510,42 @@ public class Quests : MonoBehaviour
 		{
 			return;
 		}
+		if (!this.BigQuestCountsPoints(myAgent.bigQuest, pointsType))
+		{
+			return;
+		}
+		if (pointsType == "PutMoneyTowardHome")
+		{
+			myAgent.oma.bigQuestObjectCount += myAgent.determineMoneyCost(pointsType);
+			return;
+		}
 		myAgent.oma.bigQuestObjectCount++;
+	}
+
+	private bool BigQuestCountsPoints(string bigQuest, string pointsType)
+	{
+		switch (pointsType)
+		{
+		case "Neutralize":
+			return bigQuest == "Gangbanger" || bigQuest == "GangbangerB";
+		case "Dead":
+			return bigQuest == "Werewolf" || bigQuest == "Assassin";
+		case "KillGuilty":
+		case "ArrestGuilty":
+			return bigQuest == "Cop";
+		case "BloodlustKill":
+			return bigQuest == "Vampire";
+		case "SellItem":
+			return bigQuest == "Shopkeeper";
+		case "PutMoneyTowardHome":
+			return bigQuest == "Hobo";
+		case "FundResearch":
+		case "Research":
+			return bigQuest == "Scientist";
+		case "InstallMalware":
+			return bigQuest == "Hacker";
+		}
+		return false;
 	}
 
 	public bool CheckIfBigQuestCompleteFloor(Agent myAgent)

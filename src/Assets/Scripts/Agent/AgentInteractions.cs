@@ -66,6 +66,10 @@ public class AgentInteractions
 		{
 			return;
 		}
+		if (interactingAgent.isPlayer > 0 && QuestInteraction(agent, interactingAgent))
+		{
+			return;
+		}
 		if (agent.specialInvDatabase != null && !agent.specialInvDatabase.isEmpty())
 		{
 			AddButton(buttons, buttonsExtra, buttonPrices, "BuyItem", 0);
@@ -133,6 +137,38 @@ public class AgentInteractions
 		{
 			agent.SayDialogue("Interact");
 		}
+	}
+
+	// Talking to an agent of a quest: the delivery handed over, the rescued agent off to the exit, the escorted one following; the quest
+	// sheet opens on a quest to take or to hand in
+	private bool QuestInteraction(Agent agent, Agent interactingAgent)
+	{
+		Quest quest = agent.questEnderQuest;
+		if (quest != null && quest.questStatus == "Accepted" && quest.questType == "Deliver" && interactingAgent.inventory.HasItem(quest.targetItem.invItemName))
+		{
+			interactingAgent.inventory.DestroyItem(interactingAgent.inventory.FindItem(quest.targetItem.invItemName));
+			agent.gc.quests.SetQuestProgress(quest, "Completed", string.Empty);
+		}
+		for (int i = 0; i < agent.gc.quests.mainQuestList.Count; i++)
+		{
+			quest = agent.gc.quests.mainQuestList[i];
+			if (quest.questStatus == "Accepted" && quest.questTarget1 == agent && quest.questType == "Rescue" && !agent.wantsToExit)
+			{
+				agent.wantsToExit = true;
+				agent.oma.rescuingForQuest = true;
+			}
+			else if (quest.questStatus == "Accepted" && quest.questTarget1 == agent && quest.questType == "Escort" && agent.employer == null)
+			{
+				HireUnofficially(agent, interactingAgent);
+			}
+		}
+		quest = agent.questGiverQuest != null ? agent.questGiverQuest : agent.questEnderQuest;
+		if (quest != null && (quest.questStatus == "NotAccepted" || quest.questStatus == "Completed"))
+		{
+			interactingAgent.mainGUI.ShowQuestSheet(agent);
+			return true;
+		}
+		return false;
 	}
 
 	private void AddButton(List<string> buttons, List<string> buttonsExtra, List<int> buttonPrices, string buttonName, int buttonPrice)
