@@ -83,6 +83,31 @@ public class PartRuleTests
 		Assert.Empty(gc.quests.mainQuestList);
 	}
 
+	// Big quests: the calls one kill makes count a point only for the big quest of that kind (the Cop's guilty kill), none for another
+	// (the Hobo's); a kind that names its victim counts only a big quest object.
+	[Fact]
+	public void BigQuestCountsOnePointForEachActOfItsKind()
+	{
+		GameController gc = NewGame("Normal");
+		Agent victim = NewAgent(gc, "Gangbanger");
+		int[] points = new[] { "Cop", "Hobo", "Vampire" }.Select(bigQuest =>
+		{
+			Agent player = NewAgent(gc, bigQuest);
+			player.isPlayer = 1;
+			player.oma = player.objectMultAgent;
+			player.bigQuest = bigQuest;
+			gc.quests.AddBigQuestPoints(player, "KillGuilty");
+			gc.quests.AddBigQuestPoints(player, victim, "Dead");
+			gc.quests.AddBigQuestPoints(player, victim, "Neutralize");
+			gc.quests.AddBigQuestPoints(player, victim, "BloodlustKill");
+			gc.quests.bigQuestObjectList.Add(victim);
+			gc.quests.AddBigQuestPoints(player, victim, "BloodlustKill");
+			gc.quests.bigQuestObjectList.Clear();
+			return player.oma.bigQuestObjectCount;
+		}).ToArray();
+		Assert.Equal(new[] { 1, 0, 1 }, points);
+	}
+
 	// Character select: the second player's controller goes from None to the one the first player does not use and back to None; the
 	// first player's switch hands the other controller to the second. The lighting button goes round Full, Med, None.
 	[Fact]
