@@ -83,6 +83,44 @@ public class PartRuleTests
 		Assert.Empty(gc.quests.mainQuestList);
 	}
 
+	// Quests under way: a Kill is done once its target is dead, a Rescue fails then; both wait while their targets live.
+	[Fact]
+	public void KillQuestIsDoneAndRescueFailsWhenTheTargetDies()
+	{
+		GameController gc = NewGame("Normal");
+		gc.loadComplete = true;
+		gc.audioHandler = Part<AudioHandler>("AudioHandler");
+		gc.audioHandler.gc = gc;
+		gc.SFXOn = false;
+		gc.mainGUI = Part<MainGUI>("MainGUI");
+		gc.mainGUI.questNotification = Part<QuestNotification>("QuestNotification");
+		gc.rnd.CreateRandomElement(gc.rnd.CreateRandomList("GangbangerQuests", "Quests"), "Kill", 1);
+		Agent player = NewAgent(gc, "Player");
+		player.isPlayer = 1;
+		NewAgent(gc, "Hobo");
+		NewAgent(gc, "Hobo");
+		foreach (string questType in new[] { "Kill", "Rescue" })
+		{
+			NewAgent(gc, "Gangbanger");
+			gc.quests.oneQuest = questType;
+			gc.quests.SetupQuests();
+		}
+		Quest kill = gc.quests.mainQuestList[0];
+		Quest rescue = gc.quests.mainQuestList[1];
+		Assert.Equal(("Kill", "Rescue"), (kill.questType, rescue.questType));
+		Assert.Same(rescue, ((Agent)rescue.questTarget1).rescueForQuest);
+		System.Reflection.MethodInfo update = typeof(Quests).GetMethod("Update", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		foreach (Quest quest in gc.quests.mainQuestList)
+		{
+			quest.player = player;
+			gc.quests.SetQuestProgress(quest, "Accepted", string.Empty);
+			((Agent)quest.questTarget1).dead = true;
+		}
+		update.Invoke(gc.quests, null);
+		Assert.Equal("Completed", kill.questStatus);
+		Assert.Equal(("Failed", "FailTargetDead"), (rescue.questStatus, rescue.failureReason));
+	}
+
 	// Big quests: the calls one kill makes count a point only for the big quest of that kind (the Cop's guilty kill), none for another
 	// (the Hobo's); a kind that names its victim counts only a big quest object.
 	[Fact]
