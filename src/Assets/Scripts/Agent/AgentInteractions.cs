@@ -66,9 +66,9 @@ public class AgentInteractions
 		{
 			return;
 		}
-		if (interactingAgent.isPlayer > 0 && QuestInteraction(agent, interactingAgent))
+		if (interactingAgent.isPlayer > 0)
 		{
-			return;
+			QuestInteraction(agent, interactingAgent);
 		}
 		if (agent.specialInvDatabase != null && !agent.specialInvDatabase.isEmpty())
 		{
@@ -140,8 +140,8 @@ public class AgentInteractions
 	}
 
 	// Talking to an agent of a quest: the delivery handed over, the rescued agent off to the exit, the escorted one following; the quest
-	// sheet opens on a quest to take or to hand in
-	private bool QuestInteraction(Agent agent, Agent interactingAgent)
+	// sheet opens on a quest to take or to hand in, beside the agent's buttons
+	private void QuestInteraction(Agent agent, Agent interactingAgent)
 	{
 		Quest quest = agent.questEnderQuest;
 		if (quest != null && quest.questStatus == "Accepted" && quest.questType == "Deliver" && interactingAgent.inventory.HasItem(quest.targetItem.invItemName))
@@ -166,9 +166,7 @@ public class AgentInteractions
 		if (quest != null && (quest.questStatus == "NotAccepted" || quest.questStatus == "Completed"))
 		{
 			interactingAgent.mainGUI.ShowQuestSheet(agent);
-			return true;
 		}
-		return false;
 	}
 
 	private void AddButton(List<string> buttons, List<string> buttonsExtra, List<int> buttonPrices, string buttonName, int buttonPrice)
