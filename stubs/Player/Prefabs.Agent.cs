@@ -81,6 +81,10 @@ public static partial class Scenes
 		mouseBoxDead.GetComponent<AgentMouseBox>().mouseBoxCollider = mouseBoxDead.GetComponent<BoxCollider2D>();
 		mouseBoxDead.SetActive(false);
 		Part(agent, "AgentHelper");
+		// The mark half way to a gamepad player's aim when it throws, held in the inspector.
+		GameObject targetImageThrow = Part(agent, "TargetImageThrow");
+		Part(targetImageThrow, "TargetSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+		agent.GetComponent<Agent>().targetImageThrow = targetImageThrow.AddComponent<TargetImage>();
 		agentPrefab = agent;
 		return agent;
 	}
@@ -165,6 +169,7 @@ public static partial class Scenes
 		spawnerMain.gasPrefab = EffectPrefab("Gas", typeof(Gas), "Gas", typeof(CircleCollider2D), typeof(ObjectMultGas)).GetComponent<Gas>();
 		GameObject playerIndicator = Prefab("PlayerIndicator");
 		playerIndicator.AddComponent<Animator>();
+		playerIndicator.AddComponent<CanvasGroup>();
 		playerIndicator.AddComponent<PlayerIndicator>();
 		Kids(playerIndicator, "Text:Text Image:Image");
 		spawnerMain.playerIndicatorPrefab = playerIndicator;

@@ -438,8 +438,9 @@ public static partial class Scenes
 		toolbar.AddComponent<Canvas>();
 		toolbar.AddComponent<Image>();
 		Img("ToolbarBackground", toolbar);
+		Tree(toolbar, "PanelEdgesJ:Image Mask/PanelEdges:Image Mask/PanelEdgesK:Image");
 		Sheet<CharacterSheet>(canvas, "CharacterSheet", "Background:Image Image:Image InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image PanelEdges:Image ScrollView:ScrollRect ScrollView/Text:Text Scrollbar:Scrollbar Scrollbar/Background:Image Scrollbar/PanelEdges:Image Text:Text").statsScreenGO = StatsScreenPrefab();
-		Sheet<BigImage>(canvas, "BigImage", "Background:Image Image:Image PanelEdges:Image ScrollViewBigImage:ScrollRect ScrollbarBigImage:Scrollbar Text:Text");
+		Sheet<BigImage>(canvas, "BigImage", "Background:Image Image:Image PanelEdges:Image ScrollViewBigImage:ScrollRect ScrollViewBigImage/DetailsText:Text ScrollbarBigImage:Scrollbar Text:Text");
 		Sheet<BigMessage>(canvas, "BigMessage", "Background:Image Image:Image InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image PanelEdges:Image Text:Text");
 		Sheet<SetSeed>(canvas, "SetSeed", "Background:Image InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image PanelEdges:Image SetSeedEntryField:InputField Text:Text");
 		Sheet<ArcadeGUI>(canvas, "ArcadeGUI", "CharacterSelect Continue/ContinueCountText:Text Continue/ContinueText:Text PressStart/PressStartText:Text");
@@ -463,8 +464,11 @@ public static partial class Scenes
 		}
 		else
 		{
-			// The players share the first player's quest sheet (its slots and the big map have names the code finds in the whole scene).
+			// The players share the first player's quest sheet (its slots and the big map have names the code finds in the whole scene),
+			// its menu and its quest notification.
 			MainGUI firstGUI = GameObject.Find("MainGUI").GetComponent<MainGUI>();
+			mainGUI.menuGUI = firstGUI.menuGUI;
+			mainGUI.questNotification = firstGUI.questNotification;
 			mainGUI.questSheet = firstGUI.questSheet;
 			mainGUI.questSheetScript = firstGUI.questSheetScript;
 		}

@@ -163,7 +163,8 @@ public static partial class Scenes
 		CameraContainer("CameraContainer", "Camera", nest);
 		for (int i = 1; i <= 4; i++)
 		{
-			CameraContainer("CameraContainerS" + i, "CameraS" + i, nest).SetActive(false);
+			// A split screen's cameras wait inactive until the screen splits (their containers stay on).
+			CameraContainer("CameraContainerS" + i, "CameraS" + i, nest).transform.GetChild(0).gameObject.SetActive(false);
 		}
 		foreach (string helper in new string[] { "CameraHelper", "CameraBumpHelper", "CameraHelperS1", "CameraBumpHelperS1", "CameraHelperS2", "CameraBumpHelperS2", "CameraHelperS3", "CameraBumpHelperS3", "CameraHelperS4", "CameraBumpHelperS4", "Target1", "Target2", "Target3", "Target4" })
 		{

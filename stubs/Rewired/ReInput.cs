@@ -1,4 +1,4 @@
-// Stand-in for Rewired's ReInput: the players, the controllers (keyboard and mouse, no joysticks attached), the actions and the user data store.
+// Stand-in for Rewired's ReInput: the players, the controllers (keyboard and mouse, and four gamepads attached), the actions and the user data store.
 using System.Collections.Generic;
 
 namespace Rewired
@@ -55,6 +55,14 @@ namespace Rewired
 		public class ControllerHelper
 		{
 			private List<Joystick> joysticks = new List<Joystick>();
+
+			public ControllerHelper()
+			{
+				for (int i = 0; i < 4; i++)
+				{
+					joysticks.Add(new Joystick(i, "Gamepad" + i));
+				}
+			}
 
 			public IList<Joystick> Joysticks
 			{
