@@ -554,7 +554,8 @@ public class GameController : MonoBehaviour
 		}
 		MainGUI[] mainGUIs = { mainGUI, mainGUI2, mainGUI3, mainGUI4 };
 		NonClickableGUI[] nonClickableGUIs = { nonClickableGUI, nonClickableGUI2, nonClickableGUI3, nonClickableGUI4 };
-		for (int i = 0; i < NumLocalPlayers(); i++)
+		// Player 1's inventory wakes last: it puts the shared character select slots into the others' slot lists, which their own waking empties.
+		for (int i = NumLocalPlayers() - 1; i >= 0; i--)
 		{
 			mainGUIs[i].GetComponentInChildren<InvInterface>(true).RealAwake();
 			mainGUIs[i].RealStartB();

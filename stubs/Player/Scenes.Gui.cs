@@ -65,9 +65,10 @@ public static partial class Scenes
 			PlayerGui(n, i == 1);
 			GameObject nonClickable = CanvasObj("NonClickableGUI" + n);
 			GameObject healthBar = Ui("HealthBar", nonClickable);
-			Kids(healthBar, "HealthBarDynamic:Image HealthBarDynamic2:Image HealthBarFlash:CanvasGroup HealthBarStatic:Image HealthBarText:Text");
+			healthBar.AddComponent<CanvasGroup>();
+			Kids(healthBar, "HealthBarDynamic:Image HealthBarDynamic2:Image HealthBarFlash:CanvasGroup HealthBarStatic:Image HealthBarText:Text:CanvasGroup");
 			healthBar.AddComponent<HealthBar>();
-			Kids(nonClickable, "HealthBarFace");
+			Kids(nonClickable, "HealthBarFace:CanvasGroup");
 			Kids(nonClickable.transform.Find("HealthBarFace").gameObject, "Head:Image Eyes:Image Hair:Image FacialHair:Image");
 			GameObject skillBar = Ui("SkillBar", nonClickable);
 			skillBar.AddComponent<CanvasGroup>();
@@ -82,6 +83,7 @@ public static partial class Scenes
 				statusEffects.AddComponent<StatusEffectDisplay>();
 			}
 			GameObject buffDisplay = Ui("BuffDisplay", nonClickable);
+			buffDisplay.AddComponent<CanvasGroup>();
 			Kids(buffDisplay, "WeaponSlot MoneySlot");
 			Tree(buffDisplay, "WeaponSlot/ItemImage:Image WeaponSlot/CountText:Text WeaponSlot/ExtraSlotImage:Image WeaponSlot:EquippedItemSlot MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot");
 			buffDisplay.AddComponent<BuffDisplay>().equippedItemSlotPrefab = EquippedItemSlotPrefab();
@@ -465,9 +467,11 @@ public static partial class Scenes
 		else
 		{
 			// The players share the first player's quest sheet (its slots and the big map have names the code finds in the whole scene),
-			// its menu and its quest notification.
+			// its menu, quest notification and character select.
 			MainGUI firstGUI = GameObject.Find("MainGUI").GetComponent<MainGUI>();
 			mainGUI.menuGUI = firstGUI.menuGUI;
+			mainGUI.characterSelect = firstGUI.characterSelect;
+			mainGUI.characterSelectScript = firstGUI.characterSelectScript;
 			mainGUI.questNotification = firstGUI.questNotification;
 			mainGUI.questSheet = firstGUI.questSheet;
 			mainGUI.questSheetScript = firstGUI.questSheetScript;
