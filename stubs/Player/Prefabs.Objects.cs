@@ -188,7 +188,7 @@ public static partial class Scenes
 				// The ATM: the stored items' database, its animator and the real sprite under its sprite that SetVars resets.
 				if (t == typeof(ATMMachine))
 				{
-					Part(go, "SpecialInventory", typeof(InvDatabase));
+					Part(go, "SpecialInventory", typeof(InvDatabase)).tag = "SpecialInvDatabase";
 					go.AddComponent<Animator>();
 					Part(go.transform.GetChild(0).gameObject, "RealSprite", typeof(MeshRenderer), typeof(tk2dSprite));
 				}
@@ -205,13 +205,77 @@ public static partial class Scenes
 				{
 					for (int i = 1; i <= 4; i++)
 					{
-						Part(go, "SpecialInventory" + i, typeof(InvDatabase));
+						Part(go, "SpecialInventory" + i, typeof(InvDatabase)).tag = "SpecialInvDatabase";
 					}
 				}
+				ObjectParts(go, t);
 				list.Add(go);
 			}
 		}
 		return list;
+	}
+
+	// The children that an object's Awake finds by name: the trigger helpers that hold a hazard's danger and its tag on the paths, the
+	// body that pushes items from a moving fridge or crusher, the podium's camera focus, the puddle a slime barrel leaves, the plant's
+	// head, the lockdown wall's sprites, the crusher's coil and a camera's beams.
+	private static void ObjectParts(GameObject go, Type t)
+	{
+		if (t == typeof(FireSpewer) || t == typeof(Crusher))
+		{
+			Part(go, "DangerHelper", typeof(BoxCollider2D), typeof(PlayfieldObject)).GetComponent<BoxCollider2D>().isTrigger = true;
+		}
+		if (t == typeof(FireSpewer) || t == typeof(FlameGrate) || t == typeof(SwitchFloor) || t == typeof(SlimePuddle) || t == typeof(Tube) || t == typeof(Manhole) || t == typeof(KillerPlant) || t == typeof(Crusher))
+		{
+			Part(go, "PathingHelper", typeof(BoxCollider2D), typeof(Pathfinding.GraphUpdateScene), typeof(ObjectMultGeneric), typeof(PlayfieldObject)).GetComponent<BoxCollider2D>().isTrigger = true;
+		}
+		if (t == typeof(Refrigerator) || t == typeof(Crusher))
+		{
+			Part(go, "MovingObjectItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).GetComponent<Rigidbody2D>().isKinematic = true;
+		}
+		if (t == typeof(Podium))
+		{
+			Part(go, "CameraFocus");
+		}
+		if (t == typeof(SlimePuddle))
+		{
+			Part(go, "ObjectColliderChild", typeof(BoxCollider2D));
+		}
+		if (t == typeof(SlimeBarrel))
+		{
+			GameObject puddle = Part(go, "SlimePuddle");
+			PlayfieldParts(puddle, typeof(SlimePuddle));
+			ObjectParts(puddle, typeof(SlimePuddle));
+		}
+		if (t == typeof(KillerPlant))
+		{
+			GameObject head = Part(Part(go, "ExtraSpriteContainer", typeof(Animator)), "ExtraSprite", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite));
+			Part(head, "ExtraSpriteReal", typeof(MeshRenderer), typeof(tk2dSprite));
+			Part(go, "VisionHelper", typeof(Movement));
+		}
+		if (t == typeof(LockdownWall))
+		{
+			for (int i = 1; i <= 3; i++)
+			{
+				Part(go, "Sprite" + i, typeof(MeshRenderer), typeof(tk2dSprite));
+			}
+			Part(go, "LightObstacle");
+		}
+		if (t == typeof(Crusher))
+		{
+			Part(Part(go, "CrusherCoil", typeof(BoxCollider2D)), "CrusherCoilSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+			GameObject coilColliders = Part(go, "CrusherCoilColliders");
+			for (int i = 1; i <= 10; i++)
+			{
+				Part(coilColliders, "CoilCollider" + i, typeof(BoxCollider2D));
+			}
+		}
+		if (t == typeof(SecurityCam))
+		{
+			for (int i = 0; i < 8; i++)
+			{
+				Part(Part(go, "Beam" + i, typeof(Movement)), "BeamDirHelper");
+			}
+		}
 	}
 
 	// LoadLevel's prefabs: the agent and item of SpawnerMain, and a wall for each material in each variant.

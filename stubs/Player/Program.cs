@@ -235,11 +235,17 @@ public static class Program
 			{
 				if (each.gameObject.activeInHierarchy && each.name.StartsWith(name.Substring(0, name.Length - 1)))
 				{
-					Position(each.name);
+					PrintPosition(each.name);
 				}
 			}
 			return;
 		}
+		PrintPosition(name);
+	}
+
+	// The position of the active object NAME (a name that ends in * too, as the A* object's).
+	private static void PrintPosition(string name)
+	{
 		GameObject go = GameObject.Find(name);
 		if (go == null)
 		{

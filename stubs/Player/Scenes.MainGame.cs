@@ -199,11 +199,12 @@ public static partial class Scenes
 		return container;
 	}
 
-	// A danger marker: the trigger collider of its kind that SpawnDanger sizes and switches on.
+	// A danger marker: the trigger collider of its kind that SpawnDanger sizes and switches on, and the graph update that keeps paths off a hole, water or a hazard.
 	private static Danger DangerPrefab(string name, Type collider)
 	{
 		GameObject go = Prefab(name);
 		((Collider2D)go.AddComponent(collider)).isTrigger = true;
+		go.AddComponent<Pathfinding.GraphUpdateScene>();
 		return go.AddComponent<Danger>();
 	}
 
