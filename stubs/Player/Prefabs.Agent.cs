@@ -193,7 +193,7 @@ public static partial class Scenes
 		go.AddComponent<MeshRenderer>();
 		go.AddComponent<Animator>();
 		go.AddComponent(type);
-		Part(go, "LightSprite", typeof(MeshRenderer), typeof(Light2D.LightSprite));
+		Part(go, "LightFancy", typeof(MeshRenderer), typeof(Light2D.LightSprite));
 		return go;
 	}
 

@@ -80,7 +80,7 @@ public static partial class Scenes
 		Part(go, "Sprite", typeof(BoxCollider2D), typeof(MeshRenderer), typeof(tk2dSprite), typeof(ObjectSprite)).GetComponent<BoxCollider2D>().isTrigger = true;
 	}
 
-	// A bullet: its kinematic body that Movement moves, its trigger hitbox first with the sprite under it, then the direction helper and the trigger collider that Bullet.RealAwake finds; a fire bullet its light.
+	// A bullet: its kinematic body that Movement moves, its trigger hitbox first with the sprite under it, then the direction helper, the trigger collider and the light that Bullet.RealAwake finds.
 	private static void BulletParts(GameObject go)
 	{
 		go.tag = "Bullet";
@@ -95,10 +95,7 @@ public static partial class Scenes
 		Part(hitbox, "BulletSprite", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "DirHelper");
 		Part(go, "BulletCollider", typeof(CircleCollider2D), typeof(BulletCollider)).GetComponent<CircleCollider2D>().isTrigger = true;
-		if (go.name.Contains("Fire"))
-		{
-			LightParts(Part(go, "LightTemp2"), typeof(LightTemp));
-		}
+		LightParts(Part(go, "LightTemp2"), typeof(LightTemp));
 	}
 
 	// The ObjectMult piece that holds the synced name of a playfield object of that kind.
