@@ -534,6 +534,27 @@ public static partial class Scenes
 		tr.Find("Notification/OKButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseNotification);
 		tr.Find("LoadCharacterButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedLoad);
 		tr.Find("LoadSelection/Cancel").GetComponent<Button>().onClick.AddListener(characterCreation.CloseLoad);
+		tr.Find("LoadSelection/DeleteCharacterButton").GetComponent<Button>().onClick.AddListener(characterCreation.ToggleDeleteMode);
+		tr.Find("LoadSelection/DeletePrompt/YesButton").GetComponent<Button>().onClick.AddListener(characterCreation.DoDelete);
+		tr.Find("LoadSelection/DeletePrompt/NoButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseDeletePrompt);
+		tr.Find("ClearCharacterButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedClearCharacter);
+		tr.Find("ClearCharacterPrompt/YesButton").GetComponent<Button>().onClick.AddListener(characterCreation.DoClearCharacter);
+		tr.Find("ClearCharacterPrompt/NoButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseClearCharacterPrompt);
+		tr.Find("Cancel").GetComponent<Button>().onClick.AddListener(characterCreation.OpenCancelPrompt);
+		tr.Find("CancelPrompt/YesButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseFromCancelPrompt);
+		tr.Find("CancelPrompt/NoButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseCancelPrompt);
+		tr.Find("SortByButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedSortBy);
+		tr.Find("Appearance/Randomize").GetComponent<Button>().onClick.AddListener(characterCreation.RandomizeAppearance);
+		// The arrows of the menu selector and of each attribute and look, which step it back or on.
+		Btn("LeftArrow", tr.Find("MenuSelector"), "<", characterCreation.DecreaseMenuSelector);
+		Btn("RightArrow", tr.Find("MenuSelector"), ">", characterCreation.IncreaseMenuSelector);
+		foreach (string setting in new string[] { "Attributes/Strength", "Attributes/Endurance", "Attributes/Accuracy", "Attributes/Speed", "Appearance/BodyType", "Appearance/BodyColor", "Appearance/HairType", "Appearance/HairColor", "Appearance/FacialHair", "Appearance/SkinColor", "Appearance/LegsColor", "Appearance/EyesType", "Appearance/EyesColor", "Appearance/StartingHeadPiece" })
+		{
+			string name = setting.Substring(setting.IndexOf('/') + 1);
+			bool stat = setting.StartsWith("Attributes");
+			Btn("LeftArrow", tr.Find(setting), "<", delegate { if (stat) characterCreation.DecreaseStat(name); else characterCreation.DecreaseAppearance(name); });
+			Btn("RightArrow", tr.Find(setting), ">", delegate { if (stat) characterCreation.IncreaseStat(name); else characterCreation.IncreaseAppearance(name); });
+		}
 	}
 
 	// Fields that hold what the player selects or uses while playing, empty in the editor: Fill's placeholders are taken away.
