@@ -45,7 +45,7 @@ public class CombatJobTests
 		Assert.Contains("ADDRELHATE: " + hurt[0].Substring(0, hurt[0].IndexOf(')') + 1) + " (Agent) - Player1 (Agent)", run.Output);
 	}
 
-	// Job 20: the Soldier picks his machine gun and fires at an NPC: a bullet flies off and hits, and what it hits turns hostile.
+	// Job 20: the Soldier picks his machine gun and fires at an NPC: a bullet flies off with its light and hits, and what it hits turns hostile.
 	[Fact]
 	public void SoldierShootsNpcWithMachineGun()
 	{
@@ -54,6 +54,7 @@ public class CombatJobTests
 		Assert.NotEmpty(hurt);
 		Assert.All(hurt, h => Assert.Contains("rel Hateful", h));
 		Assert.True(run.Positions("BulletNormal(Clone)")[0].X > 16f, run.Output);
+		Assert.DoesNotContain("Bullet has no LightTemp", run.Output);
 	}
 
 	// Job 22: an NPC that was punched fights back: it battles the player, whose health goes down.

@@ -84,6 +84,17 @@ public class HomeBaseJobTests
 		Assert.False(saved.unlocks.Single(u => u.unlockName == "BulletproofVest" && u.unlockType == "Item").unlocked);
 	}
 
+	// Job 34: the Loadout machine, by the start, opens its chest of loadout slots with no exception.
+	[Fact]
+	public void LoadoutMachineOpensItsChest()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveRightK\nframes 22\nrelease MoveRightK\n"
+			+ "hold MoveDownK\nframes 15\nrelease MoveDownK\nframes 5\npress InteractK\nframes 30\nscreen\nquit\n");
+		Assert.Equal("E_LoadoutMachine", run.Shown("ObjectNameDisplay", "Text"));
+		Assert.Contains("NPCSlot (0) [button]", run.Screen);
+		Assert.DoesNotContain("Exception", run.Output);
+	}
+
 	// Job 37's error path: a damaged unlock file is reported and the backup copy is loaded instead, with its nuggets.
 	[Fact]
 	public void DamagedUnlockFileFallsBackToTheBackup()

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Numerics;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class PlayJobTests
@@ -15,6 +16,26 @@ public class PlayJobTests
 		Assert.DoesNotContain("StartNewGame [button]", run.Screen);
 		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
 		Assert.Single(run.Positions("Player1"));
+	}
+
+	// Job 2: a Home Base for 2 players (the second on a gamepad) and for 4 loads with a HUD for each player, each moving on its own
+	// controls, and 600 frames pass with no exception.
+	[Fact]
+	public void HomeBaseForTwoAndFourPlayersLoadsAndEachMoves()
+	{
+		string walk = "pos Player*\nhold MoveRightK\nframes 30\nrelease MoveRightK\nhold MoveYJ\nframes 30\nrelease MoveYJ\nframes 30\npos Player*\nframes 500\nscreen\nquit\n";
+		GameRun two = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick ControllerSelect2\nclick StartButton2\nframes 100\n" + walk);
+		GameRun four = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton4\nframes 100\n" + walk);
+		foreach ((GameRun run, int players) in new[] { (two, 2), (four, 4) })
+		{
+			Assert.DoesNotContain("Exception", run.Output);
+			Assert.Equal(players, Regex.Matches(run.Screen, "HealthBarText: \"E_Health: \\d+/\\d+\"").Count);
+			Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, run.Output);
+			for (int p = 2; p <= players; p++)
+			{
+				Assert.True(run.Positions("Player" + p)[1].Y > run.Positions("Player" + p)[0].Y + 1, "Player" + p + ": " + string.Join(", ", run.Positions("Player" + p)));
+			}
+		}
 	}
 
 	// Job 18: held movement keys move the player's agent right, then up, and the camera follows it.

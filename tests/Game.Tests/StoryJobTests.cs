@@ -45,18 +45,26 @@ public class StoryJobTests
 		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1);
 	}
 
-	// Job 36: an empty custom slot of the character select opens the character creation; a name and Save, Yes write the character to
-	// CloudData/Characters and go back to the select; from another empty slot, Load lists the saved character and takes its name.
+	// Job 36: an empty custom slot of the character select opens the character creation; its arrows change a look and a stat, a trait
+	// and an item are picked from their lists; a name and Save, Yes write the character to CloudData/Characters and go back to the
+	// select; from another empty slot, Load lists the saved character and takes its name; Delete, the character and Yes delete its file.
 	[Fact]
-	public void CharacterCreationSavesAndLoadsCharacter()
+	public void CharacterCreationSavesLoadsAndDeletesCharacter()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick QuickStartButton\nclick StartButton\nframes 200\nclick CharacterSelectSlot (5.1)\nframes 30\n"
-			+ "type CharacterNameField Zed\nclick SaveCharacterButton\nframes 30\nscreen\nclick YesButton\nframes 30\nscreen\n"
-			+ "click CharacterSelectSlot (5.2)\nframes 30\nclick LoadCharacterButton\nframes 30\nscreen\nclick ScrollingMenuButton(Clone)\nframes 30\nscreen\nquit\n");
-		Assert.Contains("\n    SavePrompt\n", run.Screens[0]);
-		Assert.True(new System.IO.FileInfo(run.DataFile("CloudData/Characters/Zed.dat")).Length > 0);
-		Assert.DoesNotContain("\n  CharacterCreation\n", run.Screens[1]);
-		Assert.Equal("Zed", run.Shown("ScrollingMenuButton(Clone)", "Text", 2));
-		Assert.Contains("CharacterNameField [field \"Zed\"]", run.Screens[3]);
+			+ "type CharacterNameField Zed\nclick MenuSelector/RightArrow\nframes 5\nscreen\nclick BodyType/RightArrow\nframes 5\nscreen\nclick MenuSelector/RightArrow\nclick Strength/RightArrow\n"
+			+ "click MenuSelector/RightArrow\nclick MenuSelector/RightArrow\nframes 5\nclick ScrollingMenuButton(Clone)#2\nclick MenuSelector/RightArrow\nframes 5\nclick ScrollingMenuButton(Clone)#2\n"
+			+ "click SaveCharacterButton\nframes 30\nscreen\nclick YesButton\nframes 30\nscreen\n"
+			+ "click CharacterSelectSlot (5.2)\nframes 30\nclick LoadCharacterButton\nframes 30\nscreen\nclick ScrollingMenuButton(Clone)\nframes 30\nscreen\n"
+			+ "click LoadCharacterButton\nframes 30\nclick DeleteCharacterButton\nclick ScrollingMenuButton(Clone)\nframes 10\nscreen\nclick DeletePrompt/YesButton\nframes 30\nquit\n");
+		Assert.NotEqual(run.Shown("BodyType", "Text2", 0), run.Shown("BodyType", "Text2", 1));
+		Assert.Contains("\n    SavePrompt\n", run.Screens[2]);
+		Assert.Contains("\n      DeletePrompt\n", run.Screens[6]);
+		Assert.DoesNotContain("\n  CharacterCreation\n", run.Screens[3]);
+		Assert.Equal("Zed", run.Shown("ScrollingMenuButton(Clone)", "Text", 4));
+		Assert.Contains("CharacterNameField [field \"Zed\"]", run.Screens[5]);
+		Assert.Matches(@"Zed</color>.*E_Strength: 2.*E_Traits -</color>\\nE_\w+.*E_StartingItems -</color>\\nE_\w+", run.Shown("LoadSelection", "DetailsText", 6));
+		Assert.False(System.IO.File.Exists(run.DataFile("CloudData/Characters/Zed.dat")));
+		Assert.DoesNotContain("Exception", run.Output);
 	}
 }
