@@ -46,6 +46,18 @@ public class FloorJobTests
 		Assert.Equal("E_DailyRun " + date, run.Shown("Canvas HUD", "DailyRunText", 1));
 	}
 
+	// Job 6: two starts of the day's run in two processes, each with its own Random, get the same class, mutators and floor.
+	[Fact]
+	public void DailyRunIsTheSameOnEachStartOfTheDay()
+	{
+		string script = "frames 30\nclick StartNewGame\nclick DailyRunButton\nframes 5\nscreen\nclick StartDailyRunButton\nframes 200\nagents\nquit\n";
+		GameRun one = GameRun.Start(script, seed: 1);
+		GameRun two = GameRun.Start(script, seed: 2);
+		Assert.Equal(one.Shown("DailyRunScreenContent", "DailyRunInfoText", 0), two.Shown("DailyRunScreenContent", "DailyRunInfoText", 0));
+		Assert.Equal(one.Shown("DailyRunScreenContent", "DailyRunMutatorDetailsText", 0), two.Shown("DailyRunScreenContent", "DailyRunMutatorDetailsText", 0));
+		Assert.Equal(one.Output.Split("> agents\n")[1], two.Output.Split("> agents\n")[1]);
+	}
+
 	// Job 15: the floor is built from chunks with NPCs of several kinds, the exit point far from the player's start, and the minimap
 	// marks the starting and ending chunks.
 	[Fact]
@@ -88,13 +100,15 @@ public class FloorJobTests
 		Assert.DoesNotContain("QuestSheet", run.Screens[2]);
 	}
 
-	// Job 17: at floor 1's exit elevator, its Go Up button ends the floor with the stats screen of the floor's stats; Submit stores
+	// Job 17: at floor 1's exit elevator, its Go Up button ends the floor with the stats screen of the floor's stats (the player's own, with
+	// the seconds the floor took); Submit stores
 	// the player's session and floor 2 loads, where the player is retrieved from the session with its big quest going on.
 	[Fact]
 	public void ExitShowsStatsThenNextFloor()
 	{
 		GameRun run = Floor.Value;
 		Assert.StartsWith("E_Killed: 0\\nE_KnockedOut: 0", run.Shown("StatsScreen", "Text", 3));
+		Assert.True(int.Parse(Regex.Match(run.Shown("StatsScreen", "Text", 3), @"E_TimeTaken: (\d+)").Groups[1].Value) > 5, run.Shown("StatsScreen", "Text", 3));
 		Assert.DoesNotContain("StatsScreen", run.Screens[4]);
 		string next = run.Output.Substring(run.Output.IndexOf("> press UISubmit"));
 		Assert.Contains("Store MyAgent: Player1 (Agent) - 1\n", next);
@@ -104,11 +118,12 @@ public class FloorJobTests
 	}
 
 	// Job 38: finishing floor 1 writes CloudData/SavedGame.dat through SaveGame.Save: a valid run of the Hobo at its health, to go on
-	// from floor 1, with a copy in BackupData.
+	// from floor 1, with a copy in BackupData that the backup a second later writes before floor 2's scene replaces the saving one.
 	[Fact]
 	public void FinishedFloorWritesTheSavedGame()
 	{
-		Assert.True(File.Exists(Floor.Value.DataFile("BackupData/BackupSavedGame.dat")));
+		SaveGameData backup = (SaveGameData)new BinaryFormatter().Deserialize(File.OpenRead(Floor.Value.DataFile("BackupData/BackupSavedGame.dat")));
+		Assert.Equal(1, backup.curLevel);
 		SaveGameData saved = (SaveGameData)new BinaryFormatter().Deserialize(new MemoryStream(SavedGame));
 		Assert.False(saved.invalidate);
 		Assert.Equal(1, saved.curLevel);

@@ -83,6 +83,69 @@ public class PartRuleTests
 		Assert.Empty(gc.quests.mainQuestList);
 	}
 
+	// Quests under way: a Kill is done once its target is dead, a Rescue fails then; both wait while their targets live.
+	[Fact]
+	public void KillQuestIsDoneAndRescueFailsWhenTheTargetDies()
+	{
+		GameController gc = NewGame("Normal");
+		gc.loadComplete = true;
+		gc.audioHandler = Part<AudioHandler>("AudioHandler");
+		gc.audioHandler.gc = gc;
+		gc.SFXOn = false;
+		gc.mainGUI = Part<MainGUI>("MainGUI");
+		gc.mainGUI.questNotification = Part<QuestNotification>("QuestNotification");
+		gc.rnd.CreateRandomElement(gc.rnd.CreateRandomList("GangbangerQuests", "Quests"), "Kill", 1);
+		Agent player = NewAgent(gc, "Player");
+		player.isPlayer = 1;
+		NewAgent(gc, "Hobo");
+		NewAgent(gc, "Hobo");
+		foreach (string questType in new[] { "Kill", "Rescue" })
+		{
+			NewAgent(gc, "Gangbanger");
+			gc.quests.oneQuest = questType;
+			gc.quests.SetupQuests();
+		}
+		Quest kill = gc.quests.mainQuestList[0];
+		Quest rescue = gc.quests.mainQuestList[1];
+		Assert.Equal(("Kill", "Rescue"), (kill.questType, rescue.questType));
+		Assert.Same(rescue, ((Agent)rescue.questTarget1).rescueForQuest);
+		System.Reflection.MethodInfo update = typeof(Quests).GetMethod("Update", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		foreach (Quest quest in gc.quests.mainQuestList)
+		{
+			quest.player = player;
+			gc.quests.SetQuestProgress(quest, "Accepted", string.Empty);
+			((Agent)quest.questTarget1).dead = true;
+		}
+		update.Invoke(gc.quests, null);
+		Assert.Equal("Completed", kill.questStatus);
+		Assert.Equal(("Failed", "FailTargetDead"), (rescue.questStatus, rescue.failureReason));
+	}
+
+	// Big quests: the calls one kill makes count a point only for the big quest of that kind (the Cop's guilty kill), none for another
+	// (the Hobo's); a kind that names its victim counts only a big quest object.
+	[Fact]
+	public void BigQuestCountsOnePointForEachActOfItsKind()
+	{
+		GameController gc = NewGame("Normal");
+		Agent victim = NewAgent(gc, "Gangbanger");
+		int[] points = new[] { "Cop", "Hobo", "Vampire" }.Select(bigQuest =>
+		{
+			Agent player = NewAgent(gc, bigQuest);
+			player.isPlayer = 1;
+			player.oma = player.objectMultAgent;
+			player.bigQuest = bigQuest;
+			gc.quests.AddBigQuestPoints(player, "KillGuilty");
+			gc.quests.AddBigQuestPoints(player, victim, "Dead");
+			gc.quests.AddBigQuestPoints(player, victim, "Neutralize");
+			gc.quests.AddBigQuestPoints(player, victim, "BloodlustKill");
+			gc.quests.bigQuestObjectList.Add(victim);
+			gc.quests.AddBigQuestPoints(player, victim, "BloodlustKill");
+			gc.quests.bigQuestObjectList.Clear();
+			return player.oma.bigQuestObjectCount;
+		}).ToArray();
+		Assert.Equal(new[] { 1, 0, 1 }, points);
+	}
+
 	// Character select: the second player's controller goes from None to the one the first player does not use and back to None; the
 	// first player's switch hands the other controller to the second. The lighting button goes round Full, Med, None.
 	[Fact]
