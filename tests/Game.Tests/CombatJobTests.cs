@@ -47,7 +47,7 @@ public class CombatJobTests
 		Assert.True(Agents(run, 2)["Player1"].health < Agents(run, 0)["Player1"].health, run.Output);
 	}
 
-	// Job 20: the Soldier picks his machine gun and fires at an NPC: a bullet flies off and hits, and what it hits turns hostile.
+	// Job 20: the Soldier picks his machine gun and fires at an NPC: a bullet flies off with its light and hits, and what it hits turns hostile.
 	[Fact]
 	public void SoldierShootsNpcWithMachineGun()
 	{
@@ -56,6 +56,7 @@ public class CombatJobTests
 		Assert.NotEmpty(hurt);
 		Assert.All(hurt, h => Assert.Contains("rel Hateful", h));
 		Assert.True(run.Positions("BulletNormal(Clone)")[0].X > 16f, run.Output);
+		Assert.DoesNotContain("Bullet has no LightTemp", run.Output);
 	}
 
 	// Job 29: beaten to death, the player sees "You died" with the keys to go on; going on opens the character select and starts floor 1 again, alive.
