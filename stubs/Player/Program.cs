@@ -28,9 +28,13 @@ public static class Program
 			{
 				frameLimit = int.Parse(args[++i]);
 			}
+			else if (args[i] == "--seed" && i + 1 < args.Length)
+			{
+				UnityEngine.Random.InitState(int.Parse(args[++i]));
+			}
 			else
 			{
-				Console.Error.WriteLine("usage: Player [--script FILE] [--frames N]");
+				Console.Error.WriteLine("usage: Player [--script FILE] [--frames N] [--seed N]");
 				return 2;
 			}
 		}
@@ -235,11 +239,17 @@ public static class Program
 			{
 				if (each.gameObject.activeInHierarchy && each.name.StartsWith(name.Substring(0, name.Length - 1)))
 				{
-					Position(each.name);
+					PrintPosition(each.name);
 				}
 			}
 			return;
 		}
+		PrintPosition(name);
+	}
+
+	// The position of the active object NAME (a name that ends in * too, as the A* object's).
+	private static void PrintPosition(string name)
+	{
 		GameObject go = GameObject.Find(name);
 		if (go == null)
 		{
@@ -293,7 +303,7 @@ public static class Program
 				try
 				{
 					field.text = text;
-					field.onEndEdit.Invoke(text);
+					field.onEndEdit.Invoke(field.text);
 				}
 				catch (Exception e)
 				{

@@ -35,17 +35,20 @@ public class CombatJobTests
 		return b.Where(e => e.Key != "Player1" && a.ContainsKey(e.Key) && e.Value.health < a[e.Key].health).Select(e => e.Key + e.Value.state).ToList();
 	}
 
-	// Job 19: on floor 1 the player walks up to an NPC (the shopkeeper) and punches it: it loses health and turns hostile.
+	// Jobs 19 and 22: on floor 1 the player walks up to an NPC (the shopkeeper) and punches it: it loses health and turns hostile;
+	// then it fights back: it battles the player, whose health goes down.
 	[Fact]
-	public void PlayerPunchesNpcWhichLosesHealthAndTurnsHostile()
+	public void PunchedNpcTurnsHostileAndHurtsThePlayer()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\n" + Repeat("press AttackK\nframes 20\n", 3) + "agents\nquit\n");
-		List<string> hurt = Hurt(run, 0, 1).Where(h => h.Contains("rel Hateful")).ToList();
-		Assert.Single(hurt);
-		Assert.Contains("ADDRELHATE: " + hurt[0].Substring(0, hurt[0].IndexOf(')') + 1) + " (Agent) - Player1 (Agent)", run.Output);
+		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 400\nagents\nquit\n");
+		string hurt = Assert.Single(Hurt(run, 0, 1), h => h.Contains("rel Hateful"));
+		Assert.Contains("ADDRELHATE: " + hurt.Substring(0, hurt.IndexOf(')') + 1) + " (Agent) - Player1 (Agent)", run.Output);
+		Assert.Contains("goal Battle", hurt);
+		Assert.True(Agents(run, 2)["Player1"].health < Agents(run, 0)["Player1"].health, run.Output);
 	}
 
-	// Job 20: the Soldier picks his machine gun and fires at an NPC (the hobo wandering north-east of him): a bullet flies off and hits, and what it hits turns hostile.
+	// Job 20: the Soldier picks his machine gun and fires at an NPC (the hobo wandering north-east of him): a bullet flies off with its light
+	// and hits, and what it hits turns hostile.
 	[Fact]
 	public void SoldierShootsNpcWithMachineGun()
 	{
@@ -54,15 +57,7 @@ public class CombatJobTests
 		Assert.NotEmpty(hurt);
 		Assert.All(hurt, h => Assert.Contains("rel Hateful", h));
 		Assert.True(run.Positions("BulletNormal(Clone)")[0].X > 16f, run.Output);
-	}
-
-	// Job 22: an NPC that was punched fights back: it battles the player, whose health goes down.
-	[Fact]
-	public void PunchedNpcBattlesAndHurtsThePlayer()
-	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 400\nagents\nquit\n");
-		Assert.Contains(Hurt(run, 0, 1), s => s.Contains("rel Hateful goal Battle"));
-		Assert.True(Agents(run, 2)["Player1"].health < Agents(run, 0)["Player1"].health, run.Output);
+		Assert.DoesNotContain("Bullet has no LightTemp", run.Output);
 	}
 
 	// Job 22: the punched shopkeeper hunts the player, who ran out of the shop's door and round to the west of its west wall (x 12.48 to

@@ -36,16 +36,18 @@ public class HomeBaseJobTests
 		}
 	}
 
-	// Job 3: Quick Start opens the character select, whose second-player and lighting buttons change their text; Start goes to the
-	// Home Base, where the player must first choose a character.
+	// Job 3: Quick Start opens the character select, whose second-player, character and lighting buttons change their text; Start
+	// goes to the Home Base, where the player must first choose a character.
 	[Fact]
 	public void QuickStartGoesToHomeBaseCharacterSelect()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick QuickStartButton\nframes 5\nscreen\nclick ControllerSelect2\nclick LightingButton\n"
-			+ "frames 2\nscreen\nclick StartButton\nframes 120\nscreen\nquit\n");
+			+ "click SoldierButton\nclick ThiefButton2\nframes 2\nscreen\nclick StartButton\nframes 120\nscreen\nquit\n");
 		Assert.Equal("None", run.Shown("ControllerSelect2", "Text", 0));
 		Assert.Equal("E_Gamepad", run.Shown("ControllerSelect2", "Text", 1));
 		Assert.Equal("E_Med", run.Shown("LightingButton", "Text", 1));
+		Assert.Equal("Soldier", run.Shown("CharacterSelect", "CharacterSelectText1", 1));
+		Assert.Equal("Thief", run.Shown("CharacterSelect", "CharacterSelectText2", 1));
 		Assert.Contains("In Between", run.Output);
 		Assert.Contains("\n  CharacterSelectMenu\n", run.Screens[2]);
 		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
@@ -82,6 +84,17 @@ public class HomeBaseJobTests
 		Assert.Contains("Text: \"E_BulletproofVest - $10\"\n", run.Screens[3]);
 		Assert.Equal((5 - price).ToString(), run.Shown("NuggetSlot", "NuggetText", 3));
 		Assert.False(saved.unlocks.Single(u => u.unlockName == "BulletproofVest" && u.unlockType == "Item").unlocked);
+	}
+
+	// Job 34: the Loadout machine, by the start, opens its chest of loadout slots with no exception.
+	[Fact]
+	public void LoadoutMachineOpensItsChest()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveRightK\nframes 22\nrelease MoveRightK\n"
+			+ "hold MoveDownK\nframes 15\nrelease MoveDownK\nframes 5\npress InteractK\nframes 30\nscreen\nquit\n");
+		Assert.Equal("E_LoadoutMachine", run.Shown("ObjectNameDisplay", "Text"));
+		Assert.Contains("NPCSlot (0) [button]", run.Screen);
+		Assert.DoesNotContain("Exception", run.Output);
 	}
 
 	// Job 37's error path: a damaged unlock file is reported and the backup copy is loaded instead, with its nuggets.

@@ -16,6 +16,31 @@ public class SettingsJobTests
 		Assert.DoesNotContain("CREATE SETTINGS FILE", second.Output);
 		Assert.EndsWith("Off", second.Shown("AutoAimButton", "Text2"));
 	}
+	// Job 7: after the first start's tutorial is skipped, the title menu's settings changed (blood, the sound volume, lighting, which
+	// reloads the menu, a language and fan translations, which reload it too) show as changed after a restart, and the language is kept.
+	[Fact]
+	public void SettingsComeBackAfterRestart()
+	{
+		GameRun first = GameRun.Start("frames 60\nclick DoneButtonGraphics\nframes 5\nclick YesButton\nframes 120\npress Menu\nframes 10\n"
+			+ "click StartNewGame\nframes 10\nclick YesButton\nframes 60\nquit\n");
+		string open = "frames 60\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\n";
+		string shown = "screen\nclick DoneButtonGameplay\nframes 5\nclick AudioButton\nframes 5\nscreen\nclick DoneButtonAudio\nframes 5\n"
+			+ "click LanguagesButton\nframes 5\nscreen\nclick DoneButtonLanguages\nframes 5\nclick GraphicsButton\nframes 5\nscreen\n";
+		GameRun second = GameRun.Start(open + "click BloodButton\n" + shown + "click LightingButton\nclick DoneButtonGraphics\nframes 60\n"
+			+ "click LanguagesButton\nframes 5\nclick GermanButton\nframes 60\nclick FanTranslationsOnButton\nframes 60\nclick DoneButtonLanguages\nframes 5\n"
+			+ "click AudioButton\nframes 5\nclick SFXVolumeButton\nclick DoneButtonAudio\nframes 5\nquit\n", dataDir: first.DataDir);
+		Assert.EndsWith("Off", second.Shown("BloodButton", "Text2", 0));
+		Assert.Equal("70", second.Shown("SFXVolumeButton", "Text2", 1));
+		Assert.EndsWith("Off", second.Shown("FanTranslationsOnButton", "Text2", 2));
+		Assert.EndsWith("Full", second.Shown("LightingButton", "Text2", 3));
+		GameRun third = GameRun.Start(open + shown + "quit\n", dataDir: first.DataDir);
+		Assert.EndsWith("Off", third.Shown("BloodButton", "Text2", 0));
+		Assert.Equal("75", third.Shown("SFXVolumeButton", "Text2", 1));
+		Assert.EndsWith("On", third.Shown("FanTranslationsOnButton", "Text2", 2));
+		Assert.EndsWith("Medium", third.Shown("LightingButton", "Text2", 3));
+		Assert.Contains("german", File.ReadAllText(third.DataFile("CloudData/GameSettings.dat")));
+	}
+
 	// Job 7's error path: a damaged settings file is reported, and the game still reaches the menus with the default settings.
 	[Fact]
 	public void DamagedSettingsFileFallsBackToDefaults()
@@ -41,6 +66,25 @@ public class SettingsJobTests
 		GameRun second = GameRun.Start(open + "screen\nquit\n", dataDir: first.DataDir);
 		Assert.EndsWith("On", second.Shown("TrackpadModeButton", "Text2"));
 		Assert.Equal(first.Shown("CameraSpeedKeyboardButton", "Text2"), second.Shown("CameraSpeedKeyboardButton", "Text2"));
+	}
+
+	// Job 8: Reset Controls, once confirmed, shows the keyboard's keys; a key row asks for the new key until one is pressed. With the
+	// controller type set to Gamepad, Attack can't be changed (closing that notice selects the player number), and the title menu
+	// goes by the menu keys: Up, Down and Submit open Settings.
+	[Fact]
+	public void ControlsResetShowKeysAndGamepadNavigatesMenu()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick SettingsButton\nclick ControlSetupButton\nclick ResetControlsButton\nclick YesButton\nframes 2\nscreen\n"
+			+ "click KeyStats\nframes 2\nscreen\npress Z\nframes 2\nclick ControllerTypeButton\nclick KeyAttack\nframes 2\nscreen\nclick OKButton\n"
+			+ "click DoneButtonControlSetup\nclick DoneButtonSettings\nframes 30\nscreen\npress MenuUpJ\nframes 2\npress MenuDownJ\nframes 2\npress UISubmit\nframes 5\nscreen\nquit\n");
+		Assert.DoesNotContain("Exception", run.Output);
+		Assert.Equal("W", run.Shown("KeyUp", "Text2", 0));
+		Assert.Equal("C", run.Shown("KeyStats", "Text2", 0));
+		Assert.Equal("E_ChangeKey", run.Shown("ScreenBlocker", "Text", 1));
+		Assert.DoesNotContain("ScreenBlocker", run.Screens[2]);
+		Assert.Equal("E_CantChangeControlsSpecific", run.Shown("Notification", "Text", 2));
+		Assert.DoesNotContain("\n    Settings\n", run.Screens[3]);
+		Assert.Contains("\n    Settings\n", run.Screen);
 	}
 
 	// Job 11: Delete Save Data asks twice, then deletes the saved run and the unlocks and goes back to the title menu.

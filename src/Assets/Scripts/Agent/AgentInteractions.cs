@@ -66,6 +66,10 @@ public class AgentInteractions
 		{
 			return;
 		}
+		if (interactingAgent.isPlayer > 0)
+		{
+			QuestInteraction(agent, interactingAgent);
+		}
 		if (agent.specialInvDatabase != null && !agent.specialInvDatabase.isEmpty())
 		{
 			AddButton(buttons, buttonsExtra, buttonPrices, "BuyItem", 0);
@@ -132,6 +136,36 @@ public class AgentInteractions
 		if (buttons.Count == 0)
 		{
 			agent.SayDialogue("Interact");
+		}
+	}
+
+	// Talking to an agent of a quest: the delivery handed over, the rescued agent off to the exit, the escorted one following; the quest
+	// sheet opens on a quest to take or to hand in, beside the agent's buttons
+	private void QuestInteraction(Agent agent, Agent interactingAgent)
+	{
+		Quest quest = agent.questEnderQuest;
+		if (quest != null && quest.questStatus == "Accepted" && quest.questType == "Deliver" && interactingAgent.inventory.HasItem(quest.targetItem.invItemName))
+		{
+			interactingAgent.inventory.DestroyItem(interactingAgent.inventory.FindItem(quest.targetItem.invItemName));
+			agent.gc.quests.SetQuestProgress(quest, "Completed", string.Empty);
+		}
+		for (int i = 0; i < agent.gc.quests.mainQuestList.Count; i++)
+		{
+			quest = agent.gc.quests.mainQuestList[i];
+			if (quest.questStatus == "Accepted" && quest.questTarget1 == agent && quest.questType == "Rescue" && !agent.wantsToExit)
+			{
+				agent.wantsToExit = true;
+				agent.oma.rescuingForQuest = true;
+			}
+			else if (quest.questStatus == "Accepted" && quest.questTarget1 == agent && quest.questType == "Escort" && agent.employer == null)
+			{
+				HireUnofficially(agent, interactingAgent);
+			}
+		}
+		quest = agent.questGiverQuest != null ? agent.questGiverQuest : agent.questEnderQuest;
+		if (quest != null && (quest.questStatus == "NotAccepted" || quest.questStatus == "Completed"))
+		{
+			interactingAgent.mainGUI.ShowQuestSheet(agent);
 		}
 	}
 
@@ -895,7 +929,27 @@ public class AgentInteractions
 
 	public void FinishedOperating(Agent agent)
 	{
-		if (agent.interactingAgent != null)
+		if (agent.operatingBarType == "Enslaving")
+		{
+			agent.inventory.EquipArmorHead(agent.inventory.AddItem("SlaveHelmet", 1), false);
+			Hire(agent, agent.operatingAgent, "GetSlave");
+			TieSlaveHelmetToRemote(agent, agent.operatingAgent, 0f);
+			agent.gc.audioHandler.Play(agent, "AgentEnslave");
+			agent.StopInteraction();
+		}
+		else if (agent.operatingBarType == "Arresting")
+		{
+			agent.knockedOut = true;
+			agent.knockedOutLocal = true;
+			agent.lastHitByAgent = agent.operatingAgent;
+			agent.justHitByAgent2 = agent.operatingAgent;
+			agent.healthBeforeKnockout = agent.health;
+			agent.deathMethod = "Arrested";
+			agent.deathKiller = agent.operatingAgent.agentName;
+			agent.StopInteraction();
+			agent.statusEffects.ChangeHealth(-200f);
+		}
+		else if (agent.interactingAgent != null)
 		{
 			agent.DetermineButtons();
 			agent.ShowObjectButtons();
