@@ -81,7 +81,10 @@ public static partial class Scenes
 		mouseBoxDead.GetComponent<AgentMouseBox>().mouseBoxCollider = mouseBoxDead.GetComponent<BoxCollider2D>();
 		mouseBoxDead.SetActive(false);
 		Part(agent, "AgentHelper");
-<<<<<<< HEAD
+		// The mark half way to a gamepad player's aim when it throws, held in the inspector.
+		GameObject targetImageThrow = Part(agent, "TargetImageThrow");
+		Part(targetImageThrow, "TargetSprite", typeof(MeshRenderer), typeof(tk2dSprite));
+		agent.GetComponent<Agent>().targetImageThrow = targetImageThrow.AddComponent<TargetImage>();
 		// The bodies of the parts go with the agent, pushed by nothing; the detectors and helpers around it are on Ignore Raycast, which no view hits.
 		foreach (Rigidbody2D rb in agent.GetComponentsInChildren<Rigidbody2D>(true))
 		{
@@ -92,13 +95,6 @@ public static partial class Scenes
 			agent.transform.Find(part).gameObject.layer = 2;
 		}
 		agentPrefab = LayerMasks(agent);
-=======
-		// The mark half way to a gamepad player's aim when it throws, held in the inspector.
-		GameObject targetImageThrow = Part(agent, "TargetImageThrow");
-		Part(targetImageThrow, "TargetSprite", typeof(MeshRenderer), typeof(tk2dSprite));
-		agent.GetComponent<Agent>().targetImageThrow = targetImageThrow.AddComponent<TargetImage>();
-		agentPrefab = agent;
->>>>>>> main
 		return agent;
 	}
 
