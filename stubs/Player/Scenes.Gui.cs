@@ -387,6 +387,7 @@ public static partial class Scenes
 			canvas.transform.Find("DialogueBox2").GetComponent<Canvas>().enabled = false;
 			GameObject questNotification = Ui("QuestNotification", canvas);
 			questNotification.AddComponent<Animator>().runtimeAnimatorController = QuestNotificationAnimations();
+			questNotification.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
 			questNotification.AddComponent<CanvasGroup>();
 			Tree(questNotification, "Blocker QuestNotificationBackground:Image");
 			Tree(questNotification, "QuestNotificationTextHolder/QuestNotificationText:Text QuestNotificationTextHolder/QuestNotificationText2:Text QuestNotificationTextHolder/QuestNotificationRewardText:Text QuestNotificationTextHolder/QuestNotificationRewardImage:Image QuestNotificationTextHolder/QuestNotificationRewardCount:Text QuestNotificationTextHolder/QuestNotificationRewardItemText:Text QuestNotificationTextHolder/QuestNotificationRewardPlayerIdentifier:Text QuestNotificationTextHolder/QuestNotificationExtraText:Text");
@@ -601,13 +602,14 @@ public static partial class Scenes
 		return slot;
 	}
 
-	// The quest notification's clips that tell it when they end: the death (its DeathAnimationCompleted event), the floor's start and
-	// its level feeling (AnimationCompleted).
+	// The quest notification's clips that tell it when they end, in unscaled time as the game stops time under them: the death (its
+	// DeathAnimationCompleted event), the floor's start and its level feeling (AnimationCompleted), and the mission's end (SetCanStopAnim, which lets
+	// a key close it).
 	private static RuntimeAnimatorController QuestNotificationAnimations()
 	{
 		RuntimeAnimatorController controller = new RuntimeAnimatorController();
 		controller.name = "QuestNotification";
-		controller.animationClips = new AnimationClip[] { Clip("QuestNotificationDead1", 2f, "DeathAnimationCompleted"), Clip("LevelStart", 3f, "AnimationCompleted"), Clip("LevelFeeling", 3f, "AnimationCompleted") };
+		controller.animationClips = new AnimationClip[] { Clip("QuestNotificationDead1", 2f, "DeathAnimationCompleted"), Clip("LevelStart", 3f, "AnimationCompleted"), Clip("LevelFeeling", 3f, "AnimationCompleted"), Clip("MissionComplete1", 1f, "SetCanStopAnim"), Clip("MissionComplete2", 1f, "SetCanStopAnim") };
 		return controller;
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Animator: keeps the state played and the parameters set; moves nothing, but a state played that its controller has a clip of runs
-// the clip's time (by speed, while enabled) and fires the clip's events, after Update, until its end.
+// the clip's time (by speed, in scaled or, as its update mode says, unscaled time, while enabled) and fires the clip's events, after Update, until its end.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,6 +9,13 @@ namespace UnityEngine
 		AlwaysAnimate,
 		CullUpdateTransforms,
 		CullCompletely
+	}
+
+	public enum AnimatorUpdateMode
+	{
+		Normal,
+		AnimatePhysics,
+		UnscaledTime
 	}
 
 	public struct AnimatorStateInfo
@@ -28,6 +35,8 @@ namespace UnityEngine
 		public bool applyRootMotion;
 
 		public AnimatorCullingMode cullingMode;
+
+		public AnimatorUpdateMode updateMode;
 
 		private string currentState;
 
@@ -84,7 +93,7 @@ namespace UnityEngine
 				float from = animator.clipTime;
 				bool first = !animator.clipStarted;
 				animator.clipStarted = true;
-				animator.clipTime += deltaTime * animator.speed;
+				animator.clipTime += (animator.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : deltaTime) * animator.speed;
 				foreach (AnimationEvent e in clip.events)
 				{
 					if ((e.time > from || (first && e.time == from)) && e.time <= animator.clipTime)
