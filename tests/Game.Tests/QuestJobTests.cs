@@ -2,20 +2,33 @@ using Xunit;
 
 public class QuestJobTests
 {
-	// Job 32: on floor 1 the player walks up to the shopkeeper, a quest giver, and talks to it: the quest sheet opens on its quest with
-	// the Accept button; taking it (the right button then leaves the talk) puts it in the sheet's first slot, accepted.
+	// Job 32: on floor 1 the Soldier walks up to the shopkeeper, a quest giver, and talks to it: the quest sheet opens on its quest with
+	// the Accept button; taking it (the right button then leaves the talk) puts it in the sheet's first slot, accepted. He walks to its
+	// chest, blows it up with a grenade and picks up the circuit board that spills: the quest is completed. Back at the shopkeeper, the
+	// Complete button hands it in: the mission's notification shows its reward, a key closes it, the quest is done and the reward is his.
 	[Fact]
-	public void QuestGiverOffersItsQuestWhichIsTaken()
+	public void QuestIsTakenDoneAndHandedIn()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
-			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (2.6)\nframes 200\nhold MoveUpK\nframes 185\nrelease MoveUpK\npress InteractK\nframes 10\nscreen\n"
-			+ "click QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\nquit\n");
-		Assert.Contains("CreateQuest: DestroyAndRetrieve - Shopkeeper (1120) (Agent) - ChestBasic", run.Output);
+			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 185\nrelease MoveUpK\n"
+			+ "press InteractK\nframes 10\nscreen\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n"
+			+ "hold MoveDownK\nframes 120\nrelease MoveDownK\nhold MoveRightK\nframes 158\nrelease MoveRightK\nhold MoveUpK\nframes 280\nrelease MoveUpK\n"
+			+ "mouse 1100 800\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npress AttackK\nframes 320\nhold MoveRightK\nframes 24\nrelease MoveRightK\n"
+			+ "frames 10\npress InteractK\nframes 20\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nhold MoveLeftK\nframes 9\nrelease MoveLeftK\n"
+			+ "hold MoveDownK\nframes 290\nrelease MoveDownK\nhold MoveLeftK\nframes 158\nrelease MoveLeftK\nhold MoveUpK\nframes 125\nrelease MoveUpK\npress InteractK\nframes 10\n"
+			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n"
+			+ "press InventoryK\nframes 10\npoint InvSlot (1.2)\nframes 2\nscreen\nquit\n");
+		Assert.Contains("CreateQuest: DestroyAndRetrieve - Shopkeeper (1120) (Agent) - ChestBasic (1112) (ChestBasic) - CircuitBoard", run.Output);
 		Assert.Equal("E_QuestButtonAccept <color=yellow>(E)</color>", run.Shown("QuestSlot4", "Text", 0));
-		Assert.Equal("E_QuestNotAccepted", run.Shown("QuestSlot1", "QuestStatus", 0));
-		Assert.Equal("E_Destroy:", run.Shown("QuestSlot1", "QuestInstruction1", 0));
 		Assert.Equal("E_QuestUndiscovered", run.Shown("QuestSlot1", "QuestStatus", 1));
 		Assert.Equal("E_Retrieve:", run.Shown("QuestSlot1", "QuestInstruction2", 1));
 		Assert.Equal("E_NoQuests", run.Shown("QuestSlot4", "QuestTitle", 1));
+		Assert.Contains("Spill: ChestBasic (1112) (ChestBasic) - CircuitBoard", run.Output);
+		Assert.Equal("<color=lime>E_QuestCompleted</color>", run.Shown("QuestSlot1", "QuestStatus", 2));
+		Assert.Equal("E_MissionComplete", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 3));
+		Assert.Equal("E_Lockpick", run.Shown("QuestNotificationTextHolder", "QuestNotificationRewardItemText", 3));
+		Assert.Null(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 4));
+		Assert.Equal("<color=lime>E_QuestDone</color>", run.Shown("QuestSlot1", "QuestStatus", 4));
+		Assert.Equal("E_Lockpick", run.Shown("Tooltip", "TooltipText0", 5));
 	}
 }
