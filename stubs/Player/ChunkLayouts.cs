@@ -30,17 +30,19 @@ public static class ChunkLayouts
 		return chunkData;
 	}
 
+	// The tutorial: one chunk, whose rooms reach west and north of its start room to the places the lessons of Gym.cs use.
 	private static ChunkData Tutorial()
 	{
-		ChunkData chunkData = NewChunk("Tutorial", 0, "Tutorial", "Tutorial");
-		Room(chunkData, "Normal", 0, 0, 15, 15);
+		ChunkData chunkData = NewChunk("Tutorial", 0, "Tutorial", "ResistanceBase");
+		chunkData.spawnerList.Add(Block("Floor", "Normal", 1, 1, 14, 14));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 0, 15, 15, 15));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 0, 0, 15, 0));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 0, 1, 0, 11));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 15, 1, 15, 14));
 		Add(chunkData, Spawner("Object", "StartingPoint", 8, 5));
-		Add(chunkData, Spawner("Object", "Elevator", 7, 14), 1, "S");
-		Add(chunkData, Spawner("Object", "ExitPoint", 9, 13));
 		Add(chunkData, Spawner("Item", "Banana", 4, 8));
 		Add(chunkData, Spawner("Agent", "ResistanceLeader", 4, 11));
 		Add(chunkData, Spawner("Agent", "ResistanceLeader", 10, 11));
-		Add(chunkData, Spawner("Agent", "Bouncer", 2, 2));
 		Add(chunkData, Spawner("Agent", "Shopkeeper", 13, 2));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", 11, 1, 11, 7));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", 11, 9, 11, 14));
@@ -49,17 +51,54 @@ public static class ChunkLayouts
 		chunkData.spawnerList.Add(Block("Wall", "Normal", 12, 6, 12, 6));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", 14, 6, 14, 6));
 		Add(chunkData, Spawner("Object", "Door", 13, 6), 0, "S");
-		chunkData.spawnerList.Add(Block("Wall", "Normal", 4, 1, 4, 2));
-		chunkData.spawnerList.Add(Block("Wall", "Normal", 1, 4, 4, 4));
-		SpawnerBasic redDoor = Spawner("Object", "Door", 4, 3);
-		redDoor.ownerID = 2;
-		Add(chunkData, redDoor, 1, "E");
 		SpawnerBasic hobo = Spawner("Agent", "Hobo", 10, 6);
 		hobo.defaultGoal = "Guard";
 		Add(chunkData, hobo);
 		SpawnerBasic cop = Spawner("Agent", "Cop", 9, 2);
 		cop.defaultGoal = "Guard";
 		Add(chunkData, cop);
+		// West of the start room a corridor, its computer and the door it unlocks; beyond it a hall, whose north wall the wall bypasser crosses.
+		chunkData.spawnerList.Add(Block("Floor", "Normal", -31, 12, -1, 29));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -32, 11, -1, 11));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -8, 18, -2, 18));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 0, 16, 0, 18));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -9, 12, -9, 13));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -9, 15, -9, 29));
+		Add(chunkData, Spawner("Object", "Door", -9, 14), 1, "E");
+		Add(chunkData, Spawner("Object", "Computer", -4, 17), 0, "S");
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -32, 12, -32, 46));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -31, 30, -9, 30));
+		// North of it the red door of the Bouncer's room, and the door that the Bouncer's key opens.
+		chunkData.spawnerList.Add(Block("Floor", "Normal", -31, 31, -10, 46));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -9, 31, -9, 46));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -31, 41, -29, 41));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -27, 41, -10, 41));
+		SpawnerBasic redDoor = Spawner("Object", "Door", -28, 41);
+		redDoor.ownerID = 2;
+		Add(chunkData, redDoor, 0, "S");
+		Add(chunkData, Spawner("Agent", "Bouncer", -22, 44));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -32, 47, -16, 47));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -14, 47, -2, 47));
+		Add(chunkData, Spawner("Object", "Door", -15, 47), 1, "S");
+		// The lasers' room: lasers across the passage north to the generator and the elevator out.
+		chunkData.spawnerList.Add(Block("Floor", "Normal", -15, 48, -1, 62));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -16, 48, -16, 62));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", 0, 19, 0, 62));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -16, 63, 0, 63));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -15, 51, -9, 51));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -3, 51, -1, 51));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -8, 51, -8, 57));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -3, 52, -3, 57));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -15, 57, -9, 57));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -2, 57, -1, 57));
+		Add(chunkData, Spawner("Object", "LaserEmitter", -7, 52), 0, "E");
+		Add(chunkData, Spawner("Object", "LaserEmitter", -7, 54), 0, "E");
+		Add(chunkData, Spawner("Object", "Generator", -6, 60));
+		Add(chunkData, Spawner("Object", "Elevator", -9, 62), 1, "S");
+		Add(chunkData, Spawner("Object", "ExitPoint", -9, 61));
+		// The way back south from the lasers' room to the corridor.
+		chunkData.spawnerList.Add(Block("Floor", "Normal", -1, 30, -1, 47));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -2, 19, -2, 46));
 		return chunkData;
 	}
 

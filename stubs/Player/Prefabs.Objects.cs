@@ -197,6 +197,12 @@ public static partial class Scenes
 				{
 					go.AddComponent<Animator>();
 				}
+				// A laser: its trigger, and the 2D light sprite that Awake finds.
+				if (t == typeof(Laser))
+				{
+					go.GetComponent<BoxCollider2D>().isTrigger = true;
+					Part(go, "LightSprite", typeof(MeshRenderer), typeof(Light2D.LightSprite));
+				}
 				if (t == typeof(ChestBasic))
 				{
 					go.AddComponent<InvDatabase>();

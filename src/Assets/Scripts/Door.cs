@@ -141,6 +141,7 @@ public class Door : ObjectReal
 			if (HasKey(agent))
 			{
 				Unlock();
+				DestroyKeyItem("Key");
 				OpenDoor(agent);
 			}
 			else

@@ -327,26 +327,29 @@ public class LoadLevel : MonoBehaviour
 	public void CreateInitialMap()
 	{
 		List<ChunkData> chunkDataList = this.chunkLoadBasic.chunkListBasic;
-		this.CreateChunk(null, 0, 0, 0);
-		if (this.gc.levelType == "HomeBase" || this.gc.levelType == "Tutorial")
+		if (this.gc.levelType == "Tutorial")
 		{
-			ChunkData chunkData = this.FindChunkData(this.gc.levelType);
-			int chunkX = 1;
-			int chunkY = 1;
-			if (this.gc.levelType == "Tutorial")
-			{
-				chunkX = 5;
-				chunkY = 3;
-			}
-			this.CreateChunk(chunkData, chunkX, chunkY, 0);
+			this.CreateChunk(this.FindChunkData(this.gc.levelType), 5, 3, 0);
+			this.CreateChunk(null, 0, 0, 0);
+			this.levelSize = 4;
+			this.levelNorth = 6;
+			this.levelSouth = 3;
+			this.levelEast = 6;
+			this.levelWest = 3;
+		}
+		else if (this.gc.levelType == "HomeBase")
+		{
+			this.CreateChunk(null, 0, 0, 0);
+			this.CreateChunk(this.FindChunkData(this.gc.levelType), 1, 1, 0);
 			this.levelSize = 1;
-			this.levelNorth = chunkY;
-			this.levelSouth = chunkY;
-			this.levelEast = chunkX;
-			this.levelWest = chunkX;
+			this.levelNorth = 1;
+			this.levelSouth = 1;
+			this.levelEast = 1;
+			this.levelWest = 1;
 		}
 		else
 		{
+			this.CreateChunk(null, 0, 0, 0);
 			this.levelSize = 3;
 			this.levelNorth = 3;
 			this.levelSouth = 1;
@@ -485,7 +488,7 @@ public class LoadLevel : MonoBehaviour
 
 	public void CreateLevelBorder()
 	{
-		Chunk borderChunk = this.levelChunks[0];
+		Chunk borderChunk = this.levelChunks.Find(chunk => chunk.description == "Border");
 		float west = (float)(this.levelWest * 16 - 1) * 64f;
 		float east = (float)((this.levelWest + this.levelSize) * 16) * 64f;
 		float south = (float)(this.levelSouth * 16 - 1) * 64f;
