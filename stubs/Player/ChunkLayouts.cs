@@ -12,6 +12,7 @@ public static class ChunkLayouts
 		chunkLoadBasic.chunkListBasic.Add(House());
 		chunkLoadBasic.chunkListBasic.Add(Street());
 		chunkLoadBasic.chunkListBasic.Add(Shop());
+		chunkLoadBasic.chunkListBasic.Add(MayorOffice());
 	}
 
 	private static ChunkData HomeBase()
@@ -167,6 +168,18 @@ public static class ChunkLayouts
 		SpawnerBasic shopkeeper = Spawner("Agent", "Shopkeeper", 7, 9);
 		shopkeeper.defaultGoal = "Guard";
 		Add(chunkData, shopkeeper, 0, "W");
+		return chunkData;
+	}
+
+	// The Mayor's office on the last floors: the podium where the Mayor's hat wins the game, and the Mayor.
+	private static ChunkData MayorOffice()
+	{
+		ChunkData chunkData = NewChunk("MayorOffice", 0, "MayorOffice", "MayorOffice");
+		Room(chunkData);
+		Add(chunkData, Spawner("Object", "Podium", 7, 9), 0, "S");
+		SpawnerBasic mayor = Spawner("Agent", "Mayor", 8, 7);
+		mayor.defaultGoal = "Guard";
+		Add(chunkData, mayor);
 		return chunkData;
 	}
 

@@ -308,8 +308,8 @@ public class CharacterSelect : MonoBehaviour
 		}
 		else
 		{
-			gc.mainGUI.HideCharacterSelect();
 			gc.loadLevel.RestartGame(1);
+			gc.mainGUI.HideCharacterSelect();
 		}
 	}
 

@@ -380,6 +380,11 @@ public class LoadLevel : MonoBehaviour
 						chunkData2 = this.FindChunkShape(11);
 						this.mapChunkArray[x, y].special = "LevelEnd";
 					}
+					else if (this.gc.levelTheme == 5 && !this.placedMayorOffice)
+					{
+						chunkData2 = this.FindChunkData("MayorOffice");
+						this.placedMayorOffice = true;
+					}
 					else
 					{
 						chunkData2 = normalChunks[Random.Range(0, normalChunks.Count)];
@@ -857,7 +862,7 @@ public class LoadLevel : MonoBehaviour
 		else if (restartLevel == 1)
 		{
 			this.gc.sessionDataBig.nextLevelType = "Normal";
-			this.gc.sessionDataBig.curLevel = 1;
+			this.gc.sessionDataBig.curLevel = Mathf.Max(this.gc.sessionDataBig.elevatorLevel, 1);
 		}
 		else
 		{
