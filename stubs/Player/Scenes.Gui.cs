@@ -65,9 +65,10 @@ public static partial class Scenes
 			PlayerGui(n, i == 1);
 			GameObject nonClickable = CanvasObj("NonClickableGUI" + n);
 			GameObject healthBar = Ui("HealthBar", nonClickable);
-			Kids(healthBar, "HealthBarDynamic:Image HealthBarDynamic2:Image HealthBarFlash:CanvasGroup HealthBarStatic:Image HealthBarText:Text");
+			healthBar.AddComponent<CanvasGroup>();
+			Kids(healthBar, "HealthBarDynamic:Image HealthBarDynamic2:Image HealthBarFlash:CanvasGroup HealthBarStatic:Image HealthBarText:Text:CanvasGroup");
 			healthBar.AddComponent<HealthBar>();
-			Kids(nonClickable, "HealthBarFace");
+			Kids(nonClickable, "HealthBarFace:CanvasGroup");
 			Kids(nonClickable.transform.Find("HealthBarFace").gameObject, "Head:Image Eyes:Image Hair:Image FacialHair:Image");
 			GameObject skillBar = Ui("SkillBar", nonClickable);
 			skillBar.AddComponent<CanvasGroup>();
@@ -82,6 +83,7 @@ public static partial class Scenes
 				statusEffects.AddComponent<StatusEffectDisplay>();
 			}
 			GameObject buffDisplay = Ui("BuffDisplay", nonClickable);
+			buffDisplay.AddComponent<CanvasGroup>();
 			Kids(buffDisplay, "WeaponSlot MoneySlot");
 			Tree(buffDisplay, "WeaponSlot/ItemImage:Image WeaponSlot/CountText:Text WeaponSlot/ExtraSlotImage:Image WeaponSlot:EquippedItemSlot MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot");
 			buffDisplay.AddComponent<BuffDisplay>().equippedItemSlotPrefab = EquippedItemSlotPrefab();
@@ -438,8 +440,9 @@ public static partial class Scenes
 		toolbar.AddComponent<Canvas>();
 		toolbar.AddComponent<Image>();
 		Img("ToolbarBackground", toolbar);
+		Tree(toolbar, "PanelEdgesJ:Image Mask/PanelEdges:Image Mask/PanelEdgesK:Image");
 		Sheet<CharacterSheet>(canvas, "CharacterSheet", "Background:Image Image:Image InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image PanelEdges:Image ScrollView:ScrollRect ScrollView/Text:Text Scrollbar:Scrollbar Scrollbar/Background:Image Scrollbar/PanelEdges:Image Text:Text").statsScreenGO = StatsScreenPrefab();
-		Sheet<BigImage>(canvas, "BigImage", "Background:Image Image:Image PanelEdges:Image ScrollViewBigImage:ScrollRect ScrollbarBigImage:Scrollbar Text:Text");
+		Sheet<BigImage>(canvas, "BigImage", "Background:Image Image:Image PanelEdges:Image ScrollViewBigImage:ScrollRect ScrollViewBigImage/DetailsText:Text ScrollbarBigImage:Scrollbar Text:Text");
 		Sheet<BigMessage>(canvas, "BigMessage", "Background:Image Image:Image InstructionText/InstructionText1:Text InstructionText/InstructionTextImage1:Image PanelEdges:Image Text:Text");
 		Sheet<SetSeed>(canvas, "SetSeed", "Background:Image InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image PanelEdges:Image SetSeedEntryField:InputField Text:Text");
 		Sheet<ArcadeGUI>(canvas, "ArcadeGUI", "CharacterSelect Continue/ContinueCountText:Text Continue/ContinueText:Text PressStart/PressStartText:Text");
@@ -463,8 +466,13 @@ public static partial class Scenes
 		}
 		else
 		{
-			// The players share the first player's quest sheet (its slots and the big map have names the code finds in the whole scene).
+			// The players share the first player's quest sheet (its slots and the big map have names the code finds in the whole scene),
+			// its menu, quest notification and character select.
 			MainGUI firstGUI = GameObject.Find("MainGUI").GetComponent<MainGUI>();
+			mainGUI.menuGUI = firstGUI.menuGUI;
+			mainGUI.characterSelect = firstGUI.characterSelect;
+			mainGUI.characterSelectScript = firstGUI.characterSelectScript;
+			mainGUI.questNotification = firstGUI.questNotification;
 			mainGUI.questSheet = firstGUI.questSheet;
 			mainGUI.questSheetScript = firstGUI.questSheetScript;
 		}
@@ -526,6 +534,27 @@ public static partial class Scenes
 		tr.Find("Notification/OKButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseNotification);
 		tr.Find("LoadCharacterButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedLoad);
 		tr.Find("LoadSelection/Cancel").GetComponent<Button>().onClick.AddListener(characterCreation.CloseLoad);
+		tr.Find("LoadSelection/DeleteCharacterButton").GetComponent<Button>().onClick.AddListener(characterCreation.ToggleDeleteMode);
+		tr.Find("LoadSelection/DeletePrompt/YesButton").GetComponent<Button>().onClick.AddListener(characterCreation.DoDelete);
+		tr.Find("LoadSelection/DeletePrompt/NoButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseDeletePrompt);
+		tr.Find("ClearCharacterButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedClearCharacter);
+		tr.Find("ClearCharacterPrompt/YesButton").GetComponent<Button>().onClick.AddListener(characterCreation.DoClearCharacter);
+		tr.Find("ClearCharacterPrompt/NoButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseClearCharacterPrompt);
+		tr.Find("Cancel").GetComponent<Button>().onClick.AddListener(characterCreation.OpenCancelPrompt);
+		tr.Find("CancelPrompt/YesButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseFromCancelPrompt);
+		tr.Find("CancelPrompt/NoButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseCancelPrompt);
+		tr.Find("SortByButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedSortBy);
+		tr.Find("Appearance/Randomize").GetComponent<Button>().onClick.AddListener(characterCreation.RandomizeAppearance);
+		// The arrows of the menu selector and of each attribute and look, which step it back or on.
+		Btn("LeftArrow", tr.Find("MenuSelector"), "<", characterCreation.DecreaseMenuSelector);
+		Btn("RightArrow", tr.Find("MenuSelector"), ">", characterCreation.IncreaseMenuSelector);
+		foreach (string setting in new string[] { "Attributes/Strength", "Attributes/Endurance", "Attributes/Accuracy", "Attributes/Speed", "Appearance/BodyType", "Appearance/BodyColor", "Appearance/HairType", "Appearance/HairColor", "Appearance/FacialHair", "Appearance/SkinColor", "Appearance/LegsColor", "Appearance/EyesType", "Appearance/EyesColor", "Appearance/StartingHeadPiece" })
+		{
+			string name = setting.Substring(setting.IndexOf('/') + 1);
+			bool stat = setting.StartsWith("Attributes");
+			Btn("LeftArrow", tr.Find(setting), "<", delegate { if (stat) characterCreation.DecreaseStat(name); else characterCreation.DecreaseAppearance(name); });
+			Btn("RightArrow", tr.Find(setting), ">", delegate { if (stat) characterCreation.IncreaseStat(name); else characterCreation.IncreaseAppearance(name); });
+		}
 	}
 
 	// Fields that hold what the player selects or uses while playing, empty in the editor: Fill's placeholders are taken away.
@@ -567,6 +596,7 @@ public static partial class Scenes
 			Slot(slotName, go.transform).tag = "QuestInvSlot";
 		}
 		QuestSlot slot = go.AddComponent<QuestSlot>();
+		go.transform.Find("QuestActionButton").GetComponent<Button>().onClick.AddListener(slot.PushedButton);
 		Fill(slot);
 		return slot;
 	}

@@ -163,7 +163,8 @@ public static partial class Scenes
 		CameraContainer("CameraContainer", "Camera", nest);
 		for (int i = 1; i <= 4; i++)
 		{
-			CameraContainer("CameraContainerS" + i, "CameraS" + i, nest).SetActive(false);
+			// A split screen's cameras wait inactive until the screen splits (their containers stay on).
+			CameraContainer("CameraContainerS" + i, "CameraS" + i, nest).transform.GetChild(0).gameObject.SetActive(false);
 		}
 		foreach (string helper in new string[] { "CameraHelper", "CameraBumpHelper", "CameraHelperS1", "CameraBumpHelperS1", "CameraHelperS2", "CameraBumpHelperS2", "CameraHelperS3", "CameraBumpHelperS3", "CameraHelperS4", "CameraBumpHelperS4", "Target1", "Target2", "Target3", "Target4" })
 		{
@@ -185,6 +186,7 @@ public static partial class Scenes
 		GameObject container = Obj(containerName, nest);
 		GameObject cam = Obj(cameraName, container);
 		cam.AddComponent<Camera>();
+		cam.tag = "MainCamera";
 		cam.AddComponent<tk2dCamera>();
 		cam.AddComponent<AudioListener>();
 		cam.AddComponent<Movement>();
@@ -198,11 +200,12 @@ public static partial class Scenes
 		return container;
 	}
 
-	// A danger marker: the trigger collider of its kind that SpawnDanger sizes and switches on.
+	// A danger marker: the trigger collider of its kind that SpawnDanger sizes and switches on, and the graph update that keeps paths off a hole, water or a hazard.
 	private static Danger DangerPrefab(string name, Type collider)
 	{
 		GameObject go = Prefab(name);
 		((Collider2D)go.AddComponent(collider)).isTrigger = true;
+		go.AddComponent<Pathfinding.GraphUpdateScene>();
 		return go.AddComponent<Danger>();
 	}
 
