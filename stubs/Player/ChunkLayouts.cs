@@ -136,13 +136,8 @@ public static class ChunkLayouts
 	{
 		ChunkData chunkData = NewChunk("House", 0, "Normal", "House");
 		Room(chunkData);
-		Add(chunkData, Spawner("Object", "ChestGood", 6, 9), 0, "S");
+		Add(chunkData, Spawner("Object", "ChestBasic", 6, 9), 0, "S");
 		Add(chunkData, Spawner("Item", "ItemTier1", 9, 9));
-		Add(chunkData, Spawner("Object", "Computer", 8, 10), 0, "S");
-		Add(chunkData, Spawner("Object", "Television", 10, 10), 0, "S");
-		Add(chunkData, Spawner("Object", "Toilet", 10, 5), 0, "W");
-		Add(chunkData, Spawner("Object", "SecurityCam", 5, 10), 0, "S");
-		Add(chunkData, Spawner("Object", "Turret", 10, 8), 0, "W");
 		SpawnerBasic owner = Spawner("Agent", "SlumsAgent", 8, 7);
 		owner.ownerID = 1;
 		owner.defaultGoal = "Wander";
@@ -163,10 +158,6 @@ public static class ChunkLayouts
 		agent2.defaultGoal = "WanderFar";
 		Add(chunkData, agent2);
 		Add(chunkData, Spawner("Item", "Food", 8, 8));
-		Add(chunkData, Spawner("Object", "VendingMachine", 12, 13), 0, "S");
-		Add(chunkData, Spawner("Object", "WellFountain", 3, 4));
-		Add(chunkData, Spawner("Object", "ImportantObject", 13, 3));
-		Add(chunkData, Spawner("Object", "GasVent", 10, 2));
 		return chunkData;
 	}
 

@@ -221,6 +221,8 @@ public static partial class Scenes
 		if (objectAgentPrefab == null)
 		{
 			objectAgentPrefab = AgentRoot("ObjectAgent");
+			// It stands for an object, whose own collider meets what bumps into it.
+			objectAgentPrefab.GetComponent<CircleCollider2D>().isTrigger = true;
 			Part(objectAgentPrefab, "AgentSecurityBeams");
 		}
 		return objectAgentPrefab;

@@ -205,19 +205,6 @@ public static partial class Scenes
 				{
 					Part(go, "CameraFocus");
 				}
-				// The turret: the movement that turns it.
-				if (t == typeof(Turret))
-				{
-					go.AddComponent<Movement>();
-				}
-				// The security camera's four beams, each with the helper that points along it.
-				if (t == typeof(SecurityCam))
-				{
-					for (int i = 0; i < 4; i++)
-					{
-						Part(Part(go, "Beam" + i, typeof(Movement)), "BeamDirHelper");
-					}
-				}
 				if (t == typeof(ChestBasic))
 				{
 					go.AddComponent<InvDatabase>();

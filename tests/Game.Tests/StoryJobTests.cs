@@ -8,7 +8,8 @@ public class StoryJobTests
 	// Job 4: the first run goes from the graphics prompt into the tutorial: the intro told in the dialogue box, the logo, the resistance
 	// leader's lines, then his moving lesson in the small box; walking on brings his door lesson; Interact at the door brings the chest
 	// lesson, the Lockpick taken from the chest the next door's, and that door opened the leader's combustion (a "......" line, the
-	// leader dead) and then the shop lesson with its money dropped by the player.
+	// leader dead) and then the shop lesson with its money dropped by the player; the money taken, through the two doors to the shopkeeper,
+	// the Hacking Tool bought for 30 brings the next lesson (use it from the inventory).
 	[Fact]
 	public void FirstRunPlaysTutorialIntroAndFirstLessons()
 	{
@@ -16,7 +17,10 @@ public class StoryJobTests
 			+ "frames 500\nscreen\n" + Presses("InteractK", 3) + "frames 60\nscreen\nhold MoveLeftK\nframes 70\nrelease MoveLeftK\nframes 60\nscreen\n"
 			+ "hold MoveDownK\nframes 7\nrelease MoveDownK\nhold MoveRightK\nframes 95\nrelease MoveRightK\npress InteractK\nframes 60\nscreen\n"
 			+ "hold MoveRightK\nframes 28\nrelease MoveRightK\nhold MoveUpK\nframes 70\nrelease MoveUpK\npress InteractK\nframes 30\nclick TakeAllButton\nframes 60\nscreen\n"
-			+ "press InventoryK\nframes 10\nhold MoveDownK\nframes 90\nrelease MoveDownK\n" + Presses("InteractK", 17).Replace("frames 30", "frames 40\nscreen") + "frames 120\nscreen\nagents\npos Money*\nquit\n");
+			+ "press InventoryK\nframes 10\nhold MoveDownK\nframes 90\nrelease MoveDownK\n" + Presses("InteractK", 17).Replace("frames 30", "frames 40\nscreen") + "frames 120\nscreen\nagents\npos Money*\n"
+			+ "hold MoveLeftK\nframes 8\nrelease MoveLeftK\npress InteractK\nframes 30\nhold MoveDownK\nframes 30\nrelease MoveDownK\nhold MoveRightK\nframes 133\nrelease MoveRightK\n"
+			+ "hold MoveDownK\nframes 53\nrelease MoveDownK\nhold MoveRightK\nframes 44\nrelease MoveRightK\nhold MoveDownK\nframes 58\nrelease MoveDownK\npress InteractK\nframes 20\n"
+			+ "click ObjectButton1\nframes 10\npress Mouse0\nclick NPCSlot (0)\nframes 70\nscreen\nquit\n");
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "TextFull", 0));
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "Text", 1));
 		Assert.Equal("E_ResistanceLeader", run.Shown("BigSlot", "Text", 1));
@@ -26,9 +30,11 @@ public class StoryJobTests
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox2", "Text", 5));
 		Assert.Equal("1", run.Shown("InvSlot (1.1)", "InvItemCount", 5));
 		Assert.Contains(run.Screens, screen => screen.Contains("\n    Text: \"............\"\n"));
-		Assert.Equal("E_NoDialog E_HackingTool E_NoDialog", run.Shown("DialogueBox2", "Text"));
+		Assert.Equal("E_NoDialog E_HackingTool E_NoDialog", run.Shown("DialogueBox2", "Text", run.Screens.Count - 2));
 		Assert.Matches(@"Agent ResistanceLeader \(\d+\) at \S+ \S+ health \S+ dead", run.Output);
 		Assert.Matches(@"\nMoney \(\d+\) at ", run.Output);
+		Assert.Equal("20", run.Shown("MoneySlot", "MoneyText"));
+		Assert.StartsWith("E_NoDialog Tab.", run.Shown("DialogueBox2", "Text"));
 	}
 
 	// Job 35: a quick start reaches the Home Base under the character select; the first click on a character shows it, the second takes
