@@ -1,4 +1,4 @@
-// Stand-in for A* Pathfinding's Seeker, Path and OnPathDelegate: a path runs straight from its start to its end and is handed to the callback on the next frame.
+// Stand-in for A* Pathfinding's Seeker, Path and OnPathDelegate: a path runs by A* over the graph's nodes that its traversable tags allow (an error where none leads to the end) and is handed to the callback on the next frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,8 +24,20 @@ namespace Pathfinding
 		public Path StartPath(Vector3 start, Vector3 end, OnPathDelegate callback)
 		{
 			Path path = new Path();
-			path.vectorPath.Add(start);
-			path.vectorPath.Add(end);
+			NavGraph graph = AstarPath.active.graphs[0];
+			GraphNode from = graph.GetNearest(start, traversableTags);
+			GraphNode to = graph.GetNearest(end, traversableTags);
+			List<GraphNode> route = from == null || to == null ? null : graph.Search(from, to, traversableTags);
+			path.error = route == null;
+			// From the start itself through the nodes between to the end (or its node, where the end is off the graph).
+			for (int i = 0; route != null && i < route.Count - 1; i++)
+			{
+				path.vectorPath.Add(i == 0 ? start : route[i].position);
+			}
+			if (route != null)
+			{
+				path.vectorPath.Add((to.position - end).magnitude < graph.nodeSize ? end : to.position);
+			}
 			path.callback = callback;
 			pendingPath = path;
 			return path;

@@ -85,7 +85,16 @@ public static partial class Scenes
 		GameObject targetImageThrow = Part(agent, "TargetImageThrow");
 		Part(targetImageThrow, "TargetSprite", typeof(MeshRenderer), typeof(tk2dSprite));
 		agent.GetComponent<Agent>().targetImageThrow = targetImageThrow.AddComponent<TargetImage>();
-		agentPrefab = agent;
+		// The bodies of the parts go with the agent, pushed by nothing; the detectors and helpers around it are on Ignore Raycast, which no view hits.
+		foreach (Rigidbody2D rb in agent.GetComponentsInChildren<Rigidbody2D>(true))
+		{
+			rb.isKinematic = rb.gameObject != agent;
+		}
+		foreach (string part in new string[] { "InteractionHelper", "ItemCollider", "DangerDetector", "WallDestroyDetector", "WallDestroyDetector2" })
+		{
+			agent.transform.Find(part).gameObject.layer = 2;
+		}
+		agentPrefab = LayerMasks(agent);
 		return agent;
 	}
 
@@ -210,6 +219,24 @@ public static partial class Scenes
 			go.AddComponent(t);
 		}
 		go.AddComponent(type);
+		return LayerMasks(go);
+	}
+
+	// The LayerMask fields that the inspectors set, over the layers that the game puts things on: walls 8 (steel and border 9, glass 21),
+	// agents 20 (10 while knocked through walls), the rest 0. A view, and what a shot, blow or blast reaches, stops at walls (not glass),
+	// objects and agents; an "Efficient" line is blocked by walls alone; a glass check looks for glass walls.
+	public static GameObject LayerMasks(GameObject go)
+	{
+		foreach (Component c in go.GetComponentsInChildren<Component>(true))
+		{
+			foreach (System.Reflection.FieldInfo f in c.GetType().GetFields())
+			{
+				if (f.FieldType == typeof(LayerMask) && ((LayerMask)f.GetValue(c)).value == 0)
+				{
+					f.SetValue(c, (LayerMask)(f.Name.EndsWith("GlassWall") ? 1 << 21 : f.Name.EndsWith("Efficient") ? (1 << 8) | (1 << 9) : 1 | (1 << 8) | (1 << 9) | (1 << 10) | (1 << 20)));
+				}
+			}
+		}
 		return go;
 	}
 
@@ -224,6 +251,7 @@ public static partial class Scenes
 			// It stands for an object, whose own collider meets what bumps into it.
 			objectAgentPrefab.GetComponent<CircleCollider2D>().isTrigger = true;
 			Part(objectAgentPrefab, "AgentSecurityBeams");
+			LayerMasks(objectAgentPrefab);
 		}
 		return objectAgentPrefab;
 	}
@@ -233,7 +261,8 @@ public static partial class Scenes
 		GameObject agent = Prefab(name);
 		agent.tag = "Agent";
 		agent.AddComponent<Agent>();
-		agent.AddComponent<CircleCollider2D>();
+		// The body's circle: as wide as the wall destroy detector that Movement sets to 0.24 when it is not knocked back.
+		agent.AddComponent<CircleCollider2D>().radius = 0.24f;
 		Rigidbody2D rb = agent.AddComponent<Rigidbody2D>();
 		rb.mass = 0.5f;
 		rb.drag = 10f;

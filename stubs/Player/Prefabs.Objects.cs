@@ -34,6 +34,11 @@ public static partial class Scenes
 					part.GetComponent<BoxCollider2D>().isTrigger = true;
 				}
 			}
+			// The marks where the player starts and leaves a floor are walked over.
+			if (type == typeof(StartingPoint) || type == typeof(ExitPoint))
+			{
+				go.GetComponent<BoxCollider2D>().isTrigger = true;
+			}
 			// A noise is heard by distance: its colliders touch nothing.
 			if (type == typeof(Noise))
 			{
@@ -63,7 +68,7 @@ public static partial class Scenes
 			go.AddComponent(type);
 		}
 		prefabs[name] = go;
-		return go;
+		return LayerMasks(go);
 	}
 
 	private static void PlayfieldParts(GameObject go, Type type)
@@ -146,7 +151,7 @@ public static partial class Scenes
 		Part(image, "Shadow", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(go, "ItemHelper");
 		prefabs[name] = go;
-		return go;
+		return LayerMasks(go);
 	}
 
 	// A sprite alone: the settled wreckage and the floor decals.
@@ -306,7 +311,8 @@ public static partial class Scenes
 		GameObject go = Prefab(name);
 		go.tag = "Wall";
 		go.layer = 8;
-		go.AddComponent<BoxCollider2D>();
+		go.AddComponent<BoxCollider2D>().size = new Vector2(0.64f, 0.64f);
+		go.AddComponent<Pathfinding.GraphUpdateScene>();
 		Part(go, "Sprite", typeof(MeshRenderer), typeof(tk2dSprite));
 		return go;
 	}
