@@ -199,6 +199,17 @@ public static partial class Scenes
 				{
 					go.AddComponent<Animator>();
 				}
+				// A laser: its trigger, and the 2D light sprite that Awake finds.
+				if (t == typeof(Laser))
+				{
+					go.GetComponent<BoxCollider2D>().isTrigger = true;
+					Part(go, "LightSprite", typeof(MeshRenderer), typeof(Light2D.LightSprite));
+				}
+				// The podium: the point the ending's camera looks at.
+				if (t == typeof(Podium))
+				{
+					Part(go, "CameraFocus");
+				}
 				if (t == typeof(ChestBasic))
 				{
 					go.AddComponent<InvDatabase>();
