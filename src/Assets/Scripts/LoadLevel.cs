@@ -621,7 +621,7 @@ public class LoadLevel : MonoBehaviour
 	}
 
 	// The agents that the chunks spawned, and the players, get what SpawnerMain.SpawnAgent gives a spawned agent: their relationships with
-	// every other agent, and a brain that starts.
+	// every other agent, and a brain that starts; the floor's NPCs (not those that came from the last floor) get their items (FillAgent).
 	public void SetupAgents()
 	{
 		for (int i = 0; i < this.gc.agentList.Count; i++)
@@ -638,6 +638,10 @@ public class LoadLevel : MonoBehaviour
 				{
 					agent.relationships.SetupRelationshipOriginal(this.gc.agentList[k]);
 				}
+			}
+			if (agent.isPlayer == 0 && !agent.objectAgent && agent.npcFromPreviousLevel == 0)
+			{
+				agent.inventory.FillAgent();
 			}
 			if (!agent.brainUpdate.startedBrain)
 			{
