@@ -45,7 +45,7 @@ public class PartyJobTests
 	[Fact]
 	public void HiredHoboJoinsAndFollowsThePlayer()
 	{
-		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "hold MoveDownK\nframes 230\nrelease MoveDownK\nhold MoveRightK\nframes 190\nrelease MoveRightK\n"
+		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "hold MoveDownK\nframes 230\nrelease MoveDownK\nhold MoveRightK\nframes 160\nrelease MoveRightK\n"
 			+ Steps("MoveUpK", 4, 20) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
 			+ "hold MoveDownK\nframes 90\nrelease MoveDownK\nhold MoveLeftK\nframes 150\nrelease MoveLeftK\nframes 180\nagents\nscreen\nquit\n");
 		Assert.Equal("E_AssistMe - $20", run.Shown("ObjectButton1", "Text", 0));

@@ -13,9 +13,9 @@ public class QuestJobTests
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 185\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nscreen\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n"
 			+ "hold MoveDownK\nframes 120\nrelease MoveDownK\nhold MoveRightK\nframes 158\nrelease MoveRightK\nhold MoveUpK\nframes 280\nrelease MoveUpK\n"
-			+ "mouse 1100 800\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npress AttackK\nframes 320\nhold MoveRightK\nframes 24\nrelease MoveRightK\n"
-			+ "frames 10\npress InteractK\nframes 20\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nhold MoveLeftK\nframes 9\nrelease MoveLeftK\n"
-			+ "hold MoveDownK\nframes 290\nrelease MoveDownK\nhold MoveLeftK\nframes 158\nrelease MoveLeftK\nhold MoveUpK\nframes 125\nrelease MoveUpK\npress InteractK\nframes 10\n"
+			+ "mouse 1100 800\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npress AttackK\nframes 320\nhold MoveRightK\nframes 28\nrelease MoveRightK\n"
+			+ "hold MoveDownK\nframes 9\nrelease MoveDownK\nframes 10\npress InteractK\nframes 20\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nhold MoveLeftK\nframes 20\nrelease MoveLeftK\nframes 5\n"
+			+ "hold MoveDownK\nframes 281\nrelease MoveDownK\nhold MoveLeftK\nframes 158\nrelease MoveLeftK\nhold MoveUpK\nframes 125\nrelease MoveUpK\npress InteractK\nframes 10\n"
 			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n"
 			+ "press InventoryK\nframes 10\npoint InvSlot (1.2)\nframes 2\nscreen\nquit\n");
 		Assert.Contains("CreateQuest: DestroyAndRetrieve - Shopkeeper (1120) (Agent) - ChestBasic (1112) (ChestBasic) - CircuitBoard", run.Output);
