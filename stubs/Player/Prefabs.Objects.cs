@@ -205,11 +205,6 @@ public static partial class Scenes
 					go.GetComponent<BoxCollider2D>().isTrigger = true;
 					Part(go, "LightSprite", typeof(MeshRenderer), typeof(Light2D.LightSprite));
 				}
-				// The podium: the point the ending's camera looks at.
-				if (t == typeof(Podium))
-				{
-					Part(go, "CameraFocus");
-				}
 				if (t == typeof(ChestBasic))
 				{
 					go.AddComponent<InvDatabase>();
