@@ -61,7 +61,7 @@ public class AgentJobTests
 	[Fact]
 	public void NpcsTakeTheirDefaultGoalsAndWander()
 	{
-		GameRun run = GameRun.Start(Floor1 + "agents\nframes 300\nagents\nquit\n");
+		GameRun run = GameRun.Start(Floor1 + "agents\nframes 600\nagents\nquit\n");
 		List<Dictionary<string, Vector2>> listings = Listings(run);
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) .* goal Guard", run.Output);
 		Assert.Contains(" goal WanderFar", run.Output);

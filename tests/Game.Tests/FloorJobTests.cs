@@ -17,14 +17,14 @@ public class FloorJobTests
 	// The SavedGame.dat that finishing floor 1 wrote, as it was then.
 	public static byte[] SavedGame;
 
-	// That floor 1, shared by the floor jobs: its agents, exit and HUD; the quest sheet opened and closed; the player walks up, west of
-	// the shop north of the start, to the exit elevator (the agents listed again), goes up, sees the stats screen, submits it, and floor 2
+	// That floor 1, shared by the floor jobs: its agents, exit and HUD; the quest sheet opened and closed; the player walks east of the
+	// shop north of the start and up to the exit elevator (the agents listed again), goes up, sees the stats screen, submits it, and floor 2
 	// loads.
 	public static readonly Lazy<GameRun> Floor = new Lazy<GameRun>(() =>
 	{
 		GameRun run = GameRun.Start(FloorOne + "agents\npos ExitPoint*\npos Elevator*\nscreen\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nscreen\n"
-			+ "hold MoveUpK\nframes 100\nrelease MoveUpK\nhold MoveLeftK\nframes 60\nrelease MoveLeftK\nhold MoveUpK\nframes 260\nrelease MoveUpK\n"
-			+ "hold MoveRightK\nframes 51\nrelease MoveRightK\nhold MoveUpK\nframes 20\nrelease MoveUpK\nagents\n"
+			+ "hold MoveUpK\nframes 30\nrelease MoveUpK\nhold MoveRightK\nframes 100\nrelease MoveRightK\nhold MoveUpK\nframes 340\nrelease MoveUpK\n"
+			+ "hold MoveRightK\nframes 57\nrelease MoveRightK\nhold MoveUpK\nframes 20\nrelease MoveUpK\nagents\n"
 			+ "press InteractK\nframes 5\nclick ObjectButton1\nframes 60\nscreen\npress UISubmit\nframes 200\nscreen\nagents\nquit\n");
 		SavedGame = File.Exists(run.DataFile("CloudData/SavedGame.dat")) ? File.ReadAllBytes(run.DataFile("CloudData/SavedGame.dat")) : null;
 		return run;

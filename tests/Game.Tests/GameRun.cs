@@ -32,8 +32,8 @@ public class GameRun
 		return dir;
 	}
 
-	// The Player's Random starts from SEED (0 keeps the tests' walks); null leaves it to the clock.
-	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null, int? seed = 0)
+	// The Player's Random starts from SEED (63 gives the floor 1 that the tests walk: the shop north of the start); null leaves it to the clock.
+	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null, int? seed = 63)
 	{
 		GameRun run = new GameRun();
 		run.DataDir = dataDir ?? NewDataDir();

@@ -2,9 +2,10 @@ using Xunit;
 
 public class QuestJobTests
 {
-	// Job 32: on floor 1 the Soldier walks up to the shopkeeper, a quest giver, and talks to it: the quest sheet opens on its quest with
-	// the Accept button; taking it (the right button then leaves the talk) puts it in the sheet's first slot, accepted. He walks to its
-	// chest, blows it up with a grenade and picks up the circuit board that spills: the quest is completed. Back at the shopkeeper, the
+	// Job 32: on floor 1 (seed 70, whose shopkeeper north of the start has a chest quest) the Soldier walks up to the shopkeeper, a quest
+	// giver, and talks to it: the quest sheet opens on its quest with the Accept button; taking it (the right button then leaves the talk)
+	// puts it in the sheet's first slot, accepted. He walks to its chest in the house north-east, goes in, blows it up with a grenade and
+	// picks up the first aid kit and the muffin that spill: the quest is completed. Back at the shopkeeper, the
 	// Complete button hands it in: the mission's notification shows its reward, a key closes it, the quest is done and the reward is his.
 	[Fact]
 	public void QuestIsTakenDoneAndHandedIn()
@@ -12,24 +13,26 @@ public class QuestJobTests
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 185\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nscreen\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n"
-			+ "hold MoveDownK\nframes 120\nrelease MoveDownK\nhold MoveRightK\nframes 158\nrelease MoveRightK\nhold MoveUpK\nframes 280\nrelease MoveUpK\n"
-			+ "mouse 1100 800\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npress AttackK\nframes 320\nhold MoveRightK\nframes 28\nrelease MoveRightK\n"
-			+ "hold MoveDownK\nframes 9\nrelease MoveDownK\nframes 10\npress InteractK\nframes 20\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nhold MoveLeftK\nframes 20\nrelease MoveLeftK\nframes 5\n"
-			+ "hold MoveDownK\nframes 281\nrelease MoveDownK\nhold MoveLeftK\nframes 158\nrelease MoveLeftK\nhold MoveUpK\nframes 125\nrelease MoveUpK\npress InteractK\nframes 10\n"
+			+ "hold MoveDownK\nframes 70\nrelease MoveDownK\nhold MoveRightK\nframes 250\nrelease MoveRightK\nhold MoveUpK\nframes 150\nrelease MoveUpK\nhold MoveRightK\nframes 73\n"
+			+ "release MoveRightK\nhold MoveLeftK\nframes 5\nrelease MoveLeftK\nhold MoveUpK\nframes 50\nrelease MoveUpK\n"
+			+ "mouse 824 727\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npress AttackK\nframes 320\nhold MoveLeftK\nframes 36\nrelease MoveLeftK\n"
+			+ "hold MoveUpK\nframes 36\nrelease MoveUpK\nframes 10\npress InteractK\nframes 20\npress InteractK\nframes 20\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n"
+			+ "hold MoveRightK\nframes 16\nrelease MoveRightK\nhold MoveDownK\nframes 75\nrelease MoveDownK\nhold MoveLeftK\nframes 77\nrelease MoveLeftK\nhold MoveDownK\nframes 150\n"
+			+ "release MoveDownK\nhold MoveLeftK\nframes 242\nrelease MoveLeftK\nhold MoveUpK\nframes 125\nrelease MoveUpK\npress InteractK\nframes 10\n"
 			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n"
-			+ "press InventoryK\nframes 10\npoint InvSlot (1.2)\nframes 2\nscreen\nquit\n");
-		Assert.Contains("CreateQuest: DestroyAndRetrieve - Shopkeeper (1120) (Agent) - ChestBasic (1112) (ChestBasic) - CircuitBoard", run.Output);
+			+ "press InventoryK\nframes 10\npoint InvSlot (1.2)\nframes 2\nscreen\nquit\n", seed: 70);
+		Assert.Contains("CreateQuest: DestroyAndRetrieve - Shopkeeper (1115) (Agent) - ChestBasic (1111) (ChestBasic) - MacguffinMuffin", run.Output);
 		Assert.Equal("E_QuestButtonAccept <color=yellow>(E)</color>", run.Shown("QuestSlot4", "Text", 0));
 		Assert.Equal("E_QuestUndiscovered", run.Shown("QuestSlot1", "QuestStatus", 1));
 		Assert.Equal("E_Retrieve:", run.Shown("QuestSlot1", "QuestInstruction2", 1));
 		Assert.Equal("E_NoQuests", run.Shown("QuestSlot4", "QuestTitle", 1));
-		Assert.Contains("Spill: ChestBasic (1112) (ChestBasic) - CircuitBoard", run.Output);
+		Assert.Contains("Spill: ChestBasic (1111) (ChestBasic) - MacguffinMuffin", run.Output);
 		Assert.Equal("<color=lime>E_QuestCompleted</color>", run.Shown("QuestSlot1", "QuestStatus", 2));
 		Assert.Equal("E_MissionComplete", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 3));
-		Assert.Equal("E_Lockpick", run.Shown("QuestNotificationTextHolder", "QuestNotificationRewardItemText", 3));
+		Assert.Equal("E_FreeItemVoucher", run.Shown("QuestNotificationTextHolder", "QuestNotificationRewardItemText", 3));
 		Assert.Null(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 4));
 		Assert.Equal("<color=lime>E_QuestDone</color>", run.Shown("QuestSlot1", "QuestStatus", 4));
-		Assert.Equal("E_Lockpick", run.Shown("Tooltip", "TooltipText0", 5));
+		Assert.Equal("E_FreeItemVoucher", run.Shown("Tooltip", "TooltipText0", 5));
 	}
 
 	// Job 32: the Soldier takes the shopkeeper's quest and shoots the shopkeeper dead: the quest fails, its notification says why, a key
@@ -41,7 +44,7 @@ public class QuestJobTests
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 185\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\nhold MoveUpK\nframes 20\nrelease MoveUpK\nmouse 960 100\n"
 			+ "frames 5\npress SelectNextK\nframes 10\n" + string.Concat(System.Linq.Enumerable.Repeat("press AttackK\nframes 15\n", 6)) + "frames 120\nscreen\npress InteractK\nframes 30\n"
-			+ "press QuestsK\nframes 10\nscreen\nquit\n");
+			+ "press QuestsK\nframes 10\nscreen\nquit\n", seed: 70);
 		Assert.Equal("E_MissionFailed", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
 		Assert.Equal("E_FailQuestGiverDead", run.Shown("QuestNotificationTextHolder", "QuestNotificationText2", 0));
 		Assert.Null(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 1));

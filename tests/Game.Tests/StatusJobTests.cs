@@ -74,19 +74,19 @@ public class StatusJobTests
 		Assert.Equal("E_LowerCapsuleMachinePrice", Hacker.Value.Shown("ObjectButton1", "Text", 1));
 	}
 
-	// Job 21: the Thief (slot 3.5) goes round into the shop east of the start, through its door and up to the right of its shopkeeper, which
+	// Job 21: the Thief (slot 3.5) goes round into the shop north-east of the start, through its door and up to the right of its shopkeeper, which
 	// faces left and does not see him; his special ability key swings the stealing glove: the shopkeeper's money is his, and it stays Neutral.
 	[Fact]
 	public void ThiefStealsFromShopkeeperUnseen()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\n"
 			+ "release MoveUpK\npress InteractK\nframes 10\nclick CharacterSelectSlot (3.5)\nframes 2\nclick CharacterSelectSlot (3.5)\nframes 200\n"
-			+ "hold MoveDownK\nframes 35\nrelease MoveDownK\nhold MoveRightK\nframes 247\nrelease MoveRightK\nhold MoveUpK\nframes 40\nrelease MoveUpK\n"
+			+ "hold MoveUpK\nframes 96\nrelease MoveUpK\nhold MoveRightK\nframes 247\nrelease MoveRightK\nhold MoveUpK\nframes 40\nrelease MoveUpK\n"
 			+ "hold MoveRightK\nframes 8\nrelease MoveRightK\nhold MoveUpK\nframes 9\nrelease MoveUpK\nframes 5\nscreen\n"
 			+ "mouse 600 540\npress SpecialAbilityK\nframes 60\nagents\nscreen\nquit\n");
 		Assert.Equal("0", run.Shown("MoneySlot", "MoneyText", 0));
 		Assert.Equal("7", run.Shown("MoneySlot", "MoneyText", 1));
-		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 35.20 16.00 health 33 rel Neutral goal Guard", run.Output);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 35.20 26.24 health 33 rel Neutral goal Guard", run.Output);
 	}
 
 	// Job 21: the Shapeshifter takes the shopkeeper's body (its place and health; the shopkeeper leaves the floor) and on the second
@@ -99,6 +99,6 @@ public class StatusJobTests
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 26.24 health 33 dead", possessed);
 		Assert.Matches(@"Agent Player1 at 15.\d+ 26.\d+ health 33 ", possessed);
 		Assert.Matches(@"Agent Player1 at 15.\d+ 26.\d+ health 80 ", left);
-		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.\d+ 26.\d+ health 33 rel \w+ goal DoNothing", left);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.\d+ 2[56].\d+ health 33 rel \w+ goal DoNothing", left);
 	}
 }

@@ -212,6 +212,7 @@ public class LoadLevel : MonoBehaviour
 		this.gc = GameController.gameController;
 		this.tileInfo = base.GetComponent<TileInfo>();
 		this.rnd = base.GetComponent<RandomSelection>();
+		this.randomSeedNum = Random.Range(1, 100000000);
 		this.AIOffsetGroups = new List<Agent>[6];
 		for (int i = 0; i < this.AIOffsetGroups.Length; i++)
 		{
@@ -316,7 +317,6 @@ public class LoadLevel : MonoBehaviour
 		}
 		if (this.randomSeedLetter == null || this.randomSeedLetter == string.Empty)
 		{
-			this.randomSeedNum = Random.Range(1, 100000000);
 			this.randomSeedLetter = this.randomSeedNum.ToString();
 		}
 		Random.InitState(this.randomSeedNum + this.gc.sessionDataBig.curLevelEndless);
