@@ -58,6 +58,15 @@ public class FloorJobTests
 		Assert.Equal(one.Output.Split("> agents\n")[1], two.Output.Split("> agents\n")[1]);
 	}
 
+	// Job 15: two new games in two processes, each with its own Random, get two floors.
+	[Fact]
+	public void NewGamesGetDifferentFloors()
+	{
+		GameRun one = GameRun.Start(FloorOne + "agents\nquit\n", seed: 1);
+		GameRun two = GameRun.Start(FloorOne + "agents\nquit\n", seed: 2);
+		Assert.NotEqual(one.Output.Split("> agents\n")[1], two.Output.Split("> agents\n")[1]);
+	}
+
 	// Job 15: the floor is built from chunks with NPCs of several kinds, the exit point far from the player's start, and the minimap
 	// marks the starting and ending chunks.
 	[Fact]
