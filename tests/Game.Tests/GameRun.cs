@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Numerics;
+using System.Text;
 using System.Text.RegularExpressions;
 
 // Runs the built Player as its own process on a command script, with a fresh GAME_DATA folder, and keeps what it printed.
@@ -35,14 +36,31 @@ public class GameRun
 	// The Player's Random starts from SEED (0 keeps the tests' walks); null leaves it to the clock.
 	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null, int? seed = 0)
 	{
-		GameRun run = new GameRun();
-		run.DataDir = dataDir ?? NewDataDir();
 		string scriptFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
 		File.WriteAllText(scriptFile, script);
+		GameRun run = Run(scriptFile, frameBudget, dataDir, seed, null);
+		File.Delete(scriptFile);
+		return run;
+	}
+
+	// Runs the Player on commands that PLAY sends as it goes: the function it is given sends some lines and returns what the
+	// Player printed for them, so that the next lines can answer what the game showed.
+	public static GameRun Play(Action<Func<string, string>> play, int frameBudget = 30000, string dataDir = null, int? seed = 0)
+	{
+		return Run(null, frameBudget, dataDir, seed, play);
+	}
+
+	private static GameRun Run(string scriptFile, int frameBudget, string dataDir, int? seed, Action<Func<string, string>> play)
+	{
+		GameRun run = new GameRun();
+		run.DataDir = dataDir ?? NewDataDir();
 		ProcessStartInfo psi = new ProcessStartInfo("dotnet");
 		psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
-		psi.ArgumentList.Add("--script");
-		psi.ArgumentList.Add(scriptFile);
+		if (scriptFile != null)
+		{
+			psi.ArgumentList.Add("--script");
+			psi.ArgumentList.Add(scriptFile);
+		}
 		psi.ArgumentList.Add("--frames");
 		psi.ArgumentList.Add(frameBudget.ToString());
 		if (seed != null)
@@ -56,9 +74,29 @@ public class GameRun
 		psi.RedirectStandardInput = true;
 		using (Process p = Process.Start(psi))
 		{
-			p.StandardInput.Close();
 			var err = p.StandardError.ReadToEndAsync();
-			run.Output = p.StandardOutput.ReadToEnd();
+			if (play != null)
+			{
+				StringBuilder printed = new StringBuilder();
+				int sent = 0;
+				play(lines =>
+				{
+					int from = printed.Length;
+					string end = "Player: no active object named ~" + ++sent;
+					p.StandardInput.Write(lines + (lines.EndsWith("\n") ? "" : "\n") + "pos ~" + sent + "\n");
+					p.StandardInput.Flush();
+					string line;
+					while ((line = p.StandardOutput.ReadLine()) != null && line != end)
+					{
+						printed.Append(line).Append('\n');
+					}
+					return printed.ToString(from, printed.Length - from);
+				});
+				p.StandardInput.WriteLine("quit");
+				run.Output = printed.ToString();
+			}
+			p.StandardInput.Close();
+			run.Output += p.StandardOutput.ReadToEnd();
 			if (!p.WaitForExit(120000))
 			{
 				p.Kill(true);
@@ -67,7 +105,6 @@ public class GameRun
 			run.Output += err.Result;
 			run.ExitCode = p.ExitCode;
 		}
-		File.Delete(scriptFile);
 		foreach (string part in run.Output.Split("> screen\n")[1..])
 		{
 			int end = part.IndexOf("\n> ");

@@ -28,7 +28,7 @@ public class HomeBaseJobTests
 			+ "click ScrollingMenuButton(Clone)#1\nframes 30\nscreen\nclick ScrollingMenuButton(Clone)#3\nframes 30\nscreen\nquit\n", dataDir: first.DataDir);
 	});
 
-	private static T Read<T>(string path)
+	public static T Read<T>(string path)
 	{
 		using (FileStream file = File.OpenRead(path))
 		{

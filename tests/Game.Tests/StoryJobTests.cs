@@ -1,4 +1,10 @@
+using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Numerics;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class StoryJobTests
@@ -72,5 +78,96 @@ public class StoryJobTests
 		Assert.Matches(@"Zed</color>.*E_Strength: 2.*E_Traits -</color>\\nE_\w+.*E_StartingItems -</color>\\nE_\w+", run.Shown("LoadSelection", "DetailsText", 6));
 		Assert.False(System.IO.File.Exists(run.DataFile("CloudData/Characters/Zed.dat")));
 		Assert.DoesNotContain("Exception", run.Output);
+	}
+
+	// The position that the pos command printed for the first object whose name is NAME, or NAME and its id, in TEXT.
+	private static Vector2 At(string text, string name)
+	{
+		Match m = Regex.Match(text, "^" + name + @"( \(\d+\))? at (\S+) (\S+)", RegexOptions.Multiline);
+		Assert.True(m.Success, name + " not found in:\n" + text);
+		return new Vector2(float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture));
+	}
+
+	// Walks the player along X (or Y) to TO, holding the key for a part of the way at a time and looking where he is after each.
+	private static void Walk(Func<string, string> send, bool alongX, float to)
+	{
+		for (int i = 0; i < 10; i++)
+		{
+			Vector2 at = At(send("pos Player1"), "Player1");
+			float way = to - (alongX ? at.X : at.Y);
+			if (Math.Abs(way) < 0.2f)
+			{
+				return;
+			}
+			string key = alongX ? (way > 0 ? "MoveRightK" : "MoveLeftK") : (way > 0 ? "MoveUpK" : "MoveDownK");
+			send("hold " + key + "\nframes " + Math.Max(2, (int)(Math.Abs(way) * 10)) + "\nrelease " + key + "\nframes 10");
+		}
+	}
+
+	// A floor is three by three chunks 10.24 wide, with a room in each ordinary chunk's middle and streets along the chunks' edges: the
+	// player goes along the start chunk's edge on the side of TO, to the street at the height BY, along it and up or down to TO.
+	private static void WalkTo(Func<string, string> send, Vector2 to, float by)
+	{
+		Vector2 start = At(send("pos Player1"), "Player1");
+		Walk(send, true, Math.Clamp(((int)(start.X / 10.24f) + (to.X > start.X ? 1 : 0)) * 10.24f, 11.5f, 39.7f));
+		Walk(send, false, Math.Max(by, 11.5f));
+		Walk(send, true, to.X);
+		Walk(send, false, to.Y);
+	}
+
+	// Job 41: with the fifth floor unlocked in the unlock file, the Home Base's second elevator offers it and the Thief (slot 3.5) starts
+	// on floor 13; at each exit's elevator (walked to where pos finds it), Go Up and the stats screen lead to the next floor, and on
+	// floor 16 stands the Mayor's office. The stealing glove swung at the Mayor from below takes his hat; at the podium, Make Speech
+	// starts the ending: the Thief's speech to the crowd that gathers, the ending's dialogue box, closed line by line, then the credits.
+	[Fact]
+	public void MayorsHatAndSpeechBringTheEndingAndCredits()
+	{
+		GameRun first = GameRun.Start("frames 60\nquit\n");
+		UnlockSaveData data = HomeBaseJobTests.Read<UnlockSaveData>(first.DataFile("CloudData/GameUnlocks.dat"));
+		data.unlocks.Single(u => u.unlockName == "Floor5" && u.unlockType == "Floor").unlocked = true;
+		using (FileStream file = File.Create(first.DataFile("CloudData/GameUnlocks.dat")))
+		{
+			new BinaryFormatter().Serialize(file, data);
+		}
+		GameRun run = GameRun.Play(send =>
+		{
+			send("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveRightK\nframes 30\nrelease MoveRightK\n"
+				+ "hold MoveUpK\nframes 90\nrelease MoveUpK\npress InteractK\nframes 60\nscreen\nclick ScrollingMenuButton(Clone)#5\nframes 10\n"
+				+ "click CharacterSelectSlot (3.5)\nframes 2\nclick CharacterSelectSlot (3.5)\nframes 200");
+			for (int floor = 13; floor < 16; floor++)
+			{
+				WalkTo(send, At(send("pos ExitPoint*"), "ExitPoint") + new Vector2(0, 0.4f), 30.72f);
+				send("press InteractK\nframes 5\nscreen\nclick ObjectButton1\nframes 60\npress UISubmit\nframes 200");
+			}
+			string office = send("agents\npos Podium*");
+			Vector2 mayor = At(office, "Agent Mayor"), podium = At(office, "Podium");
+			WalkTo(send, mayor - new Vector2(0, 1.1f), (int)(mayor.Y / 10.24f) * 10.24f);
+			send("mouse 960 900\nframes 5\npress SpecialAbilityK\nframes 60");
+			float side = Math.Sign(podium.X - mayor.X);
+			Walk(send, true, podium.X + side);
+			Walk(send, false, podium.Y - 0.2f);
+			Walk(send, true, podium.X + side / 2);
+			send("press InteractK\nframes 10\nscreen\nclick ObjectButton1");
+			for (int i = 0; i < 40 && !send("frames 120\nscreen").Contains("E - E_Continue"); i++)
+			{
+			}
+			for (int i = 0; i < 20 && !send("press InteractK\nframes 60\nscreen").Contains("\n  CreditsList\n"); i++)
+			{
+			}
+		}, dataDir: first.DataDir);
+		Assert.Contains("Text: \"E_Floor5Name\"", run.Screens[0]);
+		Assert.Equal(new[] { "13", "14", "15", "16" }, Regex.Matches(run.Output, @"SetBigQuestStatus Player1 \(Agent\) - True -  - (\d+)").Select(m => m.Groups[1].Value).SkipWhile(n => n == "0"));
+		Assert.All(run.Screens.Skip(1).Take(3), screen => Assert.Contains("Text: \"E_ElevatorGoUp\"", screen));
+		Assert.Contains("TURNOVER: StoleHat", run.Output);
+		Assert.Equal("E_MakeSpeech", run.Shown("ObjectButton1", "Text", 4));
+		Assert.Contains("StartCinematics Player1 (Agent) - Thief", run.Output);
+		Assert.True(int.Parse(Regex.Match(run.Output, @"EndingCinematic 2 Player1 \(Agent\) - Thief - (\d+)").Groups[1].Value) >= 3, run.Output);
+		foreach (string line in new[] { "E_Ahem", "E_Win1", "E_Win2", "E_Win3" })
+		{
+			Assert.Contains(run.Screens, screen => screen.Contains("TalkText(Clone)\n      Text: \"" + line + "\""));
+		}
+		Assert.Contains(run.Screens, screen => screen.Contains("TextFull: \"E_NoDialog\"") && screen.Contains("InstructionText1: \"E - E_Continue\""));
+		Assert.DoesNotContain(run.Screens.SkipLast(1), screen => screen.Contains("\n  CreditsList\n"));
+		Assert.Contains("\n  CreditsList\n", run.Screen);
 	}
 }
