@@ -24,6 +24,22 @@ public class CharacterSelect : MonoBehaviour
 		canvas = GetComponent<Canvas>();
 	}
 
+	private void Update()
+	{
+		if (!gc.mainGUI.openedCharacterSelect || gc.mainGUI.openedCharacterCreation)
+		{
+			return;
+		}
+		for (int i = 0; i < 4; i++)
+		{
+			Agent myAgent = PlayerAgent(i);
+			if (myAgent != null && myAgent.controllerType != "Keyboard" && !choiceAccepted[i] && gc.playerControl.pressButtonDown(gc.playerControl.interactStr[i], myAgent))
+			{
+				AcceptChoice(i);
+			}
+		}
+	}
+
 	public void FakeStart()
 	{
 		gc = GameController.gameController;
@@ -231,7 +247,11 @@ public class CharacterSelect : MonoBehaviour
 
 	public void AcceptChoice()
 	{
-		int playerIndex = 0;
+		AcceptChoice(0);
+	}
+
+	public void AcceptChoice(int playerIndex)
+	{
 		Agent myAgent = PlayerAgent(playerIndex);
 		InvSlot mySlot = selectedInvSlot[playerIndex];
 		if (mySlot == null || mySlot.characterSelectType == string.Empty || mySlot.characterSelectType == null)
