@@ -260,7 +260,7 @@ public static class Program
 		Console.WriteLine(name + " at " + p.x.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 	}
 
-	// Prints each active agent: its name and position, its health, whether it is knocked out or dead, its relationship to player 1 and its goal.
+	// Prints each active agent: its name and position, its health, whether it is knocked out, dead or a ghost, its relationship to player 1 and its goal.
 	private static void Agents()
 	{
 		GameController gc = GameController.gameController;
@@ -281,6 +281,10 @@ public static class Program
 			else if (agent.dead)
 			{
 				sb.Append(" dead");
+			}
+			else if (agent.ghost)
+			{
+				sb.Append(" ghost");
 			}
 			if (gc != null && gc.playerAgent != null && agent != gc.playerAgent && agent.relationships != null)
 			{

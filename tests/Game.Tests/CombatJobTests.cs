@@ -83,6 +83,21 @@ public class CombatJobTests
 		Assert.Equal(100f, Agents(run, 1)["Player1"].health);
 	}
 
+	// Job 29, two players: at the elevator player 1 picks the Soldier and player 2 (a gamepad) accepts with Interact; on floor 1 player 1
+	// shoots player 2 dead, who comes back as a ghost; player 1 borrows the shopkeeper's money and pays the ghost's Revive: player 2 lives again.
+	[Fact]
+	public void SecondPlayersGhostIsRevivedForMoney()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick ControllerSelect2\nclick StartButton2\nframes 100\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
+			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 5\npress InteractJ\nframes 200\nmouse 1100 540\nframes 5\npress SelectNextK\nframes 10\n"
+			+ Repeat("press AttackK\nframes 10\n", 24) + "frames 200\nagents\nhold MoveUpK\nframes 150\nrelease MoveUpK\n" + Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30)
+			+ "frames 10\nclick ObjectButton2\nframes 30\npress InteractK\nframes 10\nscreen\nclick ObjectButton1\nframes 30\nagents\nscreen\nquit\n");
+		Assert.Equal((0f, " ghost rel Aligned goal InitialGoal"), Agents(run, 0)["Player2"]);
+		Assert.Equal("E_Revive - $60", run.Shown("ObjectButton1", "Text", 0));
+		Assert.Equal((100f, " rel Aligned goal InitialGoal"), Agents(run, 1)["Player2"]);
+		Assert.Equal("40", run.Shown("MoneySlot", "MoneyText", 1));
+	}
+
 	// Job 21: the Soldier picks his grenade (second weapon) and throws it to the right: it flies off and explodes there.
 	[Fact]
 	public void SoldierThrowsGrenadeThatExplodes()

@@ -15,6 +15,14 @@ public class AgentInteractions
 		{
 			return;
 		}
+		if (agent.isPlayer > 0)
+		{
+			if (agent.ghost)
+			{
+				AddButton(buttons, buttonsExtra, buttonPrices, "Revive", agent.determineMoneyCost("Revive"));
+			}
+			return;
+		}
 		GameController gc = agent.gc;
 		relStatus relCode = agent.relationships.GetRelCode(interactingAgent);
 		if (agent.arrested || agent.slaveOwners.Contains(interactingAgent))
@@ -213,7 +221,14 @@ public class AgentInteractions
 			agent.StopInteraction();
 			return;
 		}
-		agent.ObjectAction(buttonText, string.Empty, (float)buttonPrice, interactingAgent, null);
+		if (buttonText == "Revive")
+		{
+			agent.statusEffects.ReturnFromGhost((int)agent.healthMax);
+		}
+		else
+		{
+			agent.ObjectAction(buttonText, string.Empty, (float)buttonPrice, interactingAgent, null);
+		}
 		agent.StopInteraction();
 	}
 
