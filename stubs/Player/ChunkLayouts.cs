@@ -171,7 +171,7 @@ public static class ChunkLayouts
 		return chunkData;
 	}
 
-	// The Mayor's office on the last floors: the podium where the Mayor's hat wins the game, and the Mayor.
+	// The Mayor's office on the last floors: the podium where the Mayor's hat wins the game, and the Mayor facing it.
 	private static ChunkData MayorOffice()
 	{
 		ChunkData chunkData = NewChunk("MayorOffice", 0, "MayorOffice", "MayorOffice");
@@ -179,7 +179,7 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Object", "Podium", 7, 9), 0, "S");
 		SpawnerBasic mayor = Spawner("Agent", "Mayor", 8, 7);
 		mayor.defaultGoal = "Guard";
-		Add(chunkData, mayor);
+		Add(chunkData, mayor, 0, "N");
 		return chunkData;
 	}
 

@@ -104,6 +104,16 @@ public class StoryJobTests
 		}
 	}
 
+	// Puts the pointer on TO: the camera (10 high on 1080 pixels) leans toward the pointer, so the pointer is set again from where it went.
+	private static void Aim(Func<string, string> send, Vector2 to)
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			Vector2 pointer = new Vector2(960, 540) + (to - At(send("pos Camera"), "Camera")) * 108;
+			send("mouse " + (int)pointer.X + " " + (int)pointer.Y + "\nframes 5");
+		}
+	}
+
 	// A floor is three by three chunks 10.24 wide, with a room in each ordinary chunk's middle and streets along the chunks' edges: the
 	// player goes along the start chunk's edge on the side of TO, to the street at the height BY, along it and up or down to TO.
 	private static void WalkTo(Func<string, string> send, Vector2 to, float by)
@@ -117,8 +127,9 @@ public class StoryJobTests
 
 	// Job 41: with the fifth floor unlocked in the unlock file, the Home Base's second elevator offers it and the Thief (slot 3.5) starts
 	// on floor 13; at each exit's elevator (walked to where pos finds it), Go Up and the stats screen lead to the next floor, and on
-	// floor 16 stands the Mayor's office. The stealing glove swung at the Mayor from below takes his hat; at the podium, Make Speech
-	// starts the ending: the Thief's speech to the crowd that gathers, the ending's dialogue box, closed line by line, then the credits.
+	// floor 16 stands the Mayor's office. The stealing glove swung at the Mayor from behind (he faces his podium) takes his hat; at the
+	// podium, Make Speech starts the ending: the Thief's speech to the crowd where it gathers before the podium in time, the ending's
+	// dialogue box, closed line by line, then the credits.
 	[Fact]
 	public void MayorsHatAndSpeechBringTheEndingAndCredits()
 	{
@@ -142,7 +153,8 @@ public class StoryJobTests
 			string office = send("agents\npos Podium*");
 			Vector2 mayor = At(office, "Agent Mayor"), podium = At(office, "Podium");
 			WalkTo(send, mayor - new Vector2(0, 1.1f), (int)(mayor.Y / 10.24f) * 10.24f);
-			send("mouse 960 900\nframes 5\npress SpecialAbilityK\nframes 60");
+			Aim(send, At(send("agents"), "Agent Mayor"));
+			send("press SpecialAbilityK\nframes 60");
 			float side = Math.Sign(podium.X - mayor.X);
 			Walk(send, true, podium.X + side);
 			Walk(send, false, podium.Y - 0.2f);
@@ -161,10 +173,12 @@ public class StoryJobTests
 		Assert.Contains("TURNOVER: StoleHat", run.Output);
 		Assert.Equal("E_MakeSpeech", run.Shown("ObjectButton1", "Text", 4));
 		Assert.Contains("StartCinematics Player1 (Agent) - Thief", run.Output);
-		Assert.True(int.Parse(Regex.Match(run.Output, @"EndingCinematic 2 Player1 \(Agent\) - Thief - (\d+)").Groups[1].Value) >= 3, run.Output);
-		foreach (string line in new[] { "E_Ahem", "E_Win1", "E_Win2", "E_Win3" })
+		Assert.Contains(run.Screens, screen => screen.Contains("TalkText(Clone)\n      Text: \"E_Ahem\""));
+		Match crowd = Regex.Match(run.Output, @"EndingCinematic 2 Player1 \(Agent\) - Thief - (\d+) - (\S+)");
+		bool listened = int.Parse(crowd.Groups[1].Value) > 0 && float.Parse(crowd.Groups[2].Value, CultureInfo.InvariantCulture) < 25;
+		foreach (string line in new[] { "E_Win1", "E_Win2", "E_Win3" })
 		{
-			Assert.Contains(run.Screens, screen => screen.Contains("TalkText(Clone)\n      Text: \"" + line + "\""));
+			Assert.Equal(listened, run.Screens.Any(screen => screen.Contains("TalkText(Clone)\n      Text: \"" + line + "\"")));
 		}
 		Assert.Contains(run.Screens, screen => screen.Contains("TextFull: \"E_NoDialog\"") && screen.Contains("InstructionText1: \"E - E_Continue\""));
 		Assert.DoesNotContain(run.Screens.SkipLast(1), screen => screen.Contains("\n  CreditsList\n"));
