@@ -804,6 +804,7 @@ public class GameController : MonoBehaviour
 
 	public void ReturnToMainMenu()
 	{
+		playerControl.SetTitleControllers();
 		menuGUI.OpenMainMenu();
 		SetCursorVisible(true);
 	}

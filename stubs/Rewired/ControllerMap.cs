@@ -1,4 +1,4 @@
-// Stand-in for Rewired's controller maps (ControllerMap, JoystickMap, ActionElementMap) with the default keyboard and mouse maps of the game's actions.
+// Stand-in for Rewired's controller maps (ControllerMap, JoystickMap, ActionElementMap) with the default keyboard, mouse and gamepad maps of the game's actions.
 using System.Collections.Generic;
 
 namespace Rewired
@@ -33,6 +33,29 @@ namespace Rewired
 			{ "CancelK", "Mouse1" },
 			{ "SelectPrevK", "Mouse Wheel Up" },
 			{ "SelectNextK", "Mouse Wheel Down" }
+		};
+
+		private static readonly string[,] defaultJoystickMap = new string[,]
+		{
+			{ "SelectUpJ", "D-Pad Up" },
+			{ "SelectDownJ", "D-Pad Down" },
+			{ "SelectLeftJ", "D-Pad Left" },
+			{ "SelectRightJ", "D-Pad Right" },
+			{ "SelectPrevJ", "Left Shoulder" },
+			{ "SelectNextJ", "Right Shoulder" },
+			{ "InteractJ", "A" },
+			{ "CancelJ", "B" },
+			{ "InventoryJ", "X" },
+			{ "QuestsJ", "Y" },
+			{ "StatsJ", "Back" },
+			{ "MenuJ", "Start" },
+			{ "MoveXJ", "Left Stick X" },
+			{ "MoveYJ", "Left Stick Y" },
+			{ "AimXJ", "Right Stick X" },
+			{ "AimYJ", "Right Stick Y" },
+			{ "SpecialAbilityJ", "Left Trigger" },
+			{ "UseHealthJ", "Left Stick Button" },
+			{ "AttackJ", "Right Trigger" }
 		};
 
 		public ControllerType controllerType;
@@ -99,12 +122,16 @@ namespace Rewired
 			{
 				maps.Add(Create(controllerType, controllerId, 0, defaultMouseMap));
 			}
+			else if (controllerType == ControllerType.Joystick)
+			{
+				maps.Add(Create(controllerType, controllerId, 0, defaultJoystickMap));
+			}
 			return maps;
 		}
 
 		private static ControllerMap Create(ControllerType controllerType, int controllerId, int categoryId, string[,] elements)
 		{
-			ControllerMap map = new ControllerMap(controllerType, controllerId, categoryId);
+			ControllerMap map = controllerType == ControllerType.Joystick ? new JoystickMap(controllerId, categoryId) : new ControllerMap(controllerType, controllerId, categoryId);
 			for (int i = 0; i < elements.GetLength(0); i++)
 			{
 				map.elementMaps.Add(new ActionElementMap(elements[i, 0], elements[i, 1]));

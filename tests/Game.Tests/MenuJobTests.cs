@@ -38,6 +38,23 @@ public class MenuJobTests
 		Assert.Contains("\n    FeedbackForm\n", run.Screens[0]);
 		Assert.DoesNotContain("FeedbackForm", run.Screens[1]);
 	}
+	// Job 8: the player number steps to 2, whose controls are the gamepad's buttons (the title gives player 2 the second gamepad), and back
+	// to 1, the keyboard's keys.
+	[Fact]
+	public void PlayerNumberShowsEachPlayersControls()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick SettingsButton\nclick ControlSetupButton\nclick PlayerNumButton\nframes 2\nscreen\n"
+			+ "click PlayerNumButton\nframes 2\nscreen\nquit\n");
+		Assert.DoesNotContain("Exception", run.Output);
+		Assert.Equal("2", run.Shown("PlayerNumButton", "Text2", 0));
+		Assert.DoesNotContain("KeyboardControls", run.Screens[0]);
+		Assert.Equal("Right Trigger", run.Shown("KeyAttack", "Text2", 0));
+		Assert.Equal("A", run.Shown("KeyInteract", "Text2", 0));
+		Assert.Equal("1", run.Shown("PlayerNumButton", "Text2"));
+		Assert.DoesNotContain("GamepadControls", run.Screen);
+		Assert.Equal("W", run.Shown("KeyUp", "Text2"));
+		Assert.Equal("Left Mouse", run.Shown("KeyAttack", "Text2"));
+	}
 	// Job 12: Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
 	[Fact]
 	public void QuitAsksThenNoKeepsMenuAndYesEndsGame()
