@@ -45,7 +45,7 @@ public class GameRun
 
 	// Runs the Player on commands that PLAY sends as it goes: the function it is given sends some lines and returns what the
 	// Player printed for them, so that the next lines can answer what the game showed.
-	public static GameRun Play(Action<Func<string, string>> play, int frameBudget = 30000, string dataDir = null, int? seed = 0)
+	public static GameRun Play(Action<Func<string, string>> play, int frameBudget = 30000, string dataDir = null, int? seed = 63)
 	{
 		return Run(null, frameBudget, dataDir, seed, play);
 	}
