@@ -47,5 +47,9 @@ public static class ArtNames
 		"Vampire", "Werewolf", "WerewolfB", "Worker", "Wrestler", "Zombie"
 	};
 
-	public static readonly string[] HeadPieces = { };
+	public static readonly string[] HeadPieces =
+	{
+		"Cop2Hat", "CopHat", "DoctorHeadLamp", "Fedora", "FireHelmet", "GasMask", "HackerGlasses", "HardHat", "HatBlue", "HatRed", "Headphones",
+		"MayorHat", "SlaveHelmet", "SoldierHelmet", "Sunglasses", "ThiefHat"
+	};
 }

@@ -1258,6 +1258,7 @@ public partial class InteractionHelper : MonoBehaviour
 
         #region Finish
         justThrewItem = false;
+        agent.wasInteractingFar = false;
 
         previousAgentPos = agent.tr.position;
 

@@ -1665,6 +1665,14 @@ public partial class StatusEffects : MonoBehaviour {
 					agent.deathMethod = "Cyanide";
 					ChangeHealth(-200f);
 				}
+				if (myStatusEffect.statusEffectName == "Tranquilized" && agent.isPlayer == 0)
+				{
+					agent.knockedOut = true;
+					agent.knockedOutLocal = true;
+					agent.healthBeforeKnockout = agent.health;
+					agent.deathMethod = "Tranquilized";
+					ChangeHealth(-200f);
+				}
 				RemoveStatusEffect(myStatusEffect.statusEffectName, myStatusEffect.statusEffectName != "Cyanide");
 				break;
 			}
