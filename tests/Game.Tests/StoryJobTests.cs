@@ -5,11 +5,26 @@ public class StoryJobTests
 {
 	private static string Presses(string action, int n) => string.Concat(Enumerable.Repeat("press " + action + "\nframes 30\n", n));
 
+	// Held moves, "Left 100 Up 40": each direction key held for its frames.
+	private static string Walk(string moves)
+	{
+		string[] parts = moves.Split(' ');
+		string script = string.Empty;
+		for (int i = 0; i < parts.Length; i += 2)
+		{
+			script += "hold Move" + parts[i] + "K\nframes " + parts[i + 1] + "\nrelease Move" + parts[i] + "K\n";
+		}
+		return script;
+	}
+
 	// Job 4: the first run goes from the graphics prompt into the tutorial: the intro told in the dialogue box, the logo, the resistance
 	// leader's lines, then his moving lesson in the small box; walking on brings his door lesson; Interact at the door brings the chest
 	// lesson, the Lockpick taken from the chest the next door's, and that door opened the leader's combustion (a "......" line, the
 	// leader dead) and then the shop lesson with its money dropped by the player; the money taken, through the two doors to the shopkeeper,
-	// the Hacking Tool bought for 30 brings the next lesson (use it from the inventory).
+	// the Hacking Tool bought for 30 brings the next lesson (use it from the inventory). Through the shop's doors to the corridor, the tool
+	// (key 1) clicked on the computer hacks it: its Open Doors opens the corridor's door, and west of it the quest sheet's lesson, the sheet
+	// opened the object info's, that held the wall bypasser's; picked up and used at the hall's north wall, it takes the player through it,
+	// and the red door opened brings the Bouncer's cinematic; punched, he brings the bat's lesson and the bat.
 	[Fact]
 	public void FirstRunPlaysTutorialIntroAndFirstLessons()
 	{
@@ -20,7 +35,11 @@ public class StoryJobTests
 			+ "press InventoryK\nframes 10\nhold MoveDownK\nframes 90\nrelease MoveDownK\n" + Presses("InteractK", 17).Replace("frames 30", "frames 40\nscreen") + "frames 120\nscreen\nagents\npos Money*\n"
 			+ "hold MoveLeftK\nframes 8\nrelease MoveLeftK\npress InteractK\nframes 30\nhold MoveDownK\nframes 30\nrelease MoveDownK\nhold MoveRightK\nframes 133\nrelease MoveRightK\n"
 			+ "hold MoveDownK\nframes 53\nrelease MoveDownK\nhold MoveRightK\nframes 44\nrelease MoveRightK\nhold MoveDownK\nframes 58\nrelease MoveDownK\npress InteractK\nframes 20\n"
-			+ "click ObjectButton1\nframes 10\npress Mouse0\nclick NPCSlot (0)\nframes 70\nscreen\nquit\n");
+			+ "click ObjectButton1\nframes 10\npress Mouse0\nclick NPCSlot (0)\nframes 70\nscreen\n" + Walk("Right 5 Up 40 Left 60 Up 30 Left 60 Up 30 Left 40 Up 60 Left 130")
+			+ "frames 30\npress Item1K\nframes 10\nmouse 1271 869\nframes 10\npress Mouse0\npress AttackK\nframes 320\nscreen\nclick ObjectButton1\nframes 60\npress Mouse1\nframes 10\n"
+			+ Walk("Left 100") + "frames 60\nscreen\npress QuestsK\nframes 30\npress QuestsK\nframes 20\n" + Walk("Left 40") + "frames 60\nscreen\nhold ExtraInfo\nframes 20\nrelease ExtraInfo\n"
+			+ "frames 150\nscreen\npress InteractK\nframes 30\n" + Walk("Up 200") + "press Item2K\nframes 60\npos Player1\n" + Walk("Left 84 Up 100") + "press InteractK\nframes 60\nscreen\n"
+			+ Presses("InteractK", 16).Replace("frames 30", "frames 40") + "frames 30\n" + Walk("Up 41 Right 50") + "mouse 1400 540\n" + Presses("AttackK", 3) + "frames 60\npos BaseballBat*\nquit\n", 12000);
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "TextFull", 0));
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "Text", 1));
 		Assert.Equal("E_ResistanceLeader", run.Shown("BigSlot", "Text", 1));
@@ -30,11 +49,19 @@ public class StoryJobTests
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox2", "Text", 5));
 		Assert.Equal("1", run.Shown("InvSlot (1.1)", "InvItemCount", 5));
 		Assert.Contains(run.Screens, screen => screen.Contains("\n    Text: \"............\"\n"));
-		Assert.Equal("E_NoDialog E_HackingTool E_NoDialog", run.Shown("DialogueBox2", "Text", run.Screens.Count - 2));
+		Assert.Equal("E_NoDialog E_HackingTool E_NoDialog", run.Shown("DialogueBox2", "Text", 23));
 		Assert.Matches(@"Agent ResistanceLeader \(\d+\) at \S+ \S+ health \S+ dead", run.Output);
 		Assert.Matches(@"\nMoney \(\d+\) at ", run.Output);
-		Assert.Equal("20", run.Shown("MoneySlot", "MoneyText"));
-		Assert.StartsWith("E_NoDialog Tab.", run.Shown("DialogueBox2", "Text"));
+		Assert.Equal("20", run.Shown("MoneySlot", "MoneyText", 24));
+		Assert.StartsWith("E_NoDialog Tab.", run.Shown("DialogueBox2", "Text", 24));
+		Assert.Equal("E_OpenDoors", run.Shown("ObjectButton1", "Text", 25));
+		Assert.Equal("E_NoDialog Q", run.Shown("DialogueBox2", "Text", 26));
+		Assert.Equal("E_NoDialog LeftShift", run.Shown("DialogueBox2", "Text", 27));
+		Assert.Equal("E_NoDialog E_WallBypasser.  E_NoDialog", run.Shown("DialogueBox2", "Text", 28));
+		Assert.True(run.Positions("Player1")[0].Y > 50.5f);
+		Assert.Contains("\n  DialogueBox\n", run.Screens[29]);
+		Assert.Matches(@"\nBaseballBat \(\d+\) at ", run.Output);
+		Assert.DoesNotContain("Exception", run.Output);
 	}
 
 	// Job 35: a quick start reaches the Home Base under the character select; the first click on a character shows it, the second takes
