@@ -1,15 +1,36 @@
+using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Numerics;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class StoryJobTests
 {
 	private static string Presses(string action, int n) => string.Concat(Enumerable.Repeat("press " + action + "\nframes 30\n", n));
 
+	// Held moves, "Left 100 Up 40": each direction key held for its frames.
+	private static string Walk(string moves)
+	{
+		string[] parts = moves.Split(' ');
+		string script = string.Empty;
+		for (int i = 0; i < parts.Length; i += 2)
+		{
+			script += "hold Move" + parts[i] + "K\nframes " + parts[i + 1] + "\nrelease Move" + parts[i] + "K\n";
+		}
+		return script;
+	}
+
 	// Job 4: the first run goes from the graphics prompt into the tutorial: the intro told in the dialogue box, the logo, the resistance
 	// leader's lines, then his moving lesson in the small box; walking on brings his door lesson; Interact at the door brings the chest
 	// lesson, the Lockpick taken from the chest the next door's, and that door opened the leader's combustion (a "......" line, the
 	// leader dead) and then the shop lesson with its money dropped by the player; the money taken, through the two doors to the shopkeeper,
-	// the Hacking Tool bought for 30 brings the next lesson (use it from the inventory).
+	// the Hacking Tool bought for 30 brings the next lesson (use it from the inventory). Through the shop's doors to the corridor, the tool
+	// (key 1) clicked on the computer hacks it: its Open Doors opens the corridor's door, and west of it the quest sheet's lesson, the sheet
+	// opened the object info's, that held the wall bypasser's; picked up and used at the hall's north wall, it takes the player through it,
+	// and the red door opened brings the Bouncer's cinematic; punched, he brings the bat's lesson and the bat.
 	[Fact]
 	public void FirstRunPlaysTutorialIntroAndFirstLessons()
 	{
@@ -20,7 +41,11 @@ public class StoryJobTests
 			+ "press InventoryK\nframes 10\nhold MoveDownK\nframes 90\nrelease MoveDownK\n" + Presses("InteractK", 17).Replace("frames 30", "frames 40\nscreen") + "frames 120\nscreen\nagents\npos Money*\n"
 			+ "hold MoveLeftK\nframes 8\nrelease MoveLeftK\npress InteractK\nframes 30\nhold MoveDownK\nframes 30\nrelease MoveDownK\nhold MoveRightK\nframes 133\nrelease MoveRightK\n"
 			+ "hold MoveDownK\nframes 53\nrelease MoveDownK\nhold MoveRightK\nframes 44\nrelease MoveRightK\nhold MoveDownK\nframes 58\nrelease MoveDownK\npress InteractK\nframes 20\n"
-			+ "click ObjectButton1\nframes 10\npress Mouse0\nclick NPCSlot (0)\nframes 70\nscreen\nquit\n");
+			+ "click ObjectButton1\nframes 10\npress Mouse0\nclick NPCSlot (0)\nframes 70\nscreen\n" + Walk("Right 5 Up 40 Left 60 Up 30 Left 60 Up 30 Left 40 Up 60 Left 130")
+			+ "frames 30\npress Item1K\nframes 10\nmouse 1271 869\nframes 10\npress Mouse0\npress AttackK\nframes 320\nscreen\nclick ObjectButton1\nframes 60\npress Mouse1\nframes 10\n"
+			+ Walk("Left 100") + "frames 60\nscreen\npress QuestsK\nframes 30\npress QuestsK\nframes 20\n" + Walk("Left 40") + "frames 60\nscreen\nhold ExtraInfo\nframes 20\nrelease ExtraInfo\n"
+			+ "frames 150\nscreen\npress InteractK\nframes 30\n" + Walk("Up 200") + "press Item2K\nframes 60\npos Player1\n" + Walk("Left 84 Up 100") + "press InteractK\nframes 60\nscreen\n"
+			+ Presses("InteractK", 16).Replace("frames 30", "frames 40") + "frames 30\n" + Walk("Up 41 Right 50") + "mouse 1400 540\n" + Presses("AttackK", 3) + "frames 60\npos BaseballBat*\nquit\n", 12000);
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "TextFull", 0));
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "Text", 1));
 		Assert.Equal("E_ResistanceLeader", run.Shown("BigSlot", "Text", 1));
@@ -30,11 +55,19 @@ public class StoryJobTests
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox2", "Text", 5));
 		Assert.Equal("1", run.Shown("InvSlot (1.1)", "InvItemCount", 5));
 		Assert.Contains(run.Screens, screen => screen.Contains("\n    Text: \"............\"\n"));
-		Assert.Equal("E_NoDialog E_HackingTool E_NoDialog", run.Shown("DialogueBox2", "Text", run.Screens.Count - 2));
+		Assert.Equal("E_NoDialog E_HackingTool E_NoDialog", run.Shown("DialogueBox2", "Text", 23));
 		Assert.Matches(@"Agent ResistanceLeader \(\d+\) at \S+ \S+ health \S+ dead", run.Output);
 		Assert.Matches(@"\nMoney \(\d+\) at ", run.Output);
-		Assert.Equal("20", run.Shown("MoneySlot", "MoneyText"));
-		Assert.StartsWith("E_NoDialog Tab.", run.Shown("DialogueBox2", "Text"));
+		Assert.Equal("20", run.Shown("MoneySlot", "MoneyText", 24));
+		Assert.StartsWith("E_NoDialog Tab.", run.Shown("DialogueBox2", "Text", 24));
+		Assert.Equal("E_OpenDoors", run.Shown("ObjectButton1", "Text", 25));
+		Assert.Equal("E_NoDialog Q", run.Shown("DialogueBox2", "Text", 26));
+		Assert.Equal("E_NoDialog LeftShift", run.Shown("DialogueBox2", "Text", 27));
+		Assert.Equal("E_NoDialog E_WallBypasser.  E_NoDialog", run.Shown("DialogueBox2", "Text", 28));
+		Assert.True(run.Positions("Player1")[0].Y > 50.5f);
+		Assert.Contains("\n  DialogueBox\n", run.Screens[29]);
+		Assert.Matches(@"\nBaseballBat \(\d+\) at ", run.Output);
+		Assert.DoesNotContain("Exception", run.Output);
 	}
 
 	// Job 35: a quick start reaches the Home Base under the character select; the first click on a character shows it, the second takes
@@ -72,5 +105,110 @@ public class StoryJobTests
 		Assert.Matches(@"Zed</color>.*E_Strength: 2.*E_Traits -</color>\\nE_\w+.*E_StartingItems -</color>\\nE_\w+", run.Shown("LoadSelection", "DetailsText", 6));
 		Assert.False(System.IO.File.Exists(run.DataFile("CloudData/Characters/Zed.dat")));
 		Assert.DoesNotContain("Exception", run.Output);
+	}
+
+	// The position that the pos command printed for the first object whose name is NAME, or NAME and its id, in TEXT.
+	private static Vector2 At(string text, string name)
+	{
+		Match m = Regex.Match(text, "^" + name + @"( \(\d+\))? at (\S+) (\S+)", RegexOptions.Multiline);
+		Assert.True(m.Success, name + " not found in:\n" + text);
+		return new Vector2(float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture));
+	}
+
+	// Walks the player along X (or Y) to TO, holding the key for a part of the way at a time and looking where he is after each.
+	private static void Walk(Func<string, string> send, bool alongX, float to)
+	{
+		for (int i = 0; i < 10; i++)
+		{
+			Vector2 at = At(send("pos Player1"), "Player1");
+			float way = to - (alongX ? at.X : at.Y);
+			if (Math.Abs(way) < 0.2f)
+			{
+				return;
+			}
+			string key = alongX ? (way > 0 ? "MoveRightK" : "MoveLeftK") : (way > 0 ? "MoveUpK" : "MoveDownK");
+			send("hold " + key + "\nframes " + Math.Max(2, (int)(Math.Abs(way) * 10)) + "\nrelease " + key + "\nframes 10");
+		}
+	}
+
+	// Puts the pointer on TO: the camera (10 high on 1080 pixels) leans toward the pointer, so the pointer is set again from where it went.
+	private static void Aim(Func<string, string> send, Vector2 to)
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			Vector2 pointer = new Vector2(960, 540) + (to - At(send("pos Camera"), "Camera")) * 108;
+			send("mouse " + (int)pointer.X + " " + (int)pointer.Y + "\nframes 5");
+		}
+	}
+
+	// A floor is three by three chunks 10.24 wide, with a room in each ordinary chunk's middle and streets along the chunks' edges: the
+	// player goes along the start chunk's edge on the side of TO, to the street at the height BY, along it and up or down to TO.
+	private static void WalkTo(Func<string, string> send, Vector2 to, float by)
+	{
+		Vector2 start = At(send("pos Player1"), "Player1");
+		Walk(send, true, Math.Clamp(((int)(start.X / 10.24f) + (to.X > start.X ? 1 : 0)) * 10.24f, 11.5f, 39.7f));
+		Walk(send, false, Math.Max(by, 11.5f));
+		Walk(send, true, to.X);
+		Walk(send, false, to.Y);
+	}
+
+	// Job 41: with the fifth floor unlocked in the unlock file, the Home Base's second elevator offers it and the Thief (slot 3.5) starts
+	// on floor 13; at each exit's elevator (walked to where pos finds it), Go Up and the stats screen lead to the next floor, and on
+	// floor 16 stands the Mayor's office. The stealing glove swung at the Mayor from behind (he faces his podium) takes his hat; at the
+	// podium, Make Speech starts the ending: the Thief's speech to the crowd where it gathers before the podium in time, the ending's
+	// dialogue box, closed line by line, then the credits.
+	[Fact]
+	public void MayorsHatAndSpeechBringTheEndingAndCredits()
+	{
+		GameRun first = GameRun.Start("frames 60\nquit\n");
+		UnlockSaveData data = HomeBaseJobTests.Read<UnlockSaveData>(first.DataFile("CloudData/GameUnlocks.dat"));
+		data.unlocks.Single(u => u.unlockName == "Floor5" && u.unlockType == "Floor").unlocked = true;
+		using (FileStream file = File.Create(first.DataFile("CloudData/GameUnlocks.dat")))
+		{
+			new BinaryFormatter().Serialize(file, data);
+		}
+		GameRun run = GameRun.Play(send =>
+		{
+			send("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveRightK\nframes 30\nrelease MoveRightK\n"
+				+ "hold MoveUpK\nframes 90\nrelease MoveUpK\npress InteractK\nframes 60\nscreen\nclick ScrollingMenuButton(Clone)#5\nframes 10\n"
+				+ "click CharacterSelectSlot (3.5)\nframes 2\nclick CharacterSelectSlot (3.5)\nframes 200");
+			for (int floor = 13; floor < 16; floor++)
+			{
+				WalkTo(send, At(send("pos ExitPoint*"), "ExitPoint") + new Vector2(0, 0.4f), 30.72f);
+				send("press InteractK\nframes 5\nscreen\nclick ObjectButton1\nframes 60\npress UISubmit\nframes 200");
+			}
+			string office = send("agents\npos Podium*");
+			Vector2 mayor = At(office, "Agent Mayor"), podium = At(office, "Podium");
+			WalkTo(send, mayor - new Vector2(0, 1.1f), (int)(mayor.Y / 10.24f) * 10.24f);
+			Aim(send, At(send("agents"), "Agent Mayor"));
+			send("press SpecialAbilityK\nframes 60");
+			float side = Math.Sign(podium.X - mayor.X);
+			Walk(send, true, podium.X + side);
+			Walk(send, false, podium.Y - 0.2f);
+			Walk(send, true, podium.X + side / 2);
+			send("press InteractK\nframes 10\nscreen\nclick ObjectButton1");
+			for (int i = 0; i < 40 && !send("frames 120\nscreen").Contains("E - E_Continue"); i++)
+			{
+			}
+			for (int i = 0; i < 20 && !send("press InteractK\nframes 60\nscreen").Contains("\n  CreditsList\n"); i++)
+			{
+			}
+		}, dataDir: first.DataDir);
+		Assert.Contains("Text: \"E_Floor5Name\"", run.Screens[0]);
+		Assert.Equal(new[] { "13", "14", "15", "16" }, Regex.Matches(run.Output, @"SetBigQuestStatus Player1 \(Agent\) - True -  - (\d+)").Select(m => m.Groups[1].Value).SkipWhile(n => n == "0"));
+		Assert.All(run.Screens.Skip(1).Take(3), screen => Assert.Contains("Text: \"E_ElevatorGoUp\"", screen));
+		Assert.Contains("TURNOVER: StoleHat", run.Output);
+		Assert.Equal("E_MakeSpeech", run.Shown("ObjectButton1", "Text", 4));
+		Assert.Contains("StartCinematics Player1 (Agent) - Thief", run.Output);
+		Assert.Contains(run.Screens, screen => screen.Contains("TalkText(Clone)\n      Text: \"E_Ahem\""));
+		Match crowd = Regex.Match(run.Output, @"EndingCinematic 2 Player1 \(Agent\) - Thief - (\d+) - (\S+)");
+		bool listened = int.Parse(crowd.Groups[1].Value) > 0 && float.Parse(crowd.Groups[2].Value, CultureInfo.InvariantCulture) < 25;
+		foreach (string line in new[] { "E_Win1", "E_Win2", "E_Win3" })
+		{
+			Assert.Equal(listened, run.Screens.Any(screen => screen.Contains("TalkText(Clone)\n      Text: \"" + line + "\"")));
+		}
+		Assert.Contains(run.Screens, screen => screen.Contains("TextFull: \"E_NoDialog\"") && screen.Contains("InstructionText1: \"E - E_Continue\""));
+		Assert.DoesNotContain(run.Screens.SkipLast(1), screen => screen.Contains("\n  CreditsList\n"));
+		Assert.Contains("\n  CreditsList\n", run.Screen);
 	}
 }
