@@ -138,6 +138,7 @@ public static class ChunkLayouts
 		Room(chunkData);
 		Add(chunkData, Spawner("Object", "ChestBasic", 6, 9), 0, "S");
 		Add(chunkData, Spawner("Item", "ItemTier1", 9, 9));
+		Add(chunkData, Spawner("Object", "Computer", 10, 10), 0, "S");
 		SpawnerBasic owner = Spawner("Agent", "SlumsAgent", 8, 7);
 		owner.ownerID = 1;
 		owner.defaultGoal = "Wander";
@@ -158,6 +159,12 @@ public static class ChunkLayouts
 		agent2.defaultGoal = "WanderFar";
 		Add(chunkData, agent2);
 		Add(chunkData, Spawner("Item", "Food", 8, 8));
+		// A machine, a well or fountain and an important object drawn from the game's tables, and a mine, inside the chunk's edges where
+		// the ways round the rooms go.
+		Add(chunkData, Spawner("Object", "VendingMachine", 6, 13), 0, "S");
+		Add(chunkData, Spawner("Object", "WellFountain", 9, 12));
+		Add(chunkData, Spawner("Object", "ImportantObject", 5, 7));
+		Add(chunkData, Spawner("Object", "Mine", 8, 5));
 		return chunkData;
 	}
 

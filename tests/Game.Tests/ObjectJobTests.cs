@@ -49,6 +49,20 @@ public class ObjectJobTests
 		Assert.Matches("Agent Player1 at \\S+ \\S+ health 100 ", run.Output);
 	}
 
+	// Jobs 30 and 31: floor 1 holds what the game's tables draw for its street (a vending machine's pawn shop machine, a well, a chest
+	// for the important object) and a mine; walked onto, the mine counts down over the player and its explosion hurts him.
+	[Fact]
+	public void FloorHoldsDrawnObjectsAndAMineThatHurtsThePlayer()
+	{
+		GameRun run = GameRun.Start(FloorJobTests.FloorOne + "pos PawnShopMachine*\npos Well*\npos ChestBasic*\nhold MoveDownK\nframes 10\nrelease MoveDownK\n"
+			+ "hold MoveRightK\nframes 140\nrelease MoveRightK\nframes 40\nscreen\nframes 200\nagents\nquit\n");
+		Assert.Matches(@"(?m)^PawnShopMachine \(\d+\) at ", run.Output);
+		Assert.Matches(@"(?m)^Well \(\d+\) at ", run.Output);
+		Assert.Matches(@"(?m)^ChestBasic \(\d+\) at 26.88 14.72$", run.Output);
+		Assert.Equal("3", run.Shown("StatusText(Clone)", "Text", 0));
+		Assert.Matches(@"Agent Player1 at \S+ \S+ health 70 ", run.Output);
+	}
+
 	// Job 16: the "level feelings every level" mutator chosen at the Home Base's challenge setter gives floor 1 (by the elevator and
 	// the character select) a level feeling: after the floor's start, its banner shows, then the feeling starts.
 	[Fact]

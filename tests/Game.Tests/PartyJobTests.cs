@@ -40,14 +40,14 @@ public class PartyJobTests
 		Assert.NotEqual(Agent(run, 0, "Hobo (").Split(" health ")[1].Split(' ')[0], Agent(run, 1, "Hobo (").Split(" health ")[1].Split(' ')[0]);
 	}
 
-	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks to the hobo wandering east of the start: Assist Me hires it
-	// for its price; it joins the player and follows where the player goes.
+	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop and up its east side to the hobo
+	// standing at the house to the north: Assist Me hires it for its price; it joins the player and follows where the player goes.
 	[Fact]
 	public void HiredHoboJoinsAndFollowsThePlayer()
 	{
-		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "hold MoveDownK\nframes 230\nrelease MoveDownK\nhold MoveRightK\nframes 160\nrelease MoveRightK\n"
-			+ Steps("MoveUpK", 4, 20) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
-			+ "hold MoveDownK\nframes 90\nrelease MoveDownK\nhold MoveLeftK\nframes 150\nrelease MoveLeftK\nframes 180\nagents\nscreen\nquit\n");
+		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "hold MoveDownK\nframes 60\nrelease MoveDownK\nhold MoveRightK\nframes 60\nrelease MoveRightK\n"
+			+ Steps("MoveUpK", 4, 45) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
+			+ "hold MoveDownK\nframes 150\nrelease MoveDownK\nhold MoveLeftK\nframes 100\nrelease MoveLeftK\nframes 180\nagents\nscreen\nquit\n");
 		Assert.Equal("E_AssistMe - $20", run.Shown("ObjectButton1", "Text", 0));
 		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 0));
 		Assert.Equal("80", run.Shown("MoneySlot", "MoneyText", 1));
