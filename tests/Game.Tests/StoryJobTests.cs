@@ -30,7 +30,8 @@ public class StoryJobTests
 	// the Hacking Tool bought for 30 brings the next lesson (use it from the inventory). Through the shop's doors to the corridor, the tool
 	// (key 1) clicked on the computer hacks it: its Open Doors opens the corridor's door, and west of it the quest sheet's lesson, the sheet
 	// opened the object info's, that held the wall bypasser's; picked up and used at the hall's north wall, it takes the player through it,
-	// and the red door opened brings the Bouncer's cinematic; punched, he brings the bat's lesson and the bat.
+	// and the red door opened brings the Bouncer's cinematic; punched, he brings the bat's lesson and the bat. Hit with the bat he flees and
+	// the tranquilizer gun comes; taken and selected, its dart knocks him out, and he drops his key: taken, it opens the door north.
 	[Fact]
 	public void FirstRunPlaysTutorialIntroAndFirstLessons()
 	{
@@ -45,7 +46,10 @@ public class StoryJobTests
 			+ "frames 30\npress Item1K\nframes 10\nmouse 1271 869\nframes 10\npress Mouse0\npress AttackK\nframes 320\nscreen\nclick ObjectButton1\nframes 60\npress Mouse1\nframes 10\n"
 			+ Walk("Left 100") + "frames 60\nscreen\npress QuestsK\nframes 30\npress QuestsK\nframes 20\n" + Walk("Left 40") + "frames 60\nscreen\nhold ExtraInfo\nframes 20\nrelease ExtraInfo\n"
 			+ "frames 150\nscreen\npress InteractK\nframes 30\n" + Walk("Up 200") + "press Item2K\nframes 60\npos Player1\n" + Walk("Left 84 Up 100") + "press InteractK\nframes 60\nscreen\n"
-			+ Presses("InteractK", 16).Replace("frames 30", "frames 40") + "frames 30\n" + Walk("Up 41 Right 50") + "mouse 1400 540\n" + Presses("AttackK", 3) + "frames 60\npos BaseballBat*\nquit\n", 12000);
+			+ Presses("InteractK", 16).Replace("frames 30", "frames 40") + "frames 30\n" + Walk("Up 41 Right 50") + "mouse 1400 540\n" + Presses("AttackK", 3) + "frames 60\npos BaseballBat*\n"
+			+ Walk("Right 40") + "press InteractK\nframes 30\nmouse 500 540\n" + Presses("AttackK", 3) + Walk("Left 75 Up 6") + "press InteractK\nframes 30\npress SelectNextK\nframes 10\n"
+			+ "mouse 1200 600\npress AttackK\nframes 10\npress AttackK\nframes 400\nagents\npos Key*\n" + Walk("Right 45") + "press InteractK\nframes 30\n" + Walk("Right 112 Up 20")
+			+ "press InteractK\n" + Walk("Left 6 Up 15") + "press InteractK\nframes 60\n" + Walk("Up 30") + "frames 60\npos Player1\nquit\n", 12000);
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "TextFull", 0));
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "Text", 1));
 		Assert.Equal("E_ResistanceLeader", run.Shown("BigSlot", "Text", 1));
@@ -67,6 +71,9 @@ public class StoryJobTests
 		Assert.True(run.Positions("Player1")[0].Y > 50.5f);
 		Assert.Contains("\n  DialogueBox\n", run.Screens[29]);
 		Assert.Matches(@"\nBaseballBat \(\d+\) at ", run.Output);
+		Assert.Matches(@"Agent Bouncer \(\d+\) at \S+ \S+ health 0 knockedout", run.Output);
+		Assert.Matches(@"\nKey \(\d+\) at ", run.Output);
+		Assert.True(run.Positions("Player1")[1].Y > 61.5f);
 		Assert.DoesNotContain("Exception", run.Output);
 	}
 

@@ -1793,6 +1793,17 @@ public partial class StatusEffects : MonoBehaviour {
 			agent.SetBitingAgent(null);
 		}
 		FreeSlavesOnDeath();
+		if (gc.serverPlayer && agent.isPlayer == 0)
+		{
+			for (int k = 0; k < agent.inventory.InvItemList.Count; k++)
+			{
+				InvItem checkItem = agent.inventory.InvItemList[k];
+				if (checkItem.questItem || checkItem.invItemName == "Key" || checkItem.invItemName == "KeyCard" || checkItem.invItemName == "SafeCombination")
+				{
+					agent.inventory.DropItem(checkItem);
+				}
+			}
+		}
 		if (gc.serverPlayer && agent.danger != null)
 		{
 			agent.danger.DestroyLate();
