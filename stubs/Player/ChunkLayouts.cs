@@ -36,6 +36,8 @@ public static class ChunkLayouts
 	{
 		ChunkData chunkData = NewChunk("Tutorial", 0, "Tutorial", "ResistanceBase");
 		chunkData.spawnerList.Add(Block("Floor", "Normal", 1, 1, 14, 14));
+		// The start room's south part is open ground, not indoors, where the quick teleport works (the Key of the teleport lesson lies there).
+		chunkData.spawnerList.Add(Block("Floor", "DirtFloor", 1, 1, 10, 6));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", 0, 15, 15, 15));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", 0, 0, 15, 0));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", 0, 1, 0, 11));

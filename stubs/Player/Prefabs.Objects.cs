@@ -194,8 +194,8 @@ public static partial class Scenes
 					go.AddComponent<Animator>();
 					Part(go.transform.GetChild(0).gameObject, "RealSprite", typeof(MeshRenderer), typeof(tk2dSprite));
 				}
-				// The capsule machine: the animator that PlayAnim runs when it sells a capsule.
-				if (t == typeof(CapsuleMachine))
+				// The capsule machine and the generator: the animator that PlayAnim runs when one sells a capsule or the other is about to explode.
+				if (t == typeof(CapsuleMachine) || t == typeof(Generator))
 				{
 					go.AddComponent<Animator>();
 				}

@@ -695,6 +695,7 @@ public class LoadLevel : MonoBehaviour
 		this.quittingToMainMenu = false;
 		if (this.gc.levelType == "Tutorial")
 		{
+			this.gc.quests.SetupQuests();
 			this.gc.tutorial.StartCinematics();
 		}
 	}

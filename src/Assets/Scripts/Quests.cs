@@ -54,6 +54,11 @@ public class Quests : MonoBehaviour
 
 	public void SetupQuests()
 	{
+		if (this.gc.levelType == "Tutorial" && this.gc.serverPlayer)
+		{
+			this.SetupTutorialQuest();
+			return;
+		}
 		if (this.gc.levelType != "Normal" || !this.gc.serverPlayer)
 		{
 			return;
@@ -85,6 +90,29 @@ public class Quests : MonoBehaviour
 			}
 		}
 		this.settingUpQuests = false;
+	}
+
+	// The tutorial's mission has no giver: the player has it from the start, to destroy the generator.
+	private void SetupTutorialQuest()
+	{
+		for (int i = 0; i < this.gc.objectRealList.Count; i++)
+		{
+			ObjectReal objectReal = this.gc.objectRealList[i];
+			if (objectReal.objectName == "Generator")
+			{
+				Quest quest = new Quest();
+				quest.questType = "Destroy";
+				quest.questTarget1 = objectReal;
+				quest.questTargetName1 = objectReal.objectName;
+				quest.totalTargets = 1;
+				quest.playerTally = new int[4];
+				objectReal.isQuestObject = true;
+				objectReal.destroyForQuest = quest;
+				this.mainQuestList.Add(quest);
+				this.unchangingQuestList.Add(quest);
+				this.AddQuest(this.gc.playerAgent, quest);
+			}
+		}
 	}
 
 	private PlayfieldObject FindQuestTarget(string questType, Agent questGiver)
@@ -244,6 +272,10 @@ public class Quests : MonoBehaviour
 				{
 					this.SetQuestProgress(quest, "Completed", string.Empty);
 					this.gc.audioHandler.Play(quest.player, "QuestComplete");
+					if (!quest.hasQuestEnder)
+					{
+						this.CompleteQuest(quest.player, quest);
+					}
 				}
 			}
 		}
