@@ -118,6 +118,8 @@ public static class ChunkLayouts
 		ChunkData chunkData = NewChunk("LevelEnd", 11, "Normal", "Street");
 		Add(chunkData, Spawner("Object", "Elevator", 7, 13), 0, "S");
 		Add(chunkData, Spawner("Object", "ExitPoint", 7, 12));
+		// A floor switch, which finds its trap's wall and places the trap there, away from the way to the exit.
+		Add(chunkData, Spawner("Object", "SwitchFloor", 4, 6));
 		return chunkData;
 	}
 

@@ -50,17 +50,23 @@ public class ObjectJobTests
 	}
 
 	// Jobs 30 and 31: floor 1 holds what the game's tables draw for its street (a vending machine's pawn shop machine, a well, a chest
-	// for the important object) and a mine; walked onto, the mine counts down over the player and its explosion hurts him.
+	// for the important object), a mine and a floor switch with the trap it placed; walked onto, the mine counts down over the player
+	// and its explosion hurts him; then, north by the exit, the switch stepped on fires the dart trap, whose dart makes him dizzy.
 	[Fact]
 	public void FloorHoldsDrawnObjectsAndAMineThatHurtsThePlayer()
 	{
-		GameRun run = GameRun.Start(FloorJobTests.FloorOne + "pos PawnShopMachine*\npos Well*\npos ChestBasic*\nhold MoveDownK\nframes 10\nrelease MoveDownK\n"
-			+ "hold MoveRightK\nframes 140\nrelease MoveRightK\nframes 40\nscreen\nframes 200\nagents\nquit\n");
+		GameRun run = GameRun.Start(FloorJobTests.FloorOne + "pos PawnShopMachine*\npos Well*\npos ChestBasic*\npos SwitchFloor*\npos DartTrap*\n"
+			+ "hold MoveDownK\nframes 10\nrelease MoveDownK\nhold MoveRightK\nframes 140\nrelease MoveRightK\nframes 40\nscreen\nframes 200\nagents\n"
+			+ "hold MoveUpK\nframes 336\nrelease MoveUpK\nhold MoveRightK\nframes 106\nrelease MoveRightK\nframes 60\nscreen\nquit\n");
 		Assert.Matches(@"(?m)^PawnShopMachine \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^Well \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^ChestBasic \(\d+\) at 26.88 14.72$", run.Output);
+		Assert.Matches(@"(?m)^SwitchFloor \(\d+\) at 27.52 35.20$", run.Output);
+		Assert.Matches(@"(?m)^DartTrap \(\d+\) at 27.52 28.32$", run.Output);
 		Assert.Equal("3", run.Shown("StatusText(Clone)", "Text", 0));
 		Assert.Matches(@"Agent Player1 at \S+ \S+ health 70 ", run.Output);
+		Assert.DoesNotContain("E_Dizzy", run.Screens[0]);
+		Assert.Matches("StatusEffectDisplayPiece\\(Clone\\): \"<color=magenta>E_Dizzy ", run.Screens[1]);
 	}
 
 	// Job 16: the "level feelings every level" mutator chosen at the Home Base's challenge setter gives floor 1 (by the elevator and
