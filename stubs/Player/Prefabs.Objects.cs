@@ -225,12 +225,12 @@ public static partial class Scenes
 
 	// The children that an object's Awake finds by name: the trigger helpers that hold a hazard's danger and its tag on the paths, the
 	// body that pushes items from a moving fridge or crusher, the podium's camera focus, the puddle a slime barrel leaves, the plant's
-	// head, the lockdown wall's sprites, the crusher's coil and a camera's beams.
+	// head, the lockdown wall's sprites, the crusher's coil and the bodies it moves (as SimulateRb wakes them), and a camera's beams.
 	private static void ObjectParts(GameObject go, Type t)
 	{
 		if (t == typeof(FireSpewer) || t == typeof(Crusher))
 		{
-			Part(go, "DangerHelper", typeof(BoxCollider2D), typeof(PlayfieldObject)).GetComponent<BoxCollider2D>().isTrigger = true;
+			Part(go, "DangerHelper", typeof(BoxCollider2D), typeof(ObjectMultGeneric), typeof(PlayfieldObject)).GetComponent<BoxCollider2D>().isTrigger = true;
 		}
 		if (t == typeof(FireSpewer) || t == typeof(FlameGrate) || t == typeof(SwitchFloor) || t == typeof(SlimePuddle) || t == typeof(Tube) || t == typeof(Manhole) || t == typeof(KillerPlant) || t == typeof(Crusher))
 		{
@@ -270,6 +270,8 @@ public static partial class Scenes
 		}
 		if (t == typeof(Crusher))
 		{
+			go.AddComponent<Rigidbody2D>().isKinematic = true;
+			go.transform.GetChild(0).gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
 			Part(Part(go, "CrusherCoil", typeof(BoxCollider2D)), "CrusherCoilSprite", typeof(MeshRenderer), typeof(tk2dSprite));
 			GameObject coilColliders = Part(go, "CrusherCoilColliders");
 			for (int i = 1; i <= 10; i++)
