@@ -2753,6 +2753,10 @@ public partial class PlayfieldObject : MonoBehaviour
                         key.contents.Remove(chunkString);
                         key.database.SubtractFromItemCount(key, 1);
                         foundKey = true;
+                        if (gc.levelType == "Tutorial")
+                        {
+                            gc.tutorial.UseKeyOnDoor();
+                        }
                         break;
                     }
                 }

@@ -81,19 +81,16 @@ public static class ChunkLayouts
 		chunkData.spawnerList.Add(Block("Wall", "Normal", -32, 47, -16, 47));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", -14, 47, -2, 47));
 		Add(chunkData, Spawner("Object", "Door", -15, 47), 1, "S");
-		// The lasers' room: lasers across the passage north to the generator and the elevator out.
+		// The lasers' room: a laser across each of two passages north to the generator and the elevator out, far enough apart that one's
+		// explosion leaves the other.
 		chunkData.spawnerList.Add(Block("Floor", "Normal", -15, 48, -1, 62));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", -16, 48, -16, 62));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", 0, 19, 0, 62));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", -16, 63, 0, 63));
-		chunkData.spawnerList.Add(Block("Wall", "Normal", -15, 51, -9, 51));
-		chunkData.spawnerList.Add(Block("Wall", "Normal", -3, 51, -1, 51));
-		chunkData.spawnerList.Add(Block("Wall", "Normal", -8, 51, -8, 57));
-		chunkData.spawnerList.Add(Block("Wall", "Normal", -3, 52, -3, 57));
-		chunkData.spawnerList.Add(Block("Wall", "Normal", -15, 57, -9, 57));
-		chunkData.spawnerList.Add(Block("Wall", "Normal", -2, 57, -1, 57));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -15, 51, -8, 57));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -5, 51, -3, 57));
 		Add(chunkData, Spawner("Object", "LaserEmitter", -7, 52), 0, "E");
-		Add(chunkData, Spawner("Object", "LaserEmitter", -7, 54), 0, "E");
+		Add(chunkData, Spawner("Object", "LaserEmitter", -2, 52), 0, "E");
 		Add(chunkData, Spawner("Object", "Generator", -6, 60));
 		Add(chunkData, Spawner("Object", "Elevator", -9, 62), 1, "S");
 		Add(chunkData, Spawner("Object", "ExitPoint", -9, 61));

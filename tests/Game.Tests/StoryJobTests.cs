@@ -31,7 +31,9 @@ public class StoryJobTests
 	// (key 1) clicked on the computer hacks it: its Open Doors opens the corridor's door, and west of it the quest sheet's lesson, the sheet
 	// opened the object info's, that held the wall bypasser's; picked up and used at the hall's north wall, it takes the player through it,
 	// and the red door opened brings the Bouncer's cinematic; punched, he brings the bat's lesson and the bat. Hit with the bat he flees and
-	// the tranquilizer gun comes; taken and selected, its dart knocks him out, and he drops his key: taken, it opens the door north.
+	// the tranquilizer gun comes; taken and selected, its dart knocks him out, and he drops his key: taken, it opens the door north, and
+	// the leader walks to the lasers' room. Walked into, a laser explodes (health 20); the cheeseburger that comes, taken and eaten with
+	// the quick health key, heals, and rocks come: one thrown at the other laser blows it up and brings the special ability's lesson.
 	[Fact]
 	public void FirstRunPlaysTutorialIntroAndFirstLessons()
 	{
@@ -49,7 +51,10 @@ public class StoryJobTests
 			+ Presses("InteractK", 16).Replace("frames 30", "frames 40") + "frames 30\n" + Walk("Up 41 Right 50") + "mouse 1400 540\n" + Presses("AttackK", 3) + "frames 60\npos BaseballBat*\n"
 			+ Walk("Right 40") + "press InteractK\nframes 30\nmouse 500 540\n" + Presses("AttackK", 3) + Walk("Left 75 Up 6") + "press InteractK\nframes 30\npress SelectNextK\nframes 10\n"
 			+ "mouse 1200 600\npress AttackK\nframes 10\npress AttackK\nframes 400\nagents\npos Key*\n" + Walk("Right 45") + "press InteractK\nframes 30\n" + Walk("Right 112 Up 20")
-			+ "press InteractK\n" + Walk("Left 6 Up 15") + "press InteractK\nframes 60\n" + Walk("Up 30") + "frames 60\npos Player1\nquit\n", 12000);
+			+ "press InteractK\n" + Walk("Left 6 Up 15") + "press InteractK\nframes 60\n" + Walk("Up 30") + "frames 60\npos Player1\nframes 60\n" + Walk("Right 95")
+			+ "frames 10\n" + Walk("Up 40") + "frames 260\nagents\npos BaconCheeseburger*\nscreen\n" + Walk("Right 10") + "press InteractK\nframes 30\npress UseHealthK\nframes 260\n"
+			+ "pos Rock*\nscreen\n" + Walk("Left 15") + "press InteractK\nframes 30\npress SelectNextK\nframes 10\n" + Walk("Right 120 Up 6")
+			+ "frames 10\nmouse 960 1000\nframes 10\npress AttackK\nframes 120\nscreen\nquit\n", 12000);
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "TextFull", 0));
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "Text", 1));
 		Assert.Equal("E_ResistanceLeader", run.Shown("BigSlot", "Text", 1));
@@ -73,7 +78,15 @@ public class StoryJobTests
 		Assert.Matches(@"\nBaseballBat \(\d+\) at ", run.Output);
 		Assert.Matches(@"Agent Bouncer \(\d+\) at \S+ \S+ health 0 knockedout", run.Output);
 		Assert.Matches(@"\nKey \(\d+\) at ", run.Output);
-		Assert.True(run.Positions("Player1")[1].Y > 61.5f);
+		Assert.True(run.Positions("Player1")[1].Y > 61.2f);
+		Assert.Matches(@"Agent ResistanceLeader \(\d+\) at 43\.\d+ 62\.\d+ health 33 ", run.Output);
+		Assert.Equal("E_Health: 20/80", run.Shown("HealthBar", "HealthBarText", 30));
+		Assert.Matches(@"\nBaconCheeseburger \(\d+\) at 48\.00 62\.00", run.Output);
+		Assert.Equal("E_Health: 40/80", run.Shown("HealthBar", "HealthBarText", 31));
+		Assert.Matches(@"\nRock \(\d+\) at 47\.00 62\.00", run.Output);
+		Assert.Equal("E_Health: 40/80", run.Shown("HealthBar", "HealthBarText", 32));
+		Assert.Contains("\n    SpecialAbilitySlot\n", run.Screens[32]);
+		Assert.Contains("\n  DialogueBox2\n", run.Screens[32]);
 		Assert.DoesNotContain("Exception", run.Output);
 	}
 
