@@ -34,8 +34,13 @@ public class StoryJobTests
 	// the tranquilizer gun comes; taken and selected, its dart knocks him out, and he drops his key: taken, it opens the door north, and
 	// the leader walks to the lasers' room. Walked into, a laser explodes (health 20); the cheeseburger that comes, taken and eaten with
 	// the quick health key, heals, and rocks come: one thrown at the other laser blows it up and brings the special ability's lesson.
+	// The ability used brings the character sheet's lesson; the sheet opened, the teleport lesson and a Key in the start room. Walked
+	// back there (open ground) and the Key taken, the quick teleport lesson: its key takes the player past the lasers toward the
+	// generator, the tutorial's mission. Hit with the bat, the generator blows up: the mission is complete, a key closes it and the
+	// leader's farewell runs in the large box, then his last line in the small one; the elevator, its stats screen and Submit end the
+	// tutorial for the Home Base.
 	[Fact]
-	public void FirstRunPlaysTutorialIntroAndFirstLessons()
+	public void FirstRunPlaysTutorialToItsEnd()
 	{
 		GameRun run = GameRun.Start("frames 120\nclick DoneButtonGraphics\nframes 10\nclick YesButton\nframes 450\nscreen\n" + Presses("InteractK", 11)
 			+ "frames 500\nscreen\n" + Presses("InteractK", 3) + "frames 60\nscreen\nhold MoveLeftK\nframes 70\nrelease MoveLeftK\nframes 60\nscreen\n"
@@ -54,7 +59,11 @@ public class StoryJobTests
 			+ "press InteractK\n" + Walk("Left 6 Up 15") + "press InteractK\nframes 60\n" + Walk("Up 30") + "frames 60\npos Player1\nframes 60\n" + Walk("Right 95")
 			+ "frames 10\n" + Walk("Up 40") + "frames 260\nagents\npos BaconCheeseburger*\nscreen\n" + Walk("Right 10") + "press InteractK\nframes 30\npress UseHealthK\nframes 260\n"
 			+ "pos Rock*\nscreen\n" + Walk("Left 15") + "press InteractK\nframes 30\npress SelectNextK\nframes 10\n" + Walk("Right 120 Up 6")
-			+ "frames 10\nmouse 960 1000\nframes 10\npress AttackK\nframes 120\nscreen\nquit\n", 12000);
+			+ "frames 10\nmouse 960 1000\nframes 10\npress AttackK\nframes 120\nscreen\npress SpecialAbilityK\nframes 90\nscreen\npress StatsK\nframes 60\nscreen\npress StatsK\n"
+			+ "frames 30\npos Key*\n" + Walk("Down 420 Right 110 Down 100") + "frames 60\nscreen\n" + Walk("Left 32") + "press InteractK\nframes 30\npress TeleportToObjective\nframes 120\n"
+			+ "pos Player1\nscreen\n" + Walk("Up 20") + "frames 60\npress SelectPrevK\nframes 10\nmouse 960 760\nframes 5\n" + Presses("AttackK", 6) + "frames 700\nscreen\n"
+			+ "press InteractK\nframes 60\nscreen\n" + Presses("InteractK", 5).Replace("frames 30", "frames 40") + "screen\n" + Walk("Up 85 Left 30") + "press InteractK\nframes 30\n"
+			+ "screen\npress UISubmit\nframes 600\npos Unlocker*\nquit\n", 15000);
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "TextFull", 0));
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "Text", 1));
 		Assert.Equal("E_ResistanceLeader", run.Shown("BigSlot", "Text", 1));
@@ -87,6 +96,19 @@ public class StoryJobTests
 		Assert.Equal("E_Health: 40/80", run.Shown("HealthBar", "HealthBarText", 32));
 		Assert.Contains("\n    SpecialAbilitySlot\n", run.Screens[32]);
 		Assert.Contains("\n  DialogueBox2\n", run.Screens[32]);
+		Assert.Equal("E_NoDialog C", run.Shown("DialogueBox2", "Text", 33));
+		Assert.Equal("E_NoDialog Q.  E_NoDialog", run.Shown("DialogueBox2", "Text", 34));
+		Assert.Matches(@"\nKey \(\d+\) at 55\.30 32\.80", run.Output);
+		Assert.Equal("E_NoDialog T. E_NoDialog", run.Shown("DialogueBox2", "Text", 35));
+		Assert.Equal(new Vector2(47.3f, 66.2f), run.Positions("Player1")[2]);
+		Assert.Equal("E_NoDialog", run.Shown("DialogueBox2", "Text", 36));
+		Assert.Contains("Spawn Generator Explosion", run.Output);
+		Assert.Equal("E_MissionComplete", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 37));
+		Assert.Contains("\n  DialogueBox\n", run.Screens[38]);
+		Assert.Contains("\n  DialogueBox2\n", run.Screens[39]);
+		Assert.Contains("\n  StatsScreen\n", run.Screens[40]);
+		Assert.Contains("CLEAR DATA\n", run.Output.Substring(run.Output.IndexOf("> press UISubmit")));
+		Assert.Matches(@"\nUnlocker \(\d+\) at ", run.Output);
 		Assert.DoesNotContain("Exception", run.Output);
 	}
 
