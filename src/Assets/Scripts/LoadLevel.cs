@@ -695,7 +695,7 @@ public class LoadLevel : MonoBehaviour
 		this.quittingToMainMenu = false;
 		if (this.gc.levelType == "Tutorial")
 		{
-			this.gc.quests.SetupQuests();
+			this.gc.quests.SetupTutorialQuest();
 			this.gc.tutorial.StartCinematics();
 		}
 	}

@@ -54,11 +54,6 @@ public class Quests : MonoBehaviour
 
 	public void SetupQuests()
 	{
-		if (this.gc.levelType == "Tutorial" && this.gc.serverPlayer)
-		{
-			this.SetupTutorialQuest();
-			return;
-		}
 		if (this.gc.levelType != "Normal" || !this.gc.serverPlayer)
 		{
 			return;
@@ -93,7 +88,7 @@ public class Quests : MonoBehaviour
 	}
 
 	// The tutorial's mission has no giver: the player has it from the start, to destroy the generator.
-	private void SetupTutorialQuest()
+	public void SetupTutorialQuest()
 	{
 		for (int i = 0; i < this.gc.objectRealList.Count; i++)
 		{
