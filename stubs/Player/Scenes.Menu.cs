@@ -23,6 +23,7 @@ public static partial class Scenes
 			Label(title, root);
 		}
 		Tree(root, "NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot PressInteractConsole/PressInteractConsoleText:Text");
+		root.transform.Find("PressInteractConsole").gameObject.SetActive(false);
 		Btn("SoundtrackButton", root, "", menu.PressedGetSoundtrackButton);
 		menu.titleScreenPanel = Ui("TitleScreenPanel", root, false);
 		Tree(menu.titleScreenPanel, "TitleScreenPanelCanvas:CanvasGroup TitleScreenPanelCanvas/GameButtonsGroup:VerticalLayoutGroup TitleScreenPanelCanvas/MutatorsPanel:ContentSizeFitter TitleScreenPanelCanvas/TotemPanel:ContentSizeFitter");

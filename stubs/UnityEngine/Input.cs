@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input: answers from what the Player holds, presses and releases (KeyCode names, button or Rewired action names).
+// Stand-in for Unity's UnityEngine.Input: answers from what the Player holds, presses and releases (KeyCode names, button or Rewired action names); the Input Manager's Menu button is also the Escape key.
 using System;
 using System.Collections.Generic;
 
@@ -125,7 +125,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(string name) { return WasPressed(name); }
 		public static bool GetKeyUp(string name) { return WasReleased(name); }
 		public static bool GetButton(string buttonName) { return IsHeld(buttonName); }
-		public static bool GetButtonDown(string buttonName) { return WasPressed(buttonName); }
+		public static bool GetButtonDown(string buttonName) { return WasPressed(buttonName) || (buttonName == "Menu" && WasPressed("Escape")); }
 		public static bool GetButtonUp(string buttonName) { return WasReleased(buttonName); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }

@@ -66,6 +66,7 @@ public void OpenMainMenu(){
 	}
 	gc.dailyRunText.gameObject.SetActive (false);
 	StartCoroutine (PauseCoroutine ());
+	StartCoroutine (CheckForJoystickInput ());
 	previousTimeScale = gc.mainTimeScale;
 	if (gc.mainTimeScale == 0) {
 		previousTimeScale = 1;

@@ -1,4 +1,4 @@
-// Stand-in for Rewired's ControlMapper: the control-remapping screen, which opens and closes and names the controller elements.
+// Stand-in for Rewired's ControlMapper: the control-remapping screen, which opens, closes (also on UICancel or Escape, saving) and names the controller elements.
 using UnityEngine;
 
 namespace Rewired.UI.ControlMapper
@@ -24,6 +24,14 @@ namespace Rewired.UI.ControlMapper
 				ReInput.userDataStore.Save();
 			}
 			_isOpen = false;
+		}
+
+		private void Update()
+		{
+			if (_isOpen && (ReInput.players.GetPlayer(0).GetButtonDown("UICancel") || Input.GetKeyDown(KeyCode.Escape)))
+			{
+				Close(true);
+			}
 		}
 
 		public string GetIdentifierName(string identifierName, bool shortName)
