@@ -103,6 +103,7 @@ public static partial class Scenes
 		Label("VersionText", hud);
 		Label("VersionText2", hud);
 		Label("DailyRunText", hud);
+		Label("Timer", hud).gameObject.AddComponent<Timer>();
 		Label("FPSCounter", hud).gameObject.AddComponent<FPSCounter>();
 		Ui("CoopMinimapSpot", hud).AddComponent<CanvasGroup>();
 		foreach (string holder in new string[] { "QuestMarkerNest", "OperatingBarNest", "PlayerIndicatorNest", "QuestNotificationBehindHolder", "QuestNotificationInFrontHolder" })

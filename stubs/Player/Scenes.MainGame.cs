@@ -25,7 +25,6 @@ public static partial class Scenes
 		gcObject.AddComponent<Tutorial>();
 		gcObject.AddComponent<MultFailSafes>();
 		gcObject.AddComponent<AlienFX>();
-		gcObject.AddComponent<Timer>();
 		gcObject.AddComponent<MouseCursorSet>();
 		gcObject.AddComponent<LevelEditor>();
 		gcObject.AddComponent<InputHandler>();
