@@ -547,6 +547,7 @@ public static partial class Scenes
 		tr.Find("CancelPrompt/NoButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseCancelPrompt);
 		tr.Find("SortByButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedSortBy);
 		tr.Find("Appearance/Randomize").GetComponent<Button>().onClick.AddListener(characterCreation.RandomizeAppearance);
+		tr.Find("BasicDetails/CharacterName/CharacterNameField").GetComponent<InputField>().onEndEdit.AddListener(delegate { characterCreation.SetBasicDetails(); });
 		// The arrows of the menu selector and of each attribute and look, which step it back or on.
 		Btn("LeftArrow", tr.Find("MenuSelector"), "<", characterCreation.DecreaseMenuSelector);
 		Btn("RightArrow", tr.Find("MenuSelector"), ">", characterCreation.IncreaseMenuSelector);
