@@ -17,12 +17,13 @@ public class FloorJobTests
 	// The SavedGame.dat that finishing floor 1 wrote, as it was then.
 	public static byte[] SavedGame;
 
-	// That floor 1, shared by the floor jobs: its agents, exit and HUD; the quest sheet opened and closed; the player walks east of the
-	// shop north of the start and up to the exit elevator (the agents listed again), goes up, sees the stats screen, submits it, and floor 2
-	// loads.
+	// That floor 1 (Timer On set in the settings first), shared by the floor jobs: its agents, exit and HUD; the quest sheet opened and
+	// closed; the player walks east of the shop north of the start and up to the exit elevator (the agents listed again), goes up, sees
+	// the stats screen, submits it, and floor 2 loads.
 	public static readonly Lazy<GameRun> Floor = new Lazy<GameRun>(() =>
 	{
-		GameRun run = GameRun.Start(FloorOne + "agents\npos ExitPoint*\npos Elevator*\nscreen\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nscreen\n"
+		GameRun run = GameRun.Start("frames 30\nclick SettingsButton\nclick GameplayButton\nclick TimerOnButton\nclick DoneButtonGameplay\nclick DoneButtonSettings\n"
+			+ FloorOne.Substring(10) + "agents\npos ExitPoint*\npos Elevator*\nscreen\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nscreen\n"
 			+ "hold MoveUpK\nframes 30\nrelease MoveUpK\nhold MoveRightK\nframes 100\nrelease MoveRightK\nhold MoveUpK\nframes 340\nrelease MoveUpK\n"
 			+ "hold MoveRightK\nframes 57\nrelease MoveRightK\nhold MoveUpK\nframes 20\nrelease MoveUpK\nagents\n"
 			+ "press InteractK\nframes 5\nclick ObjectButton1\nframes 60\nscreen\npress UISubmit\nframes 200\nscreen\nagents\nquit\n");
@@ -82,8 +83,8 @@ public class FloorJobTests
 		Assert.Contains("\n  EndingChunk\n", run.Screens[0]);
 	}
 
-	// Job 33: the HUD shows the player's health (as the agent has it), skill points, level, money and nuggets, and the minimap its
-	// player marker.
+	// Job 33: the HUD shows the player's health (as the agent has it), skill points, level, money and nuggets, the running time
+	// (Timer On), and the minimap its player marker.
 	[Fact]
 	public void HudShowsPlayersStateAndMinimap()
 	{
@@ -95,6 +96,9 @@ public class FloorJobTests
 		Assert.Matches("^\\d+$", run.Shown("MoneySlot", "MoneyText", 0));
 		Assert.Equal("0", run.Shown("NuggetSlot", "NuggetText", 0));
 		Assert.Contains("\n  PlayerMarker\n", run.Screens[0]);
+		Assert.Matches(@"^\d\d:\d\d:\d\d:\d\d$", run.Shown("Canvas HUD", "Timer", 0));
+		Assert.NotEqual(run.Shown("Canvas HUD", "Timer", 0), run.Shown("Canvas HUD", "Timer", 1));
+		Assert.DoesNotContain("Timer.UpdateTimer", run.Output);
 	}
 
 	// Job 32: the Quests key opens the quest sheet over the floor, its slots empty until a quest is accepted from an NPC; pressed

@@ -21,11 +21,13 @@ public class ObjectJobTests
 	}
 
 	// Job 30: the Home Base ATM, interacted with, shows its name and buttons (store an item; for the Hobo quest, put $50 toward a
-	// home); "Store Item" closes the buttons, opens the inventory to choose the item and the ATM says its instruction.
+	// home); "Store Item" closes the buttons, opens the inventory to choose the item and the ATM says its instruction; Escape closes the
+	// inventory and the player walks on.
 	[Fact]
 	public void AtmShowsItsButtonsAndStoreItemOpensTheInventory()
 	{
-		GameRun run = GameRun.Start(NewGame + ToAtm + "press InteractK\nframes 20\nscreen\nclick ObjectButton1\nframes 20\nscreen\nquit\n");
+		GameRun run = GameRun.Start(NewGame + ToAtm + "press InteractK\nframes 20\nscreen\nclick ObjectButton1\nframes 20\nscreen\n"
+			+ "press Escape\nframes 20\nscreen\npos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\nquit\n");
 		Assert.EndsWith("ATMMachine", run.Shown("ObjectNameDisplay", "Text", 0));
 		string[] buttons = ButtonTexts(run.Screens[0]);
 		Assert.Equal(2, buttons.Length);
@@ -35,6 +37,8 @@ public class ObjectJobTests
 		Assert.Empty(ButtonTexts(run.Screens[1]));
 		Assert.Contains("InvSlot (1.1) [button]", run.Screens[1]);
 		Assert.Contains("TalkText(Clone)", run.Screens[1]);
+		Assert.DoesNotContain("InvSlot (1.1) [button]", run.Screens[2]);
+		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, run.Output);
 	}
 
 	// Job 31: a mine stepped on counts down over the player and explodes, knocking the player away (in the Home Base it does no harm).

@@ -56,16 +56,31 @@ public class PlayJobTests
 		Assert.True(agent[4].Y > agent[3].Y + 0.5f && agent[4].X == agent[3].X, "along the wall: " + agent[3] + " -> " + agent[4]);
 	}
 
-	// Job 13: the Menu key pauses play under the main menu (held keys move nothing); Resume closes it and play goes on.
+	// Jobs 7, 8 and 13: Escape closes the title's settings; in play the Menu key pauses play under the main menu (held keys move
+	// nothing) and Resume closes it; from the pause, UICancel closes the key bindings (ControlSetup2), Escape the control setup, then the
+	// settings, and the Menu key leaves the pause, and play goes on.
 	[Fact]
-	public void MenuKeyPausesAndResumeGoesOn()
+	public void MenuKeyPausesAndBackKeysCloseTheMenus()
 	{
 		string walk = "pos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\n";
-		GameRun run = GameRun.Start(NewGame + "press Menu\nframes 10\nscreen\n" + walk + "click ResumeGame\nframes 10\nscreen\n" + walk + "quit\n");
+		string back = "press Menu\nframes 10\nclick ReadThisButton\nclick ControlSetupButton\nclick ControlSetup2Button\nframes 5\nscreen\npress UICancel\nframes 5\nscreen\n"
+			+ "press Escape\nframes 5\nscreen\npress Escape\nframes 5\nscreen\npress Menu\nframes 10\nscreen\n";
+		GameRun run = GameRun.Start("frames 30\nclick SettingsButton\nframes 5\npress Escape\nframes 5\nscreen\n" + NewGame.Substring(10) + "press Menu\nframes 10\nscreen\n"
+			+ walk + "click ResumeGame\nframes 10\nscreen\n" + walk + back + walk + "quit\n");
 		List<Vector2> agent = run.Positions("Player1");
-		Assert.Contains("ResumeGame [button]", run.Screens[0]);
+		Assert.DoesNotContain("\n    Settings\n", run.Screens[0]);
+		Assert.Contains("ResumeGame [button]", run.Screens[1]);
 		Assert.Equal(agent[0], agent[1]);
-		Assert.DoesNotContain("ResumeGame [button]", run.Screens[1]);
+		Assert.DoesNotContain("ResumeGame [button]", run.Screens[2]);
 		Assert.True(agent[3].X > agent[2].X + 1, "after resume: " + agent[2] + " -> " + agent[3]);
+		Assert.Contains("\n      ControlSetup2\n", run.Screens[3]);
+		Assert.Contains("\n    ControlSetup\n", run.Screens[4]);
+		Assert.DoesNotContain("\n      ControlSetup2\n", run.Screens[4]);
+		Assert.Contains("\n    Settings\n", run.Screens[5]);
+		Assert.DoesNotContain("\n    ControlSetup\n", run.Screens[5]);
+		Assert.DoesNotContain("\n    Settings\n", run.Screens[6]);
+		Assert.Contains("ResumeGame [button]", run.Screens[6]);
+		Assert.DoesNotContain("ResumeGame [button]", run.Screens[7]);
+		Assert.True(agent[5].X > agent[4].X + 1, "after the pause: " + agent[4] + " -> " + agent[5]);
 	}
 }

@@ -126,9 +126,10 @@ public class StoryJobTests
 		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1);
 	}
 
-	// Job 36: an empty custom slot of the character select opens the character creation; its arrows change a look and a stat, a trait
-	// and an item are picked from their lists; a name and Save, Yes write the character to CloudData/Characters and go back to the
-	// select; from another empty slot, Load lists the saved character and takes its name; Delete, the character and Yes delete its file.
+	// Job 36: an empty custom slot of the character select opens the character creation; the name typed shows in its summary; its
+	// arrows change a look and a stat, a trait and an item are picked from their lists; Save, Yes write the character to
+	// CloudData/Characters and go back to the select; from another empty slot, Load lists the saved character and takes its name;
+	// Delete, the character and Yes delete its file.
 	[Fact]
 	public void CharacterCreationSavesLoadsAndDeletesCharacter()
 	{
@@ -139,6 +140,7 @@ public class StoryJobTests
 			+ "click CharacterSelectSlot (5.2)\nframes 30\nclick LoadCharacterButton\nframes 30\nscreen\nclick ScrollingMenuButton(Clone)\nframes 30\nscreen\n"
 			+ "click LoadCharacterButton\nframes 30\nclick DeleteCharacterButton\nclick ScrollingMenuButton(Clone)\nframes 10\nscreen\nclick DeletePrompt/YesButton\nframes 30\nquit\n");
 		Assert.NotEqual(run.Shown("BodyType", "Text2", 0), run.Shown("BodyType", "Text2", 1));
+		Assert.StartsWith("<color=yellow>Zed</color>", run.Shown("PointTally", "DetailsText", 0));
 		Assert.Contains("\n    SavePrompt\n", run.Screens[2]);
 		Assert.Contains("\n      DeletePrompt\n", run.Screens[6]);
 		Assert.DoesNotContain("\n  CharacterCreation\n", run.Screens[3]);
