@@ -547,6 +547,8 @@ public class GameController : MonoBehaviour
 		objectGlowDisabled = sessionDataBig.objectGlowDisabled;
 		autoSortInventory = sessionDataBig.autoSortInventory;
 		pvp = sessionDataBig.pvp;
+		splitScreenMode = sessionDataBig.splitScreenMode;
+		splitScreenModeFourPlayer = sessionDataBig.splitScreenModeFourPlayer;
 		QualitySettings.vSyncCount = sessionDataBig.vSyncEnabled ? 1 : 0;
 		menuGUI.RealAwake();
 		playerControl.RealAwake();
@@ -1102,10 +1104,14 @@ public class GameController : MonoBehaviour
 
 	public void CameraSwitch()
 	{
-		splitScreen = !splitScreen;
-		cameraContainer.SetActive(!splitScreen);
-		cameraContainerS1.SetActive(splitScreen);
-		cameraContainerS2.SetActive(splitScreen);
+		StartCoroutine(CameraSwitch2());
+	}
+
+	private IEnumerator CameraSwitch2()
+	{
+		noCameraSwitch = true;
+		yield return new WaitForSecondsRealtime(0.55f);
+		noCameraSwitch = false;
 	}
 
 	public void findFloorName()

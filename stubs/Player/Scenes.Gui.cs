@@ -68,7 +68,7 @@ public static partial class Scenes
 			healthBar.AddComponent<CanvasGroup>();
 			Kids(healthBar, "HealthBarDynamic:Image HealthBarDynamic2:Image HealthBarFlash:CanvasGroup HealthBarStatic:Image HealthBarText:Text:CanvasGroup");
 			healthBar.AddComponent<HealthBar>();
-			Kids(nonClickable, "HealthBarFace:CanvasGroup");
+			Kids(nonClickable, "HealthBarFace:CanvasGroup:Canvas");
 			Kids(nonClickable.transform.Find("HealthBarFace").gameObject, "Head:Image Eyes:Image Hair:Image FacialHair:Image");
 			GameObject skillBar = Ui("SkillBar", nonClickable);
 			skillBar.AddComponent<CanvasGroup>();
