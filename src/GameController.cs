@@ -604,12 +604,14 @@ public class GameController : MonoBehaviour
 		}
 		int numPlayers = NumLocalPlayers();
 		string[] newCharacters = { sessionDataBig.newCharacter, sessionDataBig.newCharacter2, sessionDataBig.newCharacter3, sessionDataBig.newCharacter4 };
+		SaveCharacterData[] customData = { sessionDataBig.customData1, sessionDataBig.customData2, sessionDataBig.customData3, sessionDataBig.customData4 };
 		for (int i = 1; i <= numPlayers; i++)
 		{
 			GameObject newAgent = Instantiate(spawnerMain.agentPrefab, new Vector3(spawnPosition.x + 0.8f * (i - 1), spawnPosition.y, 0f), Quaternion.Euler(0f, 0f, 270f));
 			if (newCharacters[i - 1] != string.Empty && newCharacters[i - 1] != null)
 			{
 				newAgent.GetComponent<Agent>().agentName = newCharacters[i - 1];
+				newAgent.GetComponent<Agent>().customCharacterData = customData[i - 1];
 			}
 			CreateMultPlayerAgent(newAgent, i);
 		}
