@@ -102,6 +102,12 @@ public class LoadoutMachine : ObjectReal
 			return;
         }
 
+		if (gc.levelType == "HomeBase")
+		{
+			interactingAgent.mainGUI.ShowScrollingMenuPersonal("Loadouts", this);
+			return;
+		}
+
 		if (interactingAgent.isPlayer == 1)
 		{
 			specialInvDatabase = inventory1;
