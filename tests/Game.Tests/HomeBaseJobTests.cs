@@ -15,18 +15,25 @@ public class HomeBaseJobTests
 	// item list, buys its first item, then tries the third ($10).
 	private static readonly Lazy<GameRun> unlocker = new Lazy<GameRun>(() =>
 	{
-		GameRun first = GameRun.Start("frames 60\nquit\n");
-		UnlockSaveData data = firstUnlocks = Read<UnlockSaveData>(first.DataFile("CloudData/GameUnlocks.dat"));
-		firstNuggets = data.nuggets;
-		data.nuggets = 5;
-		using (FileStream file = File.Create(first.DataFile("CloudData/GameUnlocks.dat")))
-		{
-			new BinaryFormatter().Serialize(file, data);
-		}
+		GameRun first = WithNuggets(5);
 		return GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nscreen\n"
 			+ "hold MoveDownK\nframes 40\nrelease MoveDownK\nframes 5\npress InteractK\nframes 60\nscreen\n"
 			+ "click ScrollingMenuButton(Clone)#1\nframes 30\nscreen\nclick ScrollingMenuButton(Clone)#3\nframes 30\nscreen\nquit\n", dataDir: first.DataDir);
 	});
+
+	// A first start writes the unlock file; NUGGETS are then put in it.
+	private static GameRun WithNuggets(int nuggets)
+	{
+		GameRun first = GameRun.Start("frames 60\nquit\n");
+		UnlockSaveData data = firstUnlocks = Read<UnlockSaveData>(first.DataFile("CloudData/GameUnlocks.dat"));
+		firstNuggets = data.nuggets;
+		data.nuggets = nuggets;
+		using (FileStream file = File.Create(first.DataFile("CloudData/GameUnlocks.dat")))
+		{
+			new BinaryFormatter().Serialize(file, data);
+		}
+		return first;
+	}
 
 	public static T Read<T>(string path)
 	{
@@ -86,14 +93,21 @@ public class HomeBaseJobTests
 		Assert.False(saved.unlocks.Single(u => u.unlockName == "BulletproofVest" && u.unlockType == "Item").unlocked);
 	}
 
-	// Job 34: the Loadout machine, by the start, opens its chest of loadout slots with no exception.
+	// Job 34: in the Home Base the Loadout machine opens the Loadouts menu; with 3 nuggets the Tranquilizer Gun ($5) is refused, the
+	// Cardboard Box ($2) is bought; Cancel closes the menu, and on floor 1 the box is in the player's inventory.
 	[Fact]
-	public void LoadoutMachineOpensItsChest()
+	public void LoadoutsMenuBuysAnItemGivenOnFloor1()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveRightK\nframes 22\nrelease MoveRightK\n"
-			+ "hold MoveDownK\nframes 15\nrelease MoveDownK\nframes 5\npress InteractK\nframes 30\nscreen\nquit\n");
-		Assert.Equal("E_LoadoutMachine", run.Shown("ObjectNameDisplay", "Text"));
-		Assert.Contains("NPCSlot (0) [button]", run.Screen);
+			+ "hold MoveDownK\nframes 15\nrelease MoveDownK\nframes 5\npress InteractK\nframes 60\nscreen\nclick ScrollingMenuButton(Clone)#6\nframes 10\nscreen\nclick ScrollingMenuButton(Clone)#1\n"
+			+ "frames 10\nscreen\npress UICancel\nframes 10\nhold MoveUpK\nframes 15\nrelease MoveUpK\nhold MoveLeftK\nframes 22\nrelease MoveLeftK\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
+			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (2.6)\nframes 250\npress InventoryK\nframes 10\npoint ToolbarSlot (0)\nframes 2\nscreen\nquit\n", dataDir: WithNuggets(3).DataDir);
+		Assert.Equal("E_Loadouts", run.Shown("ScrollingMenuPersonal", "ScrollingMenuTitle", 0));
+		Assert.Equal("E_TranquilizerGun", run.Shown("ScrollingMenuPersonal", "DetailsTitle", 1));
+		Assert.Equal("3", run.Shown("ScrollingMenuPersonal", "NuggetText", 1));
+		Assert.Equal("E_CardboardBox", run.Shown("ScrollingMenuPersonal", "DetailsTitle", 2));
+		Assert.Equal("1", run.Shown("ScrollingMenuPersonal", "NuggetText", 2));
+		Assert.Equal("E_CardboardBox", run.Shown("Tooltip", "TooltipText0", 3));
 		Assert.DoesNotContain("Exception", run.Output);
 	}
 

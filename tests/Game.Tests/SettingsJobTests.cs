@@ -41,6 +41,20 @@ public class SettingsJobTests
 		Assert.Contains("german", File.ReadAllText(third.DataFile("CloudData/GameSettings.dat")));
 	}
 
+	// Job 7: "Split" chosen for two players in the settings gives their floor two cameras in place of the shared one, the second on player 2.
+	[Fact]
+	public void SplitScreenSettingGivesTwoPlayerFloorTwoCameras()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick SettingsButton\nframes 5\nclick GameplayButton\nframes 5\nclick CoopCameraButton\nclick CoopCameraButton\nframes 5\nscreen\n"
+			+ "click DoneButtonGameplay\nframes 10\nclick StartNewGame\nclick HomeBaseButton\nclick ControllerSelect2\nclick StartButton2\nframes 100\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
+			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (2.6)\nframes 2\nclick CharacterSelectSlot (2.6)\nframes 5\npress InteractJ\nframes 250\npos Player2\npos Camera*\nquit\n");
+		Assert.Equal("E_Split", run.Shown("CoopCameraButton", "Text2"));
+		Assert.Empty(run.Positions("Camera"));
+		Assert.Single(run.Positions("CameraS1"));
+		Assert.Equal(run.Positions("Player2")[0], Assert.Single(run.Positions("CameraS2")));
+		Assert.DoesNotContain("Exception", run.Output);
+	}
+
 	// Job 7's error path: a damaged settings file is reported, and the game still reaches the menus with the default settings.
 	[Fact]
 	public void DamagedSettingsFileFallsBackToDefaults()

@@ -149,6 +149,23 @@ public class StoryJobTests
 		Assert.DoesNotContain("Exception", run.Output);
 	}
 
+	// Job 36 on a floor: a character created at the elevator with Endurance 4, a look, a trait and an item, saved and taken, plays floor 1
+	// with its health, name, stats, trait and item, and its face is set up with no exception.
+	[Fact]
+	public void CreatedCharacterKeepsItselfOnFloor1()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\npress InteractK\nframes 10\n"
+			+ "click CharacterSelectSlot (5.1)\nframes 30\ntype CharacterNameField Zed\nclick MenuSelector/RightArrow\nframes 5\nclick BodyType/RightArrow\nclick MenuSelector/RightArrow\nframes 5\n"
+			+ "click Endurance/RightArrow\nclick Endurance/RightArrow\nclick Endurance/RightArrow\nclick MenuSelector/RightArrow\nclick MenuSelector/RightArrow\nframes 5\nclick ScrollingMenuButton(Clone)#2\n"
+			+ "click MenuSelector/RightArrow\nframes 5\nclick ScrollingMenuButton(Clone)#2\nclick SaveCharacterButton\nframes 30\nclick YesButton\nframes 30\nclick CharacterSelectSlot (5.1)\nframes 10\n"
+			+ "click CharacterSelectSlot (5.1)\nframes 300\nagents\npress StatsK\nframes 10\nscreen\npress StatsK\nframes 10\npress InventoryK\nframes 10\npoint ToolbarSlot (0)\nframes 2\nscreen\nquit\n");
+		Assert.Contains("Player Info: Player1 (Agent) - Custom", run.Output);
+		Assert.Matches(@"\nAgent Player1 at \S+ \S+ health 140 ", run.Output);
+		Assert.Matches(@"Zed\\n.*E_Endurance: 4/4.*E_StartingTraits - </color>\\n<color=cyan>E_Backstabber", run.Shown("CharacterSheet", "Text", 0));
+		Assert.Equal("E_AmmoStealer", run.Shown("Tooltip", "TooltipText0", 1));
+		Assert.DoesNotContain("Exception", run.Output);
+	}
+
 	// The position that the pos command printed for the first object whose name is NAME, or NAME and its id, in TEXT.
 	private static Vector2 At(string text, string name)
 	{
