@@ -582,7 +582,6 @@ public class LoadLevel : MonoBehaviour
 		if (this.gc.levelType == "Normal")
 		{
 			this.gc.quests.SetupQuests();
-			this.gc.levelFeelingsScript.StartLevelFeelings();
 		}
 		this.gc.audioHandler.MusicLoad();
 		this.gc.proTip.IncreaseLoadAmount();
@@ -607,6 +606,10 @@ public class LoadLevel : MonoBehaviour
 		while (!this.gc.loadComplete)
 		{
 			yield return null;
+		}
+		if (this.gc.levelType == "Normal")
+		{
+			this.gc.levelFeelingsScript.StartLevelFeelings();
 		}
 		this.SetupAgents();
 		this.SetupItems();
