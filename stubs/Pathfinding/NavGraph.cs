@@ -1,4 +1,4 @@
-// Stand-in for A* Pathfinding's grid graph and GraphNode: a grid of width by depth nodes, nodeSize apart from the origin, each walkable where no solid collider of the mask stands within diameter / 2, with its tag and penalty; A* over them.
+// Stand-in for A* Pathfinding's grid graph and GraphNode: a grid of width by depth nodes, nodeSize apart from the origin, each walkable where no collider of the mask (a trigger too) stands within diameter / 2, with its tag and penalty; A* over them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

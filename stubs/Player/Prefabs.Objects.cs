@@ -34,8 +34,8 @@ public static partial class Scenes
 					part.GetComponent<BoxCollider2D>().isTrigger = true;
 				}
 			}
-			// The marks where the player starts and leaves a floor are walked over.
-			if (type == typeof(StartingPoint) || type == typeof(ExitPoint))
+			// The marks where the player starts and leaves a floor, and a trap door, are walked over.
+			if (type == typeof(StartingPoint) || type == typeof(ExitPoint) || type == typeof(TrapDoor))
 			{
 				go.GetComponent<BoxCollider2D>().isTrigger = true;
 			}
@@ -47,12 +47,15 @@ public static partial class Scenes
 					c.enabled = false;
 				}
 			}
-			// A hole: a trigger that what stands in it falls through, and the zone around it that Hole.Awake finds.
+			// A hole: a trigger that what stands in it falls through, and the zone around it that Hole.Awake finds, a trigger on the
+			// layer (12) that the A* graph keeps paths off.
 			if (type == typeof(Hole))
 			{
 				go.tag = "Hole";
 				go.GetComponent<BoxCollider2D>().isTrigger = true;
-				Part(go, "HoleNoWalkZone", typeof(BoxCollider2D));
+				GameObject noWalkZone = Part(go, "HoleNoWalkZone", typeof(BoxCollider2D));
+				noWalkZone.layer = 12;
+				noWalkZone.GetComponent<BoxCollider2D>().isTrigger = true;
 			}
 		}
 		else

@@ -394,11 +394,11 @@ namespace UnityEngine
 			}
 		}
 
-		// Whether a solid collider without a body, of the layer mask, overlaps the circle (an A* graph's obstacle check).
+		// Whether a collider without a body, of the layer mask, overlaps the circle (an A* graph's obstacle check, which hits triggers as queries do).
 		internal static bool SolidAt(Vector2 point, float radius, int layerMask)
 		{
 			Vector2 r = new Vector2(radius, radius);
-			foreach (Collider2D c in Static(point - r, point + r))
+			foreach (Collider2D c in Static(point - r, point + r, queriesHitTriggers))
 				if ((layerMask & (1 << c.m_GameObject.layer)) != 0 && Geometry.Overlaps(c, point, radius))
 					return true;
 			return false;
@@ -406,8 +406,8 @@ namespace UnityEngine
 
 		private static List<Collider2D> s_Static = new List<Collider2D>();
 
-		// The live solid colliders without a body whose bounds touch these.
-		private static List<Collider2D> Static(Vector2 min, Vector2 max)
+		// The live solid colliders (and triggers, when asked) without a body whose bounds touch these.
+		private static List<Collider2D> Static(Vector2 min, Vector2 max, bool triggers = false)
 		{
 			EnsureGrid();
 			s_Static.Clear();
@@ -424,7 +424,7 @@ namespace UnityEngine
 						if (c.m_Stamp == stamp || !Touch(min, max, c.m_CellMin, c.m_CellMax))
 							continue;
 						c.m_Stamp = stamp;
-						if (!c.isTrigger && Live(c))
+						if ((triggers || !c.isTrigger) && Live(c))
 							s_Static.Add(c);
 					}
 				}
