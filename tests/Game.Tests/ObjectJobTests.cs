@@ -70,7 +70,8 @@ public class ObjectJobTests
 	}
 
 	// Job 16: the "level feelings every level" mutator chosen at the Home Base's challenge setter gives floor 1 (by the elevator and
-	// the character select) a level feeling: after the floor's start, its banner shows, then the feeling starts.
+	// the character select) a level feeling: after the floor's start, its banner shows, then the feeling starts. Seed 2 draws a riot,
+	// which reads the player: its rioters come, hating everyone, with no error.
 	[Fact]
 	public void MutatorGivesFloorOneALevelFeelingWithItsBanner()
 	{
@@ -78,11 +79,27 @@ public class ObjectJobTests
 		string setterToElevator = "hold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n";
 		string pickHobo = "click CharacterSelectSlot (2.6)\nframes 30\nclick CharacterSelectSlot (2.6)\n";
 		GameRun run = GameRun.Start(NewGame + toSetter + "click ScrollingMenuButton(Clone)#13\nframes 5\npress UICancel\nframes 5\n" + setterToElevator
-			+ pickHobo + "frames 300\nscreen\nframes 300\nquit\n");
+			+ pickHobo + "frames 300\nscreen\nframes 300\nagents\nquit\n", seed: 2);
 		Assert.EndsWith("LevelFeelingsEveryLevel", ButtonTexts(run.Screens[0], "ScrollingMenuButton\\(Clone\\)")[12]);
 		Match banner = Regex.Match(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 1) ?? string.Empty, "LevelFeeling(\\w+)1$");
 		Assert.True(banner.Success, "banner: " + run.Screens[1]);
-		Assert.Contains("\n" + banner.Groups[1].Value + "\n", run.Output);
+		Assert.Equal("Riot", banner.Groups[1].Value);
+		Assert.Contains("\nRiot\n", run.Output);
+		Assert.DoesNotContain("Error in StartLevelFeelings", run.Output);
+		Assert.True(Regex.Matches(run.Output, "rel Hateful").Count > 30, run.Output);
+	}
+
+	// Job 31: on seed 21 floor 1's switch has a trap door on each side; stepped on, it opens them, and the player walks into the west
+	// one, falls through it (hurt, back on his feet nearby, the doors shut again).
+	[Fact]
+	public void PlayerFallsThroughAnOpenTrapDoor()
+	{
+		GameRun run = GameRun.Start(FloorJobTests.FloorOne + "hold MoveUpK\nframes 125\nrelease MoveUpK\nhold MoveRightK\nframes 75\nrelease MoveRightK\n"
+			+ "hold MoveUpK\nframes 105\nrelease MoveUpK\nhold MoveRightK\nframes 40\nrelease MoveRightK\nhold MoveDownK\nframes 12\nrelease MoveDownK\n"
+			+ "hold MoveLeftK\nframes 30\nrelease MoveLeftK\nframes 300\nagents\npos HoleNetwork(Clone)\nquit\n", seed: 21);
+		Assert.Contains("AgentFell: Player1 (Agent) - 100", run.Output);
+		Assert.Matches("Agent Player1 at \\S+ \\S+ health 70 ", run.Output);
+		Assert.Contains("no active object named HoleNetwork(Clone)", run.Output);
 	}
 }
 
