@@ -46,14 +46,16 @@ public sealed class ObjectPool : MonoBehaviour
 		{
 			List<GameObject> list = new List<GameObject>();
 			instance.pooledObjects.Add(prefab, list);
+			bool active = prefab.activeSelf;
+			prefab.SetActive(false);
 			Transform parent = instance.transform;
 			for (int i = 0; i < initialPoolSize; i++)
 			{
 				GameObject obj = Instantiate(prefab);
 				obj.transform.parent = parent;
-				obj.SetActive(false);
 				list.Add(obj);
 			}
+			prefab.SetActive(active);
 		}
 	}
 

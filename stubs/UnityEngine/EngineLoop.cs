@@ -36,6 +36,7 @@ namespace UnityEngine
 			Coroutines.Resume(Coroutines.Phase.Update);
 			Invokes.Run();
 			Animator.Advance(Time.deltaTime);
+			RunStarts();
 			CallAll(ScriptMethods.LateUpdate);
 			Coroutines.Resume(Coroutines.Phase.EndOfFrame);
 			ProcessDestroys();

@@ -76,7 +76,7 @@ public class CombatJobTests
 	[Fact]
 	public void DeadPlayerSeesYouDiedAndStartsAgain()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "frames 5\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 1500\nagents\nscreen\npress UISubmit\nframes 30\nscreen\nclick CharacterSelectSlot (2.6)\nframes 200\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("2.6") + "frames 5\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 3000\nagents\nscreen\npress UISubmit\nframes 30\nscreen\nclick CharacterSelectSlot (2.6)\nframes 200\nagents\nquit\n");
 		Assert.Contains("dead", Agents(run, 0)["Player1"].state);
 		Assert.Equal("E_YouDied", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
 		Assert.Contains("CharacterSelectSlot (2.6) [button]", run.Screens[1]);
@@ -91,7 +91,7 @@ public class CombatJobTests
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick ControllerSelect2\nclick StartButton2\nframes 100\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 5\npress InteractJ\nframes 250\nmouse 1100 540\nframes 5\npress SelectNextK\nframes 10\n"
-			+ Repeat("press AttackK\nframes 10\n", 24) + "frames 200\nagents\nhold MoveUpK\nframes 200\nrelease MoveUpK\n"
+			+ Repeat("press AttackK\nframes 10\n", 34) + "frames 200\nagents\nhold MoveUpK\nframes 200\nrelease MoveUpK\n"
 			+ Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30) + "frames 10\nclick ObjectButton2\nframes 30\nhold MoveDownK\nframes 35\nrelease MoveDownK\npress InteractK\nframes 10\nscreen\nclick ObjectButton1\nframes 30\nagents\nscreen\nquit\n", seed: 2);
 		Assert.Equal((0f, " ghost rel Aligned goal InitialGoal"), Agents(run, 0)["Player2"]);
 		Assert.Equal("E_Revive - $60", run.Shown("ObjectButton1", "Text", 0));

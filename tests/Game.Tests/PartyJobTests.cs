@@ -28,14 +28,14 @@ public class PartyJobTests
 		return new Vector2(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture));
 	}
 
-	// Job 27: the player punches the hobo in sight of the cop: the enforcer is alerted and turns hateful to the player.
+	// Job 27: the player punches the hobo in sight of the cop: the enforcer is alerted, turns hateful to the player and, hearing the punches, battles him.
 	[Fact]
 	public void HittingAnNpcBeforeACopTurnsTheCopHateful()
 	{
 		GameRun run = GameRun.Start(Tutorial + "hold MoveDownK\nframes 30\nrelease MoveDownK\nhold MoveRightK\nframes 8\nrelease MoveRightK\nagents\nmouse 1400 540\n"
 			+ "press AttackK\nframes 20\npress AttackK\nframes 120\nagents\nquit\n");
 		Assert.Contains(" rel Neutral ", Agent(run, 0, "Cop ("));
-		Assert.Contains(" rel Hateful ", Agent(run, 1, "Cop ("));
+		Assert.EndsWith(" rel Hateful goal Battle", Agent(run, 1, "Cop ("));
 		Assert.Contains("SETRELHATE: Cop (", run.Output);
 		Assert.NotEqual(Agent(run, 0, "Hobo (").Split(" health ")[1].Split(' ')[0], Agent(run, 1, "Hobo (").Split(" health ")[1].Split(' ')[0]);
 	}

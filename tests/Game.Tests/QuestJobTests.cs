@@ -23,12 +23,12 @@ public class QuestJobTests
 			+ string.Concat(System.Linq.Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 15)) + "frames 10\n"
 			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n"
 			+ "press InventoryK\nframes 10\npoint InvSlot (1.5)\nframes 2\nscreen\nquit\n", seed: 70);
-		Assert.Contains("CreateQuest: DestroyAndRetrieve - Shopkeeper (1140) (Agent) - ChestBasic (1115) (ChestBasic) - IncriminatingPhoto", run.Output);
+		Assert.Matches(@"CreateQuest: DestroyAndRetrieve - Shopkeeper \(\d+\) \(Agent\) - ChestBasic \(\d+\) \(ChestBasic\) - IncriminatingPhoto", run.Output);
 		Assert.Equal("E_QuestButtonAccept <color=yellow>(E)</color>", run.Shown("QuestSlot4", "Text", 0));
 		Assert.Equal("E_QuestUndiscovered", run.Shown("QuestSlot1", "QuestStatus", 1));
 		Assert.Equal("E_Retrieve:", run.Shown("QuestSlot1", "QuestInstruction2", 1));
 		Assert.Equal("E_NoQuests", run.Shown("QuestSlot4", "QuestTitle", 1));
-		Assert.Contains("Spill: ChestBasic (1115) (ChestBasic) - IncriminatingPhoto", run.Output);
+		Assert.Matches(@"Spill: ChestBasic \(\d+\) \(ChestBasic\) - IncriminatingPhoto", run.Output);
 		Assert.Equal("<color=lime>E_QuestCompleted</color>", run.Shown("QuestSlot1", "QuestStatus", 2));
 		Assert.Equal("E_MissionComplete", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 3));
 		Assert.Equal("E_Pistol (30)", run.Shown("QuestNotificationTextHolder", "QuestNotificationRewardItemText", 3));

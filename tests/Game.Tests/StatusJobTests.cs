@@ -24,7 +24,12 @@ public class StatusJobTests
 
 	// Floor 1 as the Shapeshifter (slot 3.1), once unlocked in the unlock file: the Doctor's walk, a step to the shopkeeper's side, the
 	// special ability key, and once more.
-	private static readonly System.Lazy<GameRun> ShapeShifter = new System.Lazy<GameRun>(() =>
+	private static readonly System.Lazy<GameRun> ShapeShifter = new System.Lazy<GameRun>(() => Unlocked("ShapeShifter", DoctorChloroformsShopkeeper.Replace("(2.1)", "(3.1)").Replace("mouse 1300 600\npress SpecialAbilityK\nframes 60\n",
+		"hold MoveRightK\nframes 22\nrelease MoveRightK\nframes 5\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 60\nagents\nscreen\n"
+		+ "hold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 60\n")));
+
+	// Plays SCRIPT once the character AGENT is unlocked in the unlock file.
+	private static GameRun Unlocked(string agent, string script)
 	{
 		GameRun first = GameRun.Start("frames 60\nquit\n");
 		string path = first.DataFile("CloudData/GameUnlocks.dat");
@@ -33,15 +38,13 @@ public class StatusJobTests
 		{
 			data = (UnlockSaveData)new BinaryFormatter().Deserialize(file);
 		}
-		data.unlocks.Find(u => u.unlockName == "ShapeShifter" && u.unlockType == "Agent").unlocked = true;
+		data.unlocks.Find(u => u.unlockName == agent && u.unlockType == "Agent").unlocked = true;
 		using (FileStream file = File.Create(path))
 		{
 			new BinaryFormatter().Serialize(file, data);
 		}
-		return GameRun.Start(DoctorChloroformsShopkeeper.Replace("(2.1)", "(3.1)").Replace("mouse 1300 600\npress SpecialAbilityK\nframes 60\n",
-			"hold MoveRightK\nframes 22\nrelease MoveRightK\nframes 5\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 60\nagents\nscreen\n"
-			+ "hold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 60\n"), dataDir: first.DataDir);
-	});
+		return GameRun.Start(script, dataDir: first.DataDir);
+	}
 
 	// Job 21: the Doctor's special ability key swings his chloroform hankie: the unaware shopkeeper is knocked out and the ability's slot
 	// shows its recharge count.
@@ -100,5 +103,17 @@ public class StatusJobTests
 		Assert.Matches(@"Agent Player1 at 15.\d+ 26.\d+ health 33 ", possessed);
 		Assert.Matches(@"Agent Player1 at 15.\d+ 26.\d+ health 80 ", left);
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.\d+ 2[56].\d+ health 33 rel \w+ goal DoNothing", left);
+		Assert.DoesNotContain("Error in LateUpdate", ShapeShifter.Value.Output);
+	}
+
+	// Job 21: the Slavemaster (slot 3.3), where the Shapeshifter stood, holds the special ability key: the enslaving bar runs its 3.5 s and
+	// the shopkeeper is his, submissive and following him.
+	[Fact]
+	public void SlavemasterEnslavesShopkeeper()
+	{
+		GameRun run = Unlocked("Slavemaster", DoctorChloroformsShopkeeper.Replace("(2.1)", "(3.3)").Replace("mouse 1300 600\npress SpecialAbilityK\nframes 60\n",
+			"hold MoveRightK\nframes 22\nrelease MoveRightK\nframes 5\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 30\nscreen\nframes 300\n"));
+		Assert.Equal("E_Enslaving", run.Shown("OperatingBar(Clone)", "Text", 1));
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at [\d.]+ [\d.]+ health 33 rel Submissive goal Follow", run.Output.Split("> agents\n")[2]);
 	}
 }
