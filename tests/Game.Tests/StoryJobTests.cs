@@ -126,9 +126,10 @@ public class StoryJobTests
 		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1);
 	}
 
-	// Job 36: an empty custom slot of the character select opens the character creation; its arrows change a look and a stat, a trait
-	// and an item are picked from their lists; a name and Save, Yes write the character to CloudData/Characters and go back to the
-	// select; from another empty slot, Load lists the saved character and takes its name; Delete, the character and Yes delete its file.
+	// Job 36: an empty custom slot of the character select opens the character creation; the name typed shows in its summary; its
+	// arrows change a look and a stat, a trait and an item are picked from their lists; Save, Yes write the character to
+	// CloudData/Characters and go back to the select; from another empty slot, Load lists the saved character and takes its name;
+	// Delete, the character and Yes delete its file.
 	[Fact]
 	public void CharacterCreationSavesLoadsAndDeletesCharacter()
 	{
@@ -139,6 +140,7 @@ public class StoryJobTests
 			+ "click CharacterSelectSlot (5.2)\nframes 30\nclick LoadCharacterButton\nframes 30\nscreen\nclick ScrollingMenuButton(Clone)\nframes 30\nscreen\n"
 			+ "click LoadCharacterButton\nframes 30\nclick DeleteCharacterButton\nclick ScrollingMenuButton(Clone)\nframes 10\nscreen\nclick DeletePrompt/YesButton\nframes 30\nquit\n");
 		Assert.NotEqual(run.Shown("BodyType", "Text2", 0), run.Shown("BodyType", "Text2", 1));
+		Assert.StartsWith("<color=yellow>Zed</color>", run.Shown("PointTally", "DetailsText", 0));
 		Assert.Contains("\n    SavePrompt\n", run.Screens[2]);
 		Assert.Contains("\n      DeletePrompt\n", run.Screens[6]);
 		Assert.DoesNotContain("\n  CharacterCreation\n", run.Screens[3]);
@@ -146,6 +148,23 @@ public class StoryJobTests
 		Assert.Contains("CharacterNameField [field \"Zed\"]", run.Screens[5]);
 		Assert.Matches(@"Zed</color>.*E_Strength: 2.*E_Traits -</color>\\nE_\w+.*E_StartingItems -</color>\\nE_\w+", run.Shown("LoadSelection", "DetailsText", 6));
 		Assert.False(System.IO.File.Exists(run.DataFile("CloudData/Characters/Zed.dat")));
+		Assert.DoesNotContain("Exception", run.Output);
+	}
+
+	// Job 36 on a floor: a character created at the elevator with Endurance 4, a look, a trait and an item, saved and taken, plays floor 1
+	// with its health, name, stats, trait and item, and its face is set up with no exception.
+	[Fact]
+	public void CreatedCharacterKeepsItselfOnFloor1()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\npress InteractK\nframes 10\n"
+			+ "click CharacterSelectSlot (5.1)\nframes 30\ntype CharacterNameField Zed\nclick MenuSelector/RightArrow\nframes 5\nclick BodyType/RightArrow\nclick MenuSelector/RightArrow\nframes 5\n"
+			+ "click Endurance/RightArrow\nclick Endurance/RightArrow\nclick Endurance/RightArrow\nclick MenuSelector/RightArrow\nclick MenuSelector/RightArrow\nframes 5\nclick ScrollingMenuButton(Clone)#2\n"
+			+ "click MenuSelector/RightArrow\nframes 5\nclick ScrollingMenuButton(Clone)#2\nclick SaveCharacterButton\nframes 30\nclick YesButton\nframes 30\nclick CharacterSelectSlot (5.1)\nframes 10\n"
+			+ "click CharacterSelectSlot (5.1)\nframes 300\nagents\npress StatsK\nframes 10\nscreen\npress StatsK\nframes 10\npress InventoryK\nframes 10\npoint ToolbarSlot (0)\nframes 2\nscreen\nquit\n");
+		Assert.Contains("Player Info: Player1 (Agent) - Custom", run.Output);
+		Assert.Matches(@"\nAgent Player1 at \S+ \S+ health 140 ", run.Output);
+		Assert.Matches(@"Zed\\n.*E_Endurance: 4/4.*E_StartingTraits - </color>\\n<color=cyan>E_Backstabber", run.Shown("CharacterSheet", "Text", 0));
+		Assert.Equal("E_AmmoStealer", run.Shown("Tooltip", "TooltipText0", 1));
 		Assert.DoesNotContain("Exception", run.Output);
 	}
 
