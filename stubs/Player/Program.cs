@@ -167,6 +167,11 @@ public static class Program
 		{
 			if (button.isActiveAndEnabled && Named(button.gameObject, name) && skip-- <= 0)
 			{
+				if (!button.interactable)
+				{
+					Console.WriteLine("Player: the Button " + name + " is not interactable");
+					return;
+				}
 				try
 				{
 					if (button.GetComponent<IPointerDownHandler>() != null)
@@ -239,18 +244,17 @@ public static class Program
 			{
 				if (each.gameObject.activeInHierarchy && each.name.StartsWith(name.Substring(0, name.Length - 1)))
 				{
-					PrintPosition(each.name);
+					PrintPosition(each.name, each.gameObject);
 				}
 			}
 			return;
 		}
-		PrintPosition(name);
+		PrintPosition(name, GameObject.Find(name));
 	}
 
-	// The position of the active object NAME (a name that ends in * too, as the A* object's).
-	private static void PrintPosition(string name)
+	// The position of GO, the active object NAME.
+	private static void PrintPosition(string name, GameObject go)
 	{
-		GameObject go = GameObject.Find(name);
 		if (go == null)
 		{
 			Console.WriteLine("Player: no active object named " + name);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Application: data folders under GAME_DATA, platform facts, and Quit that asks the Player to stop.
+// Stand-in for Unity's UnityEngine.Application: data folders under GAME_DATA, platform facts, OpenURL that logs the address, and Quit that asks the Player to stop.
 using System;
 using System.IO;
 
@@ -35,6 +35,7 @@ namespace UnityEngine
 
 		public static void OpenURL(string url)
 		{
+			Debug.Log("OpenURL: " + url);
 		}
 
 		public static void Quit()

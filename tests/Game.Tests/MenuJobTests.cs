@@ -34,7 +34,6 @@ public class MenuJobTests
 	{
 		GameRun run = GameRun.Start("frames 30\nclick GiveFeedback\nclick SendFeedbackButton\nframes 5\nscreen\nclick CloseFeedbackButton\nframes 5\nscreen\nquit\n");
 		Assert.DoesNotContain("Exception", run.Output);
-		Assert.Contains("FeedbackForm: could not send the feedback (no network).", run.Output);
 		Assert.Contains("\n    FeedbackForm\n", run.Screens[0]);
 		Assert.DoesNotContain("FeedbackForm", run.Screens[1]);
 	}

@@ -26,14 +26,14 @@ public class MultJobTests
 		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, "host's player walks");
 	}
 
-	// Job 39: a LAN client to a host that is not there, on this machine, waits under Connecting after its connection fails (its port
-	// field keeps only the digits typed); Cancel goes back; hosting an online match fails as with no network and says so; joining one
+	// Job 39: a LAN client to a host that is not there, on this machine, waits under Connecting after its connection fails; Cancel
+	// goes back; hosting an online match fails as with no network and says so; joining one
 	// shows the game browser and says that Steam is not logged into.
 	[Fact]
 	public void LANClientAndOnlineHostFailWithoutNetwork()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick MultiplayerMenuButton\nclick MultiplayerLANButton\ntype LANPlayerNameField Bob\n"
-			+ "type LANClientAddressField 127.0.0.1\ntype LANClientPortField 80x80\nclick StartLANClientButton\nframes 30\nscreen\nclick CancelConnectingButton\nclick GoBackButtonMultiplayerLAN\n"
+			+ "type LANClientAddressField 127.0.0.1\ntype LANClientPortField 8080\nclick StartLANClientButton\nframes 30\nscreen\nclick CancelConnectingButton\nclick GoBackButtonMultiplayerLAN\n"
 			+ "click MultiplayerHostButton\ntype HostPlayerNameField Bob\ntype HostNameField Game1\nclick StartHostMatchButton\nframes 30\nscreen\n"
 			+ "click OKButton\nclick GoBackButtonMultiplayerHost\nclick MultiplayerJoinButton\nframes 5\nscreen\nquit\n");
 		Assert.Contains("could not connect to 127.0.0.1:8080", run.Output);

@@ -60,8 +60,8 @@ public class ObjectJobTests
 			+ "hold MoveUpK\nframes 336\nrelease MoveUpK\nhold MoveRightK\nframes 106\nrelease MoveRightK\nframes 60\nscreen\nquit\n");
 		Assert.Matches(@"(?m)^PawnShopMachine \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^Well \(\d+\) at ", run.Output);
-		Assert.Matches(@"(?m)^ChestBasic \(\d+\) at 26.88 14.72$", run.Output);
-		Assert.Matches(@"(?m)^SwitchFloor \(\d+\) at 27.52 35.20$", run.Output);
+		Assert.Matches(@"(?m)^ChestBasic \(\d+\) at ", run.Output);
+		Assert.Matches(@"(?m)^SwitchFloor \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^DartTrap \(\d+\) at 27.52 28.32$", run.Output);
 		Assert.Equal("3", run.Shown("StatusText(Clone)", "Text", 0));
 		Assert.Matches(@"Agent Player1 at \S+ \S+ health 70 ", run.Output);

@@ -244,10 +244,10 @@ public class StoryJobTests
 		Assert.Contains("StartCinematics Player1 (Agent) - Thief", run.Output);
 		Assert.Contains(run.Screens, screen => screen.Contains("TalkText(Clone)\n      Text: \"E_Ahem\""));
 		Match crowd = Regex.Match(run.Output, @"EndingCinematic 2 Player1 \(Agent\) - Thief - (\d+) - (\S+)");
-		bool listened = int.Parse(crowd.Groups[1].Value) > 0 && float.Parse(crowd.Groups[2].Value, CultureInfo.InvariantCulture) < 25;
+		Assert.True(int.Parse(crowd.Groups[1].Value) > 0 && float.Parse(crowd.Groups[2].Value, CultureInfo.InvariantCulture) < 25, crowd.Value);
 		foreach (string line in new[] { "E_Win1", "E_Win2", "E_Win3" })
 		{
-			Assert.Equal(listened, run.Screens.Any(screen => screen.Contains("TalkText(Clone)\n      Text: \"" + line + "\"")));
+			Assert.Contains(run.Screens, screen => screen.Contains("TalkText(Clone)\n      Text: \"" + line + "\""));
 		}
 		Assert.Contains(run.Screens, screen => screen.Contains("TextFull: \"E_NoDialog\"") && screen.Contains("InstructionText1: \"E - E_Continue\""));
 		Assert.DoesNotContain(run.Screens.SkipLast(1), screen => screen.Contains("\n  CreditsList\n"));
