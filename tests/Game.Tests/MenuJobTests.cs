@@ -18,11 +18,13 @@ public class MenuJobTests
 		Assert.True(new FileInfo(run.DataFile("CloudData/GameSettings.dat")).Length > 0);
 		Assert.True(new FileInfo(run.DataFile("TechSettings.dat")).Length > 0);
 	}
-	// Jobs 9 and 10: Read This opens the credits menu with its text; its Done button goes back to the title menu.
+	// Jobs 9 and 10: Read This opens the credits menu with its text; its Done button goes back to the title menu, where Continue, with
+	// no save, does nothing and Download opens the game's download page.
 	[Fact]
 	public void ReadThisShowsCreditsAndDoneCloses()
 	{
-		GameRun run = GameRun.Start("frames 30\nclick ReadThisButton\nframes 10\nscreen\nclick DoneButtonCreditsMenu\nframes 10\nscreen\nquit\n");
+		GameRun run = GameRun.Start("frames 30\nclick ReadThisButton\nframes 10\nscreen\nclick DoneButtonCreditsMenu\nclick ResumeGame\nclick DownloadButton\nframes 10\nscreen\nquit\n");
+		Assert.Contains("OpenURL: http://game-site.example/downloads.html", run.Output);
 		Assert.Contains("\n    CreditsMenu\n", run.Screens[0]);
 		Assert.StartsWith("Credits", run.Shown("CreditsMenu", "CreditsText", 0));
 		Assert.DoesNotContain("CreditsMenu", run.Screens[1]);
