@@ -1,4 +1,4 @@
-// Stand-in for A* Pathfinding's grid graph and GraphNode: a grid of width by depth nodes, nodeSize apart from the origin, each walkable where no collider of the mask (a trigger too) stands within diameter / 2, with its tag and penalty; A* over them.
+// Stand-in for A* Pathfinding's grid graph and GraphNode: a grid of width by depth nodes, nodeSize apart from the origin, each walkable where no collider of the mask (a trigger too) stands within diameter / 2, with its tag and penalty; A* over them, and the areas of joined walkable nodes.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -106,6 +106,34 @@ namespace Pathfinding
 		private static bool Traversable(GraphNode node, int traversableTags)
 		{
 			return node.Walkable && ((traversableTags >> (int)node.Tag) & 1) != 0;
+		}
+
+		// The traversable node nearest POSITION of the start's area: the walkable nodes joined to it, whatever their tags.
+		public GraphNode NearestInArea(GraphNode start, Vector3 position, int traversableTags)
+		{
+			bool[] area = new bool[nodes.Count];
+			Queue<GraphNode> open = new Queue<GraphNode>();
+			GraphNode best = null;
+			area[start.index] = true;
+			open.Enqueue(start);
+			while (open.Count > 0)
+			{
+				GraphNode node = open.Dequeue();
+				if (Traversable(node, traversableTags) && (best == null || (node.position - position).sqrMagnitude < (best.position - position).sqrMagnitude))
+				{
+					best = node;
+				}
+				for (int i = 0; i < 4; i++)
+				{
+					GraphNode next = Node(node.index % width + (i == 0 ? 1 : i == 1 ? -1 : 0), node.index / width + (i == 2 ? 1 : i == 3 ? -1 : 0));
+					if (next != null && next.Walkable && !area[next.index])
+					{
+						area[next.index] = true;
+						open.Enqueue(next);
+					}
+				}
+			}
+			return best;
 		}
 
 		// A* from start to end over the traversable nodes, eight ways (no corner cut), a step costing its length (1000 a node) and the penalty of the node entered; null where no route exists.

@@ -1,4 +1,4 @@
-// Stand-in for A* Pathfinding's Seeker, Path and OnPathDelegate: a path runs by A* over the graph's nodes that its traversable tags allow (an error where none leads to the end) and is handed to the callback on the next frame.
+// Stand-in for A* Pathfinding's Seeker, Path and OnPathDelegate: a path runs by A* over the graph's nodes that its traversable tags allow, to the end's node or, where that lies outside the start's area, to the nearest node of that area (an error where none leads there), and is handed to the callback on the next frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -28,6 +28,12 @@ namespace Pathfinding
 			GraphNode from = graph.GetNearest(start, traversableTags);
 			GraphNode to = graph.GetNearest(end, traversableTags);
 			List<GraphNode> route = from == null || to == null ? null : graph.Search(from, to, traversableTags);
+			GraphNode near = route == null && from != null && to != null ? graph.NearestInArea(from, end, traversableTags) : null;
+			if (near != null && near != to)
+			{
+				to = near;
+				route = graph.Search(from, to, traversableTags);
+			}
 			path.error = route == null;
 			// From the start itself through the nodes between to the end (or its node, where the end is off the graph).
 			for (int i = 0; route != null && i < route.Count - 1; i++)

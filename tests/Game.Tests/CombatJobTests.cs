@@ -36,15 +36,20 @@ public class CombatJobTests
 	}
 
 	// Jobs 19 and 22: on floor 1 the player walks up to an NPC (the shopkeeper) and punches it: it loses health and turns hostile;
-	// then it fights back: it battles the player, whose health goes down, and goes on going down while they stand together.
+	// then it fights back: it battles the player, whose health goes down, and goes on going down while they stand together; punched down, it flees and runs off.
 	[Fact]
 	public void PunchedNpcTurnsHostileAndHurtsThePlayer()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 200\nagents\nframes 200\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 200\nagents\nframes 200\nagents\n"
+			+ Repeat("press AttackK\nframes 20\n", 5) + "agents\nframes 120\nagents\nquit\n");
 		string hurt = Assert.Single(Hurt(run, 0, 1), h => h.Contains("rel Hateful"));
-		Assert.Contains("ADDRELHATE: " + hurt.Substring(0, hurt.IndexOf(')') + 1) + " (Agent) - Player1 (Agent)", run.Output);
+		string keeper = hurt.Substring(0, hurt.IndexOf(')') + 1);
+		Assert.Contains("ADDRELHATE: " + keeper + " (Agent) - Player1 (Agent)", run.Output);
 		Assert.Contains("goal Battle", hurt);
 		Assert.True(Agents(run, 1)["Player1"].health > Agents(run, 2)["Player1"].health && Agents(run, 2)["Player1"].health > Agents(run, 3)["Player1"].health, run.Output);
+		Vector2[] fleeing = new[] { 5, 6 }.Select(n => Regex.Match(run.Output.Split("> agents\n")[n], "^Agent " + Regex.Escape(keeper) + @" at (\S+) (\S+) .* goal Flee$", RegexOptions.Multiline))
+			.Select(m => new Vector2(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture))).ToArray();
+		Assert.True(Vector2.Distance(fleeing[0], fleeing[1]) > 1f, run.Output);
 	}
 
 	// Job 20: the Soldier picks his machine gun and fires at an NPC (the hobo wandering north-east of him): a bullet flies off with its light
