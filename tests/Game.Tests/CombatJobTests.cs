@@ -41,7 +41,7 @@ public class CombatJobTests
 	public void PunchedNpcTurnsHostileAndHurtsThePlayer()
 	{
 		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 200\nagents\nframes 200\nagents\n"
-			+ Repeat("press AttackK\nframes 20\n", 5) + "agents\nframes 120\nagents\nquit\n");
+			+ Repeat("press AttackK\nframes 20\n", 5) + "agents\nframes 60\nagents\nquit\n");
 		string hurt = Assert.Single(Hurt(run, 0, 1), h => h.Contains("rel Hateful"));
 		string keeper = hurt.Substring(0, hurt.IndexOf(')') + 1);
 		Assert.Contains("ADDRELHATE: " + keeper + " (Agent) - Player1 (Agent)", run.Output);
@@ -81,7 +81,7 @@ public class CombatJobTests
 	[Fact]
 	public void DeadPlayerSeesYouDiedAndStartsAgain()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "frames 5\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 3000\nagents\nscreen\npress UISubmit\nframes 30\nscreen\nclick CharacterSelectSlot (2.6)\nframes 200\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("2.6") + "frames 200\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 3000\nagents\nscreen\npress UISubmit\nframes 30\nscreen\nclick CharacterSelectSlot (2.6)\nframes 200\nagents\nquit\n");
 		Assert.Contains("dead", Agents(run, 0)["Player1"].state);
 		Assert.Equal("E_YouDied", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
 		Assert.Contains("CharacterSelectSlot (2.6) [button]", run.Screens[1]);

@@ -60,7 +60,7 @@ public class ObjectJobTests
 	public void FloorHoldsDrawnObjectsAndAMineThatHurtsThePlayer()
 	{
 		GameRun run = GameRun.Start(FloorJobTests.FloorOne + "pos PawnShopMachine*\npos Well*\npos ChestBasic*\npos SwitchFloor*\npos DartTrap*\n"
-			+ "hold MoveDownK\nframes 10\nrelease MoveDownK\nhold MoveRightK\nframes 140\nrelease MoveRightK\nframes 40\nscreen\nframes 200\nagents\n"
+			+ "hold MoveDownK\nframes 10\nrelease MoveDownK\nhold MoveRightK\nframes 140\nrelease MoveRightK\nframes 40\nscreen\nframes 600\nagents\n"
 			+ "hold MoveUpK\nframes 336\nrelease MoveUpK\nhold MoveRightK\nframes 106\nrelease MoveRightK\nframes 60\nscreen\nquit\n");
 		Assert.Matches(@"(?m)^PawnShopMachine \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^Well \(\d+\) at ", run.Output);

@@ -46,7 +46,7 @@ public class PartyJobTests
 	public void HiredHoboJoinsAndFollowsThePlayer()
 	{
 		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "hold MoveDownK\nframes 60\nrelease MoveDownK\nhold MoveRightK\nframes 60\nrelease MoveRightK\n"
-			+ Steps("MoveUpK", 4, 45) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
+			+ "hold MoveDownK\nframes 90\nrelease MoveDownK\nhold MoveRightK\nframes 280\nrelease MoveRightK\n" + string.Concat(Enumerable.Repeat("press InteractK\nframes 5\n", 30)) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
 			+ "hold MoveDownK\nframes 150\nrelease MoveDownK\nhold MoveLeftK\nframes 100\nrelease MoveLeftK\nframes 180\nagents\nscreen\nquit\n");
 		Assert.Equal("E_AssistMe - $20", run.Shown("ObjectButton1", "Text", 0));
 		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 0));
