@@ -52,16 +52,16 @@ public class CombatJobTests
 		Assert.True(Vector2.Distance(fleeing[0], fleeing[1]) > 1f, run.Output);
 	}
 
-	// Job 20: the Soldier picks his machine gun and fires at an NPC (the hobo wandering north-east of him): a bullet flies off with its light
+	// Job 20: the Soldier walks east, picks his machine gun and fires at an NPC (the hobo wandering there): a bullet flies off with its light
 	// and hits, and what it hits turns hostile.
 	[Fact]
 	public void SoldierShootsNpcWithMachineGun()
 	{
-		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nmouse 1485 900\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 3\npos BulletNormal*\nframes 12\n" + Repeat("press AttackK\nframes 15\n", 2) + "frames 30\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nhold MoveRightK\nframes 200\nrelease MoveRightK\nframes 20\nmouse 1140 670\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 3\npos BulletNormal*\nframes 12\n" + Repeat("press AttackK\nframes 15\n", 2) + "frames 30\nagents\nquit\n");
 		List<string> hurt = Hurt(run, 0, 1);
 		Assert.NotEmpty(hurt);
 		Assert.All(hurt, h => Assert.Contains("rel Hateful", h));
-		Assert.True(run.Positions("BulletNormal(Clone)")[0].X > 16f, run.Output);
+		Assert.True(run.Positions("BulletNormal(Clone)")[0].X > 29f, run.Output);
 		Assert.DoesNotContain("Bullet has no LightTemp", run.Output);
 	}
 
