@@ -607,6 +607,11 @@ public class GameController : MonoBehaviour
 		SaveCharacterData[] customData = { sessionDataBig.customData1, sessionDataBig.customData2, sessionDataBig.customData3, sessionDataBig.customData4 };
 		for (int i = 1; i <= numPlayers; i++)
 		{
+			if (multiplayerMode && playerAgent != null)
+			{
+				playerAgent.tr.position = spawnPosition;
+				continue;
+			}
 			GameObject newAgent = Instantiate(spawnerMain.agentPrefab, new Vector3(spawnPosition.x + 0.8f * (i - 1), spawnPosition.y, 0f), Quaternion.Euler(0f, 0f, 270f));
 			if (newCharacters[i - 1] != string.Empty && newCharacters[i - 1] != null)
 			{
@@ -643,6 +648,11 @@ public class GameController : MonoBehaviour
 			playerAgentList.Remove(previousAgent);
 			Destroy(previousAgent.gameObject);
 			AwakenObjectsB(playerNum);
+		}
+		else if (multiplayerMode && !awakenedObjects)
+		{
+			levelTransitioning = true;
+			AwakenObjects();
 		}
 	}
 

@@ -55,7 +55,9 @@ public static partial class Scenes
 		Obj("SessionDataBig").AddComponent<SessionDataBig>();
 		Obj("SessionData").AddComponent<SessionData>();
 		GameObject networkManager = Obj("NetworkManager");
-		networkManager.AddComponent<NetworkManagerExtra>().playerPrefab = AgentPrefab();
+		NetworkManagerExtra networkManagerExtra = networkManager.AddComponent<NetworkManagerExtra>();
+		networkManagerExtra.playerPrefab = AgentPrefab();
+		networkManagerExtra.onlineScene = "MainGameTest";
 		networkManager.AddComponent<UnityEngine.Networking.NetworkManagerHUD>();
 		GameObject chunkLoadBasic = Obj("ChunkLoadBasic");
 		ChunkLayouts.Fill(chunkLoadBasic.AddComponent<ChunkLoadBasic>());

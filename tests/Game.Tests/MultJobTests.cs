@@ -10,12 +10,12 @@ public class MultJobTests
 	private const string LANHost = "frames 30\nclick StartNewGame\nclick MultiplayerMenuButton\nclick MultiplayerLANButton\ntype LANPlayerNameField Bob\n"
 		+ "click StartLANHostButton\nframes 120\n";
 
-	// Job 39: hosting a LAN game closes the title menu and the loading tip; the host's player joins under its LAN name, gets the
-	// HUD, walks, and play runs without errors.
+	// Job 39: hosting a LAN game closes the title menu and the loading tip and loads floor 1 with its exit; the host's player joins
+	// under its LAN name at the floor's start, picks a character, gets the HUD, walks, and play runs without errors.
 	[Fact]
 	public void LANHostJoinsWithHudAndNoErrors()
 	{
-		GameRun run = GameRun.Start(LANHost + "pos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\nscreen\nquit\n");
+		GameRun run = GameRun.Start(LANHost + "pos ExitPoint*\npos StartingPoint*\npos Player1\nclick CharacterSelectSlot (2.6)\nclick CharacterSelectSlot (2.6)\nframes 900\npos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\nscreen\nquit\n");
 		string play = run.Output.Substring(run.Output.IndexOf("> click StartLANHostButton"));
 		Assert.Contains("*** SERVER CONNECTED ***", play);
 		Assert.DoesNotContain("Exception", play);
@@ -23,7 +23,9 @@ public class MultJobTests
 		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
 		Assert.Contains("<color=cyan>Bob </color><color=yellow>E_MultMsg_JoinedGame</color>", run.Shown("ChatlogContent", "ChatlogText"));
 		Assert.DoesNotContain("ProTipBox", run.Screen);
-		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, "host's player walks");
+		Assert.True(run.Positions("Player1")[2].X > run.Positions("Player1")[1].X + 1, "host's player walks");
+		Assert.Matches(@"(?m)^ExitPoint \(\d+\) at ", play);
+		Assert.InRange(System.Numerics.Vector2.Distance(run.Positions(Regex.Match(play, @"^(StartingPoint \(\d+\)) at", RegexOptions.Multiline).Groups[1].Value)[0] + new System.Numerics.Vector2(0, 1.28f), run.Positions("Player1")[0]), 0f, 0.01f);
 	}
 
 	// Job 39: a LAN client to a host that is not there, on this machine, waits under Connecting after its connection fails; Cancel

@@ -286,7 +286,7 @@ public class LoadLevel : MonoBehaviour
 		string nextLevelType = this.gc.sessionDataBig.nextLevelType;
 		if (nextLevelType == null || nextLevelType == string.Empty)
 		{
-			nextLevelType = "HomeBase";
+			nextLevelType = this.gc.sessionDataBig.startedGame && this.gc.sessionDataBig.curLevel > 0 ? "Normal" : "HomeBase";
 		}
 		this.gc.levelType = nextLevelType;
 		this.gc.challenges = this.gc.sessionDataBig.challenges;

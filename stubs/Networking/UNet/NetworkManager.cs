@@ -1,4 +1,4 @@
-// Stand-in for UNet's UnityEngine.Networking.NetworkManager: StartHost runs server and client on this machine and calls the On* callbacks as UNet does; a client to another machine or a match fails as with no network.
+// Stand-in for UNet's UnityEngine.Networking.NetworkManager: StartHost runs server and client on this machine (changing the server to the online scene when another is loaded) and calls the On* callbacks as UNet does; a client to another machine or a match fails as with no network.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Networking.Match;
@@ -16,6 +16,8 @@ namespace UnityEngine.Networking
 		public string networkAddress = "localhost";
 		public int networkPort = 7777;
 		public GameObject playerPrefab;
+		public string onlineScene = string.Empty;
+		public string offlineScene = string.Empty;
 		public bool autoCreatePlayer = true;
 		public string matchHost;
 		public int matchPort = 443;
@@ -26,6 +28,8 @@ namespace UnityEngine.Networking
 		public NetworkMatch matchMaker;
 
 		private ConnectionConfig m_ConnectionConfig = new ConnectionConfig();
+		private NetworkConnection m_ClientReadyConnection;
+		private bool m_ClientLoadedScene;
 
 		public ConnectionConfig connectionConfig
 		{
@@ -64,7 +68,15 @@ namespace UnityEngine.Networking
 			client.ConnectLocalServer();
 			NetworkConnection conn = client.connection;
 			OnServerConnect(conn);
-			OnClientConnect(conn);
+			if (!string.IsNullOrEmpty(onlineScene) && onlineScene != SceneManager.GetActiveScene().name && onlineScene != offlineScene)
+			{
+				m_ClientReadyConnection = conn;
+				ServerChangeScene(onlineScene);
+			}
+			else
+			{
+				OnClientConnect(conn);
+			}
 			return client;
 		}
 
@@ -148,6 +160,12 @@ namespace UnityEngine.Networking
 			{
 				yield return null;
 			}
+			if (m_ClientReadyConnection != null)
+			{
+				m_ClientLoadedScene = true;
+				OnClientConnect(m_ClientReadyConnection);
+				m_ClientReadyConnection = null;
+			}
 			OnServerSceneChanged(sceneName);
 			if (client != null && client.isConnected)
 			{
@@ -186,6 +204,10 @@ namespace UnityEngine.Networking
 
 		public virtual void OnClientConnect(NetworkConnection conn)
 		{
+			if (m_ClientLoadedScene)
+			{
+				return;
+			}
 			ClientScene.Ready(conn);
 			if (autoCreatePlayer)
 			{
