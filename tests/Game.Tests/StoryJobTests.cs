@@ -38,7 +38,7 @@ public class StoryJobTests
 	// back there (open ground) and the Key taken, the quick teleport lesson: its key takes the player past the lasers toward the
 	// generator, the tutorial's mission. Hit with the bat, the generator blows up: the mission is complete, a key closes it and the
 	// leader's farewell runs in the large box, then his last line in the small one; the elevator, its stats screen and Submit end the
-	// tutorial for the Home Base.
+	// tutorial for the Home Base. Started again on the same data, the game opens on its title menu, not the tutorial.
 	[Fact]
 	public void FirstRunPlaysTutorialToItsEnd()
 	{
@@ -110,6 +110,9 @@ public class StoryJobTests
 		Assert.Contains("CLEAR DATA\n", run.Output.Substring(run.Output.IndexOf("> press UISubmit")));
 		Assert.Matches(@"\nUnlocker \(\d+\) at ", run.Output);
 		Assert.DoesNotContain("Exception", run.Output);
+		GameRun again = GameRun.Start("frames 120\nclick DoneButtonGraphics\nframes 10\nclick YesButton\nframes 450\nscreen\nquit\n", dataDir: run.DataDir);
+		Assert.DoesNotContain("Bouncer", again.Output);
+		Assert.Contains("Text: \"E_StartNewGame\"", again.Screen);
 	}
 
 	// Job 35: a quick start reaches the Home Base under the character select; the first click on a character shows it, the second takes

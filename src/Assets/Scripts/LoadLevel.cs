@@ -785,6 +785,7 @@ public class LoadLevel : MonoBehaviour
 		if (this.gc.levelType == "Tutorial")
 		{
 			this.gc.sessionDataBig.finishedTutorial = true;
+			this.gc.unlocks.SaveUnlockData(true, true);
 			this.gc.sessionDataBig.nextLevelType = "HomeBase";
 			this.gc.sessionData.ClearData();
 			this.gc.sessionData.gotData = false;
