@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class QuestJobTests
@@ -51,5 +53,20 @@ public class QuestJobTests
 		Assert.Equal("E_FailQuestGiverDead", run.Shown("QuestNotificationTextHolder", "QuestNotificationText2", 0));
 		Assert.Null(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 1));
 		Assert.Equal("<color=red>E_QuestFailed</color>", run.Shown("QuestSlot1", "QuestStatus", 1));
+	}
+
+	// Job 32: a floor's quests can be done: on seed 1 the Destroy quest takes an object that can be destroyed (not the exit), and on seed 6
+	// the agent that a Kill quest targets gives no quest of its own.
+	[Fact]
+	public void QuestsTargetWhatCanBeDoneAndNoGiverIsATarget()
+	{
+		foreach (int seed in new[] { 1, 6 })
+		{
+			GameRun run = GameRun.Start(FloorJobTests.FloorOne + "quit\n", seed: seed);
+			Match[] quests = Regex.Matches(run.Output, @"CreateQuest: \w+ - \w+ (\(\d+\)) \(Agent\) - (\w+) (\(\d+\))").ToArray();
+			Assert.Equal(3, quests.Length);
+			Assert.DoesNotContain(quests, q => q.Groups[2].Value == "ExitPoint" || q.Groups[2].Value == "Elevator");
+			Assert.Empty(quests.Select(q => q.Groups[1].Value).Intersect(quests.Select(q => q.Groups[3].Value)));
+		}
 	}
 }

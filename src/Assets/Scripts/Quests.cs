@@ -72,6 +72,11 @@ public class Quests : MonoBehaviour
 		{
 			this.questTriesMain++;
 			Agent agent2 = list[UnityEngine.Random.Range(0, list.Count)];
+			if (agent2.isQuestObject)
+			{
+				list.Remove(agent2);
+				continue;
+			}
 			string text = this.oneQuest;
 			if (text == null || text == string.Empty)
 			{
@@ -118,7 +123,7 @@ public class Quests : MonoBehaviour
 			for (int j = 0; j < this.gc.objectRealList.Count; j++)
 			{
 				ObjectReal objectReal = this.gc.objectRealList[j];
-				if (!objectReal.destroyed && !objectReal.isQuestObject && (questType == "UseObject" ? objectReal is SwitchBasic : (objectReal.objectInvDatabase != null) == (questType != "Destroy")))
+				if (!objectReal.destroyed && !objectReal.isQuestObject && (questType == "UseObject" ? objectReal is SwitchBasic : (objectReal.objectInvDatabase != null) == (questType != "Destroy")) && (!questType.StartsWith("Destroy") || (!objectReal.cantBeDestroyed && !objectReal.notRealObject)))
 				{
 					list.Add(objectReal);
 				}
