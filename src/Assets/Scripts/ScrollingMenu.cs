@@ -4595,6 +4595,10 @@ public partial class ScrollingMenu : MonoBehaviour
 			if (twitchCountdownOn && agent == gc.playerAgent)
 			{
 				twitchCountdown += Time.deltaTime;
+				if (twitchCountdown >= twitchCountdownLimit)
+				{
+					CountdownFinished();
+				}
 			}
 			yield return null;
 			if (agent != null)
