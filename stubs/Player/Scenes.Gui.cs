@@ -68,7 +68,7 @@ public static partial class Scenes
 			healthBar.AddComponent<CanvasGroup>();
 			Kids(healthBar, "HealthBarDynamic:Image HealthBarDynamic2:Image HealthBarFlash:CanvasGroup HealthBarStatic:Image HealthBarText:Text:CanvasGroup");
 			healthBar.AddComponent<HealthBar>();
-			Kids(nonClickable, "HealthBarFace:CanvasGroup");
+			Kids(nonClickable, "HealthBarFace:CanvasGroup:Canvas");
 			Kids(nonClickable.transform.Find("HealthBarFace").gameObject, "Head:Image Eyes:Image Hair:Image FacialHair:Image");
 			GameObject skillBar = Ui("SkillBar", nonClickable);
 			skillBar.AddComponent<CanvasGroup>();
@@ -103,6 +103,7 @@ public static partial class Scenes
 		Label("VersionText", hud);
 		Label("VersionText2", hud);
 		Label("DailyRunText", hud);
+		Label("Timer", hud).gameObject.AddComponent<Timer>();
 		Label("FPSCounter", hud).gameObject.AddComponent<FPSCounter>();
 		Ui("CoopMinimapSpot", hud).AddComponent<CanvasGroup>();
 		foreach (string holder in new string[] { "QuestMarkerNest", "OperatingBarNest", "PlayerIndicatorNest", "QuestNotificationBehindHolder", "QuestNotificationInFrontHolder" })
@@ -546,6 +547,7 @@ public static partial class Scenes
 		tr.Find("CancelPrompt/NoButton").GetComponent<Button>().onClick.AddListener(characterCreation.CloseCancelPrompt);
 		tr.Find("SortByButton").GetComponent<Button>().onClick.AddListener(characterCreation.PressedSortBy);
 		tr.Find("Appearance/Randomize").GetComponent<Button>().onClick.AddListener(characterCreation.RandomizeAppearance);
+		tr.Find("BasicDetails/CharacterName/CharacterNameField").GetComponent<InputField>().onEndEdit.AddListener(delegate { characterCreation.SetBasicDetails(); });
 		// The arrows of the menu selector and of each attribute and look, which step it back or on.
 		Btn("LeftArrow", tr.Find("MenuSelector"), "<", characterCreation.DecreaseMenuSelector);
 		Btn("RightArrow", tr.Find("MenuSelector"), ">", characterCreation.IncreaseMenuSelector);
