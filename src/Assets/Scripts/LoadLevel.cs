@@ -286,7 +286,7 @@ public class LoadLevel : MonoBehaviour
 		string nextLevelType = this.gc.sessionDataBig.nextLevelType;
 		if (nextLevelType == null || nextLevelType == string.Empty)
 		{
-			nextLevelType = "HomeBase";
+			nextLevelType = this.gc.sessionDataBig.startedGame && this.gc.sessionDataBig.curLevel > 0 ? "Normal" : "HomeBase";
 		}
 		this.gc.levelType = nextLevelType;
 		this.gc.challenges = this.gc.sessionDataBig.challenges;
@@ -788,6 +788,7 @@ public class LoadLevel : MonoBehaviour
 		if (this.gc.levelType == "Tutorial")
 		{
 			this.gc.sessionDataBig.finishedTutorial = true;
+			this.gc.unlocks.SaveUnlockData(true, true);
 			this.gc.sessionDataBig.nextLevelType = "HomeBase";
 			this.gc.sessionData.ClearData();
 			this.gc.sessionData.gotData = false;
