@@ -64,6 +64,25 @@ public class RandomAgentWeapons
             randomSelection.CreateRandomElement(weaponList, "Shotgun", 2);
             randomSelection.CreateRandomElement(weaponList, "MachineGun", difficulty);
 
+            weaponList = randomSelection.CreateRandomList("ShopkeeperWeapon" + difficulty, "AgentWeapons", "Item");
+            randomSelection.CreateRandomElement(weaponList, "Shotgun", 1);
+
+            weaponList = randomSelection.CreateRandomList("SlavemasterWeapon" + difficulty, "AgentWeapons", "Item");
+            randomSelection.CreateRandomElement(weaponList, "Taser", 1);
+            randomSelection.CreateRandomElement(weaponList, "Axe", 1);
+
+            weaponList = randomSelection.CreateRandomList("DrugDealerWeapon" + difficulty, "AgentWeapons", "Item");
+            randomSelection.CreateRandomElement(weaponList, "Empty", 1);
+
+            weaponList = randomSelection.CreateRandomList("MayorWeapon" + difficulty, "AgentWeapons", "Item");
+            randomSelection.CreateRandomElement(weaponList, "Empty", 1);
+
+            weaponList = randomSelection.CreateRandomList("BusinessmanWeapon" + difficulty, "AgentWeapons", "Item");
+            randomSelection.CreateRandomElement(weaponList, "Empty", 1);
+
+            weaponList = randomSelection.CreateRandomList("UpperCrusterWeapon" + difficulty, "AgentWeapons", "Item");
+            randomSelection.CreateRandomElement(weaponList, "Empty", 1);
+
             // ################ Agent Armor ################
             weaponList = randomSelection.CreateRandomList("SoldierArmor" + difficulty, "AgentWeapons", "Item");
             randomSelection.CreateRandomElement(weaponList, "SoldierHelmet", 3);
