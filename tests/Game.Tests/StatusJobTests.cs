@@ -1,5 +1,7 @@
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class StatusJobTests
@@ -115,5 +117,31 @@ public class StatusJobTests
 			"hold MoveRightK\nframes 22\nrelease MoveRightK\nframes 5\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 30\nscreen\nframes 300\n"));
 		Assert.Equal("E_Enslaving", run.Shown("OperatingBar(Clone)", "Text", 1));
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) at [\d.]+ [\d.]+ health 33 rel Submissive goal Follow", run.Output.Split("> agents\n")[2]);
+	}
+
+	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills seven NPCs that
+	// hate him (150 points each): level 2. At the exit, Go Up and Submit open the trait menu, and the first trait clicked is his. With Twitch's votes
+	// on, the menu ignores his click and at the vote's end (30 s), with no votes, gives a trait picked at random.
+	[Fact]
+	public void LevelUpGivesTheChosenTraitOrTwitchVotesOne()
+	{
+		string twitch = "click SettingsButton\nframes 5\nclick TwitchButton\nframes 5\nclick TwitchOnButton\nframes 5\nclick DoneButtonTwitch\nframes 5\nclick DoneButtonSettings\nframes 5\n";
+		string walk = Regex.Replace(Regex.Replace("1237 713 1222 703 1208 693 fire Right 57 Right 20 Right 7 Right 2 Up 64 Up 22 Up 7 Up 2 Left 7 Left 3 Up 37 Up 14 Up 4 860 433 "
+			+ "873 440 893 455 fire 909 230 904 268 900 281 fire 1451 277 1444 284 1407 292 fire 1151 354 1165 340 1174 332 fire 1047 328 1066 367 1064 345 fire 780 494 796 483 "
+			+ "807 475 fire 1306 926 1281 856 1262 813 fire Up 50 Up 18 Up 6 Up 2 Left 58 Left 20 Left 7 Left 2 Up 80 Up 28 Up 10 Up 3 ", @"([A-Z][a-z]+) (\d+) ",
+			"hold Move$1K\nframes $2\nrelease Move$1K\nframes 10\n"), @"(\d+ \d+) ", "mouse $1\nframes 3\n").Replace("fire ", string.Concat(Enumerable.Repeat("press AttackK\nframes 8\n", 3)));
+		string script = "frames 60\n" + twitch + "click StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveDownK\nframes 21\nrelease MoveDownK\n"
+			+ "hold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nclick ScrollingMenuButton(Clone)#6\nframes 5\nclick ScrollingMenuButton(Clone)#10\n"
+			+ "frames 5\npress UICancel\nframes 5\nhold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n"
+			+ "click CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\npress SelectNextK\nframes 10\n" + walk + "press InteractK\nframes 5\n"
+			+ "click ObjectButton1\nframes 60\npress UISubmit\nframes 60\nscreen\nclick ScrollingMenuButton(Clone)\nframes 10\nscreen\nframes 1800\nscreen\nframes 200\nscreen\nquit\n";
+		GameRun[] runs = new[] { script.Replace(twitch, "frames 25\n").Replace("frames 1800\nscreen\n", ""), script }.AsParallel().AsOrdered()
+			.Select(s => GameRun.Start(s, 9000, seed: 3)).ToArray();
+		Assert.All(runs, run => Assert.Equal("E_TraitSelection", run.Shown("ScrollingMenu", "ScrollingMenuTitle", 0)));
+		Assert.Equal("E_DontTriggerFloorHazards", runs[0].Shown("ScrollingMenuButton(Clone)", "Text", 0));
+		Assert.Equal("<color=cyan>E_DontTriggerFloorHazards</color>", runs[0].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
+		Assert.Equal("E_DontTriggerFloorHazards <color=yellow>#1</color> <color=cyan>(0)</color>", runs[1].Shown("ScrollingMenuButton(Clone)", "Text", 0));
+		Assert.Equal("E_TraitSelection", runs[1].Shown("ScrollingMenu", "ScrollingMenuTitle", 1));
+		Assert.Equal("<color=cyan>E_MoreKnockingThroughWalls</color>", runs[1].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
 	}
 }
