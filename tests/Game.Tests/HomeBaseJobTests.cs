@@ -24,10 +24,20 @@ public class HomeBaseJobTests
 	// A first start writes the unlock file; NUGGETS are then put in it.
 	private static GameRun WithNuggets(int nuggets)
 	{
+		return Unlocks(data =>
+		{
+			firstUnlocks = data;
+			firstNuggets = data.nuggets;
+			data.nuggets = nuggets;
+		});
+	}
+
+	// A first start writes the unlock file; CHANGE is then made to it.
+	public static GameRun Unlocks(Action<UnlockSaveData> change)
+	{
 		GameRun first = GameRun.Start("frames 60\nquit\n");
-		UnlockSaveData data = firstUnlocks = Read<UnlockSaveData>(first.DataFile("CloudData/GameUnlocks.dat"));
-		firstNuggets = data.nuggets;
-		data.nuggets = nuggets;
+		UnlockSaveData data = Read<UnlockSaveData>(first.DataFile("CloudData/GameUnlocks.dat"));
+		change(data);
 		using (FileStream file = File.Create(first.DataFile("CloudData/GameUnlocks.dat")))
 		{
 			new BinaryFormatter().Serialize(file, data);

@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -33,18 +31,7 @@ public class StatusJobTests
 	// Plays SCRIPT once the character AGENT is unlocked in the unlock file.
 	private static GameRun Unlocked(string agent, string script)
 	{
-		GameRun first = GameRun.Start("frames 60\nquit\n");
-		string path = first.DataFile("CloudData/GameUnlocks.dat");
-		UnlockSaveData data;
-		using (FileStream file = File.OpenRead(path))
-		{
-			data = (UnlockSaveData)new BinaryFormatter().Deserialize(file);
-		}
-		data.unlocks.Find(u => u.unlockName == agent && u.unlockType == "Agent").unlocked = true;
-		using (FileStream file = File.Create(path))
-		{
-			new BinaryFormatter().Serialize(file, data);
-		}
+		GameRun first = HomeBaseJobTests.Unlocks(data => data.unlocks.Find(u => u.unlockName == agent && u.unlockType == "Agent").unlocked = true);
 		return GameRun.Start(script, dataDir: first.DataDir);
 	}
 

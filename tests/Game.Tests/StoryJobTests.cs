@@ -1,9 +1,7 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Numerics;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -224,13 +222,7 @@ public class StoryJobTests
 	[Fact]
 	public void MayorsHatAndSpeechBringTheEndingAndCredits()
 	{
-		GameRun first = GameRun.Start("frames 60\nquit\n");
-		UnlockSaveData data = HomeBaseJobTests.Read<UnlockSaveData>(first.DataFile("CloudData/GameUnlocks.dat"));
-		data.unlocks.Single(u => u.unlockName == "Floor5" && u.unlockType == "Floor").unlocked = true;
-		using (FileStream file = File.Create(first.DataFile("CloudData/GameUnlocks.dat")))
-		{
-			new BinaryFormatter().Serialize(file, data);
-		}
+		GameRun first = HomeBaseJobTests.Unlocks(data => data.unlocks.Single(u => u.unlockName == "Floor5" && u.unlockType == "Floor").unlocked = true);
 		GameRun run = GameRun.Play(send =>
 		{
 			send("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveRightK\nframes 30\nrelease MoveRightK\n"
