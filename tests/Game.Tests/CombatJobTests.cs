@@ -35,43 +35,44 @@ public class CombatJobTests
 		return b.Where(e => e.Key != "Player1" && a.ContainsKey(e.Key) && e.Value.health < a[e.Key].health).Select(e => e.Key + e.Value.state).ToList();
 	}
 
-	// Jobs 19 and 22: on floor 1 the player walks up to an NPC (the shopkeeper) and punches it: it loses health and turns hostile;
-	// then it fights back: it battles the player, whose health goes down, and goes on going down while they stand together; punched down, it flees and runs off.
+	// Jobs 19 and 22: on floor 1 the Soldier walks up to an NPC (the shopkeeper) and punches it: it loses health and turns hostile;
+	// then it fights back with its shotgun: it battles the player, whose health goes down under its shots; shot down with the machine gun, it flees and runs off.
 	[Fact]
 	public void PunchedNpcTurnsHostileAndHurtsThePlayer()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 200\nagents\nframes 200\nagents\n"
-			+ Repeat("press AttackK\nframes 20\n", 5) + "agents\nframes 60\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\n" + Repeat("frames 3\npos BulletShotgun*\n", 20)
+			+ "agents\nframes 30\nagents\nmouse 700 800\npress SelectNextK\nframes 10\n" + Repeat("press AttackK\nframes 10\n", 5) + "frames 60\nagents\nframes 60\nagents\nquit\n");
 		string hurt = Assert.Single(Hurt(run, 0, 1), h => h.Contains("rel Hateful"));
 		string keeper = hurt.Substring(0, hurt.IndexOf(')') + 1);
 		Assert.Contains("ADDRELHATE: " + keeper + " (Agent) - Player1 (Agent)", run.Output);
 		Assert.Contains("goal Battle", hurt);
-		Assert.True(Agents(run, 1)["Player1"].health > Agents(run, 2)["Player1"].health && Agents(run, 2)["Player1"].health > Agents(run, 3)["Player1"].health, run.Output);
-		Vector2[] fleeing = new[] { 5, 6 }.Select(n => Regex.Match(run.Output.Split("> agents\n")[n], "^Agent " + Regex.Escape(keeper) + @" at (\S+) (\S+) .* goal Flee$", RegexOptions.Multiline))
+		Assert.NotEmpty(run.Positions("BulletShotgun(Clone)"));
+		Assert.True(Agents(run, 0)["Player1"].health > Agents(run, 1)["Player1"].health && Agents(run, 1)["Player1"].health > Agents(run, 2)["Player1"].health, run.Output);
+		Vector2[] fleeing = new[] { 4, 5 }.Select(n => Regex.Match(run.Output.Split("> agents\n")[n], "^Agent " + Regex.Escape(keeper) + @" at (\S+) (\S+) .* goal Flee$", RegexOptions.Multiline))
 			.Select(m => new Vector2(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture))).ToArray();
 		Assert.True(Vector2.Distance(fleeing[0], fleeing[1]) > 1f, run.Output);
 	}
 
-	// Job 20: the Soldier walks east, picks his machine gun and fires at an NPC (the hobo wandering there): a bullet flies off with its light
+	// Job 20: the Soldier walks up into the shop's door, picks his machine gun and fires at an NPC (the shopkeeper): a bullet flies off with its light
 	// and hits, and what it hits turns hostile.
 	[Fact]
 	public void SoldierShootsNpcWithMachineGun()
 	{
-		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nhold MoveRightK\nframes 200\nrelease MoveRightK\nframes 20\nmouse 1140 670\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 3\npos BulletNormal*\nframes 12\n" + Repeat("press AttackK\nframes 15\n", 2) + "frames 30\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nhold MoveUpK\nframes 140\nrelease MoveUpK\nmouse 960 1000\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 3\npos BulletNormal*\nframes 12\n" + Repeat("press AttackK\nframes 15\n", 2) + "frames 30\nagents\nquit\n");
 		List<string> hurt = Hurt(run, 0, 1);
 		Assert.NotEmpty(hurt);
 		Assert.All(hurt, h => Assert.Contains("rel Hateful", h));
-		Assert.True(run.Positions("BulletNormal(Clone)")[0].X > 29f, run.Output);
+		Assert.True(run.Positions("BulletNormal(Clone)")[0].Y > 23.6f, run.Output);
 		Assert.DoesNotContain("Bullet has no LightTemp", run.Output);
 	}
 
-	// Job 22: the punched shopkeeper hunts the player, who ran out of the shop's door and round to the west of its west wall (x 12.48 to
+	// Job 22: the punched shopkeeper hunts the Soldier, who ran out of the shop's door and round to the west of its west wall (x 12.48 to
 	// 13.12, from y 22.72 up): it paths out of the door and round the wall's corner to him.
 	[Fact]
 	public void NpcInBattleGoesRoundAWallToThePlayer()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "hold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 5\nhold MoveDownK\nframes 55\n"
-			+ "release MoveDownK\nhold MoveLeftK\nframes 50\nrelease MoveLeftK\nhold MoveUpK\nframes 60\nrelease MoveUpK\nframes 40\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("3.4") + "hold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nhold MoveDownK\nhold MoveLeftK\nframes 30\nrelease MoveLeftK\nframes 30\n"
+			+ "release MoveDownK\nhold MoveLeftK\nframes 50\nrelease MoveLeftK\nhold MoveUpK\nframes 60\nrelease MoveUpK\nframes 80\nagents\nquit\n");
 		string line = Regex.Match(run.Output, @"^Agent Shopkeeper \(\d+\) at .* rel Hateful goal Battle$", RegexOptions.Multiline).Value;
 		Match at = Regex.Match(line, @" at (\S+) (\S+) ");
 		Assert.True(float.Parse(at.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) < 12.48f && float.Parse(at.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture) > 23.36f, run.Output);
