@@ -90,14 +90,15 @@ public class CombatJobTests
 	}
 
 	// Job 29, two players: at the elevator player 1 picks the Soldier and player 2 (a gamepad) accepts with Interact; on floor 1 player 1
-	// shoots player 2 dead, who comes back as a ghost; player 1 walks north into the shop (seed 2's floor has it above the start), borrows the
-	// shopkeeper's money, steps back to the ghost, left behind at the shop's door, and pays the ghost's Revive: player 2 lives again.
+	// shoots player 2 dead, who comes back as a ghost; shot aside by a shopkeeper that his stray bullets met, player 1 steps back and walks north
+	// into the shop (seed 2's floor has it above the start), borrows the shopkeeper's money, steps back to the ghost, left behind at the shop's
+	// door, and pays the ghost's Revive: player 2 lives again.
 	[Fact]
 	public void SecondPlayersGhostIsRevivedForMoney()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick ControllerSelect2\nclick StartButton2\nframes 100\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 5\npress InteractJ\nframes 250\nmouse 1100 540\nframes 5\npress SelectNextK\nframes 10\n"
-			+ Repeat("press AttackK\nframes 10\n", 34) + "frames 200\nagents\nhold MoveUpK\nframes 200\nrelease MoveUpK\n"
+			+ Repeat("press AttackK\nframes 10\n", 34) + "frames 200\nagents\nhold MoveRightK\nframes 23\nrelease MoveRightK\nhold MoveDownK\nframes 7\nrelease MoveDownK\nhold MoveUpK\nframes 200\nrelease MoveUpK\n"
 			+ Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30) + "frames 10\nclick ObjectButton2\nframes 30\nhold MoveDownK\nframes 35\nrelease MoveDownK\npress InteractK\nframes 10\nscreen\nclick ObjectButton1\nframes 30\nagents\nscreen\nquit\n", seed: 2);
 		Assert.Equal((0f, " ghost rel Aligned goal InitialGoal"), Agents(run, 0)["Player2"]);
 		Assert.Equal("E_Revive - $60", run.Shown("ObjectButton1", "Text", 0));
