@@ -68,8 +68,8 @@ public class FloorJobTests
 		Assert.NotEqual(one.Output.Split("> agents\n")[1], two.Output.Split("> agents\n")[1]);
 	}
 
-	// Job 15: the floor is built from chunks with NPCs of several kinds, the exit point far from the player's start, and the minimap
-	// marks the starting and ending chunks.
+	// Job 15: the floor is built from chunks with NPCs of several kinds, each armed from its weapon table, the exit point far from the
+	// player's start, and the minimap marks the starting and ending chunks.
 	[Fact]
 	public void FloorHasNpcsExitAndChunkMarkers()
 	{
@@ -81,6 +81,7 @@ public class FloorJobTests
 		Assert.True(Vector2.Distance(exit, Agent(run, "Player1")) > 10, "exit " + exit + ", start " + Agent(run, "Player1"));
 		Assert.Contains("\n  StartingChunk\n", run.Screens[0]);
 		Assert.Contains("\n  EndingChunk\n", run.Screens[0]);
+		Assert.DoesNotContain("Error finding weapon", run.Output);
 	}
 
 	// Job 33: the HUD shows the player's health (as the agent has it), skill points, level, money and nuggets, the running time

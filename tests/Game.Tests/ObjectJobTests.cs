@@ -53,17 +53,17 @@ public class ObjectJobTests
 		Assert.Matches("Agent Player1 at \\S+ \\S+ health 100 ", run.Output);
 	}
 
-	// Jobs 30 and 31: floor 1 holds what the game's tables draw for its street (a vending machine's pawn shop machine, a well, a chest
+	// Jobs 30 and 31: floor 1 holds what the game's tables draw for its street (a vending machine's pawn shop machine, a fountain, a chest
 	// for the important object), a mine and a floor switch with the trap it placed; walked onto, the mine counts down over the player
 	// and its explosion hurts him; then, north by the exit, the switch stepped on fires the dart trap, whose dart makes him dizzy.
 	[Fact]
 	public void FloorHoldsDrawnObjectsAndAMineThatHurtsThePlayer()
 	{
-		GameRun run = GameRun.Start(FloorJobTests.FloorOne + "pos PawnShopMachine*\npos Well*\npos ChestBasic*\npos SwitchFloor*\npos DartTrap*\n"
+		GameRun run = GameRun.Start(FloorJobTests.FloorOne + "pos PawnShopMachine*\npos Fountain*\npos ChestBasic*\npos SwitchFloor*\npos DartTrap*\n"
 			+ "hold MoveDownK\nframes 10\nrelease MoveDownK\nhold MoveRightK\nframes 140\nrelease MoveRightK\nframes 40\nscreen\nframes 600\nagents\n"
 			+ "hold MoveUpK\nframes 336\nrelease MoveUpK\nhold MoveRightK\nframes 106\nrelease MoveRightK\nframes 60\nscreen\nquit\n");
 		Assert.Matches(@"(?m)^PawnShopMachine \(\d+\) at ", run.Output);
-		Assert.Matches(@"(?m)^Well \(\d+\) at ", run.Output);
+		Assert.Matches(@"(?m)^Fountain \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^ChestBasic \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^SwitchFloor \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^DartTrap \(\d+\) at 27.52 28.32$", run.Output);
