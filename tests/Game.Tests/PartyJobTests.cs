@@ -40,21 +40,21 @@ public class PartyJobTests
 		Assert.NotEqual(Agent(run, 0, "Hobo (").Split(" health ")[1].Split(' ')[0], Agent(run, 1, "Hobo (").Split(" health ")[1].Split(' ')[0]);
 	}
 
-	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop and up its east side to the hobo
-	// standing at the house to the north: Assist Me hires it for its price; it joins the player and follows where the player goes.
+	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop and east to the gangbanger
+	// wandering there: Hire As Protection hires it for its price; it joins the player and follows where the player goes.
 	[Fact]
-	public void HiredHoboJoinsAndFollowsThePlayer()
+	public void HiredGangbangerJoinsAndFollowsThePlayer()
 	{
 		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "hold MoveDownK\nframes 60\nrelease MoveDownK\nhold MoveRightK\nframes 60\nrelease MoveRightK\n"
-			+ "hold MoveDownK\nframes 90\nrelease MoveDownK\nhold MoveRightK\nframes 280\nrelease MoveRightK\n" + string.Concat(Enumerable.Repeat("press InteractK\nframes 5\n", 30)) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
+			+ "hold MoveDownK\nframes 90\nrelease MoveDownK\nhold MoveRightK\nframes 280\nrelease MoveRightK\n" + string.Concat(Enumerable.Repeat("press InteractK\nframes 5\n", 30)) + Steps("MoveLeftK", 4, 20) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
 			+ "hold MoveDownK\nframes 150\nrelease MoveDownK\nhold MoveLeftK\nframes 100\nrelease MoveLeftK\nframes 180\nagents\nscreen\nquit\n");
-		Assert.Equal("E_AssistMe - $20", run.Shown("ObjectButton1", "Text", 0));
+		Assert.Equal("E_HireAsProtection - $40", run.Shown("ObjectButton1", "Text", 0));
 		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 0));
-		Assert.Equal("80", run.Shown("MoneySlot", "MoneyText", 1));
-		string hired0 = Agent(run, 0, "Hobo (", " rel Aligned "), hired1 = Agent(run, 1, "Hobo (", " rel Aligned ");
+		Assert.Equal("60", run.Shown("MoneySlot", "MoneyText", 1));
+		string hired0 = Agent(run, 0, "Gangbanger (", " rel Aligned "), hired1 = Agent(run, 1, "Gangbanger (", " rel Aligned ");
 		Assert.EndsWith(" goal Follow", hired1);
-		Vector2 hobo0 = At(hired0), hobo1 = At(hired1), player1 = At(Agent(run, 1, "Player1"));
-		Assert.True(Vector2.Distance(hobo0, hobo1) > 5f && Vector2.Distance(hobo1, player1) < 2f, hobo0 + " -> " + hobo1 + ", player " + player1);
+		Vector2 npc0 = At(hired0), npc1 = At(hired1), player1 = At(Agent(run, 1, "Player1"));
+		Assert.True(Vector2.Distance(npc0, npc1) > 5f && Vector2.Distance(npc1, player1) < 2f, npc0 + " -> " + npc1 + ", player " + player1);
 	}
 
 	// Job 24: with the borrowed money, back south by the start: the capsule machine there offers a capsule for its price; bought, its price
