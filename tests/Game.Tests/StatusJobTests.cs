@@ -67,7 +67,8 @@ public class StatusJobTests
 	}
 
 	// Job 21: the Thief (slot 3.5) goes round into the shop north-east of the start, through its door and up to the right of its shopkeeper, which
-	// faces left and does not see him; his special ability key swings the stealing glove: the shopkeeper's money is his, and it stays Neutral.
+	// faces left and does not see him; his special ability key swings the stealing glove: the first swing takes the quest item that the
+	// shopkeeper carries (a will), the second its money, and it stays Neutral.
 	[Fact]
 	public void ThiefStealsFromShopkeeperUnseen()
 	{
@@ -75,7 +76,7 @@ public class StatusJobTests
 			+ "release MoveUpK\npress InteractK\nframes 10\nclick CharacterSelectSlot (3.5)\nframes 2\nclick CharacterSelectSlot (3.5)\nframes 200\n"
 			+ "hold MoveUpK\nframes 96\nrelease MoveUpK\nhold MoveRightK\nframes 247\nrelease MoveRightK\nhold MoveUpK\nframes 40\nrelease MoveUpK\n"
 			+ "hold MoveRightK\nframes 8\nrelease MoveRightK\nhold MoveUpK\nframes 9\nrelease MoveUpK\nframes 5\nscreen\n"
-			+ "mouse 600 540\npress SpecialAbilityK\nframes 60\nagents\nscreen\nquit\n");
+			+ "mouse 600 540\npress SpecialAbilityK\nframes 60\npress SpecialAbilityK\nframes 60\nagents\nscreen\nquit\n");
 		Assert.Equal("0", run.Shown("MoneySlot", "MoneyText", 0));
 		Assert.Equal("7", run.Shown("MoneySlot", "MoneyText", 1));
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 35.20 26.24 health 33 rel Neutral goal Guard", run.Output);
