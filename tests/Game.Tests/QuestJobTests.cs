@@ -39,15 +39,16 @@ public class QuestJobTests
 		Assert.Equal("E_Pistol", run.Shown("Tooltip", "TooltipText0", 5));
 	}
 
-	// Job 32: the Soldier takes the shopkeeper's quest and shoots the shopkeeper dead: the quest fails, its notification says why, a key
-	// closes it, and the sheet shows it failed.
+	// Job 32: the Soldier walks up and east into the middle shop, takes its shopkeeper's quest and shoots the shopkeeper dead: the quest
+	// fails, its notification says why, a key closes it, and the sheet shows it failed.
 	[Fact]
 	public void QuestFailsWhenItsGiverIsKilled()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
-			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 185\nrelease MoveUpK\n"
+			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 60\nrelease MoveUpK\n"
+			+ "hold MoveRightK\nframes 155\nrelease MoveRightK\nhold MoveUpK\nframes 125\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\nhold MoveUpK\nframes 20\nrelease MoveUpK\nmouse 960 100\n"
-			+ "frames 5\npress SelectNextK\nframes 10\n" + string.Concat(System.Linq.Enumerable.Repeat("press AttackK\nframes 15\n", 6)) + "frames 120\nscreen\npress InteractK\nframes 30\n"
+			+ "frames 5\npress SelectNextK\nframes 10\nhold AttackK\nframes 60\nrelease AttackK\nframes 120\nscreen\npress InteractK\nframes 30\n"
 			+ "press QuestsK\nframes 10\nscreen\nquit\n", seed: 70);
 		Assert.Equal("E_MissionFailed", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
 		Assert.Equal("E_FailQuestGiverDead", run.Shown("QuestNotificationTextHolder", "QuestNotificationText2", 0));
