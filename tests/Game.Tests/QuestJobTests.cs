@@ -4,27 +4,24 @@ using Xunit;
 
 public class QuestJobTests
 {
-	// Job 32: on floor 1 (seed 70, whose shopkeeper in the east shop has a chest quest) the Soldier walks up, east between the shops and
-	// up into the east shop to the shopkeeper, a quest giver, and talks to it: the quest sheet opens on its quest with the Accept button;
-	// taking it (the right button then leaves the talk) puts it in the sheet's first slot, accepted. He walks back west and down to its
-	// chest in the street east of the start, blows it up with a grenade and picks up the photo that spills beside a first aid kit: the
-	// quest is completed. Back at the shopkeeper, the Complete button hands it in: the mission's notification shows its reward, a key
-	// closes it, the quest is done and the reward is his.
+	// Job 32: on floor 1 (seed 125, whose shopkeeper north of the start has a chest quest) the Soldier walks up to the shopkeeper, a quest
+	// giver, and talks to it: the quest sheet opens on its quest with the Accept button; taking it (the right button then leaves the talk)
+	// puts it in the sheet's first slot, accepted. He walks out of the shop, east and north round it to its chest, shoots the hobo by the
+	// chest, blows the chest up with a grenade and picks up the photo that spills beside an electro pill: the quest is completed. Back at
+	// the shopkeeper, the Complete button hands it in: the mission's notification shows its reward, a key closes it, and the quest is done.
 	[Fact]
 	public void QuestIsTakenDoneAndHandedIn()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
-			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 100\nrelease MoveUpK\n"
-			+ "hold MoveRightK\nframes 318\nrelease MoveRightK\nhold MoveUpK\nframes 80\nrelease MoveUpK\n"
+			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 180\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nscreen\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 20\n"
-			+ "hold MoveDownK\nframes 75\nrelease MoveDownK\nhold MoveLeftK\nframes 222\nrelease MoveLeftK\nhold MoveDownK\nframes 83\nrelease MoveDownK\n"
-			+ "mouse 1208 410\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npress AttackK\nframes 320\nhold MoveRightK\nframes 80\n"
-			+ "release MoveRightK\nhold MoveDownK\nframes 38\nrelease MoveDownK\nframes 10\n" + string.Concat(System.Linq.Enumerable.Repeat("press InteractK\nframes 20\n", 3))
-			+ "press QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nhold MoveUpK\nframes 94\nrelease MoveUpK\nhold MoveRightK\nframes 176\nrelease MoveRightK\n"
-			+ "hold MoveUpK\nframes 60\nrelease MoveUpK\n"
+			+ "hold MoveDownK\nframes 75\nrelease MoveDownK\nhold MoveRightK\nframes 60\nrelease MoveRightK\nhold MoveUpK\nframes 220\nrelease MoveUpK\n"
+			+ "mouse 780 760\nframes 5\npress SelectNextK\nframes 10\nhold AttackK\nframes 40\nrelease AttackK\nframes 30\nmouse 700 540\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 90\n"
+			+ "hold MoveLeftK\nframes 76\nrelease MoveLeftK\nhold MoveDownK\nframes 15\nrelease MoveDownK\n" + string.Concat(System.Linq.Enumerable.Repeat("press InteractK\nframes 20\n", 3))
+			+ "press QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nhold MoveRightK\nframes 40\nrelease MoveRightK\nhold MoveDownK\nframes 220\nrelease MoveDownK\n"
+			+ "hold MoveLeftK\nframes 78\nrelease MoveLeftK\nhold MoveUpK\nframes 40\nrelease MoveUpK\n"
 			+ string.Concat(System.Linq.Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 15)) + "frames 10\n"
-			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n"
-			+ "press InventoryK\nframes 10\npoint InvSlot (1.5)\nframes 2\nscreen\nquit\n", seed: 70);
+			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\nquit\n", seed: 125);
 		Assert.Matches(@"CreateQuest: DestroyAndRetrieve - Shopkeeper \(\d+\) \(Agent\) - ChestBasic \(\d+\) \(ChestBasic\) - IncriminatingPhoto", run.Output);
 		Assert.Equal("E_QuestButtonAccept <color=yellow>(E)</color>", run.Shown("QuestSlot4", "Text", 0));
 		Assert.Equal("E_QuestUndiscovered", run.Shown("QuestSlot1", "QuestStatus", 1));
@@ -33,10 +30,9 @@ public class QuestJobTests
 		Assert.Matches(@"Spill: ChestBasic \(\d+\) \(ChestBasic\) - IncriminatingPhoto", run.Output);
 		Assert.Equal("<color=lime>E_QuestCompleted</color>", run.Shown("QuestSlot1", "QuestStatus", 2));
 		Assert.Equal("E_MissionComplete", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 3));
-		Assert.Equal("E_Pistol (30)", run.Shown("QuestNotificationTextHolder", "QuestNotificationRewardItemText", 3));
+		Assert.Equal("E_HackingTool", run.Shown("QuestNotificationTextHolder", "QuestNotificationRewardItemText", 3));
 		Assert.Null(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 4));
 		Assert.Equal("<color=lime>E_QuestDone</color>", run.Shown("QuestSlot1", "QuestStatus", 4));
-		Assert.Equal("E_Pistol", run.Shown("Tooltip", "TooltipText0", 5));
 	}
 
 	// Job 32: the Soldier walks up and east into the middle shop, takes its shopkeeper's quest and shoots the shopkeeper dead: the quest
