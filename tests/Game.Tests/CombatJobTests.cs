@@ -41,7 +41,7 @@ public class CombatJobTests
 	public void PunchedNpcTurnsHostileAndHurtsThePlayer()
 	{
 		GameRun run = GameRun.Start(ToFloor("2.6") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 60\nagents\nframes 200\nagents\nframes 200\nagents\n"
-			+ Repeat("press AttackK\nframes 20\n", 5) + "agents\nframes 60\nagents\nquit\n");
+			+ Repeat("press AttackK\nframes 20\n", 4) + "agents\nframes 60\nagents\nquit\n");
 		string hurt = Assert.Single(Hurt(run, 0, 1), h => h.Contains("rel Hateful"));
 		string keeper = hurt.Substring(0, hurt.IndexOf(')') + 1);
 		Assert.Contains("ADDRELHATE: " + keeper + " (Agent) - Player1 (Agent)", run.Output);

@@ -1448,7 +1448,6 @@ public partial class Agent : PlayfieldObject
 
 
 
-	public Vector2 curPosition = Vector2.zero;
 
 
 
