@@ -108,16 +108,20 @@ public class StatusJobTests
 	}
 
 	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills seven NPCs that
-	// hate him (150 points each): level 2. At the exit, Go Up and Submit open the trait menu, and the first trait clicked is his. With Twitch's votes
-	// on, the menu ignores his click and at the vote's end (30 s), with no votes, gives a trait picked at random.
+	// hate him (150 points each; the walk waits for some to come) and a shopkeeper that fires back (10): level 2. At the exit, Go Up and Submit
+	// open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click and at the vote's end (30 s),
+	// with no votes, gives a trait picked at random.
 	[Fact]
 	public void LevelUpGivesTheChosenTraitOrTwitchVotesOne()
 	{
 		string twitch = "click SettingsButton\nframes 5\nclick TwitchButton\nframes 5\nclick TwitchOnButton\nframes 5\nclick DoneButtonTwitch\nframes 5\nclick DoneButtonSettings\nframes 5\n";
-		string walk = Regex.Replace(Regex.Replace("1237 713 1222 703 1208 693 fire Right 57 Right 20 Right 7 Right 2 Up 64 Up 22 Up 7 Up 2 Left 7 Left 3 Up 37 Up 14 Up 4 860 433 "
-			+ "873 440 893 455 fire 909 230 904 268 900 281 fire 1451 277 1444 284 1407 292 fire 1151 354 1165 340 1174 332 fire 1047 328 1066 367 1064 345 fire 780 494 796 483 "
-			+ "807 475 fire 1306 926 1281 856 1262 813 fire Up 50 Up 18 Up 6 Up 2 Left 58 Left 20 Left 7 Left 2 Up 80 Up 28 Up 10 Up 3 ", @"([A-Z][a-z]+) (\d+) ",
-			"hold Move$1K\nframes $2\nrelease Move$1K\nframes 10\n"), @"(\d+ \d+) ", "mouse $1\nframes 3\n").Replace("fire ", string.Concat(Enumerable.Repeat("press AttackK\nframes 8\n", 3)));
+		string walk = Regex.Replace(Regex.Replace(Regex.Replace("Right 57 Right 39 Right 15 Right 5 Up 64 Up 22 Up 7 Up 2 Right 78 Right 27 Right 9 Right 6 Right 10 Right 4 Up 18 Up 7 1082 784 1042 703 1006 651 "
+			+ "fire 917 483 924 495 891 497 fire 915 447 909 453 904 456 fire W30 1542 206 1497 248 1469 273 fire 1468 316 1466 313 1464 311 fire W110 1272 272 1285 "
+			+ "272 1293 274 fire Up 86 Up 29 Up 10 Up 3 Up 54 Up 18 Up 6 Up 2 1085 1211 1088 1067 1095 980 fire 1144 767 1144 788 1124 759 fire 1358 180 1333 255 "
+			+ "1319 304 fire 1208 261 1213 270 1218 275 fire 1042 360 1051 346 1058 338 fire Left 101 Left 25 Left 8 Left 3 138 639 209 608 258 586 fire 505 514 491 "
+			+ "520 482 524 fire 680 533 667 532 659 532 fire Left 30 Left 11 Left 3 346 324 375 353 395 371 fire Left 45 Left 16 Left 6 823 298 803 298 789 299 fire "
+			+ "732 -21 775 46 775 46 fire Right 21 Right 8 Right 2 Down 16 Down 6 ", @"W(\d+) ", "frames $1\n"),
+			@"([A-Z][a-z]+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\nframes 10\n"), @"(-?\d+ -?\d+) ", "mouse $1\nframes 3\n").Replace("fire ", string.Concat(Enumerable.Repeat("press AttackK\nframes 8\n", 3)));
 		string script = "frames 60\n" + twitch + "click StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveDownK\nframes 21\nrelease MoveDownK\n"
 			+ "hold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nclick ScrollingMenuButton(Clone)#6\nframes 5\nclick ScrollingMenuButton(Clone)#10\n"
 			+ "frames 5\npress UICancel\nframes 5\nhold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n"
@@ -126,9 +130,9 @@ public class StatusJobTests
 		GameRun[] runs = new[] { script.Replace(twitch, "frames 25\n").Replace("frames 1800\nscreen\n", ""), script }.AsParallel().AsOrdered()
 			.Select(s => GameRun.Start(s, 9000, seed: 3)).ToArray();
 		Assert.All(runs, run => Assert.Equal("E_TraitSelection", run.Shown("ScrollingMenu", "ScrollingMenuTitle", 0)));
-		Assert.Equal("E_DontTriggerFloorHazards", runs[0].Shown("ScrollingMenuButton(Clone)", "Text", 0));
-		Assert.Equal("<color=cyan>E_DontTriggerFloorHazards</color>", runs[0].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
-		Assert.Equal("E_DontTriggerFloorHazards <color=yellow>#1</color> <color=cyan>(0)</color>", runs[1].Shown("ScrollingMenuButton(Clone)", "Text", 0));
+		Assert.Equal("E_OperateQuickly", runs[0].Shown("ScrollingMenuButton(Clone)", "Text", 0));
+		Assert.Equal("<color=cyan>E_OperateQuickly</color>", runs[0].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
+		Assert.Equal("E_OperateQuickly <color=yellow>#1</color> <color=cyan>(0)</color>", runs[1].Shown("ScrollingMenuButton(Clone)", "Text", 0));
 		Assert.Equal("E_TraitSelection", runs[1].Shown("ScrollingMenu", "ScrollingMenuTitle", 1));
 		Assert.Equal("<color=cyan>E_MoreKnockingThroughWalls</color>", runs[1].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
 	}
