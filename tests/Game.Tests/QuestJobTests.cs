@@ -8,7 +8,7 @@ public class QuestJobTests
 	// giver, and talks to it: the quest sheet opens on its quest with the Accept button; taking it (the right button then leaves the talk)
 	// puts it in the sheet's first slot, accepted. He walks out of the shop, east and north round it to its chest, shoots the hobo by the
 	// chest, blows the chest up with a grenade and picks up the photo that spills beside an electro pill: the quest is completed. Back at
-	// the shopkeeper, the Complete button hands it in: the mission's notification shows its reward, a key closes it, and the quest is done.
+	// the shopkeeper, the Complete button hands it in: the mission's notification shows its reward, a key closes it, and the quest is done. The reward, a tool, is his: it goes to his toolbar's first slot.
 	[Fact]
 	public void QuestIsTakenDoneAndHandedIn()
 	{
@@ -21,7 +21,8 @@ public class QuestJobTests
 			+ "press QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nhold MoveRightK\nframes 40\nrelease MoveRightK\nhold MoveDownK\nframes 220\nrelease MoveDownK\n"
 			+ "hold MoveLeftK\nframes 78\nrelease MoveLeftK\nhold MoveUpK\nframes 40\nrelease MoveUpK\n"
 			+ string.Concat(System.Linq.Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 15)) + "frames 10\n"
-			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\nquit\n", seed: 125);
+			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\n"
+			+ "press InventoryK\nframes 10\npoint ToolbarSlot (0)\nframes 2\nscreen\nquit\n", seed: 125);
 		Assert.Matches(@"CreateQuest: DestroyAndRetrieve - Shopkeeper \(\d+\) \(Agent\) - ChestBasic \(\d+\) \(ChestBasic\) - IncriminatingPhoto", run.Output);
 		Assert.Equal("E_QuestButtonAccept <color=yellow>(E)</color>", run.Shown("QuestSlot4", "Text", 0));
 		Assert.Equal("E_QuestUndiscovered", run.Shown("QuestSlot1", "QuestStatus", 1));
@@ -33,6 +34,7 @@ public class QuestJobTests
 		Assert.Equal("E_HackingTool", run.Shown("QuestNotificationTextHolder", "QuestNotificationRewardItemText", 3));
 		Assert.Null(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 4));
 		Assert.Equal("<color=lime>E_QuestDone</color>", run.Shown("QuestSlot1", "QuestStatus", 4));
+		Assert.Equal("E_HackingTool", run.Shown("Tooltip", "TooltipText0", 5));
 	}
 
 	// Job 32: the Soldier walks up and east into the middle shop, takes its shopkeeper's quest and shoots the shopkeeper dead: the quest
