@@ -70,7 +70,9 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Object", "Door", -9, 14), 1, "E");
 		Add(chunkData, Spawner("Object", "Computer", -4, 17), 0, "S");
 		chunkData.spawnerList.Add(Block("Wall", "Normal", -32, 12, -32, 46));
-		chunkData.spawnerList.Add(Block("Wall", "Normal", -31, 30, -9, 30));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -31, 30, -29, 30));
+		chunkData.spawnerList.Add(Block("Wall", "Normal", -27, 30, -9, 30));
+		Add(chunkData, Spawner("Object", "Door", -28, 30), 0, "S");
 		// North of it the red door of the Bouncer's room, and the door that the Bouncer's key opens.
 		chunkData.spawnerList.Add(Block("Floor", "Normal", -31, 31, -10, 46));
 		chunkData.spawnerList.Add(Block("Wall", "Normal", -9, 31, -9, 46));
