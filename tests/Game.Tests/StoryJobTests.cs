@@ -59,7 +59,7 @@ public class StoryJobTests
 			+ Walk("Up 236") + "press InteractK\nframes 30\n" + Walk("Up 120 Right 149 Up 20")
 			+ "press InteractK\n" + Walk("Left 6 Up 15") + "press InteractK\nframes 60\n" + Walk("Up 30") + "frames 60\npos Player1\nframes 60\n" + Walk("Right 95")
 			+ "frames 10\n" + Walk("Up 40") + "frames 260\nagents\npos BaconCheeseburger*\nscreen\n" + Walk("Right 10") + "press InteractK\nframes 30\npress UseHealthK\nframes 260\n"
-			+ "pos Rock*\nscreen\n" + Walk("Left 15") + "press InteractK\nframes 30\npress SelectNextK\nframes 10\n" + Walk("Right 120 Up 6")
+			+ "pos Rock*\nscreen\n" + Walk("Left 15") + "press InteractK\nframes 30\npress SelectNextK\nframes 10\n" + Walk("Right 120 Down 14")
 			+ "frames 10\nmouse 960 1000\nframes 10\npress AttackK\nframes 120\nscreen\npress SpecialAbilityK\nframes 90\nscreen\npress StatsK\nframes 60\nscreen\npress StatsK\n"
 			+ "frames 30\npos Key*\n" + Walk("Down 420 Right 110 Down 100") + "frames 60\nscreen\n" + Walk("Left 32") + "press InteractK\nframes 30\npress TeleportToObjective\nframes 120\n"
 			+ "pos Player1\nscreen\n" + Walk("Up 20") + "frames 60\npress SelectPrevK\nframes 10\nmouse 960 760\nframes 5\n" + Presses("AttackK", 6) + "frames 700\nscreen\n"
