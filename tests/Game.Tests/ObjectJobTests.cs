@@ -105,6 +105,21 @@ public class ObjectJobTests
 		Assert.Matches("Agent Player1 at \\S+ \\S+ health 70 ", run.Output);
 		Assert.Contains("no active object named HoleNetwork(Clone)", run.Output);
 	}
+
+	// Job 16: seed 13 draws Harm At Intervals for the Soldier's floor 1: its clock counts down from 0:20 and, run out, the blast hurts
+	// the player standing outdoors (100 to 80) and the clock starts again.
+	[Fact]
+	public void HarmAtIntervalsClockCountsDownAndHurts()
+	{
+		string toSetter = "hold MoveDownK\nframes 21\nrelease MoveDownK\nhold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\n";
+		string setterToElevator = "hold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n";
+		GameRun run = GameRun.Start(NewGame + toSetter + "click ScrollingMenuButton(Clone)#13\nframes 5\npress UICancel\nframes 5\n" + setterToElevator
+			+ "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 1200\nscreen\nagents\nframes 600\nscreen\nagents\nquit\n", seed: 13);
+		Assert.Contains("\nHarmAtIntervals\n", run.Output);
+		Assert.Equal("0:07", run.Shown("Clock", "ClockText", 0));
+		Assert.Equal("0:17", run.Shown("Clock", "ClockText", 1));
+		Assert.Matches(@"Agent Player1 at \S+ \S+ health 100 (?s:.*)Agent Player1 at \S+ \S+ health 80 ", run.Output);
+	}
 }
 
 // The rules of the world objects and the mutators, through the game's classes in this process: components on inactive objects

@@ -596,7 +596,6 @@ public class LoadLevel : MonoBehaviour
 		this.creatingMultPlayerAgent = true;
 		this.passedFirstLevelClient = true;
 		this.gc.CreateMainPlayerAgent();
-		this.gc.clock.StartClock();
 		this.gc.StartCoroutine(this.gc.WaitForRealStart());
 		base.StartCoroutine(this.SetupMore4b());
 	}
@@ -611,6 +610,7 @@ public class LoadLevel : MonoBehaviour
 		{
 			this.gc.levelFeelingsScript.StartLevelFeelings();
 		}
+		this.gc.clock.StartClock();
 		this.SetupAgents();
 		this.SetupItems();
 		this.AIOffsetGroupsCoroutine = base.StartCoroutine(this.AIOffsetGroupsUpdate());
