@@ -10,6 +10,8 @@ public static partial class Scenes
 	{
 		GameObject gcObject = Obj("GameController");
 		gcObject.AddComponent<GameController>();
+		// GameController's inspector pools the object reals: one that a floor doesn't spawn (a sign off its floors) is put away inactive, not started.
+		gcObject.GetComponent<GameController>().objectPools = true;
 		// PlayerControl reads the input of a frame before Updater runs the agents and the interface on it (the project's script execution order).
 		gcObject.AddComponent<PlayerControl>();
 		gcObject.AddComponent<Updater>();

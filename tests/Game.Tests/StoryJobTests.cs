@@ -256,6 +256,7 @@ public class StoryJobTests
 		Assert.Contains("Text: \"E_Floor5Name\"", run.Screens[0]);
 		Assert.Equal(new[] { "13", "14", "15", "16" }, Regex.Matches(run.Output, @"SetBigQuestStatus Player1 \(Agent\) - True -  - (\d+)").Select(m => m.Groups[1].Value).SkipWhile(n => n == "0"));
 		Assert.All(run.Screens.Skip(1).Take(3), screen => Assert.Contains("Text: \"E_ElevatorGoUp\"", screen));
+		Assert.DoesNotContain("at Sign.Start()", run.Output);
 		Assert.Contains("TURNOVER: StoleHat", run.Output);
 		Assert.Equal("E_MakeSpeech", run.Shown("ObjectButton1", "Text", 4));
 		Assert.Contains("StartCinematics Player1 (Agent) - Thief", run.Output);
