@@ -1215,14 +1215,7 @@ public partial class ObjectMult : ObjectMultPlayfield {
     [ClientRpc]
     public void RpcFinishLevelAll()
     {
-        if (!gc.serverPlayer)
-        {
-            finishedLevelAll = true;
-            for (int i = 0; i < gc.playerAgentList.Count; i++)
-            {
-                gc.playerAgentList[i].finishedLevel = true;
-            }
-        }
+        StartCoroutine(DelayedLevelEnd());
     }
 
     public void CallRpcFinishLevelAll()
@@ -1540,26 +1533,7 @@ public partial class ObjectMult : ObjectMultPlayfield {
 
     private IEnumerator RetrieveGameState2(int gameState)
     {
-        while (!gc.loadComplete)
-        {
-            yield return null;
-        }
-        if (gameState == 1)
-        {
-            allDead = true;
-        }
-        else if (gameState == 2)
-        {
-            finishedLevelAll = true;
-        }
-        else if (gameState == 3)
-        {
-            gc.quests.floorComplete = true;
-        }
-        else if (gameState == 4)
-        {
-            gc.ending.enabled = true;
-        }
+        return DelayedFinishLevel(gameState);
     }
 
     private IEnumerator RetrieveLoadLevelStuff3(NetworkConnection targetConnection, int gameState, Vector2[] destroyedWallArray, Vector2[] lakeArray, Vector2[] lakeLightArray, Vector2[] changedLakeColorArray, byte[] changedLakeColorByteArray)
