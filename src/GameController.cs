@@ -756,6 +756,14 @@ public class GameController : MonoBehaviour
 		{
 			AwakenObjects();
 		}
+		NonClickableGUI[] nonClickableGUIs = { nonClickableGUI, nonClickableGUI2, nonClickableGUI3, nonClickableGUI4 };
+		for (int i = 0; i < NumLocalPlayers(); i++)
+		{
+			foreach (StatusEffectDisplay statusEffectDisplay in nonClickableGUIs[i].GetComponentsInChildren<StatusEffectDisplay>(true))
+			{
+				statusEffectDisplay.RealStart();
+			}
+		}
 		yield return null;
 		yield return null;
 		cameraScript.RealStart();
@@ -772,7 +780,6 @@ public class GameController : MonoBehaviour
 		playerControl.RealStart();
 		levelTransitioning = false;
 		MainGUI[] mainGUIs = { mainGUI, mainGUI2, mainGUI3, mainGUI4 };
-		NonClickableGUI[] nonClickableGUIs = { nonClickableGUI, nonClickableGUI2, nonClickableGUI3, nonClickableGUI4 };
 		for (int i = 0; i < NumLocalPlayers(); i++)
 		{
 			mainGUIs[i].RealStart();
@@ -786,10 +793,6 @@ public class GameController : MonoBehaviour
 			}
 			nonClickableGUIs[i].GetComponentInChildren<HealthBar>(true).RealStart();
 			nonClickableGUIs[i].GetComponentInChildren<SkillBar>(true).RealStart();
-			foreach (StatusEffectDisplay statusEffectDisplay in nonClickableGUIs[i].GetComponentsInChildren<StatusEffectDisplay>(true))
-			{
-				statusEffectDisplay.RealStart();
-			}
 			nonClickableGUIs[i].GetComponentInChildren<BuffDisplay>(true).RealStart();
 			nonClickableGUIs[i].GetComponentInChildren<BuffDisplay>(true).moneySlot.RealStart();
 		}

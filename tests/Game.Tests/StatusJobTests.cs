@@ -110,7 +110,7 @@ public class StatusJobTests
 	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills seven NPCs that
 	// hate him (150 points each; the walk waits for some to come) and a shopkeeper that fires back (10): level 2. At the exit, Go Up and Submit
 	// open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click and at the vote's end (30 s),
-	// with no votes, gives a trait picked at random.
+	// with no votes, gives a trait picked at random. Floor 2 retrieves his status effects and traits into the started displays.
 	[Fact]
 	public void LevelUpGivesTheChosenTraitOrTwitchVotesOne()
 	{
@@ -132,6 +132,8 @@ public class StatusJobTests
 		Assert.All(runs, run => Assert.Equal("E_TraitSelection", run.Shown("ScrollingMenu", "ScrollingMenuTitle", 0)));
 		Assert.Equal("E_OperateQuickly", runs[0].Shown("ScrollingMenuButton(Clone)", "Text", 0));
 		Assert.Equal("<color=cyan>E_OperateQuickly</color>", runs[0].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
+		Assert.Contains("RetrievedAllData: Player1 (Agent)", runs[0].Output);
+		Assert.DoesNotContain("FAILED RETRIEVESTATUSEFFECTS", runs[0].Output);
 		Assert.Equal("E_OperateQuickly <color=yellow>#1</color> <color=cyan>(0)</color>", runs[1].Shown("ScrollingMenuButton(Clone)", "Text", 0));
 		Assert.Equal("E_TraitSelection", runs[1].Shown("ScrollingMenu", "ScrollingMenuTitle", 1));
 		Assert.Equal("<color=cyan>E_MoreKnockingThroughWalls</color>", runs[1].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
