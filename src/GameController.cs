@@ -765,7 +765,6 @@ public class GameController : MonoBehaviour
 			}
 		}
 		yield return null;
-		yield return null;
 		cameraScript.RealStart();
 		if (coopMode || fourPlayerMode)
 		{

@@ -10,7 +10,7 @@ public class CombatJobTests
 	private static string ToFloor(string slot)
 	{
 		string pick = slot == "2.6" ? "click CharacterSelectSlot (2.6)\n" : "click CharacterSelectSlot (" + slot + ")\nframes 2\nclick CharacterSelectSlot (" + slot + ")\n";
-		return "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\npress InteractK\nframes 10\n" + pick + "frames 200\n";
+		return "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\npress InteractK\nframes 10\n" + pick + "frames 199\n";
 	}
 
 	private static string Repeat(string s, int n) => string.Concat(Enumerable.Repeat(s, n));
@@ -97,7 +97,7 @@ public class CombatJobTests
 	public void SecondPlayersGhostIsRevivedForMoney()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick ControllerSelect2\nclick StartButton2\nframes 100\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
-			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 5\npress InteractJ\nframes 250\nmouse 1100 540\nframes 5\npress SelectNextK\nframes 10\n"
+			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 5\npress InteractJ\nframes 249\nmouse 1100 540\nframes 5\npress SelectNextK\nframes 10\n"
 			+ Repeat("press AttackK\nframes 10\n", 34) + "frames 200\nagents\nhold MoveRightK\nframes 23\nrelease MoveRightK\nhold MoveDownK\nframes 7\nrelease MoveDownK\nhold MoveUpK\nframes 200\nrelease MoveUpK\n"
 			+ Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30) + "frames 10\nclick ObjectButton2\nframes 30\nhold MoveDownK\nframes 35\nrelease MoveDownK\npress InteractK\nframes 10\nscreen\nclick ObjectButton1\nframes 30\nagents\nscreen\nquit\n", seed: 2);
 		Assert.Equal((0f, " ghost rel Aligned goal InitialGoal"), Agents(run, 0)["Player2"]);

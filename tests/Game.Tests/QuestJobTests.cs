@@ -13,7 +13,7 @@ public class QuestJobTests
 	public void QuestIsTakenDoneAndHandedIn()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
-			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 180\nrelease MoveUpK\n"
+			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 199\nhold MoveUpK\nframes 180\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nscreen\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 20\n"
 			+ "hold MoveDownK\nframes 75\nrelease MoveDownK\nhold MoveRightK\nframes 60\nrelease MoveRightK\nhold MoveUpK\nframes 220\nrelease MoveUpK\n"
 			+ "mouse 780 760\nframes 5\npress SelectNextK\nframes 10\nhold AttackK\nframes 40\nrelease AttackK\nframes 30\nmouse 700 540\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 90\n"

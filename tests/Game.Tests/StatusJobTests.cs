@@ -7,7 +7,7 @@ public class StatusJobTests
 	// Floor 1 as the Doctor (slot 2.1), who walks up and round to the left of the shopkeeper (which faces right, so it does not see him),
 	// aims at it and presses the special ability key.
 	private static readonly string DoctorChloroformsShopkeeper = "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
-		+ "press InteractK\nframes 10\nclick CharacterSelectSlot (2.1)\nframes 2\nclick CharacterSelectSlot (2.1)\nframes 200\nagents\nscreen\n"
+		+ "press InteractK\nframes 10\nclick CharacterSelectSlot (2.1)\nframes 2\nclick CharacterSelectSlot (2.1)\nframes 199\nagents\nscreen\n"
 		+ "hold MoveUpK\nframes 140\nrelease MoveUpK\nhold MoveLeftK\nframes 20\nrelease MoveLeftK\nhold MoveUpK\nframes 40\nrelease MoveUpK\nframes 10\n"
 		+ "mouse 1300 600\npress SpecialAbilityK\nframes 60\nagents\nscreen\nquit\n";
 
@@ -125,7 +125,7 @@ public class StatusJobTests
 		string script = "frames 60\n" + twitch + "click StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveDownK\nframes 21\nrelease MoveDownK\n"
 			+ "hold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nclick ScrollingMenuButton(Clone)#6\nframes 5\nclick ScrollingMenuButton(Clone)#10\n"
 			+ "frames 5\npress UICancel\nframes 5\nhold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n"
-			+ "click CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\npress SelectNextK\nframes 10\n" + walk + "press InteractK\nframes 5\n"
+			+ "click CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 199\npress SelectNextK\nframes 10\n" + walk + "press InteractK\nframes 5\n"
 			+ "click ObjectButton1\nframes 60\npress UISubmit\nframes 60\nscreen\nclick ScrollingMenuButton(Clone)\nframes 10\nscreen\nframes 1800\nscreen\nframes 200\nscreen\nquit\n";
 		GameRun[] runs = new[] { script.Replace(twitch, "frames 25\n").Replace("frames 1800\nscreen\n", ""), script }.AsParallel().AsOrdered()
 			.Select(s => GameRun.Start(s, 9000, seed: 3)).ToArray();

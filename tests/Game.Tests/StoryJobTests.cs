@@ -40,7 +40,7 @@ public class StoryJobTests
 	[Fact]
 	public void FirstRunPlaysTutorialToItsEnd()
 	{
-		GameRun run = GameRun.Start("frames 120\nclick DoneButtonGraphics\nframes 10\nclick YesButton\nframes 450\nscreen\n" + Presses("InteractK", 11)
+		GameRun run = GameRun.Start("frames 120\nclick DoneButtonGraphics\nframes 10\nclick YesButton\nframes 449\nscreen\n" + Presses("InteractK", 11)
 			+ "frames 500\nscreen\n" + Presses("InteractK", 3) + "frames 60\nscreen\nhold MoveLeftK\nframes 70\nrelease MoveLeftK\nframes 60\nscreen\n"
 			+ "hold MoveDownK\nframes 7\nrelease MoveDownK\nhold MoveRightK\nframes 95\nrelease MoveRightK\npress InteractK\nframes 60\nscreen\n"
 			+ "hold MoveRightK\nframes 28\nrelease MoveRightK\nhold MoveUpK\nframes 70\nrelease MoveUpK\npress InteractK\nframes 30\nclick TakeAllButton\nframes 60\nscreen\n"
