@@ -57,6 +57,19 @@ public class PartyJobTests
 		Assert.True(Vector2.Distance(npc0, npc1) > 5f && Vector2.Distance(npc1, player1) < 2f, npc0 + " -> " + npc1 + ", player " + player1);
 	}
 
+	// Job 28: the Hobo borrows the shopkeeper's money (in debt) and goes up the exit's elevator; on floor 2 the debt shows its next
+	// step, and up floor 2's elevator, on floor 3 its last.
+	[Fact]
+	public void DebtStepsOnEachFloor()
+	{
+		string up = "press InteractK\nframes 10\nclick ObjectButton1\nframes 60\npress UISubmit\nframes 200\nscreen\n";
+		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "screen\n" + Regex.Replace("Down 165 Right 100 Up 340 Right 57 Up 20 ", @"(\w+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\n") + up
+			+ Regex.Replace("Up 60 Left 60 Up 200 Left 235 Up 140 Left 24 Down 14 ", @"(\w+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\n") + up + "quit\n");
+		Assert.StartsWith("<color=magenta>E_InDebt </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 0));
+		Assert.StartsWith("<color=magenta>E_InDebt2 </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 1));
+		Assert.StartsWith("<color=magenta>E_InDebt3 </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 2));
+	}
+
 	// Job 24: with the borrowed money, back south by the start: the capsule machine there offers a capsule for its price; bought, its price
 	// leaves the money.
 	[Fact]
