@@ -91,7 +91,7 @@ public static partial class Scenes
 			WorldSpaceGui("WorldSpaceGUI" + n);
 			if (i > 1)
 			{
-				Ui("WeaponSelection" + n, nonClickable);
+				WeaponSelection(Ui("WeaponSelection" + n, nonClickable));
 			}
 			Ui("ObjectInfoNestP" + i, (Transform)null);
 		}
@@ -234,7 +234,7 @@ public static partial class Scenes
 		go.transform.Find("UseOn").gameObject.SetActive(false);
 	}
 
-	// Player 1's weapon wheel over the agent (GameController finds it as "WeaponSelection"): nine weapon images, each with its text, and the box with the name of the chosen one.
+	// A player's weapon wheel over the agent (GameController finds it as "WeaponSelection", "WeaponSelection2" ...): nine weapon images, each with its text, and the box with the name of the chosen one.
 	private static void WeaponSelection(GameObject go)
 	{
 		go.AddComponent<CanvasGroup>();
@@ -469,7 +469,7 @@ public static partial class Scenes
 		else
 		{
 			// The players share the first player's quest sheet (its slots and the big map have names the code finds in the whole scene),
-			// its menu, quest notification and character select.
+			// its menu, quest notification, character select and dialogue box (which only player 1's MainGUI opens).
 			MainGUI firstGUI = GameObject.Find("MainGUI").GetComponent<MainGUI>();
 			mainGUI.menuGUI = firstGUI.menuGUI;
 			mainGUI.characterSelect = firstGUI.characterSelect;
@@ -477,6 +477,8 @@ public static partial class Scenes
 			mainGUI.questNotification = firstGUI.questNotification;
 			mainGUI.questSheet = firstGUI.questSheet;
 			mainGUI.questSheetScript = firstGUI.questSheetScript;
+			mainGUI.dialogueBox = firstGUI.dialogueBox;
+			mainGUI.dialogueBoxScript = firstGUI.dialogueBoxScript;
 		}
 		Sheet<StatsScreen>(canvas, "StatsScreen", "ScrollView:ScrollRect ScrollView/Text:Text");
 		string scrollingMenu = "Content ControlInstructions Details/DetailsImage:Image Details/DetailsText:Text Details/DetailsTitle:Text InstructionTextMain:Text InstructionText/InstructionText1:Text InstructionText/InstructionText2:Text InstructionText/InstructionText3:Text InstructionText/InstructionText4:Text InstructionText/InstructionTextImage1:Image InstructionText/InstructionTextImage2:Image InstructionText/InstructionTextImage3:Image InstructionText/InstructionTextImage4:Image InstructionText/InstructionTextImage5:Image InstructionTextB/InstructionText1:Text InstructionTextB/InstructionText2:Text InstructionTextB/InstructionText3:Text MoneySlot/ItemImage:Image MoneySlot/MoneyText:Text MoneySlot:MoneySlot NuggetSlot/ItemImage:Image NuggetSlot/NuggetText:Text NuggetSlot:NuggetSlot ScrollView:ScrollRect ScrollView/Content ScrollViewDetails:ScrollRect ScrollViewDetails/DetailsText:Text ScrollViewNew:ScrollRect Scrollbar:Scrollbar ScrollbarDetails:Scrollbar ScrollerController:ScrollerController ScrollingMenuTitle:Text";
@@ -524,6 +526,9 @@ public static partial class Scenes
 		kids += "Appearance/CharacterCreationBigSlot/InvItemIcon:Image Appearance/CharacterCreationBigSlot/InvItemCount:Text Appearance/CharacterCreationBigSlot/ToolbarSlotNum:Text Appearance/CharacterCreationBigSlot:Image:Button:InvSlot";
 		CharacterCreation characterCreation = Sheet<CharacterCreation>(canvas, "CharacterCreation", kids);
 		Transform tr = characterCreation.transform;
+		// Hidden in the scene until a player opens it at the character select.
+		characterCreation.GetComponent<Canvas>().enabled = false;
+		characterCreation.GetComponent<GraphicRaycaster>().enabled = false;
 		foreach (string menu in new string[] { "LoadSelection", "TraitSelection", "ItemSelection", "AbilitiesSelection" })
 		{
 			ScrollerController scrollerController = tr.Find(menu + "/ScrollerController").GetComponent<ScrollerController>();

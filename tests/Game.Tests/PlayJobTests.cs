@@ -18,18 +18,24 @@ public class PlayJobTests
 		Assert.Single(run.Positions("Player1"));
 	}
 
-	// Job 2: a Home Base for 2 players (the second on a gamepad) and for 4 loads with a HUD for each player, each moving on its own
-	// controls, and 600 frames pass with no exception.
+	// Job 2: a Home Base for 2 players (the second on a gamepad) and for 4 loads with a HUD for each player and no panel that nothing
+	// opened, each moving on its own controls, and 600 frames pass with no exception; then the gamepad players punch, and at the elevator
+	// open the character select.
 	[Fact]
 	public void HomeBaseForTwoAndFourPlayersLoadsAndEachMoves()
 	{
-		string walk = "pos Player*\nhold MoveRightK\nframes 30\nrelease MoveRightK\nhold MoveYJ\nframes 30\nrelease MoveYJ\nframes 30\npos Player*\nframes 500\nscreen\nquit\n";
+		string walk = "pos Player*\nhold MoveRightK\nframes 30\nrelease MoveRightK\nhold MoveYJ\nframes 30\nrelease MoveYJ\nframes 30\npos Player*\nframes 500\nscreen\n"
+			+ "press AttackJ\nframes 10\nhold -MoveXJ\nframes 13\nrelease -MoveXJ\nhold MoveYJ\nframes 48\nrelease MoveYJ\npress InteractJ\nframes 10\nscreen\nquit\n";
 		GameRun two = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick ControllerSelect2\nclick StartButton2\nframes 100\n" + walk);
 		GameRun four = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton4\nframes 100\n" + walk);
 		foreach ((GameRun run, int players) in new[] { (two, 2), (four, 4) })
 		{
 			Assert.DoesNotContain("Exception", run.Output);
-			Assert.Equal(players, Regex.Matches(run.Screen, "HealthBarText: \"E_Health: \\d+/\\d+\"").Count);
+			Assert.DoesNotContain("Error in GunUpdate", run.Output);
+			Assert.Equal(players, Regex.Matches(run.Screens[0], "HealthBarText: \"E_Health: \\d+/\\d+\"").Count);
+			Assert.DoesNotContain("\n  CharacterCreation\n", run.Screens[0]);
+			Assert.DoesNotContain("\n  DialogueBox\n", run.Screens[0]);
+			Assert.Contains("\n  CharacterSelectMenu\n", run.Screens[1]);
 			Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, run.Output);
 			for (int p = 2; p <= players; p++)
 			{
