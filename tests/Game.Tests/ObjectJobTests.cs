@@ -6,6 +6,9 @@ using Xunit;
 public class ObjectJobTests
 {
 	private const string NewGame = "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\n";
+	// The Home Base's challenge setter (its menu shown), the "level feelings every level" mutator chosen, and on to the elevator's character select.
+	private const string LevelFeelingsEveryLevelToElevator = "hold MoveDownK\nframes 21\nrelease MoveDownK\nhold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nscreen\n"
+		+ "click ScrollingMenuButton(Clone)#13\nframes 5\npress UICancel\nframes 5\nhold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n";
 	// From the start point: up to the ATM's row, left to stand before it, facing it.
 	private const string ToAtm = "hold MoveUpK\nframes 21\nrelease MoveUpK\nhold MoveLeftK\nframes 46\nrelease MoveLeftK\nframes 5\n";
 
@@ -79,10 +82,8 @@ public class ObjectJobTests
 	[Fact]
 	public void MutatorGivesFloorOneALevelFeelingWithItsBanner()
 	{
-		string toSetter = "hold MoveDownK\nframes 21\nrelease MoveDownK\nhold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nscreen\n";
-		string setterToElevator = "hold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n";
 		string pickHobo = "click CharacterSelectSlot (2.6)\nframes 30\nclick CharacterSelectSlot (2.6)\n";
-		GameRun run = GameRun.Start(NewGame + toSetter + "click ScrollingMenuButton(Clone)#13\nframes 5\npress UICancel\nframes 5\n" + setterToElevator
+		GameRun run = GameRun.Start(NewGame + LevelFeelingsEveryLevelToElevator
 			+ pickHobo + "frames 300\nscreen\nframes 300\nagents\nquit\n", seed: 2);
 		Assert.EndsWith("LevelFeelingsEveryLevel", ButtonTexts(run.Screens[0], "ScrollingMenuButton\\(Clone\\)")[12]);
 		Match banner = Regex.Match(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 1) ?? string.Empty, "LevelFeeling(\\w+)1$");
@@ -111,13 +112,11 @@ public class ObjectJobTests
 	[Fact]
 	public void HarmAtIntervalsClockCountsDownAndHurts()
 	{
-		string toSetter = "hold MoveDownK\nframes 21\nrelease MoveDownK\nhold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\n";
-		string setterToElevator = "hold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n";
-		GameRun run = GameRun.Start(NewGame + toSetter + "click ScrollingMenuButton(Clone)#13\nframes 5\npress UICancel\nframes 5\n" + setterToElevator
+		GameRun run = GameRun.Start(NewGame + LevelFeelingsEveryLevelToElevator
 			+ "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 1200\nscreen\nagents\nframes 600\nscreen\nagents\nquit\n", seed: 13);
 		Assert.Contains("\nHarmAtIntervals\n", run.Output);
-		Assert.Equal("0:07", run.Shown("Clock", "ClockText", 0));
-		Assert.Equal("0:17", run.Shown("Clock", "ClockText", 1));
+		Assert.Equal("0:07", run.Shown("Clock", "ClockText", 1));
+		Assert.Equal("0:17", run.Shown("Clock", "ClockText", 2));
 		Assert.Matches(@"Agent Player1 at \S+ \S+ health 100 (?s:.*)Agent Player1 at \S+ \S+ health 80 ", run.Output);
 	}
 }

@@ -63,8 +63,8 @@ public class PartyJobTests
 	public void DebtStepsOnEachFloor()
 	{
 		string up = "press InteractK\nframes 10\nclick ObjectButton1\nframes 60\npress UISubmit\nframes 200\nscreen\n";
-		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "screen\n" + Regex.Replace("Down 165 Right 100 Up 340 Right 57 Up 20 ", @"(\w+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\n") + up
-			+ Regex.Replace("Up 60 Left 60 Up 200 Left 235 Up 140 Left 24 Down 14 ", @"(\w+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\n") + up + "quit\n");
+		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "screen\n" + StoryJobTests.Walk("Down 165 Right 100 Up 340 Right 57 Up 20") + up
+			+ StoryJobTests.Walk("Up 60 Left 60 Up 200 Left 235 Up 140 Left 24 Down 14") + up + "quit\n");
 		Assert.StartsWith("<color=magenta>E_InDebt </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 0));
 		Assert.StartsWith("<color=magenta>E_InDebt2 </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 1));
 		Assert.StartsWith("<color=magenta>E_InDebt3 </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 2));

@@ -10,7 +10,7 @@ public class StoryJobTests
 	private static string Presses(string action, int n) => string.Concat(Enumerable.Repeat("press " + action + "\nframes 30\n", n));
 
 	// Held moves, "Left 100 Up 40": each direction key held for its frames.
-	private static string Walk(string moves)
+	internal static string Walk(string moves)
 	{
 		string[] parts = moves.Split(' ');
 		string script = string.Empty;
