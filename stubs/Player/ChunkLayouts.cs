@@ -168,6 +168,7 @@ public static class ChunkLayouts
 		Add(chunkData, Spawner("Object", "WellFountain", 9, 12));
 		Add(chunkData, Spawner("Object", "ImportantObject", 5, 7));
 		Add(chunkData, Spawner("Object", "Mine", 8, 5));
+		Add(chunkData, Spawner("Object", "Manhole", 11, 10));
 		return chunkData;
 	}
 

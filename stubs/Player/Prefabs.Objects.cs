@@ -289,6 +289,10 @@ public static partial class Scenes
 				Part(Part(go, "Beam" + i, typeof(Movement)), "BeamDirHelper");
 			}
 		}
+		if (t == typeof(Manhole))
+		{
+			go.GetComponent<Manhole>().lightReal = LightParts(Part(go, "LightReal(Clone)"), typeof(LightReal)).GetComponent<LightReal>();
+		}
 	}
 
 	// LoadLevel's prefabs: the agent and item of SpawnerMain, and a wall for each material in each variant.

@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit's tk2dTileMap: keeps the tiles set on each layer and answers what is at a cell and where a cell lies (tiles of 0.64, cell 0 centred on the map's position); a tile of layer 0 has its tile prefab's copy (its collider) while it is set; nothing is drawn.
+// Stand-in for 2D Toolkit's tk2dTileMap: keeps the tiles set on each layer and answers what is at a cell and where a cell lies (tiles of 0.64, cell 0 centred on the map's position); a tile of layer 0 has its tile prefab's copy (its collider) while it is set and borders a cell without one (made at the end of the frame); nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,6 +18,8 @@ public class tk2dTileMap : MonoBehaviour
 
 	private Dictionary<long, GameObject> tileObjects = new Dictionary<long, GameObject>();
 
+	private HashSet<long> changedCells = new HashSet<long>();
+
 	public int NumColumns
 	{
 		get { return width; }
@@ -35,10 +37,55 @@ public class tk2dTileMap : MonoBehaviour
 
 	public void SetTile(int x, int y, int layer, int tile)
 	{
-		GameObject tileObject;
-		if (layer == 0 && tilePrefab != null && tileObjects.TryGetValue(Key(x, y, 0), out tileObject) != tile >= 0)
+		if (tile < 0)
 		{
-			if (tile < 0)
+			tiles.Remove(Key(x, y, layer));
+		}
+		else
+		{
+			tiles[Key(x, y, layer)] = tile;
+		}
+		if (layer == 0 && tilePrefab != null)
+		{
+			for (int i = x - 1; i <= x + 1; i++)
+			{
+				for (int j = y - 1; j <= y + 1; j++)
+				{
+					changedCells.Add(Key(i, j, 0));
+				}
+			}
+		}
+	}
+
+	// The copies follow the tiles set this frame at its end, as tk2d builds the map's colliders anew after its tiles change.
+	private void LateUpdate()
+	{
+		foreach (long cell in changedCells)
+		{
+			UpdateTileObject((int)((cell >> 20) & 0xFFFFF), (int)(cell & 0xFFFFF));
+		}
+		changedCells.Clear();
+	}
+
+	// As tk2d builds the colliders along the edges of the tiles, a tile has its copy where it borders a cell without a tile; one wholly
+	// among others (inside a mass of wall) has none.
+	private void UpdateTileObject(int x, int y)
+	{
+		bool edge = false;
+		if (GetTile(x, y, 0) >= 0)
+		{
+			for (int i = x - 1; i <= x + 1; i++)
+			{
+				for (int j = y - 1; j <= y + 1; j++)
+				{
+					edge |= GetTile(i, j, 0) < 0;
+				}
+			}
+		}
+		GameObject tileObject;
+		if (tileObjects.TryGetValue(Key(x, y, 0), out tileObject) != edge)
+		{
+			if (!edge)
 			{
 				tileObjects.Remove(Key(x, y, 0));
 				tileObject.SetActive(false);
@@ -50,14 +97,6 @@ public class tk2dTileMap : MonoBehaviour
 				tileObject.name = "(" + x + "." + y + ") " + tilePrefab.name;
 				tileObjects[Key(x, y, 0)] = tileObject;
 			}
-		}
-		if (tile < 0)
-		{
-			tiles.Remove(Key(x, y, layer));
-		}
-		else
-		{
-			tiles[Key(x, y, layer)] = tile;
 		}
 	}
 

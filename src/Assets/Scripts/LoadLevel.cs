@@ -494,15 +494,16 @@ public class LoadLevel : MonoBehaviour
 	public void CreateLevelBorder()
 	{
 		Chunk borderChunk = this.levelChunks.Find(chunk => chunk.description == "Border");
-		float west = (float)(this.levelWest * 16 - 1) * 64f;
-		float east = (float)((this.levelWest + this.levelSize) * 16) * 64f;
-		float south = (float)(this.levelSouth * 16 - 1) * 64f;
-		float north = (float)((this.levelSouth + this.levelSize) * 16) * 64f;
-		int lengthTiles = this.levelSize * 16 + 2;
-		this.AddBorderWall(borderChunk, west, (south + north) / 2f, 1, lengthTiles);
-		this.AddBorderWall(borderChunk, east, (south + north) / 2f, 1, lengthTiles);
-		this.AddBorderWall(borderChunk, (west + east) / 2f, south, lengthTiles, 1);
-		this.AddBorderWall(borderChunk, (west + east) / 2f, north, lengthTiles, 1);
+		for (int x = 0; x < this.levelSizeAxis; x++)
+		{
+			for (int y = 0; y < this.levelSizeAxis; y++)
+			{
+				if (x < this.levelWest || x >= this.levelWest + this.levelSize || y < this.levelSouth || y >= this.levelSouth + this.levelSize)
+				{
+					this.AddBorderWall(borderChunk, ((float)(x * 16) + 7.5f) * 64f, ((float)(y * 16) + 7.5f) * 64f, 16, 16);
+				}
+			}
+		}
 	}
 
 	private void AddBorderWall(Chunk borderChunk, float posX, float posY, int scaleX, int scaleY)
@@ -565,6 +566,7 @@ public class LoadLevel : MonoBehaviour
 		}
 		this.gc.proTip.IncreaseLoadAmount();
 		this.startedSetupMore = true;
+		this.SetupMore4();
 		yield return null;
 		for (int j = 0; j < this.gc.objectRealList.Count; j++)
 		{
@@ -585,8 +587,6 @@ public class LoadLevel : MonoBehaviour
 		}
 		this.gc.audioHandler.MusicLoad();
 		this.gc.proTip.IncreaseLoadAmount();
-		yield return null;
-		this.SetupMore4();
 		yield break;
 	}
 
@@ -597,6 +597,10 @@ public class LoadLevel : MonoBehaviour
 		this.passedFirstLevelClient = true;
 		this.gc.CreateMainPlayerAgent();
 		this.gc.StartCoroutine(this.gc.WaitForRealStart());
+		if (this.gc.levelType == "Normal")
+		{
+			this.gc.levelFeelingsScript.StartLevelFeelings();
+		}
 		base.StartCoroutine(this.SetupMore4b());
 	}
 
@@ -605,10 +609,6 @@ public class LoadLevel : MonoBehaviour
 		while (!this.gc.loadComplete)
 		{
 			yield return null;
-		}
-		if (this.gc.levelType == "Normal")
-		{
-			this.gc.levelFeelingsScript.StartLevelFeelings();
 		}
 		this.gc.clock.StartClock();
 		this.SetupAgents();
