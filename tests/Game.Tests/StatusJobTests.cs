@@ -4,11 +4,13 @@ using Xunit;
 
 public class StatusJobTests
 {
-	// Floor 1 as the Doctor (slot 2.1), who walks up and round to the left of the shopkeeper (which faces right, so it does not see him),
-	// aims at it and presses the special ability key.
+	// Floor 1 as the Doctor (slot 2.1), who walks down, left below the shops and up through the door of the south-west one, round to the left
+	// of its shopkeeper (which does not see him), aims at it and presses the special ability key.
+	private static readonly string DoctorWalk = StoryJobTests.Walk("Down 40 Left 304 Up 45 Left 20 Up 25");
+
 	private static readonly string DoctorChloroformsShopkeeper = "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
 		+ "press InteractK\nframes 10\nclick CharacterSelectSlot (2.1)\nframes 2\nclick CharacterSelectSlot (2.1)\nframes 199\nagents\nscreen\n"
-		+ "hold MoveUpK\nframes 140\nrelease MoveUpK\nhold MoveLeftK\nframes 20\nrelease MoveLeftK\nhold MoveUpK\nframes 40\nrelease MoveUpK\nframes 10\n"
+		+ DoctorWalk + "frames 10\n"
 		+ "mouse 1300 600\npress SpecialAbilityK\nframes 60\nagents\nscreen\nquit\n";
 
 	private static readonly System.Lazy<GameRun> Doctor = new System.Lazy<GameRun>(() => GameRun.Start(DoctorChloroformsShopkeeper));
@@ -16,15 +18,16 @@ public class StatusJobTests
 	private static GameRun Run => Doctor.Value;
 
 	// Floor 1 as the Hacker (slot 2.5): the special ability key shows the Laptop's target, the pointer goes over the capsule machine
-	// south-east of the start and the left button clicks it.
+	// south-west of the start and the left button clicks it.
 	private static readonly System.Lazy<GameRun> Hacker = new System.Lazy<GameRun>(() => GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\n"
 		+ "click StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\npress InteractK\nframes 10\nclick CharacterSelectSlot (2.5)\nframes 2\n"
-		+ "click CharacterSelectSlot (2.5)\nframes 200\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 20\nmouse 1115 470\nframes 300\nscreen\n"
+		+ "click CharacterSelectSlot (2.5)\nframes 200\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 20\nmouse 805 463\nframes 300\nscreen\n"
 		+ "press Mouse0\npress AttackK\nframes 630\nscreen\nquit\n"));
 
-	// Floor 1 as the Shapeshifter (slot 3.1), once unlocked in the unlock file: the Doctor's walk, a step to the shopkeeper's side, the
-	// special ability key, and once more.
-	private static readonly System.Lazy<GameRun> ShapeShifter = new System.Lazy<GameRun>(() => Unlocked("ShapeShifter", DoctorChloroformsShopkeeper.Replace("(2.1)", "(3.1)").Replace("mouse 1300 600\npress SpecialAbilityK\nframes 60\n",
+	// Floor 1 as the Shapeshifter (slot 3.1), once unlocked in the unlock file: the Doctor's walk in fewer frames (he is faster), a step to
+	// the shopkeeper's side, the special ability key, and once more.
+	private static readonly System.Lazy<GameRun> ShapeShifter = new System.Lazy<GameRun>(() => Unlocked("ShapeShifter", DoctorChloroformsShopkeeper.Replace("(2.1)", "(3.1)")
+		.Replace(DoctorWalk, StoryJobTests.Walk("Down 40 Left 241 Up 36 Left 16 Up 20")).Replace("mouse 1300 600\npress SpecialAbilityK\nframes 60\n",
 		"hold MoveRightK\nframes 22\nrelease MoveRightK\nframes 5\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 60\nagents\nscreen\n"
 		+ "hold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 60\n")));
 
@@ -42,8 +45,8 @@ public class StatusJobTests
 	{
 		string before = Run.Output.Split("> agents\n")[1];
 		string after = Run.Output.Split("> agents\n")[2];
-		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 26.24 health 33 rel Neutral", before);
-		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 26.24 health 0 knockedout", after);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 16.00 health 33 rel Neutral", before);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 16.00 health 0 knockedout", after);
 		Assert.Null(Run.Shown("SpecialAbilitySlot", "CountText", 0));
 		Assert.Equal("5", Run.Shown("SpecialAbilitySlot", "CountText", 1));
 	}
@@ -89,20 +92,20 @@ public class StatusJobTests
 	{
 		string possessed = ShapeShifter.Value.Output.Split("> agents\n")[2];
 		string left = ShapeShifter.Value.Output.Split("> agents\n")[3];
-		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 26.24 health 33 dead", possessed);
-		Assert.Matches(@"Agent Player1 at 15.\d+ 26.\d+ health 33 ", possessed);
-		Assert.Matches(@"Agent Player1 at 15.\d+ 26.\d+ health 80 ", left);
-		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.\d+ 2[56].\d+ health 33 rel \w+ goal DoNothing", left);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.36 16.00 health 33 dead", possessed);
+		Assert.Matches(@"Agent Player1 at 15.\d+ 16.\d+ health 33 ", possessed);
+		Assert.Matches(@"Agent Player1 at 15.\d+ 16.\d+ health 80 ", left);
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 15.\d+ 1[56].\d+ health 33 rel \w+ goal DoNothing", left);
 		Assert.DoesNotContain("Error in LateUpdate", ShapeShifter.Value.Output);
 	}
 
-	// Job 21: the Slavemaster (slot 3.3), where the Shapeshifter stood, holds the special ability key: the enslaving bar runs its 3.5 s and
-	// the shopkeeper is his, submissive and following him.
+	// Job 21: the Slavemaster (slot 3.3), on the Doctor's walk and a step to the right just past the shopkeeper, holds the special ability
+	// key: the enslaving bar runs its 3.5 s and the shopkeeper is his, submissive and following him.
 	[Fact]
 	public void SlavemasterEnslavesShopkeeper()
 	{
 		GameRun run = Unlocked("Slavemaster", DoctorChloroformsShopkeeper.Replace("(2.1)", "(3.3)").Replace("mouse 1300 600\npress SpecialAbilityK\nframes 60\n",
-			"hold MoveRightK\nframes 22\nrelease MoveRightK\nframes 5\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 30\nscreen\nframes 300\n"));
+			"hold MoveRightK\nframes 34\nrelease MoveRightK\nframes 5\nhold SpecialAbilityK\nframes 6\nrelease SpecialAbilityK\nframes 30\nscreen\nframes 300\n"));
 		Assert.Equal("E_Enslaving", run.Shown("OperatingBar(Clone)", "Text", 1));
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) at [\d.]+ [\d.]+ health 33 rel Submissive goal Follow", run.Output.Split("> agents\n")[2]);
 	}
