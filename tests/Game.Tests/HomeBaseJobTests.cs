@@ -103,7 +103,7 @@ public class HomeBaseJobTests
 		Assert.False(saved.unlocks.Single(u => u.unlockName == "BulletproofVest" && u.unlockType == "Item").unlocked);
 	}
 
-	// Job 34: in the Home Base the Loadout machine opens the Loadouts menu; with 3 nuggets the Tranquilizer Gun ($5) is refused, the
+	// Job 34: in the Home Base the Loadout machine opens the Loadouts menu; with 3 nuggets the Safe Cracking Tool ($5, on seed 63 since f781462) is refused, the
 	// Cardboard Box ($2) is bought; Cancel closes the menu, and on floor 1 the box is in the player's inventory.
 	[Fact]
 	public void LoadoutsMenuBuysAnItemGivenOnFloor1()
@@ -113,7 +113,7 @@ public class HomeBaseJobTests
 			+ "frames 10\nscreen\npress UICancel\nframes 10\nhold MoveUpK\nframes 15\nrelease MoveUpK\nhold MoveLeftK\nframes 22\nrelease MoveLeftK\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (2.6)\nframes 250\npress InventoryK\nframes 10\npoint ToolbarSlot (0)\nframes 2\nscreen\nquit\n", dataDir: WithNuggets(3).DataDir);
 		Assert.Equal("E_Loadouts", run.Shown("ScrollingMenuPersonal", "ScrollingMenuTitle", 0));
-		Assert.Equal("E_TranquilizerGun", run.Shown("ScrollingMenuPersonal", "DetailsTitle", 1));
+		Assert.Equal("E_SafeCrackingTool", run.Shown("ScrollingMenuPersonal", "DetailsTitle", 1));
 		Assert.Equal("3", run.Shown("ScrollingMenuPersonal", "NuggetText", 1));
 		Assert.Equal("E_CardboardBox", run.Shown("ScrollingMenuPersonal", "DetailsTitle", 2));
 		Assert.Equal("1", run.Shown("ScrollingMenuPersonal", "NuggetText", 2));

@@ -66,20 +66,19 @@ public class StatusJobTests
 		Assert.Equal("E_LowerCapsuleMachinePrice", Hacker.Value.Shown("ObjectButton1", "Text", 1));
 	}
 
-	// Job 21: the Thief (slot 3.5) goes round into the shop north-east of the start, through its door and up to the right of its shopkeeper, which
-	// faces left and does not see him; his special ability key swings the stealing glove: the first swing takes the quest item that the
-	// shopkeeper carries (a will), the second its money, and it stays Neutral.
+	// Job 21: the Thief (slot 3.5) goes down and west under the shop west of the start, through its door and up to the left of its shopkeeper,
+	// which faces right and does not see him; his special ability key swings the stealing glove: the first swing takes the shopkeeper's money
+	// (on seed 63 since f781462 it carries no quest item), the second finds nothing more, and it stays Neutral.
 	[Fact]
 	public void ThiefStealsFromShopkeeperUnseen()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\n"
 			+ "release MoveUpK\npress InteractK\nframes 10\nclick CharacterSelectSlot (3.5)\nframes 2\nclick CharacterSelectSlot (3.5)\nframes 200\n"
-			+ "hold MoveUpK\nframes 96\nrelease MoveUpK\nhold MoveRightK\nframes 247\nrelease MoveRightK\nhold MoveUpK\nframes 40\nrelease MoveUpK\n"
-			+ "hold MoveRightK\nframes 8\nrelease MoveRightK\nhold MoveUpK\nframes 9\nrelease MoveUpK\nframes 5\nscreen\n"
-			+ "mouse 600 540\npress SpecialAbilityK\nframes 60\npress SpecialAbilityK\nframes 60\nagents\nscreen\nquit\n");
+			+ StoryJobTests.Walk("Down 30 Left 124 Up 50") + "frames 5\nscreen\n"
+			+ "mouse 1300 530\npress SpecialAbilityK\nframes 60\npress SpecialAbilityK\nframes 60\nagents\nscreen\nquit\n");
 		Assert.Equal("0", run.Shown("MoneySlot", "MoneyText", 0));
-		Assert.Equal("7", run.Shown("MoneySlot", "MoneyText", 1));
-		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 35.20 26.24 health 33 rel Neutral goal Guard", run.Output);
+		Assert.Equal("5", run.Shown("MoneySlot", "MoneyText", 1));
+		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 25.60 16.00 health 33 rel Neutral goal Guard", run.Output);
 	}
 
 	// Job 21: the Shapeshifter takes the shopkeeper's body (its place and health; the shopkeeper leaves the floor) and on the second
@@ -107,20 +106,18 @@ public class StatusJobTests
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) at [\d.]+ [\d.]+ health 33 rel Submissive goal Follow", run.Output.Split("> agents\n")[2]);
 	}
 
-	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills seven NPCs that
-	// hate him (150 points each; the walk waits for some to come) and a shopkeeper that fires back (10): level 2. At the exit, Go Up and Submit
+	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills eight NPCs that
+	// hate him (150 points each) on his way up from the start and round to the exit north-east: level 2. At the exit, Go Up and Submit
 	// open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click and at the vote's end (30 s),
 	// with no votes, gives a trait picked at random. Floor 2 retrieves his status effects and traits into the started displays.
 	[Fact]
 	public void LevelUpGivesTheChosenTraitOrTwitchVotesOne()
 	{
 		string twitch = "click SettingsButton\nframes 5\nclick TwitchButton\nframes 5\nclick TwitchOnButton\nframes 5\nclick DoneButtonTwitch\nframes 5\nclick DoneButtonSettings\nframes 5\n";
-		string walk = Regex.Replace(Regex.Replace(Regex.Replace("Right 57 Right 39 Right 15 Right 5 Up 64 Up 22 Up 7 Up 2 Right 78 Right 27 Right 9 Right 6 Right 10 Right 4 Up 18 Up 7 1082 784 1042 703 1006 651 "
-			+ "fire 917 483 924 495 891 497 fire 915 447 909 453 904 456 fire W30 1542 206 1497 248 1469 273 fire 1468 316 1466 313 1464 311 fire W110 1272 272 1285 "
-			+ "272 1293 274 fire Up 86 Up 29 Up 10 Up 3 Up 54 Up 18 Up 6 Up 2 1085 1211 1088 1067 1095 980 fire 1144 767 1144 788 1124 759 fire 1358 180 1333 255 "
-			+ "1319 304 fire 1208 261 1213 270 1218 275 fire 1042 360 1051 346 1058 338 fire Left 101 Left 25 Left 8 Left 3 138 639 209 608 258 586 fire 505 514 491 "
-			+ "520 482 524 fire 680 533 667 532 659 532 fire Left 30 Left 11 Left 3 346 324 375 353 395 371 fire Left 45 Left 16 Left 6 823 298 803 298 789 299 fire "
-			+ "732 -21 775 46 775 46 fire Right 21 Right 8 Right 2 Down 16 Down 6 ", @"W(\d+) ", "frames $1\n"),
+		string walk = Regex.Replace(Regex.Replace(Regex.Replace("Up 30 Up 30 Up 30 Up 19 Up 30 801 1371 781 1179 765 1050 fire Up 30 831 811 818 830 815 840 fire 842 837 778 877 834 880 fire 911 519 879 554 856 576 "
+			+ "fire 573 909 598 858 617 852 fire 1070 861 1087 861 1077 825 fire 852 879 845 885 820 871 fire 1502 28 1473 63 1412 155 fire 1124 285 1128 282 1128 282 fire "
+			+ "992 194 978 210 983 189 fire Left 30 684 1066 719 930 742 842 fire Left 30 645 371 661 413 667 439 fire 1000 308 1024 389 972 422 fire Left 30 Left 30 Left "
+			+ "24 Left 4 Right 30 Right 30 Up 26 Right 16 Up 5 Right 30 Up 30 Right 30 Up 25 Up 6 Right 5 Up 30 Up 30 Up 16 Up 10 ", @"W(\d+) ", "frames $1\n"),
 			@"([A-Z][a-z]+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\nframes 10\n"), @"(-?\d+ -?\d+) ", "mouse $1\nframes 3\n").Replace("fire ", string.Concat(Enumerable.Repeat("press AttackK\nframes 8\n", 3)));
 		string script = "frames 60\n" + twitch + "click StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveDownK\nframes 21\nrelease MoveDownK\n"
 			+ "hold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nclick ScrollingMenuButton(Clone)#6\nframes 5\nclick ScrollingMenuButton(Clone)#10\n"
@@ -130,11 +127,11 @@ public class StatusJobTests
 		GameRun[] runs = new[] { script.Replace(twitch, "frames 25\n").Replace("frames 1800\nscreen\n", ""), script }.AsParallel().AsOrdered()
 			.Select(s => GameRun.Start(s, 9000, seed: 3)).ToArray();
 		Assert.All(runs, run => Assert.Equal("E_TraitSelection", run.Shown("ScrollingMenu", "ScrollingMenuTitle", 0)));
-		Assert.Equal("E_OperateQuickly", runs[0].Shown("ScrollingMenuButton(Clone)", "Text", 0));
-		Assert.Equal("<color=cyan>E_OperateQuickly</color>", runs[0].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
+		Assert.Equal("E_MapFilled", runs[0].Shown("ScrollingMenuButton(Clone)", "Text", 0));
+		Assert.Equal("<color=cyan>E_MapFilled</color>", runs[0].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
 		Assert.Contains("RetrievedAllData: Player1 (Agent)", runs[0].Output);
 		Assert.DoesNotContain("FAILED RETRIEVESTATUSEFFECTS", runs[0].Output);
-		Assert.Equal("E_OperateQuickly <color=yellow>#1</color> <color=cyan>(0)</color>", runs[1].Shown("ScrollingMenuButton(Clone)", "Text", 0));
+		Assert.Equal("E_MapFilled <color=yellow>#1</color> <color=cyan>(0)</color>", runs[1].Shown("ScrollingMenuButton(Clone)", "Text", 0));
 		Assert.Equal("E_TraitSelection", runs[1].Shown("ScrollingMenu", "ScrollingMenuTitle", 1));
 		Assert.Equal("<color=cyan>E_MoreKnockingThroughWalls</color>", runs[1].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
 	}
