@@ -11,8 +11,9 @@ public class AgentJobTests
 	private const string Floor1 = "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 85\nrelease MoveUpK\n"
 		+ "press InteractK\nframes 10\npress Mouse0\nclick CharacterSelectSlot (2.2)\nframes 2\npress Mouse0\nclick CharacterSelectSlot (2.2)\nframes 120\n";
 
-	// Up to the shopkeeper north of the start, pressing Interact after each step until the interaction holds the player.
-	private static readonly string ToShopkeeper = "hold MoveUpK\nframes 150\nrelease MoveUpK\n"
+	// Down to the passage south of the start, west under the shopkeeper and up to it, pressing Interact after each step until the
+	// interaction holds the player.
+	private static readonly string ToShopkeeper = "hold MoveDownK\nframes 30\nrelease MoveDownK\nhold MoveLeftK\nframes 150\nrelease MoveLeftK\n"
 		+ string.Concat(Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30)) + "frames 10\n";
 
 	// The NPCs that the agents command listed, by name, in each listing: their positions.
@@ -69,12 +70,12 @@ public class AgentJobTests
 		Assert.True(moved >= 2, "NPCs that moved: " + moved);
 	}
 
-	// Job 27: the player's gang is aligned with it, the rival gang hates it, others are neutral (on seed 0's floor, whose rival gang
+	// Job 27: the player's gang is aligned with it, the rival gang hates it, others are neutral (on seed 1's floor, whose rival gang
 	// member gives no quest, which would keep it from hating).
 	[Fact]
 	public void RelationshipsFollowGangs()
 	{
-		GameRun run = GameRun.Start(Floor1 + "agents\nquit\n", seed: 0);
+		GameRun run = GameRun.Start(Floor1 + "agents\nquit\n", seed: 1);
 		string[] agents = run.Output.Split("> agents\n")[1].Split('\n');
 		Assert.Contains(agents, l => l.StartsWith("Agent Gangbanger (") && l.Contains(" rel Aligned "));
 		Assert.Contains(agents, l => l.StartsWith("Agent GangbangerB (") && l.Contains(" rel Hateful "));
