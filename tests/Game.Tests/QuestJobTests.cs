@@ -4,50 +4,47 @@ using Xunit;
 
 public class QuestJobTests
 {
-	// Job 32: on floor 1 (seed 125, whose shopkeeper north of the start has a chest quest) the Soldier walks up to the shopkeeper, a quest
+	// Job 32: on floor 1 (seed 130, whose shopkeeper north of the start has a chest quest) the Soldier walks up to the shopkeeper, a quest
 	// giver, and talks to it: the quest sheet opens on its quest with the Accept button; taking it (the right button then leaves the talk)
-	// puts it in the sheet's first slot, accepted. He walks out of the shop, east and north round it to its chest, shoots the hobo by the
-	// chest, blows the chest up with a grenade and picks up the photo that spills beside an electro pill: the quest is completed. Back at
-	// the shopkeeper, the Complete button hands it in: the mission's notification shows its reward, a key closes it, and the quest is done. The reward, a tool, is his: it goes to his toolbar's first slot.
+	// puts it in the sheet's first slot, accepted. He walks out of the shop, east and north round it to its chest, blows the chest up with
+	// a grenade and, once the spill has come to rest, picks up the briefcase that spills beside a syringe: the quest is completed. Back at
+	// the shopkeeper, the Complete button hands it in: the mission's notification shows its reward, a key closes it, and the quest is done. The reward, a first aid kit, is his: it goes to his inventory's third slot.
 	[Fact]
 	public void QuestIsTakenDoneAndHandedIn()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 199\nhold MoveUpK\nframes 180\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nscreen\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 20\n"
-			+ "hold MoveDownK\nframes 75\nrelease MoveDownK\nhold MoveRightK\nframes 60\nrelease MoveRightK\nhold MoveUpK\nframes 220\nrelease MoveUpK\n"
-			+ "mouse 780 760\nframes 5\npress SelectNextK\nframes 10\nhold AttackK\nframes 40\nrelease AttackK\nframes 30\nmouse 700 540\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 90\n"
-			+ "hold MoveLeftK\nframes 76\nrelease MoveLeftK\nhold MoveDownK\nframes 15\nrelease MoveDownK\n" + string.Concat(System.Linq.Enumerable.Repeat("press InteractK\nframes 20\n", 3))
-			+ "press QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nhold MoveRightK\nframes 40\nrelease MoveRightK\nhold MoveDownK\nframes 220\nrelease MoveDownK\n"
-			+ "hold MoveLeftK\nframes 78\nrelease MoveLeftK\nhold MoveUpK\nframes 40\nrelease MoveUpK\n"
+			+ StoryJobTests.Walk("Down 75 Right 60 Up 220") + "mouse 820 700\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npress AttackK\nframes 400\n"
+			+ StoryJobTests.Walk("Down 26 Left 35") + string.Concat(System.Linq.Enumerable.Repeat("press InteractK\nframes 20\n", 3))
+			+ "press QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\n" + StoryJobTests.Walk("Down 195 Left 80 Up 40")
 			+ string.Concat(System.Linq.Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 15)) + "frames 10\n"
 			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\n"
-			+ "press InventoryK\nframes 10\npoint ToolbarSlot (0)\nframes 2\nscreen\nquit\n", seed: 125);
-		Assert.Matches(@"CreateQuest: DestroyAndRetrieve - Shopkeeper \(\d+\) \(Agent\) - ChestBasic \(\d+\) \(ChestBasic\) - IncriminatingPhoto", run.Output);
+			+ "press InventoryK\nframes 10\npoint InvSlot (1.3)\nframes 2\nscreen\nquit\n", seed: 130);
+		Assert.Matches(@"CreateQuest: DestroyAndRetrieve - Shopkeeper \(\d+\) \(Agent\) - ChestBasic \(\d+\) \(ChestBasic\) - Briefcase", run.Output);
 		Assert.Equal("E_QuestButtonAccept <color=yellow>(E)</color>", run.Shown("QuestSlot4", "Text", 0));
 		Assert.Equal("E_QuestUndiscovered", run.Shown("QuestSlot1", "QuestStatus", 1));
 		Assert.Equal("E_Retrieve:", run.Shown("QuestSlot1", "QuestInstruction2", 1));
 		Assert.Equal("E_NoQuests", run.Shown("QuestSlot4", "QuestTitle", 1));
-		Assert.Matches(@"Spill: ChestBasic \(\d+\) \(ChestBasic\) - IncriminatingPhoto", run.Output);
+		Assert.Matches(@"Spill: ChestBasic \(\d+\) \(ChestBasic\) - Briefcase", run.Output);
 		Assert.Equal("<color=lime>E_QuestCompleted</color>", run.Shown("QuestSlot1", "QuestStatus", 2));
 		Assert.Equal("E_MissionComplete", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 3));
-		Assert.Equal("E_HackingTool", run.Shown("QuestNotificationTextHolder", "QuestNotificationRewardItemText", 3));
+		Assert.Equal("E_FirstAidKit", run.Shown("QuestNotificationTextHolder", "QuestNotificationRewardItemText", 3));
 		Assert.Null(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 4));
 		Assert.Equal("<color=lime>E_QuestDone</color>", run.Shown("QuestSlot1", "QuestStatus", 4));
-		Assert.Equal("E_HackingTool", run.Shown("Tooltip", "TooltipText0", 5));
+		Assert.Equal("E_FirstAidKit", run.Shown("Tooltip", "TooltipText0", 5));
 	}
 
-	// Job 32: the Soldier walks up and east into the middle shop, takes its shopkeeper's quest and shoots the shopkeeper dead: the quest
-	// fails, its notification says why, a key closes it, and the sheet shows it failed.
+	// Job 32: on floor 1 (seed 130) the Soldier walks up into the shop north of the start, takes its shopkeeper's quest and shoots the
+	// shopkeeper dead: the quest fails, its notification says why, a key closes it, and the sheet shows it failed.
 	[Fact]
 	public void QuestFailsWhenItsGiverIsKilled()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
-			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 60\nrelease MoveUpK\n"
-			+ "hold MoveRightK\nframes 155\nrelease MoveRightK\nhold MoveUpK\nframes 125\nrelease MoveUpK\n"
-			+ "press InteractK\nframes 10\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\nhold MoveUpK\nframes 20\nrelease MoveUpK\nmouse 960 100\n"
-			+ "frames 5\npress SelectNextK\nframes 10\nhold AttackK\nframes 60\nrelease AttackK\nframes 120\nscreen\npress InteractK\nframes 30\n"
-			+ "press QuestsK\nframes 10\nscreen\nquit\n", seed: 70);
+			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 180\nrelease MoveUpK\n"
+			+ "press InteractK\nframes 10\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\nmouse 1000 900\n"
+			+ "frames 5\npress SelectNextK\nframes 10\nhold AttackK\nframes 120\nrelease AttackK\nframes 120\nscreen\npress InteractK\nframes 30\n"
+			+ "press QuestsK\nframes 10\nscreen\nquit\n", seed: 130);
 		Assert.Equal("E_MissionFailed", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
 		Assert.Equal("E_FailQuestGiverDead", run.Shown("QuestNotificationTextHolder", "QuestNotificationText2", 0));
 		Assert.Null(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 1));
