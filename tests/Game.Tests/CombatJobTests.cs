@@ -35,12 +35,13 @@ public class CombatJobTests
 		return b.Where(e => e.Key != "Player1" && a.ContainsKey(e.Key) && e.Value.health < a[e.Key].health).Select(e => e.Key + e.Value.state).ToList();
 	}
 
-	// Jobs 19 and 22: on floor 1 the Soldier walks up to an NPC (the shopkeeper) and punches it: it loses health and turns hostile;
-	// then it fights back with its shotgun: it battles the player, whose health goes down under its shots; shot down with the machine gun, it flees and runs off.
+	// Jobs 19 and 22: on floor 1 the Soldier walks west, down under the shop's south-east corner, west and up through its door (seed 63: the shop
+	// west of the start, its door at 25.28 12.80) to an NPC (the shopkeeper) and punches it: it loses health and turns hostile; then it fights
+	// back with its shotgun: it battles the player, whose health goes down under its shots; shot down with the machine gun, it flees and runs off.
 	[Fact]
 	public void PunchedNpcTurnsHostileAndHurtsThePlayer()
 	{
-		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\n" + Repeat("frames 3\npos BulletShotgun*\n", 20)
+		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\n" + StoryJobTests.Walk("Left 100 Down 40 Left 48 Up 62") + "mouse 960 1000\npress AttackK\n" + Repeat("frames 3\npos BulletShotgun*\n", 20)
 			+ "agents\nframes 30\nagents\nmouse 700 800\npress SelectNextK\nframes 10\n" + Repeat("press AttackK\nframes 10\n", 5) + "frames 60\nagents\nframes 60\nagents\nquit\n");
 		string hurt = Assert.Single(Hurt(run, 0, 1), h => h.Contains("rel Hateful"));
 		string keeper = hurt.Substring(0, hurt.IndexOf(')') + 1);
@@ -53,16 +54,17 @@ public class CombatJobTests
 		Assert.True(Vector2.Distance(fleeing[0], fleeing[1]) > 1f, run.Output);
 	}
 
-	// Job 20: the Soldier walks up into the shop's door, picks his machine gun and fires at an NPC (the shopkeeper): a bullet flies off with its light
-	// and hits, and what it hits turns hostile.
+	// Job 20: the Soldier walks west, down under the shop's south-east corner (seed 63: the shop west of the start, its door at 25.28 12.80 in
+	// its south wall), west and up into its door, picks his machine gun and fires north at an NPC (the shopkeeper): a bullet flies off with its
+	// light and hits, and what it hits turns hostile.
 	[Fact]
 	public void SoldierShootsNpcWithMachineGun()
 	{
-		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\nhold MoveUpK\nframes 140\nrelease MoveUpK\nmouse 960 1000\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 3\npos BulletNormal*\nframes 12\n" + Repeat("press AttackK\nframes 15\n", 2) + "frames 30\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\n" + StoryJobTests.Walk("Left 100 Down 40 Left 48 Up 28") + "mouse 960 1000\nframes 5\npress SelectNextK\nframes 10\npress AttackK\nframes 3\npos BulletNormal*\nframes 12\n" + Repeat("press AttackK\nframes 15\n", 2) + "frames 30\nagents\nquit\n");
 		List<string> hurt = Hurt(run, 0, 1);
 		Assert.NotEmpty(hurt);
 		Assert.All(hurt, h => Assert.Contains("rel Hateful", h));
-		Assert.True(run.Positions("BulletNormal(Clone)")[0].Y > 23.6f, run.Output);
+		Assert.True(run.Positions("BulletNormal(Clone)")[0].Y > 13.36f, run.Output);
 		Assert.DoesNotContain("Bullet has no LightTemp", run.Output);
 	}
 
@@ -78,11 +80,12 @@ public class CombatJobTests
 		Assert.True(float.Parse(at.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) < 12.48f && float.Parse(at.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture) > 23.36f, run.Output);
 	}
 
-	// Job 29: beaten to death, the player sees "You died" with the keys to go on; going on opens the character select and starts floor 1 again, alive.
+	// Job 29: the Hobo punches the shopkeeper (the Soldier's walk of PunchedNpcTurnsHostileAndHurtsThePlayer, west and up through the shop's
+	// door); beaten to death, the player sees "You died" with the keys to go on; going on opens the character select and starts floor 1 again, alive.
 	[Fact]
 	public void DeadPlayerSeesYouDiedAndStartsAgain()
 	{
-		GameRun run = GameRun.Start(ToFloor("2.6") + "frames 200\nhold MoveUpK\nframes 170\nrelease MoveUpK\nmouse 960 1000\npress AttackK\nframes 3000\nagents\nscreen\npress UISubmit\nframes 30\nscreen\nclick CharacterSelectSlot (2.6)\nframes 200\nagents\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("2.6") + "frames 200\n" + StoryJobTests.Walk("Left 100 Down 40 Left 48 Up 62") + "mouse 960 1000\npress AttackK\nframes 3000\nagents\nscreen\npress UISubmit\nframes 30\nscreen\nclick CharacterSelectSlot (2.6)\nframes 200\nagents\nquit\n");
 		Assert.Contains("dead", Agents(run, 0)["Player1"].state);
 		Assert.Equal("E_YouDied", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
 		Assert.Contains("CharacterSelectSlot (2.6) [button]", run.Screens[1]);
@@ -107,12 +110,13 @@ public class CombatJobTests
 	}
 
 	// Job 21: the Soldier picks his grenade (second weapon) and throws it to the right: it flies off and explodes there; the next two
-	// throws explode too, and 2 of his 5 grenades are left.
+	// throws explode too, and 2 of his 5 grenades are left. A throw every 80 frames: seed 63's Hobo (53) steps on the mine north of the
+	// start (35.20 23.68), which explodes 30 frames after the last look.
 	[Fact]
 	public void SoldierThrowsGrenadeThatExplodes()
 	{
-		GameRun run = GameRun.Start(ToFloor("3.4") + "mouse 1485 631\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npos Player1\npos Explosion(Clone)\npress AttackK\nframes 90\npos Explosion(Clone)\n"
-			+ Repeat("press AttackK\nframes 90\n", 2) + "screen\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("3.4") + "mouse 1485 631\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npos Player1\npos Explosion(Clone)\npress AttackK\nframes 80\npos Explosion(Clone)\n"
+			+ Repeat("press AttackK\nframes 80\n", 2) + "screen\nquit\n");
 		Assert.Contains("Player: no active object named Explosion(Clone)", run.Output);
 		Vector2 player = run.Positions("Player1")[0];
 		Vector2 explosion = Assert.Single(run.Positions("Explosion(Clone)"));
