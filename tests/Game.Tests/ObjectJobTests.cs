@@ -77,14 +77,14 @@ public class ObjectJobTests
 	}
 
 	// Job 16: the "level feelings every level" mutator chosen at the Home Base's challenge setter gives floor 1 (by the elevator and
-	// the character select) a level feeling: after the floor's start, its banner shows, then the feeling starts. Seed 2 draws a riot,
+	// the character select) a level feeling: after the floor's start, its banner shows, then the feeling starts. Seed 8 draws a riot,
 	// which reads the player: its rioters come, hating everyone, with no error.
 	[Fact]
 	public void MutatorGivesFloorOneALevelFeelingWithItsBanner()
 	{
 		string pickHobo = "click CharacterSelectSlot (2.6)\nframes 30\nclick CharacterSelectSlot (2.6)\n";
 		GameRun run = GameRun.Start(NewGame + LevelFeelingsEveryLevelToElevator
-			+ pickHobo + "frames 300\nscreen\nframes 300\nagents\nquit\n", seed: 2);
+			+ pickHobo + "frames 300\nscreen\nframes 300\nagents\nquit\n", seed: 8);
 		Assert.EndsWith("LevelFeelingsEveryLevel", ButtonTexts(run.Screens[0], "ScrollingMenuButton\\(Clone\\)")[12]);
 		Match banner = Regex.Match(run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 1) ?? string.Empty, "LevelFeeling(\\w+)1$");
 		Assert.True(banner.Success, "banner: " + run.Screens[1]);
@@ -107,18 +107,54 @@ public class ObjectJobTests
 		Assert.Contains("no active object named HoleNetwork(Clone)", run.Output);
 	}
 
-	// Job 16: seed 13 draws Harm At Intervals for the Soldier's floor 1: its clock counts down from 0:20 and, run out, the blast hurts
+	// Job 16: seed 15 draws Harm At Intervals for the Soldier's floor 1: its clock counts down from 0:20 and, run out, the blast hurts
 	// the player standing outdoors (100 to 80) and the clock starts again.
 	[Fact]
 	public void HarmAtIntervalsClockCountsDownAndHurts()
 	{
 		GameRun run = GameRun.Start(NewGame + LevelFeelingsEveryLevelToElevator
-			+ "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 1200\nscreen\nagents\nframes 600\nscreen\nagents\nquit\n", seed: 13);
+			+ "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 1200\nscreen\nagents\nframes 600\nscreen\nagents\nquit\n", seed: 15);
 		Assert.Contains("\nHarmAtIntervals\n", run.Output);
 		Assert.Equal("0:07", run.Shown("Clock", "ClockText", 1));
 		Assert.Equal("0:17", run.Shown("Clock", "ClockText", 2));
 		Assert.Matches(@"Agent Player1 at \S+ \S+ health 100 (?s:.*)Agent Player1 at \S+ \S+ health 80 ", run.Output);
 	}
+
+	// Job 16 (issue 38): seed 17 draws War Zone for the Soldier's floor 1: a wave of soldiers and cannibals comes, the cannibals out of the
+	// floor's manholes, and a second wave after it, with no exception. Seed 11 draws Zombies: they stand on the floor (its chunks span
+	// 10.24 to 40.96), and the player, walked up (200 frames) into their sight, is hit by them (hurt, a zombie beside him); no zombie
+	// lacks its weapon.
+	[Fact]
+	public void WarZoneAndZombiesFloorsPlayOnTheFloor()
+	{
+		string soldier = NewGame + LevelFeelingsEveryLevelToElevator + "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 300\n";
+		GameRun war = GameRun.Start(soldier + "pos Manhole*\nframes 120\nagents\nframes 1000\nquit\n", seed: 17);
+		Assert.Contains("\nWarZone\n", war.Output);
+		Assert.True(Regex.Matches(war.Output, "SETRELHATE: Cannibal").Count >= 6, war.Output);
+		MatchCollection manholes = Regex.Matches(war.Output, @"(?m)^Manhole \(\d+\) at (\S+) (\S+)$");
+		MatchCollection cannibals = Regex.Matches(war.Output, @"Agent Cannibal \(\d+\) at (\S+) (\S+) ");
+		Assert.Equal(3, cannibals.Count);
+		foreach (Match c in cannibals)
+		{
+			Assert.Contains(manholes, m => Vector2.Distance(At(m), At(c)) < 0.7f);
+		}
+		Assert.DoesNotContain("Exception", war.Output);
+		GameRun zombies = GameRun.Start(soldier + "agents\nhold MoveUpK\nframes 200\nrelease MoveUpK\nframes 390\nagents\nquit\n", seed: 11);
+		Assert.Contains("\nZombies\n", zombies.Output);
+		MatchCollection standing = Regex.Matches(zombies.Output, @"Agent Zombie \(\d+\) at (\S+) (\S+) health [1-9]");
+		Assert.True(standing.Count > 40, zombies.Output);
+		foreach (Match z in standing)
+		{
+			Vector2 at = At(z);
+			Assert.True(at.x > 10.24f && at.x < 40.96f && at.y > 10.24f && at.y < 40.96f, z.Value);
+		}
+		Match player = Regex.Matches(zombies.Output, @"Agent Player1 at (\S+) (\S+) health (\d+) ")[1];
+		Assert.True(int.Parse(player.Groups[3].Value) < 100, player.Value);
+		Assert.Contains(standing, z => z.Index > player.Index && Vector2.Distance(At(z), At(player)) < 1.5f);
+		Assert.DoesNotContain("Error finding weapon", zombies.Output);
+	}
+
+	private static Vector2 At(Match m) => new Vector2(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture));
 }
 
 // The rules of the world objects and the mutators, through the game's classes in this process: components on inactive objects
