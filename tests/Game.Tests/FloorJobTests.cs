@@ -18,14 +18,13 @@ public class FloorJobTests
 	public static byte[] SavedGame;
 
 	// That floor 1 (Timer On set in the settings first), shared by the floor jobs: its agents, exit and HUD; the quest sheet opened and
-	// closed; the player walks east of the shop north of the start and up to the exit elevator (the agents listed again), goes up, sees
-	// the stats screen, submits it, and floor 2 loads.
+	// closed; the player walks north, west between the two houses, north and west up to the exit elevator in the north-west corner (the
+	// agents listed again), goes up, sees the stats screen, submits it, and floor 2 loads.
 	public static readonly Lazy<GameRun> Floor = new Lazy<GameRun>(() =>
 	{
 		GameRun run = GameRun.Start("frames 30\nclick SettingsButton\nclick GameplayButton\nclick TimerOnButton\nclick DoneButtonGameplay\nclick DoneButtonSettings\n"
 			+ FloorOne.Substring(10) + "agents\npos ExitPoint*\npos Elevator*\nscreen\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 10\nscreen\n"
-			+ "hold MoveUpK\nframes 30\nrelease MoveUpK\nhold MoveRightK\nframes 100\nrelease MoveRightK\nhold MoveUpK\nframes 340\nrelease MoveUpK\n"
-			+ "hold MoveRightK\nframes 57\nrelease MoveRightK\nhold MoveUpK\nframes 20\nrelease MoveUpK\nagents\n"
+			+ StoryJobTests.Walk("Up 100 Left 225 Up 265 Left 88 Up 20") + "agents\n"
 			+ "press InteractK\nframes 5\nclick ObjectButton1\nframes 60\nscreen\npress UISubmit\nframes 200\nscreen\nagents\nquit\n");
 		SavedGame = File.Exists(run.DataFile("CloudData/SavedGame.dat")) ? File.ReadAllBytes(run.DataFile("CloudData/SavedGame.dat")) : null;
 		return run;

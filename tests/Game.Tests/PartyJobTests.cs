@@ -12,8 +12,9 @@ public class PartyJobTests
 
 	private static string Steps(string key, int frames, int n) => string.Concat(Enumerable.Repeat("hold " + key + "\nframes " + frames + "\nrelease " + key + "\npress InteractK\nframes 1\n", n));
 
-	// Up to the shopkeeper north of the start, pressing Interact after each step until the interaction holds the player; Borrow Money.
-	private static readonly string BorrowFromShopkeeper = "hold MoveUpK\nframes 150\nrelease MoveUpK\n" + Steps("MoveUpK", 4, 30) + "frames 10\nclick ObjectButton2\nframes 30\n";
+	// Down to the passage south of the start, west under the shopkeeper of the shop west of it and up into the shop, pressing Interact
+	// after each step until the interaction holds the player; Borrow Money.
+	private static readonly string BorrowFromShopkeeper = StoryJobTests.Walk("Down 30 Left 150") + Steps("MoveUpK", 4, 30) + "frames 10\nclick ObjectButton2\nframes 30\n";
 
 	// A new game goes to the tutorial; its intro read through, the player stands north-west of the hobo, the cop south-west of it.
 	private static readonly string Tutorial = "frames 60\nclick DoneButtonGraphics\nframes 5\nclick YesButton\nframes 450\n" + string.Concat(Enumerable.Repeat("press InteractK\nframes 30\n", 11))
@@ -40,42 +41,43 @@ public class PartyJobTests
 		Assert.NotEqual(Agent(run, 0, "Hobo (").Split(" health ")[1].Split(' ')[0], Agent(run, 1, "Hobo (").Split(" health ")[1].Split(' ')[0]);
 	}
 
-	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop and east to the gangbanger
-	// wandering there: Hire As Protection hires it for its price; it joins the player and follows where the player goes.
+	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop, west, north between the houses
+	// and east to the gangbanger (GangbangerB) standing there: Hire As Protection hires it for its price; it joins the player and follows
+	// where the player goes.
 	[Fact]
 	public void HiredGangbangerJoinsAndFollowsThePlayer()
 	{
-		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "hold MoveDownK\nframes 60\nrelease MoveDownK\nhold MoveRightK\nframes 60\nrelease MoveRightK\n"
-			+ "hold MoveDownK\nframes 90\nrelease MoveDownK\nhold MoveRightK\nframes 280\nrelease MoveRightK\n" + string.Concat(Enumerable.Repeat("press InteractK\nframes 5\n", 30)) + Steps("MoveLeftK", 4, 20) + "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n"
-			+ "hold MoveDownK\nframes 150\nrelease MoveDownK\nhold MoveLeftK\nframes 100\nrelease MoveLeftK\nframes 180\nagents\nscreen\nquit\n");
+		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + StoryJobTests.Walk("Down 55 Left 70 Up 330 Right 50") + Steps("MoveRightK", 4, 20)
+			+ "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n" + StoryJobTests.Walk("Down 150 Left 100") + "frames 180\nagents\nscreen\nquit\n");
 		Assert.Equal("E_HireAsProtection - $40", run.Shown("ObjectButton1", "Text", 0));
 		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 0));
 		Assert.Equal("60", run.Shown("MoneySlot", "MoneyText", 1));
-		string hired0 = Agent(run, 0, "Gangbanger (", " rel Aligned "), hired1 = Agent(run, 1, "Gangbanger (", " rel Aligned ");
+		string hired0 = Agent(run, 0, "GangbangerB (", " rel Aligned "), hired1 = Agent(run, 1, "GangbangerB (", " rel Aligned ");
 		Assert.EndsWith(" goal Follow", hired1);
 		Vector2 npc0 = At(hired0), npc1 = At(hired1), player1 = At(Agent(run, 1, "Player1"));
 		Assert.True(Vector2.Distance(npc0, npc1) > 5f && Vector2.Distance(npc1, player1) < 2f, npc0 + " -> " + npc1 + ", player " + player1);
 	}
 
-	// Job 28: the Hobo borrows the shopkeeper's money (in debt) and goes up the exit's elevator; on floor 2 the debt shows its next
-	// step, and up floor 2's elevator, on floor 3 its last.
+	// Job 28: the Hobo borrows the shopkeeper's money (in debt) and goes up the exit's elevator (west, north between the houses and
+	// west to the north-west corner); on floor 2 the debt shows its next step, and up floor 2's elevator (east, north and east to the
+	// north-east corner), on floor 3 its last.
 	[Fact]
 	public void DebtStepsOnEachFloor()
 	{
 		string up = "press InteractK\nframes 10\nclick ObjectButton1\nframes 60\npress UISubmit\nframes 200\nscreen\n";
-		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "screen\n" + StoryJobTests.Walk("Down 165 Right 100 Up 340 Right 57 Up 20") + up
-			+ StoryJobTests.Walk("Up 60 Left 60 Up 200 Left 235 Up 140 Left 24 Down 14") + up + "quit\n");
+		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "screen\n" + StoryJobTests.Walk("Down 55 Left 70 Up 400 Left 95 Up 20") + up
+			+ StoryJobTests.Walk("Right 250 Up 370 Right 65 Up 20") + up + "quit\n");
 		Assert.StartsWith("<color=magenta>E_InDebt </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 0));
 		Assert.StartsWith("<color=magenta>E_InDebt2 </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 1));
 		Assert.StartsWith("<color=magenta>E_InDebt3 </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 2));
 	}
 
-	// Job 24: with the borrowed money, back south by the start: the capsule machine there offers a capsule for its price; bought, its price
-	// leaves the money.
+	// Job 24: with the borrowed money, out of the shop and east by the start: the capsule machine there offers a capsule for its price;
+	// bought, its price leaves the money.
 	[Fact]
 	public void CapsuleMachineSellsACapsule()
 	{
-		GameRun run = GameRun.Start(Floor1("2.2") + BorrowFromShopkeeper + "hold MoveDownK\nframes 199\nrelease MoveDownK\n" + Steps("MoveRightK", 3, 20)
+		GameRun run = GameRun.Start(Floor1("2.2") + BorrowFromShopkeeper + StoryJobTests.Walk("Down 50 Right 100") + Steps("MoveRightK", 3, 20)
 			+ "frames 10\nscreen\nclick ObjectButton1\nframes 30\nscreen\nquit\n");
 		Assert.Equal("E_CapsuleMachine", run.Shown("ObjectNameDisplay", "Text", 0));
 		Assert.Equal("E_SpawnCapsuleItem - $50", run.Shown("ObjectButton1", "Text", 0));
