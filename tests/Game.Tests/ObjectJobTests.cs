@@ -94,14 +94,13 @@ public class ObjectJobTests
 		Assert.True(Regex.Matches(run.Output, "rel Hateful").Count > 30, run.Output);
 	}
 
-	// Job 31: on seed 21 floor 1's switch has a trap door on each side; stepped on, it opens them, and the player walks into the west
-	// one, falls through it (hurt, back on his feet nearby, the doors shut again).
+	// Job 31: on seed 63 floor 1's switch (north-west, by the exit) has a trap door on each side; the player walks west along their row,
+	// over the east one (shut), onto the switch, which opens them, and on into the west one, falls through it (hurt, back on his feet
+	// nearby, the doors shut again).
 	[Fact]
 	public void PlayerFallsThroughAnOpenTrapDoor()
 	{
-		GameRun run = GameRun.Start(FloorJobTests.FloorOne + "hold MoveUpK\nframes 125\nrelease MoveUpK\nhold MoveRightK\nframes 75\nrelease MoveRightK\n"
-			+ "hold MoveUpK\nframes 105\nrelease MoveUpK\nhold MoveRightK\nframes 40\nrelease MoveRightK\nhold MoveDownK\nframes 12\nrelease MoveDownK\n"
-			+ "hold MoveLeftK\nframes 30\nrelease MoveLeftK\nframes 300\nagents\npos HoleNetwork(Clone)\nquit\n", seed: 21);
+		GameRun run = GameRun.Start(FloorJobTests.FloorOne + StoryJobTests.Walk("Left 80 Up 382 Left 290") + "frames 300\nagents\npos HoleNetwork(Clone)\nquit\n");
 		Assert.Contains("AgentFell: Player1 (Agent) - 100", run.Output);
 		Assert.Matches("Agent Player1 at \\S+ \\S+ health 70 ", run.Output);
 		Assert.Contains("no active object named HoleNetwork(Clone)", run.Output);
