@@ -73,7 +73,7 @@ public static partial class Scenes
 		// The player's reach: a trigger that InteractionHelper and PlayfieldObject switch between 0.98 and 1.7.
 		interactionHelper.GetComponent<BoxCollider2D>().isTrigger = true;
 		interactionHelper.GetComponent<BoxCollider2D>().size = new Vector2(0.98f, 0.98f);
-		Part(agent, "AgentItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
+		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
 		Part(agent, "DangerDetector", typeof(CircleCollider2D)).tag = "DangerDetector";
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));
 		Part(agent, "WallDestroyDetector2", typeof(CircleCollider2D), typeof(Rigidbody2D));
@@ -94,7 +94,7 @@ public static partial class Scenes
 		{
 			rb.isKinematic = rb.gameObject != agent;
 		}
-		foreach (string part in new string[] { "InteractionHelper", "AgentItemCollider", "DangerDetector", "WallDestroyDetector", "WallDestroyDetector2" })
+		foreach (string part in new string[] { "InteractionHelper", "ItemCollider", "DangerDetector", "WallDestroyDetector", "WallDestroyDetector2" })
 		{
 			agent.transform.Find(part).gameObject.layer = 2;
 		}
