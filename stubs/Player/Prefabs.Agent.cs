@@ -53,6 +53,8 @@ public static partial class Scenes
 		// The hand in front of the agent, where a swing reaches and the melee hit boxes follow it.
 		arm1.transform.localPosition = new Vector3(0.32f, 0f, 0f);
 		GameObject meleeSprite = Part(arm1, "MeleeSprite", typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(MeleeHitbox));
+		// Its box hears what the swing enters (MeleeHitbox.OnTriggerEnter2D).
+		meleeSprite.GetComponent<BoxCollider2D>().isTrigger = true;
 		Part(meleeSprite, "MeleeSpriteH", typeof(MeshRenderer), typeof(tk2dSprite));
 		Part(arm1, "HitParticles");
 		Part(melee, "Arm2", typeof(MeshRenderer), typeof(tk2dSprite));
@@ -73,8 +75,10 @@ public static partial class Scenes
 		// The player's reach: a trigger that InteractionHelper and PlayfieldObject switch between 0.98 and 1.7.
 		interactionHelper.GetComponent<BoxCollider2D>().isTrigger = true;
 		interactionHelper.GetComponent<BoxCollider2D>().size = new Vector2(0.98f, 0.98f);
-		Part(agent, "ItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
+		Part(agent, "AgentItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
 		Part(agent, "DangerDetector", typeof(CircleCollider2D)).tag = "DangerDetector";
+		// A danger hears the agent's detector enter it (Danger.OnTriggerEnter2D), and the mouse finds the agent's mouse boxes; neither stops anything.
+		agent.transform.Find("DangerDetector").GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));
 		Part(agent, "WallDestroyDetector2", typeof(CircleCollider2D), typeof(Rigidbody2D));
 		Part(agent, "AgentSecurityBeams");
@@ -83,6 +87,8 @@ public static partial class Scenes
 		GameObject mouseBoxDead = Part(mouseBox, "MouseBoxDead", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentMouseBox));
 		// Its collider is held in the inspector, as the box stays inactive (no Awake) until the agent dies.
 		mouseBoxDead.GetComponent<AgentMouseBox>().mouseBoxCollider = mouseBoxDead.GetComponent<BoxCollider2D>();
+		mouseBox.transform.Find("MouseBoxNormal").GetComponent<BoxCollider2D>().isTrigger = true;
+		mouseBoxDead.GetComponent<BoxCollider2D>().isTrigger = true;
 		mouseBoxDead.SetActive(false);
 		Part(agent, "AgentHelper");
 		// The mark half way to a gamepad player's aim when it throws, held in the inspector.
@@ -94,7 +100,7 @@ public static partial class Scenes
 		{
 			rb.isKinematic = rb.gameObject != agent;
 		}
-		foreach (string part in new string[] { "InteractionHelper", "ItemCollider", "DangerDetector", "WallDestroyDetector", "WallDestroyDetector2" })
+		foreach (string part in new string[] { "InteractionHelper", "AgentItemCollider", "DangerDetector", "WallDestroyDetector", "WallDestroyDetector2" })
 		{
 			agent.transform.Find(part).gameObject.layer = 2;
 		}

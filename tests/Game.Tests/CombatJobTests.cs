@@ -109,14 +109,19 @@ public class CombatJobTests
 		Assert.Equal("40", run.Shown("MoneySlot", "MoneyText", 1));
 	}
 
-	// Job 21: the Soldier picks his grenade (second weapon) and throws it to the right: it flies off and explodes there.
+	// Job 21: the Soldier picks his grenade (second weapon) and throws it to the right: it flies off and explodes there; the next two
+	// throws explode too, and 2 of his 5 grenades are left.
 	[Fact]
 	public void SoldierThrowsGrenadeThatExplodes()
 	{
-		GameRun run = GameRun.Start(ToFloor("3.4") + "mouse 1485 631\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npos Player1\npos Explosion(Clone)\npress AttackK\nframes 90\npos Explosion(Clone)\nquit\n");
+		GameRun run = GameRun.Start(ToFloor("3.4") + "mouse 1485 631\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npos Player1\npos Explosion(Clone)\npress AttackK\nframes 90\npos Explosion(Clone)\n"
+			+ Repeat("press AttackK\nframes 90\n", 2) + "screen\nquit\n");
 		Assert.Contains("Player: no active object named Explosion(Clone)", run.Output);
 		Vector2 player = run.Positions("Player1")[0];
 		Vector2 explosion = Assert.Single(run.Positions("Explosion(Clone)"));
 		Assert.True(explosion.X > player.X + 1f, player + " -> " + explosion);
+		Assert.Equal(3, Regex.Matches(run.Output.Substring(run.Output.IndexOf("> press AttackK")), "^SpawnExplosion", RegexOptions.Multiline).Count);
+		Assert.Equal("2", run.Shown("WeaponSlot", "CountText"));
+		Assert.DoesNotContain("Exception", run.Output);
 	}
 }

@@ -61,7 +61,7 @@ public class StoryJobTests
 			+ "pos Rock*\nscreen\n" + Walk("Left 15") + "press InteractK\nframes 30\npress SelectNextK\nframes 10\n" + Walk("Right 120 Down 14")
 			+ "frames 10\nmouse 960 1000\nframes 10\npress AttackK\nframes 120\nscreen\npress SpecialAbilityK\nframes 90\nscreen\npress StatsK\nframes 60\nscreen\npress StatsK\n"
 			+ "frames 30\npos Key*\n" + Walk("Down 420 Right 110 Down 100") + "frames 60\nscreen\n" + Walk("Left 32") + "press InteractK\nframes 30\npress TeleportToObjective\nframes 120\n"
-			+ "pos Player1\nscreen\n" + Walk("Up 20") + "frames 60\npress SelectPrevK\nframes 10\nmouse 960 760\nframes 5\n" + Presses("AttackK", 6) + "frames 700\nscreen\n"
+			+ "pos Player1\nscreen\n" + Walk("Up 20") + "frames 60\npress SelectPrevK\nframes 10\npress SelectPrevK\nframes 10\nmouse 960 760\nframes 5\n" + Presses("AttackK", 6) + "frames 700\nscreen\n"
 			+ "press InteractK\nframes 60\nscreen\n" + Presses("InteractK", 5).Replace("frames 30", "frames 40") + "screen\n" + Walk("Up 85 Left 30") + "press InteractK\nframes 30\n"
 			+ "screen\npress UISubmit\nframes 600\npos Unlocker*\nquit\n", 15000);
 		Assert.Equal("E_NoDialog", run.Shown("DialogueBox", "TextFull", 0));
