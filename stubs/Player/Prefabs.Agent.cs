@@ -81,6 +81,9 @@ public static partial class Scenes
 		agent.transform.Find("DangerDetector").GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));
 		Part(agent, "WallDestroyDetector2", typeof(CircleCollider2D), typeof(Rigidbody2D));
+		// The wall destroy detectors hear the walls they touch (WallDestroyDetector.OnTriggerEnter2D).
+		agent.transform.Find("WallDestroyDetector").GetComponent<CircleCollider2D>().isTrigger = true;
+		agent.transform.Find("WallDestroyDetector2").GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(agent, "AgentSecurityBeams");
 		GameObject mouseBox = Part(agent, "MouseBox");
 		Part(mouseBox, "MouseBoxNormal", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentMouseBox));
