@@ -110,17 +110,19 @@ public class StatusJobTests
 	}
 
 	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills eight NPCs that
-	// hate him (150 points each) on his way up from the start and round to the exit north-east: level 2. At the exit, Go Up and Submit
-	// open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click and at the vote's end (30 s),
-	// with no votes, gives a trait picked at random. Floor 2 retrieves his status effects and traits into the started displays.
+	// hate him (150 points each) on his way up from the start and round to the exit north-east: level 2 (a step right before the tenth burst
+	// and a longer step up on the way round, as his bursts no longer carry him there now that his melee and detector boxes are triggers).
+	// At the exit, Go Up and Submit open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click
+	// and at the vote's end (30 s), with no votes, gives a trait picked at random. Floor 2 retrieves his status effects and traits into the
+	// started displays.
 	[Fact]
 	public void LevelUpGivesTheChosenTraitOrTwitchVotesOne()
 	{
 		string twitch = "click SettingsButton\nframes 5\nclick TwitchButton\nframes 5\nclick TwitchOnButton\nframes 5\nclick DoneButtonTwitch\nframes 5\nclick DoneButtonSettings\nframes 5\n";
 		string walk = Regex.Replace(Regex.Replace(Regex.Replace("Up 30 Up 30 Up 30 Up 19 Up 30 801 1371 781 1179 765 1050 fire Up 30 831 811 818 830 815 840 fire 842 837 778 877 834 880 fire 911 519 879 554 856 576 "
 			+ "fire 573 909 598 858 617 852 fire 1070 861 1087 861 1077 825 fire 852 879 845 885 820 871 fire 1502 28 1473 63 1412 155 fire 1124 285 1128 282 1128 282 fire "
-			+ "992 194 978 210 983 189 fire Left 30 684 1066 719 930 742 842 fire Left 30 645 371 661 413 667 439 fire 1000 308 1024 389 972 422 fire Left 30 Left 30 Left "
-			+ "24 Left 4 Right 30 Right 30 Up 26 Right 16 Up 5 Right 30 Up 30 Right 30 Up 25 Up 6 Right 5 Up 30 Up 30 Up 16 Up 10 ", @"W(\d+) ", "frames $1\n"),
+			+ "Right 29 992 194 978 210 983 189 fire Left 30 684 1066 719 930 742 842 fire Left 30 645 371 661 413 667 439 fire 1000 308 1024 389 972 422 fire Left 30 Left 30 Left "
+			+ "24 Left 4 Right 27 Right 30 Up 38 Right 16 Up 5 Right 30 Up 30 Right 30 Up 25 Up 6 Right 5 Up 30 Up 30 Up 16 Up 10 ", @"W(\d+) ", "frames $1\n"),
 			@"([A-Z][a-z]+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\nframes 10\n"), @"(-?\d+ -?\d+) ", "mouse $1\nframes 3\n").Replace("fire ", string.Concat(Enumerable.Repeat("press AttackK\nframes 8\n", 3)));
 		string script = "frames 60\n" + twitch + "click StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveDownK\nframes 21\nrelease MoveDownK\n"
 			+ "hold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nclick ScrollingMenuButton(Clone)#6\nframes 5\nclick ScrollingMenuButton(Clone)#10\n"
