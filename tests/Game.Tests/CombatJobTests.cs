@@ -119,7 +119,7 @@ public class CombatJobTests
 		Assert.Contains("Player: no active object named Explosion(Clone)", run.Output);
 		Vector2 player = run.Positions("Player1")[0];
 		Vector2 explosion = Assert.Single(run.Positions("Explosion(Clone)"));
-		Assert.True(explosion.X > player.X + 1f, player + " -> " + explosion);
+		Assert.True(explosion.X > player.X + 1f && System.Math.Abs(explosion.Y - player.Y) < 2f, player + " -> " + explosion);
 		Assert.Equal(3, Regex.Matches(run.Output.Substring(run.Output.IndexOf("> press AttackK")), "^SpawnExplosion", RegexOptions.Multiline).Count);
 		Assert.Equal("2", run.Shown("WeaponSlot", "CountText"));
 		Assert.DoesNotContain("Exception", run.Output);
