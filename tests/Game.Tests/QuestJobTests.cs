@@ -38,13 +38,14 @@ public class QuestJobTests
 	}
 
 	// Job 32: on floor 1 (seed 130) the Soldier walks up into the shop north of the start, takes its shopkeeper's quest and shoots the
-	// shopkeeper dead: the quest fails, its notification says why, a key closes it, and the sheet shows it failed.
+	// shopkeeper dead, aiming up and right where it backs off to: the quest fails, its notification says why, a key closes it, and the
+	// sheet shows it failed.
 	[Fact]
 	public void QuestFailsWhenItsGiverIsKilled()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 200\nhold MoveUpK\nframes 180\nrelease MoveUpK\n"
-			+ "press InteractK\nframes 10\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\nmouse 1000 900\n"
+			+ "press InteractK\nframes 10\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\nmouse 1200 800\n"
 			+ "frames 5\npress SelectNextK\nframes 10\nhold AttackK\nframes 120\nrelease AttackK\nframes 120\nscreen\npress InteractK\nframes 30\n"
 			+ "press QuestsK\nframes 10\nscreen\nquit\n", seed: 130);
 		Assert.Equal("E_MissionFailed", run.Shown("QuestNotificationTextHolder", "QuestNotificationText", 0));
