@@ -7,8 +7,8 @@ public class QuestJobTests
 	// Job 32: on floor 1 (seed 130, whose shopkeeper north of the start has a chest quest) the Soldier walks up to the shopkeeper, a quest
 	// giver, and talks to it: the quest sheet opens on its quest with the Accept button; taking it (the right button then leaves the talk)
 	// puts it in the sheet's first slot, accepted. He walks out of the shop, east and north round it to its chest, blows the chest up with
-	// a grenade (the blast pushes him back east) and, once the spill has come to rest, picks up the briefcase that spills beside a syringe:
-	// the quest is completed. He waits for the shopkeeper, drawn to the blast, to go back to its post; back at the shopkeeper, the
+	// a grenade and waits for the shopkeeper, drawn to the blast, to go back to its post; a step west, he picks up the briefcase that
+	// spilled beside a syringe: the quest is completed. Back at the shopkeeper, the
 	// Complete button hands it in: the mission's notification shows its reward, a key closes it, and the quest is done. The reward, a first
 	// aid kit, is his: it goes to his inventory's third slot.
 	[Fact]
@@ -17,9 +17,9 @@ public class QuestJobTests
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 199\nhold MoveUpK\nframes 180\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nscreen\nclick QuestSlot4/QuestActionButton\nframes 10\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\npress QuestsK\nframes 20\n"
-			+ StoryJobTests.Walk("Down 75 Right 60 Up 220") + "mouse 820 700\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npress AttackK\nframes 400\n"
-			+ StoryJobTests.Walk("Down 30 Left 75") + string.Concat(System.Linq.Enumerable.Repeat("press InteractK\nframes 20\n", 3))
-			+ "press QuestsK\nframes 10\nscreen\npress QuestsK\nframes 310\n" + StoryJobTests.Walk("Right 30 Down 195 Left 60 Up 40")
+			+ StoryJobTests.Walk("Down 75 Right 60 Up 220") + "mouse 820 700\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npress AttackK\nframes 900\n"
+			+ StoryJobTests.Walk("Left 20") + string.Concat(System.Linq.Enumerable.Repeat("press InteractK\nframes 20\n", 3))
+			+ "press QuestsK\nframes 10\nscreen\npress QuestsK\nframes 310\n" + StoryJobTests.Walk("Right 25 Down 210 Left 55 Up 40")
 			+ string.Concat(System.Linq.Enumerable.Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 15)) + "frames 10\n"
 			+ "click QuestSlot4/QuestActionButton\nframes 90\nscreen\npress InteractK\nframes 30\npress Mouse1\nframes 10\npress QuestsK\nframes 10\nscreen\n"
 			+ "press InventoryK\nframes 10\npoint InvSlot (1.3)\nframes 2\nscreen\nquit\n", seed: 130);
