@@ -77,21 +77,14 @@ public static partial class Scenes
 		interactionHelper.GetComponent<BoxCollider2D>().size = new Vector2(0.98f, 0.98f);
 		Part(agent, "AgentItemCollider", typeof(BoxCollider2D), typeof(Rigidbody2D)).tag = "AgentItemCollider";
 		Part(agent, "DangerDetector", typeof(CircleCollider2D)).tag = "DangerDetector";
-		// A danger hears the agent's detector enter it (Danger.OnTriggerEnter2D), and the mouse finds the agent's mouse boxes; neither stops anything.
-		agent.transform.Find("DangerDetector").GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(agent, "WallDestroyDetector", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(WallDestroyDetector));
 		Part(agent, "WallDestroyDetector2", typeof(CircleCollider2D), typeof(Rigidbody2D));
-		// The wall destroy detectors hear the walls they touch (WallDestroyDetector.OnTriggerEnter2D).
-		agent.transform.Find("WallDestroyDetector").GetComponent<CircleCollider2D>().isTrigger = true;
-		agent.transform.Find("WallDestroyDetector2").GetComponent<CircleCollider2D>().isTrigger = true;
 		Part(agent, "AgentSecurityBeams");
 		GameObject mouseBox = Part(agent, "MouseBox");
 		Part(mouseBox, "MouseBoxNormal", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentMouseBox));
 		GameObject mouseBoxDead = Part(mouseBox, "MouseBoxDead", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(AgentMouseBox));
 		// Its collider is held in the inspector, as the box stays inactive (no Awake) until the agent dies.
 		mouseBoxDead.GetComponent<AgentMouseBox>().mouseBoxCollider = mouseBoxDead.GetComponent<BoxCollider2D>();
-		mouseBox.transform.Find("MouseBoxNormal").GetComponent<BoxCollider2D>().isTrigger = true;
-		mouseBoxDead.GetComponent<BoxCollider2D>().isTrigger = true;
 		mouseBoxDead.SetActive(false);
 		Part(agent, "AgentHelper");
 		// The mark half way to a gamepad player's aim when it throws, held in the inspector.
@@ -106,6 +99,12 @@ public static partial class Scenes
 		foreach (string part in new string[] { "InteractionHelper", "AgentItemCollider", "DangerDetector", "WallDestroyDetector", "WallDestroyDetector2" })
 		{
 			agent.transform.Find(part).gameObject.layer = 2;
+		}
+		// A danger hears the danger detector enter it (Danger.OnTriggerEnter2D), the wall destroy detectors hear the walls they touch
+		// (WallDestroyDetector's OnTriggerEnter2D/Stay2D) and the mouse finds the mouse boxes: triggers, which stop nothing.
+		foreach (string part in new string[] { "DangerDetector", "WallDestroyDetector", "WallDestroyDetector2", "MouseBox/MouseBoxNormal", "MouseBox/MouseBoxDead" })
+		{
+			agent.transform.Find(part).GetComponent<Collider2D>().isTrigger = true;
 		}
 		agentPrefab = LayerMasks(agent);
 		return agent;
