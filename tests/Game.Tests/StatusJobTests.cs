@@ -111,7 +111,7 @@ public class StatusJobTests
 
 	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills eight NPCs that
 	// hate him (150 points each) on his way up from the start and round to the exit north-east: level 2 (a step right before the tenth burst
-	// and a longer step up on the way round, as his bursts no longer carry him there now that his melee and detector boxes are triggers).
+	// and a longer step up on the way round).
 	// At the exit, Go Up and Submit open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click
 	// and at the vote's end (30 s), with no votes, gives a trait picked at random. Floor 2 retrieves his status effects and traits into the
 	// started displays.
