@@ -393,6 +393,7 @@ public class LoadLevel : MonoBehaviour
 				}
 			}
 		}
+		this.levelSizePixels = (float)((Mathf.Max(this.levelEast, this.levelNorth) + 2) * 16) * 0.64f;
 		this.mapSizeDetermined = true;
 		this.allChunksFilled = true;
 		this.CreateLevelBorder();
