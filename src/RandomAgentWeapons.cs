@@ -86,6 +86,9 @@ public class RandomAgentWeapons
             weaponList = randomSelection.CreateRandomList("ZombieWeapon" + difficulty, "AgentWeapons", "Item");
             randomSelection.CreateRandomElement(weaponList, "Empty", 1);
 
+            weaponList = randomSelection.CreateRandomList("RobotWeapon" + difficulty, "AgentWeapons", "Item");
+            randomSelection.CreateRandomElement(weaponList, "Empty", 1);
+
             // ################ Agent Armor ################
             weaponList = randomSelection.CreateRandomList("SoldierArmor" + difficulty, "AgentWeapons", "Item");
             randomSelection.CreateRandomElement(weaponList, "SoldierHelmet", 3);
