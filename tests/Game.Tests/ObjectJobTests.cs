@@ -154,6 +154,19 @@ public class ObjectJobTests
 		Assert.DoesNotContain("Error finding weapon", zombies.Output);
 	}
 
+	// Job 16 (issue 45): seed 5 draws Killer for the Soldier's floor 1: the robot, its weapon found, comes from across the floor and
+	// hits the player standing still.
+	[Fact]
+	public void KillerRobotFollowsAndHitsThePlayer()
+	{
+		GameRun run = GameRun.Start(NewGame + LevelFeelingsEveryLevelToElevator
+			+ "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 1500\nagents\nquit\n", seed: 5);
+		Assert.Contains("\nKiller\n", run.Output);
+		Match player = Regex.Match(run.Output, @"Agent Player1 at \S+ \S+ health (-?\d+) ");
+		Assert.True(int.Parse(player.Groups[1].Value) < 100, player.Value);
+		Assert.DoesNotContain("Error finding weapon", run.Output);
+	}
+
 	private static Vector2 At(Match m) => new Vector2(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture));
 }
 

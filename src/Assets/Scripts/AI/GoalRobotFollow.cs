@@ -30,7 +30,7 @@ public class GoalRobotFollow : Goal
 		base.Process();
 		brain.ProcessSubgoals(this);
 		brain.ReactivateIfFailed(this);
-		if (followingAgent == null)
+		if (followingAgent == null || agent.inCombat)
 		{
 			return;
 		}
@@ -38,7 +38,9 @@ public class GoalRobotFollow : Goal
 		{
 			agent.movement.PathStop();
 			brain.RemoveAllSubgoals(this);
-			agent.movement.RotateToObject(followingAgent.go);
+			GoalCombatEngage goalCombatEngage = new GoalCombatEngage();
+			goalCombatEngage.battlingAgent = followingAgent;
+			brain.AddSubgoal(this, goalCombatEngage);
 		}
 		else if (agent.pathing == 2)
 		{
