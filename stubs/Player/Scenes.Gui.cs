@@ -232,6 +232,7 @@ public static partial class Scenes
 			go.transform.Find(shown).GetComponent<Canvas>().enabled = false;
 		}
 		go.transform.Find("UseOn").gameObject.SetActive(false);
+		go.transform.Find("Scaler/ThrownItemTarget").gameObject.SetActive(false);
 	}
 
 	// A player's weapon wheel over the agent (GameController finds it as "WeaponSelection", "WeaponSelection2" ...): nine weapon images, each with its text, and the box with the name of the chosen one.

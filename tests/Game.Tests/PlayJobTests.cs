@@ -35,6 +35,7 @@ public class PlayJobTests
 			Assert.Equal(players, Regex.Matches(run.Screens[0], "HealthBarText: \"E_Health: \\d+/\\d+\"").Count);
 			Assert.DoesNotContain("\n  CharacterCreation\n", run.Screens[0]);
 			Assert.DoesNotContain("\n  DialogueBox\n", run.Screens[0]);
+			Assert.DoesNotContain("ThrownItemTarget", run.Screens[0]);
 			Assert.Contains("\n  CharacterSelectMenu\n", run.Screens[1]);
 			Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, run.Output);
 			for (int p = 2; p <= players; p++)
