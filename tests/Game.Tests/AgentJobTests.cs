@@ -33,16 +33,21 @@ public class AgentJobTests
 	}
 
 	// Job 25: Interact by the shopkeeper shows its name and its buttons; Borrow Money closes them and puts its loan in the player's money.
+	// The loan is owed with its interest: the debt shows it, Pay Back Debt costs it, and the $100 borrowed are not enough.
 	[Fact]
 	public void InteractWithNpcShowsButtonsAndBorrowMoneyPays()
 	{
-		GameRun run = GameRun.Start(Floor1 + ToShopkeeper + "screen\nclick ObjectButton2\nframes 30\nscreen\nquit\n");
+		GameRun run = GameRun.Start(Floor1 + ToShopkeeper + "screen\nclick ObjectButton2\nframes 30\nscreen\npress InteractK\nframes 10\nscreen\nclick ObjectButton2\nframes 30\nscreen\nquit\n");
 		Assert.Equal("E_Shopkeeper", run.Shown("ObjectNameDisplay", "Text", 0));
 		Assert.Equal("E_BuyItem", run.Shown("ObjectButton1", "Text", 0));
 		Assert.Equal("E_BorrowMoney", run.Shown("ObjectButton2", "Text", 0));
 		Assert.Equal("0", run.Shown("MoneySlot", "MoneyText", 0));
 		Assert.DoesNotContain("ObjectButton1", run.Screens[1]);
 		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 1));
+		Assert.EndsWith("<color=white>$125</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 1));
+		Assert.Equal("E_PayBackDebt - $125", run.Shown("ObjectButton2", "Text", 2));
+		Assert.Equal("E_NeedCash", run.Shown("TalkText(Clone)", "Text", 3));
+		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 3));
 	}
 
 	// Job 24: with the borrowed money, Buy Item opens the shopkeeper's stock with prices; a slot clicked is bought: its price is paid and

@@ -58,18 +58,18 @@ public class PartyJobTests
 		Assert.True(Vector2.Distance(npc0, npc1) > 5f && Vector2.Distance(npc1, player1) < 2f, npc0 + " -> " + npc1 + ", player " + player1);
 	}
 
-	// Job 28: the Hobo borrows the shopkeeper's money (in debt) and goes up the exit's elevator (west, north between the houses and
-	// west to the north-west corner); on floor 2 the debt shows its next step, and up floor 2's elevator (east, north and east to the
-	// north-east corner), on floor 3 its last.
+	// Job 28: the Hobo borrows the shopkeeper's money (in debt, $125 owed) and goes up the exit's elevator (west, north between the houses
+	// and west to the north-west corner); on floor 2 the debt shows its next step and sum, and up floor 2's elevator (east, north and east
+	// to the north-east corner), on floor 3 its last.
 	[Fact]
 	public void DebtStepsOnEachFloor()
 	{
 		string up = "press InteractK\nframes 10\nclick ObjectButton1\nframes 60\npress UISubmit\nframes 200\nscreen\n";
 		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "screen\n" + StoryJobTests.Walk("Down 55 Left 70 Up 400 Left 95 Up 20") + up
 			+ StoryJobTests.Walk("Right 250 Up 370 Right 65 Up 20") + up + "quit\n");
-		Assert.StartsWith("<color=magenta>E_InDebt </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 0));
-		Assert.StartsWith("<color=magenta>E_InDebt2 </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 1));
-		Assert.StartsWith("<color=magenta>E_InDebt3 </color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 2));
+		Assert.Equal("<color=magenta>E_InDebt </color><color=white></color> <color=white>$125</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 0));
+		Assert.Equal("<color=magenta>E_InDebt2 </color><color=white></color> <color=white>$150</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 1));
+		Assert.Equal("<color=magenta>E_InDebt3 </color><color=white></color> <color=white>$175</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 2));
 	}
 
 	// Job 24: with the borrowed money, out of the shop and east by the start: the capsule machine there offers a capsule for its price;

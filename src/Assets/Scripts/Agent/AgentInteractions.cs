@@ -344,6 +344,7 @@ public class AgentInteractions
 	public void BorrowMoney(Agent agent, Agent causerAgent)
 	{
 		GiveMoney(causerAgent, 100);
+		causerAgent.gc.sessionData.debtAmount[causerAgent.isPlayer - 1] = 100;
 		causerAgent.statusEffects.AddStatusEffect("InDebt");
 	}
 
@@ -352,6 +353,7 @@ public class AgentInteractions
 		causerAgent.statusEffects.RemoveStatusEffect("InDebt");
 		causerAgent.statusEffects.RemoveStatusEffect("InDebt2");
 		causerAgent.statusEffects.RemoveStatusEffect("InDebt3");
+		causerAgent.gc.sessionData.debtAmount[causerAgent.isPlayer - 1] = 0;
 	}
 
 	public void GiveMeQuestItem(Agent agent, Agent causerAgent)
