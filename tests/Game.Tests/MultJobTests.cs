@@ -11,13 +11,14 @@ public class MultJobTests
 		+ "click StartLANHostButton\nframes 120\n";
 
 	// Job 39: hosting a LAN game closes the title menu and the loading tip and loads floor 1 with its exit; the host's player joins
-	// under its LAN name at the floor's start, picks a character, gets the HUD, walks, and play runs without errors. At the exit's
-	// elevator, Go Up ends the floor for everyone: the stats screen of the floor's stats, then floor 2, where the host walks on.
+	// under its LAN name at the floor's start, picks a character (the Hobo) and plays as it, gets the HUD, walks, and play runs
+	// without errors. At the exit's elevator, Go Up ends the floor for everyone and saves the run: the stats screen of the floor's
+	// stats, then floor 2, where the host walks on.
 	[Fact]
 	public void LANHostJoinsWithHudAndNoErrors()
 	{
 		GameRun run = GameRun.Start(LANHost + "pos ExitPoint*\npos StartingPoint*\npos Player1\nclick CharacterSelectSlot (2.6)\nclick CharacterSelectSlot (2.6)\nframes 900\npos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\nscreen\n"
-			+ "hold MoveLeftK\nframes 110\nrelease MoveLeftK\nhold MoveUpK\nframes 285\nrelease MoveUpK\nhold MoveLeftK\nframes 90\nrelease MoveLeftK\nhold MoveUpK\nframes 140\nrelease MoveUpK\n"
+			+ "hold MoveLeftK\nframes 96\nrelease MoveLeftK\nhold MoveUpK\nframes 250\nrelease MoveUpK\nhold MoveLeftK\nframes 79\nrelease MoveLeftK\nhold MoveUpK\nframes 123\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 5\nclick ObjectButton1\nframes 300\nscreen\npress UISubmit\nframes 900\nscreen\npos Player1\nhold MoveDownK\nframes 30\nrelease MoveDownK\npos Player1\nquit\n");
 		string play = run.Output.Substring(run.Output.IndexOf("> click StartLANHostButton"));
 		Assert.Contains("*** SERVER CONNECTED ***", play);
@@ -32,6 +33,8 @@ public class MultJobTests
 		Assert.Matches(@"E_TimeTaken: [1-9]", run.Shown("StatsScreen", "Text", 1));
 		Assert.DoesNotContain("StatsScreen", run.Screen);
 		Assert.Contains("SetBigQuestStatus Player1 (Agent) - True - QuestInProgress - 2 - ", play);
+		Assert.Contains("Player Info: Player1 (Agent) - Hobo - 1 - True - Bob - 2", play);
+		Assert.DoesNotContain("player not being ready", play);
 		Assert.True(run.Positions("Player1")[4].Y < run.Positions("Player1")[3].Y - 1, "host walks on floor 2");
 	}
 

@@ -328,6 +328,7 @@ public class CharacterSelect : MonoBehaviour
 		}
 		else
 		{
+			gc.networkManagerExtra.nextCharacter[0] = gc.sessionDataBig.newCharacter;
 			gc.loadLevel.RestartGame(1);
 			gc.mainGUI.HideCharacterSelect();
 		}
