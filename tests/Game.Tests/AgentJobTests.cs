@@ -75,12 +75,12 @@ public class AgentJobTests
 		Assert.True(moved >= 2, "NPCs that moved: " + moved);
 	}
 
-	// Job 27: the player's gang is aligned with it, the rival gang hates it, others are neutral (on seed 1's floor, whose rival gang
+	// Job 27: the player's gang is aligned with it, the rival gang hates it, others are neutral (on seed 0's floor, whose rival gang
 	// member gives no quest, which would keep it from hating).
 	[Fact]
 	public void RelationshipsFollowGangs()
 	{
-		GameRun run = GameRun.Start(Floor1 + "agents\nquit\n", seed: 1);
+		GameRun run = GameRun.Start(Floor1 + "agents\nquit\n", seed: 0);
 		string[] agents = run.Output.Split("> agents\n")[1].Split('\n');
 		Assert.Contains(agents, l => l.StartsWith("Agent Gangbanger (") && l.Contains(" rel Aligned "));
 		Assert.Contains(agents, l => l.StartsWith("Agent GangbangerB (") && l.Contains(" rel Hateful "));
