@@ -66,7 +66,7 @@ public class PartyJobTests
 	{
 		string up = "press InteractK\nframes 10\nclick ObjectButton1\nframes 60\npress UISubmit\nframes 200\nscreen\n";
 		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "screen\n" + StoryJobTests.Walk("Down 55 Left 70 Up 400 Left 95 Up 20") + up
-			+ StoryJobTests.Walk("Right 250 Up 370 Right 65 Up 20") + up + "quit\n");
+			+ StoryJobTests.Walk("Right 250 Up 370 Right 72 Up 20") + up + "quit\n");
 		Assert.Equal("<color=magenta>E_InDebt </color><color=white></color> <color=white>$125</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 0));
 		Assert.Equal("<color=magenta>E_InDebt2 </color><color=white></color> <color=white>$150</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 1));
 		Assert.Equal("<color=magenta>E_InDebt3 </color><color=white></color> <color=white>$175</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 2));
