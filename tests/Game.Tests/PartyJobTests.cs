@@ -41,14 +41,14 @@ public class PartyJobTests
 		Assert.NotEqual(Agent(run, 0, "Hobo (").Split(" health ")[1].Split(' ')[0], Agent(run, 1, "Hobo (").Split(" health ")[1].Split(' ')[0]);
 	}
 
-	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop, west, north between the houses
-	// and east to the gangbanger (GangbangerB) standing there: Hire As Protection hires it for its price; it joins the player and follows
-	// where the player goes.
+	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop, west and north between the houses,
+	// where the gangbanger (GangbangerB) north of them starts wandering, back south and east along the passage to where it stops: Hire As
+	// Protection hires it for its price; it joins the player and follows where the player goes.
 	[Fact]
 	public void HiredGangbangerJoinsAndFollowsThePlayer()
 	{
-		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + StoryJobTests.Walk("Down 55 Left 70 Up 330 Right 50") + Steps("MoveRightK", 4, 20)
-			+ "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n" + StoryJobTests.Walk("Down 150 Left 100") + "frames 180\nagents\nscreen\nquit\n");
+		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + StoryJobTests.Walk("Down 55 Left 70 Up 190 Down 190 Right 120") + "frames 150\n" + Steps("MoveRightK", 4, 20)
+			+ "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n" + StoryJobTests.Walk("Left 150") + "frames 180\nagents\nscreen\nquit\n");
 		Assert.Equal("E_HireAsProtection - $40", run.Shown("ObjectButton1", "Text", 0));
 		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 0));
 		Assert.Equal("60", run.Shown("MoneySlot", "MoneyText", 1));
@@ -66,7 +66,7 @@ public class PartyJobTests
 	{
 		string up = "press InteractK\nframes 10\nclick ObjectButton1\nframes 60\npress UISubmit\nframes 200\nscreen\n";
 		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + "screen\n" + StoryJobTests.Walk("Down 55 Left 70 Up 400 Left 95 Up 20") + up
-			+ StoryJobTests.Walk("Right 250 Up 370 Right 65 Up 20") + up + "quit\n");
+			+ StoryJobTests.Walk("Right 250 Up 370 Right 72 Up 20") + up + "quit\n");
 		Assert.Equal("<color=magenta>E_InDebt </color><color=white></color> <color=white>$125</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 0));
 		Assert.Equal("<color=magenta>E_InDebt2 </color><color=white></color> <color=white>$150</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 1));
 		Assert.Equal("<color=magenta>E_InDebt3 </color><color=white></color> <color=white>$175</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 2));
