@@ -109,9 +109,8 @@ public class StatusJobTests
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) at [\d.]+ [\d.]+ health 33 rel Submissive goal Follow", run.Output.Split("> agents\n")[2]);
 	}
 
-	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills eight NPCs that
-	// hate him (150 points each) on his way up from the start and round to the exit north-east: level 2 (a step right before the tenth burst
-	// and a longer step up on the way round).
+	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills seven NPCs that
+	// hate him (150 points each), three from the start and four on his way up, and he goes up to the exit north-east: level 2.
 	// At the exit, Go Up and Submit open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click
 	// and at the vote's end (30 s), with no votes, gives a trait picked at random. Floor 2 retrieves his status effects and traits into the
 	// started displays.
@@ -119,10 +118,11 @@ public class StatusJobTests
 	public void LevelUpGivesTheChosenTraitOrTwitchVotesOne()
 	{
 		string twitch = "click SettingsButton\nframes 5\nclick TwitchButton\nframes 5\nclick TwitchOnButton\nframes 5\nclick DoneButtonTwitch\nframes 5\nclick DoneButtonSettings\nframes 5\n";
-		string walk = Regex.Replace(Regex.Replace(Regex.Replace("Up 30 Up 30 Up 30 Up 19 Up 30 801 1371 781 1179 765 1050 fire Up 30 831 811 818 830 815 840 fire 842 837 778 877 834 880 fire 911 519 879 554 856 576 "
-			+ "fire 573 909 598 858 617 852 fire 1070 861 1087 861 1077 825 fire 852 879 845 885 820 871 fire 1502 28 1473 63 1412 155 fire 1124 285 1128 282 1128 282 fire "
-			+ "Right 29 992 194 978 210 983 189 fire Left 30 684 1066 719 930 742 842 fire Left 30 645 371 661 413 667 439 fire 1000 308 1024 389 972 422 fire Left 30 Left 30 Left "
-			+ "24 Left 4 Right 27 Right 30 Up 38 Right 16 Up 5 Right 30 Up 30 Right 30 Up 25 Up 6 Right 5 Up 30 Up 30 Up 16 Up 10 ", @"W(\d+) ", "frames $1\n"),
+		string walk = Regex.Replace(Regex.Replace(Regex.Replace("1074 539 1070 541 1066 542 fire 1015 1250 1015 1250 1015 1250 fire 1015 1250 1015 1250 1015 1250 fire 81 515 83 527 83 540 fire 1488 1166 1475 1166 "
+			+ "1463 1166 fire 1353 1184 1344 1192 1336 1201 fire 1255 1255 1242 1255 1232 1263 fire 186 1021 195 1030 203 1040 fire 220 1141 222 1145 222 1147 fire "
+			+ "Up 179 Up 4 1283 346 1270 344 1257 343 fire 1000 670 991 661 982 653 fire 1063 430 1055 440 1049 447 fire 1044 873 1041 862 1039 849 fire 1099 796 "
+			+ "1099 798 1102 802 fire 1110 806 1113 809 1115 811 fire 1120 811 1117 806 1116 804 fire 1188 1159 1188 1155 1192 1153 fire 1197 1084 1191 1075 1183 "
+			+ "1066 fire Up 28 Up 2 Down 1 Right 24 Right 1 Left 1 Right 27 Right 30 Up 38 Up 30 Up 30 Up 30 ", @"W(\d+) ", "frames $1\n"),
 			@"([A-Z][a-z]+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\nframes 10\n"), @"(-?\d+ -?\d+) ", "mouse $1\nframes 3\n").Replace("fire ", string.Concat(Enumerable.Repeat("press AttackK\nframes 8\n", 3)));
 		string script = "frames 60\n" + twitch + "click StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveDownK\nframes 21\nrelease MoveDownK\n"
 			+ "hold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nclick ScrollingMenuButton(Clone)#6\nframes 5\nclick ScrollingMenuButton(Clone)#10\n"
@@ -132,12 +132,12 @@ public class StatusJobTests
 		GameRun[] runs = new[] { script.Replace(twitch, "frames 25\n").Replace("frames 1800\nscreen\n", ""), script }.AsParallel().AsOrdered()
 			.Select(s => GameRun.Start(s, 9000, seed: 3)).ToArray();
 		Assert.All(runs, run => Assert.Equal("E_TraitSelection", run.Shown("ScrollingMenu", "ScrollingMenuTitle", 0)));
-		Assert.Equal("E_MapFilled", runs[0].Shown("ScrollingMenuButton(Clone)", "Text", 0));
-		Assert.Equal("<color=cyan>E_MapFilled</color>", runs[0].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
+		Assert.Equal("E_Backstabber", runs[0].Shown("ScrollingMenuButton(Clone)", "Text", 0));
+		Assert.Equal("<color=cyan>E_Backstabber</color>", runs[0].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
 		Assert.Contains("RetrievedAllData: Player1 (Agent)", runs[0].Output);
 		Assert.DoesNotContain("FAILED RETRIEVESTATUSEFFECTS", runs[0].Output);
-		Assert.Equal("E_MapFilled <color=yellow>#1</color> <color=cyan>(0)</color>", runs[1].Shown("ScrollingMenuButton(Clone)", "Text", 0));
+		Assert.Equal("E_Backstabber <color=yellow>#1</color> <color=cyan>(0)</color>", runs[1].Shown("ScrollingMenuButton(Clone)", "Text", 0));
 		Assert.Equal("E_TraitSelection", runs[1].Shown("ScrollingMenu", "ScrollingMenuTitle", 1));
-		Assert.Equal("<color=cyan>E_MoreKnockingThroughWalls</color>", runs[1].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
+		Assert.Equal("<color=cyan>E_ScareEnemiesEasier</color>", runs[1].Shown("TraitDisplay", "StatusEffectDisplayPiece(Clone)"));
 	}
 }
