@@ -110,7 +110,7 @@ public class CombatJobTests
 	}
 
 	// Job 21: the Soldier picks his grenade (second weapon) and throws it to the right: it flies off and explodes there; the next two
-	// throws explode too, and 2 of his 5 grenades are left.
+	// throws explode too, and 2 of his 5 grenades are left. On seed 7's floor one thrown down at Hobo (43) hits him and explodes beside him.
 	[Fact]
 	public void SoldierThrowsGrenadeThatExplodes()
 	{
@@ -123,5 +123,8 @@ public class CombatJobTests
 		Assert.Equal(3, Regex.Matches(run.Output.Substring(run.Output.IndexOf("> press AttackK")), "^SpawnExplosion", RegexOptions.Multiline).Count);
 		Assert.Equal("2", run.Shown("WeaponSlot", "CountText"));
 		Assert.DoesNotContain("Exception", run.Output);
+		run = GameRun.Start(ToFloor("3.4") + "mouse 1010 330\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npos Hobo*\npress AttackK\nframes 90\npos Explosion(Clone)\nquit\n", seed: 7);
+		Assert.Contains("ADDRELHATE: Hobo (43) (Agent) - Player1 (Agent)", run.Output);
+		Assert.True(Vector2.Distance(run.Positions("Hobo (43)")[0], Assert.Single(run.Positions("Explosion(Clone)"))) < 2f, run.Output);
 	}
 }

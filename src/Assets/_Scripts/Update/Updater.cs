@@ -517,6 +517,8 @@ public class Updater : MonoBehaviour
                     currentAgent.TickEndDamage();
                 }
 
+                currentAgent.movement.LateUpdateMovement();
+
                 if (currentAgent.useQuickEscapeTeleporter)
                 {
                     currentAgent.statusEffects.UseQuickEscapeTeleporter(true);
