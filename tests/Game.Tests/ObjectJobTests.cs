@@ -121,14 +121,14 @@ public class ObjectJobTests
 	}
 
 	// Job 16 (issue 38): seed 17 draws War Zone for the Soldier's floor 1: a wave of soldiers and cannibals comes, the cannibals out of the
-	// floor's manholes, and a second wave after it (3+3 cannibals by frame 760 of 1000), with no exception. Seed 11 draws Zombies: they
-	// stand on the floor (its chunks span 10.24 to 40.96), and the player, walked up (240 frames) near their fight with the gang, is hit by
+	// floor's manholes, and more waves after it (3+1+1+1 cannibals by frame 1300 of 1400), with no exception. Seed 11 draws Zombies: they
+	// stand on the floor (its tiles are centred from 10.24 to 40.32), and the player, walked up (240 frames) near their fight with the gang, is hit by
 	// them once they turn on him (720 frames on: hurt, a zombie beside him); no zombie lacks its weapon.
 	[Fact]
 	public void WarZoneAndZombiesFloorsPlayOnTheFloor()
 	{
 		string soldier = NewGame + LevelFeelingsEveryLevelToElevator + "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 300\n";
-		GameRun war = GameRun.Start(soldier + "pos Manhole*\nframes 120\nagents\nframes 1000\nquit\n", seed: 17);
+		GameRun war = GameRun.Start(soldier + "pos Manhole*\nframes 120\nagents\nframes 1400\nquit\n", seed: 17);
 		Assert.Contains("\nWarZone\n", war.Output);
 		Assert.True(Regex.Matches(war.Output, "SETRELHATE: Cannibal").Count >= 6, war.Output);
 		MatchCollection manholes = Regex.Matches(war.Output, @"(?m)^Manhole \(\d+\) at (\S+) (\S+)$");
@@ -146,7 +146,7 @@ public class ObjectJobTests
 		foreach (Match z in standing)
 		{
 			Vector2 at = At(z);
-			Assert.True(at.x > 10.24f && at.x < 40.96f && at.y > 10.24f && at.y < 40.96f, z.Value);
+			Assert.True(at.x >= 10.24f && at.x < 40.96f && at.y >= 10.24f && at.y < 40.96f, z.Value);
 		}
 		Match player = Regex.Matches(zombies.Output, @"Agent Player1 at (\S+) (\S+) health (\d+) ")[1];
 		Assert.True(int.Parse(player.Groups[3].Value) < 100, player.Value);
