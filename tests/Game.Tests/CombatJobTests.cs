@@ -109,21 +109,22 @@ public class CombatJobTests
 		Assert.Equal("40", run.Shown("MoneySlot", "MoneyText", 1));
 	}
 
-	// Job 21: the Soldier picks his grenade (second weapon) and throws it to the right: it flies off and explodes there; the next two
-	// throws explode too, and 2 of his 5 grenades are left. On seed 7's floor one thrown down at Hobo (43) hits him and explodes beside him.
+	// Job 21: the Soldier (seed 63: at 35.20 14.08 by the east wall) waits out two explosions on the floor, picks his grenade (second weapon) and
+	// throws it to the left: it flies off and explodes there; the next two throws explode too, and 2 of his 5 grenades are left. On seed 7's
+	// floor he steps right and up, and one thrown up at Hobo (43) hits him and explodes beside him.
 	[Fact]
 	public void SoldierThrowsGrenadeThatExplodes()
 	{
-		GameRun run = GameRun.Start(ToFloor("3.4") + "mouse 1485 631\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npos Player1\npos Explosion(Clone)\npress AttackK\nframes 90\npos Explosion(Clone)\n"
+		GameRun run = GameRun.Start(ToFloor("3.4") + "frames 300\nmouse 700 631\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npos Player1\npos Explosion(Clone)\npress AttackK\nframes 90\npos Explosion(Clone)\n"
 			+ Repeat("press AttackK\nframes 90\n", 2) + "screen\nquit\n");
 		Assert.Contains("Player: no active object named Explosion(Clone)", run.Output);
 		Vector2 player = run.Positions("Player1")[0];
 		Vector2 explosion = Assert.Single(run.Positions("Explosion(Clone)"));
-		Assert.True(explosion.X > player.X + 1f && System.Math.Abs(explosion.Y - player.Y) < 2f, player + " -> " + explosion);
+		Assert.True(explosion.X < player.X - 1f && System.Math.Abs(explosion.Y - player.Y) < 2f, player + " -> " + explosion);
 		Assert.Equal(3, Regex.Matches(run.Output.Substring(run.Output.IndexOf("> press AttackK")), "^SpawnExplosion", RegexOptions.Multiline).Count);
 		Assert.Equal("2", run.Shown("WeaponSlot", "CountText"));
 		Assert.DoesNotContain("Exception", run.Output);
-		run = GameRun.Start(ToFloor("3.4") + "mouse 1010 330\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\npos Hobo*\npress AttackK\nframes 90\npos Explosion(Clone)\nquit\n", seed: 7);
+		run = GameRun.Start(ToFloor("3.4") + "mouse 920 870\nframes 5\npress SelectNextK\nframes 10\npress SelectNextK\nframes 10\n" + StoryJobTests.Walk("Right 40 Up 40") + "pos Hobo*\npress AttackK\nframes 90\npos Explosion(Clone)\nquit\n", seed: 7);
 		Assert.Contains("ADDRELHATE: Hobo (43) (Agent) - Player1 (Agent)", run.Output);
 		Assert.True(Vector2.Distance(run.Positions("Hobo (43)")[0], Assert.Single(run.Positions("Explosion(Clone)"))) < 2f, run.Output);
 	}
