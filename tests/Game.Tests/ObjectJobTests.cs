@@ -56,25 +56,25 @@ public class ObjectJobTests
 		Assert.Matches("Agent Player1 at \\S+ \\S+ health 100 ", run.Output);
 	}
 
-	// Jobs 30 and 31: seed 29's floor 1 holds what the game's tables draw for its street (a vending machine's pawn shop machine, a fountain,
-	// a chest for the important object), a mine and a floor switch with the trap it placed; walked onto (west of the start), the mine counts
-	// down over the player and its explosion hurts him; then, up past the buildings to the north wall, the switch stepped on fires the dart
-	// trap south of it, whose dart gives him this floor's effect, confused.
+	// Jobs 30 and 31: seed 8's floor 1 holds what the game's tables draw for its street (a vending machine's pawn shop machine, a fountain,
+	// a chest for the important object), a mine and a floor switch with the trap it placed; walked onto (east of the start), the mine counts
+	// down over the player and its explosion hurts him; then, up and west past the buildings to the north-west, the switch stepped on fires
+	// the dart trap south of it, whose dart gives him this floor's effect, poisoned.
 	[Fact]
 	public void FloorHoldsDrawnObjectsAndAMineThatHurtsThePlayer()
 	{
 		GameRun run = GameRun.Start(FloorJobTests.FloorOne + "pos PawnShopMachine*\npos Fountain*\npos ChestBasic*\npos SwitchFloor*\npos DartTrap*\n"
-			+ "hold MoveDownK\nframes 10\nrelease MoveDownK\nhold MoveLeftK\nframes 140\nrelease MoveLeftK\nframes 40\nscreen\nframes 600\nagents\n"
-			+ StoryJobTests.Walk("Right 22 Up 403 Right 35") + "frames 60\nscreen\nquit\n", seed: 29);
+			+ StoryJobTests.Walk("Down 10 Right 150") + "frames 40\nscreen\nframes 600\nagents\n"
+			+ StoryJobTests.Walk("Up 200 Left 120 Up 100 Left 12 Up 90") + "frames 60\nscreen\nquit\n", seed: 8);
 		Assert.Matches(@"(?m)^PawnShopMachine \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^Fountain \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^ChestBasic \(\d+\) at ", run.Output);
 		Assert.Matches(@"(?m)^SwitchFloor \(\d+\) at ", run.Output);
-		Assert.Matches(@"(?m)^DartTrap \(\d+\) at 33.28 28.32$", run.Output);
+		Assert.Matches(@"(?m)^DartTrap \(\d+\) at 17.28 28.32$", run.Output);
 		Assert.Equal("3", run.Shown("StatusText(Clone)", "Text", 0));
 		Assert.Matches(@"Agent Player1 at \S+ \S+ health 70 ", run.Output);
-		Assert.DoesNotContain("E_Confused", run.Screens[0]);
-		Assert.Matches("StatusEffectDisplayPiece\\(Clone\\): \"<color=magenta>E_Confused ", run.Screens[1]);
+		Assert.DoesNotContain("E_Poisoned", run.Screens[0]);
+		Assert.Matches("StatusEffectDisplayPiece\\(Clone\\): \"<color=magenta>E_Poisoned ", run.Screens[1]);
 	}
 
 	// Job 16: the "level feelings every level" mutator chosen at the Home Base's challenge setter gives floor 1 (by the elevator and
