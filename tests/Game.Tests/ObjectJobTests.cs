@@ -154,14 +154,17 @@ public class ObjectJobTests
 		Assert.DoesNotContain("Error finding weapon", zombies.Output);
 	}
 
-	// Job 16 (issue 45): seed 5 draws Killer for the Soldier's floor 1: the robot, its weapon found, comes from across the floor and
-	// hits the player standing still.
+	// Job 16 (issue 45): seed 3 draws Killer for the Soldier's floor 1: the robot, its weapon found, starts on the floor away from the
+	// player, comes across it and hits him standing still.
 	[Fact]
 	public void KillerRobotFollowsAndHitsThePlayer()
 	{
 		GameRun run = GameRun.Start(NewGame + LevelFeelingsEveryLevelToElevator
-			+ "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 1500\nagents\nquit\n", seed: 5);
+			+ "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 300\npos Robot*\npos Player1\nframes 1200\nagents\nquit\n", seed: 3);
 		Assert.Contains("\nKiller\n", run.Output);
+		Vector2 robot = At(Regex.Match(run.Output, @"(?m)^Robot \(\d+\) at (\S+) (\S+)$"));
+		Assert.True(robot.x >= 10.24f && robot.x < 40.96f && robot.y >= 10.24f && robot.y < 40.96f, robot.ToString());
+		Assert.True(Vector2.Distance(robot, At(Regex.Match(run.Output, @"(?m)^Player1 at (\S+) (\S+)$"))) > 10f, robot.ToString());
 		Match player = Regex.Match(run.Output, @"Agent Player1 at \S+ \S+ health (-?\d+) ");
 		Assert.True(int.Parse(player.Groups[1].Value) < 100, player.Value);
 		Assert.DoesNotContain("Error finding weapon", run.Output);
