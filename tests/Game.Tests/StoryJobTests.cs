@@ -52,10 +52,10 @@ public class StoryJobTests
 			+ Walk("Left 100") + "frames 60\nscreen\npress QuestsK\nframes 30\npress QuestsK\nframes 20\n" + Walk("Left 40") + "frames 60\nscreen\nhold ExtraInfo\nframes 20\nrelease ExtraInfo\n"
 			+ "frames 150\nscreen\npress InteractK\nframes 30\n" + Walk("Up 200") + "press Item2K\nframes 60\npos Player1\n" + Walk("Left 84 Up 100") + "press InteractK\nframes 60\nscreen\n"
 			+ Presses("InteractK", 16).Replace("frames 30", "frames 40") + "frames 30\n" + Walk("Up 41 Right 50") + "mouse 1400 540\n" + Presses("AttackK", 3) + "frames 60\npos BaseballBat*\n"
-			+ Walk("Right 125 Up 25") + "press InteractK\nframes 30\nmouse 960 900\n" + Presses("AttackK", 2) + "press InteractK\nframes 10\npress SelectNextK\nframes 5\n"
-			+ Walk("Down 40 Left 126 Down 50 Left 76") + "press InteractK\nframes 20\nmouse 1070 361\n" + Walk("Down 60 Down 100")
-			+ "mouse 1450 23\nframes 1\npress AttackK\nframes 45\nmouse 1771 -178\nframes 1\npress AttackK\nframes 605\nagents\npos Key*\n" + Walk("Down 165 Right 280 Up 8")
-			+ "press InteractK\nframes 30\n" + Walk("Right 80") + "press InteractK\nframes 30\n" + Walk("Left 290 Up 230 Right 12 Up 60 Up 120 Right 149 Up 20")
+			+ Walk("Right 58 Up 5") + "press InteractK\nframes 30\nmouse 960 900\n" + Presses("AttackK", 2) + "press InteractK\nframes 10\npress SelectNextK\nframes 5\n"
+			+ Walk("Down 40 Left 50 Down 50 Left 84") + "press InteractK\nframes 20\nmouse 1070 361\n" + Walk("Down 60 Down 100")
+			+ "mouse 707 -224\nframes 1\npress AttackK\nframes 45\nmouse 915 -133\nframes 1\npress AttackK\nframes 605\nagents\npos Key*\n" + Walk("Down 165 Right 280 Up 8")
+			+ "press InteractK\nframes 30\n" + Walk("Right 80") + "press InteractK\nframes 30\n" + Walk("Left 280 Up 230 Right 12 Up 60 Up 120 Right 149 Up 20")
 			+ "press InteractK\n" + Walk("Left 6 Up 15") + "press InteractK\nframes 60\n" + Walk("Up 30") + "frames 60\npos Player1\nframes 60\n" + Walk("Right 95")
 			+ "frames 10\n" + Walk("Up 40") + "frames 260\nagents\npos BaconCheeseburger*\nscreen\n" + Walk("Right 10") + "press InteractK\nframes 30\npress UseHealthK\nframes 260\n"
 			+ "pos Rock*\nscreen\n" + Walk("Left 15") + "press InteractK\nframes 30\npress SelectNextK\nframes 10\n" + Walk("Right 120 Down 14")
