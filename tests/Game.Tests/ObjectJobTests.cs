@@ -146,7 +146,7 @@ public class ObjectJobTests
 		foreach (Match z in standing)
 		{
 			Vector2 at = At(z);
-			Assert.True(at.x >= 10.24f && at.x < 40.96f && at.y >= 10.24f && at.y < 40.96f, z.Value);
+			Assert.True(OnTheFloor(at), z.Value);
 		}
 		Match player = Regex.Matches(zombies.Output, @"Agent Player1 at (\S+) (\S+) health (\d+) ")[1];
 		Assert.True(int.Parse(player.Groups[3].Value) < 100, player.Value);
@@ -163,12 +163,15 @@ public class ObjectJobTests
 			+ "click CharacterSelectSlot (3.4)\nframes 30\nclick CharacterSelectSlot (3.4)\nframes 300\npos Robot*\npos Player1\nframes 1200\nagents\nquit\n", seed: 3);
 		Assert.Contains("\nKiller\n", run.Output);
 		Vector2 robot = At(Regex.Match(run.Output, @"(?m)^Robot \(\d+\) at (\S+) (\S+)$"));
-		Assert.True(robot.x >= 10.24f && robot.x < 40.96f && robot.y >= 10.24f && robot.y < 40.96f, robot.ToString());
+		Assert.True(OnTheFloor(robot), robot.ToString());
 		Assert.True(Vector2.Distance(robot, At(Regex.Match(run.Output, @"(?m)^Player1 at (\S+) (\S+)$"))) > 10f, robot.ToString());
 		Match player = Regex.Match(run.Output, @"Agent Player1 at \S+ \S+ health (-?\d+) ");
 		Assert.True(int.Parse(player.Groups[1].Value) < 100, player.Value);
 		Assert.DoesNotContain("Error finding weapon", run.Output);
 	}
+
+	// On a normal floor's tiles: its 3x3 chunks, whose tiles are centred from 10.24 to 40.32.
+	private static bool OnTheFloor(Vector2 at) => at.x >= 10.24f && at.x < 40.96f && at.y >= 10.24f && at.y < 40.96f;
 
 	private static Vector2 At(Match m) => new Vector2(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture));
 }
