@@ -235,8 +235,8 @@ public static partial class Scenes
 	}
 
 	// The LayerMask fields that the inspectors set, over the layers that the game puts things on: walls 8 (steel and border 9, glass 21),
-	// agents 20 (10 while knocked through walls), the rest 0. A view, and what a shot, blow or blast reaches, stops at walls (not glass),
-	// objects and agents; an "Efficient" line is blocked by walls alone; a glass check looks for glass walls.
+	// agents 20 (10 while knocked through walls), solid world objects 30, the rest 0. A view, and what a shot, blow or blast reaches,
+	// stops at walls (not glass), objects and agents; an "Efficient" line is blocked by walls alone; a glass check looks for glass walls.
 	public static GameObject LayerMasks(GameObject go)
 	{
 		foreach (Component c in go.GetComponentsInChildren<Component>(true))
@@ -245,7 +245,7 @@ public static partial class Scenes
 			{
 				if (f.FieldType == typeof(LayerMask) && ((LayerMask)f.GetValue(c)).value == 0)
 				{
-					f.SetValue(c, (LayerMask)(f.Name.EndsWith("GlassWall") ? 1 << 21 : f.Name.EndsWith("Efficient") ? (1 << 8) | (1 << 9) : 1 | (1 << 8) | (1 << 9) | (1 << 10) | (1 << 20)));
+					f.SetValue(c, (LayerMask)(f.Name.EndsWith("GlassWall") ? 1 << 21 : f.Name.EndsWith("Efficient") ? (1 << 8) | (1 << 9) : 1 | (1 << 8) | (1 << 9) | (1 << 10) | (1 << 20) | (1 << 30)));
 				}
 			}
 		}

@@ -220,6 +220,12 @@ public static partial class Scenes
 					}
 				}
 				ObjectParts(go, t);
+				// A solid object (not a door, whose tags on the paths let agents through) stands on the objects' layer (30, as ItemHitbox
+				// checks), which the A* graph keeps paths off.
+				if (t != typeof(Door) && !go.GetComponent<BoxCollider2D>().isTrigger)
+				{
+					go.layer = 30;
+				}
 				list.Add(go);
 			}
 		}

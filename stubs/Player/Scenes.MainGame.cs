@@ -79,13 +79,13 @@ public static partial class Scenes
 		}
 		// The walls' tiles are solid: each has a wall of LoadLevel's under the map, as the scene's tile map gives its wall tiles colliders.
 		GameObject.Find("TileMapWalls").GetComponent<tk2dTileMap>().tilePrefab = loadLevel.wallNormalPrefab;
-		// The A* grid over the floor's 160 by 160 tiles, its obstacles the walls (layers 8 and 9, glass 21) and the holes' no-walk zones (12), checked as wide as an agent.
+		// The A* grid over the floor's 160 by 160 tiles, its obstacles the walls (layers 8 and 9, glass 21), the solid world objects (30) and the holes' no-walk zones (12), checked as wide as an agent.
 		Pathfinding.NavGraph graph = Obj("A*").AddComponent<AstarPath>().graphs[0];
 		graph.width = 160;
 		graph.depth = 160;
 		graph.nodeSize = 0.64f;
 		graph.diameter = 0.48f;
-		graph.mask = (1 << 8) | (1 << 9) | (1 << 12) | (1 << 21);
+		graph.mask = (1 << 8) | (1 << 9) | (1 << 12) | (1 << 21) | (1 << 30);
 		GameObject floorCover = Obj("FloorCover");
 		floorCover.AddComponent<tk2dSprite>();
 		floorCover.AddComponent<MeshRenderer>();
