@@ -155,7 +155,8 @@ public class ObjectJobTests
 	}
 
 	// Job 16 (issue 45): seed 3 draws Killer for the Soldier's floor 1: the robot, its weapon found, starts on the floor away from the
-	// player, comes across it and hits him standing still.
+	// player, comes across it and hits him standing still. Seed 91 draws it for the Hobo's floor: it comes round the capsule machine
+	// (34.56 28.80) in its way and hurts him.
 	[Fact]
 	public void KillerRobotFollowsAndHitsThePlayer()
 	{
@@ -168,6 +169,11 @@ public class ObjectJobTests
 		Match player = Regex.Match(run.Output, @"Agent Player1 at \S+ \S+ health (-?\d+) ");
 		Assert.True(int.Parse(player.Groups[1].Value) < 100, player.Value);
 		Assert.DoesNotContain("Error finding weapon", run.Output);
+		GameRun hobo = GameRun.Start(NewGame + LevelFeelingsEveryLevelToElevator
+			+ "click CharacterSelectSlot (2.6)\nframes 30\nclick CharacterSelectSlot (2.6)\nframes 2100\nagents\nquit\n", seed: 91);
+		Assert.Contains("\nKiller\n", hobo.Output);
+		Match hurt = Regex.Match(hobo.Output, @"Agent Player1 at \S+ \S+ health (-?\d+) ");
+		Assert.True(int.Parse(hurt.Groups[1].Value) < 100, hurt.Value);
 	}
 
 	// On a normal floor's tiles: its 3x3 chunks, whose tiles are centred from 10.24 to 40.32.
