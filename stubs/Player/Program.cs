@@ -153,7 +153,13 @@ public static class Program
 		return true;
 	}
 
-	// NAME#N clicks the Nth of the active Buttons named NAME (rows of a list share a name).
+	// True when no disabled Canvas holds C (screen shows nothing under one).
+	private static bool Shown(Component c)
+	{
+		return Array.TrueForAll(c.GetComponentsInParent<Canvas>(), canvas => canvas.enabled);
+	}
+
+	// NAME#N clicks the Nth of the shown Buttons named NAME (rows of a list share a name).
 	private static void Click(string name)
 	{
 		int skip = 0;
@@ -165,7 +171,7 @@ public static class Program
 		}
 		foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
 		{
-			if (button.isActiveAndEnabled && Named(button.gameObject, name) && skip-- <= 0)
+			if (button.isActiveAndEnabled && Named(button.gameObject, name) && Shown(button) && skip-- <= 0)
 			{
 				if (!button.interactable)
 				{
@@ -214,12 +220,12 @@ public static class Program
 		}
 	}
 
-	// The pointer goes over the active object NAME (an inventory or character slot).
+	// The pointer goes over the shown object NAME (an inventory or character slot).
 	private static void Point(string name)
 	{
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 		{
-			if (t.gameObject.activeInHierarchy && Named(t.gameObject, name))
+			if (t.gameObject.activeInHierarchy && Named(t.gameObject, name) && Shown(t))
 			{
 				try
 				{
