@@ -220,9 +220,9 @@ public static partial class Scenes
 					}
 				}
 				ObjectParts(go, t);
-				// A solid object (not a door, whose tags on the paths let agents through) stands on the objects' layer (30, as ItemHitbox
-				// checks), which the A* graph keeps paths off.
-				if (t != typeof(Door) && !go.GetComponent<BoxCollider2D>().isTrigger)
+				// A solid object (not a door, whose tags on the paths let agents through, nor what lies on the floor and is walked over) stands
+				// on the objects' layer (30, as ItemHitbox checks), which the A* graph keeps paths off.
+				if (t != typeof(Door) && Array.IndexOf(new Type[] { typeof(Mine), typeof(FlameGrate), typeof(SwitchFloor), typeof(SlimePuddle), typeof(GasVent), typeof(SawBlade), typeof(Manhole), typeof(Campfire) }, t) < 0 && !go.GetComponent<BoxCollider2D>().isTrigger)
 				{
 					go.layer = 30;
 				}
