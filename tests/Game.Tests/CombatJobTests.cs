@@ -73,7 +73,7 @@ public class CombatJobTests
 	[Fact]
 	public void NpcInBattleGoesRoundAWallToThePlayer()
 	{
-		GameRun run = GameRun.Start(ToFloor("3.4") + StoryJobTests.Walk("Left 100 Down 40 Left 200 Up 60") + "mouse 960 1000\npress AttackK\nhold MoveDownK\nhold MoveLeftK\nframes 30\nrelease MoveLeftK\nframes 20\n"
+		GameRun run = GameRun.Start(ToFloor("3.4") + "frames 135\n" + StoryJobTests.Walk("Left 100 Down 40 Left 200 Up 60") + "mouse 960 1000\npress AttackK\nhold MoveDownK\nhold MoveLeftK\nframes 30\nrelease MoveLeftK\nframes 20\n"
 			+ "release MoveDownK\n" + StoryJobTests.Walk("Left 60 Up 120") + "frames 250\nagents\nquit\n");
 		string line = Regex.Match(run.Output, @"^Agent Shopkeeper \(\d+\) at .* rel Hateful goal Battle$", RegexOptions.Multiline).Value;
 		Match at = Regex.Match(line, @" at (\S+) (\S+) ");
