@@ -110,7 +110,7 @@ public class StatusJobTests
 	}
 
 	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills seven NPCs that
-	// hate him (150 points each), three from the start and four on his way up, and he goes up to the exit north-east: level 2.
+	// hate him (150 points each), one from the start and six once he is up, and he goes round to the exit north-east: level 2.
 	// At the exit, Go Up and Submit open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click
 	// and at the vote's end (30 s), with no votes, gives a trait picked at random. Floor 2 retrieves his status effects and traits into the
 	// started displays.
@@ -118,11 +118,9 @@ public class StatusJobTests
 	public void LevelUpGivesTheChosenTraitOrTwitchVotesOne()
 	{
 		string twitch = "click SettingsButton\nframes 5\nclick TwitchButton\nframes 5\nclick TwitchOnButton\nframes 5\nclick DoneButtonTwitch\nframes 5\nclick DoneButtonSettings\nframes 5\n";
-		string walk = Regex.Replace(Regex.Replace(Regex.Replace("1074 539 1070 541 1066 542 fire 1015 1250 1015 1250 1015 1250 fire 1015 1250 1015 1250 1015 1250 fire 81 515 83 527 83 540 fire 1488 1166 1475 1166 "
-			+ "1463 1166 fire 1353 1184 1344 1192 1336 1201 fire 1255 1255 1242 1255 1232 1263 fire 186 1021 195 1030 203 1040 fire 220 1141 222 1145 222 1147 fire "
-			+ "Up 179 Up 4 1283 346 1270 344 1257 343 fire 1000 670 991 661 982 653 fire 1063 430 1055 440 1049 447 fire 1044 873 1041 862 1039 849 fire 1099 796 "
-			+ "1099 798 1102 802 fire 1110 806 1113 809 1115 811 fire 1120 811 1117 806 1116 804 fire 1188 1159 1188 1155 1192 1153 fire 1197 1084 1191 1075 1183 "
-			+ "1066 fire Up 28 Up 2 Down 1 Right 24 Right 1 Left 1 Right 27 Right 30 Up 38 Up 30 Up 30 Up 30 ", @"W(\d+) ", "frames $1\n"),
+		string walk = Regex.Replace(Regex.Replace(Regex.Replace("1040 502 1036 501 1031 501 fire Up 179 Up 4 972 917 984 916 996 916 fire 1147 547 1135 544 1127 542 fire "
+			+ "1079 551 1073 554 1059 550 fire 1000 715 1005 706 1008 695 fire 1037 773 1042 764 1045 755 fire 1210 745 1209 742 1207 741 fire 1391 896 1390 894 1387 890 fire "
+			+ "1353 1026 1348 1021 1344 1018 fire 953 813 953 803 955 792 fire 347 646 357 655 366 665 fire 449 747 456 758 458 770 fire Up 36 Right 129 Up 30 Right 56 Up 152 ", @"W(\d+) ", "frames $1\n"),
 			@"([A-Z][a-z]+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\nframes 10\n"), @"(-?\d+ -?\d+) ", "mouse $1\nframes 3\n").Replace("fire ", string.Concat(Enumerable.Repeat("press AttackK\nframes 8\n", 3)));
 		string script = "frames 60\n" + twitch + "click StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveDownK\nframes 21\nrelease MoveDownK\n"
 			+ "hold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nclick ScrollingMenuButton(Clone)#6\nframes 5\nclick ScrollingMenuButton(Clone)#10\n"
