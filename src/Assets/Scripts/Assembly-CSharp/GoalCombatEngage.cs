@@ -16,6 +16,7 @@ public class GoalCombatEngage : Goal
 		agent.combat.inMeleeRange = false;
 		agent.combat.advanceRetreat = 0;
 		agent.combat.avoidDanger = null;
+		agent.combat.hasAvoidDanger = false;
 	}
 
 	public override void Process()
@@ -49,6 +50,7 @@ public class GoalCombatEngage : Goal
 		agent.oma.combatInGunRange = false;
 		agent.combat.advanceRetreat = 0;
 		agent.combat.avoidDanger = null;
+		agent.combat.hasAvoidDanger = false;
 		agent.combat.strafe = 0;
 		agent.combat.holdingAttack = 0f;
 		agent.combat.AIHold = 0f;
