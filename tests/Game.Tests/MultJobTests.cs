@@ -18,7 +18,7 @@ public class MultJobTests
 	public void LANHostJoinsWithHudAndNoErrors()
 	{
 		GameRun run = GameRun.Start(LANHost + "pos ExitPoint*\npos StartingPoint*\npos Player1\nclick CharacterSelectSlot (2.6)\nclick CharacterSelectSlot (2.6)\nframes 900\npos Player1\nhold MoveRightK\nframes 30\nrelease MoveRightK\npos Player1\nscreen\n"
-			+ "hold MoveUpK\nframes 170\nrelease MoveUpK\nhold MoveLeftK\nframes 120\nrelease MoveLeftK\nhold MoveUpK\nframes 190\nrelease MoveUpK\nhold MoveLeftK\nframes 229\nrelease MoveLeftK\nhold MoveUpK\nframes 30\nrelease MoveUpK\n"
+			+ "hold MoveUpK\nframes 140\nrelease MoveUpK\nhold MoveRightK\nframes 200\nrelease MoveRightK\nhold MoveUpK\nframes 230\nrelease MoveUpK\nhold MoveRightK\nframes 42\nrelease MoveRightK\nhold MoveUpK\nframes 30\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 5\nclick ObjectButton1\nframes 300\nscreen\npress UISubmit\nframes 900\nscreen\npos Player1\nhold MoveDownK\nframes 30\nrelease MoveDownK\npos Player1\nquit\n");
 		string play = run.Output.Substring(run.Output.IndexOf("> click StartLANHostButton"));
 		Assert.Contains("*** SERVER CONNECTED ***", play);
