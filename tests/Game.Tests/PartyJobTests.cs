@@ -42,13 +42,13 @@ public class PartyJobTests
 	}
 
 	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop, west and north between the houses,
-	// where the gangbanger (GangbangerB) north of them starts wandering and stops west of the player: Hire As Protection hires it for its
-	// price; it joins the player and follows where the player goes, back south and east along the passage.
+	// where the gangbanger (GangbangerB) north of them starts wandering, back south and east along the passage to where it stops: Hire As
+	// Protection hires it for its price; it joins the player and follows where the player goes.
 	[Fact]
 	public void HiredGangbangerJoinsAndFollowsThePlayer()
 	{
-		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + StoryJobTests.Walk("Down 55 Left 70 Up 190") + "frames 150\n" + Steps("MoveLeftK", 4, 20)
-			+ "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n" + StoryJobTests.Walk("Down 190 Right 120") + "frames 180\nagents\nscreen\nquit\n");
+		GameRun run = GameRun.Start(Floor1("2.6") + BorrowFromShopkeeper + StoryJobTests.Walk("Down 55 Left 70 Up 190 Down 190 Right 120") + "frames 150\n" + Steps("MoveRightK", 4, 20)
+			+ "frames 10\nscreen\nclick ObjectButton1\nframes 30\nagents\n" + StoryJobTests.Walk("Left 150") + "frames 180\nagents\nscreen\nquit\n");
 		Assert.Equal("E_HireAsProtection - $40", run.Shown("ObjectButton1", "Text", 0));
 		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 0));
 		Assert.Equal("60", run.Shown("MoneySlot", "MoneyText", 1));
