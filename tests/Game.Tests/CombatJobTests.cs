@@ -95,14 +95,14 @@ public class CombatJobTests
 	// Job 29, two players: at the elevator player 1 picks the Soldier and player 2 (a gamepad) accepts with Interact; on floor 1 player 1
 	// steps above player 2 and shoots him down against the floor's south wall, dead, and he comes back as a ghost; player 1 walks east and north
 	// into the shop's door (seed 2's floor has it north-east of the start), borrows the shopkeeper's money, steps back down to the ghost, that
-	// followed him to below the shop's door (104 frames down end 0.9 above it), and pays the ghost's Revive: player 2 lives again.
+	// followed him to below the shop's door (106 frames down end 0.2 below it), and pays the ghost's Revive: player 2 lives again.
 	[Fact]
 	public void SecondPlayersGhostIsRevivedForMoney()
 	{
 		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick ControllerSelect2\nclick StartButton2\nframes 100\nhold MoveUpK\nframes 78\nrelease MoveUpK\n"
 			+ "press InteractK\nframes 10\nclick CharacterSelectSlot (3.4)\nframes 2\nclick CharacterSelectSlot (3.4)\nframes 5\npress InteractJ\nframes 249\nmouse 960 100\nframes 5\npress SelectNextK\nframes 10\n"
-			+ StoryJobTests.Walk("Up 18 Right 16") + Repeat("press AttackK\nframes 8\n", 43) + "frames 200\nagents\n" + StoryJobTests.Walk("Right 121 Up 150")
-			+ Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30) + "frames 10\nclick ObjectButton2\nframes 30\nhold MoveDownK\nframes 104\nrelease MoveDownK\npress InteractK\nframes 10\nscreen\nclick ObjectButton1\nframes 30\nagents\nscreen\nquit\n", seed: 2);
+			+ StoryJobTests.Walk("Up 18 Right 16") + Repeat("press AttackK\nframes 10\n", 34) + "frames 200\nagents\n" + StoryJobTests.Walk("Right 136 Up 150")
+			+ Repeat("hold MoveUpK\nframes 4\nrelease MoveUpK\npress InteractK\nframes 1\n", 30) + "frames 10\nclick ObjectButton2\nframes 30\nhold MoveDownK\nframes 106\nrelease MoveDownK\npress InteractK\nframes 10\nscreen\nclick ObjectButton1\nframes 30\nagents\nscreen\nquit\n", seed: 2);
 		Assert.Equal((0f, " ghost rel Aligned goal InitialGoal"), Agents(run, 0)["Player2"]);
 		Assert.Equal("E_Revive - $60", run.Shown("ObjectButton1", "Text", 0));
 		Assert.Equal((100f, " rel Aligned goal InitialGoal"), Agents(run, 1)["Player2"]);
