@@ -42,7 +42,7 @@ public class CombatJobTests
 	public void PunchedNpcTurnsHostileAndHurtsThePlayer()
 	{
 		GameRun run = GameRun.Start(ToFloor("3.4") + "agents\n" + StoryJobTests.Walk("Left 100 Down 40 Left 48 Up 62") + "mouse 960 1000\npress AttackK\n" + Repeat("frames 3\npos BulletShotgun*\n", 20)
-			+ "agents\nframes 30\nagents\nmouse 700 800\npress SelectNextK\nframes 40\n" + Repeat("press AttackK\nframes 10\n", 5) + "frames 60\nagents\nframes 60\nagents\nquit\n");
+			+ "agents\nframes 30\nagents\nmouse 700 800\npress SelectNextK\nframes 13\n" + Repeat("press AttackK\nframes 10\n", 5) + "frames 60\nagents\nframes 60\nagents\nquit\n");
 		string hurt = Assert.Single(Hurt(run, 0, 1), h => h.Contains("rel Hateful"));
 		string keeper = hurt.Substring(0, hurt.IndexOf(')') + 1);
 		Assert.Contains("ADDRELHATE: " + keeper + " (Agent) - Player1 (Agent)", run.Output);
