@@ -110,7 +110,7 @@ public class StatusJobTests
 	}
 
 	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills seven NPCs that
-	// hate him (150 points each), one from the start and six once he is up, and he goes round to the exit north-east: level 2.
+	// hate him (150 points each), one from the start and six once he is up, and he goes up to the exit north-east: level 2.
 	// At the exit, Go Up and Submit open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click
 	// and at the vote's end (30 s), with no votes, gives a trait picked at random. Floor 2 retrieves his status effects and traits into the
 	// started displays.
@@ -120,7 +120,7 @@ public class StatusJobTests
 		string twitch = "click SettingsButton\nframes 5\nclick TwitchButton\nframes 5\nclick TwitchOnButton\nframes 5\nclick DoneButtonTwitch\nframes 5\nclick DoneButtonSettings\nframes 5\n";
 		string walk = Regex.Replace(Regex.Replace(Regex.Replace("1040 502 1036 501 1031 501 fire Up 179 Up 4 972 917 984 916 996 916 fire 1147 547 1135 544 1127 542 fire "
 			+ "1079 551 1073 554 1059 550 fire 1000 715 1005 706 1008 695 fire 1037 773 1042 764 1045 755 fire 1210 745 1209 742 1207 741 fire 1391 896 1390 894 1387 890 fire "
-			+ "1353 1026 1348 1021 1344 1018 fire 953 813 953 803 955 792 fire 347 646 357 655 366 665 fire 449 747 456 758 458 770 fire Up 36 Right 129 Up 30 Right 56 Up 152 ", @"W(\d+) ", "frames $1\n"),
+			+ "1353 1026 1348 1021 1344 1018 fire 953 813 953 803 955 792 fire 347 646 357 655 366 665 fire 449 747 456 758 458 770 fire Up 164 Right 13 ", @"W(\d+) ", "frames $1\n"),
 			@"([A-Z][a-z]+) (\d+) ", "hold Move$1K\nframes $2\nrelease Move$1K\nframes 10\n"), @"(-?\d+ -?\d+) ", "mouse $1\nframes 3\n").Replace("fire ", string.Concat(Enumerable.Repeat("press AttackK\nframes 8\n", 3)));
 		string script = "frames 60\n" + twitch + "click StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\nhold MoveDownK\nframes 21\nrelease MoveDownK\n"
 			+ "hold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\nclick ScrollingMenuButton(Clone)#6\nframes 5\nclick ScrollingMenuButton(Clone)#10\n"
