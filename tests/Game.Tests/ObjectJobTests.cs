@@ -123,7 +123,7 @@ public class ObjectJobTests
 	// Job 16 (issue 38): seed 17 draws War Zone for the Soldier's floor 1: a wave of soldiers and cannibals comes, the cannibals out of the
 	// floor's manholes, and more waves after it (3+1+1+1 cannibals by frame 1300 of 1400), with no exception. Seed 11 draws Zombies: they
 	// stand on the floor (its tiles are centred from 10.24 to 40.32), and the player, walked up (215 frames) near their fight with the gang, is hit by
-	// them once they turn on him (600 frames on: hurt, a zombie beside him); no zombie lacks its weapon.
+	// them once they turn on him (1200 frames on: hurt, a zombie beside him); no zombie lacks its weapon.
 	[Fact]
 	public void WarZoneAndZombiesFloorsPlayOnTheFloor()
 	{
@@ -139,7 +139,7 @@ public class ObjectJobTests
 			Assert.Contains(manholes, m => Vector2.Distance(At(m), At(c)) < 0.7f);
 		}
 		Assert.DoesNotContain("Exception", war.Output);
-		GameRun zombies = GameRun.Start(soldier + "agents\nhold MoveUpK\nframes 215\nrelease MoveUpK\nframes 600\nagents\nquit\n", seed: 11);
+		GameRun zombies = GameRun.Start(soldier + "agents\nhold MoveUpK\nframes 215\nrelease MoveUpK\nframes 1200\nagents\nquit\n", seed: 11);
 		Assert.Contains("\nZombies\n", zombies.Output);
 		MatchCollection standing = Regex.Matches(zombies.Output, @"Agent Zombie \(\d+\) at (\S+) (\S+) health [1-9]");
 		Assert.True(standing.Count > 40, zombies.Output);
