@@ -11,7 +11,7 @@ public class CleanRunTests
 			+ "hold MoveDownK\nframes 21\nrelease MoveDownK\nhold MoveLeftK\nframes 27\nrelease MoveLeftK\nframes 5\npress InteractK\nframes 60\n"
 			+ "click ScrollingMenuButton(Clone)#40\nframes 5\npress UICancel\nframes 5\n"
 			+ "hold MoveRightK\nframes 26\nrelease MoveRightK\nhold MoveUpK\nframes 101\nrelease MoveUpK\nframes 5\npress InteractK\nframes 10\n"
-			+ "click CharacterSelectSlot (2.6)\nframes 30\nclick CharacterSelectSlot (2.6)\nframes 300\nscreen\nquit\n");
+			+ "click CharacterSelectSlot (2.6)\nframes 330\nscreen\nquit\n");
 		Assert.Matches("^[0-9]:[0-5][0-9]$", run.Shown("Clock", "ClockText", 0));
 		Assert.Contains("Player Info: Player1 (Agent) - Hobo - ", run.Output);
 		Assert.DoesNotMatch("(?m)^(Exception: |Error: Error in )", run.Output);

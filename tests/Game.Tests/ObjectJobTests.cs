@@ -83,7 +83,7 @@ public class ObjectJobTests
 	[Fact]
 	public void MutatorGivesFloorOneALevelFeelingWithItsBanner()
 	{
-		string pickHobo = "click CharacterSelectSlot (2.6)\nframes 30\nclick CharacterSelectSlot (2.6)\n";
+		string pickHobo = "click CharacterSelectSlot (2.6)\nframes 30\n";
 		GameRun run = GameRun.Start(NewGame + LevelFeelingsEveryLevelToElevator
 			+ pickHobo + "frames 300\nscreen\nframes 300\nagents\nquit\n", seed: 8);
 		Assert.EndsWith("LevelFeelingsEveryLevel", ButtonTexts(run.Screens[0], "ScrollingMenuButton\\(Clone\\)")[12]);
@@ -122,8 +122,8 @@ public class ObjectJobTests
 
 	// Job 16 (issue 38): seed 17 draws War Zone for the Soldier's floor 1: a wave of soldiers and cannibals comes, the cannibals out of the
 	// floor's manholes, and more waves after it (3+1+1+1 cannibals by frame 1300 of 1400), with no exception. Seed 11 draws Zombies: they
-	// stand on the floor (its tiles are centred from 10.24 to 40.32), and the player, walked up (215 frames) near their fight with the gang, is hit by
-	// them once they turn on him (1200 frames on: hurt, a zombie beside him); no zombie lacks its weapon.
+	// stand on the floor (its tiles are centred from 10.24 to 40.32), and the player, walked up (215 frames), is hit by
+	// them once, their fight with the gang over, they turn on him (1200 frames on: hurt, a zombie beside him); no zombie lacks its weapon.
 	[Fact]
 	public void WarZoneAndZombiesFloorsPlayOnTheFloor()
 	{
@@ -170,7 +170,7 @@ public class ObjectJobTests
 		Assert.True(int.Parse(player.Groups[1].Value) < 100, player.Value);
 		Assert.DoesNotContain("Error finding weapon", run.Output);
 		GameRun hobo = GameRun.Start(NewGame + LevelFeelingsEveryLevelToElevator
-			+ "click CharacterSelectSlot (2.6)\nframes 30\nclick CharacterSelectSlot (2.6)\nframes 2100\nagents\nquit\n", seed: 91);
+			+ "click CharacterSelectSlot (2.6)\nframes 2130\nagents\nquit\n", seed: 91);
 		Assert.Contains("\nKiller\n", hobo.Output);
 		Match hurt = Regex.Match(hobo.Output, @"Agent Player1 at \S+ \S+ health (-?\d+) ");
 		Assert.True(int.Parse(hurt.Groups[1].Value) < 100, hurt.Value);
