@@ -179,6 +179,11 @@ public partial class Agent : PlayfieldObject
 					}
 					catch
 					{
+						this.teleportQuestNum++;
+						if (this.teleportQuestNum >= gc.quests.mainQuestList.Count)
+						{
+							this.teleportQuestNum = 0;
+						}
 					}
 				}
 			}
