@@ -582,7 +582,7 @@ public class Item : PlayfieldObject
 
 	public void DoEnable()
 	{
-		if (!this.gc.activePooling)
+		if (!this.gc.activePooling && !this.gc.itemList.Contains(this))
 		{
 			this.itemID = this.gc.itemCount++;
 			if (base.CompareTag("Item"))
@@ -713,7 +713,7 @@ public class Item : PlayfieldObject
 				this.isRealItem = true;
 			}
 		}
-		else if (this.gc.loadComplete || !this.gc.debugMode)
+		else if ((this.gc.loadComplete || !this.gc.debugMode) && !this.gc.itemList.Contains(this))
 		{
 			this.itemID = this.gc.itemCount++;
 			if (base.CompareTag("Item"))
@@ -739,15 +739,18 @@ public class Item : PlayfieldObject
 	public override void FakeSetActive()
 	{
 		base.FakeSetActive();
-		this.itemID = this.gc.itemCount++;
-		if (base.CompareTag("Item"))
+		if (!this.gc.itemList.Contains(this))
 		{
-			this.gc.itemDic.Add(this.itemID, this);
-			this.gc.itemList.Add(this);
-		}
-		else
-		{
-			this.gc.wreckageList.Add(this);
+			this.itemID = this.gc.itemCount++;
+			if (base.CompareTag("Item"))
+			{
+				this.gc.itemDic.Add(this.itemID, this);
+				this.gc.itemList.Add(this);
+			}
+			else
+			{
+				this.gc.wreckageList.Add(this);
+			}
 		}
 		this.itemCollider.enabled = true;
 		this.itemHitboxCollider.enabled = true;
