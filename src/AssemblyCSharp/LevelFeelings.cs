@@ -207,7 +207,7 @@ public class LevelFeelings : MonoBehaviour
             
         } else {
             if(this.gc.challenges.Contains("QuickGame") || this.gc.loadLevel.quickGame) {
-                if(num2 == 4 || num2 == 8) {
+                if(num2 == 3 || num2 == 7 || num2 == 9) {
                     return true;
                 }
                 return false;
