@@ -120,15 +120,15 @@ public class NameDB : MonoBehaviour {
 			string[] lines = Regex.Split(myText, LINE_SPLIT_RE);
 			for (int line = 1; line < lines.Length; line++) {
 				string[] columns = Regex.Split(lines[line], SPLIT_RE);
-				if (columns.Length == 0 || columns[0] == string.Empty) continue;
-				if (columns[2] == string.Empty) { 
+				if (columns.Length < 2 || columns[0] == string.Empty) continue;
+				if (columns.Length < 3 || columns[2] == string.Empty) { 
 					string tempString = Regex.Replace(columns[1], "^\"|\"$", string.Empty);
 					tempString = tempString.Replace("\"\"", "\"");
-					myDic.Add(columns[0], tempString);
+					myDic[columns[0]] = tempString;
 				}else{
 					string tempString = Regex.Replace(columns[2], "^\"|\"$", string.Empty);
 					tempString = tempString.Replace("\"\"", "\"");
-					myDic.Add(columns[0], tempString);
+					myDic[columns[0]] = tempString;
 				}
 			}
 		}
