@@ -1250,10 +1250,10 @@ public class Relationships : MonoBehaviour
 					{
 						if (relationship2.agent == this.agent)
 						{
-							relationship2.agent.objectMult.SetRel(this.agent, newRel);
+							relationship.agent.objectMult.SetRel(this.agent, newRel);
 							relationship2.SetRelType(newRel);
 							relationship2.SetInitialRelType(newRel);
-							this.CancelJob(relationship2.agent, newRel);
+							relationship.agent.relationships.CancelJob(this.agent, newRel);
 						}
 					}
 				}
@@ -1450,8 +1450,11 @@ public class Relationships : MonoBehaviour
 			{
 				foreach (Relationship relationship2 in relationship.agent.relationships.RelList)
 				{
-					relationship2.relHate = (float)newHate;
-					this.DetermineRel(relationship.agent, relationship);
+					if (relationship2.agent == this.agent)
+					{
+						relationship2.relHate = (float)newHate;
+						relationship.agent.relationships.DetermineRel(this.agent, relationship2);
+					}
 				}
 			}
 		}
