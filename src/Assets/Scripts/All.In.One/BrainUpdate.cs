@@ -839,7 +839,7 @@ public class BrainUpdate : MonoBehaviour
                             Relationship nearbyRel = agent.relationships.GetRelationship(nearbyAgent);
                             if (nearbyAgent.isPlayer != 0 && Vector2.Distance(nearbyAgent.curPosition, agent.curPosition) < 3f && agent.movement.HasLOSObject360(nearbyAgent) && ((agent.agentName != "Thief" || !nearbyAgent.statusEffects.hasTrait("HonorAmongThieves")) && (agent.agentName != "Thief" || !nearbyAgent.statusEffects.hasTrait("HonorAmongThieves2")) && ((agent.agentName != "Cannibal" || nearbyRel.relTypeCode == relStatus.Hostile) && nearbyRel.relTypeCode != relStatus.Aligned && nearbyRel.relTypeCode != relStatus.Loyal && nearbyRel.relTypeCode != relStatus.Friendly)))
                             {
-                                Manhole manhole = (Manhole)agent.hiddenInObject;
+                                Manhole manhole = agent.hiddenInObject as Manhole;
                                 agent.statusEffects.BecomeNotHidden();
                                 if (nearbyAgent.underBox)
                                 {
