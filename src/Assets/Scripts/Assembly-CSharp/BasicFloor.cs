@@ -225,6 +225,7 @@ public class BasicFloor : MonoBehaviour
 						this.tileInfo.tileArray[tileX, tileY].water = true;
 						spawner.floorLayer = 0;
 						material = floorMaterialType.Canal;
+						waterTiles.Add(new Vector2((float)tileX, (float)tileY));
 					}
 					else
 					{

@@ -229,6 +229,7 @@ public class SpawnerFloor : Spawner
 						this.tileInfo.tileArray[num, num2].water = true;
 						this.floorLayer = 0;
 						floorMaterial = floorMaterialType.Canal;
+						list3.Add(new Vector2((float)num, (float)num2));
 					}
 					else
 					{
