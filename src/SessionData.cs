@@ -1550,7 +1550,7 @@ public class SessionData : MonoBehaviour
                     changed = true;
                     foreach (Trait item2 in traitList[playerNum])
                     {
-                        if (item2.traitName == item.statusEffectName)
+                        if (item2.traitName == item.statusEffectName && item2.addedInGame)
                         {
                             traitList[playerNum].Remove(item2);
                             if (!myAgent.localPlayer)

@@ -491,7 +491,7 @@ public partial class StatusEffects : MonoBehaviour {
 						}
 					}
 				}
-				if (agent.zombified && agent.isPlayer != 0 && !agent.suicided) {
+				if (!agent.zombified && agent.isPlayer != 0 && !agent.suicided) {
 					if (!agent.resurrect && agent.justHitByAgent2 != null && !agent.zombified && agent.justHitByAgent2.statusEffects.hasTrait("ResurrectionAllies") && !agent.justHitByAgent2.zombified && gc.percentChance(30)) {
 						agent.resurrect = true;
 					}
@@ -1473,7 +1473,7 @@ public partial class StatusEffects : MonoBehaviour {
 		StatusEffectList.Remove(statusEffect);
 		for (int j = 0; j < TraitList.Count; j++)
 		{
-			if (TraitList[j].traitName == statusEffectName)
+			if (TraitList[j].traitName == statusEffectName && TraitList[j].addedInGame)
 			{
 				TraitList.RemoveAt(j);
 				break;
