@@ -504,9 +504,9 @@ public class Turret : ObjectReal
 
 	public void FindOpponent()
 	{
+		this.agentsInView.Clear();
 		if (this.functional && !this.destroyed)
 		{
-			this.agentsInView.Clear();
 			this.opponent = null;
 			for (int i = 0; i < this.gc.activeBrainAgentList.Count; i++)
 			{
@@ -570,7 +570,7 @@ public class Turret : ObjectReal
 				{
 					bullet.bulletNetID = UnityEngine.Random.Range(0, 10000);
 					opponentID = this.opponent.objectNetID;
-					this.gc.playerAgent.objectMult.ObjectAction(this.objectNetID, "FireGun", (float)bulletNetID, opponentID);
+					this.gc.playerAgent.objectMult.ObjectAction(this.objectNetID, "FireGun", (float)bullet.bulletNetID, opponentID);
 				}
 				else
 				{
