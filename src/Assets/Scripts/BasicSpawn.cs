@@ -159,6 +159,7 @@ public class BasicSpawn : MonoBehaviour {
 		if (spawnerBasic.scenarioYes2 == 0 && spawnerBasic.scenarioScene != string.Empty) {
 			string roll = "";
 			bool rand1 = false;
+			int count = 0;
 			do {
 				try {
 					roll = rnd.RandomSelect(spawnerBasic.scenarioScene,"Scenarios");
@@ -170,7 +171,8 @@ public class BasicSpawn : MonoBehaviour {
 				if (transform.parent.transform.parent.transform.Find(roll)) {
 					rand1 = true;
 				}
-			} while (rand1 == false);	
+				count ++;
+			} while (rand1 == false && count < 100);	
 			if (gc.scenario != string.Empty) {
 				roll = gc.scenario;
 			}

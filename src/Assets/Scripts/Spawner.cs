@@ -262,6 +262,7 @@ public class Spawner : MonoBehaviour
         if (this.scenarioYes2 == 0 && this.scenarioScene != "")
         {
             bool sceneFound = false;
+            int count = 0;
             do
             {
                 try
@@ -278,8 +279,9 @@ public class Spawner : MonoBehaviour
                 {
                     sceneFound = true;
                 }
+                count++;
 
-            } while (!sceneFound);
+            } while (!sceneFound && count < 100);
 
             if (gc.scenario != "")
                 scenarioSelection = gc.scenario;
