@@ -693,6 +693,7 @@ public partial class CharacterCreation : MonoBehaviour
                 else
                 {
                     BinaryFormatter binaryFormatter = new BinaryFormatter();
+                    binaryFormatter.Binder = new CharacterDataBinder();
                     FileStream fileStream = File.Open(text2 + text3, FileMode.Open);
                     saveCharacterData = (SaveCharacterData)binaryFormatter.Deserialize(fileStream);
                     fileStream.Close();
