@@ -41,6 +41,7 @@ public partial class Tutorial : MonoBehaviour
     private bool rockedResistanceLeaderAlready;
     private bool bananaPeeledResistanceLeaderAlready;
     private bool gaveKey;
+    private bool finishedBouncer;
     private bool didExitTutorialCinematic;
 
     private void Start()
@@ -476,6 +477,10 @@ public partial class Tutorial : MonoBehaviour
                 {
                     base.StartCoroutine(this.TutorialInteractDoor());
                 }
+            }
+            else if (this.tutorialPart == "OpenDoor")
+            {
+                this.OpenedDoor();
             }
             else if (this.tutorialPart == "OpenRedDoor")
             {
@@ -1335,8 +1340,9 @@ public partial class Tutorial : MonoBehaviour
 
     public void TranquilizeTarget(Agent myAgent)
     {
-        if (myAgent.agentName == "Bouncer")
+        if (myAgent.agentName == "Bouncer" && !this.finishedBouncer)
         {
+            this.finishedBouncer = true;
             base.StartCoroutine(this.TutorialTranquilizeTarget());
         }
     }
