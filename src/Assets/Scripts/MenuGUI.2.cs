@@ -2,6 +2,7 @@ using Steamworks;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.Networking.Match;
@@ -180,7 +181,7 @@ public partial class MenuGUI : MonoBehaviour
 		instructionText = dailyRunScreen.transform.Find ("InstructionText").GetComponent<Text> ();
 		instructionText.text = "";
 
-		dailyRunDate = DateTime.UtcNow.ToUniversalTime().ToString("MM/dd/yyyy");
+		dailyRunDate = DateTime.UtcNow.ToUniversalTime().ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 		dailyRunSeed = dailyRunDate;
 
 		UnityEngine.Random.InitState (int.Parse (dailyRunSeed.Replace ("/", "")));
@@ -244,7 +245,7 @@ public partial class MenuGUI : MonoBehaviour
 			string secondsLeft = (59 - DateTime.UtcNow.ToUniversalTime().Second).ToString ("00");
 			dailyRunClockText.text = myText + hoursLeft + ":" + minutesLeft + ":" + secondsLeft + "</color>";
 
-			if (dailyRunDate != DateTime.UtcNow.ToUniversalTime().ToString ("MM/dd/yyyy"))
+			if (dailyRunDate != DateTime.UtcNow.ToUniversalTime().ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture))
 				RestartDailyRun ();
 			
 			yield return null;
