@@ -631,6 +631,12 @@ IEnumerator GetCreditsTextSize(Text creditsTextFake){
 			case "SetSeed":
 				gc.mainGUI.setSeedScript.setSeedInputField.text = returnedText;
 				break;
+			case "CharacterName":
+				GameObject.Find ("CharacterNameField").GetComponent<InputField>().text = returnedText;
+				break;
+			case "CharacterDescription":
+				GameObject.Find ("CharacterDescriptionField").GetComponent<InputField>().text = returnedText;
+				break;
 			}
 		} else {
 			switch(virtualKeyboardType){
