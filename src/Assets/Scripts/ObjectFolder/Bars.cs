@@ -103,7 +103,7 @@ public class Bars : ObjectReal
                 this.objectCollider.size = new Vector2(0.64f, 0.2f);
                 this.objectCollider.offset = new Vector2(0f, 0.02f);
             }
-            else if ((!this.gc.serverPlayer && this.gc.tileInfo.IsOverlapping(new Vector2(this.tr.position.x, this.tr.position.y + 0.64f), "Wall") != null) || this.gc.tileInfo.IsOverlapping(new Vector2(this.tr.position.x, this.tr.position.y - 0.64f), "Wall") != null)
+            else if (this.gc.tileInfo.IsOverlapping(new Vector2(this.tr.position.x, this.tr.position.y + 0.64f), "Wall") != null || this.gc.tileInfo.IsOverlapping(new Vector2(this.tr.position.x, this.tr.position.y - 0.64f), "Wall") != null)
             {
                 this.SetObjectSprite("BarsNS20");
                 this.objectCollider.offset = new Vector2(0f, 0f);
