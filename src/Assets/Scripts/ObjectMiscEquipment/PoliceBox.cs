@@ -123,6 +123,9 @@ public class PoliceBox : ObjectReal
 			case "UseWrenchToDeactivate":
 				this.UseWrenchToDeactivate();
 				break;
+			case "HackTeleporterParameters":
+				this.HackTeleporterParameters(causerAgent);
+				break;
 			}
 		}
 		this.noMoreObjectActions = false;
