@@ -2222,6 +2222,7 @@ public class ObjectReal : PlayfieldObject
 		gc.objectRealListAnimator.Remove(this);
 		gc.objectRealListAnimatedSprite.Remove(this);
 		gc.objectRealListUpdate.Remove(this);
+		gc.objectRealListLateUpdate.Remove(this);
 		gc.objectRealListWithDestroyed.Remove(this);
 		gc.quests.RemoveObjectFromQuestLists(this);
 		gc.quests.bigQuestObjectList.Remove(this);
