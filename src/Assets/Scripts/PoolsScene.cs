@@ -2363,7 +2363,13 @@ public partial class PoolsScene : MonoBehaviour
 
     public void RemoveObjectReal(ObjectReal myObjectReal)
     {
-        ObjectRealPool curPool = objectRealPoolDic[myObjectReal.objectName];
+        Dictionary<string, ObjectRealPool> curPoolDic = objectRealPoolDic;
+        if (gc.multiplayerMode == true && (gc.levelType == "HomeBase" || gc.justCameFromHomeBase == true))
+        {
+            //RESPAWN LOCAL
+            curPoolDic = objectRealLocalPoolDic;
+        }
+        ObjectRealPool curPool = curPoolDic[myObjectReal.objectName];
         ResetObjectReal(myObjectReal, curPool);
 
         curPool.objectRealList.Remove(myObjectReal);
