@@ -308,6 +308,9 @@ public class ReadChunks : MonoBehaviour
         DirectoryInfo dir = new DirectoryInfo(dataPathBasic + "/Chunks/");
         FileInfo[] info = dir.GetFiles();
         foreach (FileInfo f in info) {
+            if ((f.Name == "Temp.dat") || (f.Name.StartsWith("Backup") && File.Exists(dataPathBasic + "/Chunks/" + f.Name.Substring(6)))) {
+                continue;
+            }
             Debug.Log(f.Name);
             LoadChunk(false, Path.GetFileNameWithoutExtension(f.Name));
         }
