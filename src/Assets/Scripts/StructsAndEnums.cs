@@ -93,7 +93,8 @@ public class Relationship { //When Used, also need to update Relationships.cs an
 
                 if (!thisAgent.relationships.alignedList.Contains(agent)) {
                     thisAgent.relationships.alignedList.Add(agent);
-                    thisAgent.relationships.alignedLoyalList.Add(agent);
+                    if (!thisAgent.relationships.alignedLoyalList.Contains(agent))
+                        thisAgent.relationships.alignedLoyalList.Add(agent);
                 }
                 if (prevRelTypeCode == relStatus.Loyal) {
                     thisAgent.relationships.loyalList.Remove(agent);
@@ -108,7 +109,8 @@ public class Relationship { //When Used, also need to update Relationships.cs an
                 thisAgent.relationships.alignedList.Remove(agent);
                 if (!thisAgent.relationships.loyalList.Contains(agent)) {
                     thisAgent.relationships.loyalList.Add(agent);
-                    thisAgent.relationships.alignedLoyalList.Add(agent);
+                    if (!thisAgent.relationships.alignedLoyalList.Contains(agent))
+                        thisAgent.relationships.alignedLoyalList.Add(agent);
                 }
                 if (prevRelTypeCode == relStatus.Hostile) {
                     thisAgent.relationships.hateList.Remove(agent);
