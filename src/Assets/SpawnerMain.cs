@@ -239,7 +239,7 @@ public partial class SpawnerMain : MonoBehaviour
     {
         if (gc.serverPlayer == false && gc.levelType != "HomeBase")
         {
-            gc.playerAgent.objectMult.CallCmdSpawnAgent(agentPos, cameFromAgent.objectNetID, agentType, spawnType);
+            gc.playerAgent.objectMult.CallCmdSpawnAgent(agentPos, cameFromAgent != null ? cameFromAgent.objectNetID : NetworkInstanceId.Invalid, agentType, spawnType);
             return null;
         }
         var agentPos2 = new Vector3(agentPos.x, agentPos.y, 0f);
