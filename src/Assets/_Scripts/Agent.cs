@@ -327,7 +327,7 @@ public partial class Agent : PlayfieldObject {
                     break;
                 case "FleeBattle":
                     int fleeBat = 20;
-                    if (dialogueList.Count == 0) {
+                    if (genericDialog == null || genericDialog.dialogueFleeBattle.Count == 0) {
                         for (int loop = 0; loop < gc.sessionDataBig.dialogueTypes.Count; loop++) {
                             currentDialog = gc.sessionDataBig.dialogueTypes[loop];
                             if (currentDialog.className == "Generic") {
@@ -455,19 +455,19 @@ public partial class Agent : PlayfieldObject {
                     continue;
                 switch (myMessage) {
                     case "AnnoyedGetOut":
-                        if (someAgent.talkText.myText.text != someAgent.annoyedGetOut)
+                        if (someAgent.talkText.myText.text == someAgent.annoyedGetOut)
                             return true;
                         break;
                     case "Strike1":
-                        if (someAgent.talkText.myText.text != someAgent.strike1)
+                        if (someAgent.talkText.myText.text == someAgent.strike1)
                             return true;
                         break;
                     case "Strike2":
-                        if (someAgent.talkText.myText.text != someAgent.strike2)
+                        if (someAgent.talkText.myText.text == someAgent.strike2)
                             return true;
                         break;
                     case "Strike2Owner":
-                        if (someAgent.talkText.myText.text != someAgent.strike2Owner)
+                        if (someAgent.talkText.myText.text == someAgent.strike2Owner)
                             return true;
                         break;
                     case "MugMayor":
