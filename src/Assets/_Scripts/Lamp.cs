@@ -119,7 +119,7 @@ public class Lamp : ObjectReal
                 {
                     if(!this.lastHitByAgent.localPlayer)
                     {
-                        this.lastHitByAgent.objectMult.CallRpcSubtractFromItemCount("SlaveHelmetRemote", 1);
+                        this.lastHitByAgent.objectMult.CallRpcSubtractFromItemCount("CubeOfLampey", 1);
                     }
                     else
                     {
