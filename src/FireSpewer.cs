@@ -1258,7 +1258,7 @@ public class FireSpewer : ObjectReal
                         }
                     }
 
-                    tr.Translate(myMoveVector * Time.deltaTime * 3, Space.World);
+                    tr.Translate(myMoveVector * Time.deltaTime * 3, Space.Self);
 
                     tr.position = new Vector3(tr.position.x, tr.position.y, -2 + tr.position.y * 100f / 100000f);
 
