@@ -405,7 +405,8 @@ public partial class CharacterCreation : MonoBehaviour {
             }
             foreach (Unlock u in myUnlockList)
             {
-                listUnlocksItems.Add(u);
+                if (!listUnlocksItems.Contains(u))
+                    listUnlocksItems.Add(u);
             }
 
             Unlock clearItemUnlocks = new Unlock("ClearAllItems", "Item", true);
@@ -428,7 +429,8 @@ public partial class CharacterCreation : MonoBehaviour {
             }
             foreach (Unlock u in myUnlockList)
             {
-                listUnlocksTraits.Add(u);
+                if (!listUnlocksTraits.Contains(u))
+                    listUnlocksTraits.Add(u);
             }
 
             Unlock clearTraitUnlocks = new Unlock("ClearAllTraits", "Trait", true);
@@ -451,7 +453,8 @@ public partial class CharacterCreation : MonoBehaviour {
             }
             foreach (Unlock u in myUnlockList)
             {
-                listUnlocksAbilities.Add(u);
+                if (!listUnlocksAbilities.Contains(u))
+                    listUnlocksAbilities.Add(u);
             }
         }
 

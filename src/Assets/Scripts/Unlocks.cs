@@ -2945,8 +2945,10 @@ public class Unlocks : MonoBehaviour
 		Unlock.challengeCount = 0;
 		Unlock.floorCount = 0;
 		Unlock.traitCount = 0;
+		Unlock.traitCountCharacterCreation = 0;
 		Unlock.abilityCount = 0;
 		Unlock.itemCount = 0;
+		Unlock.itemCountCharacterCreation = 0;
 		Unlock.loadoutCount = 0;
 		Unlock.achievementCount = 0;
 		foreach (Unlock unlock in gc.sessionDataBig.unlocks)
