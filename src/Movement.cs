@@ -786,7 +786,7 @@ public partial class Movement : MonoBehaviour
     }
     else if (towardObject != null)
     {
-      RotateToObjectOffset(towardObject);
+      RotateToObjectOffsetTr(towardObject);
       MoveForwardTransform(0.16f);
     }
     else if (awayObject != null)
