@@ -692,8 +692,8 @@ public class NetworkManagerExtra : NATTraversal.NetworkManager
 				if (!gc.playerAgentList[i].multExitedLevel) {
 					everyoneExited = false;
 				}
-				myTimer += Time.deltaTime;
 			}
+			myTimer += Time.deltaTime;
 			yield return null;
 		} while (!everyoneExited && myTimer < 10);
 		Debug.Log("Clients All Exited Level");
@@ -941,7 +941,7 @@ public class NetworkManagerExtra : NATTraversal.NetworkManager
                 Debug.Log("Connection was null");
                 for (int i = 0; i < networkConnectionList.Count; i++) {
                     if (networkConnectionList[i] == null && !(colorsAvailable[i])) {
-                        DisconnectReal(conn);
+                        DisconnectReal(i);
                         disconnectedSomething = true;
                         break;
                     }
