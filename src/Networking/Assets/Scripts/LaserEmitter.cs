@@ -393,7 +393,7 @@ public class LaserEmitter : ObjectReal
                 }
             }
 
-            if (stepCount < 6)
+            if (stepCount < 6 || possTypes.Count == 0)
             {
                 possTypes.Add("Explosive");
             }
