@@ -187,7 +187,10 @@ public partial class QuestNotification : MonoBehaviour
 			yield return null;
 			if (!this.gameIsOver)
 			{
-				completedAgent.objectMult.SendChatAnnouncement("CompletedQuest", myQuest.questType, reward1.invItemName, reward1.invItemCount);
+				if (reward1 != null)
+				{
+					completedAgent.objectMult.SendChatAnnouncement("CompletedQuest", myQuest.questType, reward1.invItemName, reward1.invItemCount);
+				}
 				this.gc.audioHandler.Play(completedAgent, "QuestComplete");
 				if (this.gc.quests.floorComplete && !this.showedFloorComplete && this.gc.levelType != "Tutorial")
 				{
