@@ -608,16 +608,20 @@ public partial class CameraScript : MonoBehaviour
 			rectTransform4.gameObject.layer = 5;
 		}
 		this.gc.playerAgent.targetImage.spr.gameObject.layer = 5;
-		if (this.gc.coopMode)
+		this.gc.playerAgent.targetImageThrow.spr.gameObject.layer = 5;
+		if (this.gc.coopMode || this.gc.fourPlayerMode)
 		{
 			this.gc.playerAgent2.targetImage.spr.gameObject.layer = 5;
+			this.gc.playerAgent2.targetImageThrow.spr.gameObject.layer = 5;
 		}
 		if (this.gc.fourPlayerMode)
 		{
 			this.gc.playerAgent3.targetImage.spr.gameObject.layer = 5;
+			this.gc.playerAgent3.targetImageThrow.spr.gameObject.layer = 5;
 			if (!this.gc.sessionDataBig.threePlayer)
 			{
 				this.gc.playerAgent4.targetImage.spr.gameObject.layer = 5;
+				this.gc.playerAgent4.targetImageThrow.spr.gameObject.layer = 5;
 			} //Now add 4th player
 		}
 	}
