@@ -1917,7 +1917,7 @@ public class ItemFunctions {
 			}
 			return true;
 		}
-		if (item.invItemName == "AmmoProcessor" && item.itemType != "WeaponProjectile" && !otherItem.questItem && otherItem.invItemName != "Money" && item != otherItem && !otherItem.CantDrop(agent) && otherItem.itemValue != 0)
+		if (item.invItemName == "AmmoProcessor" && otherItem.itemType != "WeaponProjectile" && !otherItem.questItem && otherItem.invItemName != "Money" && item != otherItem && !otherItem.CantDrop(agent) && otherItem.itemValue != 0)
 		{
 			if (combineType == "Combine")
 			{
