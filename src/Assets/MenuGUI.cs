@@ -13,6 +13,7 @@ public partial class MenuGUI : MonoBehaviour
 
         if ( numPlayers == 2 && ( gc.cameraScript.GetComponent<Camera>().aspect < 1.7f || gc.cameraScript.GetComponent<Camera>().aspect > 1.8f ) && ( gc.sessionDataBig.splitScreenMode == "FullAndSplit" || gc.sessionDataBig.splitScreenMode == "Split" ) && !okWithNoSplitScreen )
         {
+            splitScreenPromptPlayers = numPlayers;
             yesNoType = "CantDoSplitScreen";
             OpenYesNoScreen();
         }
@@ -20,6 +21,7 @@ public partial class MenuGUI : MonoBehaviour
         {
             if ( numPlayers >= 3 && ( gc.cameraScript.GetComponent<Camera>().aspect < 1.7f || gc.cameraScript.GetComponent<Camera>().aspect > 1.8f ) && gc.sessionDataBig.splitScreenModeFourPlayer == "Split" && !okWithNoSplitScreen )
             {
+                splitScreenPromptPlayers = numPlayers;
                 yesNoType = "CantDoSplitScreen";
                 OpenYesNoScreen();
             }

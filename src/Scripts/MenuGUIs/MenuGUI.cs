@@ -5,6 +5,8 @@ using UnityEngine.Networking;
 
 public partial class MenuGUI : MonoBehaviour
 {
+    private int splitScreenPromptPlayers = 2;
+
     public void SetPlayerNumText()
     {
         Text playerNumText = controlSetup.transform.Find("PlayerNumButton/Text2").GetComponent<Text>();
@@ -279,6 +281,7 @@ public partial class MenuGUI : MonoBehaviour
                 {
                     if (!okWithNoSplitScreen)
                     {
+                        splitScreenPromptPlayers = numPlayers;
                         yesNoType = "CantDoSplitScreen";
                         OpenYesNoScreen();
                         return;
@@ -295,6 +298,7 @@ public partial class MenuGUI : MonoBehaviour
                 {
                     if (!okWithNoSplitScreen)
                     {
+                        splitScreenPromptPlayers = numPlayers;
                         yesNoType = "CantDoSplitScreen";
                         OpenYesNoScreen();
                         return;
@@ -912,7 +916,7 @@ public partial class MenuGUI : MonoBehaviour
             okWithNoSplitScreen = true;
             gc.sessionDataBig.splitScreenMode = "Full";
             gc.sessionDataBig.splitScreenModeFourPlayer = "Full";
-            PressedStartGame(2);
+            PressedStartGame(splitScreenPromptPlayers);
         }
         else if (yesNoType == "DeleteSaveDataWarning")
         {
