@@ -127,6 +127,20 @@ public partial class ObjectMult : ObjectMultPlayfield
     [Command]
     public void CmdSendChatAnnouncement(string myMessage, string myMessage2, string myMessage3, int myMessage4)
     {
+        switch (myMessage)
+        {
+            case "LeftGame":
+            case "KickedPlayer2":
+            case "BannedPlayer2":
+            case "ChangedPVPMode":
+            case "AddedChallenge":
+            case "RemovedChallenge":
+            case "ClearedAllChallenges":
+            case "AddedSeed":
+            case "RemovedSeed":
+                return;
+        }
+
         RpcSendChatAnnouncement(myMessage, myMessage2, myMessage3, myMessage4);
     }
 
