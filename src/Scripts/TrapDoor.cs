@@ -79,6 +79,10 @@ public class TrapDoor : ObjectReal
 		}
 		objectSprite.meshRenderer.enabled = false;
 		gc.audioHandler.Play(this, "OperateTrapDoor");
+		if (gc.serverPlayer && gc.multiplayerMode && !fromClient && !fromSwitch)
+		{
+			gc.playerAgent.objectMult.ObjectAction(objectNetID, "OpenTrapDoor");
+		}
 	}
 
 	public void CloseTrapDoor()
