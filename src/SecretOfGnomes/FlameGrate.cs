@@ -119,6 +119,7 @@ public class FlameGrate : ObjectReal
     {
         base.Trap(myAgent);
         TurnOff();
+        StopFire();
         TurnOn();
     }
 
@@ -198,6 +199,7 @@ public class FlameGrate : ObjectReal
         {
             myFire.mustDestroy = true;
             myFire.DestroyMe();
+            myFire = null;
         }
     }
 
