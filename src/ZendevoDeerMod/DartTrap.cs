@@ -114,6 +114,8 @@ public class DartTrap : ObjectReal {
                 Debug.Log("Do RpcFireDart");
                 if (bulletNetID == -1) {
                     newBullet.bulletNetID = UnityEngine.Random.Range(0, 10000);
+                } else {
+                    newBullet.bulletNetID = bulletNetID;
                 }
                 if (myAgent != null) {
                     myAgent.objectMult.ObjectAction(objectNetID, "FireDart", string.Empty, (float)newBullet.bulletNetID, NetworkInstanceId.Invalid);
@@ -129,6 +131,8 @@ public class DartTrap : ObjectReal {
                     //A player sent this so its bulletNetID is already correct to send with the command
                     newBullet.bulletNetID = bulletNetID;
                 }
+            } else {
+                newBullet.bulletNetID = bulletNetID;
             }
         }
     }
