@@ -10,7 +10,7 @@ public partial class SpawnerMain : MonoBehaviour
 
 		if (playfieldObject.hasDanger)
 		{
-			if (dangerSize == "Spooked")
+			if (dangerSize == "Spooked" && playfieldObject.danger != null)
 			{
 				if (playfieldObject.danger.dangerSize == "Spooked" && !playfieldObject.danger.dangerTargets.Contains(dangerTarget))
 				{
@@ -21,7 +21,7 @@ public partial class SpawnerMain : MonoBehaviour
 					newDangerSize = true;
 				}
 			}
-			if (dangerSize == "AnnoyedAgent")
+			if (dangerSize == "AnnoyedAgent" && playfieldObject.danger != null)
 			{
 				if (playfieldObject.danger.dangerSize == "AnnoyedAgent" && !playfieldObject.danger.dangerTargets.Contains(dangerTarget))
 				{
