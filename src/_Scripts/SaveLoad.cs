@@ -272,7 +272,7 @@ public class SaveLoad : MonoBehaviour
 					FileStream fileStream = File.Create(myDataPath + "/CloudData/Temp.dat");
 					if (!File.Exists(myDataPath + "/CloudData/" + saveSlotText + "GameSettings.dat"))
 					{
-						File.Create(myDataPath + "/CloudData/" + saveSlotText + "GameSettings.dat");
+						File.Create(myDataPath + "/CloudData/" + saveSlotText + "GameSettings.dat").Close();
 					}
 					binaryFormatter.Serialize(fileStream, settingsData);
 					fileStream.Close();
@@ -349,7 +349,7 @@ public class SaveLoad : MonoBehaviour
 				FileStream fileStream = File.Create(myDataPath + "/Temp.dat");
 				if (!File.Exists(myDataPath + "/TechSettings.dat"))
 				{
-					File.Create(myDataPath + "/TechSettings.dat");
+					File.Create(myDataPath + "/TechSettings.dat").Close();
 				}
 				binaryFormatter.Serialize(fileStream, techSettingsData);
 				fileStream.Close();
@@ -431,8 +431,14 @@ public class SaveLoad : MonoBehaviour
 					}
 					BinaryFormatter binaryFormatter = new BinaryFormatter();
 					FileStream fileStream = File.Open(text2 + text, FileMode.Open);
-					settingsSaveData = (SettingsSaveData)binaryFormatter.Deserialize(fileStream);
-					fileStream.Close();
+					try
+					{
+						settingsSaveData = (SettingsSaveData)binaryFormatter.Deserialize(fileStream);
+					}
+					finally
+					{
+						fileStream.Close();
+					}
 				}
 				this.gc.sessionDataBig.musicVolume = settingsSaveData.musicVolume;
 				this.gc.sessionDataBig.SFXVolume = settingsSaveData.SFXVolume;
@@ -581,8 +587,14 @@ public class SaveLoad : MonoBehaviour
 					}
 					BinaryFormatter binaryFormatter = new BinaryFormatter();
 					FileStream fileStream = File.Open(text2 + text, FileMode.Open);
-					techSettingsData = (TechSettingsSaveData)binaryFormatter.Deserialize(fileStream);
-					fileStream.Close();
+					try
+					{
+						techSettingsData = (TechSettingsSaveData)binaryFormatter.Deserialize(fileStream);
+					}
+					finally
+					{
+						fileStream.Close();
+					}
 				}
 				this.gc.sessionDataBig.setupFirstTime = techSettingsData.setupFirstTime;
 				this.gc.sessionDataBig.lightingType = techSettingsData.lightingType;
