@@ -89,4 +89,19 @@ public class ItemRuleTests
 		Assert.True(statusEffects.hasTrait("Tough"));
 		Assert.Equal(2, statusEffects.TraitList.Count);
 	}
+
+	// The ammo processor turns items into ammo for the guns held: a dragged processor offers to take an item of value, but not a gun.
+	[Fact]
+	public void AmmoProcessorTakesItemsButNotGuns()
+	{
+		Agent agent = new Agent();
+		agent.objectMultAgent = new ObjectMultAgent { agentName = "Soldier" };
+		agent.inventory = new InvDatabase();
+		InvItem processor = new InvItem { invItemName = "AmmoProcessor", itemType = "Tool" };
+		InvItem gun = new InvItem { invItemName = "Pistol", itemType = "WeaponProjectile", itemValue = 100 };
+		InvItem knife = new InvItem { invItemName = "Knife", itemType = "WeaponMelee", itemValue = 50 };
+		ItemFunctions itemFunctions = new ItemFunctions();
+		Assert.False(itemFunctions.CombineItems(processor, agent, gun, 0, string.Empty));
+		Assert.True(itemFunctions.CombineItems(processor, agent, knife, 0, string.Empty));
+	}
 }
