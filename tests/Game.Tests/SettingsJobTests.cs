@@ -67,6 +67,17 @@ public class SettingsJobTests
 		Assert.Contains("StartNewGame [button]", run.Screen);
 		Assert.EndsWith("On", run.Shown("AutoAimButton", "Text2"));
 	}
+	// A fan translation file with a row that has no translation column still loads its later rows when fan translations go on.
+	[Fact]
+	public void FanTranslationRowWithoutTranslationKeepsLaterRows()
+	{
+		string dir = GameRun.NewDataDir();
+		Directory.CreateDirectory(Path.Combine(dir, "Localization"));
+		File.WriteAllText(Path.Combine(dir, "Localization/SOR Names - InterfaceNameDB.csv"), "Key,English,Translation\nDone,Done\nOn,On,Ein\n");
+		GameRun run = GameRun.Start("frames 60\nclick SettingsButton\nframes 5\nclick LanguagesButton\nframes 5\nclick FanTranslationsOnButton\nframes 60\nscreen\nquit\n", dataDir: dir);
+		Assert.Equal("Ein", run.Shown("FanTranslationsOnButton", "Text2"));
+		Assert.DoesNotContain("Exception", run.Output);
+	}
 	// Job 8: the control setup menu switches trackpad mode on and the keyboard camera speed up; Done keeps them for the next start.
 	[Fact]
 	public void ControlSetupChangesAreKeptForNextStart()
