@@ -46,6 +46,15 @@ public class FloorJobTests
 		Assert.Equal("E_DailyRun " + date, run.Shown("Canvas HUD", "DailyRunText", 1));
 	}
 
+	// Under a locale whose date separator is a dot, the daily run screen still shows the day's date and class.
+	[Fact]
+	public void DailyRunScreenOpensUnderADotDateLocale()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick StartNewGame\nclick DailyRunButton\nframes 5\nscreen\nquit\n", locale: "de_DE.UTF-8");
+		Assert.DoesNotContain("Exception", run.Output);
+		Assert.Matches(@"^E_Date: <color=yellow>\d\d/\d\d/\d{4}</color>\\nE_Class: <color=yellow>E_\w+</color>$", run.Shown("DailyRunScreenContent", "DailyRunInfoText", 0));
+	}
+
 	// Job 6: two starts of the day's run in two processes, each with its own Random, get the same class, mutators and floor.
 	[Fact]
 	public void DailyRunIsTheSameOnEachStartOfTheDay()

@@ -34,11 +34,12 @@ public class GameRun
 	}
 
 	// The Player's Random starts from SEED (63 gives the floor 1 that the tests walk: the shop north of the start); null leaves it to the clock.
-	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null, int? seed = 63)
+	// LOCALE, if given, is its locale (LC_ALL).
+	public static GameRun Start(string script, int frameBudget = 6000, string dataDir = null, int? seed = 63, string locale = null)
 	{
 		string scriptFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
 		File.WriteAllText(scriptFile, script);
-		GameRun run = Run(scriptFile, frameBudget, dataDir, seed, null);
+		GameRun run = Run(scriptFile, frameBudget, dataDir, seed, null, locale);
 		File.Delete(scriptFile);
 		return run;
 	}
@@ -47,10 +48,10 @@ public class GameRun
 	// Player printed for them, so that the next lines can answer what the game showed.
 	public static GameRun Play(Action<Func<string, string>> play, int frameBudget = 30000, string dataDir = null, int? seed = 63)
 	{
-		return Run(null, frameBudget, dataDir, seed, play);
+		return Run(null, frameBudget, dataDir, seed, play, null);
 	}
 
-	private static GameRun Run(string scriptFile, int frameBudget, string dataDir, int? seed, Action<Func<string, string>> play)
+	private static GameRun Run(string scriptFile, int frameBudget, string dataDir, int? seed, Action<Func<string, string>> play, string locale)
 	{
 		GameRun run = new GameRun();
 		run.DataDir = dataDir ?? NewDataDir();
@@ -69,6 +70,10 @@ public class GameRun
 			psi.ArgumentList.Add(seed.ToString());
 		}
 		psi.Environment["GAME_DATA"] = run.DataDir;
+		if (locale != null)
+		{
+			psi.Environment["LC_ALL"] = locale;
+		}
 		psi.RedirectStandardOutput = true;
 		psi.RedirectStandardError = true;
 		psi.RedirectStandardInput = true;
