@@ -45,6 +45,18 @@ public class PlayJobTests
 		}
 	}
 
+	// On a 4:3 screen (a new resolution not kept) with the four-player camera set to Split, a Home Base for 4 warns that it can't
+	// split the screen, and accepting the warning starts it for 4 players.
+	[Fact]
+	public void HomeBaseForFourStartsForFourAfterTheSplitScreenWarning()
+	{
+		GameRun run = GameRun.Start("frames 30\nclick SettingsButton\nclick GraphicsButton\nclick ResolutionButton\nframes 2\nclick DoneButtonGraphics\nframes 5\nclick NoButton\n"
+			+ "frames 5\nclick GameplayButton\nclick FourPlayerCameraButton\nclick DoneButtonGameplay\nclick DoneButtonSettings\nframes 5\n"
+			+ "click StartNewGame\nclick HomeBaseButton\nclick StartButton4\nframes 5\nscreen\nclick YesButton\nframes 150\nscreen\nquit\n");
+		Assert.Equal("E_CantDoSplitScreen", run.Shown("YesNoScreen", "Text", 0));
+		Assert.Equal(4, Regex.Matches(run.Screens[1], "HealthBarText: \"E_Health: \\d+/\\d+\"").Count);
+	}
+
 	// Job 18: held movement keys move the player's agent right, then up, and the camera follows it; held right on, it stops at the Home
 	// Base's east wall (its west face at x 19.52) and, with up held too, slides up along it.
 	[Fact]
