@@ -238,7 +238,7 @@ public class ObjectRuleTests
 	}
 
 	// Level feelings: the "every level" mutator gives each floor one; otherwise the floors after 2, 5, 8... have one, or in a quick
-	// game those after 4 and 8; a NoD_ mutator takes its feeling out of the draw.
+	// game those after 3, 7 and 9 (floors 4, 8 and 10, where StartLevelFeelings picks one); a NoD_ mutator takes its feeling out of the draw.
 	[Fact]
 	public void LevelFeelingsFollowFloorsAndMutators()
 	{
@@ -263,9 +263,9 @@ public class ObjectRuleTests
 		Assert.True(feelings.DoesNextLevelHaveFeeling(false));
 		gc.challenges.Clear();
 		gc.challenges.Add("QuickGame");
-		Assert.False(feelings.DoesNextLevelHaveFeeling(false));
-		gc.sessionDataBig.curLevel = 4;
 		Assert.True(feelings.DoesNextLevelHaveFeeling(false));
+		gc.sessionDataBig.curLevel = 4;
+		Assert.False(feelings.DoesNextLevelHaveFeeling(false));
 		RandomList list = gc.rnd.CreateRandomList("LevelFeelings", "Scenarios", string.Empty);
 		gc.rnd.CreateRandomElement(list, "Riot", 1);
 		gc.rnd.CreateRandomElement(list, "Lockdown", 1);
