@@ -31,7 +31,7 @@ public static class ChunkLayouts
 		return chunkData;
 	}
 
-	// The tutorial: one chunk, whose rooms reach west and north of its start room to the places the lessons of Gym.cs use.
+	// The tutorial: one chunk, whose rooms reach west and north of its start room to the places the lessons of Tutorial.cs use.
 	private static ChunkData Tutorial()
 	{
 		ChunkData chunkData = NewChunk("Tutorial", 0, "Tutorial", "ResistanceBase");
