@@ -32,7 +32,7 @@ public class AgentJobTests
 		return listings;
 	}
 
-	// Job 25: Interact by the shopkeeper shows its name and its buttons; Borrow Money closes them and puts its loan in the player's money.
+	// Interact by the shopkeeper shows its name and its buttons; Borrow Money closes them and puts its loan in the player's money.
 	// The loan is owed with its interest: the debt shows it, Pay Back Debt costs it, and the $100 borrowed are not enough.
 	[Fact]
 	public void InteractWithNpcShowsButtonsAndBorrowMoneyPays()
@@ -50,7 +50,7 @@ public class AgentJobTests
 		Assert.Equal("100", run.Shown("MoneySlot", "MoneyText", 3));
 	}
 
-	// Job 24: with the borrowed money, Buy Item opens the shopkeeper's stock with prices; a slot clicked is bought: its price is paid and
+	// With the borrowed money, Buy Item opens the shopkeeper's stock with prices; a slot clicked is bought: its price is paid and
 	// the shopkeeper says so.
 	[Fact]
 	public void ShopkeeperSellsAnItemForItsPrice()
@@ -63,7 +63,7 @@ public class AgentJobTests
 		Assert.Equal("E_Bought", run.Shown("TalkText(Clone)", "Text", 1));
 	}
 
-	// Job 26: the NPCs' brains give them their default goals: the shopkeeper guards its place, the wanderers walk about the floor.
+	// The NPCs' brains give them their default goals: the shopkeeper guards its place, the wanderers walk about the floor.
 	[Fact]
 	public void NpcsTakeTheirDefaultGoalsAndWander()
 	{
@@ -75,7 +75,7 @@ public class AgentJobTests
 		Assert.True(moved >= 2, "NPCs that moved: " + moved);
 	}
 
-	// Job 27: the player's gang is aligned with it, the rival gang hates it, others are neutral (on seed 0's floor, whose rival gang
+	// The player's gang is aligned with it, the rival gang hates it, others are neutral (on seed 0's floor, whose rival gang
 	// member gives no quest, which would keep it from hating).
 	[Fact]
 	public void RelationshipsFollowGangs()

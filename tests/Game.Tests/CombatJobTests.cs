@@ -35,7 +35,7 @@ public class CombatJobTests
 		return b.Where(e => e.Key != "Player1" && a.ContainsKey(e.Key) && e.Value.health < a[e.Key].health).Select(e => e.Key + e.Value.state).ToList();
 	}
 
-	// Jobs 19 and 22: on floor 1 the Soldier walks west, down under the shop's south-east corner, west and up through its door (seed 63: the shop
+	// On floor 1 the Soldier walks west, down under the shop's south-east corner, west and up through its door (seed 63: the shop
 	// west of the start, its door at 25.28 12.80) to an NPC (the shopkeeper) and punches it: it loses health and turns hostile; then it fights
 	// back with its shotgun: it battles the player, whose health goes down under its shots; shot down with the machine gun, it flees and runs off.
 	[Fact]
@@ -54,7 +54,7 @@ public class CombatJobTests
 		Assert.True(Vector2.Distance(fleeing[0], fleeing[1]) > 1f, run.Output);
 	}
 
-	// Job 20: the Soldier walks west, down under the shop's south-east corner (seed 63: the shop west of the start, its door at 25.28 12.80 in
+	// The Soldier walks west, down under the shop's south-east corner (seed 63: the shop west of the start, its door at 25.28 12.80 in
 	// its south wall), west and up into its door, picks his machine gun and fires north at an NPC (the shopkeeper): a bullet flies off with its
 	// light and hits, and what it hits turns hostile.
 	[Fact]
@@ -68,7 +68,7 @@ public class CombatJobTests
 		Assert.DoesNotContain("Bullet has no LightTemp", run.Output);
 	}
 
-	// Job 22: the punched shopkeeper hunts the Soldier, who ran out of the shop's door and round to the west of its west wall (x 12.48 to
+	// The punched shopkeeper hunts the Soldier, who ran out of the shop's door and round to the west of its west wall (x 12.48 to
 	// 13.12, from y 12.48 up; the shop west of the start, its door reached from below): it paths out of the door and round the wall's corner to him.
 	[Fact]
 	public void NpcInBattleGoesRoundAWallToThePlayer()
@@ -80,7 +80,7 @@ public class CombatJobTests
 		Assert.True(float.Parse(at.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) < 12.48f && float.Parse(at.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture) > 13.12f, run.Output);
 	}
 
-	// Job 29: the Hobo punches the shopkeeper (the Soldier's walk of PunchedNpcTurnsHostileAndHurtsThePlayer, west and up through the shop's
+	// The Hobo punches the shopkeeper (the Soldier's walk of PunchedNpcTurnsHostileAndHurtsThePlayer, west and up through the shop's
 	// door); beaten to death, the player sees "You died" with the keys to go on; going on opens the character select and starts floor 1 again, alive.
 	[Fact]
 	public void DeadPlayerSeesYouDiedAndStartsAgain()
@@ -92,7 +92,7 @@ public class CombatJobTests
 		Assert.Equal(100f, Agents(run, 1)["Player1"].health);
 	}
 
-	// Job 29, two players: at the elevator player 1 picks the Soldier and player 2 (a gamepad) accepts with Interact; on floor 1 player 1
+	// Two players: at the elevator player 1 picks the Soldier and player 2 (a gamepad) accepts with Interact; on floor 1 player 1
 	// steps above player 2 and shoots him down against the floor's south wall, dead, and he comes back as a ghost; player 1 walks east and north
 	// into the shop's door (seed 2's floor has it north-east of the start), borrows the shopkeeper's money, steps back down to the ghost, that
 	// followed him to below the shop's door (106 frames down end 0.2 below it), and pays the ghost's Revive: player 2 lives again.
@@ -109,7 +109,7 @@ public class CombatJobTests
 		Assert.Equal("40", run.Shown("MoneySlot", "MoneyText", 1));
 	}
 
-	// Job 21: the Soldier (seed 63: at 35.20 14.08 by the east wall) waits out two explosions on the floor, picks his grenade (second weapon) and
+	// The Soldier (seed 63: at 35.20 14.08 by the east wall) waits out two explosions on the floor, picks his grenade (second weapon) and
 	// throws it to the left: it flies off and explodes there; the next two throws explode too, and 2 of his 5 grenades are left. On seed 7's
 	// floor he steps right and up, and one thrown up at Hobo (43) hits him and explodes beside him.
 	[Fact]

@@ -30,7 +30,7 @@ public class FloorJobTests
 		return run;
 	});
 
-	// Job 6: the daily run screen shows today's date, a class and its mutators; starting it opens floor 1 with the player as that class
+	// The daily run screen shows today's date, a class and its mutators; starting it opens floor 1 with the player as that class
 	// and the daily run's date on the HUD.
 	[Fact]
 	public void DailyRunStartsFloorOneAsTheDaysClass()
@@ -58,7 +58,7 @@ public class FloorJobTests
 		Assert.Equal(one.Output.Split("> agents\n")[1], two.Output.Split("> agents\n")[1]);
 	}
 
-	// Job 15: two new games in two processes, each with its own Random, get two floors.
+	// Two new games in two processes, each with its own Random, get two floors.
 	[Fact]
 	public void NewGamesGetDifferentFloors()
 	{
@@ -67,7 +67,7 @@ public class FloorJobTests
 		Assert.NotEqual(one.Output.Split("> agents\n")[1], two.Output.Split("> agents\n")[1]);
 	}
 
-	// Job 15: the floor is built from chunks with NPCs of several kinds, each armed from its weapon table, the exit point far from the
+	// The floor is built from chunks with NPCs of several kinds, each armed from its weapon table, the exit point far from the
 	// player's start, and the minimap marks the starting and ending chunks.
 	[Fact]
 	public void FloorHasNpcsExitAndChunkMarkers()
@@ -83,7 +83,7 @@ public class FloorJobTests
 		Assert.DoesNotContain("Error finding weapon", run.Output);
 	}
 
-	// Job 33: the HUD shows the player's health (as the agent has it), skill points, level, money and nuggets, the running time
+	// The HUD shows the player's health (as the agent has it), skill points, level, money and nuggets, the running time
 	// (Timer On), and the minimap its player marker.
 	[Fact]
 	public void HudShowsPlayersStateAndMinimap()
@@ -101,7 +101,7 @@ public class FloorJobTests
 		Assert.DoesNotContain("Timer.UpdateTimer", run.Output);
 	}
 
-	// Job 32: the Quests key opens the quest sheet over the floor, its slots empty until a quest is accepted from an NPC; pressed
+	// The Quests key opens the quest sheet over the floor, its slots empty until a quest is accepted from an NPC; pressed
 	// again it closes.
 	[Fact]
 	public void QuestsKeyTogglesTheQuestSheet()
@@ -113,7 +113,7 @@ public class FloorJobTests
 		Assert.DoesNotContain("QuestSheet", run.Screens[2]);
 	}
 
-	// Job 17: at floor 1's exit elevator, its Go Up button ends the floor with the stats screen of the floor's stats (the player's own, with
+	// At floor 1's exit elevator, its Go Up button ends the floor with the stats screen of the floor's stats (the player's own, with
 	// the seconds the floor took); Submit stores
 	// the player's session and floor 2 loads, where the player is retrieved from the session with its big quest going on.
 	[Fact]
@@ -130,7 +130,7 @@ public class FloorJobTests
 		Assert.Contains("SetBigQuestStatus Player1 (Agent) - True - QuestInProgress - 2 - ", next);
 	}
 
-	// Job 38: finishing floor 1 writes CloudData/SavedGame.dat through SaveGame.Save: a valid run of the Hobo at its health, to go on
+	// Finishing floor 1 writes CloudData/SavedGame.dat through SaveGame.Save: a valid run of the Hobo at its health, to go on
 	// from floor 1, with a copy in BackupData that the backup a second later writes before floor 2's scene replaces the saving one.
 	[Fact]
 	public void FinishedFloorWritesTheSavedGame()

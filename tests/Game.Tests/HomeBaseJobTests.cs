@@ -53,7 +53,7 @@ public class HomeBaseJobTests
 		}
 	}
 
-	// Job 3: Quick Start opens the character select, whose second-player, character and lighting buttons change their text; Start
+	// Quick Start opens the character select, whose second-player, character and lighting buttons change their text; Start
 	// goes to the Home Base, where the player must first choose a character.
 	[Fact]
 	public void QuickStartGoesToHomeBaseCharacterSelect()
@@ -70,7 +70,7 @@ public class HomeBaseJobTests
 		Assert.Matches(@"\d+/\d+$", run.Shown("HealthBar", "HealthBarText"));
 	}
 
-	// Job 37: the unlock file written at the first start holds the initial unlocks, some unlocked and some not; the nuggets kept in it
+	// The unlock file written at the first start holds the initial unlocks, some unlocked and some not; the nuggets kept in it
 	// are shown in the Home Base.
 	[Fact]
 	public void UnlockFileHoldsInitialUnlocksAndNuggetsAreShown()
@@ -83,7 +83,7 @@ public class HomeBaseJobTests
 		Assert.Equal("5", run.Shown("NuggetSlot", "NuggetText", 0));
 	}
 
-	// Job 34: the Unlocker shows its item list with their nugget prices; buying the first item unlocks it (its price goes), takes its
+	// The Unlocker shows its item list with their nugget prices; buying the first item unlocks it (its price goes), takes its
 	// price off the nuggets shown and writes both to CloudData/GameUnlocks.dat; an item dearer than the nuggets left is not bought.
 	[Fact]
 	public void UnlockerBuysAnItemAndWritesTheUnlockFile()
@@ -103,7 +103,7 @@ public class HomeBaseJobTests
 		Assert.False(saved.unlocks.Single(u => u.unlockName == "BulletproofVest" && u.unlockType == "Item").unlocked);
 	}
 
-	// Job 34: in the Home Base the Loadout machine opens the Loadouts menu; with 3 nuggets the Safe Cracking Tool ($5, on seed 63 since f781462) is refused, the
+	// In the Home Base the Loadout machine opens the Loadouts menu; with 3 nuggets the Safe Cracking Tool ($5, on seed 63 since f781462) is refused, the
 	// Cardboard Box ($2) is bought; Cancel closes the menu, and on floor 1 the box is in the player's inventory.
 	[Fact]
 	public void LoadoutsMenuBuysAnItemGivenOnFloor1()
@@ -121,7 +121,7 @@ public class HomeBaseJobTests
 		Assert.DoesNotContain("Exception", run.Output);
 	}
 
-	// Job 37's error path: a damaged unlock file is reported and the backup copy is loaded instead, with its nuggets.
+	// Error path: a damaged unlock file is reported and the backup copy is loaded instead, with its nuggets.
 	[Fact]
 	public void DamagedUnlockFileFallsBackToTheBackup()
 	{

@@ -11,7 +11,7 @@ public class ItemJobTests
 		+ "frames 500\n" + string.Concat(Enumerable.Repeat("press InteractK\nframes 30\n", 3));
 	private const string WalkToBanana = "hold MoveLeftK\nframes 45\nrelease MoveLeftK\nhold MoveDownK\nframes 7\nrelease MoveDownK\nframes 10\n";
 
-	// Job 23: the Interact key picks the banana up into the first slot; the inventory key opens the inventory, a right click on the slot
+	// The Interact key picks the banana up into the first slot; the inventory key opens the inventory, a right click on the slot
 	// uses it (at full health the player says so), a shift click drops it back on the floor.
 	[Fact]
 	public void PickUpUseAndDropBanana()

@@ -4,7 +4,7 @@ using Xunit;
 
 public class MenuJobTests
 {
-	// Job 1: the game starts from StartScreen, loads MainGame and shows the title menu, on a first start with the graphics prompt;
+	// The game starts from StartScreen, loads MainGame and shows the title menu, on a first start with the graphics prompt;
 	// the settings files are written.
 	[Fact]
 	public void StartShowsTitleMenuAndWritesSettings()
@@ -18,7 +18,7 @@ public class MenuJobTests
 		Assert.True(new FileInfo(run.DataFile("CloudData/GameSettings.dat")).Length > 0);
 		Assert.True(new FileInfo(run.DataFile("TechSettings.dat")).Length > 0);
 	}
-	// Jobs 9 and 10: Read This opens the credits menu with its text; its Done button goes back to the title menu, where Continue, with
+	// Read This opens the credits menu with its text; its Done button goes back to the title menu, where Continue, with
 	// no save, does nothing and Download opens the game's download page.
 	[Fact]
 	public void ReadThisShowsCreditsAndDoneCloses()
@@ -30,7 +30,7 @@ public class MenuJobTests
 		Assert.DoesNotContain("CreditsMenu", run.Screens[1]);
 		Assert.Contains("StartNewGame [button]", run.Screens[1]);
 	}
-	// Job 10: Give Feedback opens the feedback form; sending fails as with no network and keeps it open; Close closes it.
+	// Give Feedback opens the feedback form; sending fails as with no network and keeps it open; Close closes it.
 	[Fact]
 	public void GiveFeedbackOpensFormAndCloseClosesIt()
 	{
@@ -39,7 +39,7 @@ public class MenuJobTests
 		Assert.Contains("\n    FeedbackForm\n", run.Screens[0]);
 		Assert.DoesNotContain("FeedbackForm", run.Screens[1]);
 	}
-	// Job 8: the player number steps to 2, whose controls are the gamepad's buttons (the title gives player 2 the second gamepad), and back
+	// The player number steps to 2, whose controls are the gamepad's buttons (the title gives player 2 the second gamepad), and back
 	// to 1, the keyboard's keys.
 	[Fact]
 	public void PlayerNumberShowsEachPlayersControls()
@@ -56,7 +56,7 @@ public class MenuJobTests
 		Assert.Equal("W", run.Shown("KeyUp", "Text2"));
 		Assert.Equal("Left Mouse", run.Shown("KeyAttack", "Text2"));
 	}
-	// Job 12: Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
+	// Quit asks first; No closes the prompt and keeps the title menu, Yes ends the game (no later command runs).
 	[Fact]
 	public void QuitAsksThenNoKeepsMenuAndYesEndsGame()
 	{

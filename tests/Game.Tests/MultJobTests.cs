@@ -10,7 +10,7 @@ public class MultJobTests
 	private const string LANHost = "frames 30\nclick StartNewGame\nclick MultiplayerMenuButton\nclick MultiplayerLANButton\ntype LANPlayerNameField Bob\n"
 		+ "click StartLANHostButton\nframes 120\n";
 
-	// Job 39: hosting a LAN game closes the title menu and the loading tip and loads floor 1 with its exit; the host's player joins
+	// Hosting a LAN game closes the title menu and the loading tip and loads floor 1 with its exit; the host's player joins
 	// under its LAN name at the floor's start, picks a character (the Hobo) and plays as it, gets the HUD, walks, and play runs
 	// without errors. At the exit's elevator, Go Up ends the floor for everyone and saves the run: the stats screen of the floor's
 	// stats, then floor 2, where the host walks on.
@@ -38,7 +38,7 @@ public class MultJobTests
 		Assert.True(run.Positions("Player1")[4].Y < run.Positions("Player1")[3].Y - 1, "host walks on floor 2");
 	}
 
-	// Job 39: a LAN client to a host that is not there, on this machine, waits under Connecting after its connection fails; Cancel
+	// A LAN client to a host that is not there, on this machine, waits under Connecting after its connection fails; Cancel
 	// goes back; hosting an online match fails as with no network and says so; joining one
 	// shows the game browser and says that Steam is not logged into.
 	[Fact]
@@ -58,7 +58,7 @@ public class MultJobTests
 		Assert.Equal("E_NotLoggedIntoSteam", run.Shown("Notification", "Text"));
 	}
 
-	// Job 40: in a LAN game the Chat key opens the chat input; Return sends the typed line, which shows in the chat log under the
+	// In a LAN game the Chat key opens the chat input; Return sends the typed line, which shows in the chat log under the
 	// player's name.
 	[Fact]
 	public void ChatLineShowsInChatlog()
@@ -68,7 +68,7 @@ public class MultJobTests
 		Assert.Contains("ChatlogInput [field \"\"]", run.Screen);
 	}
 
-	// Job 5: after run 1 has finished floor 1 (FloorJobTests.Floor), run 2 on its data folder is offered Continue by the title menu;
+	// After run 1 has finished floor 1 (FloorJobTests.Floor), run 2 on its data folder is offered Continue by the title menu;
 	// Continue starts floor 2 of that run (the same floor as run 1 reached) with the player that floor 1 left: the Hobo, its health
 	// and its big quest.
 	[Fact]

@@ -23,7 +23,7 @@ public class ObjectJobTests
 		return texts.ToArray();
 	}
 
-	// Job 30: the Home Base ATM, interacted with, shows its name and buttons (store an item; for the Hobo quest, put $50 toward a
+	// The Home Base ATM, interacted with, shows its name and buttons (store an item; for the Hobo quest, put $50 toward a
 	// home); "Store Item" closes the buttons, opens the inventory to choose the item and the ATM says its instruction; Escape closes the
 	// inventory and the player walks on.
 	[Fact]
@@ -44,7 +44,7 @@ public class ObjectJobTests
 		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1, run.Output);
 	}
 
-	// Job 31: a mine stepped on counts down over the player and explodes, knocking the player away (in the Home Base it does no harm).
+	// A mine stepped on counts down over the player and explodes, knocking the player away (in the Home Base it does no harm).
 	[Fact]
 	public void MineCountsDownAndItsExplosionKnocksThePlayerBack()
 	{
@@ -56,7 +56,7 @@ public class ObjectJobTests
 		Assert.Matches("Agent Player1 at \\S+ \\S+ health 100 ", run.Output);
 	}
 
-	// Jobs 30 and 31: seed 8's floor 1 holds what the game's tables draw for its street (a vending machine's pawn shop machine, a fountain,
+	// Seed 8's floor 1 holds what the game's tables draw for its street (a vending machine's pawn shop machine, a fountain,
 	// a chest for the important object), a mine and a floor switch with the trap it placed; walked onto (east of the start), the mine counts
 	// down over the player and its explosion hurts him; then, up and west past the buildings to the north-west, the switch stepped on fires
 	// the dart trap south of it, whose dart gives him this floor's effect, poisoned.
@@ -77,7 +77,7 @@ public class ObjectJobTests
 		Assert.Matches("StatusEffectDisplayPiece\\(Clone\\): \"<color=magenta>E_Poisoned ", run.Screens[1]);
 	}
 
-	// Job 16: the "level feelings every level" mutator chosen at the Home Base's challenge setter gives floor 1 (by the elevator and
+	// The "level feelings every level" mutator chosen at the Home Base's challenge setter gives floor 1 (by the elevator and
 	// the character select) a level feeling: after the floor's start, its banner shows, then the feeling starts. Seed 8 draws a riot,
 	// which reads the player: its rioters come, hating everyone, with no error.
 	[Fact]
@@ -95,7 +95,7 @@ public class ObjectJobTests
 		Assert.True(Regex.Matches(run.Output, "rel Hateful").Count > 30, run.Output);
 	}
 
-	// Job 31: on seed 63 floor 1's switch (north-west, by the exit) has a trap door on each side; the player walks west along their row,
+	// On seed 63 floor 1's switch (north-west, by the exit) has a trap door on each side; the player walks west along their row,
 	// over the east one (shut), onto the switch, which opens them, and on into the west one, falls through it (hurt, back on his feet
 	// nearby, the doors shut again).
 	[Fact]
@@ -107,7 +107,7 @@ public class ObjectJobTests
 		Assert.Contains("no active object named HoleNetwork(Clone)", run.Output);
 	}
 
-	// Job 16: seed 15 draws Harm At Intervals for the Soldier's floor 1: its clock counts down from 0:20 and, run out, the blast hurts
+	// Seed 15 draws Harm At Intervals for the Soldier's floor 1: its clock counts down from 0:20 and, run out, the blast hurts
 	// the player standing outdoors (100 to 80) and the clock starts again.
 	[Fact]
 	public void HarmAtIntervalsClockCountsDownAndHurts()
@@ -120,7 +120,7 @@ public class ObjectJobTests
 		Assert.Matches(@"Agent Player1 at \S+ \S+ health 100 (?s:.*)Agent Player1 at \S+ \S+ health 80 ", run.Output);
 	}
 
-	// Job 16 (issue 38): seed 17 draws War Zone for the Soldier's floor 1: a wave of soldiers and cannibals comes, the cannibals out of the
+	// Seed 17 draws War Zone for the Soldier's floor 1: a wave of soldiers and cannibals comes, the cannibals out of the
 	// floor's manholes, and more waves after it (3+1+1+1 cannibals by frame 1300 of 1400), with no exception. Seed 11 draws Zombies: they
 	// stand on the floor (its tiles are centred from 10.24 to 40.32), and the player, walked up (215 frames), is hit by
 	// them once, their fight with the gang over, they turn on him (1200 frames on: hurt, a zombie beside him); no zombie lacks its weapon.
@@ -154,7 +154,7 @@ public class ObjectJobTests
 		Assert.DoesNotContain("Error finding weapon", zombies.Output);
 	}
 
-	// Job 16 (issue 45): seed 3 draws Killer for the Soldier's floor 1: the robot, its weapon found, starts on the floor away from the
+	// Seed 3 draws Killer for the Soldier's floor 1: the robot, its weapon found, starts on the floor away from the
 	// player, comes across it and hits him standing still. Seed 91 draws it for the Hobo's floor: it comes round the capsule machine
 	// (34.56 28.80) in its way and hurts him.
 	[Fact]

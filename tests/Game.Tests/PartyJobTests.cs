@@ -29,7 +29,7 @@ public class PartyJobTests
 		return new Vector2(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture));
 	}
 
-	// Job 27: the player punches the hobo in sight of the cop: the enforcer is alerted, turns hateful to the player and, hearing the punches, battles him.
+	// The player punches the hobo in sight of the cop: the enforcer is alerted, turns hateful to the player and, hearing the punches, battles him.
 	[Fact]
 	public void HittingAnNpcBeforeACopTurnsTheCopHateful()
 	{
@@ -41,7 +41,7 @@ public class PartyJobTests
 		Assert.NotEqual(Agent(run, 0, "Hobo (").Split(" health ")[1].Split(' ')[0], Agent(run, 1, "Hobo (").Split(" health ")[1].Split(' ')[0]);
 	}
 
-	// Job 27: on floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop, west and north between the houses,
+	// On floor 1 the Hobo (slot 2.6) borrows money from the shopkeeper and walks out of the shop, west and north between the houses,
 	// where the gangbanger (GangbangerB) north of them starts wandering, back south and east along the passage to where it stops: Hire As
 	// Protection hires it for its price; it joins the player and follows where the player goes.
 	[Fact]
@@ -58,7 +58,7 @@ public class PartyJobTests
 		Assert.True(Vector2.Distance(npc0, npc1) > 5f && Vector2.Distance(npc1, player1) < 2f, npc0 + " -> " + npc1 + ", player " + player1);
 	}
 
-	// Job 28: the Hobo borrows the shopkeeper's money (in debt, $125 owed) and goes up the exit's elevator (west, north between the houses
+	// The Hobo borrows the shopkeeper's money (in debt, $125 owed) and goes up the exit's elevator (west, north between the houses
 	// and west to the north-west corner); on floor 2 the debt shows its next step and sum, and up floor 2's elevator (east, north and east
 	// to the north-east corner), on floor 3 its last.
 	[Fact]
@@ -72,7 +72,7 @@ public class PartyJobTests
 		Assert.Equal("<color=magenta>E_InDebt3 </color><color=white></color> <color=white>$175</color>", run.Shown("StatusEffectDisplay", "StatusEffectDisplayPiece(Clone)", 2));
 	}
 
-	// Job 24: with the borrowed money, out of the shop and east by the start: the capsule machine there offers a capsule for its price;
+	// With the borrowed money, out of the shop and east by the start: the capsule machine there offers a capsule for its price;
 	// bought, its price leaves the money.
 	[Fact]
 	public void CapsuleMachineSellsACapsule()

@@ -7,7 +7,7 @@ public class PlayJobTests
 {
 	private const string NewGame = "frames 30\nclick StartNewGame\nclick HomeBaseButton\nclick StartButton\nframes 60\n";
 
-	// Job 2: a new game from the title menu goes through BetweenLevels to the Home Base, with the player's agent and its HUD.
+	// A new game from the title menu goes through BetweenLevels to the Home Base, with the player's agent and its HUD.
 	[Fact]
 	public void NewGameReachesHomeBaseWithPlayer()
 	{
@@ -18,7 +18,7 @@ public class PlayJobTests
 		Assert.Single(run.Positions("Player1"));
 	}
 
-	// Job 2: a Home Base for 2 players (the second on a gamepad) and for 4 loads with a HUD for each player and no panel that nothing
+	// A Home Base for 2 players (the second on a gamepad) and for 4 loads with a HUD for each player and no panel that nothing
 	// opened, each moving on its own controls, and 600 frames pass with no exception; then the gamepad players punch, and at the elevator
 	// open the character select.
 	[Fact]
@@ -63,7 +63,7 @@ public class PlayJobTests
 		Assert.True(agent[4].Y > agent[3].Y + 0.5f && agent[4].X == agent[3].X, "along the wall: " + agent[3] + " -> " + agent[4]);
 	}
 
-	// Jobs 7, 8 and 13: Escape closes the title's settings; in play the Menu key pauses play under the main menu (held keys move
+	// Escape closes the title's settings; in play the Menu key pauses play under the main menu (held keys move
 	// nothing) and Resume closes it; from the pause, UICancel closes the key bindings (ControlSetup2), Escape the control setup, then the
 	// settings, and the Menu key leaves the pause, and play goes on.
 	[Fact]

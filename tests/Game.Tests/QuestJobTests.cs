@@ -4,7 +4,7 @@ using Xunit;
 
 public class QuestJobTests
 {
-	// Job 32: on floor 1 (seed 81, whose shopkeeper in the shop north of the start has a chest quest) the Soldier walks up to the house north
+	// On floor 1 (seed 81, whose shopkeeper in the shop north of the start has a chest quest) the Soldier walks up to the house north
 	// of the start, east and north round it into the shop to the shopkeeper, a quest giver, and talks to it: the quest sheet opens on its quest
 	// with the Accept button; taking it (the right button then leaves the talk) puts it in the sheet's first slot, accepted. He walks out of
 	// the shop, round the house and in at its south door, and from its south-west corner blows up the chest in its north-east corner with a
@@ -37,7 +37,7 @@ public class QuestJobTests
 		Assert.Equal("E_FirstAidKit", run.Shown("Tooltip", "TooltipText0", 5));
 	}
 
-	// Job 32: on floor 1 (seed 130) the Soldier walks up into the shop north of the start, takes its shopkeeper's quest and shoots the
+	// On floor 1 (seed 130) the Soldier walks up into the shop north of the start, takes its shopkeeper's quest and shoots the
 	// shopkeeper dead, aiming up and right where it backs off to: the quest fails, its notification says why, a key closes it, and the
 	// sheet shows it failed.
 	[Fact]
@@ -54,7 +54,7 @@ public class QuestJobTests
 		Assert.Equal("<color=red>E_QuestFailed</color>", run.Shown("QuestSlot1", "QuestStatus", 1));
 	}
 
-	// Job 32: a floor's quests can be done: on seed 1 the Destroy quest takes an object that can be destroyed (not the exit), and on seed 6
+	// A floor's quests can be done: on seed 1 the Destroy quest takes an object that can be destroyed (not the exit), and on seed 6
 	// the agent that a Kill quest targets gives no quest of its own.
 	[Fact]
 	public void QuestsTargetWhatCanBeDoneAndNoGiverIsATarget()

@@ -4,7 +4,7 @@ using Xunit;
 
 public class SettingsJobTests
 {
-	// Job 7: a gameplay setting changed in the settings menu is saved on Done, and the next start loads it instead of making new settings.
+	// A gameplay setting changed in the settings menu is saved on Done, and the next start loads it instead of making new settings.
 	[Fact]
 	public void ChangedSettingIsSavedAndLoadedAtNextStart()
 	{
@@ -16,7 +16,7 @@ public class SettingsJobTests
 		Assert.DoesNotContain("CREATE SETTINGS FILE", second.Output);
 		Assert.EndsWith("Off", second.Shown("AutoAimButton", "Text2"));
 	}
-	// Job 7: after the first start's tutorial is skipped, the title menu's settings changed (blood, the sound volume, lighting, which
+	// After the first start's tutorial is skipped, the title menu's settings changed (blood, the sound volume, lighting, which
 	// reloads the menu, a language and fan translations, which reload it too) show as changed after a restart, and the language is kept.
 	[Fact]
 	public void SettingsComeBackAfterRestart()
@@ -41,7 +41,7 @@ public class SettingsJobTests
 		Assert.Contains("german", File.ReadAllText(third.DataFile("CloudData/GameSettings.dat")));
 	}
 
-	// Job 7: "Split" chosen for two players in the settings gives their floor two cameras in place of the shared one, the second on player 2.
+	// "Split" chosen for two players in the settings gives their floor two cameras in place of the shared one, the second on player 2.
 	[Fact]
 	public void SplitScreenSettingGivesTwoPlayerFloorTwoCameras()
 	{
@@ -55,7 +55,7 @@ public class SettingsJobTests
 		Assert.DoesNotContain("Exception", run.Output);
 	}
 
-	// Job 7's error path: a damaged settings file is reported, and the game still reaches the menus with the default settings.
+	// Error path: a damaged settings file is reported, and the game still reaches the menus with the default settings.
 	[Fact]
 	public void DamagedSettingsFileFallsBackToDefaults()
 	{
@@ -82,7 +82,7 @@ public class SettingsJobTests
 		Assert.Equal(first.Shown("CameraSpeedKeyboardButton", "Text2"), second.Shown("CameraSpeedKeyboardButton", "Text2"));
 	}
 
-	// Job 8: Reset Controls, once confirmed, shows the keyboard's keys; a key row asks for the new key until one is pressed. With the
+	// Reset Controls, once confirmed, shows the keyboard's keys; a key row asks for the new key until one is pressed. With the
 	// controller type set to Gamepad, Attack can't be changed (closing that notice selects the player number), and the title menu
 	// goes by the menu keys: Up, Down and Submit open Settings.
 	[Fact]
@@ -101,7 +101,7 @@ public class SettingsJobTests
 		Assert.Contains("\n    Settings\n", run.Screen);
 	}
 
-	// Job 11: Delete Save Data asks twice, then deletes the saved run and the unlocks and goes back to the title menu.
+	// Delete Save Data asks twice, then deletes the saved run and the unlocks and goes back to the title menu.
 	[Fact]
 	public void DeleteSaveDataAsksTwiceThenDeletesTheSavedRun()
 	{

@@ -38,7 +38,7 @@ public class StatusJobTests
 		return GameRun.Start(script, dataDir: first.DataDir);
 	}
 
-	// Job 21: the Doctor's special ability key swings his chloroform hankie: the unaware shopkeeper is knocked out and the ability's slot
+	// The Doctor's special ability key swings his chloroform hankie: the unaware shopkeeper is knocked out and the ability's slot
 	// shows its recharge count.
 	[Fact]
 	public void DoctorKnocksOutShopkeeperWithChloroform()
@@ -51,7 +51,7 @@ public class StatusJobTests
 		Assert.Equal("5", Run.Shown("SpecialAbilitySlot", "CountText", 1));
 	}
 
-	// Job 28: knocking an NPC out gives skill points: the skill bar counts them toward the next level and names why.
+	// Knocking an NPC out gives skill points: the skill bar counts them toward the next level and names why.
 	[Fact]
 	public void KnockOutGivesSkillPoints()
 	{
@@ -60,7 +60,7 @@ public class StatusJobTests
 		Assert.Equal("E_KnockOutPointsInnocent +10", Run.Shown("SkillBarDynamicText", "Text", 1));
 	}
 
-	// Job 21: the Hacker's Laptop targets from afar: the clicked capsule machine is hacked over the operating bar and offers its hack.
+	// The Hacker's Laptop targets from afar: the clicked capsule machine is hacked over the operating bar and offers its hack.
 	[Fact]
 	public void HackerLaptopHacksCapsuleMachineFromAfar()
 	{
@@ -69,7 +69,7 @@ public class StatusJobTests
 		Assert.Equal("E_LowerCapsuleMachinePrice", Hacker.Value.Shown("ObjectButton1", "Text", 1));
 	}
 
-	// Job 21: the Thief (slot 3.5) goes down and west under the shop west of the start, through its door and up to the left of its shopkeeper,
+	// The Thief (slot 3.5) goes down and west under the shop west of the start, through its door and up to the left of its shopkeeper,
 	// which faces right and does not see him; his special ability key swings the stealing glove: the first swing takes the shopkeeper's money
 	// (on seed 63 since f781462 it carries no quest item), the second finds nothing more, and it stays Neutral.
 	[Fact]
@@ -84,7 +84,7 @@ public class StatusJobTests
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) at 25.60 16.00 health 33 rel Neutral goal Guard", run.Output);
 	}
 
-	// Job 21: the Shapeshifter takes the shopkeeper's body (its place and health; the shopkeeper leaves the floor) and on the second
+	// The Shapeshifter takes the shopkeeper's body (its place and health; the shopkeeper leaves the floor) and on the second
 	// press leaves it: the body stays behind as a dizzy shopkeeper and the Shapeshifter has its own health again.
 	[Fact]
 	public void ShapeShifterPossessesShopkeeperAndLeaves()
@@ -98,7 +98,7 @@ public class StatusJobTests
 		Assert.DoesNotContain("Error in LateUpdate", ShapeShifter.Value.Output);
 	}
 
-	// Job 21: the Slavemaster (slot 3.3), on the Doctor's walk and a step to the right just past the shopkeeper, holds the special ability
+	// The Slavemaster (slot 3.3), on the Doctor's walk and a step to the right just past the shopkeeper, holds the special ability
 	// key: the enslaving bar runs its 3.5 s and the shopkeeper is his, submissive and following him.
 	[Fact]
 	public void SlavemasterEnslavesShopkeeper()
@@ -109,7 +109,7 @@ public class StatusJobTests
 		Assert.Matches(@"Agent Shopkeeper \(\d+\) at [\d.]+ [\d.]+ health 33 rel Submissive goal Follow", run.Output.Split("> agents\n")[2]);
 	}
 
-	// Jobs 28 and 42: on seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills seven NPCs that
+	// On seed 3, with the challenge setter's Everyone Hates You and Infinite Ammo, the Soldier's machine gun kills seven NPCs that
 	// hate him (150 points each), one from the start and six once he is up, and he goes up to the exit north-east: level 2.
 	// At the exit, Go Up and Submit open the trait menu, and the first trait clicked is his. With Twitch's votes on, the menu ignores his click
 	// and at the vote's end (30 s), with no votes, gives a trait picked at random. Floor 2 retrieves his status effects and traits into the

@@ -21,7 +21,7 @@ public class StoryJobTests
 		return script;
 	}
 
-	// Job 4: the first run goes from the graphics prompt into the tutorial: the intro told in the dialogue box, the logo, the resistance
+	// The first run goes from the graphics prompt into the tutorial: the intro told in the dialogue box, the logo, the resistance
 	// leader's lines, then his moving lesson in the small box; walking on brings his door lesson; Interact at the door brings the chest
 	// lesson, the Lockpick taken from the chest the next door's, and that door opened the leader's combustion (a "......" line, the
 	// leader dead) and then the shop lesson with its money dropped by the player; the money taken, through the two doors to the shopkeeper,
@@ -115,7 +115,7 @@ public class StoryJobTests
 		Assert.Contains("Text: \"E_StartNewGame\"", again.Screen);
 	}
 
-	// Job 35: a quick start reaches the Home Base under the character select; the first click on a character shows it, the second takes
+	// A quick start reaches the Home Base under the character select; the first click on a character shows it, the second takes
 	// it: the menu closes and the player's agent is now that character (the doctor, with his health), and walks.
 	[Fact]
 	public void QuickStartSelectsCharacterInHomeBase()
@@ -129,7 +129,7 @@ public class StoryJobTests
 		Assert.True(run.Positions("Player1")[1].X > run.Positions("Player1")[0].X + 1);
 	}
 
-	// Job 36: an empty custom slot of the character select opens the character creation; the name typed shows in its summary; its
+	// An empty custom slot of the character select opens the character creation; the name typed shows in its summary; its
 	// arrows change a look and a stat, a trait and an item are picked from their lists; Save, Yes write the character to
 	// CloudData/Characters and go back to the select; from another empty slot, Load lists the saved character and takes its name;
 	// Delete, the character and Yes delete its file.
@@ -154,7 +154,7 @@ public class StoryJobTests
 		Assert.DoesNotContain("Exception", run.Output);
 	}
 
-	// Job 36 on a floor: a character created at the elevator with Endurance 4, a look, a trait and an item, saved and taken, plays floor 1
+	// On a floor: a character created at the elevator with Endurance 4, a look, a trait and an item, saved and taken, plays floor 1
 	// with its health, name, stats, trait and item, and its face is set up with no exception.
 	[Fact]
 	public void CreatedCharacterKeepsItselfOnFloor1()
@@ -216,7 +216,7 @@ public class StoryJobTests
 		Walk(send, false, to.Y);
 	}
 
-	// Job 41: with the fifth floor unlocked in the unlock file, the Home Base's second elevator offers it and the Thief (slot 3.5) starts
+	// With the fifth floor unlocked in the unlock file, the Home Base's second elevator offers it and the Thief (slot 3.5) starts
 	// on floor 13; at each exit's elevator (walked to where pos finds it), Go Up and the stats screen lead to the next floor, and on
 	// floor 16 stands the Mayor's office. The stealing glove swung at the Mayor from behind (he faces his podium) takes his hat; at the
 	// podium, Make Speech starts the ending: the Thief's speech to the crowd where it gathers before the podium in time, the ending's
