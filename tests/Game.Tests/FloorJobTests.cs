@@ -55,7 +55,7 @@ public class FloorJobTests
 		Assert.Matches(@"^E_Date: <color=yellow>\d\d/\d\d/\d{4}</color>\\nE_Class: <color=yellow>E_\w+</color>$", run.Shown("DailyRunScreenContent", "DailyRunInfoText", 0));
 	}
 
-	// Job 6: two starts of the day's run in two processes, each with its own Random, get the same class, mutators and floor.
+	// Two starts of the day's run in two processes, each with its own Random, get the same class, mutators and floor.
 	[Fact]
 	public void DailyRunIsTheSameOnEachStartOfTheDay()
 	{

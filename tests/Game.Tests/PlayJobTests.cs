@@ -57,7 +57,7 @@ public class PlayJobTests
 		Assert.Equal(4, Regex.Matches(run.Screens[1], "HealthBarText: \"E_Health: \\d+/\\d+\"").Count);
 	}
 
-	// Job 18: held movement keys move the player's agent right, then up, and the camera follows it; held right on, it stops at the Home
+	// Held movement keys move the player's agent right, then up, and the camera follows it; held right on, it stops at the Home
 	// Base's east wall (its west face at x 19.52) and, with up held too, slides up along it.
 	[Fact]
 	public void HeldKeysMovePlayerAndCameraFollows()

@@ -78,7 +78,7 @@ public class SettingsJobTests
 		Assert.Equal("Ein", run.Shown("FanTranslationsOnButton", "Text2"));
 		Assert.DoesNotContain("Exception", run.Output);
 	}
-	// Job 8: the control setup menu switches trackpad mode on and the keyboard camera speed up; Done keeps them for the next start.
+	// The control setup menu switches trackpad mode on and the keyboard camera speed up; Done keeps them for the next start.
 	[Fact]
 	public void ControlSetupChangesAreKeptForNextStart()
 	{
