@@ -195,6 +195,7 @@ public partial class CharacterCreation : MonoBehaviour
                     try
                     {
                         BinaryFormatter binaryFormatter = new BinaryFormatter();
+                        binaryFormatter.Binder = new SaveDataBinder();
                         FileStream fileStream = File.Open(string.Concat(new string[]
                         {
                         text,
@@ -247,6 +248,7 @@ public partial class CharacterCreation : MonoBehaviour
             else
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Binder = new SaveDataBinder();
                 FileStream fileStream = File.Open(text + "/CloudData/Characters/" + component.scrollingButtonType + ".dat", FileMode.Open);
                 saveCharacterData = (SaveCharacterData)binaryFormatter.Deserialize(fileStream);
                 fileStream.Close();
@@ -693,7 +695,7 @@ public partial class CharacterCreation : MonoBehaviour
                 else
                 {
                     BinaryFormatter binaryFormatter = new BinaryFormatter();
-                    binaryFormatter.Binder = new CharacterDataBinder();
+                    binaryFormatter.Binder = new SaveDataBinder();
                     FileStream fileStream = File.Open(text2 + text3, FileMode.Open);
                     saveCharacterData = (SaveCharacterData)binaryFormatter.Deserialize(fileStream);
                     fileStream.Close();

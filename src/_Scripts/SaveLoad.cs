@@ -430,6 +430,7 @@ public class SaveLoad : MonoBehaviour
 						text2 = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "/" + this.gc.dataFolder;
 					}
 					BinaryFormatter binaryFormatter = new BinaryFormatter();
+					binaryFormatter.Binder = new SaveDataBinder();
 					FileStream fileStream = File.Open(text2 + text, FileMode.Open);
 					try
 					{
@@ -586,6 +587,7 @@ public class SaveLoad : MonoBehaviour
 						text2 = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "/" + this.gc.dataFolder;
 					}
 					BinaryFormatter binaryFormatter = new BinaryFormatter();
+					binaryFormatter.Binder = new SaveDataBinder();
 					FileStream fileStream = File.Open(text2 + text, FileMode.Open);
 					try
 					{

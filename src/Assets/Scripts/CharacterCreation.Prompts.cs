@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections;
 using System.Collections.Generic;
@@ -541,7 +540,7 @@ public partial class CharacterCreation : MonoBehaviour
                     try
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
-                        formatter.Binder = new CharacterDataBinder();
+                        formatter.Binder = new SaveDataBinder();
                         FileStream saveFile = File.Open(pathName + "/CloudData/Characters/" + saveName, FileMode.Open);
                         dataList.Add((SaveCharacterData)formatter.Deserialize(saveFile));
                         saveFile.Close();
@@ -572,49 +571,5 @@ public partial class CharacterCreation : MonoBehaviour
             dataList.Add((SaveCharacterData)objectList[i]);
         }
         OpenLoadExtra(dataList);
-    }
-
-    private sealed class CharacterDataBinder : SerializationBinder
-    {
-        public override Type BindToType(string assemblyName, string typeName)
-        {
-            Type type = Type.GetType(typeName + ", " + assemblyName);
-            if (type == null || !IsAllowed(type))
-            {
-                throw new SerializationException("Unexpected type in character data: " + typeName);
-            }
-            return type;
-        }
-
-        private static bool IsAllowed(Type type)
-        {
-            if (type.IsArray)
-            {
-                return IsAllowed(type.GetElementType());
-            }
-            if (type.Assembly == typeof(SaveCharacterData).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime))
-            {
-                return true;
-            }
-            if (!type.IsGenericType)
-            {
-                return false;
-            }
-            Type def = type.GetGenericTypeDefinition();
-            bool knownDef = def == typeof(List<>) || def == typeof(Dictionary<,>) || def == typeof(KeyValuePair<,>)
-                || (type.BaseType != null && type.BaseType.IsGenericType && type.BaseType.GetGenericTypeDefinition() == typeof(EqualityComparer<>));
-            if (!knownDef)
-            {
-                return false;
-            }
-            foreach (Type arg in type.GetGenericArguments())
-            {
-                if (!IsAllowed(arg))
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
     }
 }

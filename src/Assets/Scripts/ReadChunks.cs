@@ -333,6 +333,7 @@ public class ReadChunks : MonoBehaviour
                 } else {
                     //Load On Other Platforms
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new SaveDataBinder();
                     FileStream stream = File.Open(dataPathBasic + "/Chunks/" + myFileName + ".dat", FileMode.Open);
                     myData = (ChunkData)formatter.Deserialize(stream);
                     Debug.LogError(myData.chunkName);

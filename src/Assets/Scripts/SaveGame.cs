@@ -685,6 +685,7 @@ public class SaveGame : MonoBehaviour
                     }
 
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new SaveDataBinder();
                     FileStream file = File.Open(appPath + "/CloudData/" + saveSlotText + saveName + ".dat", FileMode.Open);
                     data = (SaveGameData)bf.Deserialize(file);
                     file.Close();
@@ -835,6 +836,7 @@ public class SaveGame : MonoBehaviour
                 }
 
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new SaveDataBinder();
                 FileStream file = File.Open(appPath + "/CloudData/" + saveSlotText + saveName + ".dat", FileMode.Open);
                 data = (SaveGameData)bf.Deserialize(file);
                 file.Close();
@@ -1490,6 +1492,7 @@ public class SaveGame : MonoBehaviour
                     }
 
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new SaveDataBinder();
                     FileStream file = File.Open(appPath + path, FileMode.Open);
                     data = (SaveGameData)bf.Deserialize(file);
                     file.Close();
@@ -1980,6 +1983,7 @@ public class SaveGame : MonoBehaviour
                     }
 
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new SaveDataBinder();
                     FileStream file = File.Open(appPath + path, FileMode.Open);
                     data = (SaveGameData)bf.Deserialize(file);
                     file.Close();

@@ -635,6 +635,7 @@ public class Unlocks : MonoBehaviour
 						myDataPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/" + gc.dataFolder;
 					}
 					System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+					bf.Binder = new SaveDataBinder();
 					System.IO.FileStream file = System.IO.File.Open(myDataPath + inGamePath, System.IO.FileMode.Open);
 					uSData = (UnlockSaveData)bf.Deserialize(file);
 					file.Close();

@@ -40,7 +40,7 @@ public partial class CharacterCreation : MonoBehaviour {
                 if (!gc.consoleVersion || gc.fakeConsole)
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    bf.Binder = new CharacterDataBinder();
+                    bf.Binder = new SaveDataBinder();
                     FileStream file = File.Open(dataPath + myFile, FileMode.Open);
                     saveCharacterData = (SaveCharacterData)bf.Deserialize(file);
                     file.Close();
