@@ -92,11 +92,11 @@ public partial class WallDestroyDetector : MonoBehaviour
 		{
 			if (this.agent.lastHitByAgent.statusEffects.hasTrait("MoreKnockingThroughWalls2"))
 			{
-				this.breakSpeedModifier = 2;
+				this.breakSpeedModifier = 8;
 			}
 			else if (this.agent.lastHitByAgent.statusEffects.hasTrait("MoreKnockingThroughWalls"))
 			{
-				this.breakSpeedModifier = 8;
+				this.breakSpeedModifier = 2;
 			}
 		}
 	}

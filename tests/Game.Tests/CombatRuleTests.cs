@@ -44,4 +44,33 @@ public class CombatRuleTests
 		Assert.Empty(agent.dangerRels);
 		Assert.Single(danger.colliderList);
 	}
+
+	// WallDestroyDetector: an agent knocked hard by a player with the knocking-through-walls trait breaks walls at a lower speed,
+	// and lower still when the player has the upgraded trait.
+	[Fact]
+	public void UpgradedKnockingThroughWallsBreaksWallsAtALowerSpeed()
+	{
+		GameObject knockedObject = new GameObject("Agent");
+		knockedObject.SetActive(false);
+		Agent knocked = knockedObject.AddComponent<Agent>();
+		GameObject playerObject = new GameObject("Player1");
+		playerObject.SetActive(false);
+		Agent player = playerObject.AddComponent<Agent>();
+		player.isAgent = true;
+		player.isPlayer = 1;
+		player.statusEffects = playerObject.AddComponent<StatusEffects>();
+		knocked.knockedByObject = player;
+		knocked.lastHitByAgent = player;
+		GameObject detectorObject = new GameObject("WallDestroyDetector");
+		detectorObject.SetActive(false);
+		WallDestroyDetector detector = detectorObject.AddComponent<WallDestroyDetector>();
+		detector.agent = knocked;
+
+		player.statusEffects.TraitList.Add(new Trait { traitName = "MoreKnockingThroughWalls" });
+		detector.SetBreakModifier(10f);
+		int baseModifier = detector.breakSpeedModifier;
+		player.statusEffects.TraitList[0].traitName = "MoreKnockingThroughWalls2";
+		detector.SetBreakModifier(10f);
+		Assert.True(baseModifier > 0 && detector.breakSpeedModifier > baseModifier, baseModifier + " -> " + detector.breakSpeedModifier);
+	}
 }
