@@ -822,7 +822,7 @@ public partial class ObjectMult : ObjectMultPlayfield {
     [ClientRpc]
     public void RpcPlayQuestNotification(string notificationType)
     {
-        if (!gc.serverPlayer)
+        if (!gc.serverPlayer && notificationType == "FloorComplete")
         {
             gc.questNotification.StartCoroutine(gc.questNotification.FloorComplete());
         }
